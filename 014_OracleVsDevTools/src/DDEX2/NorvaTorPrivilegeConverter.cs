@@ -1,0 +1,73 @@
+using System.ComponentModel;
+
+namespace Oracle.VsDevTools.DDEX2
+{
+  /// <summary>
+  /// Provides the logic to show a dropdown for the OVP's DBA Privilege property.
+  /// </summary>
+  internal class NorvaTorPrivilegeConverter : StringConverter
+  {
+    /// <summary>
+    /// The values are the enum member names, so renaming Default or SYSDBA changes the strings
+    /// shown and stored.
+    /// </summary>
+    private static string[] s_vStandardValues =
+        {(OracleProviderConnectionRoles.Default).ToString(),
+         (OracleProviderConnectionRoles.SYSDBA).ToString()};
+
+    public NorvaTorPrivilegeConverter()
+    {
+    }
+
+    /// <summary>
+    /// Returns true if this object supports a standard set of values.
+    /// </summary>
+    /// <param name="context">An ITypeDescriptorContext that provides a format 
+    /// context</param>
+    /// <returns>
+    /// true if GetStandardValues() should be called to find a common
+    /// set of values the object supports.
+    /// </returns>
+    public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
+    {
+      return true;
+    }
+
+    /// <summary>
+    /// Returns true if the System.ComponentModel.TypeConverter.StandardValuesCollection
+    /// returned from System.ComponentModel.TypeConverter.GetStandardValues is an
+    /// exhaustive list of possible values.
+    /// </summary>
+    /// <param name="context">An ITypeDescriptorContext that provides a format 
+    /// context</param>
+    /// <returns>
+    /// true if the System.ComponentModel.TypeConverter.StandardValuesCollection
+    /// returned from System.ComponentModel.TypeConverter.GetStandardValues
+    /// is an exhaustive list of possible values;
+    /// false, if other values are possible.
+    /// </returns>
+    public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
+    {
+      // A closed list: only these two privilege names can be chosen.
+      return true;
+    }
+
+    /// <summary>
+    /// Returns a collection of standard values for the data type this
+    /// validator is designed for when provided with the specified context.
+    /// </summary>
+    /// <param name="context">An ITypeDescriptorContext that provides a
+    /// format context.</param>
+    /// <returns>
+    /// A System.ComponentModel.TypeConverter.StandardValuesCollection that
+    /// holds a standard set of valid values, or null if the data type does
+    /// not support a standard set of values.
+    /// </returns>
+    public override StandardValuesCollection GetStandardValues(
+      ITypeDescriptorContext context)
+    {
+      // Each call wraps the shared static array in a new collection.
+      return (new StandardValuesCollection(s_vStandardValues));
+    }
+  }
+}

@@ -1,0 +1,3 @@
+namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
+    {
+    }

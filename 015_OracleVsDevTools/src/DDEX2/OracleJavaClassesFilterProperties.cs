@@ -1,0 +1,55 @@
+namespace Oracle.VsDevTools.DDEX2
+{
+    /// <summary>
+    /// Filter set for Java classes; only owner and name can be filtered.
+    /// </summary>
+    internal class OracleJavaClassesFilterProperties : OracleCategoryFilterProperties
+    {
+        public static OracleJavaClassesFilterProperties s_vJavaClassesFilterProperties = new OracleJavaClassesFilterProperties();
+
+        protected string m_vOwner = string.Empty;
+        protected string m_vName = string.Empty;
+
+        #region Properties
+        
+        /// <summary>
+        /// Owner has a filter context of 1 and is matched against Schema; Name uses the default
+        /// context.
+        /// </summary>
+        [OracleDisplayNameAttribute("StrProperty_Owner_DisplayName")]
+        [OracleFilterPropertyAttribute(Context = 1u)]
+        [OracleFilterPropertyInternalNameAttribute("Schema")]        
+        public string Owner
+        {
+            get
+            {
+                return m_vOwner;
+            }
+            set
+            {
+                m_vOwner = value;
+            }
+        }
+
+        [OracleDisplayNameAttribute("StrProperty_Name_DisplayName")]
+        [OracleFilterPropertyAttribute]
+        [OracleFilterPropertyInternalNameAttribute("Name")]        
+        public string Name
+        {
+            get
+            {
+                return m_vName;
+            }
+            set
+            {
+                m_vName = value;
+            }
+        }
+
+        #endregion
+        
+        protected OracleJavaClassesFilterProperties()
+        {
+        }
+    }
+}

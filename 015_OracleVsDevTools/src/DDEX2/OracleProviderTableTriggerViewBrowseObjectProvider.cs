@@ -1,0 +1,12 @@
+using Microsoft.VisualStudio.Data.Framework;
+
+namespace Oracle.VsDevTools.DDEX2 {
+	class OracleProviderTableTriggerViewBrowseObjectProvider : OracleProviderViewBrowseObjectProvider {
+		public OracleProviderTableTriggerViewBrowseObjectProvider() { }
+
+		public override object CreateBrowseObject( int itemId, object autoBrowseObj ) {
+			// Site is passed as the view hierarchy and autoBrowseObj as the base browse object.
+			return new OracleProviderTableTriggerViewBrowseObject( itemId, base.Site, autoBrowseObj );
+		}
+	}
+}

@@ -1,0 +1,46 @@
+namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
+{
+    using System;
+    using System.Diagnostics;
+
+    using Microsoft.VisualStudio.Package.LanguageService;
+    using Microsoft.VisualStudio.Shell.Interop;
+    using Oracle.VsDevTools.src.SharedUtilities;
+
+    /// <summary>
+    /// Supplies machine-wide memory figures from the Windows performance counters, through a lazily
+    /// created single instance. The lazy creation has no locking.
+    /// </summary>
+    internal class Runtime
+    {
+        private static Runtime instance;
+        public static Runtime getRuntime()
+        {
+            if (instance == null)
+            {
+                instance = new Runtime();
+            }
+            return instance;
+
+        }
+
+        /// <summary>
+        /// Returns the system-wide committed bytes, not the memory of this process. A new counter
+        /// is created on each call.
+        /// </summary>
+        public int totalMemory()
+        {
+            PerformanceCounter vPerfCounter = new PerformanceCounter("Memory", "Committed Bytes");
+            return (int)vPerfCounter.NextValue();
+        }
+
+        /// <summary>
+        /// Returns the machine's available physical bytes, read from the counter on each call.
+        /// </summary>
+        public int freeMemory()
+        {
+            PerformanceCounter vPerfCounter = new PerformanceCounter("Memory", "Available Bytes");
+            return (int)vPerfCounter.NextValue();
+        }
+    }
+}

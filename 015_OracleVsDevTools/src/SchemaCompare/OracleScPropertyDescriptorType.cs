@@ -1,0 +1,12 @@
+namespace Oracle.VsDevTools.SchemaCompare
+{
+    public enum OracleScPropertyDescriptorType
+    {
+        None = 0,
+        Value,
+        Field,
+        Collection,
+        Aggregate,
+        OwnerValue,
+    }
+}

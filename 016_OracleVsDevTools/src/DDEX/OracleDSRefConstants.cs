@@ -1,0 +1,28 @@
+using System;
+using System.Runtime.InteropServices;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Data.Services;
+using Microsoft.VisualStudio.Shell.Interop;
+
+namespace Oracle.VsDevTools.DDEX
+{
+  internal class OracleDSRefConstants
+  {
+    public const string s_vDSRefFormat = "CF_DSREF";
+
+    public OracleDSRefConstants()
+    {
+    }
+
+    /// <summary>
+    /// The root and nil node ids are both the zero pointer, so they compare equal.
+    /// </summary>
+    public static IntPtr DSREFNODEID_ROOT = IntPtr.Zero;
+    public static IntPtr DSREFNODEID_NIL = IntPtr.Zero;
+
+    public static Guid GUID_DSRefProperty_Provider = new Guid("B30985D6-6BBB-45f2-9AB8-371664F03270");
+    public static Guid GUID_daVinciDSRefProperty_PreciseType = new Guid("39A5A7E7-513F-44a4-B79D-7652CD8962D9");
+    public static Guid GUID_Empty = Guid.Empty;
+    public static Guid GUID_OraclePreciseType = new Guid("146D8524-5584-4c0e-90EE-5D816EFD0246");
+  }
+}
