@@ -31,8 +31,8 @@ namespace Oracle.GDPR.Controls
         public static readonly DependencyProperty IsOpenProperty = Popup.IsOpenProperty.AddOwner(
                                 typeof(AlphaNumericPopUpKeyboard), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, new PropertyChangedCallback(AlphaNumericPopUpKeyboard.IsOpenChanged)));
         /// <summary>
-        /// Only Visible and Hidden do anything in StateChanged. Normal, the default, and any other
-        /// value are ignored.
+        /// Only Normal and Hidden do anything in StateChanged. Normal is the default, so it acts only
+        /// when set back after Hidden.
         /// </summary>
         public static readonly DependencyProperty StateProperty = DependencyProperty.Register("State", typeof(KeyboardState), typeof(AlphaNumericPopUpKeyboard), new FrameworkPropertyMetadata(KeyboardState.Normal, new PropertyChangedCallback(AlphaNumericPopUpKeyboard.StateChanged)));
         /// <summary>
@@ -224,7 +224,7 @@ namespace Oracle.GDPR.Controls
         }
 
         /// <summary>
-        /// Visible opens the keyboard right away. Hidden runs the caps toggle first and then starts
+        /// Normal opens the keyboard right away. Hidden runs the caps toggle first and then starts
         /// the shrink animation, and IsOpen turns false only when that animation completes.
         /// </summary>
         private static void StateChanged(DependencyObject element, DependencyPropertyChangedEventArgs e)
@@ -232,7 +232,7 @@ namespace Oracle.GDPR.Controls
             var keyboard = (AlphaNumericPopUpKeyboard)element;
 
             var state = (KeyboardState)e.NewValue;
-            if (state == KeyboardState.Visible)
+            if (state == KeyboardState.Normal)
             {
                 keyboard.IsOpen = true;
             }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Data;
-using Micros.Simphony2.UI.DataProviders.GuestProvider.Output;
 
 namespace Oracle.GDPR.Convertes {
     /// <summary>

@@ -1,7 +1,5 @@
 using System;
-using Micros.Ops;
 using Oracle.GDPR.Views;
-using GdprSettings = Oracle.GDPR.Configuration.Settings;
 using Oracle.GDPR.Controls;
 
 namespace Oracle.GDPR.Mock

@@ -1,11 +1,5 @@
-using Micros.Simphony2.UI.Common;
-using Micros.Simphony2.UI.Common.EmployeePicker;
 using Oracle.GDPR.Common;
 using Oracle.GDPR.Controls;
-using Oracle.GDPR.DataManager;
-using Oracle.GDPR.Interface;
-using Oracle.GDPR.Security;
-using Oracle.GDPR.Services;
 using Oracle.GDPR.Views;
 
 namespace Oracle.GDPR.Mock

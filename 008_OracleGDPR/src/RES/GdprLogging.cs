@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using EMC.Data.Extension.SQLServer;
 using Oracle.GDPR.Common;
 
 namespace Oracle.GDPR.RES

@@ -3,18 +3,10 @@ using System.IO;
 using Micros.Ops;
 using Micros.PosCore.Extensibility;
 using Micros.PosCore.Extensibility.DataStore;
-using Micros.Simphony2.FiscalLayerClient.FiscalPages;
 using Micros.Simphony2.FiscalLayerClient.CommonTools;
-using Micros.DataExtension.Services.CommonTools.Languages;
-using Micros.Simphony2.UI.Common;
-using Micros.Simphony2.UI.DataProviders.EmployeeProvider;
-using Micros.Simphony2.UI.DataProviders.EmployeeProvider.Input;
-using Micros.Simphony2.UI.DataProviders.EmployeeProvider.Output;
 using SimphonyUtilities;
 using SimphonyUtilities.Settings;
-using EMC.Data.Extension.SQLServer;
 using System.Data.SqlClient;
-using EGatewayDB.SimphonyServerDataProvider;
 using EMC.Data.Sql;
 using Newtonsoft.Json;
 using Micros.PosCore.Extensibility.Networking;
@@ -53,15 +45,16 @@ namespace Oracle.GDPR.Simphony {
                 return result;
             }
 
-            // Directory.CreateDirectory does nothing when the folder already exists, so an
-            // existing path is still returned.
-            if (!Directory.Exists(result)) {
+            // An existing folder is returned as it is; a missing one is created first.
+            if (!Directory.Exists(gdprExportPath)) {
                 try {
                     Directory.CreateDirectory(gdprExportPath);
                     result = gdprExportPath;
                 } catch (Exception) {
                     logger.LogAlways("(GDPR_ExportPath) Cannot create directory:$" + gdprExportPath + ".");
                 }
+            } else {
+                result = gdprExportPath;
             }
 
             return result;

@@ -1,5 +1,4 @@
 using System;
-using EMC.Data.Extension.SQLServer;
 using EMC.Data.Sql;
 using Micros.PosCore.Extensibility.Networking;
 using Newtonsoft.Json;

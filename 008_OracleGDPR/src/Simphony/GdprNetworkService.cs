@@ -1,10 +1,8 @@
 using System;
 using System.Data;
-using EMC.Data.Extension.SQLServer;
 using EMC.Data.Sql;
 using Micros.PosCore.Extensibility.Networking;
 using Micros.Simphony2.FiscalLayerClient.CommonTools;
-using Micros.Simphony2.FiscalLayerClient.CommonTools.Interfaces;
 using Newtonsoft.Json;
 using Oracle.GDPR.Common;
 using SimphonyUtilities;

@@ -10,11 +10,8 @@ using System.Windows.Data;
 using System.Xml;
 using Oracle.GDPR.Common;
 using Oracle.GDPR.Controls;
-using Oracle.GDPR.Converters;
 using System.Data;
-using Oracle.GDPR.Driver;
 using Oracle.GDPR.Convertes;
-using Oracle.GDPR.Common.Extentions;
 
 namespace Oracle.GDPR.VM
 {
@@ -809,7 +806,7 @@ namespace Oracle.GDPR.VM
 
         public void EditPurgeFromCommandExecuted()
         {
-            DatePicker dp = new DatePicker(Controller.DatePickerWindowTitle, Controller.DatePickerMessage);
+            Controls.DatePicker dp = new Controls.DatePicker(Controller.DatePickerWindowTitle, Controller.DatePickerMessage);
             dp.Translation = this.Controller;
 
             bool? dialogResult = dp.ShowDialog();
@@ -822,13 +819,26 @@ namespace Oracle.GDPR.VM
 
         public void EditPurgeToCommandExecuted()
         {
-            DatePicker dp = new DatePicker(Controller.DatePickerWindowTitle, Controller.DatePickerMessage);
+            Controls.DatePicker dp = new Controls.DatePicker(Controller.DatePickerWindowTitle, Controller.DatePickerMessage);
 
             bool? dialogResult = dp.ShowDialog();
 
             if (dialogResult.HasValue && dialogResult.Value)
             {
                 PurgeTo = dp.SelectedDate;
+            }
+        }
+
+        private void EditAutoPurgeDaysCommandExecuted()
+        {
+            NumberKeyboard nk = new NumberKeyboard(Controller.AutoPurgeDaysText, Controller.NumberKeyboardEnterValuePromptMessageText, AutoPurgeDays);
+            nk.Translation = this.Controller;
+
+            bool? dialogResult = nk.ShowDialog();
+
+            if (dialogResult.HasValue && dialogResult.Value)
+            {
+                AutoPurgeDays = nk.Value;
             }
         }
 
