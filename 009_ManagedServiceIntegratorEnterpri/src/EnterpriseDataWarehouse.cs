@@ -1,5 +1,3 @@
-using ManagedServiceIntegrator.Framework.Enums;
-using ManagedServiceIntegrator.Framework.Helpers;
 using ManagedServiceIntegrator.Framework.Interfaces;
 using ManagedServiceIntegrator.Framework.Messages;
 using System.Data.SqlClient;

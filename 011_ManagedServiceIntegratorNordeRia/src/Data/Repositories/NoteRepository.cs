@@ -1,4 +1,5 @@
 using ManagedServiceIntegrator.NordeRia.Data.Objects;
+using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 
@@ -71,9 +72,8 @@ namespace ManagedServiceIntegrator.NordeRia.Data.Repositories
                     command.Parameters.AddWithValue("@practiceId", note.PracticeId);
                     command.Parameters.AddWithValue("@encounterNumber", note.EncounterNumber);
                     command.Parameters.AddWithValue("@createTimestamp", note.CreatedTimestamp);
-                    // Subject is never set by the importer; a null value passed to AddWithValue is
-                    // not sent as DBNull.
-                    command.Parameters.AddWithValue("@subject", note.Subject);
+                    // Subject is never set by the importer; a null value is sent as DBNull.
+                    command.Parameters.AddWithValue("@subject", (object)note.Subject ?? DBNull.Value);
                     command.Parameters.AddWithValue("@textData", note.TextData);
                     command.Parameters.AddWithValue("@description", note.Description);
                     command.Parameters.AddWithValue("@personNumber", note.PersonNumber);

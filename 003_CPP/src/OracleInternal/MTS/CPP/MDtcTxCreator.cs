@@ -25,7 +25,7 @@ namespace OracleInternal.MTS.CPP
     /// </summary>
     public int Initialize()
     {
-      return Module1.MDTC_CreateTxCreator(m_pTxCreator);
+      return Module1.MDTC_CreateTxCreator(ref m_pTxCreator);
     }
 
     /// <summary>
