@@ -31,7 +31,7 @@ namespace AlnoDex
       {
         // A null value sets the null flag and returns before any conversion, so the converters
         // below never see null.
-        oracleParam.paramNull = OracleMethodExecutor.TRUE_VALUE;
+        oracleParam.paramNull = (int)OracleKeywords.TRUE;
 
         if (OraClrTrace.m_TraceLevel != 0)
           OraClrTrace.Trace(OraClrTrace.TraceLevel1,
@@ -43,7 +43,7 @@ namespace AlnoDex
       {
         // The flag is set explicitly on the non-null path too, so a value left over in the
         // parameter object cannot mark a real value as null.
-        oracleParam.paramNull = OracleMethodExecutor.FALSE_VALUE;
+        oracleParam.paramNull = (int)OracleKeywords.FALSE;
       }
 
       // A type with no case here, such as BOOLEAN, gets no conversion at all: only the null flag

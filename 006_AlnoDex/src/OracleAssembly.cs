@@ -1031,7 +1031,7 @@ namespace AlnoDex
                     // Only non-INPUT parameters are written back, so values that user code assigns
                     // to input-only arguments never reach the caller. Index i assumes
                     // oraParameters is at least as long as the method's parameter array.
-                    if (oraParameters[i].paramDirection != (int)OracleMethodParamDirection.INPUT)
+                    if (oraParameters[i].paramDirection != (int)OracleMethodParamDirection.IN)
                     {
                         SetOracleParam(parameters[i], oraParameters[i]);
                     }
@@ -1051,7 +1051,7 @@ namespace AlnoDex
             // descriptor, as for a void method, leaves oraRetValue unchanged even if Invoke
             // returned null.
             if (oraRetValue != null &&
-                oraRetValue.paramDirection == (int)OracleMethodParamDirection.RETURN &&
+                oraRetValue.paramDirection == (int)OracleMethodParamDirection.RETURNVALUE &&
                 oraRetValue.paramType != (int)OracleMethodParamType.NOTYPE
                )
             {

@@ -166,6 +166,7 @@ namespace AlnoDex
   /// </summary>
   internal enum OracleMethodParamType
   {
+    NOTYPE		=	0x0,
     /// <summary>
     /// boolean type.
     /// </summary>

@@ -283,7 +283,13 @@ namespace Oracle.DataAccess.Client {
         TimeStampLTZ,
         TimeStampTZ,
         Varchar2,
-	    XmlType
+	    XmlType,
+        Array,
+        Object,
+        Ref,
+        BinaryDouble,
+        BinaryFloat,
+        Boolean
     }
 
 

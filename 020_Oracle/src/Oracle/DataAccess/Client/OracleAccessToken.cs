@@ -12,7 +12,6 @@ using System.Runtime.CompilerServices;
 using OracleInternal.Common;
 using OracleInternal.ConnectionPool;
 using OracleInternal.Network;
-using OracleInternal.Security;
 using OracleInternal.ServiceObjects;
 using System.Threading.Tasks.Sources;
 using System.Text.Json;
@@ -320,8 +319,8 @@ namespace Oracle.DataAccess.Client
 
             long exp = 0;
 
-            int firstDot = 0;
-            int secondDot = 2;
+            int firstDot = -1;
+            int secondDot = -1;
 
             byte[]? payload = null;
             char[]? payloadChars = null;
@@ -394,6 +393,12 @@ namespace Oracle.DataAccess.Client
                 {
                     payloadWithPadding[secondDot - firstDot - 1 + i] = '=';
                 }
+                // The segment is base64url: '-' and '_' stand for Base64's '+' and '/'.
+                for (int i = 0; i < payloadWithPadding.Length; i++)
+                {
+                    if (payloadWithPadding[i] == '-') payloadWithPadding[i] = '+';
+                    else if (payloadWithPadding[i] == '_') payloadWithPadding[i] = '/';
+                }
                 payload = Convert.FromBase64CharArray(payloadWithPadding, 0, payloadWithPadding.Length);
 
                 // The payload is read as UTF-8 before it is handed to the JSON parser.
@@ -426,7 +431,7 @@ namespace Oracle.DataAccess.Client
                     JsonElement jwkProperty;
                     if (root.TryGetProperty("jwk", out jwkProperty))
                     {
-                        jwkValueInDBToken = subProperty.GetString();
+                        jwkValueInDBToken = jwkProperty.ToString();
                     }
                 }
             }

@@ -1,0 +1,15 @@
+using System;
+using System.Collections;
+
+namespace Oracle.DataAccess.Client {
+    /// <summary>Settings the Oracle Developer Tools hand to the driver.</summary>
+    internal static class ODTSettings {
+        /// <summary>Told when an entity data model starts to use the driver.</summary>
+        internal delegate void EdmInUseEvent(object sender);
+
+        internal static EdmInUseEvent m_edmInUseEvent;
+
+        /// <summary>The schemas the tools show, by name.</summary>
+        internal static Hashtable m_schemaFilterHashtable;
+    }
+}
