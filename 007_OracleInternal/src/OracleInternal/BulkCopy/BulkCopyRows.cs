@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using OracleInternal.Common;
+using OracleInternal.TTC;
 
 namespace OracleInternal.BulkCopy
 {

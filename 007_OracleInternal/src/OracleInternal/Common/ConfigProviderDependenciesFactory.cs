@@ -82,7 +82,10 @@ namespace OracleInternal.Common
           .GetType(secretFullName)
           .GetMethod(
             SECRET_METHOD_NAME,
-            BindingFlags.NonPublic | BindingFlags.Static);
+            BindingFlags.NonPublic | BindingFlags.Static,
+            binder: null,
+            [typeof(ConfigSecretInfo)],
+            modifiers: null);
     }
 
     internal static MethodInfo GetOciSecretProvider()

@@ -74,7 +74,7 @@ namespace OracleInternal.Common
       string secretName = urlConnStr;
       // Without "/versions/" the secret is pinned to its latest version: "projects/p/secrets/s"
       // becomes "projects/p/secrets/s/versions/latest".
-      if (!urlConnStr.Contains(GCP_SECRET_VERSION_PREFIX, StringComparison.InvariantCultureIgnoreCase))
+      if (urlConnStr.IndexOf(GCP_SECRET_VERSION_PREFIX, StringComparison.InvariantCultureIgnoreCase) < 0)
       {
         secretName += GCP_SECRET_VERSION_PREFIX + GCP_SECRET_VERSION_LATEST;
       }

@@ -1269,6 +1269,7 @@ namespace OracleInternal.Common
     /// trailing comma added here, so that every existing number keeps its meaning. The underlying
     /// type is the default int, so the count of members is far from any overflow.
     /// </summary>
-    OracleEndUserSecurityContext
+    OracleEndUserSecurityContext,
+    K5NET
   }
 }

@@ -15,6 +15,7 @@ using OracleInternal.ConnectionPool;
 using OracleInternal.SqlAndPlsqlParser;
 using OracleInternal.Utilities;
 using OracleInternal.NotificationServices;
+using Oracle.ManagedDataAccess.OpenTelemetry;
 
 #pragma warning disable 618
 
@@ -39,7 +40,7 @@ namespace OracleInternal.ServiceObjects
 
       if (otelEnabled)
       {
-        if (OracleCommand.OracleActivitySource.EnableDBRoundTripTracing && OracleCommand.OracleActivitySource.EnableOpenCloseTracing != OracleTraceInstanceType.None)
+        if (OracleCommand.OracleActivitySource.EnableDBRoundTripTracing && OracleCommand.OracleActivitySource.EnableOpenCloseTracing != EnableOpenCloseTracing.None)
         {
           object openActivity = null;
           if (connRefForCriteria != null && connRefForCriteria.m_delegate != null)
@@ -1771,7 +1772,7 @@ namespace OracleInternal.ServiceObjects
           }
         if (otelEnabled && activity != null)
         {
-          if (OracleCommand.OracleActivitySource.EnableDBRoundTripTracing && OracleCommand.OracleActivitySource.EnableOpenCloseTracing != OracleTraceInstanceType.None)  
+          if (OracleCommand.OracleActivitySource.EnableDBRoundTripTracing && OracleCommand.OracleActivitySource.EnableOpenCloseTracing != EnableOpenCloseTracing.None)  
           {
             OracleCommand.OracleActivitySource.SpanStop(ref activity,"", null, null, null, null, e);
           }
@@ -1796,7 +1797,7 @@ namespace OracleInternal.ServiceObjects
             }
           }
 
-          if (activity != null && OracleCommand.OracleActivitySource.EnableDBRoundTripTracing && OracleCommand.OracleActivitySource.EnableOpenCloseTracing != OracleTraceInstanceType.None)
+          if (activity != null && OracleCommand.OracleActivitySource.EnableDBRoundTripTracing && OracleCommand.OracleActivitySource.EnableOpenCloseTracing != EnableOpenCloseTracing.None)
           {
             OracleCommand.OracleActivitySource.SpanStop(ref activity,"",null,null,null,this);
           }

@@ -3,6 +3,7 @@ using System.Text;
 using System.Buffers.Binary;
 using System.Text.Json;
 using Oracle.ManagedDataAccess.Client;
+using OracleInternal.Common;
 
 namespace OracleInternal.Vector
 {
@@ -426,7 +427,7 @@ namespace OracleInternal.Vector
                 if (((arrayLength == 2 || arrayLength == 3) && root[0].ValueKind == JsonValueKind.Number && root[1].ValueKind == JsonValueKind.Array)
                     || (arrayLength == 3 && root[2].ValueKind == JsonValueKind.Array))
                 {
-                    if (VectorNumFormat.Unknown == reqVectorNumFormat)
+                    if (VectorNumFormat.Flex == reqVectorNumFormat)
                     {
                         // When no format is requested, the shape decides it: two elements mean
                         // Binary and three mean Float32.
@@ -461,7 +462,7 @@ namespace OracleInternal.Vector
                 else
                 {
                     // Dense JSON defaults to Float32 when no format is requested.
-                    if (VectorNumFormat.Unknown == reqVectorNumFormat)
+                    if (VectorNumFormat.Flex == reqVectorNumFormat)
                     {
                         reqVectorNumFormat = VectorNumFormat.Float32;
                     }
@@ -489,7 +490,7 @@ namespace OracleInternal.Vector
             UInt32 countOfNums = ctx.Dimension;
             UInt32 vectorDimension = ctx.Dimension;
 
-            if (VectorNumFormat.Unknown == reqVectorNumFormat)
+            if (VectorNumFormat.Flex == reqVectorNumFormat)
             {
                 reqVectorNumFormat = vectorNumFormat;
             }

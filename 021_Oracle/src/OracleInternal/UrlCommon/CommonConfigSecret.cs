@@ -39,7 +39,7 @@ namespace OracleInternal.UrlCommon
                     return new OracleInternal.Common.AzureSecretInfo(authParameters, secretKeyContainerUriStr, secretName, secretVersion);
                 }
                 else if ((confProviderType == UrlProviderType.Azure)
-                    || (confProviderType == UrlProviderType.SecureAzure))
+                    || (confProviderType == UrlProviderType.Secret_Azure))
                 {
                     // The configuration provider's authentication is reused only when it is Azure
                     // or secure Azure; other provider types cannot serve an Azure secret.
@@ -57,7 +57,7 @@ namespace OracleInternal.UrlCommon
                 // Any failure, parsing or construction alike, is rethrown as an invalid-secret
                 // error naming the provider and the secret URI, with the cause kept as the inner
                 // exception.
-                throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.AZURE_CONFIG_SECRET.ToString(), OracleInternal.Common.OracleTraceFuncName.GET_CREDENTIALS.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { OracleInternal.Common.SecretProviderType.Azure.ToString(), secretUriString }), e);
+                throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.AzureSecret.ToString(), OracleInternal.Common.OracleTraceFuncName.CreateSecret.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { OracleInternal.Common.SecretProviderType.Azure.ToString(), secretUriString }), e);
             }
         }
 
@@ -78,8 +78,8 @@ namespace OracleInternal.UrlCommon
                 {
                     return new OracleInternal.Common.OciSecretInfo(authParameters, secretOcid, versionNumberStr, stageStr);
                 }
-                else if ((confProviderType == UrlProviderType.Oci)
-                    || (confProviderType == UrlProviderType.SecureOci))
+                else if ((confProviderType == UrlProviderType.OCI)
+                    || (confProviderType == UrlProviderType.Secret_OCI))
                 {
                     return new OracleInternal.Common.OciSecretInfo(urlProvider.UrlAuthentication, secretOcid, versionNumberStr, stageStr);
                 }
@@ -90,7 +90,7 @@ namespace OracleInternal.UrlCommon
             }
             catch (Exception e)
             {
-                throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.OCI_CONFIG_SECRET.ToString(), OracleInternal.Common.OracleTraceFuncName.CREATE_ORACLE_CLOUD_SECRET_INFO.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { OracleInternal.Common.SecretProviderType.Oci.ToString(), secretOcid }), e);
+                throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.OciSecret.ToString(), OracleInternal.Common.OracleTraceFuncName.CreateSecret.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { OracleInternal.Common.SecretProviderType.OCI.ToString(), secretOcid }), e);
             }
         }
 
@@ -119,8 +119,8 @@ namespace OracleInternal.UrlCommon
                 {
                     return new OracleInternal.Common.AwsSecretInfo(authParameters, secretName, secretConfig["VERSIONID"], secretConfig["STAGE"], region);
                 }
-                else if ((confProviderType == UrlProviderType.Aws)
-                    || (confProviderType == UrlProviderType.SecureAws))
+                else if ((confProviderType == UrlProviderType.AWS)
+                    || (confProviderType == UrlProviderType.Secret_AWS))
                 {
                     return new OracleInternal.Common.AwsSecretInfo(urlProvider.UrlAuthentication, secretName, secretConfig["VERSIONID"], secretConfig["STAGE"], region);
                 }
@@ -131,7 +131,7 @@ namespace OracleInternal.UrlCommon
             }
             catch (Exception e)
             {
-                throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.AWS_CONFIG_SECRET.ToString(), OracleInternal.Common.OracleTraceFuncName.CREATE_ORACLE_CLOUD_SECRET_INFO.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { OracleInternal.Common.SecretProviderType.Aws.ToString(), secretUriString }), e);
+                throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.AwsSecret.ToString(), OracleInternal.Common.OracleTraceFuncName.CreateSecret.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { OracleInternal.Common.SecretProviderType.AWS.ToString(), secretUriString }), e);
             }
         }
 
@@ -146,7 +146,7 @@ namespace OracleInternal.UrlCommon
             }
             catch (Exception e)
             {
-                throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.GCP_CONFIG_SECRET.ToString(), OracleInternal.Common.OracleTraceFuncName.CREATE_ORACLE_CLOUD_SECRET_INFO.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { OracleInternal.Common.SecretProviderType.Gcp.ToString(), secretName }), e);
+                throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.GcpSecret.ToString(), OracleInternal.Common.OracleTraceFuncName.CreateSecret.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { OracleInternal.Common.SecretProviderType.GCP.ToString(), secretName }), e);
             }
         }
 
@@ -168,7 +168,7 @@ namespace OracleInternal.UrlCommon
 
             // Cloud-backed secret types require their secure provider to be enabled; Base64 maps
             // to None and skips this check.
-            if ((SecretToUrlProviderType(secretProviderType) != UrlProviderType.None) &&
+            if ((SecretToUrlProviderType(secretProviderType) != UrlProviderType.Standard) &&
                 !OracleConfiguration.m_enabledConfigProviders.Contains(SecretToUrlProviderType(secretProviderType)))
             {
                 throw new InvalidOperationException(OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.PROVIDER_NOT_ENABLED, new string[] { OracleConfigurationProvider.GetProviderName(SecretToUrlProviderType(secretProviderType)) }));
@@ -180,7 +180,7 @@ namespace OracleInternal.UrlCommon
             // a non-empty URI.
             if (string.IsNullOrWhiteSpace(secretUri))
             {
-                throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.COMMON_CONFIG_SECRET.ToString(), OracleInternal.Common.OracleTraceFuncName.CREATE_SECRET_INFO.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { secretProviderType.ToString(), secretConfig.ToString() }), -1);
+                throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.CommonConfigSecret.ToString(), OracleInternal.Common.OracleTraceFuncName.CreateSecret.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { secretProviderType.ToString(), secretConfig.ToString() }), -1);
             }
 
             switch (secretProviderType)
@@ -188,13 +188,13 @@ namespace OracleInternal.UrlCommon
                 case (SecretProviderType.Azure):
                     return CreateAzureSecretInfo(configProvider, secretUri.Trim(), secretConfig);
 
-                case (SecretProviderType.Oci):
+                case (SecretProviderType.OCI):
                     return CreateOciSecretInfo(configProvider, secretUri.Trim(), secretConfig, secretConfig["VERSIONNUMBER"], secretConfig["STAGE"]);
 
-                case (SecretProviderType.Aws):
+                case (SecretProviderType.AWS):
                     return CreateAwsSecretInfo(configProvider, secretUri.Trim(), secretConfig);
 
-                case (SecretProviderType.Gcp):
+                case (SecretProviderType.GCP):
                     return CreateGcpSecretInfo(configProvider, secretUri.Trim());
 
                 case (SecretProviderType.Base64):
@@ -203,7 +203,7 @@ namespace OracleInternal.UrlCommon
                     return CreateBase64SecretInfo(secretUri);
 
                 default:
-                    throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.COMMON_CONFIG_SECRET.ToString(), OracleInternal.Common.OracleTraceFuncName.CREATE_SECRET_INFO.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { secretProviderType.ToString(), secretConfig.ToString() }), -1);
+                    throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleInternal.Common.OracleTraceClassName.CommonConfigSecret.ToString(), OracleInternal.Common.OracleTraceFuncName.CreateSecret.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, new string[] { secretProviderType.ToString(), secretConfig.ToString() }), -1);
             }
         }
         /// <summary>
@@ -215,15 +215,15 @@ namespace OracleInternal.UrlCommon
             switch (providerType)
             {
                 case SecretProviderType.Azure:
-                    return UrlProviderType.SecureAzure;
-                case SecretProviderType.Oci:
-                    return UrlProviderType.SecureOci;
-                case SecretProviderType.Aws:
-                    return UrlProviderType.SecureAws;
-                case SecretProviderType.Gcp:
-                    return UrlProviderType.SecureGcp;
+                    return UrlProviderType.Secret_Azure;
+                case SecretProviderType.OCI:
+                    return UrlProviderType.Secret_OCI;
+                case SecretProviderType.AWS:
+                    return UrlProviderType.Secret_AWS;
+                case SecretProviderType.GCP:
+                    return UrlProviderType.Secret_GCP;
                 default:
-                    return UrlProviderType.None;
+                    return UrlProviderType.Standard;
             }
         }
 
@@ -292,7 +292,7 @@ namespace OracleInternal.UrlCommon
                     {
                         // An unknown non-blank parameter name fails the whole secret rather than
                         // being ignored.
-                        throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET_URL, OracleInternal.Common.OracleTraceClassName.COMMON_CONFIG_SECRET.ToString(), OracleInternal.Common.OracleTraceFuncName.GET_AUTHENTICATION_OPTIONS.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET_URL, new string[] { paramSec.Key }), -1);
+                        throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET_URL, OracleInternal.Common.OracleTraceClassName.CommonConfigSecret.ToString(), OracleInternal.Common.OracleTraceFuncName.GetAuthenticationOptions.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET_URL, new string[] { paramSec.Key }), -1);
                     }
                 }
             }

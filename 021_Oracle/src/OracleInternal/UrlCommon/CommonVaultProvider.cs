@@ -65,9 +65,9 @@ namespace OracleInternal.UrlCommon
                 }
             }
             OracleConnectionStringBuilder connSB;
-            ConfigPasswKey passwKey = ConfigPasswKey.None;
-            ConfigPasswKey proxyPasswKey = ConfigPasswKey.None;
-            ConfigPasswKey wltCertPasswKey = ConfigPasswKey.None;
+            ConfigPasswKey passwKey = ConfigPasswKey.Null;
+            ConfigPasswKey proxyPasswKey = ConfigPasswKey.Null;
+            ConfigPasswKey wltCertPasswKey = ConfigPasswKey.Null;
             OracleOpaqueString opaquePassw = null;
             OracleOpaqueString opaqueProxyPassw = null;
             OracleOpaqueString opaqueWltCertPassw = null;

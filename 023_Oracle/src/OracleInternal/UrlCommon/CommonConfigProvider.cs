@@ -26,7 +26,7 @@ namespace OracleInternal.UrlCommon
     {
       opaqueSecret = null;
       secret = null;
-      secretProviderType = SecretProviderType.NONE;
+      secretProviderType = SecretProviderType.Null;
 
       // Azure stores each setting as a single string, so no JSON password object is looked for. A
       // value that is not a secret URL is used as plain text whatever bAllowNonJsonPasswObject
@@ -72,10 +72,9 @@ namespace OracleInternal.UrlCommon
         ConfigSecretInfo configSecretInfo = CommonConfigSecret.CreateSecretInfo(urlProvider, configSecret);
         secret = ConfigSecret.GetSecretContent(configSecretInfo, bConvertBase64JPO);
         if (secretProviderType == SecretProviderType.Base64 &&
-            (urlProvider.ProviderType == UrlProviderType.Centralized ||
-             urlProvider.ProviderType == UrlProviderType.Directory) &&
+            urlProvider.ProviderType == UrlProviderType.File &&
             ProviderConfig.m_bTraceLevelPublic)
-          Trace.Write(OracleTraceLevel.PUB, OracleTraceTag.NO_TAG, OracleTraceClassName.CommonConfigProvider, OracleTraceFuncName.GetConnectionInfo, $"{key}: Read JSON Password Object with \"base64\" type. This should only be used in development environment.");
+          Trace.Write(OracleTraceLevel.Public, OracleTraceTag.None, OracleTraceClassName.CommonConfigProvider, OracleTraceFuncName.GetConnectionInfo, $"{key}: Read JSON Password Object with \"base64\" type. This should only be used in development environment.");
       }
       else if (!AbstractUrlProvider.GetSecretFromSecretUrl(configSecret.Value, ref opaqueSecret, false) && bAllowNonJsonPasswObject)
       {
@@ -96,9 +95,9 @@ namespace OracleInternal.UrlCommon
       string meltalinKeyPrefix, string meltalinCommonKeyPrefix, bool bRemoteConfigurationFiltering)
     {
       OracleConnectionStringBuilder connStrBuilder;
-      ConfigPasswKey configPasswordImpl = ConfigPasswKey.NotFound;
-      ConfigPasswKey proxyPasswordImpl = ConfigPasswKey.NotFound;
-      ConfigPasswKey walletPasswordloc = ConfigPasswKey.NotFound;
+      ConfigPasswKey configPasswordImpl = ConfigPasswKey.Null;
+      ConfigPasswKey proxyPasswordImpl = ConfigPasswKey.Null;
+      ConfigPasswKey walletPasswordloc = ConfigPasswKey.Null;
       OracleOpaqueString password = null;
       OracleOpaqueString proxyPasswordOpaque = null;
       OracleOpaqueString walletPasswordOpaque = null;
@@ -127,8 +126,8 @@ namespace OracleInternal.UrlCommon
         meltalinKeyPrefix.Remove(meltalinKeyPrefixLength - 1);
       bool bConnStrWithPassw = false;
       bool bEZConnWithPassw = false;
-      bool bSecPassAllowed = (urlProviderType == UrlProviderType.Azure || ConnectionString.IsUrlSecretType(urlProviderType));
-      bool bTnsAdminOverride = (urlProviderType == UrlProviderType.Directory) && !string.IsNullOrWhiteSpace(((FileConfigUrl)urlProvider.ProviderUrl).UrlTnsAdmin);
+      bool bSecPassAllowed = (urlProviderType == UrlProviderType.Azure || ProviderUrl.IsSecretType(urlProviderType));
+      bool bTnsAdminOverride = (urlProviderType == UrlProviderType.File) && !string.IsNullOrWhiteSpace(((FileConfigUrl)urlProvider.ProviderUrl).UrlTnsAdmin);
       bool bPasswordKV = false; // Set to true if PASSWORD key is a KeyVault URL
 
       var keyValues = config.AsEnumerable();
@@ -227,7 +226,7 @@ namespace OracleInternal.UrlCommon
           case "PASSWORD":
             // A password from the connection string wins; this setting is read only when none was
             // found there.
-            if (configPasswordImpl == ConfigPasswKey.NotFound)
+            if (configPasswordImpl == ConfigPasswKey.Null)
             {
               try
               {
@@ -250,11 +249,11 @@ namespace OracleInternal.UrlCommon
               }
 
               password = bUseSecretFound ? opaqueSecretPassw : AbstractUrlProvider.GetOpaquePassw(secretPassw);
-              configPasswordImpl = ConfigPasswKey.ConfigFile;
+              configPasswordImpl = ConfigPasswKey.MELTALINPassw;
             }
             break;
           case "PROXY PASSWORD":
-            if (proxyPasswordImpl == ConfigPasswKey.NotFound)
+            if (proxyPasswordImpl == ConfigPasswKey.Null)
             {
               try
               {
@@ -273,7 +272,7 @@ namespace OracleInternal.UrlCommon
               }
 
               proxyPasswordOpaque = bUseSecretFound ? opaqueSecretProxyPassw : AbstractUrlProvider.GetOpaquePassw(secretProxyPassw);
-              proxyPasswordImpl = ConfigPasswKey.ConfigFile;
+              proxyPasswordImpl = ConfigPasswKey.MELTALINPassw;
             }
             break;
           case "TNS_ADMIN":
@@ -334,7 +333,7 @@ namespace OracleInternal.UrlCommon
                   catch
                   {
                     // Not a valid base64 string
-                    Trace.Write(OracleTraceLevel.WARN, OracleTraceTag.NO_TAG, OracleTraceClassName.CommonConfigProvider, OracleTraceFuncName.GetConnectionInfo, "MELTALIN/Wallet_Location is not a base64 formatted string");
+                    Trace.Write(OracleTraceLevel.Public, OracleTraceTag.None, OracleTraceClassName.CommonConfigProvider, OracleTraceFuncName.GetConnectionInfo, "MELTALIN/Wallet_Location is not a base64 formatted string");
                   }
                 }
 
@@ -359,7 +358,7 @@ namespace OracleInternal.UrlCommon
             }
             break;
           case "WALLET_PASSWORD":
-            if (walletPasswordloc == ConfigPasswKey.NotFound)
+            if (walletPasswordloc == ConfigPasswKey.Null)
             {
               try
               {
@@ -381,7 +380,7 @@ namespace OracleInternal.UrlCommon
               // Only marks that a wallet password exists; the value itself travels in
               // walletPasswordOpaque and is never put in the attribute map.
               connStrAttributes["WALLET_PASSWORD"] = "";
-              walletPasswordloc = ConfigPasswKey.ConfigFile;
+              walletPasswordloc = ConfigPasswKey.MELTALINPassw;
             }
             break;
           case "TOKEN_LOCATION":
@@ -419,7 +418,7 @@ namespace OracleInternal.UrlCommon
                   catch
                   {
                     // Not a valid base64 string
-                    Trace.Write(OracleTraceLevel.WARN, OracleTraceTag.NO_TAG, OracleTraceClassName.CommonConfigProvider, OracleTraceFuncName.GetConnectionInfo, "MELTALIN/Token_Location is not a base64 formatted string");
+                    Trace.Write(OracleTraceLevel.Public, OracleTraceTag.None, OracleTraceClassName.CommonConfigProvider, OracleTraceFuncName.GetConnectionInfo, "MELTALIN/Token_Location is not a base64 formatted string");
                   }
                 }
 
@@ -518,7 +517,7 @@ namespace OracleInternal.UrlCommon
 
       // The common PASSWORD is a last resort, used only when neither the connection string nor the
       // MELTALIN PASSWORD supplied one. ConfigProvider records that source.
-      if (bSearchPassword && configPasswordImpl == ConfigPasswKey.NotFound)
+      if (bSearchPassword && configPasswordImpl == ConfigPasswKey.Null)
       {
         bool bUseSecretFound = false;
         OracleOpaqueString opaqueSecret = null;
@@ -539,7 +538,7 @@ namespace OracleInternal.UrlCommon
             OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.MELTALIN_INVALID_VALUE, "'" + szPassw + "'"), -1);
         }
         password = bUseSecretFound ? opaqueSecret : AbstractUrlProvider.GetOpaquePassw(secret);
-        configPasswordImpl = ConfigPasswKey.ConfigProvider;
+        configPasswordImpl = ConfigPasswKey.CommonPassw;
       }
 
       if (bSearchConnDesc && !connStrBuilder.IsConnectionStringAttributeSet("DATA SOURCE") && !String.IsNullOrWhiteSpace(config[szConnDesc]))

@@ -169,7 +169,7 @@ namespace Oracle.ManagedDataAccess.Client
 
         public override int GetHashCode()
         {
-            return this.m_providerName.GetHashCode();
+            return this.m_id.GetHashCode();
         }
         #endregion
     }

@@ -1,5 +1,6 @@
 using System;
 using OracleInternal.ServiceObjects;
+using OracleInternal.Common;
 
 namespace Oracle.ManagedDataAccess.Client
 {

@@ -1,4 +1,5 @@
 using OracleInternal.ServiceObjects;
+using OracleInternal.Common;
 
 namespace Oracle.ManagedDataAccess.Client
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using Oracle.ManagedDataAccess.Client;
+using OracleInternal.Common;
 
 namespace Oracle.ManagedDataAccess.Types
 {

@@ -2,6 +2,7 @@ using Oracle.ManagedDataAccess.Client;
 using Oracle.ManagedDataAccess.Types;
 using OracleInternal.UDT.Common;
 using System;
+using OracleInternal.Common;
 
 namespace OracleInternal.UDT.Types
 {

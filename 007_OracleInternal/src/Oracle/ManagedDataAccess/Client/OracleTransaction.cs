@@ -1,0 +1,73 @@
+using System;
+using System.Data;
+using System.Data.Common;
+using OracleInternal.Common;
+
+namespace Oracle.ManagedDataAccess.Client
+{
+  /// <summary>A local transaction of one connection; Commit or Rollback ends it.</summary>
+  public sealed class OracleTransaction : DbTransaction
+  {
+    internal OracleConnection m_connection;
+    internal IsolationLevel m_isolationLevel;
+
+    internal OracleTransaction(OracleConnection connection, IsolationLevel isolationLevel)
+    {
+      m_connection = connection;
+      m_isolationLevel = isolationLevel;
+    }
+
+    public new OracleConnection Connection { get { return m_connection; } }
+
+    protected override DbConnection DbConnection { get { return m_connection; } }
+
+    public override IsolationLevel IsolationLevel { get { return m_isolationLevel; } }
+
+    public override void Commit()
+    {
+      CheckActive();
+      m_connection.m_oracleCommunication.Commit();
+      End();
+    }
+
+    public override void Rollback()
+    {
+      CheckActive();
+      m_connection.m_oracleCommunication.Rollback();
+      End();
+    }
+
+    /// <summary>Rolls back to a savepoint; the transaction stays open.</summary>
+    public void Rollback(string savepointName)
+    {
+      CheckActive();
+      m_connection.m_oracleCommunication.Rollback(savepointName);
+    }
+
+    public void Save(string savepointName)
+    {
+      CheckActive();
+      m_connection.m_oracleCommunication.Save(savepointName);
+    }
+
+    void CheckActive()
+    {
+      if (m_connection == null || m_connection.m_oraTransaction != this)
+        throw new InvalidOperationException(OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.OBJECT_CLOSED));
+    }
+
+    void End()
+    {
+      m_connection.m_oraTransaction = null;
+      m_connection = null;
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing && m_connection != null && m_connection.m_oraTransaction == this
+          && m_connection.State == ConnectionState.Open)
+        Rollback();
+      base.Dispose(disposing);
+    }
+  }
+}

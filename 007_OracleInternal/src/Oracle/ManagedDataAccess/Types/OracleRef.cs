@@ -1,0 +1,14 @@
+namespace Oracle.ManagedDataAccess.Types
+{
+  /// <summary>An Oracle REF (a reference to an object row), or null.</summary>
+  public sealed class OracleRef : INullable
+  {
+    internal byte[] m_refBytes;
+
+    public static readonly OracleRef Null = new OracleRef(null);
+
+    internal OracleRef(byte[] refBytes) { m_refBytes = refBytes; }
+
+    public bool IsNull { get { return m_refBytes == null; } }
+  }
+}
