@@ -93,7 +93,7 @@ namespace Oracle.Management.Omo
 				// From 11.0 the task name is an InputOutput parameter, so the name the database
 				// ends up using is read back after the call. 10.x sends it as input only. Anything
 				// older is rejected before any SQL runs.
-				if (m_conn.DBVersion >= DatabaseVersion.release_11_0_0)
+				if (m_conn.DBVersion >= DatabaseVersion.Ora11g)
 				{
 					param = new OracleParameter(
 						"TASK_NAME",
@@ -103,7 +103,7 @@ namespace Oracle.Management.Omo
 						);
 					param.DbType = DbType.String;
 				}
-				else if (m_conn.DBVersion >= DatabaseVersion.release_10_0_0)
+				else if (m_conn.DBVersion >= DatabaseVersion.Ora10g)
 				{
 					param = new OracleParameter(
 						"TASK_NAME",

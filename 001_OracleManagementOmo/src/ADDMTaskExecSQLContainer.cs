@@ -9,6 +9,12 @@ namespace Oracle.Management.Omo
   /// </summary>
   internal class ADDMTaskExecSQLContainer
   {
+    // Column names of the execution queries, read from the readers by name.
+    internal enum Column { FINDING_ID, PARENT, FINDING_TYPE, REC_ID, ACTION_ID, RATIONALE, EXECUTION_NAME }
+
+    // Column names of the task view (DBA_/USER_ADVISOR_TASKS).
+    internal enum TaskViewColumn { OWNER, TASK_NAME }
+
     /// <summary>
     /// Holds the 11g-form queries. The public getters read the text through the virtual *SQLPROP
     /// properties, so a derived list changes only the text, and the same placeholder substitution

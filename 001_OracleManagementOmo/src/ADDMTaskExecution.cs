@@ -18,7 +18,7 @@ namespace Oracle.Management.Omo
 		/// Nested symptom findings waiting for their parent. Emptied by ProcessSymptoms when the
 		/// next root arrives or after the last row.
 		/// </summary>
-		Queue m_symptomFindingsQ;
+		System.Collections.Queue m_symptomFindingsQ;
 		decimal m_rootFindingId;
 		/// <summary>
 		/// Symptom collection of the current root finding. Null means queued symptoms for this root
@@ -40,7 +40,7 @@ namespace Oracle.Management.Omo
 
 			m_findings = new ADDMTaskFindingCollection(m_conn.PreserveCase);
 			m_infofindings = new ADDMTaskFindingCollection(m_conn.PreserveCase);
-			m_symptomFindingsQ = new Queue();
+			m_symptomFindingsQ = new System.Collections.Queue();
 			m_rootFindingId = 0;
 			m_rootSymptomFindings = null;
 			m_currFindingIdx = 0;
@@ -298,14 +298,14 @@ namespace Oracle.Management.Omo
 				// From 11g the report query takes no owner, so it works only for tasks owned by
 				// the connected schema. Before 11g the owner is bound so other owners' tasks can
 				// be read.
-				if (m_conn.DBVersion >= DatabaseVersion.Database11gR1)
+				if (m_conn.DBVersion >= DatabaseVersion.Ora11g)
 				{	
 					if (!(m_conn.OwnerSchemaName.Equals(this.TaskOwner)))
 					{					
 						throw new InvalidOperationException();
 					}
 				}
-				else if (m_conn.DBVersion >= DatabaseVersion.Database10gR1)
+				else if (m_conn.DBVersion >= DatabaseVersion.Ora10g)
 				{
 					//Add the owner information for Physical Standby
 					orclParam = new OracleParameter("OWNER", OracleDbType.Varchar2, this.TaskOwner, ParameterDirection.Input);
@@ -433,12 +433,12 @@ namespace Oracle.Management.Omo
 					// Checked inside the loop so an unsupported version throws before any query
 					// runs. With an empty table no check happens and the BatchFetch methods return
 					// early.
-					if (conn.DBVersion < DatabaseVersion.Database10gR1)
+					if (conn.DBVersion < DatabaseVersion.Ora10g)
 						throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 						
 					// Before 11g a task has at most one execution, so the task id alone identifies
 					// it.
-					if (conn.DBVersion >= DatabaseVersion.Database11gR1)
+					if (conn.DBVersion >= DatabaseVersion.Ora11g)
 					{
 						whereClause.Append(" ");
 						whereClause.Append("AND");
@@ -528,13 +528,13 @@ namespace Oracle.Management.Omo
 			FindingType oFindingType = FindingType.Unknown;
 			string findingName;
 						
-			if (m_conn.DBVersion >= DatabaseVersion.Database11gR1)
+			if (m_conn.DBVersion >= DatabaseVersion.Ora11g)
 			{
 				// From 11g the type column is numeric and maps straight onto FindingType. Before
 				// 11g it is text and is parsed, with DBNull read as an empty string.
 				oFindingType = (FindingType)(decimal)reader[ADDMTaskExecSQLContainer.Column.FINDING_TYPE.ToString()];
 			}
-			else if (m_conn.DBVersion >= DatabaseVersion.Database10gR1)
+			else if (m_conn.DBVersion >= DatabaseVersion.Ora10g)
 			{
 				findingTypeAsObj = reader[ADDMTaskExecSQLContainer.Column.FINDING_TYPE.ToString()];
 				findingName = (findingTypeAsObj is DBNull) ? String.Empty : (string)findingTypeAsObj;
@@ -570,10 +570,10 @@ namespace Oracle.Management.Omo
 					finding.m_name = name;
 					m_findings.Add(finding);
 
-					if (m_conn.DBVersion < DatabaseVersion.Database10gR1)
+					if (m_conn.DBVersion < DatabaseVersion.Ora10g)
 						throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 
-					if (m_conn.DBVersion < DatabaseVersion.Database11gR1)
+					if (m_conn.DBVersion < DatabaseVersion.Ora11g)
 						finding.DisplayName = "Finding" + (m_findings.Count);
 				}
 
@@ -599,10 +599,10 @@ namespace Oracle.Management.Omo
 					infofinding.m_name = name;
 					m_infofindings.Add(infofinding);
 
-					if (m_conn.DBVersion < DatabaseVersion.Database10gR1)
+					if (m_conn.DBVersion < DatabaseVersion.Ora10g)
 						throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 
-					if (m_conn.DBVersion < DatabaseVersion.Database11gR1)
+					if (m_conn.DBVersion < DatabaseVersion.Ora11g)
 						infofinding.DisplayName = "Finding" + (m_infofindings.Count);
 				}
 
@@ -653,7 +653,7 @@ namespace Oracle.Management.Omo
 		/// subtree). The loop stops at the first head whose parent is not findingId, and that
 		/// symptom stays queued for a later call.
 		/// </summary>
-		protected void ProcessSymptoms(Queue symptomFindingsQ, decimal findingId, ADDMTaskFindingCollection symptomFindings)
+		protected void ProcessSymptoms(System.Collections.Queue symptomFindingsQ, decimal findingId, ADDMTaskFindingCollection symptomFindings)
 		{
 			ADDMTaskFinding symptomFinding = null;
 
@@ -1025,14 +1025,14 @@ namespace Oracle.Management.Omo
 						taskOwner = conn.OwnerSchemaName;
 					}
 
-					if (conn.DBVersion >= DatabaseVersion.Database11gR1)
+					if (conn.DBVersion >= DatabaseVersion.Ora11g)
 					{
 						//For 11g and above DBA views the primary key should be <task_name, task_owner, execution_name>
 						//For DBA_ Views the execution_name refers to the Advisor Task Execution PK
 						findingIdObj = reader[ADDMTaskExecSQLContainer.Column.EXECUTION_NAME.ToString()];
 						executionName = findingIdObj as string;
 					}
-					else if (conn.DBVersion >= DatabaseVersion.Database10gR1)
+					else if (conn.DBVersion >= DatabaseVersion.Ora10g)
 					{
 						//For 10g release 1 we'll always have max of one execution for one task
 						//so we'll fake the execution name
@@ -1132,14 +1132,14 @@ namespace Oracle.Management.Omo
 						taskOwner = conn.OwnerSchemaName;
 					}
 
-					if (conn.DBVersion >= DatabaseVersion.Database11gR1)
+					if (conn.DBVersion >= DatabaseVersion.Ora11g)
 					{
 						//For 11g and above DBA views the primary key should be <task_name, task_owner, execution_name>
 						//For DBA_ Views the execution_name refers to the Advisor Task Execution PK
 						findingIdObj = reader[ADDMTaskExecSQLContainer.Column.EXECUTION_NAME.ToString()];
 						executionName = findingIdObj as string;
 					}
-					else if (conn.DBVersion >= DatabaseVersion.Database10gR1)
+					else if (conn.DBVersion >= DatabaseVersion.Ora10g)
 					{
 						//For 10g release 1 we'll always have max of one execution for one task
 						//so we'll fake the execution name
@@ -1226,14 +1226,14 @@ namespace Oracle.Management.Omo
 						taskOwner = conn.OwnerSchemaName;
 					}
 
-					if (conn.DBVersion >= DatabaseVersion.Database11gR1)
+					if (conn.DBVersion >= DatabaseVersion.Ora11g)
 					{
 						//For 11g and above DBA views the primary key should be <task_name, task_owner, execution_name>
 						//For DBA_ Views the execution_name refers to the Advisor Task Execution PK
 						findingIdObj = reader[ADDMTaskExecSQLContainer.Column.EXECUTION_NAME.ToString()];
 						executionName = findingIdObj as string;
 					}
-					else if (conn.DBVersion >= DatabaseVersion.Database10gR1)
+					else if (conn.DBVersion >= DatabaseVersion.Ora10g)
 					{
 						//For 10g release 1 we'll always have max of one execution for one task
 						//so we'll fake the execution name
@@ -1320,14 +1320,14 @@ namespace Oracle.Management.Omo
 						taskOwner = conn.OwnerSchemaName;
 					}
 
-					if (conn.DBVersion >= DatabaseVersion.Database11gR1)
+					if (conn.DBVersion >= DatabaseVersion.Ora11g)
 					{
 						//For 11g and above DBA views the primary key should be <task_name, task_owner, execution_name>
 						//For DBA_ Views the execution_name refers to the Advisor Task Execution PK
 						findingIdObj = reader[ADDMTaskExecSQLContainer.Column.EXECUTION_NAME.ToString()];
 						executionName = findingIdObj as string;
 					}
-					else if (conn.DBVersion >= DatabaseVersion.Database10gR1)
+					else if (conn.DBVersion >= DatabaseVersion.Ora10g)
 					{
 						//For 10g release 1 we'll always have max of one execution for one task
 						//so we'll fake the execution name
@@ -1373,13 +1373,13 @@ namespace Oracle.Management.Omo
 			int i = 1;
 			foreach (ADDMTaskFinding finding in m_findings)
 			{
-				if (this.m_conn.DBVersion < DatabaseVersion.Database10gR1)
+				if (this.m_conn.DBVersion < DatabaseVersion.Ora10g)
 					throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 
 				// Only before 11g are finding names generated here, renumbered so that "Finding1"
 				// is the first in sorted order. Information findings are neither sorted nor
 				// renumbered.
-				if (this.m_conn.DBVersion < DatabaseVersion.Database11gR1)
+				if (this.m_conn.DBVersion < DatabaseVersion.Ora11g)
 				{
 					finding.DisplayName = "Finding" + (i);
 					i++;

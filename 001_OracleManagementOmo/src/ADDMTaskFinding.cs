@@ -87,13 +87,13 @@ namespace Oracle.Management.Omo
             object tmpObj;
 
             // FINDING_NAME is read only on 11g and later; 10g rows leave DisplayName empty.
-            if (m_conn.DBVersion >= DatabaseVersion.Oracle11gR1)
+            if (m_conn.DBVersion >= DatabaseVersion.Ora11g)
             {
                 // DISPLAY_NAME
                 tmpObj = dataReader["FINDING_NAME"];
                 m_displayName = (tmpObj is System.DBNull) ? "" : (string)tmpObj;
             }
-            else if (m_conn.DBVersion >= DatabaseVersion.Oracle10gR1)
+            else if (m_conn.DBVersion >= DatabaseVersion.Ora10g)
             {
                 m_displayName = "";
             }

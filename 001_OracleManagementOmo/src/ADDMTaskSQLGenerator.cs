@@ -149,11 +149,11 @@ END;";
             string anaSQL;
             // Versions are ordered, so 11g must be tested before 10g; otherwise 11g would take the
             // 10g branch.
-            if (task.m_conn.DBVersion >= DatabaseVersion.Oracle11gR1)
+            if (task.m_conn.DBVersion >= DatabaseVersion.Ora11g)
             {
                 anaSQL = AnalyzeSQL;
             }
-            else if (task.m_conn.DBVersion >= DatabaseVersion.Oracle10gR1)
+            else if (task.m_conn.DBVersion >= DatabaseVersion.Ora10g)
             {
                 anaSQL = AnalyzeSQL10g;
                 // Only the 10g block has a description placeholder; on 11g the task description is
@@ -190,11 +190,11 @@ END;";
             ADDMTask task = obj as ADDMTask;
 
             string dropSQL;
-            if (task.m_conn.DBVersion >= DatabaseVersion.Oracle11gR1)
+            if (task.m_conn.DBVersion >= DatabaseVersion.Ora11g)
             {
                 dropSQL = DropADDMTaskSQL;
             }
-            else if (task.m_conn.DBVersion >= DatabaseVersion.Oracle10gR1)
+            else if (task.m_conn.DBVersion >= DatabaseVersion.Ora10g)
             {
                 dropSQL = DropADDMTaskSQL10g;
             }
@@ -222,11 +222,11 @@ END;";
             if (checkRequired)
             {
                 Utils.CheckStringParam("Name", obj.InternalName);
-                if (task.m_conn.DBVersion >= DatabaseVersion.Oracle11gR1)
+                if (task.m_conn.DBVersion >= DatabaseVersion.Ora11g)
                 {
                     Utils.CheckStringParam("execName", execName);
                 }
-                else if (task.m_conn.DBVersion < DatabaseVersion.Oracle10gR1)
+                else if (task.m_conn.DBVersion < DatabaseVersion.Ora10g)
                 {
                     throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
                 }
@@ -237,13 +237,13 @@ END;";
                 execDesc = "";
 
             string execSQL;
-            if (task.m_conn.DBVersion >= DatabaseVersion.Oracle11gR1)
+            if (task.m_conn.DBVersion >= DatabaseVersion.Ora11g)
             {
                 execSQL = ExecuteSQL;
                 execSQL = execSQL.Replace("<EXECUTION_NAME>", ToLiteral(execName));
                 execSQL = execSQL.Replace("<EXECUTION_DESC>", ToLiteral(execDesc));
             }
-            else if (task.m_conn.DBVersion >= DatabaseVersion.Oracle10gR1)
+            else if (task.m_conn.DBVersion >= DatabaseVersion.Ora10g)
             {
                 execSQL = ExecuteSQL10g;
             }

@@ -23,7 +23,7 @@ namespace Oracle.Management.Omo
     /// <summary>
     /// Encapsulates an AWR Snapshot
     /// </summary>
-    public class AWRSnapshot : OmoObject, ISnapshot
+    public partial class AWRSnapshot : OmoObject, ISnapshot
     {
         /// <summary>
         /// A snapshot id range. Both ids are stored as given, with no check that low does not
@@ -42,7 +42,7 @@ namespace Oracle.Management.Omo
         /// <param name="low">A lower snapshot id. </param>
         /// <param name="high">A upper snapshot id. </param>
         public AWRSnapshot( int low, int high) 
-            : base(null)
+            : base(TypeOfDatabaseObject.AWRSnapshot)
         {
             lowSnapId = low;
             highSnapId = high;
@@ -58,7 +58,7 @@ namespace Oracle.Management.Omo
         /// </summary>
         /// <param name="snap">A snapshot. </param>
         public AWRSnapshot(ISnapshot snap)
-            : base(null)
+            : base(TypeOfDatabaseObject.AWRSnapshot)
         {
             // The ids and times are value types, so they are copied. Later changes to the given
             // snapshot do not reach this object.
@@ -112,7 +112,7 @@ namespace Oracle.Management.Omo
             }
 
             // Each element is copied into a new AWRSnapshot. An empty input gives an empty result.
-            AWRSnapshotCollection snapColl = new AWRSnapshotCollection();
+            AWRSnapshotCollection snapColl = new AWRSnapshotCollection(false);
 
             foreach (ISnapshot snap in snapshotCollection)
             {

@@ -10,7 +10,7 @@ namespace Oracle.Management.Omo
     /// <summary>
     /// This class is used to represent a AWR snapshot object.
     /// </summary>
-    public class AWRSnapshot : OmoObject,
+    public partial class AWRSnapshot : OmoObject,
                                IOracleDrop
     {
 		#region Private Members
@@ -185,7 +185,7 @@ namespace Oracle.Management.Omo
         {
             // A refresh needs a non-dormant, initialized snapshot, because the query is keyed on
             // m_snapshotId.
-            if (m_state == ObjectState.Dormant || !m_isInitialized)
+            if (m_state == ObjectState.NotInDatabase || !m_isInitialized)
             {
                 throw new System.InvalidOperationException();
             }
@@ -251,7 +251,7 @@ namespace Oracle.Management.Omo
         /// <param name="status"> An output parameter to indicate the status of the AWR snapshot </param>
         public override void GetBasicProperties(out DateTime dtCreated, out DateTime dtLastModified, out Status status)
         {
-            if (m_state == ObjectState.Dormant || !m_isInitialized)
+            if (m_state == ObjectState.NotInDatabase || !m_isInitialized)
             {
                 throw new System.InvalidOperationException();
             }

@@ -53,11 +53,11 @@ namespace Oracle.Management.Omo
         {
             // The 11g test comes first because a version at or above 11g also passes the 10g test.
             // Versions below 10g throw.
-            if (pDatabaseVersion >= DatabaseVersion.Oracle11g)
+            if (pDatabaseVersion >= DatabaseVersion.Ora11g)
             {
                 return SQLList11g.GetInstance();
             }
-            else if (pDatabaseVersion >= DatabaseVersion.Oracle10g)
+            else if (pDatabaseVersion >= DatabaseVersion.Ora10g)
             {
                 return SQLList10g.GetInstance();
             }

@@ -532,11 +532,11 @@ namespace Oracle.Management.Omo
 				return;
 			}
 			FetchParameters();
-			if(m_conn.DBVersion >= OracleVersion.ORACLE11g)
+			if(m_conn.DBVersion >= DatabaseVersion.Ora11g)
 			{
 				FetchExecutions();
 			}
-			else if(m_conn.DBVersion >= OracleVersion.ORACLE10g)
+			else if(m_conn.DBVersion >= DatabaseVersion.Ora10g)
 			{
 				FetchExecutions10g();
 			}
@@ -633,11 +633,11 @@ namespace Oracle.Management.Omo
 			// Parameters and executions are re-read only after the task row was found and its
 			// reader closed.
 			FetchParameters();
-			if(m_conn.DBVersion >= OracleVersion.ORACLE11g)
+			if(m_conn.DBVersion >= DatabaseVersion.Ora11g)
 			{
 				FetchExecutions();
 			}
-			else if(m_conn.DBVersion >= OracleVersion.ORACLE10g)
+			else if(m_conn.DBVersion >= DatabaseVersion.Ora10g)
 			{
 				FetchExecutions10g();
 			}
@@ -681,11 +681,11 @@ namespace Oracle.Management.Omo
 				bAllFound = BatchFetchTasks(tasks, conn); 
 			}
 			BatchFetchParameters(tasks, conn);
-			if(conn.DBVersion >= OracleVersion.ORACLE11g)
+			if(conn.DBVersion >= DatabaseVersion.Ora11g)
 			{
 				BatchFetchExecutions(tasks, conn);
 			}
-			else if(conn.DBVersion >= OracleVersion.ORACLE10g)
+			else if(conn.DBVersion >= DatabaseVersion.Ora10g)
 			{
 				BatchFetchExecutions10g(tasks, conn);
 			}
@@ -1422,6 +1422,47 @@ namespace Oracle.Management.Omo
 			return;
 		}
 		#endregion
+		#endregion
+
+		#region task operations
+		/// <summary>
+		/// Task operations of the advisor types. A task type that does not support an operation
+		/// keeps this base version, which refuses it.
+		/// </summary>
+		public virtual void Execute(string execName, string execDesc)
+		{
+			throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED);
+		}
+
+		public virtual void Pause()
+		{
+			throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED);
+		}
+
+		public virtual void Resume()
+		{
+			throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED);
+		}
+
+		public virtual void Cancel()
+		{
+			throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED);
+		}
+
+		public virtual void Reset()
+		{
+			throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED);
+		}
+
+		public virtual void Alter(bool appendSchemaName)
+		{
+			throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED);
+		}
+
+		public virtual string GetAlterSQL(bool appendSchemaName)
+		{
+			throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED);
+		}
 		#endregion
 
 		#region creation and cloning

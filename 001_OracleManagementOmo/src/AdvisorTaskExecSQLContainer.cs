@@ -79,9 +79,9 @@ WHERE  TASK_ID = :TASK_ID AND EXECUTION_NAME = :EXECUTION_NAME";
 		{
 			// The newest version is checked first. Anything below 10g throws
 			// NOT_SUPPORTED_IN_THIS_VERSION.
-			if (pDatabaseVersion >= DatabaseVersion.Oracle11G)
+			if (pDatabaseVersion >= DatabaseVersion.Ora11g)
 				return SQLList11g.GetInstance();
-			if (pDatabaseVersion >= DatabaseVersion.Oracle10G)
+			if (pDatabaseVersion >= DatabaseVersion.Ora10g)
 				return SQLList10g.GetInstance();
 			
 			throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);

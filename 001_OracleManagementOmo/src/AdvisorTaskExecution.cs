@@ -51,13 +51,13 @@ namespace Oracle.Management.Omo
         {
             get
             {
-                if (m_conn.DBVersion < DBVer.DB100)
+                if (m_conn.DBVersion < DatabaseVersion.Ora10g)
                 {
                     throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
                 }
                 // Before DB11 the parent task's modify time is returned instead of this
                 // execution's.
-                if (m_conn.DBVersion < DBVer.DB11) 
+                if (m_conn.DBVersion < DatabaseVersion.Ora11g) 
                 {
                     AdvisorTask taskParent = m_parent as AdvisorTask;
                     return taskParent.ModifyDateTime;
@@ -136,11 +136,11 @@ namespace Oracle.Management.Omo
         {
             get
             {
-                if (m_conn.DBVersion < DBVer.DB100)
+                if (m_conn.DBVersion < DatabaseVersion.Ora10g)
                 {
                     throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
                 }
-                if( m_conn.DBVersion < DBVer.DB11 )
+                if( m_conn.DBVersion < DatabaseVersion.Ora11g )
                 {
                     AdvisorTask taskParent = m_parent as AdvisorTask;
                     return taskParent.Status;
@@ -160,11 +160,11 @@ namespace Oracle.Management.Omo
         {
             get
             {
-                if (m_conn.DBVersion < DBVer.DB100)
+                if (m_conn.DBVersion < DatabaseVersion.Ora10g)
                 {
                     throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
                 }
-                if (m_conn.DBVersion < DBVer.DB11) 
+                if (m_conn.DBVersion < DatabaseVersion.Ora11g) 
                 {
                     AdvisorTask taskParent = m_parent as AdvisorTask;
                     return taskParent.ExecutionStart;
@@ -187,11 +187,11 @@ namespace Oracle.Management.Omo
         {
             get
             {
-                if (m_conn.DBVersion < DBVer.DB100)
+                if (m_conn.DBVersion < DatabaseVersion.Ora10g)
                 {
                     throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
                 }
-                if( m_conn.DBVersion < DBVer.DB11 ) 
+                if( m_conn.DBVersion < DatabaseVersion.Ora11g ) 
                 {
                     AdvisorTask taskParent = m_parent as AdvisorTask;
                     return taskParent.ExecutionEnd;
@@ -216,7 +216,7 @@ namespace Oracle.Management.Omo
         {
             // Objects still in Creation state cannot be initialized. Calls after the first one are
             // no-ops.
-            if (m_state == ObjectState.Creation)
+            if (m_state == ObjectState.NotInDatabase)
                 throw new System.InvalidOperationException();
 
             if (m_isInitialized)
@@ -237,13 +237,13 @@ namespace Oracle.Management.Omo
         protected override void DoRefresh()
         {
             // Initialize must have run first.
-            if (m_state == ObjectState.Creation || !m_isInitialized)
+            if (m_state == ObjectState.NotInDatabase || !m_isInitialized)
                 throw new System.InvalidOperationException();
-            if (m_conn.DBVersion < DBVer.DB100)
+            if (m_conn.DBVersion < DatabaseVersion.Ora10g)
             {
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
             }
-            else if (m_conn.DBVersion < DBVer.DB11) 
+            else if (m_conn.DBVersion < DatabaseVersion.Ora11g) 
             {
                 // Before DB11 no query is run. Fields are reset to defaults and the getters defer
                 // to the parent task.
@@ -389,7 +389,7 @@ namespace Oracle.Management.Omo
             // variables.
             OracleParameter param = new OracleParameter( "TASK_ID", OracleDbType.Decimal, TaskId, ParameterDirection.Input);
             paramList.Add(param);
-            if (m_conn.DBVersion >= DBVer.DB11)
+            if (m_conn.DBVersion >= DatabaseVersion.Ora11g)
             {
                 if (fUseExecName)
                 {
@@ -398,7 +398,7 @@ namespace Oracle.Management.Omo
                     paramList.Add(param);
                 }
             }
-            else if (m_conn.DBVersion < DBVer.DB100)
+            else if (m_conn.DBVersion < DatabaseVersion.Ora10g)
             {
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
             }

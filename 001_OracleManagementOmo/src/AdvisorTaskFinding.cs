@@ -62,9 +62,9 @@ namespace Oracle.Management.Omo
 			// From 11.0, FINDING_TYPE arrives as a number and is narrowed from decimal to int
 			// before the enum cast. In 10.x it arrives as text parsed by ParseFindingType. Older
 			// versions are rejected.
-			if ((int) m_conn.DBVersion >= (int) Connection.ConstDBVersion.OMO_ORACLE_VERSION110)
+			if ((int) m_conn.DBVersion >= (int) DatabaseVersion.Ora11g)
 				m_findingType = (FindingType) (int) (decimal) dataReader["FINDING_TYPE"];
-			else if ((int) m_conn.DBVersion >= (int) Connection.ConstDBVersion.OMO_ORACLE_VERSION100)
+			else if ((int) m_conn.DBVersion >= (int) DatabaseVersion.Ora10g)
 			{
 				data_obj		= dataReader["FINDING_TYPE"];
 				string			strFindingType = (data_obj is DBNull) ? String.Empty : (string) data_obj;

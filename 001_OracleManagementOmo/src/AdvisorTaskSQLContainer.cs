@@ -15,11 +15,11 @@ namespace Oracle.Management.Omo
     /// </summary>
     private static BaseSQLList GetInstance(DatabaseVersion pDatabaseVersion)
     {
-      if (pDatabaseVersion >= DatabaseVersion.Ora110)
+      if (pDatabaseVersion >= DatabaseVersion.Ora11g)
       {
         return SQLList11g.GetInstance();
       }
-      else if (pDatabaseVersion >= DatabaseVersion.Ora100)
+      else if (pDatabaseVersion >= DatabaseVersion.Ora10g)
       {
         return SQLList10g.GetInstance();
       }

@@ -245,11 +245,11 @@ END;";
                 string parameterSQL = null;
                 // The version check runs per parameter, so a task with no parameters never reaches
                 // the NOT_SUPPORTED throw here.
-                if (task.m_conn.DBVersion >= DBVer.DB102)
+                if (task.m_conn.DBVersion >= DatabaseVersion.Ora10gR2)
                 {
                     parameterSQL = ParameterSQL;
                 }
-                else if (task.m_conn.DBVersion >= DBVer.DB100)
+                else if (task.m_conn.DBVersion >= DatabaseVersion.Ora10g)
                 {
                     parameterSQL = ParameterSQL10gR1;
                 }
@@ -319,11 +319,11 @@ END;";
                 // Only DB11 and later require an execution name. Servers below DB100 are rejected
                 // here only when checkRequired is set, but the branch below rejects them either
                 // way.
-                if (task.m_conn.DBVersion >= DBVer.DB11)
+                if (task.m_conn.DBVersion >= DatabaseVersion.Ora11g)
                 {
                     Utils.CheckStringParam("execName", execName);
                 }
-                else if (task.m_conn.DBVersion < Oracle.Management.Omo.DBVer.DB100)
+                else if (task.m_conn.DBVersion < DatabaseVersion.Ora10g)
                 {
                     throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION, null);
                 }
@@ -336,13 +336,13 @@ END;";
 
             string SQL = null;
             // From DB100 up to DB11, execName and execDesc are ignored.
-            if (task.m_conn.DBVersion >= DBVer.DB11)
+            if (task.m_conn.DBVersion >= DatabaseVersion.Ora11g)
             {
                 SQL = ExecuteSQL;
                 SQL = SQL.Replace("<EXECUTION_NAME>", EscapeLiteral(execName));
                 SQL = SQL.Replace("<EXECUTION_DESC>", EscapeLiteral(execDesc));
             }
-            else if (task.m_conn.DBVersion >= DBVer.DB100)
+            else if (task.m_conn.DBVersion >= DatabaseVersion.Ora10g)
             {
                 SQL = ExecuteSQL10g;
             }

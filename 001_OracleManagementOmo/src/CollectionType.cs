@@ -11,7 +11,7 @@ namespace Oracle.Management.Omo
     /// Specification for the CollectionType class. This class is used to Update, Create, Drop the Collection.
     /// </summary>
     /// <preliminary/>
-    public class CollectionType : Oracle.Management.Omo.SourceTypeBase,
+    public class CollectionType : Oracle.Management.Omo.UserDefinedTypeBase,
                                   Oracle.Management.Omo.IOracleDrop,
                                   Oracle.Management.Omo.IOracleDropForce
     {
@@ -180,7 +180,7 @@ namespace Oracle.Management.Omo
         public override void Initialize()
         {
             // Only sets the initialized flag. Nothing is read from the database here.
-            if (this.m_state == ObjectState.NotInitialized)
+            if (this.m_state == ObjectState.NotInDatabase)
             {
                 throw new System.InvalidOperationException();
             }
@@ -706,7 +706,7 @@ namespace Oracle.Management.Omo
         private void ContainedObjectAltered()
         {
             // Changes made before the object is initialized do not mark it as modified.
-            if (this.m_state != ObjectState.NotInitialized)
+            if (this.m_state != ObjectState.NotInDatabase)
             {
                 this.SaveDBAttributes(InternalObjectState.Modified);
             }
@@ -846,7 +846,7 @@ namespace Oracle.Management.Omo
 
         private void CheckSupportInDBVersion()
         {
-            if (this.m_conn.DBVersion <= DatabaseVersion.OracleMin)
+            if (this.m_conn.DBVersion <= DatabaseVersion.Ora8i)
             {
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
             }

@@ -34,18 +34,18 @@ namespace Oracle.Management.Omo
             DatabaseVersion pDatabaseVersion)
         {
             // Return 10g SQL List for 10g databasE
-            if (pDatabaseVersion >= DatabaseVersion.OracleRelease10i)
+            if (pDatabaseVersion >= DatabaseVersion.Ora10g)
                 return SQLList10g.GetInstance();
 
             // Return 9i SQL List for 9i databasE
-            if (pDatabaseVersion >= DatabaseVersion.Oracle9i_9_2)
+            if (pDatabaseVersion >= DatabaseVersion.Ora9iR2)
                 return SQLList9i.GetInstance();
 
-            if (pDatabaseVersion >= DatabaseVersion.Oracle9i_9_0)
+            if (pDatabaseVersion >= DatabaseVersion.Ora9iR1)
                 return SQLList9i.GetInstance();
 
             // Return 8i SQL List for 8i databasE
-            if (pDatabaseVersion >= DatabaseVersion.Oracle8i)
+            if (pDatabaseVersion >= DatabaseVersion.Ora8i)
                 return SQLList8i.GetInstance();
 
             //not supported in these versions

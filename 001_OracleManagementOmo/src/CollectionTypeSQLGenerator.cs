@@ -123,7 +123,7 @@ namespace Oracle.Management.Omo
 				this.m_limitSpec.Value = string.Empty;
 			}
 
-			if (_obj.m_currAttributes.m_collectionType == CollType.VARRAY) 
+			if (_obj.m_currAttributes.m_collectionType == CollType.Varray) 
 			{
 				this.m_collTypeSpec.Value = "VARYING ARRAY";
 				// The create form wraps the bound in parentheses; the alter form uses the bare
@@ -159,7 +159,7 @@ namespace Oracle.Management.Omo
 				// an empty list.
 				if (_obj.m_dbAttributes != null)
 				{
-					if  (_obj.m_currAttributes.m_collectionType == CollType.VARRAY)
+					if  (_obj.m_currAttributes.m_collectionType == CollType.Varray)
 					{
 						// Only a VARRAY bound produces a LIMIT change, e.g. 10 in the database and
 						// 20 now gives "ALTER TYPE S.T MODIFY LIMIT 20".

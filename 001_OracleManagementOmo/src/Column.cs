@@ -301,7 +301,7 @@ namespace Oracle.Management.Omo
         {
             // The version check comes before the state checks, so servers at or below ORA900
             // always get NOT_SUPPORTED_IN_THIS_VERSION.
-            if (m_conn.DBVersion <= OracleVersion.ORA900)
+            if (m_conn.DBVersion <= DatabaseVersion.Ora9iR1)
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION, null);
 
             if ((m_state == ObjectState.NotInDatabase) || !m_isInitialized)
@@ -438,7 +438,7 @@ namespace Oracle.Management.Omo
             get
             {
                 // Available only on servers above ORA900.
-                if (m_conn.DBVersion > OracleVersion.ORA900)
+                if (m_conn.DBVersion > DatabaseVersion.Ora9iR1)
                     return m_substituteAtAllLevels;
                 else
                     throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION, null);
@@ -552,7 +552,7 @@ namespace Oracle.Management.Omo
             string owner = m_ownerSchema;
             // For DBVersion at or below ORA800, CHAR_USED and CHAR_LENGTH are selected as NULL.
             // FillColumnProperties then falls back to Default length semantics and a Size of 0.
-            if (m_conn.DBVersion > OracleVersion.ORA800)
+            if (m_conn.DBVersion > DatabaseVersion.Ora8i)
             {
                 reader = Utils.Execute(m_conn,
                     @"SELECT 
@@ -619,7 +619,7 @@ namespace Oracle.Management.Omo
             // Substitutability is queried only for user-defined types on servers above ORA800.
             // When no row comes back, the previous value is kept.
             if (m_currentAttribs.m_dataTyp.OracleType == DataBaseType.USERDEFINEDTYPE &&
-                (m_conn.DBVersion > OracleVersion.ORA800))
+                (m_conn.DBVersion > DatabaseVersion.Ora8i))
             {
                 reader = Utils.Execute(m_conn,
                      @"SELECT TRIM(ATTR.SUBSTITUTABLE) AS CSUBSTITUTABLE 
@@ -641,7 +641,7 @@ namespace Oracle.Management.Omo
             else if (m_currentAttribs.m_dataTyp.OracleType == DataBaseType.XMLTYPE)
             {
                 // XMLType columns are not expected on servers at or below ORA800.
-                if (m_conn.DBVersion <= OracleVersion.ORA800)
+                if (m_conn.DBVersion <= DatabaseVersion.Ora8i)
                     throw new OmoException(ErrRes.OMO_INTERNAL_ERR, null);
                 else
                 {
@@ -937,7 +937,7 @@ namespace Oracle.Management.Omo
             #region column extension
             // Above ORA900 the element substitutability is read as well. On older servers it comes
             // back NULL, which leaves m_substituteAtAllLevels unchanged.
-            if (m_conn.DBVersion > OracleVersion.ORA900)
+            if (m_conn.DBVersion > DatabaseVersion.Ora9iR1)
             {
                 reader = Utils.Execute(m_conn,
                     @"SELECT 'NESTEDSUB' AS INFOTYPE,

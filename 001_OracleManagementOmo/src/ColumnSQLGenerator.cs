@@ -250,7 +250,7 @@ namespace Oracle.Management.Omo
 			//Column name
 			sbStatement.Append( clm.InternalName );
 			//storage  properties are only specified for select conditions
-			if(clm.StoreSpecialAs != SpecialTypeStoreAs.None )
+			if(clm.StoreSpecialAs != SpecialTypeStoreAs.Default )
 			{
 				sbStatement.Append( " STORE AS ");
 				if( clm.StoreSpecialAs == SpecialTypeStoreAs.CLOB)

@@ -6,7 +6,6 @@ using System.Data.OleDb;
 using System.Data.SqlTypes;
 using Oracle.DataAccess.Client;
 using Oracle.DataAccess.Types;
-using Oracle.VSTool;
 using ArrayList = System.Collections.ArrayList;
 
 
@@ -253,7 +252,7 @@ namespace Oracle.Management.Omo
 			// report false.
 			rows.Add (new object[] {funcproc.OwnerSchemaName, funcproc.Name, refresh, 
                     Utils.GetObjectStatus (funcproc.Status), 
-                    funcproc.m_conn.DBVersion > DatabaseVersion.Version8_0 ? funcproc.IsCompiledWithDebug : false,
+                    funcproc.m_conn.DBVersion > DatabaseVersion.Ora8i ? funcproc.IsCompiledWithDebug : false,
 					funcproc.CreateDateTime, funcproc.ModifyDateTime});
 		}
 		internal void FillPkgFuncProcDtbl(DataTable dtbl,
@@ -287,7 +286,7 @@ namespace Oracle.Management.Omo
 			{
 				// The debug flag comes from the package body. A package without a body reports
 				// false, and so does any database at Version8_0 or older.
-				blValue = pkgfuncproc.m_conn.DBVersion > DatabaseVersion.Version8_0 ? pkg.Body != null && pkg.Body.IsCompiledWithDebug : false;
+				blValue = pkgfuncproc.m_conn.DBVersion > DatabaseVersion.Ora8i ? pkg.Body != null && pkg.Body.IsCompiledWithDebug : false;
 			}
 			row["PLSQL_DEBUG"] = blValue;
 			row[m_Schemacreated] = pkg.CreateDateTime;
@@ -312,7 +311,7 @@ namespace Oracle.Management.Omo
 			rows.Add (new object[] {pkg.OwnerSchemaName, pkg.Name, 
                     refresh,                    
                     Utils.GetObjectStatus (pkg.Status),
-                    pkg.m_conn.DBVersion > DatabaseVersion.Version8_0 ? pkg.IsCompiledWithDebug : false,
+                    pkg.m_conn.DBVersion > DatabaseVersion.Ora8i ? pkg.IsCompiledWithDebug : false,
                     pkg.CreateDateTime, 
                     pkg.ModifyDateTime});
 		}
@@ -391,7 +390,7 @@ namespace Oracle.Management.Omo
 
 			row[m_Schemacreated] = objType.CreateDateTime;
 			row["LAST_DDL_TIME"] = objType.ModifyDateTime;
-			row["PLSQL_DEBUG"] = (objType.m_conn.DBVersion > DatabaseVersion.Version8_0 ? objType.IsCompiledWithDebug : false);
+			row["PLSQL_DEBUG"] = (objType.m_conn.DBVersion > DatabaseVersion.Ora8i ? objType.IsCompiledWithDebug : false);
 			row["STATUS"] = Utils.GetObjectStatus (objType.Status);
 		}
 
@@ -455,7 +454,7 @@ namespace Oracle.Management.Omo
                     (objMthd.IsInstantiable == true) ? "YES" : "NO",
                     (objMthd.IsOverRiden == true) ? "YES" : "NO",
                     (objMthd.m_currAttributes.m_isInherited == true) ? "YES" : "NO",
-                    (objMthd.m_conn.DBVersion > DatabaseVersion.Version8_0) ? (objMthd.Parent as ObjectType).IsCompiledWithDebug : false,
+                    (objMthd.m_conn.DBVersion > DatabaseVersion.Ora8i) ? (objMthd.Parent as ObjectType).IsCompiledWithDebug : false,
                     Utils.GetObjectStatus((objMthd.Parent as ObjectType).Status)});
 		}
 
@@ -480,7 +479,7 @@ namespace Oracle.Management.Omo
 			row["OWNER"] = objTypeBody.OwnerSchemaName;
 			row["OBJECT_NAME"] = objTypeBody.Name;
 			row["STATUS"] = Utils.GetObjectStatus (objTypeBody.Status);
-			row["PLSQL_DEBUG"] = (objTypeBody.m_conn.DBVersion > DatabaseVersion.Version8_0 ? objTypeBody.IsCompiledWithDebug : false);
+			row["PLSQL_DEBUG"] = (objTypeBody.m_conn.DBVersion > DatabaseVersion.Ora8i ? objTypeBody.IsCompiledWithDebug : false);
 			row[m_Schemacreated] = objTypeBody.CreateDateTime;
 			row["LAST_DDL_TIME"] = objTypeBody.ModifyDateTime;			
 		}
@@ -549,7 +548,7 @@ namespace Oracle.Management.Omo
 
 			row[m_Schemacreated] = collType.CreateDateTime;
 			row["LAST_DDL_TIME"] = collType.ModifyDateTime;
-			row["PLSQL_DEBUG"] = (collType.m_conn.DBVersion > DatabaseVersion.Version8_0 ? collType.IsCompiledWithDebug : false);
+			row["PLSQL_DEBUG"] = (collType.m_conn.DBVersion > DatabaseVersion.Ora8i ? collType.IsCompiledWithDebug : false);
 			row["STATUS"] = Utils.GetObjectStatus (collType.Status);
 		}
 		#region procedures and Funciton Parameters

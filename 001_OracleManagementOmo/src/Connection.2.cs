@@ -1273,9 +1273,9 @@ namespace Oracle.Management.Omo
                 // state. Whatever is still marked dropped afterwards is removed, so existing User
                 // instances keep their identity across refreshes.
                 m_userCollection.ChangeStatesAllObjects(ObjectState.NotInDatabase, InternalObjectState.Dropped);
-                foreach ( User obj in m_userCollection )
+                foreach ( User usr in m_userCollection )
                 {
-                    obj.InitAttributes();
+                    usr.InitAttributes();
                 }
 
                 // using dba_users or all_users depending on user permissions

@@ -744,7 +744,7 @@ namespace Oracle.Management.Omo
                                     bool bExt = false;
                                     // The extended flag passed to FillSuperViewAndViewTypeOwner is
                                     // true only for database versions newer than Ora80.
-                                    if (m_conn.DBVersion > DatabaseVersion.Ora80)
+                                    if (m_conn.DBVersion > DatabaseVersion.Ora8i)
                                     {
                                         bExt = true;
                                     }
@@ -780,7 +780,7 @@ namespace Oracle.Management.Omo
                             // Extended Attributes of View.
 
                             // Version is after 8i.
-                            if (vBaseObj.m_conn.DBVersion > DatabaseVersion.Ora80)
+                            if (vBaseObj.m_conn.DBVersion > DatabaseVersion.Ora8i)
                             {
                                 // The view is looked up again by this row's own owner and name
                                 // instead of reusing the previous row's view. When no cached view

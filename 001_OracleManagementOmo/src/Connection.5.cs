@@ -715,7 +715,7 @@ namespace Oracle.Management.Omo
 
                         xmlSchema.m_name = currName;
                         xmlSchema.m_ownerSchema = currOwner;
-                        xmlSchema.ExtractSchemaInfo(dataReaderObjects);
+                        xmlSchema.ExtractSchemaInfo(dataReaderObjects, false, true);
                         xmlSchema.SetObjectStateInitialized(true);
 
                         if (!bFound)

@@ -209,7 +209,7 @@ namespace Oracle.Management.Omo
 		{
 			// On 8i and earlier no flags are read, and DebugFlags is never set to true for these
 			// schemas.
-			if (this.DBVersion <= DatabaseVersion.Oracle8i)
+			if (this.DBVersion <= DatabaseVersion.Ora8i)
 			{
 				return;
 			}
@@ -572,7 +572,7 @@ namespace Oracle.Management.Omo
 		/// <param name="objtype">This is the object type for the object, against whose entry to performthe operation</param>
 		/// <param name="objname">This is the object name for the object, against whose entry to performthe operation</param>
 		/// <param name="newobjname">This parameter is used if the operation that is being performed renames the existing entry of the object</param>
-		internal void ModifyObjectNameList(ObjectNamesListOperation operation, string schemaname, SchemaObjectType objtype, string objname, string newobjname)
+		internal void ModifyObjectNameList(ObjectNamesListOperation operation, string schemaname, SchemaObjectType objtype, string objname, string newobjname = null)
 		{
 			// if the Hash is not locked then check to see if the thread is still executing
 			// i.e. if the state is Fetching in that case lock the object and find if this is the 

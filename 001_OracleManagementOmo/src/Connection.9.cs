@@ -1077,7 +1077,7 @@ namespace Oracle.Management.Omo
 								  collCount = spColl.Count;
 								  for (int i = startIndex; i < endIndex; i++)
 								  {
-									  StoredProcedureBase tmpSP = spColl[i];
+									  StoredProcedure tmpSP = spColl[i];
 									  FillFuncProcDtbl(dtbl, tmpSP, refresh);
 								  }
 								  spColl.DataTableCache.Add(dtbl, startIndex, endIndex);
@@ -1118,7 +1118,7 @@ namespace Oracle.Management.Omo
 								  collCount = fnColl.Count;
 								  for (int i = startIndex; i < endIndex; i++)
 								  {
-									  FunctionBase tmpFn = fnColl[i];
+									  Function tmpFn = fnColl[i];
 									  FillFuncProcDtbl(dtbl, tmpFn, refresh);
 								  }
 								  fnColl.DataTableCache.Add(dtbl, startIndex, endIndex);
@@ -1693,7 +1693,7 @@ namespace Oracle.Management.Omo
 						  // The definer is looked up as a procedure first and then as a function.
 						  // The flag is reset before the function lookup so it reflects only the
 						  // collection in which the object was found.
-						  StoredProcedureBase procFuncMethod = spColl["\"" + owner + "\".\"" + definer + "\""]; // Procedure
+						  FunctionProcedureBase procFuncMethod = spColl["\"" + owner + "\".\"" + definer + "\""]; // Procedure
 
 						  if (procFuncMethod == null)
 						  {

@@ -569,8 +569,8 @@ WHERE   (PREDEFINED = :PREDEFINED AND TYPECODE != :TYPE )";
 		private Hashtable m_schemaNameHashtable;
 
 		private ObjectNamesListStatus m_IsObjectListBeingFetched;
-		private Queue m_objectNamesListQueue;
-		private Queue m_objectNamesRemSchemaQueue;
+		private System.Collections.Queue m_objectNamesListQueue;
+		private System.Collections.Queue m_objectNamesRemSchemaQueue;
         
 		#endregion
 
@@ -1519,13 +1519,13 @@ FROM    USER_USERS ";
 			//initialize the include and exclude lists 
 			if(includeSchemaNames != null)
 			{
-				includeSchemaArray = (String[])Array.CreateInstance(Type.GetType("System.String"), includeSchemaNames.Length);
+				includeSchemaArray = (String[])Array.CreateInstance(System.Type.GetType("System.String"), includeSchemaNames.Length);
 				includeSchemaNames.CopyTo(includeSchemaArray, 0);
 			}
 
 			if(excludeSchemaNames != null)
 			{
-				excludeSchemaArray = (String[])Array.CreateInstance(Type.GetType("System.String"), excludeSchemaNames.Length);
+				excludeSchemaArray = (String[])Array.CreateInstance(System.Type.GetType("System.String"), excludeSchemaNames.Length);
 				excludeSchemaNames.CopyTo(excludeSchemaArray, 0);
 			}
 			

@@ -169,7 +169,7 @@ namespace Oracle.Management.Omo
             row["ACCOUNT_STATUS"]                       = usr.AccountStatus;
             // LOCK_DATE is written only for locked accounts. Otherwise it keeps the column's
             // default value.
-            if (usr.LockAccount == UserLocked.True)
+            if (usr.LockAccount == LockAccount.Yes)
             {
                 row["LOCK_DATE"]                        = usr.LockDate;
             }

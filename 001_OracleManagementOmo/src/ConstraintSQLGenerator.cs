@@ -491,7 +491,7 @@ namespace Oracle.Management.Omo
                 {
                     // USING INDEX is written only for servers newer than Oracle8i and only when an
                     // index name is set. In that case the index owner must be non-empty.
-                    if (obj.m_conn.DBVersion > Connection.CurrentDBVersionNumber.Oracle8i)
+                    if (obj.m_conn.DBVersion > DatabaseVersion.Ora8i)
                     {
                         PrimaryKeyConstraint pcon;
                         pcon = (PrimaryKeyConstraint)con;
@@ -505,7 +505,7 @@ namespace Oracle.Management.Omo
                 }
                 else if (con.Type == ConstraintType.Unique)
                 {
-                    if (obj.m_conn.DBVersion > Connection.CurrentDBVersionNumber.Oracle8i)
+                    if (obj.m_conn.DBVersion > DatabaseVersion.Ora8i)
                     {
                         UniqueConstraint pcon;
                         pcon = (UniqueConstraint)con;

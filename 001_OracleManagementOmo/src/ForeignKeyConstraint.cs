@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 using Oracle.DataAccess.Client;
-using Oracle.Management.OracleConstants;
 
 namespace Oracle.Management.Omo
 {

@@ -158,7 +158,7 @@ namespace Oracle.Management.Omo
         private void Execute(bool enableDBMSOut)
         {
             // Execution needs an object that exists in the database and has been initialized.
-            if (m_state == ObjectState.New || (!(IsInitialized)))
+            if (m_state == ObjectState.NotInDatabase || (!(IsInitialized)))
             {
                 throw new InvalidOperationException();
             }
@@ -480,7 +480,7 @@ namespace Oracle.Management.Omo
                 Schema objSchema = m_parent as Schema;
                 // Only a new object is registered with its schema; a replaced one is already
                 // there.
-                if (m_state == ObjectState.New)
+                if (m_state == ObjectState.NotInDatabase)
                     objSchema.AddOrReplaceDBObject(this, m_typeOfObject);
 
 
@@ -717,7 +717,7 @@ namespace Oracle.Management.Omo
 		public override void Initialize()
 		{
             // A new object has nothing in the database to initialize from.
-            if (m_state == ObjectState.New)
+            if (m_state == ObjectState.NotInDatabase)
                 throw new InvalidOperationException();
 
             m_isInitialized = true;
@@ -774,7 +774,7 @@ namespace Oracle.Management.Omo
         /// </summary>
         public void  Drop(bool appendSchemaName)
         {
-            if (m_state == ObjectState.New || !(IsInitialized))
+            if (m_state == ObjectState.NotInDatabase || !(IsInitialized))
                 throw new InvalidOperationException();
 
             try

@@ -3,7 +3,6 @@
     using System.Collections.Generic;
     using System.Data;
     using System.Text;
-    using Oracle.Management.Common;
     using Oracle.Management.Omo;
 	using Oracle.DataAccess.Client;
 	using Oracle.DataAccess.Types;
@@ -270,7 +269,7 @@ public class Index: OmoObject, IOracleDrop, IOracleSupportRename
 			paramArray.Add(new OracleParameter("PARENTOWNERSCHEMA", OracleDbType.NVarchar2, ((TableViewBase)m_parent).m_ownerSchema, System.Data.ParameterDirection.Input));
 			paramArray.Add(new OracleParameter("OWNERSCHEMA", OracleDbType.NVarchar2, m_ownerSchema, System.Data.ParameterDirection.Input));
 
-            if(m_conn.DBVersion >= VersionSupported.OMO_10g)
+            if(m_conn.DBVersion >= DatabaseVersion.Ora10g)
             {
                 paramArray.Add(new OracleParameter("DROPPED", OracleDbType.NVarchar2, "NO", System.Data.ParameterDirection.Input));
                 // Outer joins (+) keep one row for the index even when ALL_IND_COLUMNS has no

@@ -176,7 +176,7 @@ namespace Oracle.Management.Omo
             if (idxObj.IsUnique)
                 m_uniqueOrBitmapClause.Value = "UNIQUE";
             else
-               if (idxObj.IndexType == IndexType.Normal || idxObj.IsBitmap)
+               if (idxObj.IndexType == IndexType.Bitmap || idxObj.IsBitmap)
                  m_uniqueOrBitmapClause.Value = "BITMAP";
             
             //If schema is not same, qualify it.

@@ -8,7 +8,7 @@ namespace Oracle.Management.Omo
 	public class IndexedColumn : OmoObject
 	{
 		#region Member variables
-		internal bool m_ascending;
+		internal bool m_ascending = true;
 		internal int m_ordinal;
 		internal string m_key;
 		#endregion

@@ -249,7 +249,7 @@ namespace Oracle.Management.Omo
         protected override void DoRefresh()
         {
             //if the state is new or not initialized, throw exception
-            if (m_state == ObjectState.New || m_isInitialized == false)
+            if (m_state == ObjectState.NotInDatabase || m_isInitialized == false)
             {
                 // A refresh needs a database row to read, so New objects and objects never
                 // initialized are refused.

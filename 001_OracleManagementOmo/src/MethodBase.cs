@@ -1,5 +1,4 @@
 using Oracle.DataAccess.Client;
-using Oracle.Management.Diagnostics;
 using System;
 using System.Collections;
 using System.Data;
@@ -152,7 +151,7 @@ namespace Oracle.Management.Omo
                 {
                     // A return-value row for a procedure is treated as an internal error. Both
                     // parent kinds are checked because either may own the rows.
-                    if (fpb.ObjectType == TypeOfDatabaseObject.Procedure)
+                    if (fpb.ObjectType == SchemaObjectType.StoredProcedure)
                         throw new OmoException(ErrRes.OMO_INTERNAL_ERR, null);
                     else
                         fpb.RetrievedReturnValue = true;

@@ -110,7 +110,7 @@ namespace Oracle.Management.Omo
     public override void Initialize()
     {
       // Only a prototype is rejected. Any other state becomes initialized.
-      if (m_state == ObjectState.Prototype)
+      if (m_state == ObjectState.NotInDatabase)
         throw new InvalidOperationException();
 
       m_isInitialized = true;
@@ -262,7 +262,7 @@ namespace Oracle.Management.Omo
         CheckInitializedForParent();
 
         // Only a prototype can be added. An attribute already in the database is rejected.
-        if (m_state != ObjectState.Prototype)
+        if (m_state != ObjectState.NotInDatabase)
           throw new InvalidOperationException();
 
         ReInitErrorCollection();
@@ -353,7 +353,7 @@ namespace Oracle.Management.Omo
 
       // On V8I or older the INHERITED column is not read and m_isInherited keeps its previous
       // value.
-      if (m_conn.DBVersion > DatabaseVersion.V8I)
+      if (m_conn.DBVersion > DatabaseVersion.Ora8i)
       {
         object obj = tmpDataReader["INHERITED"];
         if (!(obj is System.DBNull))
@@ -605,7 +605,7 @@ namespace Oracle.Management.Omo
     private void CheckSupportInDBVersion()
     {
       // Attribute operations are not supported on V8I or older.
-      if (m_conn.DBVersion <= DatabaseVersion.V8I)
+      if (m_conn.DBVersion <= DatabaseVersion.Ora8i)
       {
         throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION, (string[])null);
       }

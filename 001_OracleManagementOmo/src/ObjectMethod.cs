@@ -53,7 +53,7 @@ namespace Oracle.Management.Omo
 
 		public override void Initialize ()
 		{
-			if (m_state == ObjectState.New)
+			if (m_state == ObjectState.NotInDatabase)
 			{
 				throw new System.InvalidOperationException ();
 			}

@@ -176,13 +176,13 @@ AND RESULTS.METHOD_NAME=:METHODNAME";
 		/// </summary>
 		static BaseSQLList GetInstance(DatabaseVersion pDatabaseVersion)
 		{
-			if(pDatabaseVersion>=DatabaseVersion.Ver10_0_0)
+			if(pDatabaseVersion>=DatabaseVersion.Ora10g)
 				return SQLList10g.GetInstance();
-			else if(pDatabaseVersion>=DatabaseVersion.Ver9_0_2)
+			else if(pDatabaseVersion>=DatabaseVersion.Ora9iR1)
 				return SQLList9i.GetInstance();
-			else if(pDatabaseVersion>=DatabaseVersion.Ver9_0_0)
+			else if(pDatabaseVersion>=DatabaseVersion.Ora9iR1)
 				return SQLList9i.GetInstance();
-			else if(pDatabaseVersion>=DatabaseVersion.Ver8_1_7)
+			else if(pDatabaseVersion>=DatabaseVersion.Ora8i)
 				return SQLList8i.GetInstance();
 			else
 				throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION,null);

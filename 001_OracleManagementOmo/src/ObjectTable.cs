@@ -123,7 +123,7 @@ namespace Oracle.Management.Omo
 				// Both accessors throw for ORA90 and earlier. The getter checks the load state
 				// first and the setter checks the version first, so the same object can raise a
 				// different exception in each.
-				if(m_conn.DBVersion <= OracleVersion.ORA90)
+				if(m_conn.DBVersion <= DatabaseVersion.Ora9iR1)
 				{
 					throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 				}
@@ -131,7 +131,7 @@ namespace Oracle.Management.Omo
 			}
 			set
 			{	
-				if(m_conn.DBVersion <= OracleVersion.ORA90)
+				if(m_conn.DBVersion <= DatabaseVersion.Ora9iR1)
 				{
 					throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 				}
@@ -189,7 +189,7 @@ namespace Oracle.Management.Omo
 			// User_Tab_Columns virtual table was modified in 9.2 so that DATA_PRECISION 
 			// and DATA_SCALE became NUMBER types.
 			System.String sql = null;
-			if(m_conn.DBVersion > OracleVersion.ORA80)
+			if(m_conn.DBVersion > DatabaseVersion.Ora8i)
 			{
 				sql =		
 					"SELECT COLUMN_NAME AS TCCOLUMNNAME, " +
@@ -277,7 +277,7 @@ namespace Oracle.Management.Omo
 				// DBNull maps to SystemGenerated; any string other than "SYSTEM GENERATED" maps to
 				// PrimaryKey.
 				m_objectIdentifier = (((string)tmp) == "SYSTEM GENERATED")? 
-					TableOIDType.SystemGenerated: TableOIDType.PrimaryKey;
+					TableOIDType.SystemGenerated: TableOIDType.UserDefined;
 			}
 			else 
 			{

@@ -9,7 +9,7 @@ namespace Oracle.Management.Omo
 	/// <summary>
 	/// Class corresponding to an object type in the Oracle database.
 	/// </summary>
-    public class ObjectType : SourceTypeBase, Oracle.Management.Omo.IOracleDrop,
+    public class ObjectType : UserDefinedTypeBase, Oracle.Management.Omo.IOracleDrop,
                               Oracle.Management.Omo.IOracleDropForce
     {
         
@@ -900,7 +900,7 @@ namespace Oracle.Management.Omo
             // lower case, gives Invoker.
             m_currAttributes.m_authID = (authID == "DEFINER")
                                                 ? AuthID.Definer 
-                                                : AuthID.Invoker;
+                                                : AuthID.CurrentUser;
         }
 
         // Fetches the errors from the database

@@ -245,7 +245,7 @@ namespace Oracle.Management.Omo
 		/// </summary>
 		public override void Initialize()
 		{
-			if(m_state==ObjectState.New)
+			if(m_state==ObjectState.NotInDatabase)
 				throw new InvalidOperationException();
 			if(m_isInitialized==true) return;
 
@@ -257,7 +257,7 @@ namespace Oracle.Management.Omo
 		/// </summary>
 		protected override void DoRefresh()
 		{
-			if(m_state==ObjectState.New || m_isInitialized==false)
+			if(m_state==ObjectState.NotInDatabase || m_isInitialized==false)
 				throw new InvalidOperationException();
 			if(SrcTypeHelper.GetBasicPropertiesAndDebugFlagsFromDB(this,SchemaObjectType.ObjectTypeBody,true))
 				MarkChildObjectsAsNotFetched(true);
@@ -311,7 +311,7 @@ namespace Oracle.Management.Omo
 			// initialization only when the body is already in the database.
 			try
 			{
-				if(m_state!=ObjectState.New)
+				if(m_state!=ObjectState.NotInDatabase)
 					throw new InvalidOperationException();
 				if(ObjectTypeSpec == null)
 					throw new ArgumentNullException();
@@ -381,9 +381,9 @@ namespace Oracle.Management.Omo
 				// Wrapped bodies need database version 10.1 or later. This check runs before the
 				// state and argument checks, so an older database reports
 				// NOT_SUPPORTED_IN_THIS_VERSION even for a null spec.
-				if(m_conn.DBVersion<DatabaseVersion.Ver10_1)
+				if(m_conn.DBVersion<DatabaseVersion.Ora10g)
 					throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION,null);
-				if(m_state!=ObjectState.New)
+				if(m_state!=ObjectState.NotInDatabase)
 					throw new InvalidOperationException();
 				if(ObjectTypeSpec == null)
 					throw new ArgumentNullException();
@@ -408,7 +408,7 @@ namespace Oracle.Management.Omo
 		{
 			try
 			{
-				if(m_conn.DBVersion < DatabaseVersion.Ver10_1)
+				if(m_conn.DBVersion < DatabaseVersion.Ora10g)
 					throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION,null);
 				CheckInitializedIfInDB();
 				if(ObjectTypeSpec == null)
@@ -497,7 +497,7 @@ namespace Oracle.Management.Omo
 			CheckInitializedIfInDB();
 			// Same version rule as CreateWrapped. The plain statement is built first and then
 			// passed through the wrapping helper.
-			if(m_conn.DBVersion < DatabaseVersion.Ver10_1)
+			if(m_conn.DBVersion < DatabaseVersion.Ora10g)
 				throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION,null);
 			String SQL = m_sqlGenerator.GenerateBodyStatement(ObjectTypeSpec,
 				false,false,appendSchemaName);
@@ -537,7 +537,7 @@ namespace Oracle.Management.Omo
 			if(ObjectTypeSpec == null)
 				throw new ArgumentNullException();
 			CheckInitializedIfInDB();
-			if(m_conn.DBVersion < DatabaseVersion.Ver10_1)
+			if(m_conn.DBVersion < DatabaseVersion.Ora10g)
 				throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION,null);
 			String SQL = m_sqlGenerator.GenerateBodyStatement(ObjectTypeSpec,
 				true,false,appendSchemaName);

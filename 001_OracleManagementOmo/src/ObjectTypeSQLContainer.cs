@@ -1,5 +1,4 @@
 using System;
-using Oracle.Management.Doc;
 using System.Text;
 
 
@@ -39,8 +38,8 @@ namespace Oracle.Management.Omo
 			DatabaseVersion pDatabaseVersion
 			)
 		{
-			// CDecl: Root#ObjectTypeSQLContainer.GetInstance#Paramater{IF}(DatabaseVersion.V10I)
-			if (pDatabaseVersion >= DatabaseVersion.V10I)
+			// CDecl: Root#ObjectTypeSQLContainer.GetInstance#Paramater{IF}(DatabaseVersion.Ora10g)
+			if (pDatabaseVersion >= DatabaseVersion.Ora10g)
 			{
 				// The checks run from the highest version down, because each one is a ">=" test.
 				// If a lower test came first, it would catch newer servers and hand them the older
@@ -48,23 +47,23 @@ namespace Oracle.Management.Omo
 				return SQLList10g.GetInstance();
 			}
 			
-			// CDecl: Root#ObjectTypeSQLContainer.GetInstance#Paramater{IF}(DatabaseVersion.V9I2)
-			if (pDatabaseVersion >= DatabaseVersion.V9I2)
+			// CDecl: Root#ObjectTypeSQLContainer.GetInstance#Paramater{IF}(DatabaseVersion.Ora9iR2)
+			if (pDatabaseVersion >= DatabaseVersion.Ora9iR2)
 			{
 				// 9.2 and 9.0 share one list. SQLList9i overrides nothing, so both also get the
 				// base queries.
 				return SQLList9i.GetInstance();
 			}
 
-			// CDecl: Root#ObjectTypeSQLContainer.GetInstance#Paramater{IF}(DatabaseVersion.V9I)
-			if (pDatabaseVersion >= DatabaseVersion.V9I)
+			// CDecl: Root#ObjectTypeSQLContainer.GetInstance#Paramater{IF}(DatabaseVersion.Ora9iR1)
+			if (pDatabaseVersion >= DatabaseVersion.Ora9iR1)
 			{
 				// This branch returns the same instance as the 9.2 branch above.
 				return SQLList9i.GetInstance();
 			}
 
-			// CDecl: Root#ObjectTypeSQLContainer.GetInstance#Paramater{IF}(DatabaseVersion.V8I)
-			if (pDatabaseVersion >= DatabaseVersion.V8I)
+			// CDecl: Root#ObjectTypeSQLContainer.GetInstance#Paramater{IF}(DatabaseVersion.Ora8i)
+			if (pDatabaseVersion >= DatabaseVersion.Ora8i)
 			{
 				// 8i gets queries that leave out the columns its dictionary views lack. Anything
 				// below 8i falls through to the exception.

@@ -76,7 +76,7 @@ namespace Oracle.Management.Omo
 			{
 				// SuperView is available only above Ver080. The getter and the setter both throw
 				// OmoException on older versions.
-				if(m_conn.DBVersion > OmoVersion.Ver080)
+				if(m_conn.DBVersion > DatabaseVersion.Ora8i)
 				{
 					return m_superView;
 				}
@@ -86,7 +86,7 @@ namespace Oracle.Management.Omo
 				
 			set
 			{
-				if(m_conn.DBVersion > OmoVersion.Ver080)
+				if(m_conn.DBVersion > DatabaseVersion.Ora8i)
 				{
 					if(!m_isInitialized && m_state == ObjectState.InDatabase)
 					{
@@ -309,7 +309,7 @@ namespace Oracle.Management.Omo
 				
 				paramlist.Add(dbParam);
 
-				if(m_conn.DBVersion > OmoVersion.Ver080)
+				if(m_conn.DBVersion > DatabaseVersion.Ora8i)
 				{
 					// Constraint rows have a NULL TCCOLUMNID. Oracle sorts NULLs last in ascending
 					// order, so those rows follow all the column rows.
@@ -378,7 +378,7 @@ namespace Oracle.Management.Omo
 		#endregion
 				
 
-					paramlist,FieldNamesInLowerCase,false,null);
+					paramlist,true,false,null);
 				}
 				else
 				{
@@ -420,7 +420,7 @@ namespace Oracle.Management.Omo
 					"      ORDER BY COLS.COLUMN_ID",
 					
 		#endregion
-					paramlist,FieldNamesInLowerCase,false,null);
+					paramlist,true,false,null);
 				}
 
 				paramlist.Remove(dbParam);
@@ -428,7 +428,7 @@ namespace Oracle.Management.Omo
 			}
 			else
 			{
-				if(m_conn.DBVersion > OmoVersion.Ver080)
+				if(m_conn.DBVersion > DatabaseVersion.Ora8i)
 				{
 					reader = Utils.Execute(m_conn,
 		#region sql
@@ -451,7 +451,7 @@ namespace Oracle.Management.Omo
 					"      ORDER BY COLS.COLUMN_ID",
 		#endregion
 
-					paramlist,FieldNamesInLowerCase,false,null);
+					paramlist,true,false,null);
 				}
 				else
 				{
@@ -476,7 +476,7 @@ namespace Oracle.Management.Omo
 					"      ORDER BY COLS.COLUMN_ID",
 		#endregion
 
-					paramlist,FieldNamesInLowerCase,false,null);
+					paramlist,true,false,null);
 				}
 			}
 
@@ -512,7 +512,7 @@ namespace Oracle.Management.Omo
 					}
 
 					// Only the refresh query above Ver080 returns CONSINFO rows.
-					if( infoType== "CONSINFO" && m_conn.DBVersion > OmoVersion.Ver080)
+					if( infoType== "CONSINFO" && m_conn.DBVersion > DatabaseVersion.Ora8i)
 					{
 						this.PopulateViewOptions(reader);
 					}

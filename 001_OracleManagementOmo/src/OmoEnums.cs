@@ -174,6 +174,10 @@ namespace Oracle.Management.Omo
         USERDEFINEDTYPE = 40,
         REF = 41,
         UNDEFINED = 42,
+        // PL/SQL-only and object types of the provider type maps.
+        BINARY_INTEGER = 43,
+        PLS_INTEGER = 44,
+        VARCHAR = 45,
     }  // DataBaseType
 
     /// <summary>
@@ -202,6 +206,7 @@ namespace Oracle.Management.Omo
         Ora10g = 100,
         Ora10gR2 = 102,
         Ora11g = 110,
+        Ora12c = 120,
     }  // DatabaseVersion
 
     /// <summary>
@@ -1085,6 +1090,7 @@ namespace Oracle.Management.Omo
         XmlSchema = 50,
         XmlTable = 51,
         XmlView = 52,
+        PluggableDB = 53,
     }  // TypeOfDatabaseObject
 
     /// <summary>

@@ -781,6 +781,9 @@ namespace  Oracle.Management.Omo
             }
         }
 
+        // The placeholder in the batch queries that the WHERE condition replaces.
+        internal const string whereClsMarker = "<WHERECLSMARKER>";
+
         internal static string AddQuotes(string objName)
         {
             // For example, EMP becomes "EMP".

@@ -225,7 +225,7 @@ namespace Oracle.Management.Omo
     /// <summary>
     /// Generates for executing Advisors.
     /// </summary>
-    public class OmoSQLGenerator
+    public partial class OmoSQLGenerator
     {
         //These constants should be consistent with DBMS_ADVISOR.INTERNAL_ANY_ID
         /// <summary>

@@ -11,7 +11,7 @@ namespace Oracle.Management.Omo
 	/// schema object types. Derived generator classes override the 
 	/// virtual methods for their object types.
 	/// </summary>
-	public abstract class OmoSQLGenerator
+	public abstract partial class OmoSQLGenerator
 	{
 		/// <summary>
 		/// Template for generating DROP statement

@@ -198,7 +198,7 @@ namespace Oracle.Management.Omo
 			{
 				// This OmoException is not an OracleException, so it passes the catch below
 				// unchanged.
-				if (m_conn.DBVersion <= Connection.ConstDBVersion.OMO_ORACLE_VERSION80 )
+				if (m_conn.DBVersion <= DatabaseVersion.Ora8i )
 				{
 					throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 				}

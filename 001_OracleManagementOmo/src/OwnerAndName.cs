@@ -14,11 +14,11 @@ namespace Oracle.Management.Omo
 
     internal readonly string ownerSchema;
     internal readonly string name;
-    internal readonly Type type;  // if null, it means the type is unspecified
+    internal readonly System.Type type;  // if null, it means the type is unspecified
 
     #endregion
     
-    internal OwnerAndName(string ownerschema, string objname, Type typ)
+    internal OwnerAndName(string ownerschema, string objname, System.Type typ)
     {
       ownerSchema = ownerschema;
       name = objname;

@@ -67,7 +67,7 @@ namespace Oracle.Management.Omo
             object tmp = null;
 
             //extract from all_plsql_object_settings
-            if (dbVersion >= DatabaseVersion.Ora11gR1)
+            if (dbVersion >= DatabaseVersion.Ora11g)
             {
                 tmp = reader["PLSCOPE_SETTINGS"];
                 if (!(tmp is System.DBNull)) m_PLScopeSettings
@@ -81,7 +81,7 @@ namespace Oracle.Management.Omo
                 if (!(tmp is System.DBNull)) m_ccFlags = tmp as string;
             }
 
-            if (dbVersion >= DatabaseVersion.Ora10gR1)
+            if (dbVersion >= DatabaseVersion.Ora10g)
             {
                 tmp = reader["PLSQL_CODE_TYPE"];
                 if (!(tmp is System.DBNull)) m_compileAs
@@ -112,7 +112,7 @@ namespace Oracle.Management.Omo
         {
             object tmp = null;
             
-            if (dbVersion >= DatabaseVersion.Ora10gR1)
+            if (dbVersion >= DatabaseVersion.Ora10g)
             {
                 //extract from all_plsql_object_settings
                 tmp = reader["PLSQL_DEBUG"];
@@ -130,7 +130,7 @@ namespace Oracle.Management.Omo
                         throw new OmoException(ErrRes.OMO_INTERNAL_ERR);
                 }
 
-                if (dbVersion >= DatabaseVersion.Ora11gR1)
+                if (dbVersion >= DatabaseVersion.Ora11g)
                 {
                     //optimization level if available (since 11.1)
                     tmp = reader["PLSQL_OPTIMIZE_LEVEL"];

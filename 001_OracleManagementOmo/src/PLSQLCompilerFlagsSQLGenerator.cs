@@ -103,7 +103,7 @@ namespace Oracle.Management.Omo
             StringTemps temp = new StringTemps("\r\n  ");
 
             DatabaseVersion dbVer = conn.DBVersion;
-            if (dbVer >= DatabaseVersion.Ora10)
+            if (dbVer >= DatabaseVersion.Ora10g)
             {
                 if (compilerFlags.CompileAs != PLSQLCompileAsEnum.Default)
                 {
@@ -222,7 +222,7 @@ namespace Oracle.Management.Omo
                 }
             }
 
-            if (dbVer >= DatabaseVersion.Ora11)
+            if (dbVer >= DatabaseVersion.Ora11g)
             {
                 // The scope value is wrapped in single quotes, with no spaces between the quotes
                 // and the value.
@@ -240,7 +240,7 @@ namespace Oracle.Management.Omo
                 }
             }
 
-            if (dbVer >= DatabaseVersion.Ora10R2)
+            if (dbVer >= DatabaseVersion.Ora10gR2)
             {
                 // Conditional compilation flags are emitted verbatim on 10gR2 and later.
                 if (compilerFlags.ConditionalFlags != System.String.Empty)
@@ -262,7 +262,7 @@ namespace Oracle.Management.Omo
             {
                 // In this mode debugging is expressed through the optimization level. This mutates
                 // the caller's compilerFlags, and the change persists after the call.
-                if (dbVer >= DatabaseVersion.Ora11 && conn.UseOptimizationLevelForDebug)
+                if (dbVer >= DatabaseVersion.Ora11g && conn.UseOptimizationLevelForDebug)
                 {
                     if (compilerFlags.Debug.Value)
                     {
@@ -288,7 +288,7 @@ namespace Oracle.Management.Omo
                         };
                     }
                 }
-                else if (dbVer >= DatabaseVersion.Ora10)
+                else if (dbVer >= DatabaseVersion.Ora10g)
                 {
                     m_plsqlDebug.ValuseAsArray = new StringTemps[]
                     {
@@ -311,9 +311,9 @@ namespace Oracle.Management.Omo
             #region OptimizationLevel
             // Must run after the debug block because that block may have changed
             // OptimizationLevel.
-            if (dbVer >= DatabaseVersion.Ora10)
+            if (dbVer >= DatabaseVersion.Ora10g)
             {
-                if (dbVer < DatabaseVersion.Ora11 && compilerFlags.OptimizationLevel == PLSQLOptimizationLevelEnum.Three)
+                if (dbVer < DatabaseVersion.Ora11g && compilerFlags.OptimizationLevel == PLSQLOptimizationLevelEnum.Three)
                 {
                     // OPTIMIZELEVEL = 3 not supported in 10gR2 and lower; setting it to 2.
                     compilerFlags.OptimizationLevel = PLSQLOptimizationLevelEnum.Two;

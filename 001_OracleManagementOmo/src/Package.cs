@@ -233,7 +233,7 @@ namespace Oracle.Management.Omo
         public override void Initialize()
         {
             // A New object has nothing in the database to initialize from.
-            if(m_state == ObjectState.New)
+            if(m_state == ObjectState.NotInDatabase)
             {
                 throw new InvalidOperationException();
             }
@@ -677,7 +677,7 @@ namespace Oracle.Management.Omo
             {
                 reader =  SrcTypeHelper.ExecuteQueryForSrcTypes(
                                 SrcTypeSQLContainer.GetAllPkgMethodBasicDetailsSQL(m_conn.DBVersion, false) , 
-                                m_name , m_ownerSchema, SchemaObjectType.Package, m_conn, false);
+                                m_name , m_ownerSchema, SchemaObjectType.Package, m_conn, false, false);
                 
                 // Attach only if the method is found in the DB.  We want to get rid of the dropped
                 // ones.
@@ -714,7 +714,7 @@ namespace Oracle.Management.Omo
             {
                 reader =  SrcTypeHelper.ExecuteQueryForSrcTypes(
                     SrcTypeSQLContainer.GetAllPkgMethodDetailsSQL(m_conn.DBVersion, false) , 
-                    m_name , m_ownerSchema, SchemaObjectType.Package, m_conn, false);
+                    m_name , m_ownerSchema, SchemaObjectType.Package, m_conn, false, false);
 
                 // Attach only if the method is found in the DB.  We want to get rid of the dropped
                 // ones.

@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Collections;
 using Oracle.DataAccess.Client;
-using Oracle.Database.Explore.Metadata;
 namespace Oracle.Management.Omo
 {
 	///<summary>
@@ -289,7 +288,7 @@ namespace Oracle.Management.Omo
 		{
 			// A NonPersistent object cannot be initialized. A second call returns without doing
 			// anything.
-			if (m_state == ObjectState.NonPersistent)
+			if (m_state == ObjectState.NotInDatabase)
 				throw new System.InvalidOperationException();
 
 			//if the object has already been initialised there is no need to repeat the process

@@ -1,5 +1,4 @@
 using Oracle.DataAccess.Client;
-using Oracle.Management.Diagnostics;
 using System;
 using System.Collections;
 using System.Data;
@@ -136,7 +135,7 @@ namespace Oracle.Management.Omo
         {
             get
             {
-                if (m_conn.DBVersion < DatabaseVersion.Ora9)
+                if (m_conn.DBVersion < DatabaseVersion.Ora9iR1)
                 {
                     throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION, null);
                 }
@@ -144,7 +143,7 @@ namespace Oracle.Management.Omo
             }
             set
             {
-                if (m_conn.DBVersion < DatabaseVersion.Ora9)
+                if (m_conn.DBVersion < DatabaseVersion.Ora9iR1)
                 {
                     throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION, null);
                 }
@@ -172,7 +171,7 @@ namespace Oracle.Management.Omo
         /// </summary>
         public override void Initialize()
         {
-            if (ObjectState.Unknown == m_state)
+            if (ObjectState.NotInDatabase == m_state)
             {
                 throw new InvalidOperationException();
             }
@@ -189,7 +188,7 @@ namespace Oracle.Management.Omo
         /// </summary>
         protected override void DoRefresh()
         {
-            if (m_state == ObjectState.Unknown || false == m_isInitialized)
+            if (m_state == ObjectState.NotInDatabase || false == m_isInitialized)
             {
                 throw new InvalidOperationException();
             }
@@ -412,7 +411,7 @@ namespace Oracle.Management.Omo
         #region protected methods
         protected override void Execute(bool enableDBMSOut)
         {
-            if (ObjectState.Unknown == m_state || false == IsInitialized)
+            if (ObjectState.NotInDatabase == m_state || false == IsInitialized)
             {
                 throw new InvalidOperationException();
             }

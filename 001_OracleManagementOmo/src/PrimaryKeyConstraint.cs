@@ -23,11 +23,11 @@ namespace Oracle.Management.Omo
 			set
 			{
 				// On 8i or earlier, setting the value throws whatever the value is.
-				if (this.m_conn.DBVersion > OracleVersion.ORACLE8i)
+				if (this.m_conn.DBVersion > DatabaseVersion.Ora8i)
 				{
 					// On a persisted constraint that is enabled, the set is ignored: nothing is
 					// stored and nothing is thrown.
-					if ((this.m_state == OmoObjectState.Transient)||(!this.m_currAttributes.m_isEnabled))
+					if ((this.m_state == ObjectState.NotInDatabase)||(!this.m_currAttributes.m_isEnabled))
 					{
 						// Called before the field changes, with the Modified state.
 						this.SaveDBAttributes(InternalObjectState.Modified);
@@ -60,11 +60,11 @@ namespace Oracle.Management.Omo
 			get{return this.m_currAttributes.m_indexName;}
 			set
 			{
-				if (this.m_conn.DBVersion > OracleVersion.ORACLE8i)
+				if (this.m_conn.DBVersion > DatabaseVersion.Ora8i)
 				{
 					// Same rule as UsingIndexOwner: only a transient or disabled constraint
 					// accepts the change.
-					if ((this.m_state == OmoObjectState.Transient)||(!this.m_currAttributes.m_isEnabled))
+					if ((this.m_state == ObjectState.NotInDatabase)||(!this.m_currAttributes.m_isEnabled))
 					{
 						this.SaveDBAttributes(InternalObjectState.Modified);
 						if (value == null)

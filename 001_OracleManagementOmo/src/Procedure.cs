@@ -206,7 +206,7 @@ namespace Oracle.Management.Omo
         protected override void DoRefresh()
         {
             //This object should be InDatabase
-            if (m_state == ObjectState.New || !m_isInitialized)
+            if (m_state == ObjectState.NotInDatabase || !m_isInitialized)
                 throw new InvalidOperationException();
 
             try
@@ -466,7 +466,7 @@ namespace Oracle.Management.Omo
             m_errorCode = errorCode;
         }
         //print error message from resource file
-        internal OmoException(int nErrorcode, string[] strParameters)
+        internal OmoException(int nErrorcode, params string[] strParameters)
         {
             string strMsg, strErrFormat;
 			// The resource key is the error code as decimal text. For example, code 42 is looked
@@ -606,8 +606,8 @@ namespace Oracle.Management.Omo
                     string strLengthSemantics;
                     //for char & varchar2 types only
                     //for server version >= 9i apend length semantics
-                    if (tProp.Type == TypeInfo.String && obj.LengthSemantics != OracleLengthSemantics.Default &&
-                        dbVersion > DatabaseVersion.Ora817)
+                    if (tProp.Type == TypeInfo.Character && obj.LengthSemantics != LengthSemantics.Default &&
+                        dbVersion > DatabaseVersion.Ora8i)
                     {
                         strLengthSemantics = Utils.GetLengthSemantics(obj.LengthSemantics);
                         if (strLengthSemantics != null && strLengthSemantics.Trim().Length == 0)
@@ -768,9 +768,9 @@ namespace Oracle.Management.Omo
                     string strLengthSemantics;
                     //for char & varchar2 types only
                     //for server version >= 9i append length semantics
-                    if (tProp.Type == TypeInfo.String && 
-                        obj.LengthSemantics != OracleLengthSemantics.Default && 
-                        dbVersion > DatabaseVersion.Ora817 )
+                    if (tProp.Type == TypeInfo.Character && 
+                        obj.LengthSemantics != LengthSemantics.Default && 
+                        dbVersion > DatabaseVersion.Ora8i )
                     {
                         strLengthSemantics = Utils.GetLengthSemantics(obj.LengthSemantics);
                         if (strLengthSemantics != null && strLengthSemantics.Trim().Length == 0)

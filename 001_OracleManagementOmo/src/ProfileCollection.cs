@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Oracle.DataAccess.Client;
-using Oracle.Database.Explore.Metadata;
 namespace Oracle.Management.Omo
 {
 	///<Summary>Represents a collection of Profile objects.</Summary>	

@@ -231,7 +231,7 @@ namespace Oracle.Management.Omo
 				// For connections newer than v102, START_DATE is read as TIMESTAMP WITH TIME ZONE,
 				// otherwise as DATE. In both cases only whole seconds are kept, and the zone
 				// offset is dropped.
-				if (m_conn.DBVersion > OmoDbVersion.v102)
+				if (m_conn.DBVersion > DatabaseVersion.Ora10gR2)
 				{
 					OracleTimeStampTZ dt = dataRead.GetOracleTimeStampTZ(dataRead.GetOrdinal("START_DATE"));
 					oraDateTime = new DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);

@@ -106,7 +106,7 @@ namespace Oracle.Management.Omo
 
       // destination_queue is passed only for connections at v102 or later and only when a
       // destination queue has been set.
-      if ((obj.m_conn.DBVersion >= OmoDbVersion.v102) 
+      if ((obj.m_conn.DBVersion >= DatabaseVersion.Ora10gR2) 
         && (prop.DestinationQueue != null) 
         && (prop.m_currAttributes.m_destinationQueue.CompareTo(PROPAGATION_LOCAL) != 0))
       {
@@ -162,7 +162,7 @@ namespace Oracle.Management.Omo
           paramList.Add(string.Format(LATENCY_PRM, prop.Latency));
         }
 
-        if ((obj.m_conn.DBVersion >= OmoDbVersion.v102) 
+        if ((obj.m_conn.DBVersion >= DatabaseVersion.Ora10gR2) 
           && (prop.m_currAttributes.m_destinationQueue != null) 
           && (prop.m_currAttributes.m_destinationQueue.CompareTo(PROPAGATION_LOCAL) != 0))
         {
@@ -204,7 +204,7 @@ namespace Oracle.Management.Omo
       {
         paramList.Add(string.Format(DESTINATION_PRM, Utils.EscapeSpecialStringLiteralCharacters(prop.DestinationDB)));
       }
-      if ((obj.m_conn.DBVersion >= OmoDbVersion.v102) 
+      if ((obj.m_conn.DBVersion >= DatabaseVersion.Ora10gR2) 
         && (prop.DestinationQueue != null) 
         && (prop.DestinationQueue.CompareTo(PROPAGATION_LOCAL) != 0))
       {
@@ -239,7 +239,7 @@ namespace Oracle.Management.Omo
       {
         paramList.Add(string.Format(DESTINATION_PRM, Utils.EscapeSpecialStringLiteralCharacters(prop.DestinationDB)));
       }
-      if ((obj.m_conn.DBVersion >= OmoDbVersion.v102) 
+      if ((obj.m_conn.DBVersion >= DatabaseVersion.Ora10gR2) 
         && (prop.DestinationQueue != null) 
         && (prop.DestinationQueue.CompareTo(PROPAGATION_LOCAL) != 0))
       {
@@ -275,7 +275,7 @@ namespace Oracle.Management.Omo
       {
         paramList.Add(string.Format(DESTINATION_PRM, Utils.EscapeSpecialStringLiteralCharacters(prop.DestinationDB)));
       }
-      if ((obj.m_conn.DBVersion >= OmoDbVersion.v102) 
+      if ((obj.m_conn.DBVersion >= DatabaseVersion.Ora10gR2) 
         && (prop.DestinationQueue != null) 
         && (prop.DestinationQueue.CompareTo(PROPAGATION_LOCAL) != 0))
       {

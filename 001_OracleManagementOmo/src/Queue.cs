@@ -279,7 +279,7 @@ namespace Oracle.Management.Omo
         {
             // Attributes are reset to their unset defaults (-1, Default type, null table name)
             // before reloading, so null columns do not keep stale values.
-            if ((m_state == ObjectState.New) || (m_isInitialized == false))
+            if ((m_state == ObjectState.NotInDatabase) || (m_isInitialized == false))
                 throw new InvalidOperationException();
 
             InitAttributes();
@@ -885,7 +885,7 @@ namespace Oracle.Management.Omo
 
 					// SECOND GET THE SUBSCRIBER INFORAMTION 
 
-					if (conn.DBVersion >= DBVersion.Oracle102)
+					if (conn.DBVersion >= DatabaseVersion.Ora10gR2)
 					{
 						// decide the where clause
 	                    StringBuilder subscriberWhereClause = new StringBuilder(256);
@@ -1198,7 +1198,7 @@ namespace Oracle.Management.Omo
 			{
                 ArrayList nameparm = new ArrayList(2);
 
-				if (m_conn.DBVersion >= DBVersion.Oracle102)		// database is 10g or above
+				if (m_conn.DBVersion >= DatabaseVersion.Ora10gR2)		// database is 10g or above
 				{
 					// only when it is allowed we need to query the DBA_QUEUES table
 					// another reason for this flag to be false would be that the user does not have privileges

@@ -246,7 +246,7 @@ namespace Oracle.Management.Omo
 			// Get tablespaces of the connection
 			Connection conn = m_parent.m_parent as Connection;
 			// This requires the schema's parent to be a Connection, otherwise conn is null.
-			TableSpaces tabSpaces = conn.GetTableSpaces( false );
+			TableSpaceCollection tabSpaces = conn.GetTableSpaces( false );
 			foreach ( TableSpace ts in tabSpaces )
 			{
 				// The comparison is exact and case-sensitive, so the name is formatted with the

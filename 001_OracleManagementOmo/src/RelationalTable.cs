@@ -27,6 +27,15 @@ namespace Oracle.Management.Omo
       base.ReInitialize();
     }
 
+    // Set when the index columns are read unsorted; the column query then uses the ordered select list.
+    internal bool IndexColumnUnsorted = false;
+
+    // The ORDER BY clause for the given order (none when it is empty).
+    private static string OrderBy(string orderBy)
+    {
+      return (orderBy != null && orderBy.Length > 0) ? "\r\nORDER BY " + orderBy : string.Empty;
+    }
+
     // this method assumes that this table needs to be drop and re-created
     // the caller resposibility is to determine whether table needs drop and re-create or just alter
     internal override void GetFromDB(bool refresh, ArrayList paramlist, string orderBy, out bool isThereAnyObjCol, 
@@ -40,7 +49,7 @@ namespace Oracle.Management.Omo
 
       // Only a version strictly between 9iR1 and 9iR2 uses the 9i FROM clause. Any other version
       // except 9iR2 uses the 10g statements.
-      if (m_conn.DBVersion > Utils.DBVersion.ORACLE9iR1 && m_conn.DBVersion < Utils.DBVersion.ORACLE9iR2)
+      if (m_conn.DBVersion > DatabaseVersion.Ora9iR1 && m_conn.DBVersion < DatabaseVersion.Ora9iR2)
       {
         dr = Utils.Execute(m_conn,
           ((IndexColumnUnsorted ? Statements.TableColumnsSelectAWOrderedNames :
@@ -49,7 +58,7 @@ namespace Oracle.Management.Omo
           Statements.TableColumnsWM + OrderBy(orderBy)),
           paramlist, true, false);
       }
-      else if (m_conn.DBVersion == Utils.DBVersion.ORACLE9iR2)
+      else if (m_conn.DBVersion == DatabaseVersion.Ora9iR2)
       {
         dr = Utils.Execute(m_conn,
           ((IndexColumnUnsorted ? Statements.TableColumnsSelectAWOrderedNames :

@@ -49,7 +49,7 @@ namespace Oracle.Management.Omo
 				// Constraint rows are unioned in with null column fields and INFOTYPE 'CONSINFO'.
 				// Ordering by TCCOLUMNID puts column rows in column order, and the constraint
 				// rows, whose id is null, sort last under Oracle's default ascending order.
-				if ( this.m_conn.DBVersion > OracleVersion.ORACLE8i)
+				if ( this.m_conn.DBVersion > DatabaseVersion.Ora8i)
 				{
 						dr = Utils.Execute(this.m_conn,
 							" SELECT OBJ.OWNER ," +
@@ -140,7 +140,7 @@ namespace Oracle.Management.Omo
 			else
 			{
 				// Without refresh only column rows are read, with no INFOTYPE, dates or status.
-				if (this.m_conn.DBVersion > OracleVersion.ORACLE8i)
+				if (this.m_conn.DBVersion > DatabaseVersion.Ora8i)
 				{
 					dr = Utils.Execute(this.m_conn,
 						" SELECT COLS.OWNER,"+
@@ -213,7 +213,7 @@ namespace Oracle.Management.Omo
 
 					// CONSINFO rows come only from the post-8i query; the version is checked again
 					// here.
-					if ((infoType == "CONSINFO")&& (this.m_conn.DBVersion > OracleVersion.ORACLE8i))
+					if ((infoType == "CONSINFO")&& (this.m_conn.DBVersion > DatabaseVersion.Ora8i))
 					{
 						PopulateViewOptions(dr);
 					}

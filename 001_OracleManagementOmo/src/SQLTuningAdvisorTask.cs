@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 using Oracle.DataAccess.Client;
-using Oracle.Management.OracleConstants;
 
 namespace Oracle.Management.Omo
 {
@@ -553,7 +552,7 @@ namespace Oracle.Management.Omo
 		public override void Initialize()
 		{
 			// A new object has nothing in the database to load. Repeated calls return at once.
-			if (m_state == ObjectState.NewObject)
+			if (m_state == ObjectState.NotInDatabase)
 			{
 				throw new System.InvalidOperationException();
 			}

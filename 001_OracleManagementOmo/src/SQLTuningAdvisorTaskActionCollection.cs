@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Oracle.DataAccess.Client;
-using Oracle.Management.OracleConstants;
 
 namespace Oracle.Management.Omo
 {

@@ -234,7 +234,7 @@ END;";
                     }
                     // The 10.2 test must come first. Both branches use >=, so reversing them would
                     // send 10.2 and later to the 10gR1 templates.
-                    if (rec.m_conn.DBVersion >= OracleVersion.VERSION_10_2)
+                    if (rec.m_conn.DBVersion >= DatabaseVersion.Ora10gR2)
                     {
                         SQLText = AcceptSQLProfileSQL;
                         SQLText = SQLText.Replace("<TASK_NAME>", EscapeLiteral(action.ActionArg1));
@@ -246,7 +246,7 @@ END;";
                         else
                             SQLText = SQLText.Replace("<REPLACE_SQL_PROFILE>", "FALSE");
                     }
-                    else if (rec.m_conn.DBVersion >= OracleVersion.VERSION_10_0)
+                    else if (rec.m_conn.DBVersion >= DatabaseVersion.Ora10g)
                     {
                         if(fReplaceSQLProfile)
                             SQLText = AcceptSQLProfileSQL10gR1Replace;

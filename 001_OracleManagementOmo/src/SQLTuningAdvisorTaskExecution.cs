@@ -94,7 +94,7 @@ namespace Oracle.Management.Omo
         // The parameter set depends on the server version. 11.1 and later take owner and execution
         // name. 10.x takes only the task name, so it can report only on tasks in the connected
         // schema. Older versions are rejected.
-        if ((Int32)m_conn.DBVersion >= (Int32)Oracle.Management.Omo.OracleDatabaseEnums.DatabaseVersion.v11_1)
+        if ((Int32)m_conn.DBVersion >= (Int32)DatabaseVersion.Ora11g)
         {
           OracleParameter ownerParam = new OracleParameter("OWNER", OracleDbType.Varchar2, (string)this.TaskOwner, ParameterDirection.Input);
           OracleParameter execNameParam = new OracleParameter("EXECUTION_NAME", OracleDbType.Varchar2, (string)this.Name, ParameterDirection.Input);
@@ -102,7 +102,7 @@ namespace Oracle.Management.Omo
           parameterList.Add(ownerParam);
           parameterList.Add(execNameParam);
         }
-        else if ((Int32)m_conn.DBVersion >= (Int32)Oracle.Management.Omo.OracleDatabaseEnums.DatabaseVersion.v10_1)
+        else if ((Int32)m_conn.DBVersion >= (Int32)DatabaseVersion.Ora10g)
         {
 
           // On 10.x no owner can be passed, so a task owned by another schema would be looked up

@@ -739,11 +739,11 @@ namespace Oracle.Management.Omo
     static BaseSQLList GetInstance(DatabaseVersion pDatabaseVersion)
     {
       // If we're on 11g or newer, use the 11g version
-      if (pDatabaseVersion >= DatabaseVersion.Oracle11g)
+      if (pDatabaseVersion >= DatabaseVersion.Ora11g)
         return SQLList11g.GetInstance();
 
       // If we're on 10g, use the 10g version
-      if (pDatabaseVersion >= DatabaseVersion.Oracle10g)
+      if (pDatabaseVersion >= DatabaseVersion.Ora10g)
         return SQLList10g.GetInstance();
 
       // Earlier releases are not supported.

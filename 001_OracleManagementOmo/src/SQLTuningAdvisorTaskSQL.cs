@@ -223,11 +223,11 @@ namespace Oracle.Management.Omo
 
                 cmd.Parameters.Add(new OracleParameter("TASK_ID", OracleDbType.Decimal, Execution.TaskId, ParameterDirection.Input));
 
-                if (m_conn.DBVersion >= DatabaseVersion.Oracle11gR1)
+                if (m_conn.DBVersion >= DatabaseVersion.Ora11g)
                 {
                     cmd.Parameters.Add(new OracleParameter("EXECUTION_NAME", OracleDbType.Varchar2, Execution.Name, ParameterDirection.Input));
                 }
-                else if (m_conn.DBVersion < DatabaseVersion.Oracle10gR1)
+                else if (m_conn.DBVersion < DatabaseVersion.Ora10g)
                 {
                     throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
                 }
@@ -244,7 +244,7 @@ namespace Oracle.Management.Omo
                 cmd.Dispose();
 
                 // 2nd table (TEST_EXECUTE_STATS)
-                if (m_conn.DBVersion >= DatabaseVersion.Oracle11gR1)
+                if (m_conn.DBVersion >= DatabaseVersion.Ora11g)
                 {
                     sqlStr = SQLTuningAdvisorTaskExecSQLContainer.GetTestExecStatsSQL(m_conn.DBVersion, Execution.UseDBAView, expPlanType);
 
@@ -266,7 +266,7 @@ namespace Oracle.Management.Omo
                     cmd.Parameters.Clear();
                     cmd.Dispose();
                 }
-                else if (m_conn.DBVersion < DatabaseVersion.Oracle10gR1)
+                else if (m_conn.DBVersion < DatabaseVersion.Ora10g)
                 {
                     throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
                 }

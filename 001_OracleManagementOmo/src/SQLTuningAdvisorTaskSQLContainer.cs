@@ -1,6 +1,5 @@
 using System;
 using Oracle.DataAccess.Client;
-using Oracle.Management.OracleConstants;
 
 namespace Oracle.Management.Omo
 {
@@ -16,11 +15,11 @@ namespace Oracle.Management.Omo
 		/// </summary>
 		private static BaseSQLList GetInstance(DatabaseVersion pDatabaseVersion)
 		{
-			if (pDatabaseVersion>=DatabaseVersion.Oracle11g)
+			if (pDatabaseVersion>=DatabaseVersion.Ora11g)
 			{
 				return SQLList11g.GetInstance(); 
 			}
-			else if (pDatabaseVersion>=DatabaseVersion.Oracle10g)
+			else if (pDatabaseVersion>=DatabaseVersion.Ora10g)
 			{
 				return SQLList10g.GetInstance(); 
 			}

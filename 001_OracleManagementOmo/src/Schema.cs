@@ -3,7 +3,6 @@ using System.Resources;
 using System.Reflection;
 using System.Collections;
 using Oracle.DataAccess.Client;
-using _gr = Oracle.Management.Omo.OmoResources;
 
 namespace Oracle.Management.Omo 
 {
@@ -187,7 +186,7 @@ namespace Oracle.Management.Omo
       {
           // Every object must have a state set, even one that is already initialized, or the whole
           // call is rejected before anything is loaded.
-          if (obj.m_state == OmoObject.State.Unspecified)
+          if (obj.m_state == ObjectState.NotInDatabase)
           {
               throw new InvalidOperationException();
           }

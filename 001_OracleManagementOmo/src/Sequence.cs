@@ -588,7 +588,7 @@ namespace Oracle.Management.Omo
         /// </exception>
         public void Alter(bool appendSchemaName)
         {
-            if (m_state == ObjectState.NewObj)
+            if (m_state == ObjectState.NotInDatabase)
             {
                 // Only NewObj is rejected here; any other state goes on to the modification check.
                 throw new InvalidOperationException();
@@ -667,7 +667,7 @@ namespace Oracle.Management.Omo
             {
                 // This check is inside the try block, but only OracleException is caught, so
                 // InvalidOperationException and ArgumentNullException reach the caller unwrapped.
-                if(m_state == ObjectState.NewObj)
+                if(m_state == ObjectState.NotInDatabase)
                 {
                     throw new InvalidOperationException();
                 }

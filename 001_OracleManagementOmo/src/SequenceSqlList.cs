@@ -1,5 +1,4 @@
 using Oracle.DataAccess.Client;
-using Oracle.Management.OracleConstants;
 
 namespace Oracle.Management.Omo
 {

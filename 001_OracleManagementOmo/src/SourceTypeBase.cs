@@ -51,6 +51,22 @@ namespace Oracle.Management.Omo
         internal abstract void ObjectNotExists(bool throwException);
 
         /// <summary>
+        /// Creates the object in the database; replace writes CREATE OR REPLACE, wrapped sends the
+        /// wrapped source. Create, CreateWrapped, CreateOrReplace and CreateOrReplaceWrapped call it.
+        /// </summary>
+        protected abstract bool CreateOrReplace(bool useProperties, bool replace, bool wrapped, bool appendSchemaName);
+
+        /// <summary>
+        /// The CREATE script of the object, for GetCreateSQL.
+        /// </summary>
+        protected abstract string GetCreateSQLInternal(bool useProperties, bool appendSchemaName);
+
+        /// <summary>
+        /// The CREATE OR REPLACE script of the object, for GetCreateOrReplaceSQL.
+        /// </summary>
+        protected abstract string GetCreateOrReplaceSQLInternal(bool useProperties, bool appendSchemaName);
+
+        /// <summary>
         /// Event handler that decides whether a compilation produced 
         /// a warning. We use this later to decide whether to display
         /// "compilation successful" or "compilation with warning" message.
@@ -189,7 +205,7 @@ namespace Oracle.Management.Omo
         {
             // This is a no-op below 9i or when no flags object exists. In that case
             // m_bDebugFlagFetched is left unchanged.
-            if (m_compilerFlags == null || m_conn.DBVersion < DatabaseVersion.Version9i)
+            if (m_compilerFlags == null || m_conn.DBVersion < DatabaseVersion.Ora9iR1)
                 return;
 
             String sql = String.Empty;
@@ -230,7 +246,7 @@ namespace Oracle.Management.Omo
         {
             // Below 9i this returns without setting m_bDebugFlagFetched. The callers then keep
             // calling it, but it never queries.
-            if (m_conn.DBVersion < DatabaseVersion.Version9i)
+            if (m_conn.DBVersion < DatabaseVersion.Ora9iR1)
                 return;
 
             String sql = String.Empty;
@@ -279,7 +295,7 @@ namespace Oracle.Management.Omo
         /// <param name="useOnlySchemas">True if only whole schemas are getting refreshed</param>
         internal static void FillDebugFlagsInBatch(Hashtable hash, SchemaObjectType objType, Connection conn, bool useOnlySchemas)
         {
-            if (conn.DBVersion < DatabaseVersion.Version9i)
+            if (conn.DBVersion < DatabaseVersion.Ora9iR1)
                 return;
 
             // An empty hash returns without querying, so no where clause with zero terms is ever
@@ -288,7 +304,7 @@ namespace Oracle.Management.Omo
                 return;
 
             string NAME;
-            if (conn.DBVersion > DatabaseVersion.Version9205) 
+            if (conn.DBVersion > DatabaseVersion.Ora9iR2) 
                 NAME = "NAME";
             else
                 NAME = "OBJECT_NAME";
@@ -653,7 +669,7 @@ namespace Oracle.Management.Omo
             get
             {
                 // This property is disabled for versions below 9i
-                if (m_conn.DBVersion < DatabaseVersion.Version9i)
+                if (m_conn.DBVersion < DatabaseVersion.Ora9iR1)
                 {
                     // Below 9i the flags are never available, so the property throws instead of
                     // returning an empty set.
@@ -885,7 +901,7 @@ namespace Oracle.Management.Omo
                 // For backward compatibility in V9 
                 if (comfl.Debug == true ||
                     (  //db version 11 onwards so checks the optimization level as well
-                       m_conn.DBVersion >= DatabaseVersion.Version11g &&
+                       m_conn.DBVersion >= DatabaseVersion.Ora11g &&
                        (
                            comfl.OptimizationLevel == PLSQLOptimizationLevelEnum.Zero ||
                            comfl.OptimizationLevel == PLSQLOptimizationLevelEnum.One
@@ -1170,7 +1186,7 @@ namespace Oracle.Management.Omo
         {
             // Compiles with no extra DDL option. A null flags object keeps the flags already
             // cached on the object.
-            return Compile(this.m_typeOfObject, TypeDDLOption.None, compilerFlags, appendSchemaName);
+            return Compile(this.m_typeOfObject, TypeDDLOption.Type, compilerFlags, appendSchemaName);
         }
 
         /// <summary>
@@ -1190,7 +1206,7 @@ namespace Oracle.Management.Omo
         public bool Compile(bool appendSchemaName)
         {
             // A null flags argument means the cached compiler flags are left as they are.
-            return Compile(this.m_typeOfObject, TypeDDLOption.None, null, appendSchemaName);
+            return Compile(this.m_typeOfObject, TypeDDLOption.Type, null, appendSchemaName);
         }
 
         /// <summary>
@@ -1206,7 +1222,7 @@ namespace Oracle.Management.Omo
         /// <returns>SQL required to compile the object</returns>
         public string GetCompileSQL(PLSQLCompilerFlags compilerFlags, bool appendSchemaName)
         {
-            return GetCompileSQL(this.m_typeOfObject, TypeDDLOption.None, compilerFlags, appendSchemaName);
+            return GetCompileSQL(this.m_typeOfObject, TypeDDLOption.Type, compilerFlags, appendSchemaName);
         }
 
         /// <summary>
@@ -1220,7 +1236,7 @@ namespace Oracle.Management.Omo
         /// <returns>SQL required to compile the object</returns>
         public string GetCompileSQL(bool appendSchemaName)
         {
-            return GetCompileSQL(this.m_typeOfObject, TypeDDLOption.None, null, appendSchemaName);
+            return GetCompileSQL(this.m_typeOfObject, TypeDDLOption.Type, null, appendSchemaName);
         }
         #endregion
 
@@ -1257,7 +1273,7 @@ namespace Oracle.Management.Omo
         public virtual bool CreateWrapped(bool useProperties, bool appendSchemaName)
         {
             // Wrapped creation needs 10g or later. The version is checked before any state checks.
-            if (m_conn.DBVersion < DatabaseVersion.Version10g)
+            if (m_conn.DBVersion < DatabaseVersion.Ora10g)
             {
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
             }
@@ -1281,7 +1297,7 @@ namespace Oracle.Management.Omo
         public virtual bool CreateOrReplaceWrapped(bool useProperties, bool appendSchemaName)
         {
             // Wrapped replace needs 10g or later.
-            if (m_conn.DBVersion < DatabaseVersion.Version10g)
+            if (m_conn.DBVersion < DatabaseVersion.Ora10g)
             {
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
             }
@@ -1309,7 +1325,7 @@ namespace Oracle.Management.Omo
         {
             // The plain create script is built first and then passed, together with the
             // connection, to be wrapped.
-            if (m_conn.DBVersion < DatabaseVersion.Version10g)
+            if (m_conn.DBVersion < DatabaseVersion.Ora10g)
             {
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
             }
@@ -1327,7 +1343,7 @@ namespace Oracle.Management.Omo
         public virtual string GetCreateOrReplaceWrappedSQL(bool useProperties, bool appendSchemaName)
         {
             // The wrapped script is built from the plain create-or-replace text.
-            if (m_conn.DBVersion < DatabaseVersion.Version10g)
+            if (m_conn.DBVersion < DatabaseVersion.Ora10g)
             {
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
             }

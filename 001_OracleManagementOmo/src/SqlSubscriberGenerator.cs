@@ -135,7 +135,7 @@ namespace Oracle.Management.Omo
 
             // These parameters are sent only from 10g R2 on. DeliveryMode.Default also leaves out
             // delivery_mode.
-            if ( (int)(obj.m_conn.DBVersion) >= (int)(DatabaseVersion.DB_10g_R2))
+            if ( (int)(obj.m_conn.DBVersion) >= (int)(DatabaseVersion.Ora10gR2))
             {
                 paramList.Add(string.Format(QUEUE_TO_QUEUE_PRM, subscriber.IsQueueToQueue ? "TRUE" : "FALSE"));
                 
@@ -148,7 +148,7 @@ namespace Oracle.Management.Omo
 
             // New subscribers follow EnableDBAccess. Existing ones follow the queue table's
             // IsSecure setting.
-            if (subscriber.State == ObjectState.New)
+            if (subscriber.State == ObjectState.NotInDatabase)
             {
                 // new object
                 if (subscriber.EnableDBAccess)

@@ -723,7 +723,7 @@ namespace Oracle.Management.Omo
                     {
                         // Null elements in the returned array are skipped, so the list holds only
                         // the lines that were actually read.
-                        if ((OracleString)null != line)
+                        if (!line.IsNull)
                         {
                             OutPutLines.Add(line.ToString());
                         }

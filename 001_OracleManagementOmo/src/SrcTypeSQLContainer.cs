@@ -178,17 +178,17 @@ namespace Oracle.Management.Omo
         /// </summary>
         private static BaseSQLList GetInstance(DatabaseVersion pDatabaseVersion)
         {
-            if (pDatabaseVersion >= DatabaseVersion.Oracle11g)
+            if (pDatabaseVersion >= DatabaseVersion.Ora11g)
                 return SQLList11g.GetInstance();
-            if (pDatabaseVersion >= DatabaseVersion.Oracle10gR2)
+            if (pDatabaseVersion >= DatabaseVersion.Ora10gR2)
                 return SQLList10gR2.GetInstance();
-            if (pDatabaseVersion >= DatabaseVersion.Oracle10g)
+            if (pDatabaseVersion >= DatabaseVersion.Ora10g)
                 return SQLList10g.GetInstance();
-            if (pDatabaseVersion >= DatabaseVersion.Oracle9iR2)
+            if (pDatabaseVersion >= DatabaseVersion.Ora9iR2)
                 return SQLList9iR2.GetInstance();
-            if (pDatabaseVersion >= DatabaseVersion.Oracle9iR1)
+            if (pDatabaseVersion >= DatabaseVersion.Ora9iR1)
                 return SQLList9iR1.GetInstance();
-            if (pDatabaseVersion >= DatabaseVersion.Oracle8i)
+            if (pDatabaseVersion >= DatabaseVersion.Ora8i)
                 return SQLList8i.GetInstance();
             throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION, null);
         }

@@ -590,7 +590,7 @@ namespace Oracle.Management.Omo
 
 				//GET THE SQL, THE COLUMN NAMES IN THE ORDER IN WHICH THEY WILL BE RETURNED
 				//AND THE WHERE CLAUSE!
-				if (con.DBVersion > ORAVersionEnumWrapper.Ora80)	//it is sticking like glue
+				if (con.DBVersion > DatabaseVersion.Ora8i)	//it is sticking like glue
 				{
 					// Both variants return the same aliases in the same order. Releases up to 8.0
 					// select NULL for TCCHARUSED and TCCHARLENGTH, so FillTableColumnData always
@@ -727,7 +727,7 @@ namespace Oracle.Management.Omo
 				}
 
 				//In this method I add more columns
-				if (tablesForColAttrsDistinct.Count != 0 && con.DBVersion > ORAVersionEnumWrapper.Ora90)
+				if (tablesForColAttrsDistinct.Count != 0 && con.DBVersion > DatabaseVersion.Ora9iR1)
 				{
 					// Substitutability is read only above 9.0. On older releases this step is
 					// skipped, and the columns keep what FillTableColumnData set.
@@ -801,7 +801,7 @@ namespace Oracle.Management.Omo
 				{
 					// XML columns are not expected on 8.0 or earlier, so finding one there is
 					// reported as an internal error.
-					if (con.DBVersion <= ORAVersionEnumWrapper.Ora80)
+					if (con.DBVersion <= DatabaseVersion.Ora8i)
 					{
 						throw new OmoException(ErrRes.OMO_INTERNAL_ERR);
 					}
@@ -1101,7 +1101,7 @@ namespace Oracle.Management.Omo
 		{	 
 			// The table's parent's parent must be the Connection. Names are compared after
 			// formatting with PreserveCase, so lookup case follows that setting.
-			ReadOnlyCollectionWrapper tablespaceColl = ((Connection)m_parent.m_parent).GetTableSpaces( false);
+			TableSpaceCollection tablespaceColl = ((Connection)m_parent.m_parent).GetTableSpaces( false);
 			foreach(TableSpace tblspace in tablespaceColl)
 			{
 				if (tblspace.Name == Utils.DBFormattedString(tableSpaceName, m_conn.PreserveCase))
@@ -1640,7 +1640,7 @@ namespace Oracle.Management.Omo
 				// Above 9.2 the DROPPED='NO' filter is added so tables marked dropped are not
 				// matched. Older releases run the same query without it. Both keep only non-nested
 				// tables and IOT top segments, never overflow or mapping segments.
-				if (m_conn.DBVersion > ORAVersionEnumWrapper.Ora92)
+				if (m_conn.DBVersion > DatabaseVersion.Ora9iR2)
 				{
 					//I want to fatch all the information
 					//including IOT type and table type on 9i and above

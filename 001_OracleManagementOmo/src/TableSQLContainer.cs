@@ -91,19 +91,19 @@ namespace Oracle.Management.Omo
         /// </summary>
         private static BaseSQLList GetInstance(DatabaseVersion pDatabaseVersion)
         {
-            if (pDatabaseVersion >= DatabaseVersion.Oracle10gR1)
+            if (pDatabaseVersion >= DatabaseVersion.Ora10g)
             {
                 return SQLList10g.GetInstance();
             }
-            else if (pDatabaseVersion >= DatabaseVersion.Oracle9020)
+            else if (pDatabaseVersion >= DatabaseVersion.Ora9iR1)
             {
                 return SQLList9i.GetInstance();
             }
-            else if (pDatabaseVersion >= DatabaseVersion.Oracle9iR1)
+            else if (pDatabaseVersion >= DatabaseVersion.Ora9iR1)
             {
                 return SQLList9i.GetInstance();
             }
-            else if (pDatabaseVersion >= DatabaseVersion.Oracle8i)
+            else if (pDatabaseVersion >= DatabaseVersion.Ora8i)
             {
                 return SQLList8i.GetInstance();
             }

@@ -66,7 +66,7 @@ namespace Oracle.Management.Omo
 				foreach(DMLTrigger trigg in tv.Triggers)
 				{
 					sql=null;
-					if(trigg.m_state == ObjectState.New)
+					if(trigg.m_state == ObjectState.NotInDatabase)
 					{
 						sql = trgGen.GetCreateSQL(trigg, checkRequired, false, true, appendSchemaName);
 					}
@@ -226,7 +226,7 @@ namespace Oracle.Management.Omo
 
 				// With StoreAs Unknown, the XML schema and root element are left out even when
 				// set.
-				if(xmlTab.StoreAs != SpecialTypeStoreAs.Unknown)
+				if(xmlTab.StoreAs != SpecialTypeStoreAs.Default)
 				{
 					if(xmlTab.StoreAs == SpecialTypeStoreAs.Objectrelational)
 					{
@@ -308,7 +308,7 @@ namespace Oracle.Management.Omo
 				{
 					sb.Append(Environment.NewLine).Append("  ").Append("OBJECT IDENTIFIER IS SYSTEM GENERATED ");
 				}
-				else if(((ObjectTable) obj).ObjectIdentifier == TableOIDType.PrimaryKey)
+				else if(((ObjectTable) obj).ObjectIdentifier == TableOIDType.UserDefined)
 				{
 					sb.Append(Environment.NewLine).Append("  ").Append("OBJECT IDENTIFIER IS PRIMARY KEY ");
 				}
@@ -639,7 +639,7 @@ namespace Oracle.Management.Omo
 						//See issues Bug# 7114569 & 7064458
 						//Check if the constraint is based on system generated OID for OBJECTTYPE
 						//or XMLTYPE
-						if ((tvb.Type==Type.RelationalType) || ((tvb.Type==Type.ObjectType || tvb.Type==Type.XMLType) && (constr.ColumnNames.Count==1 && constr.BasedOnColumn("SYS_NC_OID$")==false)))
+						if ((tvb.Type==Type.RelationalType) || ((tvb.Type==Type.ObjectType || tvb.Type==Type.XMLType) && (constr.ColumnNames.Count==1 && constr.BasedOnColumn("SYS_NC_OID$"))==false))
 						{
 							// This flag means the constraint is accounted for: written inline,
 							// collected as a using-index statement, or deliberately absorbed. Its
@@ -762,7 +762,7 @@ namespace Oracle.Management.Omo
 									}
 								}
 							}//if(isConstraintUsingIndex)
-						}//if ((tvb.Type==Type.RelationalType) || ((tvb.Type==Type.ObjectType || tvb.Type==Type.XMLType) && (constr.ColumnNames.Count==1 && constr.BasedOnColumn("SYS_NC_OID$")==false)))
+						}//if ((tvb.Type==Type.RelationalType) || ((tvb.Type==Type.ObjectType || tvb.Type==Type.XMLType) && (constr.ColumnNames.Count==1 && constr.BasedOnColumn("SYS_NC_OID$"))==false))
 					}//foreach(ConstraintBase constr in colConstraints)
 				}//foreach(ICollection colConstraints in new ICollection[]
 			}//if(tvb.Constraints != null || tvb.RefConstraints != null)
@@ -821,7 +821,7 @@ namespace Oracle.Management.Omo
 			{
 				foreach(Index ix in tablebase.m_indexes)
 				{
-					if(ix.m_state == ObjectState.New)
+					if(ix.m_state == ObjectState.NotInDatabase)
 					{
 						string sql = ix.GetCreateSQL(checkRequired, appendSchemaName);
 						if(sql!=null && sql.Length != 0)
@@ -893,7 +893,7 @@ namespace Oracle.Management.Omo
 					{
 						// Only columns in the New state are added. The separator is written before
 						// every column except the first.
-						if(col.m_state == ObjectState.New)
+						if(col.m_state == ObjectState.NotInDatabase)
 						{
 							if(!bFirst)
 								sbAdd.Append(", ");
@@ -927,7 +927,7 @@ namespace Oracle.Management.Omo
 					{
 						// Only columns that are modified and not new are listed under MODIFY, so a
 						// new column never appears in both ADD and MODIFY.
-						if(col.m_internalState == InternalObjectState.Modified && col.m_state != ObjectState.New)
+						if(col.m_internalState == InternalObjectState.Modified && col.m_state != ObjectState.NotInDatabase)
 						{
 							if(!bFirst1)
 								sbModify.Append(", ");
@@ -959,7 +959,7 @@ namespace Oracle.Management.Omo
 						{
 							foreach (ConstraintBase cons in colConstraints)
 							{
-								if (cons.m_state == ObjectState.New)
+								if (cons.m_state == ObjectState.NotInDatabase)
 								{						
 									ArrayList constrSqls = consSqlGen.GetCreateSQLs((OmoObject)cons, checkRequired, appendSchemaName, true);
 									if(constrSqls.Count != 0)
@@ -986,7 +986,7 @@ namespace Oracle.Management.Omo
 					{
 						foreach(Column col in tablebase.Columns)
 						{
-							if(col.m_state == ObjectState.New && (int) col.m_conn.DBVersion > 90)
+							if(col.m_state == ObjectState.NotInDatabase && (int) col.m_conn.DBVersion > 90)
 							{
 								sb.Append(ColumnSQLGenerator.GetXmlTypeColumnProperties(col, checkRequired));
 							}
@@ -1055,7 +1055,7 @@ namespace Oracle.Management.Omo
 						{
 							foreach (ConstraintBase cons in colConstraints)
 							{
-								if (cons.m_state == ObjectState.New)
+								if (cons.m_state == ObjectState.NotInDatabase)
 								{					
 									ArrayList constrSqls = consSqlGen.GetCreateSQLs((OmoObject)cons, checkRequired, appendSchemaName, true);
 									if(constrSqls.Count != 0)
@@ -1190,7 +1190,7 @@ namespace Oracle.Management.Omo
 					{
 						foreach(ConstraintBase cons in colConstraints)
 						{
-							if (cons.m_state == ObjectState.New)
+							if (cons.m_state == ObjectState.NotInDatabase)
 							{
 								string sql = cons.GetCreateSQL(checkRequired, appendSchemaName);
 								if (sql != null && sql.Length != 0)
@@ -1234,7 +1234,7 @@ namespace Oracle.Management.Omo
 				// New triggers are created last, after every other change in this batch.
 				foreach ( DMLTrigger trigg in tablebase.m_triggers )
 				{
-					if (trigg.m_state == ObjectState.New)
+					if (trigg.m_state == ObjectState.NotInDatabase)
 					{
 						string sql = trgGen.GetCreateSQL(trigg, checkRequired, false, true, appendSchemaName);
 						if(sql != null && sql.Length != 0)

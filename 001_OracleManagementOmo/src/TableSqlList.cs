@@ -2170,7 +2170,7 @@ WHERE  <WHERECLAUSE>";
                 // DROPPED='NO' is added only for 10G and later, which matches the difference
                 // between TABLESQLABOVE10G and TABLESQLBELOW10G. Below 10G the batch clause goes
                 // through the final append at the end unchanged.
-                if (dbv >= DatabaseVersion.DatabaseVersion10G)
+                if (dbv >= DatabaseVersion.Ora10g)
                 {
                     // The order matters here. The batch clause is appended first, and andClause is
                     // then reused for the DROPPED filter, so the final append adds DROPPED after

@@ -711,25 +711,25 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                 //used here to check for any drop or add of constituents.
                 if(objTypName.m_type == ObjType.TypeColumn)
                 {
-                    if(objTypName.m_action == TableAction.ActionAdd || objTypName.m_action == TableAction.ActionDrop)
+                    if(objTypName.m_action == TableAction.ActionCreate || objTypName.m_action == TableAction.ActionDrop)
                         add_remove_col = true;
                 }
 
                 if(objTypName.m_type == ObjType.TypeConstraint || objTypName.m_type == ObjType.TypeRefConstraint)
                 {
-                    if(objTypName.m_action == TableAction.ActionAdd || objTypName.m_action == TableAction.ActionDrop)
+                    if(objTypName.m_action == TableAction.ActionCreate || objTypName.m_action == TableAction.ActionDrop)
                         add_remove_cons = true;
                 }
 
                 if(objTypName.m_type == ObjType.TypeIndex)
                 {
-                    if(objTypName.m_action == TableAction.ActionAdd || objTypName.m_action == TableAction.ActionDrop)
+                    if(objTypName.m_action == TableAction.ActionCreate || objTypName.m_action == TableAction.ActionDrop)
                         add_remove_index = true;
                 }
 
                 if(objTypName.m_type == ObjType.TypeTrigger)
                 {
-                    if(objTypName.m_action == TableAction.ActionAdd || objTypName.m_action == TableAction.ActionDrop)
+                    if(objTypName.m_action == TableAction.ActionCreate || objTypName.m_action == TableAction.ActionDrop)
                         add_remove_trg = true;
                 }
 
@@ -765,7 +765,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                 // is registered in the parent Schema's cache. Later lookups through the schema
                 // then return this instance.
                 case ObjType.TypeTable:
-                    if(typName.m_action == TableAction.ActionAdd)
+                    if(typName.m_action == TableAction.ActionCreate)
                     {
                         //If the table was newly created, set the state and add it to the Hashtable
                         //of the Schema.
@@ -806,7 +806,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                     
                     break;
                 case ObjType.TypeView:
-                    if(typName.m_action == TableAction.ActionAdd)
+                    if(typName.m_action == TableAction.ActionCreate)
                     {
                         //If the view was newly created, set the state and add it to the Hashtable
                         //of the Schema.
@@ -839,7 +839,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                         //doing anything.
                         return;
                     }
-                    if(typName.m_action == TableAction.ActionAdd)
+                    if(typName.m_action == TableAction.ActionCreate)
                     {
                         col.m_state = ObjectState.InDatabase;
                         col.m_internalState = InternalObjectState.Database;
@@ -881,7 +881,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                      //doing anything.
                         return;
                     }
-                    if(typName.m_action == TableAction.ActionAdd)
+                    if(typName.m_action == TableAction.ActionCreate)
                     {
                         cons.m_state = ObjectState.InDatabase;
                         cons.m_internalState = InternalObjectState.Database;
@@ -911,7 +911,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                         //doing anything.
                         return;
                     }
-                    if(typName.m_action == TableAction.ActionAdd)
+                    if(typName.m_action == TableAction.ActionCreate)
                     {
                         idx.m_state = ObjectState.InDatabase;
                         idx.m_internalState = InternalObjectState.Database;
@@ -951,7 +951,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                         //doing anything.
                         return;
                     }
-                    if(typName.m_action == TableAction.ActionAdd)
+                    if(typName.m_action == TableAction.ActionCreate)
                     {
                         trg.m_state = ObjectState.InDatabase;
                         trg.m_internalState = InternalObjectState.Database;
@@ -2081,7 +2081,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                     // so every branch lists all columns and fills the ones it lacks with NULL. In
                     // the 8i text, SEARCH_CONDITION, INVALID, VIEW_RELATED and the index columns
                     // are NULL. The check conditions then come from FetchCheckCondition8i.
-                    if(m_conn.DBVersion > 80)
+                    if(m_conn.DBVersion > DatabaseVersion.Ora8i)
                     {
                         reader = Utils.Execute(m_conn, @"SELECT 'UPCR' AS INFOTYPE, 
       CON.OWNER AS CONSTRAINT_OWNER,
@@ -2216,7 +2216,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                     // one reader from this method is open at a time.
                     FillCollection(reader, requiredCol);
                     reader.Dispose();
-                    if(m_conn.DBVersion <= 80)
+                    if(m_conn.DBVersion <= DatabaseVersion.Ora8i)
                     {
                         FetchCheckCondition8i();
                     }
@@ -2229,13 +2229,13 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                 case RequiredCollection.Index:
                     // From DBVersion 100 the query filters on IND.DROPPED = 'NO', so indexes the
                     // catalog flags as dropped are not loaded.
-                    if(m_conn.DBVersion >= 100)
+                    if(m_conn.DBVersion >= DatabaseVersion.Ora10g)
                     {//versions above 10 support for drop_column require this condition
                         paramlist.Add(new OracleParameter("DROPPED", OracleDbType.Varchar2, "NO", ParameterDirection.Input));
                     }
 
                     stmt = string.Empty;
-                    if(m_conn.DBVersion >= 100)
+                    if(m_conn.DBVersion >= DatabaseVersion.Ora10g)
                     {
                         // The outer joins keep an index even when it has no column rows. The query
                         // gives one row per index column and carries COLUMN_EXPRESSION when one
@@ -2368,7 +2368,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                     stmt = String.Empty;
                     // The combined query switches at DBVersion 90, while the constraint-only query
                     // switches above 80. Both keep the 8i text for DBVersion 80 and below.
-                    if(m_conn.DBVersion >= 90)
+                    if(m_conn.DBVersion >= DatabaseVersion.Ora9iR1)
                     {
                         stmt = @"SELECT 'UPCR' AS INFOTYPE, 
       CON.OWNER AS CONSTRAINT_OWNER,
@@ -2833,7 +2833,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                     // For 8i the combined query returns neither search conditions nor index
                     // expressions, and FillIndex does not add indexed columns. Both are fetched
                     // separately here after the main reader is closed.
-                    if(m_conn.DBVersion <= 80)
+                    if(m_conn.DBVersion <= DatabaseVersion.Ora8i)
                     {//Oracle 8i does not have search_condition in ALL_CONSTRAINTS 
                         //Hence fetch the SEARCH_CONDITION separately
                         FetchCheckCondition8i();
@@ -3341,7 +3341,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
 
                 // For DBVersion 80 and below, indexed columns are loaded afterwards by
                 // FetchIndexedColumns8i, so here only the index data is filled.
-                if(m_conn.DBVersion > 80)
+                if(m_conn.DBVersion > DatabaseVersion.Ora8i)
                 {//If the DBVersion is 8i then the IndexedColumns are fetched
                     //by a separate SQL query (see FetchIndexedColumns8i)
                     idx.FillIndexedColumns(reader);
@@ -3353,7 +3353,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
             {
                 // Later rows of an index only add their column. The state goes to NotInDatabase
                 // only while adding it, and the internal state stays Database.
-                if(m_conn.DBVersion > 80)
+                if(m_conn.DBVersion > DatabaseVersion.Ora8i)
                 { 
                     idx.m_state = ObjectState.NotInDatabase;
                     idx.FillIndexedColumns(reader);
@@ -3600,7 +3600,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                 FetchAndFillConstraintColumns();
             foreach(ConstraintBase cnstr in m_constraints)
             {
-                if (cnstr.Type == ConstraintType.Primary)
+                if (cnstr.Type == ConstraintType.PrimaryKey)
                 {
                     // The cache is cleared only when a primary key is found, and then holds that
                     // key's columns in SortedList key order.
@@ -3628,7 +3628,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
             OracleDataReader reader = null;
             // ELEMENT_SUBSTITUTABLE is selected only above DBVersion 90. Older servers get NULL in
             // that column, so the column shape stays the same.
-            if(m_conn.DBVersion > 90)
+            if(m_conn.DBVersion > DatabaseVersion.Ora9iR1)
             {
                 reader = Utils.Execute(m_conn, @"SELECT 'NESTEDSUB' AS INFOTYPE,
         NST.PARENT_TABLE_COLUMN AS TCCOLUMNNAME, 
@@ -3713,7 +3713,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
             ArrayList paramList)
         {
             // At DBVersion 90 and below no object or XML column properties are loaded at all.
-            if(m_conn.DBVersion <= 90)
+            if(m_conn.DBVersion <= DatabaseVersion.Ora9iR1)
             {
                 //Do not fetch for Oracle8i and Oracle9i, since the queries are for Oracle 9i optimizer
                 return;
@@ -4471,7 +4471,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
 
             // The 8i text returns NULL for INVALID, VIEW_RELATED and the index owner and name,
             // which later versions read from ALL_CONSTRAINTS.
-            if(con.DBVersion > 80)
+            if(con.DBVersion > DatabaseVersion.Ora8i)
             {
                 whereClauseDataString = @"SELECT
       BATCH.TABLE_NAME AS TABLE_NAME,
@@ -4623,7 +4623,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
             paramlist = new ArrayList();
             // DROPPED is bound only when the query text references it, which happens for DBVersion
             // 100 and above.
-            if(con.DBVersion >= 100)
+            if(con.DBVersion >= DatabaseVersion.Ora10g)
             {
                 whereClauseDataString = @"SELECT
       BATCH.OWNER AS INDEX_OWNER, 
@@ -4989,7 +4989,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                 // columns.
                 if(existObjCols)
                 {                
-                    if(con.DBVersion > 90)
+                    if(con.DBVersion > DatabaseVersion.Ora9iR1)
                     {
                         formedQuery = @"SELECT 'NESTEDSUB' AS INFOTYPE,
         BATCH.OWNER AS OWNER,
@@ -5039,7 +5039,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                         reader = null;
                     }
                     formedQuery = string.Empty;
-                    if(con.DBVersion > 90)
+                    if(con.DBVersion > DatabaseVersion.Ora9iR1)
                     {
                         formedQuery = @"SELECT 'NESTEDSUB' AS INFOTYPE,
         BATCH.OWNER AS OWNER,
@@ -5830,7 +5830,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
                 foreach(TypName typenm in typeAndName)
                 {
                     if(typenm.m_type == ObjType.TypeIndex &&
-                        typenm.m_action == TableAction.ActionAdd &&
+                        typenm.m_action == TableAction.ActionCreate &&
                         this.m_indexes != null)
                     { 
                         Index obj = this.m_indexes[typenm.m_nameWithQuotes];                    
@@ -5880,7 +5880,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
             string stmtColumns = "SELECT COLUMN_NAME FROM ";
             // 8i queries ALL_TAB_COLUMNS. Later versions query ALL_TAB_COLS, which also lists
             // hidden columns.
-            if(con.DBVersion <= 80)
+            if(con.DBVersion <= DatabaseVersion.Ora8i)
             {
                 stmtColumns += "ALL_TAB_COLUMNS ";
             }

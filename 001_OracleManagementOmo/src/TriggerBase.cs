@@ -231,7 +231,7 @@ namespace Oracle.Management.Omo
 
           // Table and view triggers are matched by name, owner, and the parent's name and owner,
           // all bound as parameters. Schema triggers are matched by name and owner only.
-          if (m_triggerBase == TriggerBasedOn.TableOrView)
+          if (m_triggerBase == TriggerBasedOn.DML)
           {
             ArrayList paramList = new ArrayList (4);
             paramList.Add (new OracleParameter ("NAME",
@@ -1181,7 +1181,7 @@ namespace Oracle.Management.Omo
       }
 
       // TABLE_OWNER is read only for triggers not based on a table or view.
-      if (m_triggerBase != TriggerBasedOn.TableOrView)
+      if (m_triggerBase != TriggerBasedOn.DML)
       {
         o = reader ["TABLE_OWNER"];
         if (!(o is System.DBNull))
@@ -1213,7 +1213,7 @@ namespace Oracle.Management.Omo
         (m_parent as Schema).RemoveDBObject (this, 
           SchemaObjectType.Trigger);
       }
-      else if (m_triggerBase == TriggerBasedOn.TableOrView)
+      else if (m_triggerBase == TriggerBasedOn.DML)
       {
         (m_parent as TableViewBase).Remove (this);
       }
@@ -1358,7 +1358,7 @@ namespace Oracle.Management.Omo
 
         ObjectExists ();
 
-        if (m_triggerBase == TriggerBasedOn.TableOrView)
+        if (m_triggerBase == TriggerBasedOn.DML)
         {
           if (replaceFlag)
           {
@@ -1459,7 +1459,7 @@ namespace Oracle.Management.Omo
         // parent then commits its edit.
         ObjectNotExists (false);
         
-        if (m_triggerBase == TriggerBasedOn.TableOrView)
+        if (m_triggerBase == TriggerBasedOn.DML)
         {
           (m_parent as TableViewBase).CommitEdit ();
         }
@@ -1505,7 +1505,7 @@ namespace Oracle.Management.Omo
         {
           Utils.ExecuteNonQuery (m_conn, text, null, false);
 
-          if (m_triggerBase == TriggerBasedOn.TableOrView)
+          if (m_triggerBase == TriggerBasedOn.DML)
           {
             (m_parent as TableViewBase).CommitEdit ();
           }

@@ -240,7 +240,7 @@ AND     AT.OWNER = :SCHEMA";
 			{
 				string retVal = string.Empty;
 
-				if (TriggType == TriggerBasedOn.DML_TRIGGER)
+				if (TriggType == TriggerBasedOn.DML)
 					retVal = this.DMLTriggerRefreshSQLPROP;
 				else //since no meta data trigger is supported in oms
 					retVal = this.SchemaTriggerRefreshSQLPROP;
@@ -410,16 +410,16 @@ AND     AT.OWNER = :SCHEMA";
 		/// </summary>
 		private static BaseSQLList GetInstance(DatabaseVersion pDatabaseVersion)
 		{
-			if (pDatabaseVersion >= DatabaseVersion.V10_0_0_0)
+			if (pDatabaseVersion >= DatabaseVersion.Ora10g)
 				return SQLList10g.GetInstance();
 
-			if (pDatabaseVersion >= DatabaseVersion.V9_2_0_0)
+			if (pDatabaseVersion >= DatabaseVersion.Ora9iR2)
 				return SQLList9i.GetInstance();
 
-			if (pDatabaseVersion >= DatabaseVersion.V9_0_0_0)
+			if (pDatabaseVersion >= DatabaseVersion.Ora9iR1)
 				return SQLList9i.GetInstance();
 			
-			if (pDatabaseVersion >= DatabaseVersion.V8_0_0_0)
+			if (pDatabaseVersion >= DatabaseVersion.Ora8i)
 				return SQLList8i.GetInstance();
 
 			throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION, (string[])null);

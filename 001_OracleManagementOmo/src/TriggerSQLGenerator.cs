@@ -12,6 +12,9 @@ namespace Oracle.Management.Omo
 	/// </summary>
 	internal class TriggerSQLGenerator : PLSQLCodeGenerator
 	{		
+		// Starts a new line of the trigger header, indented by a tab.
+		private const string NEW_LINE_TAB = "\r\n\t";
+
 		private StringTemps[] m_createStatementSpec;
 		private StringTemps m_triggNameClauseSpec;
 		private StringTemps m_triggTypeClauseSpec;

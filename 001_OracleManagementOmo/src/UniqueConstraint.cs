@@ -48,7 +48,7 @@ namespace Oracle.Management.Omo
 
                 // For an enabled constraint already in the database the assignment is ignored
                 // without an error.
-                if ((m_state == ObjectState.New) 
+                if ((m_state == ObjectState.NotInDatabase) 
                     || (!m_currAttributes.m_isEnabled))
                 {
                     // Called before the new value is written, and marks the object Modified.
@@ -89,7 +89,7 @@ namespace Oracle.Management.Omo
                    throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
                }
 
-               if ((m_state == ObjectState.New) 
+               if ((m_state == ObjectState.NotInDatabase) 
                    || (!m_currAttributes.m_isEnabled))
                {
                    // Same rules as UsingIndexOwner: old servers throw, enabled existing

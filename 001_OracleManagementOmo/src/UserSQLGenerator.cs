@@ -395,7 +395,7 @@ namespace Oracle.Management.Omo
                             // For example, MaxBytes 500 with unit M gives "500 M". Any unit other
                             // than K is written as M.
                             m_tablespaceQuotaClauseSpec[2].Value = tablespaceQuotaDetail.MaxBytes+" " +
-                                ((tablespaceQuotaDetail.MemoryUnit == MemoryUnit.K) ? "K" : "M");
+                                ((tablespaceQuotaDetail.MemoryUnit == MemoryUnit.KiloBytes) ? "K" : "M");
                         }
                         //Tablespace name
                         //---------------

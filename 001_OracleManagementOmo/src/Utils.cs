@@ -1765,6 +1765,32 @@ namespace Oracle.Management.Omo
             return ExecuteNonQuery(conn.GetConnection(), SQLQuery, paramList, bindParamByName);
         }
 
+        // Shorter forms: parameters bound by name; statements are not cached.
+        internal static int ExecuteNonQuery(Connection conn, string SQLQuery, ArrayList paramList)
+        {
+            return ExecuteNonQuery(conn.GetConnection(), SQLQuery, paramList, true);
+        }
+
+        internal static int ExecuteNonQuery(Connection conn, string SQLQuery)
+        {
+            return ExecuteNonQuery(conn.GetConnection(), SQLQuery, null, true);
+        }
+
+        internal static OracleDataReader Execute(Connection conn, string SQLQuery, ArrayList paramList)
+        {
+            return Execute(conn, SQLQuery, paramList, true, false, null, 2);
+        }
+
+        internal static OracleDataReader Execute(Connection conn, string SQLQuery, ArrayList paramList, bool bBindParamByName)
+        {
+            return Execute(conn, SQLQuery, paramList, bBindParamByName, false, null, 2);
+        }
+
+        internal static OracleDataReader Execute(Connection conn, string SQLQuery, ArrayList paramList, bool bBindParamByName, bool addToCache)
+        {
+            return Execute(conn, SQLQuery, paramList, bBindParamByName, addToCache, null, 2);
+        }
+
         /// <summary>
         /// This runs SQLQuery once on a new command with statement caching off and returns the
         /// provider's affected-row count.
@@ -2141,6 +2167,12 @@ namespace Oracle.Management.Omo
         }
         // Escape any single quotes in String literal to
         // support something like  insert into abc values('q' || 'b'||'a')
+        // True when the name is not a plain (upper case, unquoted) Oracle identifier and so must be quoted.
+        public static bool IdentifierNeedsQuotes(string name)
+        {
+            return !Regex.IsMatch(name, "^[A-Z][A-Z0-9_$#]*$");
+        }
+
         public static string EscapeSpecialStringLiteralCharacters(string str)
         {
             StringBuilder val = new StringBuilder(str);

@@ -830,7 +830,7 @@ namespace Oracle.Management.Omo
 
 				if (refresh)
 				{
-					if (con.DBVersion > DBVersion.v8)
+					if (con.DBVersion > DatabaseVersion.Ora8i)
 					{
 						qryViewCols =
 							"SELECT BATCH.OWNER ,\r\n" +
@@ -881,7 +881,7 @@ namespace Oracle.Management.Omo
 				}
 				else
 				{
-					if (con.DBVersion > DBVersion.v8)
+					if (con.DBVersion > DatabaseVersion.Ora8i)
 					{
 						qryViewCols =
 							"SELECT BATCH.OWNER ,\r\n" +
@@ -1012,7 +1012,7 @@ namespace Oracle.Management.Omo
 
 				// Object views are always looked up here, together with any view that has an
 				// object-type column. ALL_OBJ_COLATTRS is queried only above 9.0.
-				if (superviews.Count != 0 && con.DBVersion > DBVersion.v90)
+				if (superviews.Count != 0 && con.DBVersion > DatabaseVersion.Ora9iR1)
 				{
 					qryViewCols =
 						"SELECT BATCH.OWNER AS OWNER,\r\n" +
@@ -1048,7 +1048,7 @@ namespace Oracle.Management.Omo
 				{
 					// An XML-typed column on an 8 or earlier database is treated as an internal
 					// error.
-					if (con.DBVersion <= DBVersion.v8)
+					if (con.DBVersion <= DatabaseVersion.Ora8i)
 					{
 						throw new OmoException(ErrRes.OMO_INTERNAL_ERR, null);
 					}
@@ -1457,7 +1457,7 @@ namespace Oracle.Management.Omo
 				cachedCommand.CommandType = CommandType.Text;
 
 				string _query;
-				if (m_conn.DBVersion > DBVersion.v8)
+				if (m_conn.DBVersion > DatabaseVersion.Ora8i)
 				{
 					// The BASICINFO row and the CONSINFO rows come from one UNION ALL. Ordering by
 					// INFOTYPE puts BASICINFO first, so existence and basic properties are handled
@@ -1574,7 +1574,7 @@ namespace Oracle.Management.Omo
 									break;
 								}
 								bool isVersionGreaterThan80 = false;
-								if (m_conn.DBVersion > DBVersion.v8)
+								if (m_conn.DBVersion > DatabaseVersion.Ora8i)
 								{
 									isVersionGreaterThan80 = true;
 								}
@@ -1586,7 +1586,7 @@ namespace Oracle.Management.Omo
 					}
 					else
 					{
-						if (m_conn.DBVersion > DBVersion.v8)
+						if (m_conn.DBVersion > DatabaseVersion.Ora8i)
 						{
 							this.PopulateViewOptions(currentReader as OracleDataReader);
 						}

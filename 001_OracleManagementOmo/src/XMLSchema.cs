@@ -494,7 +494,7 @@ namespace Oracle.Management.Omo
       // Dates and status are read only for initialized objects on servers newer than
       // ORACLE_920000_VERSION. Otherwise the fields keep their values, and the date getters throw
       // while the dates are null.
-      if (m_isInitialized && m_conn.DBVersion > DBVer.ORACLE_920000_VERSION)
+      if (m_isInitialized && m_conn.DBVersion > DatabaseVersion.Ora9iR2)
       {
         m_crtDateTime = tmpDataReader.GetOracleDate(tmpDataReader.GetOrdinal("CREATED"));
         m_modDateTime = tmpDataReader.GetOracleDate(tmpDataReader.GetOrdinal("LAST_DDL_TIME"));
@@ -660,7 +660,7 @@ namespace Oracle.Management.Omo
         throw new ArgumentNullException();
       }
       // Servers at or below ORACLE_900000_VERSION are rejected before any field is set.
-      if (paramSchema.m_conn.DBVersion <= DBVer.ORACLE_900000_VERSION)
+      if (paramSchema.m_conn.DBVersion <= DatabaseVersion.Ora9iR1)
       {
         throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION, null);
       }
@@ -885,7 +885,7 @@ namespace Oracle.Management.Omo
         // Servers above ORACLE_900000_VERSION whose version value is below 100 use the refresh
         // query bound by name and owner. Others use the basic-properties query bound by name and
         // object type.
-        if ((m_conn.DBVersion > DBVer.ORACLE_900000_VERSION)
+        if ((m_conn.DBVersion > DatabaseVersion.Ora9iR1)
           && ((int)m_conn.DBVersion < 100))
         {
           tmpSQL = XMLSchemaSQLContainer.GetInitializeRefreshSQL(m_conn.DBVersion, false,false);
@@ -930,7 +930,7 @@ namespace Oracle.Management.Omo
           // instance member 
           // variables so that hasChanged works properly.
           // By definition, if you call refresh, then they should have already existed.
-          if (m_conn.DBVersion > DBVer.ORACLE_920000_VERSION)
+          if (m_conn.DBVersion > DatabaseVersion.Ora9iR2)
           {
             // On servers newer than ORACLE_920000_VERSION, dates and status come from the row.
             // Status is compared case-insensitively, and a null status counts as Invalid.

@@ -238,11 +238,11 @@ AND     OWNER = :SCHEMA";
     {
       // 10.0 is tested first because a 10g version also satisfies the 9.2 test. Anything below 9.2
       // throws.
-      if (pDatabaseVersion >= DatabaseVersion.release_10_0_0)
+      if (pDatabaseVersion >= DatabaseVersion.Ora10g)
       {
         return SQLList10g.GetInstance();
       }
-      else if (pDatabaseVersion >= DatabaseVersion.release_9_2_0)
+      else if (pDatabaseVersion >= DatabaseVersion.Ora9iR2)
       {
         return SQLList9iR2.GetInstance();
       }

@@ -201,13 +201,13 @@ namespace Oracle.Management.Omo
       if ((int)m_conn.DBVersion > 80)
       {
         colReader = Utils.Execute(m_conn,
-          TCSqlList.TableColumnsQuery,
+          TableSqlList.TableColumnInitQuery,
           paramlist, true, false, null);
       }
       else
       {
         colReader = Utils.Execute(m_conn,
-          TCSqlList.TableColumnsQueryNoDataTypeMod,
+          TableSqlList.TableColumnInitQuery8i,
           paramlist, true, false, null);
       }
 
@@ -282,7 +282,7 @@ namespace Oracle.Management.Omo
         // The comparison is exact and case-sensitive. Any other non-null value maps to PrimaryKey,
         // and NULL maps to SystemGenerated.
         m_objectIdentifier = (objOIDType as string == "SYSTEM GENERATED")
-          ? TableOIDType.SystemGenerated : TableOIDType.PrimaryKey;
+          ? TableOIDType.SystemGenerated : TableOIDType.UserDefined;
       }
       else
         m_objectIdentifier = TableOIDType.SystemGenerated;

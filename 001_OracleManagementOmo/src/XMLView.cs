@@ -24,7 +24,7 @@ namespace Oracle.Management.Omo
 		{
 			// Creating an XML schema-based view is refused on Version9 and earlier, so every
 			// instance, including clones, exists only on a later server.
-			if (schema.m_conn.DBVersion <= DatabaseVersion.Version9)
+			if (schema.m_conn.DBVersion <= DatabaseVersion.Ora9iR1)
 				throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION, null);
 			
 			this.m_tabVweTyp = Oracle.Management.Omo.Type.XMLType;
@@ -172,7 +172,7 @@ namespace Oracle.Management.Omo
 				
 				// On versions above 8 the query also reads CHAR_USED and CHAR_LENGTH and appends
 				// one row per constraint; older servers get NULLs in those columns instead.
-				if (m_conn.DBVersion > DatabaseVersion.Version8)
+				if (m_conn.DBVersion > DatabaseVersion.Ora8i)
 					//only 9I and above support constraints
 				{
 					// Constraint rows carry a NULL TCCOLUMNID, and Oracle sorts NULLs last in
@@ -263,7 +263,7 @@ namespace Oracle.Management.Omo
 			}
 			else
 			{
-				if (m_conn.DBVersion > DatabaseVersion.Version8)
+				if (m_conn.DBVersion > DatabaseVersion.Ora8i)
 				{
 					reader = Utils.Execute(m_conn,
 						@"SELECT COLS.OWNER,
@@ -331,7 +331,7 @@ namespace Oracle.Management.Omo
 					{
 						this.FillViewColumnData(reader, refresh, out objCol, out refCol);
 					}
-					if ((infoType == "CONSINFO") && (this.m_conn.DBVersion > DatabaseVersion.Version8))
+					if ((infoType == "CONSINFO") && (this.m_conn.DBVersion > DatabaseVersion.Ora8i))
 					{
 						PopulateViewOptions(reader);
 					}

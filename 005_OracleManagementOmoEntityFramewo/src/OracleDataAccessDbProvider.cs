@@ -1,7 +1,7 @@
 using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Metadata.Edm;
 using Oracle.DataAccess.EntityFramework;
-using Oracle.Management.Omo.DbProvider;
+using Oracle.Management.Omo;
 
 namespace Oracle.Management.Omo.EntityFramework.DbProviders
 {
@@ -25,29 +25,29 @@ namespace Oracle.Management.Omo.EntityFramework.DbProviders
     {
       // Starts at release 12 so any storage version the switch does not list, including unknown
       // ones, still yields a usable version.
-      var databaseVersion = DatabaseVersion.OracleDatabase120;
+      var databaseVersion = DatabaseVersion.Ora12c;
 
       // The token is parsed into a storage version, which the switch below maps.
       EFOracleVersion efOracleVersion = EFOracleVersionUtils.GetStorageVersion(providerManifestToken);
       switch (efOracleVersion)
       {
         case EFOracleVersion.Oracle9i:
-          databaseVersion = DatabaseVersion.OracleDatabase92;
+          databaseVersion = DatabaseVersion.Ora9iR2;
           break;
         case EFOracleVersion.Oracle10gR1:
-          databaseVersion = DatabaseVersion.OracleDatabase100;
+          databaseVersion = DatabaseVersion.Ora10g;
           break;
         case EFOracleVersion.Oracle10gR2:
-          databaseVersion = DatabaseVersion.OracleDatabase102;
+          databaseVersion = DatabaseVersion.Ora10gR2;
           break;
         case EFOracleVersion.Oracle11gR1:
-          databaseVersion = DatabaseVersion.OracleDatabase110;
+          databaseVersion = DatabaseVersion.Ora11g;
           break;
         case EFOracleVersion.Oracle11gR2:
-          databaseVersion = DatabaseVersion.OracleDatabase110;
+          databaseVersion = DatabaseVersion.Ora11g;
           break;
         case EFOracleVersion.Oracle12cR1:
-          databaseVersion = DatabaseVersion.OracleDatabase120;
+          databaseVersion = DatabaseVersion.Ora12c;
           break;
       }
 

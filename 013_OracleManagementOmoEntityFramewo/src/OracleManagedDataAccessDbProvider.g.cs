@@ -26,28 +26,28 @@ namespace Oracle.Management.Omo.EntityFramework.DbProviders
 
         public override DatabaseVersion GetDatabaseVersion(string providerManifestToken)
         {
-            DatabaseVersion result = DatabaseVersion.Oracle120;
+            DatabaseVersion result = DatabaseVersion.Ora12c;
             EFOracleVersion edmVersion = EFOracleVersionUtils.GetStorageVersion(providerManifestToken);
             switch (edmVersion)
             {
                 case EFOracleVersion.EFOracle9i:
-                    result = DatabaseVersion.Oracle92;
+                    result = DatabaseVersion.Ora9iR2;
                     break;
                 case EFOracleVersion.EFOracle10gR1:
-                    result = DatabaseVersion.Oracle100;
+                    result = DatabaseVersion.Ora10g;
                     break;
                 case EFOracleVersion.EFOracle10gR2:
-                    result = DatabaseVersion.Oracle102;
+                    result = DatabaseVersion.Ora10gR2;
                     break;
                 case EFOracleVersion.EFOracle11gR1:
-                    result = DatabaseVersion.Oracle110;
+                    result = DatabaseVersion.Ora11g;
                     break;
                 case EFOracleVersion.EFOracle11gR2:
-                    result = DatabaseVersion.Oracle110; // In fact 11.2 is not yet supported by EF, fallback to 11gr1.
+                    result = DatabaseVersion.Ora11g; // In fact 11.2 is not yet supported by EF, fallback to 11gr1.
                     break;
                 case EFOracleVersion.EFOracle12c:
                 default:
-                    result = DatabaseVersion.Oracle120;
+                    result = DatabaseVersion.Ora12c;
                     break;
             }
 

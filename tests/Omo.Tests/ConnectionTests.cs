@@ -1,0 +1,69 @@
+using System;
+using Oracle.Management.Omo;
+using Xunit;
+
+namespace Omo.Tests
+{
+    public class ConnectionTests
+    {
+        [Theory]
+        [InlineData("9.2.0.1.0", DatabaseVersion.Ora9iR2)]
+        [InlineData("10.1.0.2.0", DatabaseVersion.Ora10g)]
+        [InlineData("10.2.0.4.0", DatabaseVersion.Ora10gR2)]
+        [InlineData("19.3.0.0.0", DatabaseVersion.Ora11g)]
+        public void OpenDetectsTheServerVersion(string serverVersion, DatabaseVersion expected)
+        {
+            Connection conn = StandIn.OpenAsVersion(serverVersion);
+            try
+            {
+                Assert.Equal(serverVersion, conn.ServerVersion);
+                Assert.Equal(expected, conn.DBVersion);
+            }
+            finally
+            {
+                conn.Close();
+            }
+        }
+
+        [Fact]
+        public void MetadataLoadingSendsItsQueryToTheServer()
+        {
+            // GetTables sends the Oracle dictionary query; the stand-in has no ALL_* views and
+            // answers with its error, which OMO hands on as an OmoException.
+            Connection conn = StandIn.Open();
+            try
+            {
+                OmoException ex = Assert.Throws<OmoException>(() => conn.GetTables(true, false));
+                Assert.Contains("ORA-", ex.Message);
+            }
+            finally
+            {
+                conn.Close();
+            }
+        }
+    }
+
+    public class UtilsTests
+    {
+        [Fact]
+        public void AddQuotesAndEscape()
+        {
+            Assert.Equal("\"EMP\"", Utils.AddQuotes("EMP"));
+            Assert.Equal("O''Brien''s", Utils.EscapeSpecialStringLiteralCharacters("O'Brien's"));
+        }
+
+        [Theory]
+        [InlineData("\"hr\".\"emp\"", "\"hr\"", "\"emp\"")]
+        [InlineData("\"a.b\"", "", "\"a.b\"")]
+        [InlineData("HR.EMP", "HR", "EMP")]
+        [InlineData("EMP", "", "EMP")]
+        [InlineData("E", "", "E")]
+        public void ExtractOwnerAndName(string combined, string schema, string name)
+        {
+            string s, n;
+            Utils.ExtractOwnerAndName(combined, out s, out n);
+            Assert.Equal(schema, s);
+            Assert.Equal(name, n);
+        }
+    }
+}
