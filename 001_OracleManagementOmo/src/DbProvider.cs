@@ -9,6 +9,9 @@ using System.Xml;
 
 // The provider implementations override the internal members of DbProvider.
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Oracle.Management.Omo.DbProviders")]
+// The Visual Studio package reads internal members of the object model (Connection.DomainExists,
+// DomainName, GetConnection, GetTypeUtilsInst).
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Oracle.VsDevTools")]
 
 namespace Oracle.Management.Omo
 {

@@ -420,7 +420,7 @@ namespace Oracle.Management.Omo.DbProviders
     /// <param name="value">Parameter type value from OmoParam object.</param>
     public override void SetParameterProviderDbType(DbParameter param, object value)
     {
-      Type paramType = value.GetType();
+      System.Type paramType = value.GetType();
       OracleParameter OraParam;
 
       // Values that are neither OracleDbType nor PLSQLType leave the parameter unchanged.
@@ -441,7 +441,7 @@ namespace Oracle.Management.Omo.DbProviders
         }
         else
         {
-          throw new OmoException(ErrRes.PARAMETER_TYPE_NOT_SUPPORTED, Utils.GetPLSQLType((PLSQLType)value));
+          throw new OmoException(Oracle.Management.Omo.ErrRes.PARAMETER_TYPE_NOT_SUPPORTED, Utils.GetPLSQLType((PLSQLType)value));
         }
       }
     }
@@ -786,21 +786,21 @@ namespace Oracle.Management.Omo.DbProviders
       con.UserID = csb.UserID;
       // DBAPrivilege is compared case-insensitively. Only SYSDBA also marks the session as working
       // in the SYS schema.
-      if (csb.DBAPrivilege.ToUpper().Equals(DBAPrivilegeType.SYSDBA.ToString().ToUpper()))
+      if (csb.DBAPrivilege.ToUpper().Equals(DBAPrivilegeType.SysDBA.ToString().ToUpper()))
       {
-        con.m_Role = DBAPrivilegeType.SYSDBA;
+        con.Role = DBAPrivilegeType.SysDBA;
         con.IsCurrSysSchema = true;
       }
-      else if (csb.DBAPrivilege.ToUpper().Equals(DBAPrivilegeType.SYSOPER.ToString().ToUpper()))
+      else if (csb.DBAPrivilege.ToUpper().Equals(DBAPrivilegeType.SysOPER.ToString().ToUpper()))
       {
-        con.m_Role = DBAPrivilegeType.SYSOPER;
+        con.Role = DBAPrivilegeType.SysOPER;
       }
       else
       {
-        con.m_Role = DBAPrivilegeType.NONE;
+        con.Role = DBAPrivilegeType.Default;
       }
-      con.m_proxyUsername = csb.ProxyUserId;
-      con.m_tnsAlias = csb.DataSource;
+      con.ProxyUsername = csb.ProxyUserId;
+      con.TnsAlias = csb.DataSource;
     }
 
     /// <summary>
@@ -1215,7 +1215,7 @@ namespace Oracle.Management.Omo.DbProviders
         { DefaultValue = String.Empty });
       tb.Columns.Add("SourceVersion", typeof(DataRowVersion)).DefaultValue = DataRowVersion.Current;
       tb.Columns.Add("UseDbType", typeof(bool)).DefaultValue = false;
-      tb.Columns.Add("PLSQLType", typeof(PLSQLType)).DefaultValue = PLSQLType.NONE;
+      tb.Columns.Add("PLSQLType", typeof(PLSQLType)).DefaultValue = PLSQLType.UNDEFINED;
 
       return tb;
     }
@@ -1259,7 +1259,7 @@ namespace Oracle.Management.Omo.DbProviders
       }
       else
       {
-        res["PLSQLType"] = PLSQLType.NONE;
+        res["PLSQLType"] = PLSQLType.UNDEFINED;
       }
 
       dtParams.Rows.Add(res);
@@ -1524,7 +1524,7 @@ namespace Oracle.Management.Omo.DbProviders
       // compared against the DBTYPE field of PrmEnumType, which is found by reflection.
       int useDbType = (int)((OracleParameter)param).ParameterEnumType;
       int intValue = 0;
-      Type vType = Assembly.GetAssembly(param.GetType()).GetType("Oracle.DataAccess.Client.PrmEnumType");
+      System.Type vType = System.Reflection.Assembly.GetAssembly(param.GetType()).GetType("Oracle.DataAccess.Client.PrmEnumType");
 
       if (vType.IsEnum)
       {
@@ -1588,8 +1588,8 @@ namespace Oracle.Management.Omo.DbProviders
         case PLSQLType.SIGNTYPE:
         case PLSQLType.RAW:
         case PLSQLType.DATE:
-        case PLSQLType.TIMESTAMPOTD:
-        case PLSQLType.TIMESTAMPOTZ:
+        case PLSQLType.TIME:
+        case PLSQLType.TIME_WITH_TIME_ZONE:
         case PLSQLType.TIMESTAMP:
         case PLSQLType.TIMESTAMP_WITH_TIME_ZONE:
         case PLSQLType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
@@ -1600,11 +1600,11 @@ namespace Oracle.Management.Omo.DbProviders
         case PLSQLType.BLOB:
         case PLSQLType.BFILE:
         case PLSQLType.REF_CURSOR:
-        case PLSQLType.TIMESTAMP_TENGINE:
-        case PLSQLType.TIMESTAMP_WITH_TIME_ZONE_TENGINE:
-        case PLSQLType.TIMESTAMP_WITH_LOCAL_TIME_ZONE_TENGINE:
-        case PLSQLType.INTERVAL_YEAR_TO_MONTH_TENGINE:
-        case PLSQLType.INTERVAL_DAY_TO_SECOND_TENGINE:
+        case PLSQLType.TIMESTAMP_UNCONSTRAINED:
+        case PLSQLType.TIMESTAMP_TZ_UNCONSTRAINED:
+        case PLSQLType.TIMESTAMP_LTZ_UNCONSTRAINED:
+        case PLSQLType.YMINTERVAL_UNCONSTRAINED:
+        case PLSQLType.DSINTERVAL_UNCONSTRAINED:
         case PLSQLType.XMLTYPE:
         case PLSQLType.SYS_REFCURSOR:
           
@@ -1617,7 +1617,7 @@ namespace Oracle.Management.Omo.DbProviders
           }
           else
           {
-            throw new OmoException(ErrRes.PARAMETER_TYPE_NOT_SUPPORTED, Utils.GetPLSQLType(plsqlType));
+            throw new OmoException(Oracle.Management.Omo.ErrRes.PARAMETER_TYPE_NOT_SUPPORTED, Utils.GetPLSQLType(plsqlType));
           }
 
           break;
@@ -1631,7 +1631,7 @@ namespace Oracle.Management.Omo.DbProviders
           }
           else
           {
-            throw new OmoException(ErrRes.PARAMETER_TYPE_NOT_SUPPORTED, Utils.GetPLSQLType(plsqlType));
+            throw new OmoException(Oracle.Management.Omo.ErrRes.PARAMETER_TYPE_NOT_SUPPORTED, Utils.GetPLSQLType(plsqlType));
           }
 
           break;
@@ -1731,19 +1731,19 @@ namespace Oracle.Management.Omo.DbProviders
       table.Add(PLSQLType.SYS_REFCURSOR,                            OracleDbType.RefCursor);
       table.Add(PLSQLType.XMLTYPE,                                  OracleDbType.XmlType);
       table.Add(PLSQLType.TIMESTAMP,                                OracleDbType.TimeStamp);
-      table.Add(PLSQLType.TIMESTAMPOTD,                             OracleDbType.TimeStamp);
-      table.Add(PLSQLType.TIMESTAMPOTZ,                             OracleDbType.TimeStampTZ);
+      table.Add(PLSQLType.TIME,                             OracleDbType.TimeStamp);
+      table.Add(PLSQLType.TIME_WITH_TIME_ZONE,                             OracleDbType.TimeStampTZ);
       table.Add(PLSQLType.TIMESTAMP_WITH_TIME_ZONE,                 OracleDbType.TimeStampTZ);
       table.Add(PLSQLType.TIMESTAMP_WITH_LOCAL_TIME_ZONE,           OracleDbType.TimeStampLTZ);
       table.Add(PLSQLType.INTERVAL_YEAR_TO_MONTH,                   OracleDbType.IntervalYM);
       table.Add(PLSQLType.INTERVAL_DAY_TO_SECOND,                   OracleDbType.IntervalDS);
 
       // populate OracleDataAccessMap now
-      table.Add(PLSQLType.TIMESTAMP_TENGINE,                        OracleDbType.TimeStamp);
-      table.Add(PLSQLType.TIMESTAMP_WITH_TIME_ZONE_TENGINE,         OracleDbType.TimeStampTZ);
-      table.Add(PLSQLType.TIMESTAMP_WITH_LOCAL_TIME_ZONE_TENGINE,   OracleDbType.TimeStampLTZ);
-      table.Add(PLSQLType.INTERVAL_YEAR_TO_MONTH_TENGINE,           OracleDbType.IntervalYM);
-      table.Add(PLSQLType.INTERVAL_DAY_TO_SECOND_TENGINE,           OracleDbType.IntervalDS);
+      table.Add(PLSQLType.TIMESTAMP_UNCONSTRAINED,                        OracleDbType.TimeStamp);
+      table.Add(PLSQLType.TIMESTAMP_TZ_UNCONSTRAINED,         OracleDbType.TimeStampTZ);
+      table.Add(PLSQLType.TIMESTAMP_LTZ_UNCONSTRAINED,   OracleDbType.TimeStampLTZ);
+      table.Add(PLSQLType.YMINTERVAL_UNCONSTRAINED,           OracleDbType.IntervalYM);
+      table.Add(PLSQLType.DSINTERVAL_UNCONSTRAINED,           OracleDbType.IntervalDS);
 
       table.Add(PLSQLType.STRING, OracleDbType.Varchar2);
 
@@ -2041,7 +2041,7 @@ END; ";
             break;
           }
         case PLSQLType.INTERVAL_DAY_TO_SECOND:
-        case PLSQLType.INTERVAL_DAY_TO_SECOND_TENGINE:
+        case PLSQLType.DSINTERVAL_UNCONSTRAINED:
           {
             OracleIntervalDS tmp = (OracleIntervalDS)dorneNorParam.Value;
             if (tmp.IsNull)
@@ -2056,7 +2056,7 @@ END; ";
             break;
           }
         case PLSQLType.INTERVAL_YEAR_TO_MONTH:
-        case PLSQLType.INTERVAL_YEAR_TO_MONTH_TENGINE:
+        case PLSQLType.YMINTERVAL_UNCONSTRAINED:
           {
             OracleIntervalYM tmp;
             tmp = (OracleIntervalYM)dorneNorParam.Value;
@@ -2073,7 +2073,7 @@ END; ";
             break;
           }
         case PLSQLType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
-        case PLSQLType.TIMESTAMP_WITH_LOCAL_TIME_ZONE_TENGINE:
+        case PLSQLType.TIMESTAMP_LTZ_UNCONSTRAINED:
           {
             OracleTimeStampLTZ tmp = (OracleTimeStampLTZ)dorneNorParam.Value;
             if (tmp.IsNull)
@@ -2088,7 +2088,7 @@ END; ";
             break;
           }
         case PLSQLType.TIMESTAMP_WITH_TIME_ZONE:
-        case PLSQLType.TIMESTAMP_WITH_TIME_ZONE_TENGINE:
+        case PLSQLType.TIMESTAMP_TZ_UNCONSTRAINED:
           {
             OracleTimeStampTZ tmp = (OracleTimeStampTZ)dorneNorParam.Value;
             if (tmp.IsNull)
@@ -2103,7 +2103,7 @@ END; ";
             break;
           }
         case PLSQLType.TIMESTAMP:
-        case PLSQLType.TIMESTAMP_TENGINE:
+        case PLSQLType.TIMESTAMP_UNCONSTRAINED:
           {
             OracleTimeStamp tmp = (OracleTimeStamp)dorneNorParam.Value;
             if (tmp.IsNull)
@@ -2118,8 +2118,8 @@ END; ";
           }
 
         case PLSQLType.DATE:
-        case PLSQLType.TIMESTAMPOTD:
-        case PLSQLType.TIMESTAMPOTZ:
+        case PLSQLType.TIME:
+        case PLSQLType.TIME_WITH_TIME_ZONE:
           {
             OracleDate tmp = (OracleDate)dorneNorParam.Value;
             if (tmp.IsNull)
@@ -2206,10 +2206,10 @@ END; ";
 
       // Strings
       table.Add(DataBaseType.VARCHAR2, OracleDbType.Varchar2);
-      table.Add(DataBaseType.BinaryDouble, OracleDbType.BinaryDouble);
-      table.Add(DataBaseType.BinaryFloat, OracleDbType.BinaryFloat);
+      table.Add(DataBaseType.BINARY_DOUBLE, OracleDbType.BinaryDouble);
+      table.Add(DataBaseType.BINARY_FLOAT, OracleDbType.BinaryFloat);
       table.Add(DataBaseType.BLOB, OracleDbType.Blob);
-      table.Add(DataBaseType.Char, OracleDbType.Char);
+      table.Add(DataBaseType.CHAR, OracleDbType.Char);
       table.Add(DataBaseType.UROWID, OracleDbType.Varchar2);
       table.Add(DataBaseType.CHARACTER, OracleDbType.Char);
       table.Add(DataBaseType.ROWID, OracleDbType.Varchar2);
@@ -2217,7 +2217,7 @@ END; ";
       table.Add(DataBaseType.DATE, OracleDbType.Date);
       table.Add(DataBaseType.DECIMAL, OracleDbType.Decimal);
       table.Add(DataBaseType.INTEGER, OracleDbType.Decimal);
-      table.Add(DataBaseType.DOUBLE, OracleDbType.Double);
+      table.Add(DataBaseType.DOUBLE_PRECISION, OracleDbType.Double);
       table.Add(DataBaseType.BINARY_INTEGER, OracleDbType.Int32);
       table.Add(DataBaseType.PLS_INTEGER, OracleDbType.Int32);
       table.Add(DataBaseType.INTERVAL_DAY_TO_SECOND, OracleDbType.IntervalDS);
@@ -2246,7 +2246,7 @@ END; ";
       table.Add(DataBaseType.BFILE, OracleDbType.BFile);
       table.Add(DataBaseType.CHAR_VARYING, OracleDbType.Varchar2);
       table.Add(DataBaseType.REF, OracleDbType.Ref);
-      table.Add(DataBaseType.OBJECT, OracleDbType.Object);
+      table.Add(DataBaseType.USERDEFINEDTYPE, OracleDbType.Object);
 
       return table;
     }
@@ -2255,17 +2255,17 @@ END; ";
     {
       Hashtable table = new Hashtable();
 
-      table.Add(OracleDbType.Array, DataBaseType.OBJECT);
+      table.Add(OracleDbType.Array, DataBaseType.USERDEFINEDTYPE);
       table.Add(OracleDbType.BFile, DataBaseType.BFILE);
-      table.Add(OracleDbType.BinaryDouble, DataBaseType.BinaryDouble);
-      table.Add(OracleDbType.BinaryFloat, DataBaseType.BinaryFloat);
+      table.Add(OracleDbType.BinaryDouble, DataBaseType.BINARY_DOUBLE);
+      table.Add(OracleDbType.BinaryFloat, DataBaseType.BINARY_FLOAT);
       table.Add(OracleDbType.Blob, DataBaseType.BLOB);
       table.Add(OracleDbType.Byte, DataBaseType.SMALLINT);
-      table.Add(OracleDbType.Char, DataBaseType.Char);
+      table.Add(OracleDbType.Char, DataBaseType.CHAR);
       table.Add(OracleDbType.Clob, DataBaseType.CLOB);
       table.Add(OracleDbType.Date, DataBaseType.DATE);
       table.Add(OracleDbType.Decimal, DataBaseType.NUMBER);
-      table.Add(OracleDbType.Double, DataBaseType.DOUBLE);
+      table.Add(OracleDbType.Double, DataBaseType.DOUBLE_PRECISION);
       table.Add(OracleDbType.Int16, DataBaseType.SMALLINT);
       table.Add(OracleDbType.Int32, DataBaseType.BINARY_INTEGER);
       table.Add(OracleDbType.Int64, DataBaseType.NUMBER);
@@ -2276,7 +2276,7 @@ END; ";
       table.Add(OracleDbType.NChar, DataBaseType.NCHAR);
       table.Add(OracleDbType.NClob, DataBaseType.NCLOB);
       table.Add(OracleDbType.NVarchar2, DataBaseType.NVARCHAR2);
-      table.Add(OracleDbType.Object, DataBaseType.OBJECT);
+      table.Add(OracleDbType.Object, DataBaseType.USERDEFINEDTYPE);
       table.Add(OracleDbType.Raw, DataBaseType.RAW);
       table.Add(OracleDbType.Ref, DataBaseType.REF);
       table.Add(OracleDbType.Single, DataBaseType.REAL);
@@ -2311,7 +2311,7 @@ END; ";
       }
       catch
       {
-        return DataBaseType.OBJECT;
+        return DataBaseType.USERDEFINEDTYPE;
       }
     }
 
@@ -2349,12 +2349,12 @@ END; ";
     /// </summary>
     /// <param name="typeName">String indicating the name of the type in provider Type namespace.</param>
     /// <returns>Returns Type class.</returns>
-    public override Type GetProviderType(String typeName)
+    public override System.Type GetProviderType(String typeName)
     {
-      Assembly asm = typeof(OracleDbType).Assembly;
+      System.Reflection.Assembly asm = typeof(OracleDbType).Assembly;
       // The Types namespace is searched first, then Client. A missing name returns null instead of
       // throwing.
-      Type type = asm.GetType("Oracle.DataAccess.Types." + typeName, false);
+      System.Type type = asm.GetType("Oracle.DataAccess.Types." + typeName, false);
       if (type == null)
       {
         type = asm.GetType("Oracle.DataAccess.Client." + typeName, false);
@@ -2453,7 +2453,7 @@ END; ";
 
     internal override string GetDefaultTnsNamesDotOraDirectory()
     {
-      return ConfigBaseClass.CurOraFileLoc(OraFiles.tnsnames);
+      return ConfigBaseClass.CurOraFileLoc(OraFiles.TnsNames);
     }
 
     internal override ArrayList GetTnsNamesSearchPath(out bool bIsTnsNameEnabled)
@@ -2543,37 +2543,37 @@ END; ";
     public override DatabaseVersion GetDatabaseVersion(String providerManifestToken )
     {
       // Manifest versions not listed below fall back to 12. 11g and 11gR2 both map to 110.
-      DatabaseVersion dbVersion = DatabaseVersion.DBVERSION_120;
+      DatabaseVersion dbVersion = DatabaseVersion.Ora12c;
       switch ( Oracle.DataAccess.Client.EFOracleVersionUtils.GetStorageVersion(providerManifestToken))
       {
         case Oracle.DataAccess.Client.EFOracleVersion.ORA9:
           {
-            dbVersion = DatabaseVersion.DBVERSION_92;
+            dbVersion = DatabaseVersion.Ora9iR2;
             break;
           }
         case Oracle.DataAccess.Client.EFOracleVersion.ORA10:
           {
-            dbVersion = DatabaseVersion.DBVERSION_100;
+            dbVersion = DatabaseVersion.Ora10g;
             break;
           }
         case Oracle.DataAccess.Client.EFOracleVersion.ORA10R2:
           {
-            dbVersion = DatabaseVersion.DBVERSION_102;
+            dbVersion = DatabaseVersion.Ora10gR2;
             break;
           }
         case Oracle.DataAccess.Client.EFOracleVersion.ORA11G:
           {
-            dbVersion = DatabaseVersion.DBVERSION_110;
+            dbVersion = DatabaseVersion.Ora11g;
             break;
           }
         case Oracle.DataAccess.Client.EFOracleVersion.ORA11GR2:
           {
-            dbVersion = DatabaseVersion.DBVERSION_110;
+            dbVersion = DatabaseVersion.Ora11g;
             break;
           }
         case Oracle.DataAccess.Client.EFOracleVersion.ORA12:
           {
-            dbVersion = DatabaseVersion.DBVERSION_120;
+            dbVersion = DatabaseVersion.Ora12c;
             break;
           }
         default:

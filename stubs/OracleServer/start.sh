@@ -42,6 +42,7 @@ psql_su -d "$DBNAME" -v u="$DBUSER" <<'SQL'
 SET client_min_messages = warning;
 CREATE EXTENSION IF NOT EXISTS orafce;
 GRANT USAGE ON SCHEMA oracle TO :"u";
+GRANT SELECT ON ALL TABLES IN SCHEMA oracle TO :"u";
 ALTER ROLE :"u" SET search_path = "$user", public, oracle, pg_catalog;
 SQL
 echo "OracleServer stand-in: PostgreSQL 15 + orafce on localhost:$PORT, database $DBNAME, user $DBUSER"

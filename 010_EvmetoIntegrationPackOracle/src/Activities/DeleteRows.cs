@@ -37,7 +37,7 @@ namespace Evmeto.IntegrationPack.Oracle.Activities
         {
             if (context.IsNotDefined(Names.TableName))
             {
-                ExceptionFactory.MissingRequiredPropertyException(Names.TableName);
+                throw ExceptionFactory.MissingRequiredPropertyException(Names.TableName);
             }
         }
 

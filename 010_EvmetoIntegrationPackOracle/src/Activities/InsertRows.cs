@@ -40,7 +40,7 @@ namespace Evmeto.IntegrationPack.Oracle.Activities
         {
             if (context.IsNotDefined(Names.TableName))
             {
-                ExceptionFactory.MissingRequiredPropertyException(Names.TableName);
+                throw ExceptionFactory.MissingRequiredPropertyException(Names.TableName);
             }
         }
 

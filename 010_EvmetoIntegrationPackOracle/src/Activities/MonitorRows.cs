@@ -54,10 +54,9 @@ namespace Evmeto.IntegrationPack.Oracle.Activities
 
         protected override void Validate(ExecuteContext context)
         {
-            // The check uses the TableName key while this activity selects by Table/View Name.
-            if (context.IsNotDefined(Names.TableName))
+            if (context.IsNotDefined(Names.TableOrViewName))
             {
-                ExceptionFactory.MissingRequiredPropertyException(Names.TableName);
+                throw ExceptionFactory.MissingRequiredPropertyException(Names.TableOrViewName);
             }
         }
 

@@ -61,7 +61,7 @@ namespace Evmeto.IntegrationPack.Oracle.Activities
         {
             if (context.IsNotDefined(Names.ProcedureName))
             {
-                ExceptionFactory.MissingRequiredPropertyException(Names.ProcedureName);
+                throw ExceptionFactory.MissingRequiredPropertyException(Names.ProcedureName);
             }
         }
 

@@ -37,9 +37,9 @@ namespace Evmeto.IntegrationPack.Oracle.Activities
 
         protected override void Validate(ExecuteContext context)
         {
-            if (context.IsNotDefined(Names.TableName))
+            if (context.IsNotDefined(Names.TableOrViewName))
             {
-                ExceptionFactory.MissingRequiredPropertyException(Names.TableName);
+                throw ExceptionFactory.MissingRequiredPropertyException(Names.TableOrViewName);
             }
         }
 

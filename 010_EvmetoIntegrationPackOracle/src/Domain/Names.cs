@@ -13,9 +13,6 @@ namespace Evmeto.IntegrationPack.Oracle.Domain
         public const string DatabaseName = "SID/Service Name";
         public const string UserName = "User Name";
         public const string UserPassword = "Password";
-        /// <summary>
-        /// Validation in the Table/View activities checks this key, not TableOrViewName.
-        /// </summary>
         public const string TableName = "Table Name";
         public const string TableOrViewName = "Table/View Name";
         public const string AuthenticationScheme = "Authentication Scheme";

@@ -19,8 +19,8 @@ namespace Evmeto.IntegrationPack.Oracle.Extensions
             {
                 case Relation.EndsWith:
                 case Relation.Contains:
-                case Relation.BeginsWith:
-                case Relation.DoesNotContains:
+                case Relation.StartsWith:
+                case Relation.DoesNotContain:
                     return true;
                 default: return false;
             }

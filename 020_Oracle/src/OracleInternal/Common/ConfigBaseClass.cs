@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Specialized;
 using System.Configuration;
+using System.IO;
 
 namespace OracleInternal.Common
 {
@@ -35,6 +36,8 @@ namespace OracleInternal.Common
     internal static string m_appEdition = null;
     [Configuration("DllPath")]
     internal static string m_oraOpsDllPath = AppDomain.CurrentDomain.BaseDirectory;
+    [Configuration("TNS_ADMIN")]
+    internal static string m_TnsAdminLocation = null;
 
     /// <summary>The settings section (name/value), empty when the application has none.</summary>
     internal static NameValueCollection m_settings = new NameValueCollection();
@@ -79,6 +82,65 @@ namespace OracleInternal.Common
     internal static int GetSTFTranslatedErrorCode(string dataSource, string userId, int errCode)
     {
       return -1;
+    }
+
+    /// <summary>
+    /// The directories searched for the Oracle Net files, in order: the TNS_ADMIN entry of the
+    /// settings section, the TNS_ADMIN environment variable and ORACLE_HOME/network/admin.
+    /// </summary>
+    static ArrayList OraFileDirectories()
+    {
+      ArrayList dirs = new ArrayList();
+      string home = Environment.GetEnvironmentVariable("ORACLE_HOME");
+      string[] candidates = { m_TnsAdminLocation, Environment.GetEnvironmentVariable("TNS_ADMIN"),
+                              String.IsNullOrEmpty(home) ? null : Path.Combine(home, "network", "admin") };
+      foreach (string dir in candidates)
+      {
+        if (!String.IsNullOrEmpty(dir) && !dirs.Contains(dir))
+          dirs.Add(dir);
+      }
+      return dirs;
+    }
+
+    static string OraFileName(OraFiles file)
+    {
+      switch (file)
+      {
+        case OraFiles.SqlNet: return "sqlnet.ora";
+        case OraFiles.Ldap: return "ldap.ora";
+        default: return "tnsnames.ora";
+      }
+    }
+
+    /// <summary>The first directory of the search path that holds the file; null when none does.</summary>
+    internal static string CurOraFileLoc(OraFiles file)
+    {
+      foreach (string dir in OraFileDirectories())
+      {
+        if (File.Exists(Path.Combine(dir, OraFileName(file))))
+          return dir;
+      }
+      return null;
+    }
+
+    /// <summary>
+    /// The directories searched for tnsnames.ora. bIsTnsNameEnabled tells whether tnsnames.ora is
+    /// a naming method: true unless the sqlnet.ora found lists NAMES.DIRECTORY_PATH without TNSNAMES.
+    /// </summary>
+    internal static ArrayList GetTnsNamesSearchPath(out bool bIsTnsNameEnabled)
+    {
+      bIsTnsNameEnabled = true;
+      string sqlnetDir = CurOraFileLoc(OraFiles.SqlNet);
+      if (sqlnetDir != null)
+      {
+        foreach (string line in File.ReadAllLines(Path.Combine(sqlnetDir, OraFileName(OraFiles.SqlNet))))
+        {
+          string entry = line.Trim();
+          if (entry.StartsWith("NAMES.DIRECTORY_PATH", StringComparison.OrdinalIgnoreCase))
+            bIsTnsNameEnabled = entry.IndexOf("TNSNAMES", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+      }
+      return OraFileDirectories();
     }
   }
 }

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
 using System.Text;
+using Oracle.DataAccess.Types;
 using OracleInternal.Common;
 
 namespace Oracle.DataAccess.Client {
@@ -23,6 +24,7 @@ namespace Oracle.DataAccess.Client {
         UpdateRowSource m_updatedRowSource = UpdateRowSource.Both;
         bool m_designTimeVisible = true;
         OracleXmlCommandType m_xmlCommandType = OracleXmlCommandType.None;
+        OracleRefCursor[] m_implicitRefCursors;
 
         public OracleCommand() {
         }
@@ -128,6 +130,14 @@ namespace Oracle.DataAccess.Client {
         public OracleXmlCommandType XmlCommandType {
             get { return m_xmlCommandType; }
             set { m_xmlCommandType = value; }
+        }
+
+        /// <summary>
+        /// The REF CURSORs the last run of the command returned implicitly (DBMS_SQL.RETURN_RESULT);
+        /// null when it returned none.
+        /// </summary>
+        public OracleRefCursor[] ImplicitRefCursors {
+            get { return m_implicitRefCursors; }
         }
 
         public new OracleParameter CreateParameter() {
@@ -265,6 +275,8 @@ namespace Oracle.DataAccess.Client {
                 OraTrace.Trace(MELTALINTrace.PUBNAMVERBEG, " OracleCommand::Execute() " + sql + "\n");
 
             int rows;
+            // the native layer (the PostgreSQL stand-in) hands back no implicit result sets
+            m_implicitRefCursors = null;
             OpoConCtx ctx = m_connection.m_opoConCtx;
             int ret;
             lock (ctx.m_lock) {

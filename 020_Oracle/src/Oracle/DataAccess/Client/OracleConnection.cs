@@ -132,6 +132,9 @@ namespace Oracle.DataAccess.Client {
         internal static OracleConnection InternalContextConnection;
         internal static LocalDataStoreSlot m_oraThreadDataSlot = Thread.AllocateDataSlot();
 
+        // set by the Oracle Developer Tools for the connections they open
+        internal static bool m_bOdtConnection;
+
         public OracleConnection() {
         }
 
@@ -185,6 +188,10 @@ namespace Oracle.DataAccess.Client {
 
         public override string DataSource {
             get { return m_dataSource ?? String.Empty; }
+        }
+
+        protected override DbProviderFactory DbProviderFactory {
+            get { return OracleClientFactory.Instance; }
         }
 
         public override string ServerVersion {
@@ -323,6 +330,11 @@ namespace Oracle.DataAccess.Client {
         public void SetSessionInfo(OracleGlobalization oraGlob) {
             CheckOpen();
             m_oraGlobClone = (OracleGlobalization)oraGlob.Clone();
+        }
+
+        /// <summary>Marks the connections opened from now on as those of the Oracle Developer Tools.</summary>
+        internal static void SetOdtConnection(bool value) {
+            m_bOdtConnection = value;
         }
 
         public static void ClearPool(OracleConnection connection) {

@@ -410,5 +410,17 @@ namespace Oracle.DataAccess.Client {
             }
             return t;
         }
+
+        /// <summary>
+        /// The schema table with the Oracle type name of each column (NativeDataType), as the
+        /// developer tools describe REF CURSOR columns.
+        /// </summary>
+        internal DataTable GetSchemaTableEx() {
+            DataTable t = GetSchemaTable();
+            t.Columns.Add("NativeDataType", typeof(string));
+            for (int i = 0; i < m_columns.Length; i++)
+                t.Rows[i]["NativeDataType"] = OracleTypeName(m_types[i]);
+            return t;
+        }
     }
 }

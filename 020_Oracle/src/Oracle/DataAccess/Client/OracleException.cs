@@ -42,24 +42,18 @@ namespace Oracle.DataAccess.Client {
         }
     }
 
+    /// <summary>The errors of an OracleException, as the list the developer tools read.</summary>
     [Serializable]
-    public sealed class OracleErrorCollection : ICollection {
-        ArrayList m_list = new ArrayList();
-
+    public sealed class OracleErrorCollection : ArrayList {
         internal OracleErrorCollection() {
         }
 
         internal void Add(OracleError err) {
-            m_list.Add(err);
+            base.Add(err);
         }
 
-        public OracleError this[int index] { get { return (OracleError)m_list[index]; } }
-        public int Count { get { return m_list.Count; } }
-        public bool IsSynchronized { get { return false; } }
-        public object SyncRoot { get { return this; } }
-        public void CopyTo(Array array, int index) { m_list.CopyTo(array, index); }
-        public void CopyTo(OracleError[] array, int index) { m_list.CopyTo(array, index); }
-        public IEnumerator GetEnumerator() { return m_list.GetEnumerator(); }
+        public new OracleError this[int index] { get { return (OracleError)base[index]; } }
+        public void CopyTo(OracleError[] array, int index) { base.CopyTo(array, index); }
     }
 
     /// <summary>An error or errors the database or the driver reported.</summary>

@@ -106,6 +106,11 @@ namespace Oracle.DataAccess.Client {
             m_dbType = DbType.String;
         }
 
+        /// <summary>How the parameter's type was given: not at all, by its value, by DbType or by OracleDbType.</summary>
+        internal PrmEnumType ParameterEnumType {
+            get { return m_enumType; }
+        }
+
         public override ParameterDirection Direction {
             get { return m_direction; }
             set { m_direction = value; }
