@@ -11,7 +11,6 @@ using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Project;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.Win32;
-using PalSupport = Microsoft.VisualStudio.Project.Utilities;
 using Oracle.VsDevTools.DDEX;
 
 namespace Oracle.VsDevTools

@@ -1,10 +1,8 @@
 using System;
 using System.Activities;
-using Oracle.OdtProvider.EntityFramework.GenModel;
 using Microsoft.Data.Entity.Design.DatabaseGeneration;
 using System.Text;
 using System.Data.Metadata.Edm;
-using Microsoft.Data.Schema.UI.Model;
 using Oracle.Management.Omo;
 using System.Linq;
 using System.Data.Common;

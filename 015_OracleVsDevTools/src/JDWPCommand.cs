@@ -7,7 +7,7 @@ namespace Oracle.VsDevTools
   /// One outgoing debug wire command: an 11-byte header followed by the payload built through
   /// DataWriter.
   /// </summary>
-  internal class JDWPCommand
+  internal partial class JDWPCommand
   {
     private int m_len;
     private int m_id;

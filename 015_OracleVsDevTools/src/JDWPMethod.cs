@@ -122,7 +122,7 @@ namespace Oracle.VsDevTools
 
         private bool RetrieveVariableTable(JDWPRefType refType)
         {
-            JDWPCommand cmd = new JDWPCommand(JDWPCommandSet.METHOD_, (int)JDWPMethodCommandSet.VariableTable);
+            JDWPCommand cmd = new JDWPCommand(JDWPCommand.CommandSet.METHOD, (int)MethodCmdSet.VARIABLETABLE);
 
             JDWPMessageWriter cmdWriter = cmd.DataWriter;
 
@@ -241,7 +241,7 @@ namespace Oracle.VsDevTools
         {
             bool bValue = false;
 
-            JDWPCommand cmd = new JDWPCommand(JDWPCommandSet.METHOD_, (int)JDWPMethodCommandSet.LineTable);
+            JDWPCommand cmd = new JDWPCommand(JDWPCommand.CommandSet.METHOD, (int)MethodCmdSet.LINETABLE);
 
             JDWPMessageWriter cmdWriter = cmd.DataWriter;
 

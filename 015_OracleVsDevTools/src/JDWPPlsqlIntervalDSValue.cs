@@ -62,8 +62,8 @@ namespace Oracle.VsDevTools
                     {
                         // Create a command.
                         JDWPCommand cmd = new JDWPCommand(
-                                (byte)JDWPCommandSet.OBJECT_REFERENCE,
-                                (byte)JDWPObjectReferenceCommand.GET_VALUES);
+                                (byte)JDWPCommand.CommandSet.OBJECTREFERENCE,
+                                (byte)ObjRefCmdSet.GETVALUES);
 
                         JDWPMessageWriter writer = cmd.DataWriter;
                         writer.WriteData(m_id);     // Value ID.
@@ -110,8 +110,8 @@ namespace Oracle.VsDevTools
                     {
                         // Create a command.
                         JDWPCommand cmd = new JDWPCommand(
-                                (byte)JDWPCommandSet.OBJECT_REFERENCE,
-                                (byte)JDWPObjectReferenceCommand.GET_VALUES);
+                                (byte)JDWPCommand.CommandSet.OBJECTREFERENCE,
+                                (byte)ObjRefCmdSet.GETVALUES);
 
                         JDWPMessageWriter writer = cmd.DataWriter;
                         writer.WriteData(m_id);     // Value ID.

@@ -44,7 +44,7 @@ namespace Oracle.VsDevTools
                     JDWPField isOpenField;
                     if ((isOpenField = lobType.IsOpenField) != null)
                     {
-                        JDWPCommand cmd = new JDWPCommand((byte)JDWPCommandSetNames.ObjectReference, (byte)JDWPObjectReferenceCommands.GetValues);
+                        JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.OBJECTREFERENCE, (byte)ObjRefCmdSet.GETVALUES);
                         JDWPMessageWriter msgWriter = cmd.DataWriter;
 
                         msgWriter.WriteData(m_id);
@@ -97,7 +97,7 @@ namespace Oracle.VsDevTools
                     JDWPField isTempField;
                     if ((isTempField = lobType.IsTempField) != null)
                     {
-                        JDWPCommand cmd = new JDWPCommand((byte)JDWPCommandSetNames.ObjectReference, (byte)JDWPObjectReferenceCommands.GetValues);
+                        JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.OBJECTREFERENCE, (byte)ObjRefCmdSet.GETVALUES);
                         JDWPMessageWriter msgWriter = cmd.DataWriter;
 
                         msgWriter.WriteData(m_id);
@@ -144,7 +144,7 @@ namespace Oracle.VsDevTools
                     JDWPField lengthField;
                     if ((lengthField = lobType.LengthField) != null)
                     {
-                        JDWPCommand cmd = new JDWPCommand((byte)JDWPCommandSetNames.ObjectReference, (byte)JDWPObjectReferenceCommands.GetValues);
+                        JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.OBJECTREFERENCE, (byte)ObjRefCmdSet.GETVALUES);
                         JDWPMessageWriter msgWriter = cmd.DataWriter;
 
                         msgWriter.WriteData(m_id);
@@ -191,7 +191,7 @@ namespace Oracle.VsDevTools
                     JDWPField chunkSizeField;
                     if ((chunkSizeField = lobType.ChunkSizeField) != null)
                     {
-                        JDWPCommand cmd = new JDWPCommand((byte)JDWPCommandSetNames.ObjectReference, (byte)JDWPObjectReferenceCommands.GetValues);
+                        JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.OBJECTREFERENCE, (byte)ObjRefCmdSet.GETVALUES);
                         JDWPMessageWriter msgWriter = cmd.DataWriter;
 
                         msgWriter.WriteData(m_id);
@@ -238,7 +238,7 @@ namespace Oracle.VsDevTools
                     JDWPField existsField;
                     if ((existsField = lobType.ExistsField) != null)
                     {
-                        JDWPCommand cmd = new JDWPCommand((byte)JDWPCommandSetNames.ObjectReference, (byte)JDWPObjectReferenceCommands.GetValues);
+                        JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.OBJECTREFERENCE, (byte)ObjRefCmdSet.GETVALUES);
                         JDWPMessageWriter msgWriter = cmd.DataWriter;
 
                         msgWriter.WriteData(m_id);

@@ -56,7 +56,7 @@ namespace Oracle.VsDevTools
                         JDWPField field;
                         if ((field = longRawtype.MaxLengthField) != null)
                         {
-                            JDWPCommand cmd = new JDWPCommand((byte)JDWPCommandSetEnum.ObjectReference, (byte)JDWPObjectReferenceCommandEnum.GETVALUES);
+                            JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.OBJECTREFERENCE, (byte)ObjRefCmdSet.GETVALUES);
                             JDWPMessageWriter writer = cmd.DataWriter;
                             writer.WriteData(m_id);
                             // Requests one field value for this object.

@@ -64,8 +64,8 @@ namespace Oracle.VsDevTools
             {
               JDWPCommand cmd;
 
-              cmd = new JDWPCommand(JDWPCommandSet.ObjectReference,
-                                     JDWPObjectReferenceCommand.GetValues);
+              cmd = new JDWPCommand(JDWPCommand.CommandSet.OBJECTREFERENCE,
+                                     ObjRefCmdSet.GETVALUES);
               JDWPMessageWriter cmdData = cmd.DataWriter;
               cmdData.WriteData(m_id);
               // Asks for exactly one field value, the max length field of this object.

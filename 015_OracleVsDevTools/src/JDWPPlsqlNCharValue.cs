@@ -65,7 +65,7 @@ namespace Oracle.VsDevTools
             if (jdwpField != null)
             {
               // Requests one field of this object: the object ID, a count of 1, then the field ID.
-              JDWPCommand cmd = new JDWPCommand((byte)JDWPCmdSet.ObjectReference, (byte)JDWPCmd.GETVALUES);
+              JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.OBJECTREFERENCE, (byte)ObjRefCmdSet.GETVALUES);
               JDWPMessageWriter msgWriter = cmd.DataWriter;
 
               msgWriter.WriteData(m_id);

@@ -46,7 +46,7 @@ namespace Oracle.VsDevTools
           JDWPField precisionField = numberType.PrecisionField;
           if (precisionField != null)
           {
-            JDWPCommand command = new JDWPCommand(JDWPCommandSetEnum.ObjectReference, JDWPObjectReference.GetValues);
+            JDWPCommand command = new JDWPCommand(JDWPCommand.CommandSet.OBJECTREFERENCE, ObjRefCmdSet.GETVALUES);
             JDWPMessageWriter dataWriter = command.DataWriter;
             dataWriter.WriteData(m_id);
             // Requests a single field value for this object reference.
@@ -90,7 +90,7 @@ namespace Oracle.VsDevTools
           JDWPField scaleField = numberType.ScaleField;
           if (scaleField != null)
           {
-            JDWPCommand command = new JDWPCommand(JDWPCommandSetEnum.ObjectReference, JDWPObjectReference.GetValues);
+            JDWPCommand command = new JDWPCommand(JDWPCommand.CommandSet.OBJECTREFERENCE, ObjRefCmdSet.GETVALUES);
             JDWPMessageWriter dataWriter = command.DataWriter;
             dataWriter.WriteData(m_id);
             dataWriter.WriteData(1);

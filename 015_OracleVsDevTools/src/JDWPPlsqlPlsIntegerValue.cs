@@ -40,8 +40,8 @@ namespace Oracle.VsDevTools
                         {
                             // ObjectReference.GetValues for this object with a single field id.
                             JDWPCommand cmd = new JDWPCommand(
-                                (byte)JDWPCommandSet.ObjectReference,
-                                (byte)JDWPObjectReferenceCommand.GetValues);
+                                (byte)JDWPCommand.CommandSet.OBJECTREFERENCE,
+                                (byte)ObjRefCmdSet.GETVALUES);
 
                             JDWPMessageWriter writer = cmd.DataWriter;
 
@@ -111,8 +111,8 @@ namespace Oracle.VsDevTools
                         if (null != maxValueField)
                         {
                             JDWPCommand cmd = new JDWPCommand(
-                                (byte)JDWPCommandSet.ObjectReference,
-                                (byte)JDWPObjectReferenceCommand.GetValues);
+                                (byte)JDWPCommand.CommandSet.OBJECTREFERENCE,
+                                (byte)ObjRefCmdSet.GETVALUES);
 
                             JDWPMessageWriter writer = cmd.DataWriter;
 

@@ -46,8 +46,8 @@ namespace Oracle.VsDevTools
                     JDWPField fld = rawType.MaxLengthField;
                     if (fld != null)
                     {
-                        JDWPCommand cmd = new JDWPCommand(JDWPCommandSetEnum.ObjectReference,
-                            JDWPCommandEnum.ObjectReference_GetValues);
+                        JDWPCommand cmd = new JDWPCommand(JDWPCommand.CommandSet.OBJECTREFERENCE,
+                            ObjRefCmdSet.GETVALUES);
                         JDWPMessageWriter msgWriter = cmd.DataWriter;
                         msgWriter.WriteData(m_id);	// ObjectID
                         msgWriter.WriteData(1);				// number of fields to retrieve

@@ -48,8 +48,8 @@ namespace Oracle.VsDevTools
                     JDWPField fld = tsltzType.SecondsPrecisionField;
                     if (fld != null)
                     {
-                        JDWPCommand cmd = new JDWPCommand(JDWPCommandSetEnum.ObjectReference,
-                            JDWPCommandEnum.ObjectReference_GetValues);
+                        JDWPCommand cmd = new JDWPCommand(JDWPCommand.CommandSet.OBJECTREFERENCE,
+                            ObjRefCmdSet.GETVALUES);
                         JDWPMessageWriter msgWriter = cmd.DataWriter;
                         msgWriter.WriteData(m_id);	// ObjectID
                         // Requests exactly one field value for this object.

@@ -79,8 +79,8 @@ namespace Oracle.VsDevTools
                             // retrieve the value of the secondsPrecision field
                             //
                             JDWPCommand jdwpCommand = new JDWPCommand(
-                                JDWPCommandSetEnum.ObjectReference,
-                                JDWPObjectReferenceCommandEnum.GetValues);
+                                JDWPCommand.CommandSet.OBJECTREFERENCE,
+                                ObjRefCmdSet.GETVALUES);
                             JDWPMessageWriter writer = jdwpCommand.DataWriter;
                             // GetValues request: object id, a field count of 1, then the field id.
                             writer.WriteData(m_id);

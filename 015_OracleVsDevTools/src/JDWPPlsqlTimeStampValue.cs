@@ -63,7 +63,7 @@ namespace Oracle.VsDevTools
 						JDWPField fldSecondsPrecision = timestampType.SecondsPrecisionField;
 						if(fldSecondsPrecision != null)
 						{
-							JDWPCommand getSecondsPrecisionCmd = new JDWPCommand((byte)JDWPCommandSetID.ObjectReference, (byte)JDWPObjectReferenceCommand.GetValues);
+							JDWPCommand getSecondsPrecisionCmd = new JDWPCommand((byte)JDWPCommand.CommandSet.OBJECTREFERENCE, (byte)ObjRefCmdSet.GETVALUES);
 							JDWPMessageWriter getSecondsPrecisionCmdWriter = getSecondsPrecisionCmd.DataWriter;
 
 							getSecondsPrecisionCmdWriter.WriteData(m_id);

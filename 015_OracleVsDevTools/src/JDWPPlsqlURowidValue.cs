@@ -35,7 +35,7 @@ namespace Oracle.VsDevTools
 
 						if(fldMaxLength != null)
 						{
-							JDWPCommand getMaxLengthCmd = new JDWPCommand((byte)JDWPCommandSetID.ObjectReference, (byte)JDWPObjectReferenceCommand.GetValues);
+							JDWPCommand getMaxLengthCmd = new JDWPCommand((byte)JDWPCommand.CommandSet.OBJECTREFERENCE, (byte)ObjRefCmdSet.GETVALUES);
 							JDWPMessageWriter getMaxLengthCmdWriter = getMaxLengthCmd.DataWriter;
 
 							getMaxLengthCmdWriter.WriteData(m_id);

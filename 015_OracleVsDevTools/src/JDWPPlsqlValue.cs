@@ -44,8 +44,8 @@ namespace Oracle.VsDevTools
             {
                 // Create a command.
                 JDWPCommand cmd = new JDWPCommand(
-                        (byte)JDWPCommandSet.OBJECT_REFERENCE,
-                        (byte)JDWPObjectReferenceCommand.GET_VALUES);
+                        (byte)JDWPCommand.CommandSet.OBJECTREFERENCE,
+                        (byte)ObjRefCmdSet.GETVALUES);
 
                 JDWPMessageWriter writer = cmd.DataWriter;
                 // Request layout is object ID, field count, then one field ID, so exactly one
@@ -170,8 +170,8 @@ namespace Oracle.VsDevTools
             {
                 // Create a command.
                 JDWPCommand cmd = new JDWPCommand(
-                        (byte)JDWPCommandSet.OBJECT_REFERENCE,
-                        (byte)JDWPObjectReferenceCommand.SET_VALUES);
+                        (byte)JDWPCommand.CommandSet.OBJECTREFERENCE,
+                        (byte)ObjRefCmdSet.SETVALUES);
                 JDWPMessageWriter writer = cmd.DataWriter;
 
                 writer.WriteData(m_id);             // Value ID.
@@ -211,8 +211,8 @@ namespace Oracle.VsDevTools
                 {
                     // Create a command.
                     JDWPCommand cmd = new JDWPCommand(
-                            (byte)JDWPCommandSet.OBJECT_REFERENCE,
-                            (byte)JDWPObjectReferenceCommand.GET_VALUES);
+                            (byte)JDWPCommand.CommandSet.OBJECTREFERENCE,
+                            (byte)ObjRefCmdSet.GETVALUES);
 
                     JDWPMessageWriter writer = cmd.DataWriter;
                     writer.WriteData(m_id);     // Value ID.

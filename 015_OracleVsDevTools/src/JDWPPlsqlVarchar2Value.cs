@@ -58,8 +58,8 @@ namespace Oracle.VsDevTools
                     {
                         // Create a command.
                         JDWPCommand cmd = new JDWPCommand(
-                                (byte)JDWPCommandSet.OBJECT_REFERENCE,
-                                (byte)JDWPObjectReferenceCommand.GET_VALUES);
+                                (byte)JDWPCommand.CommandSet.OBJECTREFERENCE,
+                                (byte)ObjRefCmdSet.GETVALUES);
 
                         JDWPMessageWriter writer = cmd.DataWriter;
                         writer.WriteData(m_id);     // Value ID.

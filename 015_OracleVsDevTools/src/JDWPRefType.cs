@@ -54,7 +54,7 @@ namespace Oracle.VsDevTools
       }
 
       bool bRet = false;
-      JDWPCommand cmd = new JDWPCommand((byte)JDWPCmdSet.ReferenceType, (byte)JDWPCmd.SIGNATURE);
+      JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.REFERENCETYPE, (byte)RefTypCmdSet.SIGNATURE);
       JDWPMessageWriter msgWriter = cmd.DataWriter;
 
       msgWriter.WriteData(m_id);
@@ -86,7 +86,7 @@ namespace Oracle.VsDevTools
       }
 
       bool bRet = false;
-      JDWPCommand cmd = new JDWPCommand((byte)JDWPCmdSet.ReferenceType, (byte)JDWPCmd.STATUS);
+      JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.REFERENCETYPE, (byte)RefTypCmdSet.STATUS);
       JDWPMessageWriter msgWriter = cmd.DataWriter;
 
       msgWriter.WriteData(m_id);
@@ -119,7 +119,7 @@ namespace Oracle.VsDevTools
       }
 
       bool bRet = false;
-      JDWPCommand cmd = new JDWPCommand((byte)JDWPCmdSet.ReferenceType, (byte)JDWPCmd.METHODS);
+      JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.REFERENCETYPE, (byte)RefTypCmdSet.METHODS);
       JDWPMessageWriter msgWriter = cmd.DataWriter;
 
       msgWriter.WriteData(m_id);
@@ -180,7 +180,7 @@ namespace Oracle.VsDevTools
       }
 
       bool bRet = false;
-      JDWPCommand cmd = new JDWPCommand((byte)JDWPCmdSet.ReferenceType, (byte)JDWPCmd.SOURCEFILE);
+      JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.REFERENCETYPE, (byte)RefTypCmdSet.SOURCEFILE);
       JDWPMessageWriter msgWriter = cmd.DataWriter;
 
       msgWriter.WriteData(m_id);
@@ -212,7 +212,7 @@ namespace Oracle.VsDevTools
       }
 
       bool bRet = false;
-      JDWPCommand cmd = new JDWPCommand((byte)JDWPCmdSet.OracleExtension, (byte)JDWPCmd.SOURCECODE);
+      JDWPCommand cmd = new JDWPCommand((byte)JDWPCommand.CommandSet.ORACLEEXTENSION, (byte)PLSExtensionCmdSet.SOURCECODE);
       JDWPMessageWriter msgWriter = cmd.DataWriter;
 
       msgWriter.WriteData(m_id);

@@ -3,7 +3,6 @@ using Microsoft.VisualStudio.Debugger.Interop;
 using Microsoft.VisualStudio.Package;
 using Microsoft.VisualStudio.TextManager.Interop;
 using Oracle.VsDevTools.DDEX;
-using Oracle.VsDevTools.TNSNavigator;
 
 namespace Oracle.VsDevTools
 {
@@ -57,7 +56,7 @@ namespace Oracle.VsDevTools
         {
             bool boRet = false;
 
-            JDWPCommand JDWPCommand = new JDWPCommand(JDWPCommandSet.EventRequest, (byte)JDWPEventRequestSubCommand.Set);
+            JDWPCommand JDWPCommand = new JDWPCommand(JDWPCommand.CommandSet.EVENTREQUEST, (byte)EvtReqCmdSet.SET);
             JDWPMessageWriter msgWriter = JDWPCommand.DataWriter;
             msgWriter.WriteData((byte)m_eventKind);
             msgWriter.WriteData((byte)m_suspendPolicy);
@@ -92,7 +91,7 @@ namespace Oracle.VsDevTools
         {
             bool boRet = false;
 
-            JDWPCommand JDWPCommand = new JDWPCommand(JDWPCommandSet.EventRequest, (byte)JDWPEventRequestSubCommand.Clear);
+            JDWPCommand JDWPCommand = new JDWPCommand(JDWPCommand.CommandSet.EVENTREQUEST, (byte)EvtReqCmdSet.CLEAR);
             JDWPMessageWriter msgWriter = JDWPCommand.DataWriter;
             msgWriter.WriteData((byte)m_eventKind);
             msgWriter.WriteData(m_requestID);

@@ -98,7 +98,7 @@ namespace Oracle.VsDevTools
             lstValues = null;
 
             // Form stack get values command
-            JDWPCommand frmGetValsCmd = new JDWPCommand((byte)JDWPCommandSetNames.StackFrame, (byte)JDWPStackFrameCommands.GetValues);
+            JDWPCommand frmGetValsCmd = new JDWPCommand((byte)JDWPCommand.CommandSet.STACKFRAME, (byte)StackFrameCmdSet.GETVALUES);
             JDWPMessageWriter msgWriter = frmGetValsCmd.DataWriter;
             msgWriter.WriteData(m_threadID);
             msgWriter.WriteData(m_frameID);

@@ -57,7 +57,7 @@ namespace Oracle.VsDevTools
                     if (field != null)
                     {
                         // Get the value from the jdwp agent
-                        JDWPCommand command = new JDWPCommand(CommandSets.ObjectReference, (int)CommandSetObjectReference.CMD_GET_VALUES);
+                        JDWPCommand command = new JDWPCommand(JDWPCommand.CommandSet.OBJECTREFERENCE, (int)ObjRefCmdSet.GETVALUES);
                         JDWPMessageWriter dataWriter = command.DataWriter;
 
                         // objectID
@@ -78,8 +78,8 @@ namespace Oracle.VsDevTools
                             JDWPMessageReader messageReader = reply.DataReader;
 
                             int retTag;
-                            JDWPTag tag;
-                            int tmpValue;
+                            JDWPTag tag = default(JDWPTag);
+                            int tmpValue = 0;
                             // The reply is read in order: a leading int, then the value tag, then
                             // the int itself. Each read is skipped once an earlier read fails.
                             bSts = messageReader.ReadData(out retTag);
@@ -152,7 +152,7 @@ namespace Oracle.VsDevTools
                     if (field != null)
                     {
                         // Get the value from the jdwp agent
-                        JDWPCommand command = new JDWPCommand(CommandSets.ObjectReference, (int)CommandSetObjectReference.CMD_GET_VALUES);
+                        JDWPCommand command = new JDWPCommand(JDWPCommand.CommandSet.OBJECTREFERENCE, (int)ObjRefCmdSet.GETVALUES);
                         JDWPMessageWriter dataWriter = command.DataWriter;
 
                         // objectID
@@ -172,8 +172,8 @@ namespace Oracle.VsDevTools
                             JDWPMessageReader messageReader = reply.DataReader;
 
                             int retTag;
-                            JDWPTag tag;
-                            int tmpValue;
+                            JDWPTag tag = default(JDWPTag);
+                            int tmpValue = 0;
                             bSts = messageReader.ReadData(out retTag);
                             bSts = bSts && messageReader.ReadData(out tag);
                             bSts = bSts && messageReader.ReadData(out tmpValue);

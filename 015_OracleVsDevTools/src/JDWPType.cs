@@ -78,7 +78,7 @@ namespace Oracle.VsDevTools
 
             // The reply is read in this order: field count, then for each field its ID
             // (FieldIDSize bytes), name, signature and modifier bits.
-            JDWPCommand JDWPCommand = new JDWPCommand(JDWPCommandSet.ReferenceType, (byte)JDWPReferenceType.Fields);
+            JDWPCommand JDWPCommand = new JDWPCommand(JDWPCommand.CommandSet.REFERENCETYPE, (byte)RefTypCmdSet.FIELDS);
             JDWPMessageWriter msgWriter = JDWPCommand.DataWriter;
             msgWriter.WriteData(m_id);
             JDWPReply JDWPReply;

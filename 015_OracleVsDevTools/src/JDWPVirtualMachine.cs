@@ -217,7 +217,7 @@ namespace Oracle.VsDevTools
 
             // Create Command
             JDWPCommand cmdIDSizes = new JDWPCommand(JDWPCommand.CommandSet.VIRTUALMACHINE,
-                (byte)JDWPCommand.CommandVirtualMachine.ID_SIZES);
+                (byte)VMCmdSet.IDSIZES);
 
             // Execute Command
             JDWPReply replyIDSizes;
@@ -245,7 +245,7 @@ namespace Oracle.VsDevTools
 
             // Create Command
             JDWPCommand cmdVersion = new JDWPCommand(JDWPCommand.CommandSet.VIRTUALMACHINE,
-                (byte)JDWPCommand.CommandVirtualMachine.VERSION);
+                (byte)VMCmdSet.VERSION);
 
             // Execute Command
             JDWPReply replyVersion;
@@ -272,7 +272,7 @@ namespace Oracle.VsDevTools
 
             // Create Command
             JDWPCommand cmdCapabilities = new JDWPCommand(JDWPCommand.CommandSet.VIRTUALMACHINE,
-                (byte)JDWPCommand.CommandVirtualMachine.CAPABILITIES);
+                (byte)VMCmdSet.CAPABILITIES);
 
             // Execute Command
             JDWPReply replyCapabilities;
@@ -456,7 +456,7 @@ namespace Oracle.VsDevTools
         {
             // Create Command
             JDWPCommand cmd = new JDWPCommand(JDWPCommand.CommandSet.VIRTUALMACHINE,
-                (byte)JDWPCommand.CommandVirtualMachine.SUSPEND);
+                (byte)VMCmdSet.SUSPEND);
 
             // Execute Command
             return ExecuteCommand(cmd);
@@ -466,7 +466,7 @@ namespace Oracle.VsDevTools
         {
             // Create Command
             JDWPCommand cmd = new JDWPCommand(JDWPCommand.CommandSet.VIRTUALMACHINE,
-                (byte)JDWPCommand.CommandVirtualMachine.RESUME);
+                (byte)VMCmdSet.RESUME);
 
             // Execute Command
             return ExecuteCommand(cmd);
@@ -848,7 +848,7 @@ namespace Oracle.VsDevTools
 
             // Create Command
             JDWPCommand cmdClassBySignature = new JDWPCommand(JDWPCommand.CommandSet.VIRTUALMACHINE,
-                (byte)JDWPCommand.CommandVirtualMachine.CLASSESBYSIGNATURE);
+                (byte)VMCmdSet.CLASSESBYSIGNATURE);
 
             JDWPMessageWriter writer = cmdClassBySignature.DataWriter;
             writer.WriteData(signature);
@@ -891,7 +891,7 @@ namespace Oracle.VsDevTools
 
             // Create Command
             JDWPCommand cmdClassBySignature = new JDWPCommand(JDWPCommand.CommandSet.VIRTUALMACHINE,
-                (byte)JDWPCommand.CommandVirtualMachine.CLASSESBYSIGNATURE);
+                (byte)VMCmdSet.CLASSESBYSIGNATURE);
 
             JDWPMessageWriter writer = cmdClassBySignature.DataWriter;
             writer.WriteData(signature);
@@ -985,7 +985,7 @@ namespace Oracle.VsDevTools
             // Create Command
             JDWPCommand cmdCreateString = new JDWPCommand(
                 JDWPCommand.CommandSet.VIRTUALMACHINE,
-                (byte)JDWPCommand.CommandVirtualMachine.CREATESTRING);
+                (byte)VMCmdSet.CREATESTRING);
 
             JDWPMessageWriter writer = cmdCreateString.DataWriter;
             writer.WriteData(strValue);

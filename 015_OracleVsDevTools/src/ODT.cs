@@ -7,7 +7,7 @@ namespace Oracle.VsDevTools {
     /// <summary>
     /// Explicit values 0 to 2 survive any reordering of members. DPYACT_BOTH is the default.
     /// </summary>
-    [TypeConverter(typeof(OracleVsProjEnumTypeConverter))]
+    [TypeConverter(typeof(OracleEnumTypeConverter))]
     public enum DPYACT
     {
     
@@ -24,7 +24,7 @@ namespace Oracle.VsDevTools {
     /// <summary>
     /// Safe is 0, so an unset DPYSEC is Safe.
     /// </summary>
-    [TypeConverter(typeof(OracleVsProjEnumTypeConverter))]
+    [TypeConverter(typeof(OracleEnumTypeConverter))]
     public enum DPYSEC
     {
         [OracleDisplayName("StrEnmVsProjDpysecSafe")]

@@ -47,11 +47,11 @@ namespace Oracle.VsDevTools
                     Oracle.Management.Omo.DataBaseType currOmoType = m_omoTypes[this.Text];
                     return currOmoType;
                 }
-                return Oracle.Management.Omo.DataBaseType.Undefined;
+                return Oracle.Management.Omo.DataBaseType.UNDEFINED;
             }
             catch
             {
-                return Oracle.Management.Omo.DataBaseType.Undefined;
+                return Oracle.Management.Omo.DataBaseType.UNDEFINED;
             }
         }
     }

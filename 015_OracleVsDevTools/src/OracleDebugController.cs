@@ -175,7 +175,7 @@ namespace Oracle.VsDevTools
           string strSvcErrMsg;
 
           if (debugSession.OpenConnection(vsgDebugHost.DebugProgramInfo.ConnectionId, out nSvcErrCode,
-            out strSvcErrMsg) != Constants.S_OK)
+            out strSvcErrMsg) != Microsoft.VisualStudio.VSConstants.S_OK)
           {
             debugEngine.SDMCallback.OnOutputDebugString(OracleSVCRes.GetString(OracleRESStr.MsgErrOpenConn));
 
@@ -183,7 +183,7 @@ namespace Oracle.VsDevTools
           }
 
           // The database connects back to the same host and port the listener uses.
-          if (debugSession.ConnectToDebugger(strHostIP, nPort.ToString()) != Constants.S_OK)
+          if (debugSession.ConnectToDebugger(strHostIP, nPort.ToString()) != Microsoft.VisualStudio.VSConstants.S_OK)
           {
             debugEngine.SDMCallback.OnOutputDebugString(OracleSVCRes.GetString(OracleRESStr.MsgErrDebuggerConnect));
 
@@ -199,7 +199,7 @@ namespace Oracle.VsDevTools
           // Run the Debug Program
           if (debugController.m_lstVirtualMachines.Count == 1 &&
             debugSession.Execute(vsgDebugHost.DebugProgramInfo.NodePath, out nSvcErrCode, out strSvcErrMsg)
-            != Constants.S_OK)
+            != Microsoft.VisualStudio.VSConstants.S_OK)
           {
             debugEngine.SDMCallback.OnOutputDebugString(OracleSVCRes.GetString(OracleRESStr.MsgErrProgramExecution));
 

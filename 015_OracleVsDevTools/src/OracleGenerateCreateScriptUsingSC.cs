@@ -11,7 +11,6 @@ using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Oracle.VsDevTools.DDEX2;
 using Oracle.VsDevTools.SchemaCompare;
-using Oracle.VsDevTools.XmlEditor;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop;
 using Oracle.Management.Omo;

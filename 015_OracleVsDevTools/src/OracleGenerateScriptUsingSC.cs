@@ -14,7 +14,7 @@ namespace Oracle.VsDevTools
     /// Abstract class that implements common interface to generate DDL
     /// using Kodo core.
     /// </summary>
-    public abstract class OracleGenerateScriptUsingSC
+    public abstract partial class OracleGenerateScriptUsingSC
     {
         #region Protected class variable
         /// <summary>

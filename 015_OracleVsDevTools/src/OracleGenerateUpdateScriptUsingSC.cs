@@ -4,7 +4,6 @@ using Oracle.VsDevTools;
 using Oracle.VsDevTools.SchemaCompare;
 using System.Windows;
 using Oracle.VsDevTools.SchemaCompare.UserInterface;
-using Oracle.Management.Data;
 using Oracle.Management.Omo;
 
 namespace Oracle.VsDevTools

@@ -6,7 +6,6 @@ using Microsoft.VisualStudio.TextManager.Interop;
 using Microsoft.VisualStudio.Package;
 
 using Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser;
-using Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser.utility;
 
 namespace Oracle.VsDevTools
 {

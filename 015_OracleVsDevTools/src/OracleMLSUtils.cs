@@ -14,7 +14,6 @@ using System.Text;
 using System.Runtime.InteropServices.ComTypes;
 
 using Oracle.VsDevTools;
-using Oracle.VsDevTools.Logger;
 
 namespace Oracle.VsDevTools
 {
@@ -1790,7 +1789,7 @@ namespace Oracle.VsDevTools
                                                 // of the list.
                                                 if ((type == SchemaObjectType.Table) || (type == SchemaObjectType.View)
                                                     || (type == SchemaObjectType.Sequence) || (type == SchemaObjectType.StoredProcedure)
-                                                    || (type == SchemaObjectType.Function) || (type == SchemaObjectType.Type)
+                                                    || (type == SchemaObjectType.Function) || (type == SchemaObjectType.ObjectType)
                                                     || (type == SchemaObjectType.Synonym) || (type == SchemaObjectType.Package)
                                                     || (type == SchemaObjectType.ObjectType))
                                                 {
@@ -2640,7 +2639,7 @@ namespace Oracle.VsDevTools
 
                         } while (synonym != null);
                         break;
-                    case SchemaObjectType.UserDefined:
+                    case SchemaObjectType.ObjectType:
                         break;
                 }
             }

@@ -405,7 +405,7 @@ namespace Oracle.VsDevTools
             }
             if (!(objCU is DBNull))
             {
-                od.LengthSemantics = ((objCU as string) == C) ? Management.Omo.LengthSemantics.CHAR : Management.Omo.LengthSemantics.Default;
+                od.LengthSemantics = ((objCU as string) == C) ? Management.Omo.LengthSemantics.Char : Management.Omo.LengthSemantics.Default;
             }
             else
             {
@@ -415,9 +415,9 @@ namespace Oracle.VsDevTools
             // With byte or default semantics the size comes from DATA_LENGTH, except for
             // TIMESTAMP, whose data length is not a declared size and so is left at 0.
             if (od.LengthSemantics == Management.Omo.LengthSemantics.Default ||
-                od.LengthSemantics == Management.Omo.LengthSemantics.Bytes)
+                od.LengthSemantics == Management.Omo.LengthSemantics.Byte)
             {
-                if (!(objDL is DBNull) && (od.OracleType != Management.Omo.DataBaseType.Timestamp))
+                if (!(objDL is DBNull) && (od.OracleType != Management.Omo.DataBaseType.TIMESTAMP))
                 {
                     od.Size = (decimal)objDL;
                 }
@@ -426,7 +426,7 @@ namespace Oracle.VsDevTools
                     od.Size = 0;
                 }
             }
-            else if (od.LengthSemantics == Management.Omo.LengthSemantics.CHAR)
+            else if (od.LengthSemantics == Management.Omo.LengthSemantics.Char)
             {
                 if (objCL is DBNull)
                 {
@@ -765,7 +765,7 @@ namespace Oracle.VsDevTools
 
                         // default value
                         // This is from 12c version. Hence check is made for dbversion
-                        if (this.m_uilConnForQueryWindow.GetDBVersionFromMeltalinConn() >= Management.Omo.DatabaseVersion.EnterpriseEdition_12_0_0_1_DBMS && string.Equals((string)driter[OracleObjectMetaData.DEFAULTED], Y))
+                        if (this.m_uilConnForQueryWindow.GetDBVersionFromMeltalinConn() >= Management.Omo.DatabaseVersion.Ora12c && string.Equals((string)driter[OracleObjectMetaData.DEFAULTED], Y))
                         {
                             row.Append(string.Format(headFormatters[3], "DEFAULT"));
                             row.Append(" ");

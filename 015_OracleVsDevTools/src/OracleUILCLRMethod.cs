@@ -46,34 +46,34 @@ namespace Oracle.VsDevTools
     /// closed generic includes assembly-qualified type arguments. Passing true to GetType makes the
     /// class fail at type initialization if a name does not resolve.
     /// </summary>
-    private static readonly string SysNullableChar = Type.GetType("System.Nullable`1[System.Char]", true).FullName;
-    private static readonly string SysRefNullableChar = Type.GetType("System.Nullable`1[System.Char]&", true).FullName;
-    private static readonly string SysNullableByte = Type.GetType("System.Nullable`1[System.Byte]", true).FullName;
-    private static readonly string SysRefNullableByte = Type.GetType("System.Nullable`1[System.Byte]&", true).FullName;
-    private static readonly string SysNullableSByte = Type.GetType("System.Nullable`1[System.SByte]", true).FullName;
-    private static readonly string SysRefNullableSByte = Type.GetType("System.Nullable`1[System.SByte]&", true).FullName;
-    private static readonly string SysNullableInt16 = Type.GetType("System.Nullable`1[System.Int16]", true).FullName;
-    private static readonly string SysRefNullableInt16 = Type.GetType("System.Nullable`1[System.Int16]&", true).FullName;
-    private static readonly string SysNullableUInt16 = Type.GetType("System.Nullable`1[System.UInt16]", true).FullName;
-    private static readonly string SysRefNullableUInt16 = Type.GetType("System.Nullable`1[System.UInt16]&", true).FullName;
-    private static readonly string SysNullableInt32 = Type.GetType("System.Nullable`1[System.Int32]", true).FullName;
-    private static readonly string SysRefNullableInt32 = Type.GetType("System.Nullable`1[System.Int32]&", true).FullName;
-    private static readonly string SysNullableUInt32 = Type.GetType("System.Nullable`1[System.UInt32]", true).FullName;
-    private static readonly string SysRefNullableUInt32 = Type.GetType("System.Nullable`1[System.UInt32]&", true).FullName;
-    private static readonly string SysNullableInt64 = Type.GetType("System.Nullable`1[System.Int64]", true).FullName;
-    private static readonly string SysRefNullableInt64 = Type.GetType("System.Nullable`1[System.Int64]&", true).FullName;
-    private static readonly string SysNullableUInt64 = Type.GetType("System.Nullable`1[System.UInt64]", true).FullName;
-    private static readonly string SysRefNullableUInt64 = Type.GetType("System.Nullable`1[System.UInt64]&", true).FullName;
-    private static readonly string SysNullableSingle = Type.GetType("System.Nullable`1[System.Single]", true).FullName;
-    private static readonly string SysRefNullableSingle = Type.GetType("System.Nullable`1[System.Single]&", true).FullName;
-    private static readonly string SysNullableDouble = Type.GetType("System.Nullable`1[System.Double]", true).FullName;
-    private static readonly string SysRefNullableDouble = Type.GetType("System.Nullable`1[System.Double]&", true).FullName;
-    private static readonly string SysNullableDecimal = Type.GetType("System.Nullable`1[System.Decimal]", true).FullName;
-    private static readonly string SysRefNullableDecimal = Type.GetType("System.Nullable`1[System.Decimal]&", true).FullName;
-    private static readonly string SysNullableDateTime = Type.GetType("System.Nullable`1[System.DateTime]", true).FullName;
-    private static readonly string SysRefNullableDateTime = Type.GetType("System.Nullable`1[System.DateTime]&", true).FullName;
-    private static readonly string SysNullableTimeSpan = Type.GetType("System.Nullable`1[System.TimeSpan]", true).FullName;
-    private static readonly string SysRefNullableTimeSpan = Type.GetType("System.Nullable`1[System.TimeSpan]&", true).FullName;
+    private static readonly string SysNullableChar = System.Type.GetType("System.Nullable`1[System.Char]", true).FullName;
+    private static readonly string SysRefNullableChar = System.Type.GetType("System.Nullable`1[System.Char]&", true).FullName;
+    private static readonly string SysNullableByte = System.Type.GetType("System.Nullable`1[System.Byte]", true).FullName;
+    private static readonly string SysRefNullableByte = System.Type.GetType("System.Nullable`1[System.Byte]&", true).FullName;
+    private static readonly string SysNullableSByte = System.Type.GetType("System.Nullable`1[System.SByte]", true).FullName;
+    private static readonly string SysRefNullableSByte = System.Type.GetType("System.Nullable`1[System.SByte]&", true).FullName;
+    private static readonly string SysNullableInt16 = System.Type.GetType("System.Nullable`1[System.Int16]", true).FullName;
+    private static readonly string SysRefNullableInt16 = System.Type.GetType("System.Nullable`1[System.Int16]&", true).FullName;
+    private static readonly string SysNullableUInt16 = System.Type.GetType("System.Nullable`1[System.UInt16]", true).FullName;
+    private static readonly string SysRefNullableUInt16 = System.Type.GetType("System.Nullable`1[System.UInt16]&", true).FullName;
+    private static readonly string SysNullableInt32 = System.Type.GetType("System.Nullable`1[System.Int32]", true).FullName;
+    private static readonly string SysRefNullableInt32 = System.Type.GetType("System.Nullable`1[System.Int32]&", true).FullName;
+    private static readonly string SysNullableUInt32 = System.Type.GetType("System.Nullable`1[System.UInt32]", true).FullName;
+    private static readonly string SysRefNullableUInt32 = System.Type.GetType("System.Nullable`1[System.UInt32]&", true).FullName;
+    private static readonly string SysNullableInt64 = System.Type.GetType("System.Nullable`1[System.Int64]", true).FullName;
+    private static readonly string SysRefNullableInt64 = System.Type.GetType("System.Nullable`1[System.Int64]&", true).FullName;
+    private static readonly string SysNullableUInt64 = System.Type.GetType("System.Nullable`1[System.UInt64]", true).FullName;
+    private static readonly string SysRefNullableUInt64 = System.Type.GetType("System.Nullable`1[System.UInt64]&", true).FullName;
+    private static readonly string SysNullableSingle = System.Type.GetType("System.Nullable`1[System.Single]", true).FullName;
+    private static readonly string SysRefNullableSingle = System.Type.GetType("System.Nullable`1[System.Single]&", true).FullName;
+    private static readonly string SysNullableDouble = System.Type.GetType("System.Nullable`1[System.Double]", true).FullName;
+    private static readonly string SysRefNullableDouble = System.Type.GetType("System.Nullable`1[System.Double]&", true).FullName;
+    private static readonly string SysNullableDecimal = System.Type.GetType("System.Nullable`1[System.Decimal]", true).FullName;
+    private static readonly string SysRefNullableDecimal = System.Type.GetType("System.Nullable`1[System.Decimal]&", true).FullName;
+    private static readonly string SysNullableDateTime = System.Type.GetType("System.Nullable`1[System.DateTime]", true).FullName;
+    private static readonly string SysRefNullableDateTime = System.Type.GetType("System.Nullable`1[System.DateTime]&", true).FullName;
+    private static readonly string SysNullableTimeSpan = System.Type.GetType("System.Nullable`1[System.TimeSpan]", true).FullName;
+    private static readonly string SysRefNullableTimeSpan = System.Type.GetType("System.Nullable`1[System.TimeSpan]&", true).FullName;
 
     /// <summary>
     /// Returns true for the listed plain and Oracle types, and for Nullable&lt;T&gt; of the
@@ -453,8 +453,8 @@ namespace Oracle.VsDevTools
       // The schema prefix is left off only when the object would land in the caller's own schema
       // anyway: SYSDBA creating in SYS, or a normal user whose user ID equals the target schema.
       // Everything else gets "SCHEMA.NAME".
-      if (m_conn != null && ((m_conn.Role == DBAPrivilegeType.SYSDBA && m_methodData.Schema.Equals("SYS"))
-        || (m_conn.Role == DBAPrivilegeType.Normal && m_conn.OmoConn.UserID.Equals(m_methodData.Schema)))) {
+      if (m_conn != null && ((m_conn.Role == DBAPrivilegeType.SysDBA && m_methodData.Schema.Equals("SYS"))
+        || (m_conn.Role == DBAPrivilegeType.Default && m_conn.OmoConn.UserID.Equals(m_methodData.Schema)))) {
           s.Append(OracleUIVHelper.FormatIdentifier(OracleMethodName));
       }
       else {
@@ -832,34 +832,34 @@ namespace Oracle.VsDevTools
       m_defaultTypeMapping.Add("System.UInt32", "NUMBER");
       m_defaultTypeMapping.Add("System.UInt64", "NUMBER");
 
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Char]", true).FullName, "VARCHAR2");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Char]&", true).FullName, "VARCHAR2");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Byte]", true).FullName, "BINARY_INTEGER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Byte]&", true).FullName, "BINARY_INTEGER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.SByte]", true).FullName, "BINARY_INTEGER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.SByte]&", true).FullName, "BINARY_INTEGER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Int16]", true).FullName, "BINARY_INTEGER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Int16]&", true).FullName, "BINARY_INTEGER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.UInt16]", true).FullName, "BINARY_INTEGER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.UInt16]&", true).FullName, "BINARY_INTEGER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Int32]", true).FullName, "BINARY_INTEGER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Int32]&", true).FullName, "BINARY_INTEGER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.UInt32]", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.UInt32]&", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Int64]", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Int64]&", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.UInt64]", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.UInt64]&", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Single]", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Single]&", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Double]", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Double]&", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Decimal]", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.Decimal]&", true).FullName, "NUMBER");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.DateTime]", true).FullName, "DATE");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.DateTime]&", true).FullName, "DATE");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.TimeSpan]", true).FullName, "INTERVAL DAY TO SECOND");
-      m_defaultTypeMapping.Add(Type.GetType("System.Nullable`1[System.TimeSpan]&", true).FullName, "INTERVAL DAY TO SECOND");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Char]", true).FullName, "VARCHAR2");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Char]&", true).FullName, "VARCHAR2");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Byte]", true).FullName, "BINARY_INTEGER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Byte]&", true).FullName, "BINARY_INTEGER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.SByte]", true).FullName, "BINARY_INTEGER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.SByte]&", true).FullName, "BINARY_INTEGER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Int16]", true).FullName, "BINARY_INTEGER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Int16]&", true).FullName, "BINARY_INTEGER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.UInt16]", true).FullName, "BINARY_INTEGER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.UInt16]&", true).FullName, "BINARY_INTEGER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Int32]", true).FullName, "BINARY_INTEGER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Int32]&", true).FullName, "BINARY_INTEGER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.UInt32]", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.UInt32]&", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Int64]", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Int64]&", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.UInt64]", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.UInt64]&", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Single]", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Single]&", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Double]", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Double]&", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Decimal]", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.Decimal]&", true).FullName, "NUMBER");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.DateTime]", true).FullName, "DATE");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.DateTime]&", true).FullName, "DATE");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.TimeSpan]", true).FullName, "INTERVAL DAY TO SECOND");
+      m_defaultTypeMapping.Add(System.Type.GetType("System.Nullable`1[System.TimeSpan]&", true).FullName, "INTERVAL DAY TO SECOND");
       
       m_defaultTypeMapping.Add("Oracle.DataAccess.Types.OracleBFile", "BFILE");
       m_defaultTypeMapping.Add("Oracle.DataAccess.Types.OracleBinary", "BLOB");
@@ -926,34 +926,34 @@ namespace Oracle.VsDevTools
       m_typeToConstant.Add("System.UInt32", "DBMS_CLR.SYSTEM_UINT");
       m_typeToConstant.Add("System.UInt64", "DBMS_CLR.SYSTEM_ULONG");
 
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Char]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_CHAR");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Char]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_CHAR");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Byte]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_BYTE");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Byte]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_BYTE");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.SByte]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_SBYTE");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.SByte]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_SBYTE");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Int16]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_SHORT");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Int16]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_SHORT");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.UInt16]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_USHORT");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.UInt16]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_USHORT");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Int32]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_INT");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Int32]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_INT");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.UInt32]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_UINT");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.UInt32]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_UINT");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Int64]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_LONG");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Int64]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_LONG");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.UInt64]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_ULONG");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.UInt64]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_ULONG");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Single]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_FLOAT");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Single]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_FLOAT");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Double]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DOUBLE");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Double]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DOUBLE");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Decimal]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DECIMAL");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.Decimal]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DECIMAL");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.DateTime]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DATETIME");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.DateTime]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DATETIME");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.TimeSpan]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_TIMESPAN");
-      m_typeToConstant.Add(Type.GetType("System.Nullable`1[System.TimeSpan]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_TIMESPAN");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Char]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_CHAR");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Char]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_CHAR");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Byte]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_BYTE");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Byte]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_BYTE");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.SByte]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_SBYTE");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.SByte]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_SBYTE");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Int16]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_SHORT");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Int16]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_SHORT");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.UInt16]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_USHORT");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.UInt16]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_USHORT");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Int32]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_INT");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Int32]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_INT");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.UInt32]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_UINT");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.UInt32]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_UINT");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Int64]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_LONG");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Int64]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_LONG");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.UInt64]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_ULONG");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.UInt64]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_ULONG");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Single]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_FLOAT");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Single]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_FLOAT");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Double]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DOUBLE");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Double]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DOUBLE");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Decimal]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DECIMAL");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.Decimal]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DECIMAL");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.DateTime]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DATETIME");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.DateTime]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_DATETIME");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.TimeSpan]", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_TIMESPAN");
+      m_typeToConstant.Add(System.Type.GetType("System.Nullable`1[System.TimeSpan]&", true).FullName, "DBMS_CLR.SYSTEM_NULLABLE_TIMESPAN");
 
       m_typeToConstant.Add("Oracle.DataAccess.Types.OracleBFile", "DBMS_CLR.ORACLE_BFILE");
       m_typeToConstant.Add("Oracle.DataAccess.Types.OracleBinary", "DBMS_CLR.ORACLE_BINARY");

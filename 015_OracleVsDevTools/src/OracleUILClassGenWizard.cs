@@ -261,13 +261,13 @@ namespace Oracle.VsDevTools
               // These binary database types map to Byte[], and interval day-to-second maps to
               // TimeSpan. All other types fall back to the DbType enum name, for example "String"
               // or "Decimal".
-              if ((objAttrib.DataType.OracleType == DataBaseType.BFile) ||
-                  (objAttrib.DataType.OracleType == DataBaseType.Blob) ||
-                  (objAttrib.DataType.OracleType == DataBaseType.Raw))
+              if ((objAttrib.DataType.OracleType == DataBaseType.BFILE) ||
+                  (objAttrib.DataType.OracleType == DataBaseType.BLOB) ||
+                  (objAttrib.DataType.OracleType == DataBaseType.RAW))
               {
                 uilAttrib.DotNetDataType = "Byte[]";
               }
-              else if (objAttrib.DataType.OracleType == DataBaseType.IntervalDS)
+              else if (objAttrib.DataType.OracleType == DataBaseType.INTERVAL_DAY_TO_SECOND)
               {
                 uilAttrib.DotNetDataType = "TimeSpan";
               }
@@ -290,7 +290,7 @@ namespace Oracle.VsDevTools
               // For attributes of a user-defined type, ClassName names the generated class for
               // that object or collection type. It stays empty when the type cannot be resolved or
               // is of any other kind.
-              if (objAttrib.DataType.OracleType == DataBaseType.UserDefinedType)
+              if (objAttrib.DataType.OracleType == DataBaseType.USERDEFINEDTYPE)
               {
                 UserDefinedTypeBase udtype =
                   ConnCtx.GetUserDefinedType(objAttrib.DataType.UserDefinedType, objAttrib.DataType.TypeSchema);
@@ -400,13 +400,13 @@ namespace Oracle.VsDevTools
                 this.m_colTypeDetails.DbType =
             Oracle.Management.Omo.Utils.GetDatabaseType(elementType);
 
-                if ((elementType == DataBaseType.BFile) ||
-                    (elementType == DataBaseType.Blob) ||
-                    (elementType == DataBaseType.Raw))
+                if ((elementType == DataBaseType.BFILE) ||
+                    (elementType == DataBaseType.BLOB) ||
+                    (elementType == DataBaseType.RAW))
                 {
                     this.m_colTypeDetails.DotNetDataType = "Byte[]";
                 }
-                else if (elementType == DataBaseType.IntervalDS)
+                else if (elementType == DataBaseType.INTERVAL_DAY_TO_SECOND)
                 {
                     this.m_colTypeDetails.DotNetDataType = "TimeSpan";
                 }
@@ -423,7 +423,7 @@ namespace Oracle.VsDevTools
         // udtype stays null unless the element is a user-defined type. The recursion at the end
         // depends on that.
         UserDefinedTypeBase udtype = null;
-                if (colType.ElementType.OracleType == DataBaseType.UserDefinedType)
+                if (colType.ElementType.OracleType == DataBaseType.USERDEFINEDTYPE)
                 {
                     udtype =
                       ConnCtx.GetUserDefinedType(colType.ElementType.UserDefinedType, colType.ElementType.TypeSchema);
@@ -489,12 +489,12 @@ namespace Oracle.VsDevTools
         {
             // Every key is added once. Adding a second entry for the same database type text would
             // throw ArgumentException and abort the constructor.
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.BFile), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.BFILE), new string[] 
             {
                 "OracleBFile", 
                 "Byte[]"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.Number), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.NUMBER), new string[] 
             {
                 "OracleDecimal", 
                 "OracleString", 
@@ -512,7 +512,7 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.BinaryFloat), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.BINARY_FLOAT), new string[] 
             {
                 "OracleDecimal", 
                 "OracleString", 
@@ -530,13 +530,13 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.Blob), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.BLOB), new string[] 
             {
                 "OracleBlob", 
                 "OracleBinary", 
                 "Byte[]"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.Varchar2), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.VARCHAR2), new string[] 
             {
                 "OracleString", 
                 "Byte", 
@@ -555,7 +555,7 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.Clob), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.CLOB), new string[] 
             {
                 "OracleClob", 
                 "OracleString", 
@@ -575,7 +575,7 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.Date), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.DATE), new string[] 
             {
                 "OracleDate", 
                 "OracleString", 
@@ -587,7 +587,7 @@ namespace Oracle.VsDevTools
                 "String", 
                 "DateTime"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.BinaryDouble), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.BINARY_DOUBLE), new string[] 
             {
                 "OracleDecimal", 
                 "OracleString", 
@@ -605,7 +605,7 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.IntervalDS), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.INTERVAL_DAY_TO_SECOND), new string[] 
             {
                 "OracleString", 
                 "OracleIntervalDS", 
@@ -615,7 +615,7 @@ namespace Oracle.VsDevTools
                 "String", 
                 "TimeSpan"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.IntervalYM), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.INTERVAL_YEAR_TO_MONTH), new string[] 
             {
                 "OracleIntervalYM", 
                 "OracleString", 
@@ -628,7 +628,7 @@ namespace Oracle.VsDevTools
                 "Int64",
                 "String"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.Long), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.LONG), new string[] 
             {
                 "OracleString", 
                 "Byte", 
@@ -647,12 +647,12 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.LongRaw), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.LONG_RAW), new string[] 
             {
                 "OracleBinary", 
                 "Byte[]"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.NClob), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.NCLOB), new string[] 
             {
                 "OracleString", 
                 "OracleClob", 
@@ -672,7 +672,7 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.NChar), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.NCHAR), new string[] 
             {
                 "OracleString", 
                 "Byte", 
@@ -691,7 +691,7 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.Float), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.FLOAT), new string[] 
             {
                 "OracleDecimal", 
                 "OracleString", 
@@ -711,7 +711,7 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.Char), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.CHAR), new string[] 
             {
                 "OracleString", 
                 "Byte", 
@@ -730,7 +730,7 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.Raw), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.RAW), new string[] 
             {
                 "OracleBinary", 
                 "Byte[]"
@@ -759,7 +759,7 @@ namespace Oracle.VsDevTools
                 "Char[]", 
                 "String"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.Timestamp), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.TIMESTAMP), new string[] 
             {
                 "OracleDate", 
                 "OracleString", 
@@ -771,7 +771,7 @@ namespace Oracle.VsDevTools
                 "String", 
                 "DateTime"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.TimestampLTZ), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE), new string[] 
             {
                 "OracleDate", 
                 "OracleString", 
@@ -783,7 +783,7 @@ namespace Oracle.VsDevTools
                 "String", 
                 "DateTime"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.TimestampTZ), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.TIMESTAMP_WITH_TIME_ZONE), new string[] 
             {
                 "OracleDate", 
                 "OracleString", 
@@ -795,13 +795,13 @@ namespace Oracle.VsDevTools
                 "String", 
                 "DateTime"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.URowid), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.UROWID), new string[] 
             {
                 "OracleString", 
                 "Char[]", 
                 "String"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.Varchar), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.VARCHAR), new string[] 
             {
                 "OracleString", 
                 "Byte", 
@@ -820,7 +820,7 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.XmlType), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.XMLTYPE), new string[] 
             {
                 "OracleClob", 
                 "OracleString",

@@ -65,7 +65,7 @@ namespace Oracle.VsDevTools
             // Only Object-typed columns can be expanded; OnPopChildren adds their type node.
             if (col != null)
             {
-                if (col.DataType.OracleType == Oracle.Management.Omo.DataBaseType.Object)
+                if (col.DataType.OracleType == Oracle.Management.Omo.DataBaseType.USERDEFINEDTYPE)
                 {
                     IsLeaf = false;
                 }
@@ -172,7 +172,7 @@ namespace Oracle.VsDevTools
             // The base class adds the data type property; here it is renamed for a column.
             PropertyDataType.SetDisplayName(OracleRESStr.PropNameColumnDataType);
             PropertyDataType.SetDescription(OracleRESStr.PropDescColumnDataType);
-            if (col.DataType.OracleType == DataBaseType.XmlType)
+            if (col.DataType.OracleType == DataBaseType.XMLTYPE)
             {
                 Properties.AddProperty(
                     new OracleUILProperty(
@@ -198,7 +198,7 @@ namespace Oracle.VsDevTools
 
                 // Return-as applies only to Object columns of tables; an unknown value asserts and
                 // shows empty.
-                if (col.DataType.OracleType == DataBaseType.Object)
+                if (col.DataType.OracleType == DataBaseType.USERDEFINEDTYPE)
                 {
                     object returnAs;
                     switch (col.NestedReturnAs)
@@ -222,15 +222,15 @@ namespace Oracle.VsDevTools
                         OracleRESStr.PropDescReturnAs,
                         OracleRESStr.PropCatMisc));
                 }
-                if (col.DataType.OracleType == DataBaseType.XmlType)
+                if (col.DataType.OracleType == DataBaseType.XMLTYPE)
                 {
                     object storeAs;
                     switch (col.StoreSpecialAs)
                     {
-                        case SpecialTypeStoreAs.ClobStorage:
+                        case SpecialTypeStoreAs.CLOB:
                             storeAs = OracleRESStr.EnumSpecialTypeStoreAsCLOB;
                             break;
-                        case SpecialTypeStoreAs.Object:
+                        case SpecialTypeStoreAs.Objectrelational:
                             storeAs = OracleRESStr.EnumSpecialTypeStoreAsObjectRelational;
                             break;
                         default:
@@ -251,8 +251,8 @@ namespace Oracle.VsDevTools
                     col.DefaultValue,
                     OracleRESStr.PropDescDefault,
                     OracleRESStr.PropCatMisc));
-                if(col.DataType.OracleType == DataBaseType.XmlType ||
-                    col.DataType.OracleType == DataBaseType.Object)
+                if(col.DataType.OracleType == DataBaseType.XMLTYPE ||
+                    col.DataType.OracleType == DataBaseType.USERDEFINEDTYPE)
                 {
                     Properties.AddProperty(
                         new OracleUILProperty(
@@ -298,7 +298,7 @@ namespace Oracle.VsDevTools
             {
                 switch (col.DataType.OracleType)
                 {
-                    case DataBaseType.Object:
+                    case DataBaseType.USERDEFINEDTYPE:
                     case DataBaseType.Nested:
                         colTypeCheck = true;
                         break;
@@ -344,7 +344,7 @@ namespace Oracle.VsDevTools
             {
                 Column col = GetColumn();
                 col.Initialize();
-                if (col.DataType.OracleType == DataBaseType.Object)
+                if (col.DataType.OracleType == DataBaseType.USERDEFINEDTYPE)
                 {
                     ObjectType objType = ConnCtx.GetObjectType(col.DataType.UserDefinedType, col.DataType.TypeSchema);
                     if (objType != null)

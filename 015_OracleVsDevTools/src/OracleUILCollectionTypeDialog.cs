@@ -49,7 +49,7 @@ namespace Oracle.VsDevTools
             : base(uilConnCtx)
         {
             // extend the default type data table to allow additional columns for Collection type dialog form
-            if (collTypeToCreate == (CollType.VARRAY))
+            if (collTypeToCreate == (CollType.Varray))
             {
                 // Added only for VARRAY. WritePropertiesToOmoObject reads this column only under
                 // the same condition, so a nested table never touches it.
@@ -159,7 +159,7 @@ namespace Oracle.VsDevTools
             string strBaseName;
 
             // set unique name prefix before the sequence number based on type selected
-            if (m_typeOfCollection == CollType.VARRAY)
+            if (m_typeOfCollection == CollType.Varray)
             {
                 strBaseName = m_varrayBaseName;
             }
@@ -197,7 +197,7 @@ namespace Oracle.VsDevTools
         /// <returns></returns>
         internal override string GetDialogCaption()
         {
-            if (m_typeOfCollection == CollType.VARRAY)
+            if (m_typeOfCollection == CollType.Varray)
             {
                 return OracleSVCRes.GetString(OracleRESStr.DialogCaptionNewVarray);
             }
@@ -228,7 +228,7 @@ namespace Oracle.VsDevTools
  
 
             //depending on type of collection to create set ELEMENT type
-            if (m_typeOfCollection == CollType.VARRAY)
+            if (m_typeOfCollection == CollType.Varray)
             {
                 m_omoCollectionTypeReference.VArrayBound = (int)m_typeDataTable.Rows[0][TypeVarrayLimitCol];
             }
@@ -260,7 +260,7 @@ namespace Oracle.VsDevTools
         /// <returns>OracleUILObjectType enumeration value</returns>
         protected override OracleUILObjectType GetUILObjectType()
         {
-            if (m_typeOfCollection == CollType.VARRAY)
+            if (m_typeOfCollection == CollType.Varray)
             {
                 return OracleUILObjectType.Varray;
             }
@@ -286,7 +286,7 @@ namespace Oracle.VsDevTools
                 CollectionType theCollectType = this.EnclosedOmoObject as CollectionType;
   
                 string sElementType;
-                if (theCollectType.ElementType.OracleType == DataBaseType.USER_DEFINED)
+                if (theCollectType.ElementType.OracleType == DataBaseType.USERDEFINEDTYPE)
                 {
                     // A user-defined element with a schema becomes one quoted identifier,
                     // "SCHEMA.TYPE". Without a schema, the bare type name is used unquoted.

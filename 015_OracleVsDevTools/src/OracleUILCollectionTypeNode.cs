@@ -80,7 +80,7 @@ namespace Oracle.VsDevTools
             }
             // An INVALID status from the database gives the error icon, so a type that failed to
             // compile stands out in the tree.
-            if (collType.Status == Oracle.Management.Omo.Status.INVALID)
+            if (collType.Status == Oracle.Management.Omo.Status.Invalid)
             {
                 m_icon = OracleRESOENodeIcon.CollectionTypeError;
             }
@@ -103,7 +103,7 @@ namespace Oracle.VsDevTools
             }
             // Only collections whose elements are object types can expand. Scalar element types
             // have no child to show.
-            if (collType.ElementType.OracleType == DataBaseType.Object) 
+            if (collType.ElementType.OracleType == DataBaseType.USERDEFINEDTYPE) 
             {
                 IsLeaf = false;
             }
@@ -129,7 +129,7 @@ namespace Oracle.VsDevTools
         {
             base.GetHelpKeywords(helpKeywords);
             helpKeywords.Add(m_isInlineUDT ? "Oracle.ODT.VSDevTools.ServerExplorer.Inline_UDT_Nodes" :
-                (m_omoCollType.CollectionsType == CollType.VARRAY ? "Oracle.ODT.VSDevTools.ServerExplorer.Udt.VARRAY_Node" : "Oracle.ODT.VSDevTools.ServerExplorer.Udt.Nested_Table_Node"));
+                (m_omoCollType.CollectionsType == CollType.Varray ? "Oracle.ODT.VSDevTools.ServerExplorer.Udt.VARRAY_Node" : "Oracle.ODT.VSDevTools.ServerExplorer.Udt.Nested_Table_Node"));
         }
 
         // override implementations
@@ -240,14 +240,14 @@ namespace Oracle.VsDevTools
             return OnObjectDeletedPromptUser(
                 ConnCtx.GetCollectionType(
                 m_omoCollType.Name, m_omoCollType.OwnerSchemaName),
-                SchemaObjectType.TYPE, false);
+                SchemaObjectType.ObjectType, false);
         }
 
         protected override bool OnPreRefresh()
         {
             return OnObjectDeletedPromptUser(
                 ConnCtx.GetCollectionType(m_dbObjectName, m_dbObjectOwnerSchema),
-                SchemaObjectType.TYPE, true);
+                SchemaObjectType.ObjectType, true);
         }
 
         /// <summary>
@@ -296,7 +296,7 @@ namespace Oracle.VsDevTools
                         // Child Node 
                         //
                         if (m_omoCollType.ElementType.OracleType ==
-                            DataBaseType.Object && !(Parent is OracleUILCollectionTypeNode))
+                            DataBaseType.USERDEFINEDTYPE && !(Parent is OracleUILCollectionTypeNode))
                         {
                             // Since this is a table of some udt,
                             // we need to recurse into the udt
@@ -405,7 +405,7 @@ namespace Oracle.VsDevTools
             // Creation and modification times are read only for objects that already exist. New
             // objects show empty strings.
             m_omoCollType.Initialize();
-            if (m_omoCollType.State == ObjectState.NOT_NEW)
+            if (m_omoCollType.State == ObjectState.InDatabase)
             {
                 timeCreated = m_omoCollType.OracleCreateDateTime;
                 timeModified = m_omoCollType.OracleModifyDateTime;
@@ -554,7 +554,7 @@ namespace Oracle.VsDevTools
                         { m_dbObjectName };
                     // Any collection kind other than NESTED_TABLE is scripted as a VARRAY.
                     OracleUILObjectType objType =
-                        (m_omoCollType.CollectionsType == Oracle.Management.Omo.CollType.NESTED_TABLE) ?
+                        (m_omoCollType.CollectionsType == Oracle.Management.Omo.CollType.NestedTable) ?
                         OracleUILObjectType.NESTED_TABLE :OracleUILObjectType.VARRAY;
 
                     ICollection scriptContent = dbProject.GenerateCreateScriptAsync(

@@ -70,7 +70,7 @@ namespace Oracle.VsDevTools
 
 			m_userId = String.Empty;
 			m_tnsAlias = String.Empty;
-			m_role = DBAPrivilegeType.None;
+			m_role = DBAPrivilegeType.Default;
 			m_password = String.Empty;                                      
 
 			string proxyid = null;
@@ -129,9 +129,9 @@ namespace Oracle.VsDevTools
                 m_role = Oracle.Management.Omo.DBAPrivilegeType.SysDBA;
             else if (String.Compare("SYSOPER", strDBAPrivilege,
                 StringComparison.InvariantCultureIgnoreCase) == 0)
-                m_role = Oracle.Management.Omo.DBAPrivilegeType.SysOper;
+                m_role = Oracle.Management.Omo.DBAPrivilegeType.SysOPER;
             else
-                m_role = Oracle.Management.Omo.DBAPrivilegeType.None;
+                m_role = Oracle.Management.Omo.DBAPrivilegeType.Default;
 
             m_excludeSchemaNames = new string[0];
             // An already open provider connection is wrapped and opened in Omo, so the wrapper
@@ -154,7 +154,7 @@ namespace Oracle.VsDevTools
 				// closed.
 				switch (m_role)
 				{
-					case DBAPrivilegeType.None:
+					case DBAPrivilegeType.Default:
 
                         if ((m_state & OracleUILConnState.Opened) != 0)
                         {
@@ -169,7 +169,7 @@ namespace Oracle.VsDevTools
 					case DBAPrivilegeType.SysDBA:
 						return "SYS";
 
-					case DBAPrivilegeType.SysOper:
+					case DBAPrivilegeType.SysOPER:
 						return "PUBLIC";
 				}
 				return "PUBLIC";
@@ -1029,7 +1029,7 @@ namespace Oracle.VsDevTools
         {
             if(dbaPriv != null)
             {
-                DBAPrivilegeType[] priv = {DBAPrivilegeType.SysDBA, DBAPrivilegeType.SysOper};
+                DBAPrivilegeType[] priv = {DBAPrivilegeType.SysDBA, DBAPrivilegeType.SysOPER};
 
                 foreach(DBAPrivilegeType i in priv)
                 {
@@ -1040,12 +1040,12 @@ namespace Oracle.VsDevTools
                 }
             }
 
-            return DBAPrivilegeType.None;
+            return DBAPrivilegeType.Default;
         }
 
         internal DatabaseVersion GetDBVersionFromMeltalinConn()
         {
-            DatabaseVersion dbVersion = DatabaseVersion.Oracle8;
+            DatabaseVersion dbVersion = DatabaseVersion.Ora8i;
 
             if (m_meltalinConn == null)
                 throw new NotSupportedException();
@@ -1082,20 +1082,20 @@ namespace Oracle.VsDevTools
             switch (major)
             {
                 case "12":
-                    dbVersion = DatabaseVersion.Oracle12c;
+                    dbVersion = DatabaseVersion.Ora12c;
                     break;
                 case "11":
-                    dbVersion = DatabaseVersion.Oracle11g_R1;
+                    dbVersion = DatabaseVersion.Ora11g;
                     break;
                 case "10":
                     switch (minor)
                     {
                         case "0":
                         case "1":
-                            dbVersion = DatabaseVersion.Oracle10g;
+                            dbVersion = DatabaseVersion.Ora10g;
                             break;
                         default:
-                            dbVersion = DatabaseVersion.Oracle10g_R2;
+                            dbVersion = DatabaseVersion.Ora10gR2;
                             break;
                     }
                     break;
@@ -1104,16 +1104,16 @@ namespace Oracle.VsDevTools
                     {
                         case "0":
                         case "1":
-                            dbVersion = DatabaseVersion.Oracle9iR1;
+                            dbVersion = DatabaseVersion.Ora9iR1;
                             break;
                         default:
-                            dbVersion = DatabaseVersion.Oracle9iR2;
+                            dbVersion = DatabaseVersion.Ora9iR2;
                             break;
                     }
                     break;
 
                 case "8":
-                    dbVersion = DatabaseVersion.Oracle8;
+                    dbVersion = DatabaseVersion.Ora8i;
                     break;
 
                 // Unknown majors below 8 fall back to Oracle8 and higher ones to Oracle11g_R1.
@@ -1121,11 +1121,11 @@ namespace Oracle.VsDevTools
                 default:
                     if (iMajorVersion < 8)
                     {
-                        dbVersion = DatabaseVersion.Oracle8;
+                        dbVersion = DatabaseVersion.Ora8i;
                     }
                     else
                     {
-                        dbVersion = DatabaseVersion.Oracle11g_R1;
+                        dbVersion = DatabaseVersion.Ora11g;
                     }
                     break;
             }
@@ -1186,7 +1186,7 @@ namespace Oracle.VsDevTools
             bool bCacheNames = false;
             // On the first call the object names are fetched to set the list state. The following
             // fetch then skips refresh, so the same call does not reload twice.
-            if (OmoConn.ObjectNamesListState == StatusForObjectNamesList.Uninitialized)
+            if (OmoConn.ObjectNamesListState == StatusForObjectNamesList.NotFetched)
             {
                 //First time -- get the exact list pertaining to the defined schema.
                 OmoConn.GetObjectNames(refresh, ref bCacheNames);

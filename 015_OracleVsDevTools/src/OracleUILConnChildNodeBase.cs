@@ -130,7 +130,7 @@ namespace Oracle.VsDevTools
             // owner.name, and with no object the connection's schema name is joined to the node
             // caption.
             string objName = string.Empty;
-            if( SchemaObjectType.XMLSchema == objType && null != omoObj )
+            if( SchemaObjectType.XmlSchema == objType && null != omoObj )
             {
                 // This cast assumes that an object reported as an XMLSchema type really is an
                 // XMLSchema; any other class would make the cast null and throw here.
@@ -155,7 +155,7 @@ namespace Oracle.VsDevTools
             {
                 switch( objType )
                 {
-                    case SchemaObjectType.Procedure:
+                    case SchemaObjectType.StoredProcedure:
                         objDispName = OracleRESStr.NodeTypeProc; errorIcon = OracleRESOENodeIcon.ProcError;
                         break;
                     case SchemaObjectType.Function:
@@ -221,10 +221,10 @@ namespace Oracle.VsDevTools
                         // icon, so "No" leaves their normal icon in place.
                         objDispName = OracleRESStr.NodeTypeJavaClass; errorIcon = OracleRESOENodeIcon.JavaClass;
                         break;
-                    case SchemaObjectType.XMLSchema:
+                    case SchemaObjectType.XmlSchema:
                         objDispName = OracleRESStr.NodeTypeXmlSchema; errorIcon = OracleRESOENodeIcon.XMLSchema;
                         break;
-                    case SchemaObjectType.CLRAssembly:
+                    case SchemaObjectType.Assembly:
                         objDispName = OracleRESStr.NodeTypeCLRAssembly; errorIcon = OracleRESOENodeIcon.CLRAsm;
                         break;
                         // OUD objects
@@ -234,7 +234,7 @@ namespace Oracle.VsDevTools
                     case SchemaObjectType.ObjectTypeBody:
                         objDispName = OracleRESStr.NodeTypeObjectTypeBody; errorIcon = OracleRESOENodeIcon.ObjectTypeBodyError;
                         break;
-                    case SchemaObjectType.Collection:
+                    case SchemaObjectType.CollectionType:
                         objDispName = OracleRESStr.NodeTypeCollectionType; errorIcon = OracleRESOENodeIcon.CollectionTypeError;
                         break;
                     default:

@@ -6,7 +6,6 @@ using EnvDTE;
 using Oracle.VsDevTools.DDEX_Interface;
 using Oracle.VsDevTools.DDEX2;
 using Microsoft.VisualStudio.Data.Services;
-using Oracle.VsDevTools.DDEX_Common;
 
 namespace Oracle.VsDevTools
 {
@@ -223,9 +222,9 @@ namespace Oracle.VsDevTools
             // Queues and queue tables are always dropped together, whichever of the two flags is
             // set.
             if ((collType & OracleUILConnCollectionType.QueueTable) != 0)
-                m_vData.m_queues = m_vData.m_queueTables = null;
+                { m_vData.m_queues = null; m_vData.m_queueTables = null; }
             if ((collType & OracleUILConnCollectionType.Queue) != 0)
-                m_vData.m_queues = m_vData.m_queueTables = null;
+                { m_vData.m_queues = null; m_vData.m_queueTables = null; }
             if ((collType & OracleUILConnCollectionType.Transformation) != 0)
                 m_vData.m_transformations = null;
             if ((collType & OracleUILConnCollectionType.DatabaseLink) != 0)
@@ -315,7 +314,7 @@ namespace Oracle.VsDevTools
                 // leaves the null set just above.
                 if (includeSchemaArrayList.Count > 0)
                 {
-                    m_vData.m_includeSchemaNamesStrArr = (string[])includeSchemaArrayList.ToArray(Type.GetType("System.String"));
+                    m_vData.m_includeSchemaNamesStrArr = (string[])includeSchemaArrayList.ToArray(System.Type.GetType("System.String"));
                 }
                 return m_vData.m_includeSchemaNamesStrArr;
             }
@@ -1024,7 +1023,7 @@ namespace Oracle.VsDevTools
                     schemasToTry.Add("\"PUBLIC\"");
 
                 m_vData.m_schemas = (string[])schemasToTry.ToArray(
-                    Type.GetType("System.String"));
+                    System.Type.GetType("System.String"));
             }
             return m_vData.m_schemas;
         }
@@ -1058,7 +1057,7 @@ namespace Oracle.VsDevTools
                 }
             }
 
-            return (string[])al.ToArray(Type.GetType("System.String"));
+            return (string[])al.ToArray(System.Type.GetType("System.String"));
         }
 
         #region "CLR"

@@ -208,7 +208,7 @@ namespace Oracle.VsDevTools
             bool isAdmin = (Conn.Role != Oracle.Management.Omo.DBAPrivilegeType.Default);
             // The XML DB folder needs the XMLTYPE native type and a server version other than 9.0.
             bool supportXMLDB = (Conn.OmoConn.GetDbNativeTypes().IndexOf("XMLTYPE") >= 0
-                && (Conn.OmoConn.DBVersion != Oracle.Management.Omo.DatabaseVersion.Version_9_0));
+                && (Conn.OmoConn.DBVersion != Oracle.Management.Omo.DatabaseVersion.Ora9iR1));
             // Assembly folder is shown only when DBVersion is 102 or more.
             bool CLRAssemblySupported = (Conn.DBVersion >= 102) ? true : false;
             OracleUILConnCtx uilConnCtx = new OracleUILConnCtx(Conn);
@@ -576,8 +576,8 @@ namespace Oracle.VsDevTools
         {
             switch (Conn.Role)
             {
-                case Oracle.Management.Omo.DBAPrivilegeType.SYSDBA:
-                case Oracle.Management.Omo.DBAPrivilegeType.SYSOPER:
+                case Oracle.Management.Omo.DBAPrivilegeType.SysDBA:
+                case Oracle.Management.Omo.DBAPrivilegeType.SysOPER:
                     return ((Conn.State & OracleUILConnState.Opened) == 0) ?
                         OracleRESOENodeIcon.AdminConnClosed :
                         OracleRESOENodeIcon.AdminConn;
@@ -624,10 +624,10 @@ namespace Oracle.VsDevTools
                 case Oracle.Management.Omo.DBAPrivilegeType.Default:
                     role = OracleRESStr.EnumDBAPriviledgeTypeDefault;
                     break;
-                case Oracle.Management.Omo.DBAPrivilegeType.SYSDBA:
+                case Oracle.Management.Omo.DBAPrivilegeType.SysDBA:
                     role = OracleRESStr.EnumDBAPriviledgeTypeSysDBA;
                     break;
-                case Oracle.Management.Omo.DBAPrivilegeType.SYSOPER:
+                case Oracle.Management.Omo.DBAPrivilegeType.SysOPER:
                     role = OracleRESStr.EnumDBAPriviledgeTypeSysOPER;
                     break;
                 // A role outside the three known values asserts in debug builds and shows an empty
@@ -771,7 +771,7 @@ namespace Oracle.VsDevTools
             OracleUILConnCtx uilConnCtx = null;
             if (schemaName == null || schemaName.Equals(string.Empty))
                 schemaName = Conn.DefaultSchemaName;
-            if (Conn.Role == Oracle.Management.Omo.DBAPrivilegeType.SYSDBA)
+            if (Conn.Role == Oracle.Management.Omo.DBAPrivilegeType.SysDBA)
                 uilConnCtx = m_vUILConnCtxList[schemaName] as OracleUILConnCtx;
             else
                 uilConnCtx = m_vUILConnCtxList[Conn.DefaultSchemaName] as OracleUILConnCtx;
@@ -782,7 +782,7 @@ namespace Oracle.VsDevTools
         {
             if (schemaName == null || schemaName.Equals(string.Empty))
                 schemaName = Conn.DefaultSchemaName;
-            if (Conn.Role == Oracle.Management.Omo.DBAPrivilegeType.SYSDBA)
+            if (Conn.Role == Oracle.Management.Omo.DBAPrivilegeType.SysDBA)
                 m_vUILConnCtxList[schemaName] = uilConnCtx;
             else
                 m_vUILConnCtxList[Conn.DefaultSchemaName] = uilConnCtx;

@@ -284,10 +284,10 @@ namespace Oracle.VsDevTools
 				case DBAPrivilegeType.Default:
 					m_role = "Default";
 					break;
-				case DBAPrivilegeType.SYSDBA:
+				case DBAPrivilegeType.SysDBA:
 					m_role = "SYSDBA";
 					break;
-				case DBAPrivilegeType.SYSOPER:
+				case DBAPrivilegeType.SysOPER:
 					m_role = "SYSOPER";
 					break;
 				}
@@ -402,11 +402,11 @@ namespace Oracle.VsDevTools
 					}
 					else if (m_role.Equals("SYSDBA"))
 					{
-						con.Role = DBAPrivilegeType.SYSDBA;
+						con.Role = DBAPrivilegeType.SysDBA;
 					}
 					else if (m_role.Equals("SYSOPER"))
 					{
-						con.Role = DBAPrivilegeType.SYSOPER;
+						con.Role = DBAPrivilegeType.SysOPER;
 					}
 					// Both the "(Local Database)" entry and an empty alias are stored as an empty
 					// alias.
@@ -497,7 +497,7 @@ namespace Oracle.VsDevTools
                 // For privileged sessions a fresh list includes every schema and excludes none.
                 // For an edited connection the existing exclude list is kept, or else the staged
                 // include list is swapped back.
-                if (flag || oracleUILConn.Role == DBAPrivilegeType.SYSDBA)
+                if (flag || oracleUILConn.Role == DBAPrivilegeType.SysDBA)
                 {
                     if (m_conn == null || doNotGiveOldThings)
                     {
@@ -615,7 +615,7 @@ namespace Oracle.VsDevTools
 					};
 				}
 			}
-			else if (conn.Role == DBAPrivilegeType.SYSDBA || num == 0)
+			else if (conn.Role == DBAPrivilegeType.SysDBA || num == 0)
 			{
 				conn.ExcludeSchemaNames = new string[0];
 			}

@@ -324,7 +324,7 @@ namespace Oracle.VsDevTools
             objectInConn = connCtx.GetPackage(objectNames[0], objectOwner);
             if (InitializeOmoObject(connCtx, objectInConn, objectNames[0], OracleSVCRes.GetString(OracleRESStr.MsgPackage)) == 0)
               return null;
-            sqlCol = new string[] { ((Package)objectInConn).GetCreateSQL(false, OracleUILConn.AppendSchemaName) };
+            sqlCol = new string[] { ((Oracle.Management.Omo.Package)objectInConn).GetCreateSQL(false, OracleUILConn.AppendSchemaName) };
             break;
           case OracleUILObjectType.PackageBody:
             doCommentSql = OracleUILHelper.GetGeneratedComment(objectOwner, objectNames[0], objectType);
@@ -406,7 +406,7 @@ namespace Oracle.VsDevTools
             if (InitializeOmoObject(connCtx, objectInConn, objectNames[0], OracleSVCRes.GetString(OracleRESStr.NodeTypeQueue)) == 0)
               return null;
 
-            Queue queue = (Queue)objectInConn;
+            Oracle.Management.Omo.Queue queue = (Oracle.Management.Omo.Queue)objectInConn;
             tmpSQLs.Length = 0;
             tmpSQLs.Append(queue.GetCreateSQL(OracleUILConn.AppendSchemaName));
             tmpSQLs.Append("\r\n").Append(sqlplusTerminator).Append("\r\n");
@@ -1510,7 +1510,7 @@ namespace Oracle.VsDevTools
       // The match is case-insensitive against enum member names. An unknown string yields Unknown,
       // which the callers then treat as unhandled.
       OracleUILObjectType objType = OracleUILObjectType.Unknown;
-      Type tpEnum = typeof(OracleUILObjectType);
+      System.Type tpEnum = typeof(OracleUILObjectType);
       string[] valueNames = Enum.GetNames(tpEnum);
       foreach (String value in valueNames)
       {

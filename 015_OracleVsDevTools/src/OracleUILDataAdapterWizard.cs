@@ -240,10 +240,10 @@ namespace Oracle.VsDevTools
                 string connString = String.Format("USER ID={0};DATA SOURCE={1};", conn.UserId, conn.TnsAlias);
                 switch (conn.Role)
                 {
-                    case DBAPrivilegeType.SYSDBA:
+                    case DBAPrivilegeType.SysDBA:
                         connString += "DBA PRIVILEGE=SYSDBA;";
                         break;
-                    case DBAPrivilegeType.SYSOPER:
+                    case DBAPrivilegeType.SysOPER:
                         connString += "DBA PRIVILEGE=SYSOPER;";
                         break;
                 }
@@ -1496,7 +1496,7 @@ namespace Oracle.VsDevTools
                         continue;
                     }
 
-                    Type type = pd.ComponentType;
+                    System.Type type = pd.ComponentType;
                     if (type.IsSubclassOf(propDescriptor.ComponentType))
                     {
                         propDescriptor = pd;
@@ -1920,12 +1920,12 @@ namespace Oracle.VsDevTools
 
                         try
                         {
-                            Assembly uiAssembly = null;
+                            System.Reflection.Assembly uiAssembly = null;
 
                             AppDomain currentDomain = AppDomain.CurrentDomain;
-                            Assembly[] ass = currentDomain.GetAssemblies();
+                            System.Reflection.Assembly[] ass = currentDomain.GetAssemblies();
                             AssemblyName aName;
-                            foreach (Assembly current in ass)
+                            foreach (System.Reflection.Assembly current in ass)
                             {
                                 aName = current.GetName();
                                 if (String.Equals(aName.Name, "Oracle.VsDevTools"))
@@ -2562,7 +2562,7 @@ namespace Oracle.VsDevTools
                         object defaultValue = null;
                         try
                         {
-                            Type type = column.DataType;
+                            System.Type type = column.DataType;
                             // DateTime and TimeSpan get no default. Arrays get an empty array of
                             // the element type. Other types get a parameterless instance. If no
                             // instance can be created, the failure is logged and the column keeps
@@ -2573,7 +2573,7 @@ namespace Oracle.VsDevTools
                             }
                             else if (type.IsArray)
                             {
-                                Type elemType = type.GetElementType();
+                                System.Type elemType = type.GetElementType();
                                 defaultValue = Array.CreateInstance(elemType, 0);
                             }
                             else

@@ -97,7 +97,7 @@ namespace Oracle.VsDevTools
                 case DataBaseType.DATE:
                     m_paramTypeForDisplay = "DATE";
                     break;
-                case DataBaseType.Decimal:
+                case DataBaseType.DECIMAL:
                     m_paramTypeForDisplay = "DECIMAL";
                     break;
                 case DataBaseType.INTERVAL_DAY_TO_SECOND:
@@ -109,7 +109,7 @@ namespace Oracle.VsDevTools
                 case DataBaseType.LONG:
                     m_paramTypeForDisplay = "LONG";
                     break;
-                case DataBaseType.LONGRAW:
+                case DataBaseType.LONG_RAW:
                     m_paramTypeForDisplay = "LONG RAW";
                     break;
                 case DataBaseType.NCHAR:
@@ -121,7 +121,7 @@ namespace Oracle.VsDevTools
                 case DataBaseType.NVARCHAR2:
                     m_paramTypeForDisplay = "NVARCHAR2";
                     break;
-                case DataBaseType.Number:
+                case DataBaseType.NUMBER:
                     m_paramTypeForDisplay = "NUMBER";
                     break;
                 case DataBaseType.RAW:
@@ -136,7 +136,7 @@ namespace Oracle.VsDevTools
                 case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
                     m_paramTypeForDisplay = "TIMESTAMP WITH TIME ZONE";
                     break;
-                case DataBaseType.TIMESTAMP_WITH_LOCAL_TZ:
+                case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
                     m_paramTypeForDisplay = "TIMESTAMP WITH LOCAL TIME ZONE";
                     break;
                 case DataBaseType.UROWID:
@@ -227,14 +227,14 @@ namespace Oracle.VsDevTools
         /// <returns></returns>
         internal static int GetParameterTypefromString(string plsqlType)
         {
-            DataBaseType Type = DataBaseType.UNKNOWN;
+            DataBaseType Type = DataBaseType.UNDEFINED;
 
             Type = Utils.GetDatabaseType(plsqlType);
             // Names the lookup cannot find come back as UNKNOWN rather than the not-found marker.
             if ((int)Type != Utils.ENTRY_NOT_FOUND)
                 return (int)Type;
 
-            return (int)DataBaseType.UNKNOWN;
+            return (int)DataBaseType.UNDEFINED;
         }
 
         #endregion

@@ -4,7 +4,6 @@ using System.Data.Metadata.Edm;
 using System.Data.SqlClient;
 using System.Linq;
 using Microsoft.Data.Entity.Design.DatabaseGeneration;
-using Oracle.VsDevTools.Utilities;
 
 namespace Oracle.VsDevTools
 {

@@ -74,7 +74,7 @@ namespace Oracle.VsDevTools
 			// The managed-code wizard command is only registered on 10g or later and when the
 			// connection role is RoleSys.
 			if (ConnCtx.UILConn.DBVersion >= DBVersion.OracleDBV10g
-				&& ConnCtx.UILConn.Role == DBAPrivilegeType.RoleSys)
+				&& ConnCtx.UILConn.Role == DBAPrivilegeType.SysDBA)
 			{
 				OracleVSGCmd objBrowseCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.CmdId.OracleCatalogCreateClrFunction);
 				objBrowseCmd.Execed += new OracleVSGCmdExecHandler(this.OnCmdCreateClrFunc);
@@ -87,7 +87,7 @@ namespace Oracle.VsDevTools
 			{
 				OracleUILMethodDialog dlg = new OracleUILMethodDialog(ConnCtx, true);
 				dlg.Run();
-				if (dlg.Function != null && dlg.Function.State == ObjectState.ObjectStateNew) 
+				if (dlg.Function != null && dlg.Function.State == ObjectState.NotInDatabase) 
 				{
 					// The new function may belong to a schema other than this node's, so the
 					// category node is found by the function's owner rather than using this

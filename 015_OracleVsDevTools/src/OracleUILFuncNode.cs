@@ -716,7 +716,7 @@ namespace Oracle.VsDevTools
                 if (func.ReturnValue != null)
                 {
                     PLSQLDataType dataType = ((Function)m_omoFuncObj).ReturnValue.DataType;
-                    if (dataType.PLSQLType == PLSQLType.User_Defined)
+                    if (dataType.PLSQLType == PLSQLType.USERDEFINEDTYPE)
                         returnAs = dataType.UserDefinedType;
                     else
                         returnAs = dataType.PLSQLType.ToString();
@@ -732,7 +732,7 @@ namespace Oracle.VsDevTools
                 string sEditTime = string.Empty;
                 // Creation and edit times exist only for an object in the database; for other
                 // states they stay empty.
-                if (m_omoFuncObj.State == ObjectState.Exists)
+                if (m_omoFuncObj.State == ObjectState.InDatabase)
                 {
                     //. Time created
                     sCreateTime = (m_omoFuncObj as Function).OracleCreateDateTime;

@@ -133,13 +133,13 @@ namespace Oracle.VsDevTools
 										break;
 
 									case TypeOfDatabaseObject.View:
-									case TypeOfDatabaseObject.MaterialiedView:
+									case TypeOfDatabaseObject.View:
 									case TypeOfDatabaseObject.ContainerView:
 										sqlComment = OracleUILHelper.GetGeneratedComment(tmpTeng.OwnerSchemaName, tmpTeng.Name, OracleUILObjectType.View);
 										sqlArray = ((ViewBase)tmpTeng).GetCreateSQLs(false);
 										break;
 
-									case TypeOfDatabaseObject.TableTrigger:
+									case TypeOfDatabaseObject.Trigger:
 										sqlComment = OracleUILHelper.GetGeneratedComment(tmpTeng.OwnerSchemaName, tmpTeng.Name, OracleUILObjectType.TableTrigger);
 										sqlArray = new string[]{((TriggerBase)tmpTeng).GetCreateSQL(false, OracleUILConn.AppendSchemaName)};
 										break;
@@ -164,7 +164,7 @@ namespace Oracle.VsDevTools
 										sqlArray = new string[] { ((Synonym)tmpTeng).GetCreateSQL(OracleUILConn.AppendSchemaName) };
 										break;
 
-									case TypeOfDatabaseObject.XMLSchema:
+									case TypeOfDatabaseObject.XmlSchema:
 										sqlComment = OracleUILHelper.GetGeneratedComment(tmpTeng.OwnerSchemaName, tmpTeng.Name, OracleUILObjectType.XMLSchema);
                                         sqlArray = new string[] { ((XMLSchema)tmpTeng).GetRegisterSQL(OracleUILConn.AppendSchemaName)};
 										break;
@@ -179,7 +179,7 @@ namespace Oracle.VsDevTools
 										sqlArray = new string[]{((PackageBody)tmpTeng).GetCreateSQL(false, OracleUILConn.AppendSchemaName)};
 										break;
 
-									case TypeOfDatabaseObject.Collection:
+									case TypeOfDatabaseObject.CollectionType:
 										CollectionType ctornt;
 
 										ctornt = tmpTeng as CollectionType;
@@ -246,7 +246,7 @@ namespace Oracle.VsDevTools
                                         // queue table itself and passed back into its create call.
                                         sqlArray = new string[] { tmpQueueTable.GetCreateSQL(OracleUILConn.AppendSchemaName, tmpQueueTable.IsMultiConsumer,tmpQueueTable.IsSecure)};
                                         break;
-									case TypeOfDatabaseObject.PluggableDatabase:
+									case TypeOfDatabaseObject.PluggableDB:
 										sqlComment = OracleUILHelper.GetGeneratedComment(tmpTeng.OwnerSchemaName, tmpTeng.Name, OracleUILObjectType.PluggableDB);
 										sqlArray = new string[] { ((PluggableDB)tmpTeng).GetCreateSQL("*******")};
 										break;

@@ -856,7 +856,12 @@ namespace Oracle.VsDevTools
         }
 
         #region -- new oracle trace window...--
-        internal static void WriteToVsActivityLog(OracleVSTraceMsgType traceMsgType, string source, string description, int hr, Exception e)
+        internal static void WriteToVsActivityLog(OracleVSTraceMsgType traceMsgType, string source, string description, Exception e)
+        {
+            WriteToVsActivityLog(traceMsgType, source, description, 0, e);
+        }
+
+        internal static void WriteToVsActivityLog(OracleVSTraceMsgType traceMsgType, string source, string description, int hr = 0, Exception e = null)
         {
             switch (traceMsgType)
             {

@@ -8,10 +8,7 @@ using Microsoft.VisualStudio;
 using System.Data.Common;
 using System.Net;
 using System.Data;
-using Oracle.VsDevTools.Xml;
-using Oracle.VsDevTools.Xsl;
 using Oracle.Management.Omo;
-using Oracle.Management.Omo.Filters;
 using Microsoft.Data.Entity.Design.DatabaseGeneration;
 using Oracle.VsDevTools;
 

@@ -21,7 +21,6 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.Xsl;
 using Oracle.VsDevTools.DDEX2;
 using Microsoft.Win32;
 
@@ -651,7 +650,7 @@ namespace Oracle.VsDevTools
         return false;
       }
       // An unsaved object has never been written to the database, so it counts as deleted.
-      if (omoObj.State == ObjectState.Unsaved)
+      if (omoObj.State == ObjectState.NotInDatabase)
       {
         return true;
       }
@@ -670,11 +669,11 @@ namespace Oracle.VsDevTools
       try
       {
         omoObj.Initialize();
-        if (((int)TypeOfDatabaseObject.USER) == ((int)omoObj.DatabaseObjectType))
+        if (((int)TypeOfDatabaseObject.User) == ((int)omoObj.DatabaseObjectType))
         {
           ((User)omoObj).GetBasicProperties();
         }
-        else if (((int)TypeOfDatabaseObject.ROLE) == ((int)omoObj.DatabaseObjectType))
+        else if (((int)TypeOfDatabaseObject.Role) == ((int)omoObj.DatabaseObjectType))
         {
           ((Role)omoObj).GetBasicProperties();
         }
@@ -895,8 +894,8 @@ namespace Oracle.VsDevTools
 
       // An object is reported as deleted when it is initialized and the database says it is gone,
       // or when it was never saved.
-      if (((omoObject.State == ObjectState.Initialized) && IsObjectDeleted(omoObject)) ||
-           omoObject.State == ObjectState.Unsaved)
+      if (((omoObject.State == ObjectState.InDatabase) && IsObjectDeleted(omoObject)) ||
+           omoObject.State == ObjectState.NotInDatabase)
       {
         String strObjType = String.Empty;
         String strObjName = String.Empty;
@@ -1027,11 +1026,11 @@ namespace Oracle.VsDevTools
     {
       Hashtable objNames = null;
 
-      if (StatusForObjectNamesList.NotSet == conn.OmoConn.ObjectNamesListState)
+      if (StatusForObjectNamesList.NotFetched == conn.OmoConn.ObjectNamesListState)
         conn.GetObjectNamesList(conn.IncludeSchemaNames, conn.ExcludeSchemaNames, false);
 
       // Spins in 10 ms steps until the names list finishes loading, with no timeout.
-      while (StatusForObjectNamesList.Retrieving == conn.OmoConn.ObjectNamesListState)
+      while (StatusForObjectNamesList.Fetching == conn.OmoConn.ObjectNamesListState)
         Thread.Sleep(10);
 
       objNames = conn.GetObjectNamesList(conn.IncludeSchemaNames, conn.ExcludeSchemaNames, false);
@@ -1076,12 +1075,12 @@ namespace Oracle.VsDevTools
 
       // The first call only starts the load when it has never been requested; the call after the
       // wait reads the list.
-      if (StatusForObjectNamesList.NotSet == conn.OmoConn.ObjectNamesListState)
+      if (StatusForObjectNamesList.NotFetched == conn.OmoConn.ObjectNamesListState)
         conn.GetObjectNamesList(conn.IncludeSchemaNames, conn.ExcludeSchemaNames, false);
 
       // Waits for a background load of the names list; with no timeout this blocks as long as the
       // state stays Retrieving.
-      while (StatusForObjectNamesList.Retrieving == conn.OmoConn.ObjectNamesListState)
+      while (StatusForObjectNamesList.Fetching == conn.OmoConn.ObjectNamesListState)
         Thread.Sleep(10);
 
       objNames = conn.GetObjectNamesList(conn.IncludeSchemaNames, conn.ExcludeSchemaNames, false);
@@ -1147,7 +1146,7 @@ namespace Oracle.VsDevTools
       {
         if (bOnlySysdbaConns)
         {
-          if (DBAPrivilegeType.SYSDBA == uilConn.Role)
+          if (DBAPrivilegeType.SysDBA == uilConn.Role)
           {
             connArray[iCount++] = uilConn.Name;
           }
@@ -1473,20 +1472,20 @@ namespace Oracle.VsDevTools
                                                 OracleUILConnCtx ConnCtx)
     {
       bool bTableOfNT = false;
-      if (table.DatabaseObjectType == TypeOfDatabaseObject.TABLE)
+      if (table.DatabaseObjectType == TypeOfDatabaseObject.Table)
       {
         table.Initialize();
         CollectionType curCollType = null;
 
         foreach (Column col in table.Columns)
         {
-          if ( col.DataType.OracleType == DataBaseType.Object )
+          if ( col.DataType.OracleType == DataBaseType.USERDEFINEDTYPE )
           {
             curCollType = ConnCtx.GetCollectionType(col.DataType.UserDefinedType,
                                                     col.DataType.TypeSchema);
             // True when any object column's type resolves to a collection of table kind; only
             // plain TABLE objects are inspected.
-            if (curCollType != null && curCollType.CollectionsType == CollType.Table)
+            if (curCollType != null && curCollType.CollectionsType == CollType.NestedTable)
             {
               bTableOfNT = true;
             }
@@ -1924,17 +1923,17 @@ namespace Oracle.VsDevTools
       // Privilege types not listed keep the default role.
       switch (privType)
       {
-        case DBAPrivilegeType.NONE:
+        case DBAPrivilegeType.Default:
           {
             eRole = OracleDbConnectRole.DEFAULT_ROLE;
             break;
           }
-        case DBAPrivilegeType.SYSDBA:
+        case DBAPrivilegeType.SysDBA:
           {
             eRole = OracleDbConnectRole.SYSDBA_ROLE;
             break;
           }
-        case DBAPrivilegeType.SYSOPER:
+        case DBAPrivilegeType.SysOPER:
           {
             eRole = OracleDbConnectRole.SYSOPER_ROLE;
             break;
@@ -1950,7 +1949,7 @@ namespace Oracle.VsDevTools
       int iStartOfBodyTextStr = 0;
       switch(dbObjType)
       {
-        case TypeOfDatabaseObject.TYPE_BODY:
+        case TypeOfDatabaseObject.ObjectTypeBody:
         {
           // If the marker text is not found IndexOf returns -1 and Substring throws; other object
           // types return null.
@@ -1958,7 +1957,7 @@ namespace Oracle.VsDevTools
           strPlscopeSourceText = textWithCreate.Substring(iStartOfBodyTextStr);
           break;
         }
-        case TypeOfDatabaseObject.PACKAGE_BODY:
+        case TypeOfDatabaseObject.PackageBody:
         {
           iStartOfBodyTextStr = textWithCreate.IndexOf("PACKAGE BODY",0);
           strPlscopeSourceText = textWithCreate.Substring(iStartOfBodyTextStr);

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Windows.Forms.Design;
 using System.Resources;
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.SchemaClassesXSDTypes;
 
 using OIdex=Oracle.Management.Omo.Index;
 
@@ -142,7 +141,7 @@ namespace Oracle.VsDevTools
       Properties.AddProperty(new OracleUILProperty(
         OracleRESStr.PropNameIsBitmap,
         (idx.IndexType == IndexType.Bitmap ||
-        idx.IndexType == IndexType.ReverseBitmap),
+        idx.IndexType == IndexType.NormalRev),
         OracleRESStr.PropDescIsBitmap,
         OracleRESStr.PropCatMisc));
 

@@ -250,7 +250,7 @@ namespace Oracle.VsDevTools
           "ImpTblTableWrapper.CreateTable", "Exception when creating table in the target database", 0, ex);
         m_createdTableResult.HasError = true;
         m_createdTableResult.ErrorMessage = ex.Message;
-        if (m_omoTable.State == ObjectState.Created)
+        if (m_omoTable.State == ObjectState.InDatabase)
         {
           m_omoTable.DropForce(m_bAppendSchemaName);
         }
@@ -263,17 +263,17 @@ namespace Oracle.VsDevTools
 
       switch (omoDbType)
       {
-        case DataBaseType.Char:
-        case DataBaseType.NChar:
+        case DataBaseType.CHAR:
+        case DataBaseType.NCHAR:
           omoColumn.DataType.Size = tableColumn.Length;
           omoColumn.DataType.LengthSemantics = (LengthSemantics)tableColumn.LengthSemantics;
           break;
-        case DataBaseType.Blob:
-        case DataBaseType.NClob:
-        case DataBaseType.Raw:
+        case DataBaseType.BLOB:
+        case DataBaseType.NCLOB:
+        case DataBaseType.RAW:
           omoColumn.DataType.Size = tableColumn.Length;
           break;
-        case DataBaseType.Decimal:
+        case DataBaseType.DECIMAL:
           precision = tableColumn.Precision;
           if (precision != OracleUILOracleDataTypeInfo.InvalidNumericPrecision)
           {
@@ -281,7 +281,7 @@ namespace Oracle.VsDevTools
             omoColumn.DataType.Precision = precision;
           }
           break;
-        case DataBaseType.Number:
+        case DataBaseType.NUMBER:
           precision = tableColumn.Precision;
           scale = tableColumn.Scale;
           if (precision != OracleUILOracleDataTypeInfo.InvalidNumericPrecision)
@@ -295,7 +295,7 @@ namespace Oracle.VsDevTools
             omoColumn.DataType.Scale = scale;
           }
           break;
-        case DataBaseType.Float:
+        case DataBaseType.FLOAT:
           precision = tableColumn.Precision;
           if (precision != OracleUILOracleDataTypeInfo.InvalidNumericPrecision)
           {
@@ -303,7 +303,7 @@ namespace Oracle.VsDevTools
             omoColumn.DataType.Precision = precision;
           }
           break;
-        case DataBaseType.Int32:
+        case DataBaseType.INTEGER:
           precision = tableColumn.Precision;
           scale = tableColumn.Scale;
           if (precision != OracleUILOracleDataTypeInfo.InvalidNumericPrecision)
@@ -318,9 +318,9 @@ namespace Oracle.VsDevTools
           }
           break;
         // For these types, the precision value is written to Scale, not Precision.
-        case DataBaseType.Single:
-        case DataBaseType.Double:
-        case DataBaseType.Binary_Double:
+        case DataBaseType.REAL:
+        case DataBaseType.DOUBLE_PRECISION:
+        case DataBaseType.BINARY_DOUBLE:
           precision = tableColumn.Precision;
           if (precision != OracleUILOracleDataTypeInfo.InvalidNumericPrecision)
           {
@@ -328,14 +328,14 @@ namespace Oracle.VsDevTools
             omoColumn.DataType.Scale = precision;
           }
           break;
-        case DataBaseType.VarChar2:
+        case DataBaseType.VARCHAR2:
           omoColumn.DataType.Size = tableColumn.Length;
           break;
-        case DataBaseType.XmlType:
+        case DataBaseType.XMLTYPE:
           omoColumn.XMLSchema = tableColumn.XMLSchemaName;
           omoColumn.XMLRootElement = tableColumn.XMLRootElement;
           break;
-        case DataBaseType.UDT:
+        case DataBaseType.USERDEFINEDTYPE:
           omoColumn.DataType.UserDefinedType = tableColumn.ColumnTypeName;
           break;
         default:
@@ -378,8 +378,8 @@ namespace Oracle.VsDevTools
       m_importDataResult = new ImpTblImportedDataEventArgs(destTableName, bImportDataIgnoreErrors);
       OracleUILImpTblDataRow dataRow = null;
       bool bUnsupportedColumnDataType = false;
-      DataBaseType columnDbType = DataBaseType.Undefined;
-      DataBaseType unsupportedDbType = DataBaseType.Undefined;
+      DataBaseType columnDbType = DataBaseType.UNDEFINED;
+      DataBaseType unsupportedDbType = DataBaseType.UNDEFINED;
       // Every row is checked here, including unchecked ones, so any unsupported type blocks the
       // whole import.
       foreach (DataRowView dataRowView in columnsView)
@@ -388,10 +388,10 @@ namespace Oracle.VsDevTools
         columnDbType = (DataBaseType)dataRow.ColumnDbType;
         switch (columnDbType)
         {
-          case DataBaseType.Clob:
-          case DataBaseType.LongRaw:
-          case DataBaseType.Long:
-          case DataBaseType.XmlType:
+          case DataBaseType.CLOB:
+          case DataBaseType.LONG_RAW:
+          case DataBaseType.LONG:
+          case DataBaseType.XMLTYPE:
             bUnsupportedColumnDataType = true;
             unsupportedDbType = columnDbType;
             break;

@@ -255,18 +255,18 @@ namespace Oracle.VsDevTools
             }
             catch
             {
-                return DataBaseType.Varchar2;
+                return DataBaseType.VARCHAR2;
             }
 
             // Special case for ROWID and UROWID
             if (columnTypeName.Equals(s_ROWID_TYPE))
             {
-                return DataBaseType.RowID;
+                return DataBaseType.ROWID;
             }
 
             if (columnTypeName.Equals(s_UROWID_TYPE))
             {
-                return DataBaseType.URowID;
+                return DataBaseType.UROWID;
             }
 
             // Type names the provider cannot resolve throw here; the catch substitutes the same
@@ -297,7 +297,7 @@ namespace Oracle.VsDevTools
         public override void GetOracleNumberTypeParameter(DataRow columnRow, DataBaseType omoDbType,
                                                               out int precision, out int scale)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Number);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.NUMBER);
 
             precision = OracleUILOracleDataTypeInfo.InvalidNumericPrecision;
             scale = OracleUILOracleDataTypeInfo.InvalidNumericScale;
@@ -337,11 +337,11 @@ namespace Oracle.VsDevTools
         /// <param name="length"></param>
         public override void GetOracleVariableLengthTypeParameter(DataRow columnRow, DataBaseType omoDbType, out int length)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Char ||
-                            omoDbType == DataBaseType.NChar ||
-                            omoDbType == DataBaseType.NVarchar2 ||
-                            omoDbType == DataBaseType.Varchar2 ||
-                            omoDbType == DataBaseType.Raw);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.CHAR ||
+                            omoDbType == DataBaseType.NCHAR ||
+                            omoDbType == DataBaseType.NVARCHAR2 ||
+                            omoDbType == DataBaseType.VARCHAR2 ||
+                            omoDbType == DataBaseType.RAW);
 
             // Expect that some Oracle tables might not have length info for variable length types.
             // In such cases, Oracle's defaults apply.
@@ -360,7 +360,7 @@ namespace Oracle.VsDevTools
                         length = GetLengthInBytes(columnRow);
                         break;
                     case LengthSemantics.Default:
-                        if (omoDbType == DataBaseType.NChar || omoDbType == DataBaseType.NVarchar2)
+                        if (omoDbType == DataBaseType.NCHAR || omoDbType == DataBaseType.NVARCHAR2)
                         {
                             length = GetLengthInCharacters(columnRow);
                         }
@@ -369,7 +369,7 @@ namespace Oracle.VsDevTools
                             length = GetLengthInBytes(columnRow);
                         }
                         break;
-                    case LengthSemantics.Character:
+                    case LengthSemantics.Char:
                         length = GetLengthInCharacters(columnRow);
                         break;
                 }
@@ -386,19 +386,19 @@ namespace Oracle.VsDevTools
                 {
                     switch (omoDbType)
                     {
-                        case DataBaseType.Char:
+                        case DataBaseType.CHAR:
                             length = OracleUILOracleDataTypeInfo.CharMaxLength;
                             break;
-                        case DataBaseType.NChar:
+                        case DataBaseType.NCHAR:
                             length = OracleUILOracleDataTypeInfo.NCharMaxLength;
                             break;
-                        case DataBaseType.NVarchar2:
+                        case DataBaseType.NVARCHAR2:
                             length = m_oracleDataTypeInfObj.NVarchar2MaxLength;
                             break;
-                        case DataBaseType.Varchar2:
+                        case DataBaseType.VARCHAR2:
                             length = m_oracleDataTypeInfObj.Varchar2MaxLength;
                             break;
-                        case DataBaseType.Raw:
+                        case DataBaseType.RAW:
                             length = m_oracleDataTypeInfObj.RawMaxLength;
                             break;
                         default:
@@ -411,7 +411,7 @@ namespace Oracle.VsDevTools
 
         public override void GetOracleFloatTypeParameter(DataRow columnRow, DataBaseType omoDbType, out int precision)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Float);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.FLOAT);
 
             precision = OracleUILOracleDataTypeInfo.DefaultFloatPrecision;
             try
@@ -426,7 +426,7 @@ namespace Oracle.VsDevTools
         public override void GetOracleIDSTypeParameter(DataRow columnRow, DataBaseType omoDbType,
                                                         out int dayPrecision, out int fsPrecision)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.IntervalDayToSecond);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.INTERVAL_DAY_TO_SECOND);
 
             dayPrecision = OracleUILOracleDataTypeInfo.DefaultIDSDayPrec;
             fsPrecision = OracleUILOracleDataTypeInfo.DefaultIDSFSPrec;
@@ -443,7 +443,7 @@ namespace Oracle.VsDevTools
 
         public override void GetOracleIYMTypeParameter(DataRow columnRow, DataBaseType omoDbType, out int yearPrecision)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.IntervalDayToSecond);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.INTERVAL_DAY_TO_SECOND);
 
             yearPrecision = OracleUILOracleDataTypeInfo.DefaultIYMYearPrec;
 
@@ -456,9 +456,9 @@ namespace Oracle.VsDevTools
 
         public override void GetOracleTimestampTypeParameter(DataRow columnRow, DataBaseType omoDbType, out int precision)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Timestamp ||
-                                omoDbType == DataBaseType.TimestampLTZ ||
-                                omoDbType == DataBaseType.TimestampTZ);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.TIMESTAMP ||
+                                omoDbType == DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE ||
+                                omoDbType == DataBaseType.TIMESTAMP_WITH_TIME_ZONE);
 
             precision = OracleUILOracleDataTypeInfo.TimestampDefaultPrecision;
 
@@ -472,7 +472,7 @@ namespace Oracle.VsDevTools
         public override void GetOracleCharTypeParameter(DataRow columnRow, DataBaseType omoDbType,
                                                          out int length, out LengthSemantics lengthSemantics)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Char || omoDbType == DataBaseType.Varchar2);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.CHAR || omoDbType == DataBaseType.VARCHAR2);
 
             // If reading the semantics fails, the out values fall back to -1 and Default. The
             // variable length call handles its own failures and never returns a negative length.
@@ -490,7 +490,7 @@ namespace Oracle.VsDevTools
 
         public override void GetOracleURowidTypeParameter(DataRow columnRow, DataBaseType omoDbType, out int length)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.URowID);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.UROWID);
 
             // In all_tab_columns, the UROWID column of Oracle 12c, the LENGTH value is 0, but we should assign 4000 to it.
             length = OracleUILOracleDataTypeInfo.DefaultUROWIDLength;
@@ -698,7 +698,7 @@ namespace Oracle.VsDevTools
                     }
                     else if (charLengthSemantics.Equals(LengthSemanticValue.Character))
                     {
-                        return LengthSemantics.Character;
+                        return LengthSemantics.Char;
                     }
 
                     return LengthSemantics.Default;

@@ -8,8 +8,6 @@ using System.Text;
 using System.Collections;
 using System.Collections.Generic;
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.Xsl;
-using Oracle.VsDevTools.SchemaClassesXSDTypes;
 
 namespace Oracle.VsDevTools
 {
@@ -284,7 +282,7 @@ namespace Oracle.VsDevTools
     /// </summary>
     public override DataBaseType GetTargetColumnType(System.Data.DataRow columnRow)
     {
-      DataBaseType omoDbType = DataBaseType.Varchar2;
+      DataBaseType omoDbType = DataBaseType.VARCHAR2;
       System.Data.OleDb.OleDbType providerDbType;
       try
       {
@@ -312,16 +310,16 @@ namespace Oracle.VsDevTools
         case System.Data.OleDb.OleDbType.UnsignedBigInt:
         case System.Data.OleDb.OleDbType.Numeric:
         case System.Data.OleDb.OleDbType.VarNumeric:
-          omoDbType = DataBaseType.Number;
+          omoDbType = DataBaseType.NUMBER;
           break;
         case System.Data.OleDb.OleDbType.Single:
-          omoDbType = DataBaseType.BinaryFloat;
+          omoDbType = DataBaseType.BINARY_FLOAT;
           break;
         case System.Data.OleDb.OleDbType.Double:
-          omoDbType = DataBaseType.BinaryDouble;
+          omoDbType = DataBaseType.BINARY_DOUBLE;
           break;
         case System.Data.OleDb.OleDbType.Boolean:
-          omoDbType = DataBaseType.Varchar2;
+          omoDbType = DataBaseType.VARCHAR2;
           break;
         case System.Data.OleDb.OleDbType.Binary:
         case System.Data.OleDb.OleDbType.VarBinary:
@@ -337,9 +335,9 @@ namespace Oracle.VsDevTools
             length1 = -1;
           }
           if (length1 <= m_oracleDataTypeInfObj.RawMaxLength)
-            omoDbType = DataBaseType.Raw;
+            omoDbType = DataBaseType.RAW;
           else
-            omoDbType = DataBaseType.Blob;
+            omoDbType = DataBaseType.BLOB;
           break;
         case System.Data.OleDb.OleDbType.LongVarBinary:
           int length4;
@@ -354,11 +352,11 @@ namespace Oracle.VsDevTools
           // Long types with no positive length go to the LOB, unlike the short types where -1
           // picks the bounded type.
           if (length4 <= 0)
-            omoDbType = DataBaseType.Blob;
+            omoDbType = DataBaseType.BLOB;
           else if (length4 <= m_oracleDataTypeInfObj.RawMaxLength)
-            omoDbType = DataBaseType.Raw;
+            omoDbType = DataBaseType.RAW;
           else
-            omoDbType = DataBaseType.Blob;
+            omoDbType = DataBaseType.BLOB;
           break;
         case System.Data.OleDb.OleDbType.BSTR:
         case System.Data.OleDb.OleDbType.VarWChar:
@@ -372,9 +370,9 @@ namespace Oracle.VsDevTools
             length3 = -1;
           }
           if (length3 <= m_oracleDataTypeInfObj.NVarchar2MaxLength)
-            omoDbType = DataBaseType.NVarchar2;
+            omoDbType = DataBaseType.NVARCHAR2;
           else
-            omoDbType = DataBaseType.NClob;
+            omoDbType = DataBaseType.NCLOB;
           break;
         case System.Data.OleDb.OleDbType.LongVarWChar:
           int length5;
@@ -387,11 +385,11 @@ namespace Oracle.VsDevTools
             length5 = -1;
           }
           if (length5 <= 0)
-            omoDbType = DataBaseType.NClob;
+            omoDbType = DataBaseType.NCLOB;
           else if (length5 <= m_oracleDataTypeInfObj.NVarchar2MaxLength)
-            omoDbType = DataBaseType.NVarchar2;
+            omoDbType = DataBaseType.NVARCHAR2;
           else
-            omoDbType = DataBaseType.NClob;
+            omoDbType = DataBaseType.NCLOB;
           break;
         case System.Data.OleDb.OleDbType.WChar:
           int length2;
@@ -406,9 +404,9 @@ namespace Oracle.VsDevTools
           // NChar and Char compare against class-level constants, while the variable-length types
           // use limits from the instance type info object.
           if (length2 <= OracleUILOracleDataTypeInfo.NCharMaxLength)
-            omoDbType = DataBaseType.NChar;
+            omoDbType = DataBaseType.NCHAR;
           else
-            omoDbType = DataBaseType.NClob;
+            omoDbType = DataBaseType.NCLOB;
           break;
         case System.Data.OleDb.OleDbType.Char:
           int length6;
@@ -421,9 +419,9 @@ namespace Oracle.VsDevTools
             length6 = -1;
           }
           if (length6 <= OracleUILOracleDataTypeInfo.CharMaxLength)
-            omoDbType = DataBaseType.Char;
+            omoDbType = DataBaseType.CHAR;
           else
-            omoDbType = DataBaseType.Clob;
+            omoDbType = DataBaseType.CLOB;
           break;
         case System.Data.OleDb.OleDbType.VarChar:
           int length;
@@ -436,9 +434,9 @@ namespace Oracle.VsDevTools
             length = -1;
           }
           if (length <= m_oracleDataTypeInfObj.Varchar2MaxLength)
-            omoDbType = DataBaseType.Varchar2;
+            omoDbType = DataBaseType.VARCHAR2;
           else
-            omoDbType = DataBaseType.Clob;
+            omoDbType = DataBaseType.CLOB;
           break;
         case System.Data.OleDb.OleDbType.LongVarChar:
           int length7;
@@ -451,32 +449,32 @@ namespace Oracle.VsDevTools
             length7 = -1;
           }
           if (length7 <= 0)
-            omoDbType = DataBaseType.Clob;
+            omoDbType = DataBaseType.CLOB;
           else if (length7 <= m_oracleDataTypeInfObj.Varchar2MaxLength)
-            omoDbType = DataBaseType.Varchar2;
+            omoDbType = DataBaseType.VARCHAR2;
           else
-            omoDbType = DataBaseType.Clob;
+            omoDbType = DataBaseType.CLOB;
           break;
         case System.Data.OleDb.OleDbType.DBTimeStamp:
-          omoDbType = DataBaseType.Date;
+          omoDbType = DataBaseType.DATE;
           break;
         case System.Data.OleDb.OleDbType.Filetime:
-          omoDbType = DataBaseType.Timestamp;
+          omoDbType = DataBaseType.TIMESTAMP;
           break;
         case System.Data.OleDb.OleDbType.Date:
         case System.Data.OleDb.OleDbType.DBDate:
-          omoDbType = DataBaseType.Date;
+          omoDbType = DataBaseType.DATE;
           break;
         case System.Data.OleDb.OleDbType.DBTime:
           // DBTime becomes an interval day-to-second; its precisions come from
           // GetOracleIDSTypeParameter.
-          omoDbType = DataBaseType.IDS;
+          omoDbType = DataBaseType.INTERVAL_DAY_TO_SECOND;
           break;
         case System.Data.OleDb.OleDbType.Guid:
-          omoDbType = DataBaseType.Varchar2;
+          omoDbType = DataBaseType.VARCHAR2;
           break;
         case System.Data.OleDb.OleDbType.Error:
-          omoDbType = DataBaseType.Number;
+          omoDbType = DataBaseType.NUMBER;
           break;
         case System.Data.OleDb.OleDbType.PropVariant:
           omoDbType = DataBaseType.AnyData;
@@ -485,7 +483,7 @@ namespace Oracle.VsDevTools
         case System.Data.OleDb.OleDbType.IDispatch:
         case System.Data.OleDb.OleDbType.Variant:
         case System.Data.OleDb.OleDbType.IUnknown:
-          omoDbType = DataBaseType.Varchar2;
+          omoDbType = DataBaseType.VARCHAR2;
           break;
       }
 
@@ -498,7 +496,7 @@ namespace Oracle.VsDevTools
     /// </summary>
     public override void GetOracleNumberTypeParameter(System.Data.DataRow columnRow, DataBaseType omoDbType, out int precision, out int scale)
     {
-      OracleSVCDbg.Assert(omoDbType == DataBaseType.Number);
+      OracleSVCDbg.Assert(omoDbType == DataBaseType.NUMBER);
 
       precision = OracleUILOracleDataTypeInfo.InvalidNumericPrecision;
       scale = OracleUILOracleDataTypeInfo.InvalidNumericScale;
@@ -583,7 +581,7 @@ namespace Oracle.VsDevTools
     public override void GetOracleVariableLengthTypeParameter(System.Data.DataRow columnRow, DataBaseType omoDbType, out int length)
     {
       length = -1;
-      OracleSVCDbg.Assert(omoDbType == DataBaseType.Char || omoDbType == DataBaseType.NChar || omoDbType == DataBaseType.NVarchar2 || omoDbType == DataBaseType.Varchar2 || omoDbType == DataBaseType.Raw);
+      OracleSVCDbg.Assert(omoDbType == DataBaseType.CHAR || omoDbType == DataBaseType.NCHAR || omoDbType == DataBaseType.NVARCHAR2 || omoDbType == DataBaseType.VARCHAR2 || omoDbType == DataBaseType.RAW);
 
       
       System.Data.OleDb.OleDbType providerDbType = GetProviderDbType(columnRow);
@@ -616,19 +614,19 @@ namespace Oracle.VsDevTools
             {
               switch (omoDbType)
               {
-                case DataBaseType.Char:
+                case DataBaseType.CHAR:
                   length = OracleUILOracleDataTypeInfo.CharMaxLength;
                   break;
-                case DataBaseType.NChar:
+                case DataBaseType.NCHAR:
                   length = OracleUILOracleDataTypeInfo.NCharMaxLength;
                   break;
-                case DataBaseType.NVarchar2:
+                case DataBaseType.NVARCHAR2:
                   length = m_oracleDataTypeInfObj.NVarchar2MaxLength;
                   break;
-                case DataBaseType.Varchar2:
+                case DataBaseType.VARCHAR2:
                   length = m_oracleDataTypeInfObj.Varchar2MaxLength;
                   break;
-                case DataBaseType.Raw:
+                case DataBaseType.RAW:
                   length = m_oracleDataTypeInfObj.RawMaxLength;
                   break;
                 default:
@@ -646,7 +644,7 @@ namespace Oracle.VsDevTools
     /// </summary>
     public override void GetOracleCharTypeParameter(System.Data.DataRow columnRow, DataBaseType omoDbType, out int length, out LengthSemantics lengthSemantics)
     {
-      OracleSVCDbg.Assert(omoDbType == DataBaseType.Char || omoDbType == DataBaseType.Varchar2);
+      OracleSVCDbg.Assert(omoDbType == DataBaseType.CHAR || omoDbType == DataBaseType.VARCHAR2);
       length = -1;
       GetOracleVariableLengthTypeParameter(columnRow, omoDbType, out length);
       lengthSemantics = LengthSemantics.Char;
@@ -654,14 +652,14 @@ namespace Oracle.VsDevTools
 
     public override void GetOracleFloatTypeParameter(System.Data.DataRow columnRow, DataBaseType omoDbType, out int precision)
     {
-      OracleSVCDbg.Assert(omoDbType == DataBaseType.Float);
+      OracleSVCDbg.Assert(omoDbType == DataBaseType.FLOAT);
 
       precision = OracleUILOracleDataTypeInfo.DefaultFloatPrecision;
     }
 
     public override void GetOracleIDSTypeParameter(System.Data.DataRow columnRow, DataBaseType omoDbType, out int dayPrecision, out int fsPrecision)
     {
-      OracleSVCDbg.Assert(omoDbType == DataBaseType.IDS);
+      OracleSVCDbg.Assert(omoDbType == DataBaseType.INTERVAL_DAY_TO_SECOND);
 
       System.Data.OleDb.OleDbType providerDbType = GetProviderDbType(columnRow);
       if (providerDbType == System.Data.OleDb.OleDbType.DBTime)
@@ -681,7 +679,7 @@ namespace Oracle.VsDevTools
     /// </summary>
     public override void GetOracleIYMTypeParameter(System.Data.DataRow columnRow, DataBaseType omoDbType, out int yearPrecision)
     {
-      OracleSVCDbg.Assert(omoDbType == DataBaseType.IDS);
+      OracleSVCDbg.Assert(omoDbType == DataBaseType.INTERVAL_DAY_TO_SECOND);
       yearPrecision = OracleUILOracleDataTypeInfo.DefaultIYMYearPrec;
     }
 
@@ -691,7 +689,7 @@ namespace Oracle.VsDevTools
     /// </summary>
     public override void GetOracleTimestampTypeParameter(System.Data.DataRow columnRow, DataBaseType omoDbType, out int precision)
     {
-      OracleSVCDbg.Assert(omoDbType == DataBaseType.Timestamp || omoDbType == DataBaseType.TimestampLTZ || omoDbType == DataBaseType.TimestampTZ);
+      OracleSVCDbg.Assert(omoDbType == DataBaseType.TIMESTAMP || omoDbType == DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE || omoDbType == DataBaseType.TIMESTAMP_WITH_TIME_ZONE);
       precision = -1;
       try
       {
@@ -725,7 +723,7 @@ namespace Oracle.VsDevTools
     // note: Jet don't have the actual ROWID or UROWID
     public override void GetOracleURowidTypeParameter(System.Data.DataRow columnRow, DataBaseType omoDbType, out int length)
     {
-      OracleSVCDbg.Assert(omoDbType == DataBaseType.URowid);
+      OracleSVCDbg.Assert(omoDbType == DataBaseType.UROWID);
       length = OracleUILOracleDataTypeInfo.DefaultUROWIDLength;
     }
 

@@ -233,7 +233,7 @@ namespace Oracle.VsDevTools {
         PopulateColumnType(row, srcColumn, oracleSupportedDataTypes, targetDBVersion);
 
         // Check if the current column type is unsupported.
-        if (row.ColumnDbType == (int)Omo.DataBaseType.Unknown) {
+        if (row.ColumnDbType == (int)Omo.DataBaseType.UNDEFINED) {
           // By default, we uncheck unsupported column.
           row.IsChecked = false;          
         }
@@ -325,11 +325,11 @@ namespace Oracle.VsDevTools {
           // table instead of from the reader.
           switch (omoDbType)
           {
-            case DataBaseType.Timestamp:
-            case DataBaseType.TimestampWithTZ:
-            case DataBaseType.TimestampWithLocalTZ:
-            case DataBaseType.IntervalYearToMonth:
-            case DataBaseType.IntervalDayToSecond:
+            case DataBaseType.TIMESTAMP:
+            case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
+            case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
+            case DataBaseType.INTERVAL_YEAR_TO_MONTH:
+            case DataBaseType.INTERVAL_DAY_TO_SECOND:
               // Use user customized name on source (case insensitive.)
               sourceColumnTypeName = oracleSupportedDataTypes[omoDbType] as string;
               break;
@@ -365,9 +365,9 @@ namespace Oracle.VsDevTools {
 
       // Update column parameters based on omo type.
       switch (omoDbType) {
-        case Omo.DataBaseType.NVarChar2:
-        case Omo.DataBaseType.NChar:
-        case Omo.DataBaseType.Raw:
+        case Omo.DataBaseType.NVARCHAR2:
+        case Omo.DataBaseType.NCHAR:
+        case Omo.DataBaseType.RAW:
           {
             // For NVarChar2, NChar and Raw type, only the length applies.
             int length;
@@ -378,8 +378,8 @@ namespace Oracle.VsDevTools {
           }
           break;
 
-        case Omo.DataBaseType.VarChar2:
-        case Omo.DataBaseType.Char:
+        case Omo.DataBaseType.VARCHAR2:
+        case Omo.DataBaseType.CHAR:
           {
             int length;
             Omo.LengthSemantics lengthSemantics;
@@ -390,7 +390,7 @@ namespace Oracle.VsDevTools {
           }
           break;
 
-        case Omo.DataBaseType.Float: 
+        case Omo.DataBaseType.FLOAT: 
           {
             int precision;
             GetOracleFloatTypeParameter(srcColumn, omoDbType, out precision);
@@ -399,11 +399,11 @@ namespace Oracle.VsDevTools {
           }
           break;
 
-        case Omo.DataBaseType.IntervalDayToSecond:
+        case Omo.DataBaseType.INTERVAL_DAY_TO_SECOND:
           {
             // Servers before 9i have no interval types, so the column is stored as VARCHAR2 with a
             // fixed default length.
-            if (targetDBVersion >= DatabaseVersion.Version9i)
+            if (targetDBVersion >= DatabaseVersion.Ora9iR1)
             {
               int dayPrecision;
               int fsPrecision;
@@ -414,8 +414,8 @@ namespace Oracle.VsDevTools {
             }
             else
             {
-              columnRow.ColumnDbType = (int)Omo.DataBaseType.VarChar2;
-              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.VarChar2] as string;
+              columnRow.ColumnDbType = (int)Omo.DataBaseType.VARCHAR2;
+              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.VARCHAR2] as string;
 
               // For downgrade to string type
               columnRow.Length = OracleUILOracleDataTypeInfo.DefaultIDSStringLength;
@@ -423,9 +423,9 @@ namespace Oracle.VsDevTools {
           }
           break;
 
-        case Omo.DataBaseType.IntervalYearToMonth:
+        case Omo.DataBaseType.INTERVAL_YEAR_TO_MONTH:
           {
-            if (targetDBVersion >= DatabaseVersion.Version9i)
+            if (targetDBVersion >= DatabaseVersion.Ora9iR1)
             {
               int yearPrecision;
               GetOracleIYMTypeParameter(srcColumn, omoDbType, out yearPrecision);
@@ -434,8 +434,8 @@ namespace Oracle.VsDevTools {
             }
             else
             {
-              columnRow.ColumnDbType = (int)Omo.DataBaseType.VarChar2;
-              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.VarChar2] as string;
+              columnRow.ColumnDbType = (int)Omo.DataBaseType.VARCHAR2;
+              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.VARCHAR2] as string;
 
               // For downgrade to string type
               columnRow.Length = OracleUILOracleDataTypeInfo.DefaultIYMStringLength;
@@ -443,7 +443,7 @@ namespace Oracle.VsDevTools {
           }
           break;
           
-        case Omo.DataBaseType.Number:
+        case Omo.DataBaseType.NUMBER:
           {
             int precision;
             int scale;
@@ -454,11 +454,11 @@ namespace Oracle.VsDevTools {
           }
           break;
 
-        case Omo.DataBaseType.Timestamp:
-        case Omo.DataBaseType.TimestampWithTZ:
-        case Omo.DataBaseType.TimestampWithLocalTZ:
+        case Omo.DataBaseType.TIMESTAMP:
+        case Omo.DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
+        case Omo.DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
           {
-            if (targetDBVersion >= DatabaseVersion.Version9i)
+            if (targetDBVersion >= DatabaseVersion.Ora9iR1)
             {
               int scale;
               GetOracleTimestampTypeParameter(srcColumn, omoDbType, out scale);
@@ -468,8 +468,8 @@ namespace Oracle.VsDevTools {
             else
             {
               // Handle timestamp downgrade.
-              columnRow.ColumnDbType = (int)Omo.DataBaseType.VarChar2;
-              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.VarChar2] as string;
+              columnRow.ColumnDbType = (int)Omo.DataBaseType.VARCHAR2;
+              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.VARCHAR2] as string;
 
               // For downgrade to string type.
               columnRow.Length = OracleUILOracleDataTypeInfo.DefaultTSStringLength;
@@ -477,9 +477,9 @@ namespace Oracle.VsDevTools {
           }
           break;
 
-        case Omo.DataBaseType.BFile:
+        case Omo.DataBaseType.BFILE:
           {
-            if (targetDBVersion >= DatabaseVersion.Version9i)
+            if (targetDBVersion >= DatabaseVersion.Ora9iR1)
             {
               // On 9i or later BFILE needs no parameters, so it uses the default branch.
               goto default;
@@ -487,40 +487,40 @@ namespace Oracle.VsDevTools {
             else
             {
               // Handle downgrade to blob for OracleBFile downgrade for Oracle 8i
-              columnRow.ColumnDbType = (int)Omo.DataBaseType.Blob;
-              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.Blob] as string;
+              columnRow.ColumnDbType = (int)Omo.DataBaseType.BLOB;
+              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.BLOB] as string;
 
             }
           }
           break;
 
-        case Omo.DataBaseType.BinaryDouble:
+        case Omo.DataBaseType.BINARY_DOUBLE:
           {
             // BinaryDouble is not supported before Oracle 10g, so downgrade to Float(126) for Oracle 8i, 9i.
-            if (targetDBVersion >= DatabaseVersion.Version10gR1)
+            if (targetDBVersion >= DatabaseVersion.Ora10g)
             {
               goto default;
             }
             else
             {
-              columnRow.ColumnDbType = (int)Omo.DataBaseType.Float;
-              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.Float] as string;
+              columnRow.ColumnDbType = (int)Omo.DataBaseType.FLOAT;
+              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.FLOAT] as string;
               columnRow.Precision = OracleUILOracleDataTypeInfo.DefaultFloatPrecision;
             }
           }
           break;
 
-        case Omo.DataBaseType.BinaryFloat:
+        case Omo.DataBaseType.BINARY_FLOAT:
           {
-            if (targetDBVersion >= DatabaseVersion.Version10gR1)
+            if (targetDBVersion >= DatabaseVersion.Ora10g)
             {
               goto default;
             }
             else
             {
               // BinaryFloat is not supported before Oracle 10g, so downgrade to Float for Oracle 8i, 9i.
-              columnRow.ColumnDbType = (int)Omo.DataBaseType.Float;
-              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.Float] as string;
+              columnRow.ColumnDbType = (int)Omo.DataBaseType.FLOAT;
+              columnRow.ColumnTypeName = oracleSupportedDataTypes[Omo.DataBaseType.FLOAT] as string;
               columnRow.Precision = OracleUILOracleDataTypeInfo.DefaultSinglePrecision;
             }
           }
@@ -529,7 +529,7 @@ namespace Oracle.VsDevTools {
         default:
           {
             // URowid dynamic length.
-            if (omoDbType == Omo.DataBaseType.URowid) {
+            if (omoDbType == Omo.DataBaseType.UROWID) {
               int length;
               GetOracleURowidTypeParameter(srcColumn, omoDbType, out length);
 

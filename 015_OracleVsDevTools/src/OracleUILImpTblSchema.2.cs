@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.Common;
 using Microsoft.VisualStudio.Data;
 using System.Data.OleDb;
-using Oracle.Attunity.ApsPackage;
 
 namespace Oracle.VsDevTools
 {

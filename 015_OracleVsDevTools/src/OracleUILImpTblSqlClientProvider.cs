@@ -147,7 +147,7 @@ namespace Oracle.VsDevTools
                     omoType = DataBaseType.DATE;
                     break;
                 case SqlDbType.DateTime:
-                    omoType = DataBaseType.Timestamp;
+                    omoType = DataBaseType.TIMESTAMP;
                     break;
                 // All integer, decimal and money types share one numeric target. Their precision
                 // and scale are worked out later, in GetOracleNumberTypeParameter.
@@ -158,18 +158,18 @@ namespace Oracle.VsDevTools
                 case SqlDbType.SmallInt:
                 case SqlDbType.SmallMoney:
                 case SqlDbType.TinyInt:
-                    omoType = DataBaseType.MSNumber;
+                    omoType = DataBaseType.NUMBER;
                     break;
                 case SqlDbType.Bit:
                     // Bit becomes a short string, not a number. Its length comes from
                     // s_bitStrLength in GetOracleVariableLengthTypeParameter.
-                    omoType = DataBaseType.Varchar2;
+                    omoType = DataBaseType.VARCHAR2;
                     break;
                 case SqlDbType.Float:
-                    omoType = DataBaseType.Binary_Double;
+                    omoType = DataBaseType.BINARY_DOUBLE;
                     break;
                 case SqlDbType.Real:
-                    omoType = DataBaseType.Binary_Float;
+                    omoType = DataBaseType.BINARY_FLOAT;
                     break;
                 case SqlDbType.Binary:
                 case SqlDbType.VarBinary:
@@ -187,20 +187,20 @@ namespace Oracle.VsDevTools
                     }
                     if (length <= m_oracleDataTypeInfObj.RawMaxLength)
                     {
-                        omoType = DataBaseType.Raw;
+                        omoType = DataBaseType.RAW;
                     }
                     else
                     {
-                        omoType = DataBaseType.Long_Raw;
+                        omoType = DataBaseType.LONG_RAW;
                     }
                     break;
                 case SqlDbType.Image:
-                    omoType = DataBaseType.Long_Raw;
+                    omoType = DataBaseType.LONG_RAW;
                     break;
                 // The SQL Server timestamp is a row-version byte value, not a date, so it maps to
                 // Raw. Its byte length comes from GetSQLTimestampBytesLength.
                 case SqlDbType.Timestamp:
-                    omoType = DataBaseType.Raw;
+                    omoType = DataBaseType.RAW;
                     break;
 
                 case SqlDbType.Char: 
@@ -216,9 +216,9 @@ namespace Oracle.VsDevTools
                     // Char and NChar are checked against static limits, while the varying types
                     // use limits from m_oracleDataTypeInfObj.
                     if (charLen <= OracleUILOracleDataTypeInfo.CharMaxLength)
-                        omoType = DataBaseType.Char;
+                        omoType = DataBaseType.CHAR;
                     else
-                        omoType = DataBaseType.Clob;    // A more generic type
+                        omoType = DataBaseType.CLOB;    // A more generic type
                     break;
 
                 case SqlDbType.NChar:
@@ -233,16 +233,16 @@ namespace Oracle.VsDevTools
                     }
                     if (nCharLen <= OracleUILOracleDataTypeInfo.NCharMaxLength)
                     {
-                        omoType = DataBaseType.NChar;   
+                        omoType = DataBaseType.NCHAR;   
                     }
                     else
                     {
-                        omoType = DataBaseType.NClob;
+                        omoType = DataBaseType.NCLOB;
                     }
                     break;
 
                 case SqlDbType.NText:
-                    omoType = DataBaseType.NClob;
+                    omoType = DataBaseType.NCLOB;
                     break;
 
                 case SqlDbType.NVarChar:
@@ -259,21 +259,21 @@ namespace Oracle.VsDevTools
                     // maps to NVarchar2 rather than NClob.
                     if (nvarchar2Len <= m_oracleDataTypeInfObj.NVarchar2MaxLength)
                     {
-                        omoType = DataBaseType.NVarchar2;  
+                        omoType = DataBaseType.NVARCHAR2;  
                     }
                     else
                     {
-                        omoType = DataBaseType.NClob;
+                        omoType = DataBaseType.NCLOB;
                     }
                     break;
 
                 case SqlDbType.Text:
-                    omoType = DataBaseType.Clob;
+                    omoType = DataBaseType.CLOB;
                     break;
 
                 // UniqueIdentifier is stored as text, with a length of s_uniqueIdentifierLength.
                 case SqlDbType.UniqueIdentifier:
-                    omoType = DataBaseType.Varchar2;
+                    omoType = DataBaseType.VARCHAR2;
                     break;
 
                 case SqlDbType.VarChar:
@@ -288,16 +288,16 @@ namespace Oracle.VsDevTools
                     }
                     if (varcharLen <= m_oracleDataTypeInfObj.Varchar2MaxLength)
                     {
-                        omoType = DataBaseType.Varchar2;
+                        omoType = DataBaseType.VARCHAR2;
                     }
                     else
                     {
-                        omoType = DataBaseType.Clob;    // A more generic type
+                        omoType = DataBaseType.CLOB;    // A more generic type
                     }
                     break;
 
                 case SqlDbType.Xml:
-                    omoType = DataBaseType.XMLType;
+                    omoType = DataBaseType.XMLTYPE;
                     break;
 
                 case SqlDbType.Udt:
@@ -305,7 +305,7 @@ namespace Oracle.VsDevTools
                     break;
 
                 default:
-                    omoType = DataBaseType.Varchar2;   // punt
+                    omoType = DataBaseType.VARCHAR2;   // punt
                     break;
             }
 
@@ -319,7 +319,7 @@ namespace Oracle.VsDevTools
             precision = OracleUILOracleDataTypeInfo.InvalidNumericPrecision;
             scale = OracleUILOracleDataTypeInfo.InvalidNumericScale;
             
-            if (omoDbType == DataBaseType.MSNumber)
+            if (omoDbType == DataBaseType.NUMBER)
             {
                 try
                 {
@@ -407,9 +407,9 @@ namespace Oracle.VsDevTools
             // non-positive value for the target maximum.
             length = -1;
 
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Varchar2 || omoDbType == DataBaseType.Char
-                                    || omoDbType == DataBaseType.NVarchar2 || omoDbType == DataBaseType.NChar
-                                    || omoDbType == DataBaseType.Raw);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.VARCHAR2 || omoDbType == DataBaseType.CHAR
+                                    || omoDbType == DataBaseType.NVARCHAR2 || omoDbType == DataBaseType.NCHAR
+                                    || omoDbType == DataBaseType.RAW);
 
             // Handle bit, uniqueindentifier, and timestamp
             SqlDbType providerDbType = GetProviderDbType(columnRow);
@@ -447,19 +447,19 @@ namespace Oracle.VsDevTools
                         {
                             switch (omoDbType)
                             {
-                                case DataBaseType.Char:
+                                case DataBaseType.CHAR:
                                     length = OracleUILOracleDataTypeInfo.CharMaxLength;
                                     break;
-                                case DataBaseType.NChar:
+                                case DataBaseType.NCHAR:
                                     length = OracleUILOracleDataTypeInfo.NCharMaxLength;
                                     break;
-                                case DataBaseType.NVarchar2:
+                                case DataBaseType.NVARCHAR2:
                                     length = m_oracleDataTypeInfObj.NVarchar2MaxLength;
                                     break;
-                                case DataBaseType.Varchar2:
+                                case DataBaseType.VARCHAR2:
                                     length = m_oracleDataTypeInfObj.Varchar2MaxLength;
                                     break;
-                                case DataBaseType.Raw:
+                                case DataBaseType.RAW:
                                     length = m_oracleDataTypeInfObj.RawMaxLength;
                                     break;
                                 default:
@@ -474,7 +474,7 @@ namespace Oracle.VsDevTools
 
         public override void GetOracleCharTypeParameter(DataRow columnRow, DataBaseType omoDbType, out int length, out LengthSemantics lengthSemantics)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Varchar2 || omoDbType == DataBaseType.Char);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.VARCHAR2 || omoDbType == DataBaseType.CHAR);
 
             length = -1;
             // The Char length semantics set here make the length count characters, not bytes, on
@@ -485,14 +485,14 @@ namespace Oracle.VsDevTools
 
         public override void GetOracleFloatTypeParameter(DataRow columnRow, DataBaseType omoDbType, out int precision)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Number_Float);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.FLOAT);
 
             precision = OracleUILOracleDataTypeInfo.DefaultFloatPrecision;
         }
 
         public override void GetOracleIDSTypeParameter(DataRow columnRow, DataBaseType omoDbType, out int dayPrecision, out int fsPrecision)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Interval_Day_To_Second);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.INTERVAL_DAY_TO_SECOND);
 
             dayPrecision = OracleUILOracleDataTypeInfo.DefaultIDSDayPrec;
             fsPrecision = OracleUILOracleDataTypeInfo.DefaultIDSFSPrec;
@@ -502,14 +502,14 @@ namespace Oracle.VsDevTools
         {
             // This asserts the day-to-second interval type even though the method sets a year
             // precision. Only the assertion is affected, never the result.
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Interval_Day_To_Second);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.INTERVAL_DAY_TO_SECOND);
             yearPrecision = OracleUILOracleDataTypeInfo.DefaultIYMYearPrec;
         }
 
         public override void GetOracleTimestampTypeParameter(DataRow columnRow, DataBaseType omoDbType, out int precision)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Timestamp || omoDbType == DataBaseType.Timestamp_With_Local_Time_Zone
-                                     || omoDbType == DataBaseType.Timestamp_With_Time_Zone);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.TIMESTAMP || omoDbType == DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE
+                                     || omoDbType == DataBaseType.TIMESTAMP_WITH_TIME_ZONE);
 
             precision = -1;
             try
@@ -536,7 +536,7 @@ namespace Oracle.VsDevTools
         
         public override void GetOracleURowidTypeParameter(DataRow columnRow, DataBaseType omoDbType, out int length)
         {
-            OracleSVCDbg.Assert(omoDbType == DataBaseType.Urowid);
+            OracleSVCDbg.Assert(omoDbType == DataBaseType.UROWID);
             length = OracleUILOracleDataTypeInfo.DefaultUROWIDLength;
         }
 

@@ -10,7 +10,6 @@ using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.Services;
 using Oracle.VsDevTools.DDEX_Interface;
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.DDEX.Services;
 
 
 namespace Oracle.VsDevTools { 
@@ -33,35 +32,35 @@ namespace Oracle.VsDevTools {
 
 
 		private static  DataBaseType[] g_suppTypes = { 
-			DataBaseType.VarChar, 
+			DataBaseType.VARCHAR, 
 			DataBaseType.Byte, 
 			DataBaseType.Boolean, 
 			DataBaseType.AnsiChar, 
-			DataBaseType.RowId, 
-			DataBaseType.Int32, 
-			DataBaseType.Single, 
+			DataBaseType.ROWID, 
+			DataBaseType.INTEGER, 
+			DataBaseType.REAL, 
 			DataBaseType.CRecord, 
-			DataBaseType.Decimal, 
-			DataBaseType.Double, 
-			DataBaseType.Date, 
+			DataBaseType.DECIMAL, 
+			DataBaseType.DOUBLE_PRECISION, 
+			DataBaseType.DATE, 
 			DataBaseType.Bytes, 
-			DataBaseType.BFile, 
-			DataBaseType.Char, 
-			DataBaseType.Blob, 
+			DataBaseType.BFILE, 
+			DataBaseType.CHAR, 
+			DataBaseType.BLOB, 
 			DataBaseType.Int64, 
-			DataBaseType.Clob, 
-			DataBaseType.Int16, 
-			DataBaseType.TimeStamp, 
-			DataBaseType.TimeStampLTZ, 
-			DataBaseType.TimeStampTZ, 
+			DataBaseType.CLOB, 
+			DataBaseType.SMALLINT, 
+			DataBaseType.TIMESTAMP, 
+			DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE, 
+			DataBaseType.TIMESTAMP_WITH_TIME_ZONE, 
 			DataBaseType.String, 
-			DataBaseType.Raw, 
+			DataBaseType.RAW, 
 			DataBaseType.XmlRef, 
 			DataBaseType.ArrayInt16, 
-			DataBaseType.NChar, 
-			DataBaseType.NVarChar2, 
-			DataBaseType.IntervalYearToMonth, 
-			DataBaseType.IntervalDayToSecond, 
+			DataBaseType.NCHAR, 
+			DataBaseType.NVARCHAR2, 
+			DataBaseType.INTERVAL_YEAR_TO_MONTH, 
+			DataBaseType.INTERVAL_DAY_TO_SECOND, 
 			DataBaseType.ODPNETTypes, 
 			DataBaseType.ODPNETCoreTypes, 
 			DataBaseType.ArrayInt64, 
@@ -79,7 +78,7 @@ namespace Oracle.VsDevTools {
 			m_schemaName = schemaName;
 			m_connectionName = connectionName;
 			m_connCtx = null;
-			m_dbVersion = DatabaseVersion.v10_2;
+			m_dbVersion = DatabaseVersion.Ora10gR2;
 			m_providerSchema = null;
 			m_providerSchemas = new Hashtable();
 			m_supportedDbTypes = new Hashtable();
@@ -328,19 +327,19 @@ namespace Oracle.VsDevTools {
 
 			switch (omoDbType)																				
 			{																								
-				case DataBaseType.Raw:
-				case DataBaseType.RowId:
+				case DataBaseType.RAW:
+				case DataBaseType.ROWID:
 					omoColumn.DataType.Size = tableColumn.Length;
 					omoColumn.DataType.LengthSemantics = (LengthSemantics)tableColumn.LengthSemantics;
 					break;
 
-				case DataBaseType.Blob:
-				case  DataBaseType.BFile:
-				case DataBaseType.Clob:
+				case DataBaseType.BLOB:
+				case  DataBaseType.BFILE:
+				case DataBaseType.CLOB:
 					omoColumn.DataType.Size = tableColumn.Length;
 					break;
 
-				case DataBaseType.IntervalDayToSecond:
+				case DataBaseType.INTERVAL_DAY_TO_SECOND:
 					// Precision
 					lPrecision = tableColumn.Precision;
 					// Unset values are left at the type default; only a precision other than
@@ -352,7 +351,7 @@ namespace Oracle.VsDevTools {
 					}
 					break;
 
-				case DataBaseType.Decimal:
+				case DataBaseType.DECIMAL:
 					// Precision
 					lPrecision = tableColumn.Precision;
 					lScale = tableColumn.Scale;
@@ -373,7 +372,7 @@ namespace Oracle.VsDevTools {
 					break;
 
 
-				case DataBaseType.Double:
+				case DataBaseType.DOUBLE_PRECISION:
 					// Precision
 					lPrecision = tableColumn.Precision;
 					if (lPrecision != OracleUILOracleDataTypeInfo.InvalidNumericPrecision)
@@ -404,9 +403,9 @@ namespace Oracle.VsDevTools {
 					break;
 
 
-				case DataBaseType.TimeStamp:
-				case DataBaseType.TimeStampLTZ:
-				case DataBaseType.TimeStampTZ:
+				case DataBaseType.TIMESTAMP:
+				case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
+				case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
 					// Precision
 					lPrecision = tableColumn.Precision;
 					if (lPrecision != OracleUILOracleDataTypeInfo.InvalidNumericPrecision)

@@ -79,7 +79,7 @@ namespace Oracle.VsDevTools
 			// The class is looked up again by name and schema so the prompt works from the current
 			// server state, not the cached object.
 			JavaClass javaClass = ConnCtx.GetJavaClass(m_dbObjectName,m_dbObjectOwnerSchema);
-			return OnObjectDeletedPromptUser(javaClass, SchemaObjectType.JAVA_CLASS, false);
+			return OnObjectDeletedPromptUser(javaClass, SchemaObjectType.JavaClass, false);
 		}
 		//------------------------------------------------------------------------
 		// OnPreRefresh
@@ -88,7 +88,7 @@ namespace Oracle.VsDevTools
 		{
 			JavaClass javaClass = ConnCtx.GetJavaClass(m_dbObjectName,m_dbObjectOwnerSchema);
 			// Same check as before dropping; the true argument marks it as a refresh.
-			return OnObjectDeletedPromptUser(javaClass, SchemaObjectType.JAVA_CLASS, true);
+			return OnObjectDeletedPromptUser(javaClass, SchemaObjectType.JavaClass, true);
 		}
 		//------------------------------------------------------------------------
 		// OnDropData

@@ -4,9 +4,7 @@ using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
-using Oracle.VsDevTools.RepoObject;
 using Omo = Oracle.Management.Omo;
-using Oracle.VsDevTools.VSIP.Native;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -325,7 +323,7 @@ namespace Oracle.VsDevTools
             {
                 // Only standalone procedures and functions produce SQL. A package method, or a
                 // null method, yields an empty string.
-                if ((Omo.TypeOfDatabaseObject.StoredProcedure ==
+                if ((Omo.TypeOfDatabaseObject.Procedure ==
                      m_method.DatabaseObjectType) ||
                     (Omo.TypeOfDatabaseObject.Function ==
                      m_method.DatabaseObjectType))

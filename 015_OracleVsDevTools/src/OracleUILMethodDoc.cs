@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Text;
 using System.Windows.Forms;
-using Oracle.VsDevTools.XMLTransformExtension;
 using Microsoft.VisualStudio.OLE.Interop;
 
 namespace Oracle.VsDevTools
@@ -33,7 +32,7 @@ namespace Oracle.VsDevTools
 
       // Only an object that already exists has a modification time; it is compared later to detect
       // changes made elsewhere.
-      if (omoObject.State == ObjectState.Existent)
+      if (omoObject.State == ObjectState.InDatabase)
       {
         m_modifiedDateTime = omoObject.ModifyDateTime;
       }
@@ -61,7 +60,7 @@ namespace Oracle.VsDevTools
     protected virtual void Initialize(SourceTypeBase omoObject, bool setSrcText)
     {
       ReadOnly = false;
-      if (omoObject.State == ObjectState.Existent && !omoObject.IsInitialized)
+      if (omoObject.State == ObjectState.InDatabase && !omoObject.IsInitialized)
       {
         omoObject.Initialize();
       }
@@ -188,7 +187,7 @@ namespace Oracle.VsDevTools
 
         // A package method is edited in its package's document, so it takes the package's type and
         // document id.
-        case TypeOfDatabaseObject.PackageObjectMethod:
+        case TypeOfDatabaseObject.PackageMethod:
           m_omoObjectType = OracleUILObjectType.Package;
           m_docTypeString = OracleUILMethodDoc.PkgTypeId;
           m_omoObjectTypeString = OracleSVCRes.GetString(OracleRESStr.NodeTypePkg);
@@ -449,7 +448,7 @@ namespace Oracle.VsDevTools
       SourceTypeBase omoSrcTypeObj = GetOmoObject(true);
       // An existing object is cloned so that setting the new source does not change the cached
       // object until the save has succeeded.
-      if (ObjectState.Existent == omoSrcTypeObj.State)
+      if (ObjectState.InDatabase == omoSrcTypeObj.State)
       {
         omoSrcTypeObj = omoSrcTypeObj.Clone() as SourceTypeBase;
       }
@@ -982,7 +981,7 @@ namespace Oracle.VsDevTools
           }
         }
 
-        if (ObjectState.Existent == omoSrcTypeObj.State)
+        if (ObjectState.InDatabase == omoSrcTypeObj.State)
         {
           omoSrcTypeObj.SourceText = newTextData;
           //
@@ -1141,7 +1140,7 @@ namespace Oracle.VsDevTools
           || omoParentObj.DatabaseObjectType == TypeOfDatabaseObject.MaterializedViewLog)
         {
           TableBase parentTable = m_connCtx.GetTable(omoParentObj.Name, omoParentObj.OwnerSchemaName);
-          if (null == parentTable || parentTable.State == ObjectState.Virtual)
+          if (null == parentTable || parentTable.State == ObjectState.NotInDatabase)
           {
             bDoesParentExist = true;
           }
@@ -1149,7 +1148,7 @@ namespace Oracle.VsDevTools
         else
         {
           ViewBase parentView = m_connCtx.GetView(omoParentObj.Name, omoParentObj.OwnerSchemaName);
-          if (null == parentView || parentView.State == ObjectState.Virtual)
+          if (null == parentView || parentView.State == ObjectState.NotInDatabase)
           {
             bDoesParentExist = true;
           }
@@ -1190,7 +1189,7 @@ namespace Oracle.VsDevTools
     internal void UpdateModifiedDateTime()
     {
       SourceTypeBase omoSrcTypeObj = OmoObject;
-      if (null != omoSrcTypeObj && ObjectState.Existent == omoSrcTypeObj.State)
+      if (null != omoSrcTypeObj && ObjectState.InDatabase == omoSrcTypeObj.State)
       {
         m_modifiedDateTime = omoSrcTypeObj.ModifyDateTime;
       }
@@ -1397,7 +1396,7 @@ namespace Oracle.VsDevTools
       {
         ErrorCollection errorCollection = null;
         OracleUILHelper.ClearTaskList();
-        if (!omoObject.IsInitialized && omoObject.State == ObjectState.Existent)
+        if (!omoObject.IsInitialized && omoObject.State == ObjectState.InDatabase)
         {
           omoObject.Initialize();
         }
@@ -1464,7 +1463,7 @@ namespace Oracle.VsDevTools
         }
 
         if (bResult && null != omoObject
-            && ObjectState.Existent == omoObject.State
+            && ObjectState.InDatabase == omoObject.State
             && null != uilMethodDoc)
         {
           uilMethodDoc.UpdateCanDebugProgram(true);
@@ -1609,7 +1608,7 @@ namespace Oracle.VsDevTools
       {
         errorCollection = (omoObject as SourceTypeBase).Errors;
       }
-      if (ObjectState.Existent == omoObject.State)
+      if (ObjectState.InDatabase == omoObject.State)
       {
         if (!omoObject.IsInitialized)
         {
@@ -1621,7 +1620,7 @@ namespace Oracle.VsDevTools
         if (omoObject is Package)
         {
           PackageBody omoPkgBdy = connCtx.GetPackageBody(omoObject.Name, omoObject.OwnerSchemaName);
-          if (null != omoPkgBdy && ObjectState.Existent == omoPkgBdy.State && !omoPkgBdy.IsInitialized)
+          if (null != omoPkgBdy && ObjectState.InDatabase == omoPkgBdy.State && !omoPkgBdy.IsInitialized)
           {
             omoPkgBdy.Initialize();
           }
@@ -1629,7 +1628,7 @@ namespace Oracle.VsDevTools
         if (omoObject is ObjectType)
         {
           ObjectTypeBody omoUDTBdy = connCtx.GetObjectTypeBody(omoObject.Name, omoObject.OwnerSchemaName);
-          if (null != omoUDTBdy && ObjectState.Existent == omoUDTBdy.State && !omoUDTBdy.IsInitialized)
+          if (null != omoUDTBdy && ObjectState.InDatabase == omoUDTBdy.State && !omoUDTBdy.IsInitialized)
           {
             omoUDTBdy.Initialize();
           }
@@ -1873,7 +1872,7 @@ namespace Oracle.VsDevTools
         case TypeOfDatabaseObject.ObjectTypeBody:
           docType = OracleUILMethodDoc.ObjTypeBodyTypeId;
           break;
-        case TypeOfDatabaseObject.PackageObjectMethod:
+        case TypeOfDatabaseObject.PackageMethod:
           omoObject = omoObject.Parent;
           docType = OracleUILMethodDoc.PkgTypeId;
           break;
@@ -1979,7 +1978,7 @@ namespace Oracle.VsDevTools
       {
         OmoObject pkgMethodNavigateObj = null;
         PackageBody omoPkgBody;
-        if (TypeOfDatabaseObject.PackageObjectMethod == omoObject.DatabaseObjectType)
+        if (TypeOfDatabaseObject.PackageMethod == omoObject.DatabaseObjectType)
         {
           pkgMethodNavigateObj = omoObject;
           omoObject = omoObject.Parent;
@@ -1993,7 +1992,7 @@ namespace Oracle.VsDevTools
             }
           }
         }
-        else if (TypeOfDatabaseObject.TypeMethod == omoObject.DatabaseObjectType)
+        else if (TypeOfDatabaseObject.ObjectMethod == omoObject.DatabaseObjectType)
         {
           pkgMethodNavigateObj = omoObject;
           omoObject = omoObject.Parent;
@@ -2011,7 +2010,7 @@ namespace Oracle.VsDevTools
         String docId = GetDocId(connCtx.UILConn, omoObject);
         uilMethodDoc = OracleUILGlobal.GetDoc(docId) as OracleUILMethodDoc;
 
-        if (!objectIsNew && ObjectState.Existent == omoObject.State && !omoObject.IsInitialized)
+        if (!objectIsNew && ObjectState.InDatabase == omoObject.State && !omoObject.IsInitialized)
         {
           omoObject.Initialize();
         }
@@ -2103,7 +2102,7 @@ namespace Oracle.VsDevTools
               case TypeOfDatabaseObject.PackageBody:
                 (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, OracleDdexMethodDocType.PkgBodyDocDataDropOnNode);
                 break;
-              case TypeOfDatabaseObject.PackageObjectMethod:
+              case TypeOfDatabaseObject.PackageMethod:
                 (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, OracleDdexMethodDocType.PkgMethodDocDataDropOnNode);
                 break;
               case TypeOfDatabaseObject.CollectionType:
@@ -2225,7 +2224,7 @@ namespace Oracle.VsDevTools
             prmCnt = mthdMetaData.Parameters.Length;
             int paramStart = 1;
             ParameterCollection omoPrmCollOfPkgMthd;
-            if (TypeOfDatabaseObject.PackageObjectMethod == pkgMethodNavigateObj.DatabaseObjectType)
+            if (TypeOfDatabaseObject.PackageMethod == pkgMethodNavigateObj.DatabaseObjectType)
             {
               omoPrmCollOfPkgMthd = (pkgMethodNavigateObj as PackageMethod).Parameters;
               if (prmCnt != omoPrmCollOfPkgMthd.Count)
@@ -2282,7 +2281,7 @@ namespace Oracle.VsDevTools
                 {
                   String omoParamType = Connection.PLSQLTypeEnumValue(omoPrm.DataType.PLSQLType);
                   int lenDBType = omoParamType.Length;
-                  if (omoPrm.DataType.PLSQLType != PLSQLType.UserDefined)//not userdefined type
+                  if (omoPrm.DataType.PLSQLType != PLSQLType.USERDEFINEDTYPE)//not userdefined type
                   {
                     // A quoted parsed type, which is exactly two characters longer than the type
                     // name in the database, is compared case-sensitively without its quotes. Any
@@ -2487,7 +2486,7 @@ namespace Oracle.VsDevTools
           omoSrcTypeObj = objToWorkOn as SourceTypeBase;
           break;
 
-        case TypeOfDatabaseObject.PackageObjectMethod:
+        case TypeOfDatabaseObject.PackageMethod:
           uilMethodDoc
             = OracleUILGlobal.GetDoc(OracleUILMethodDoc.GetDocId(connCTX.UILConn, objToWorkOn.Parent))
                                                 as OracleUILMethodDoc;
@@ -2851,7 +2850,7 @@ namespace Oracle.VsDevTools
     {
       OmoObject omoObject = objToOperate;
       PackageBody omoPkgBody;
-      if (objToOperate.DatabaseObjectType == TypeOfDatabaseObject.PackageObjectMethod)
+      if (objToOperate.DatabaseObjectType == TypeOfDatabaseObject.PackageMethod)
       {
         omoObject = omoObject.Parent;
         if (bTryUsingPkgBody)
@@ -2888,7 +2887,7 @@ namespace Oracle.VsDevTools
         // Error -1451 from reading the properties is handled like a missing object: the object is
         // re-fetched, and the refresh stops if it is gone.
         omoSrcTypeBase = this.OmoObject;
-        if (omoSrcTypeBase.State == ObjectState.Existent)
+        if (omoSrcTypeBase.State == ObjectState.InDatabase)
         {
           if (!omoSrcTypeBase.IsInitialized)
           {
@@ -2918,7 +2917,7 @@ namespace Oracle.VsDevTools
               throw ex;
             }
           }
-          if (null != omoSrcTypeBase && omoSrcTypeBase.State == ObjectState.Existent && dtModify != omoSrcTypeBase.ModifyDateTime)
+          if (null != omoSrcTypeBase && omoSrcTypeBase.State == ObjectState.InDatabase && dtModify != omoSrcTypeBase.ModifyDateTime)
           {
             if (!eventArgs.RefreshArgs.Force)
             {
@@ -3012,7 +3011,7 @@ namespace Oracle.VsDevTools
         case TypeOfDatabaseObject.Procedure:
           bRetVal = SaveAndSynchronizeDocWindow(connCtx, omoObject as SourceTypeBase);
           break;
-        case TypeOfDatabaseObject.PackageObjectMethod:
+        case TypeOfDatabaseObject.PackageMethod:
           Package omoPkg = omoObject.Parent as Package;
           if (null != omoPkg)
           {
@@ -3100,14 +3099,14 @@ namespace Oracle.VsDevTools
       {
         // A virtual object has not been created yet, so there is nothing in the database to
         // compare with.
-        if (null != o && o.State == ObjectState.Virtual && !bRecreate)
+        if (null != o && o.State == ObjectState.NotInDatabase && !bRecreate)
         {
           return true;
         }
 
         bool bSrcObjExists = false;
         DateTime dtModify = DateTime.MinValue;
-        if (null != o && ObjectState.Existent == o.State)
+        if (null != o && ObjectState.InDatabase == o.State)
         {
           try
           {
@@ -3161,7 +3160,7 @@ namespace Oracle.VsDevTools
         }
         // dtModify stays MinValue when the object could not be read, so this block also runs after
         // a re-fetch.
-        if (null != o && ObjectState.Existent == o.State && !m_modifiedDateTime.Equals(dtModify))
+        if (null != o && ObjectState.InDatabase == o.State && !m_modifiedDateTime.Equals(dtModify))
         {
           bool bSaveSucceded = true;
           IList docViews = this.GetDocViews(typeof(OracleUIVMethodDoc));
@@ -3368,7 +3367,7 @@ namespace Oracle.VsDevTools
       try
       {
         OmoObject omoObject = this.OmoObject;//get from db
-        if (null != omoObject && omoObject.State == ObjectState.Existent)
+        if (null != omoObject && omoObject.State == ObjectState.InDatabase)
         {
           omoObject.Refresh();//refreshes from db....
         }

@@ -5,11 +5,8 @@ using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
-using Oracle.Management.Abstractions;
 using Oracle.Management.Omo;
-using Oracle.Management.OmoUtil;
 using Oracle.VsDevTools.DDEX_Interface;
-using Oracle.VsDevTools.Settings;
 using Omo = Oracle.Management.Omo;
 
 namespace Oracle.VsDevTools {
@@ -133,7 +130,7 @@ namespace Oracle.VsDevTools {
           bool isDebug = false;
           // The debug flag is read only on 9i servers or later; it does not change the icon
           // returned.
-          if (ConnCtx.UILConn.OmoConn.DBVersion >= Omo.DatabaseVersion.Version9i)
+          if (ConnCtx.UILConn.OmoConn.DBVersion >= Omo.DatabaseVersion.Ora9iR1)
           {
             isDebug = (objectTypeObj != null) ? objectTypeObj.IsCompiledWithDebug : false;
           }

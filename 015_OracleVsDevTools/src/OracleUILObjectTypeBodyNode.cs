@@ -290,14 +290,14 @@ namespace Oracle.VsDevTools
 			// This reads m_omoObjType.Name, so the underlying object has to be set when a drop
 			// begins.
 			return OnObjectDeletedPromptUser(ConnCtx.GetObjectTypeBody(m_omoObjType.Name,
-				m_omoObjType.OwnerSchemaName), SchemaObjectType.Type, false);
+				m_omoObjType.OwnerSchemaName), SchemaObjectType.ObjectType, false);
 		}
 		
 		
 		protected override bool OnPreRefresh()
 		{
 			return OnObjectDeletedPromptUser(ConnCtx.GetObjectTypeBody(m_dbObjectName, 
-				m_dbObjectOwnerSchema), SchemaObjectType.Type, true);
+				m_dbObjectOwnerSchema), SchemaObjectType.ObjectType, true);
 		}
 
 
@@ -432,7 +432,7 @@ namespace Oracle.VsDevTools
 			string timeCreated = string.Empty;
 			string timeEdited = string.Empty;
 
-			if (m_omoObjType.State == ObjectState.Initialized)
+			if (m_omoObjType.State == ObjectState.InDatabase)
 			{
 				timeCreated = m_omoObjType.OracleCreateDateTime;
 				timeEdited = m_omoObjType.OracleModifyDateTime;

@@ -78,7 +78,7 @@ namespace Oracle.VsDevTools
             // Typed as AuthID so that WritePropertiesToOmoObject can unbox the cell straight to
             // the enum. A value of any other type in this column would throw InvalidCastException
             // there.
-            m_typeDataTable.Columns.Add(TypeAuthIDCol, typeof(AuthID)).DefaultValue = AuthID.CURRENT_USER;
+            m_typeDataTable.Columns.Add(TypeAuthIDCol, typeof(AuthID)).DefaultValue = AuthID.CurrentUser;
 
             // Added to the attribute table for the form. WritePropertiesToOmoObject never reads
             // it, so it has no effect on the generated SQL.
@@ -148,7 +148,7 @@ namespace Oracle.VsDevTools
 
             // AUTHID, INSTANTIABLE and FINAL are skipped on 8i and older. The type is then created
             // without those clauses, whatever the user ticked.
-            if ((int)DBVersionEnum > (int)DatabaseVersion.Oracle8i) //this attribute is supported >= 9i only
+            if ((int)DBVersionEnum > (int)DatabaseVersion.Ora8i) //this attribute is supported >= 9i only
             {
                 m_omoObjectReference.AuthenticationID = (AuthID)m_typeDataTable.Rows[0][TypeAuthIDCol];
                 m_omoObjectReference.IsInstantiable = (bool)m_typeDataTable.Rows[0][TypeInstantiableCol];
@@ -203,8 +203,8 @@ namespace Oracle.VsDevTools
                 {
                     method.Name = m_methodName;
                 }
-                method.MethodType = MethodType.MEMBER;
-                method.Type = ObjectMethodType.FUNCTION;
+                method.MethodType = MethodType.Procedure;
+                method.Type = ObjectMethodType.Public;
                 Parameter parameter = new Parameter(method);
                 parameter.Name = m_paramName;
                 parameter.DataType.PLSQLType = PLSQLType.VARCHAR2;
@@ -586,7 +586,7 @@ namespace Oracle.VsDevTools
                 if (955 == ex.ErrorCode) // name is already used by an existing object
                 {
                     //Check if object exists in database, if so ask user permission to replace the object in the database
-                    if (m_connCtx.UILConn.OmoConn.CheckObjectExistanceInDB(bodyType.OwnerSchemaName, bodyType.Name, SchemaObjectType.TYPE_BODY))
+                    if (m_connCtx.UILConn.OmoConn.CheckObjectExistanceInDB(bodyType.OwnerSchemaName, bodyType.Name, SchemaObjectType.ObjectTypeBody))
                     {
                         OracleVSGMsgBoxBtn vsgMsgBtn =
                             OracleUILGlobal.VSGPkg.ShowMessageBox(GetDialogCaption(), string.Format(OracleSVCRes.GetString(OracleRESStr.MsgPromptForReplacing),

@@ -212,7 +212,7 @@ namespace Oracle.VsDevTools
 
             // Inheritance, overriding, instantiability and finality are only shown for Oracle9i or
             // later databases.
-            if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.OR9i)
+            if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR1)
             {
                 Properties.AddProperty(new OracleUILProperty(OracleRESStr.PropNameInherited, m_omoMethObj.IsInherited, OracleRESStr.PropDescInherited, OracleRESStr.PropCatMisc));
                 Properties.AddProperty(new OracleUILProperty(OracleRESStr.PropNameOverridden, m_omoMethObj.IsOverRiden, OracleRESStr.PropDescOverriddenMethod, OracleRESStr.PropCatMisc));
@@ -235,7 +235,7 @@ namespace Oracle.VsDevTools
                         objectType.Initialize();
                     }
                     bool isCompiledWithDebug = false;
-                    if (this.ConnCtx.UILConn.OmoConn.DBVersion >= Oracle.Management.Omo.DatabaseVersion.OR9i)
+                    if (this.ConnCtx.UILConn.OmoConn.DBVersion >= Oracle.Management.Omo.DatabaseVersion.Ora9iR1)
                     {
                         if (objectType.Body != null)
                         {

@@ -99,7 +99,7 @@ namespace Oracle.VsDevTools
 
             // The error icon marks a type whose status is INVALID when the node is built. The Icon
             // getter may still swap it for a debug variant.
-            if (objType.Status == Status.INVALID)
+            if (objType.Status == Status.Invalid)
             {
                 m_icon = OracleRESOENodeIcon.ObjectTypeError;
             }
@@ -274,12 +274,12 @@ namespace Oracle.VsDevTools
 
         protected override bool OnPreDropData()
         {
-            return OnObjectDeletedPromptUser(ConnCtx.GetObjectType(m_omoObjType.Name, m_omoObjType.OwnerSchemaName), SchemaObjectType.TYPE, false);
+            return OnObjectDeletedPromptUser(ConnCtx.GetObjectType(m_omoObjType.Name, m_omoObjType.OwnerSchemaName), SchemaObjectType.ObjectType, false);
         }
 
         protected override bool OnPreRefresh()
         {
-            return OnObjectDeletedPromptUser(ConnCtx.GetObjectType(m_dbObjectName, m_dbObjectOwnerSchema), SchemaObjectType.TYPE, true);
+            return OnObjectDeletedPromptUser(ConnCtx.GetObjectType(m_dbObjectName, m_dbObjectOwnerSchema), SchemaObjectType.ObjectType, true);
         }
 
         protected override void OnRefreshNode(out OracleUILNodeBase node)
@@ -470,7 +470,7 @@ namespace Oracle.VsDevTools
             // we leave the properties empty instead
             string createTs = String.Empty;
             string modifyTs = String.Empty;
-            if (m_omoObjType.State == ObjectState.VALID)
+            if (m_omoObjType.State == ObjectState.InDatabase)
             {
                 createTs = m_omoObjType.OracleCreateDateTime;
                 modifyTs = m_omoObjType.OracleModifyDateTime;

@@ -3,7 +3,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
 
-using OracleUIDev;
 
 namespace Oracle.VsDevTools
 {

@@ -151,8 +151,8 @@ namespace Oracle.VsDevTools
                 switch (m_paramType)
                 {
                     case PLSQLType.CLOB:
-                    case PLSQLType.UNKNOWN:
-                    case PLSQLType.TIMESTAMP_WITH_LOCAL_TZ:
+                    case PLSQLType.UNDEFINED:
+                    case PLSQLType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
                     case PLSQLType.XMLTYPE:
                         // Unsupported DataTypes
                         return false;
@@ -189,14 +189,14 @@ namespace Oracle.VsDevTools
 
         internal static int GetParameterTypefromString(string plsqlType)
         {
-            PLSQLType Type = PLSQLType.UNKNOWN;
+            PLSQLType Type = PLSQLType.UNDEFINED;
             
             Type = Utils.GetPLSQLType(plsqlType);
             // Names the lookup cannot find come back as UNKNOWN rather than the not-found marker.
             if ((int)Type != Utils.ENTRY_NOT_FOUND)
                 return (int)Type;
 
-            return (int)PLSQLType.UNKNOWN;
+            return (int)PLSQLType.UNDEFINED;
         }
 
     }

@@ -78,7 +78,7 @@ namespace Oracle.VsDevTools
       // for debug, Level3 otherwise. A null Debug is treated as non-debug, so Level3 counts as
       // default.
       return m_plsqlCompilerFlags.Debug.HasValue && m_plsqlCompilerFlags.Debug.Value ?
-        this.OptimizationLevel != PLSQLOptimizationLevelEnum.Level1 : this.OptimizationLevel != PLSQLOptimizationLevelEnum.Level3;
+        this.OptimizationLevel != PLSQLOptimizationLevelEnum.One : this.OptimizationLevel != PLSQLOptimizationLevelEnum.Three;
     }
 
     [OracleUILPropertyNameAttribute(OracleRESStr.LblCaptionCompileAs)]
@@ -101,7 +101,7 @@ namespace Oracle.VsDevTools
     [OracleUILPropertyDescriptionAttribute(OracleRESStr.DescriptionPlsqlScopeSettings)]
     [OracleUILPropertyNameAttribute(OracleRESStr.LblCaptionPlscopeSettings)]
     [OracleUILPropertyCategoryAttribute(OracleRESStr.LblCaptionPLSQLGeneralProperties)]
-    [DefaultValue(PLSQLScopeSettingsEnum.NoScope)]
+    [DefaultValue(PLSQLScopeSettingsEnum.IncludeNoIdentifier)]
     [TypeConverter(typeof(OracleUILPropertyTypeConverter))]
     public PLSQLScopeSettingsEnum PLScopeSettings
     {
@@ -136,7 +136,7 @@ namespace Oracle.VsDevTools
     [TypeConverter(typeof(OracleUILPropertyTypeConverter))]
     [OracleUILPropertyCategoryAttribute(OracleRESStr.LblCaptionPlsqlWarnings)]
     [OracleUILPropertyDescriptionAttribute(OracleRESStr.DescriptionPlsqlWarningsAll)]
-    [DefaultValue(PLSQLWarningsEnum.Ignore)]
+    [DefaultValue(PLSQLWarningsEnum.None)]
     public PLSQLWarningsEnum WarningsAll
     {
       get
@@ -153,7 +153,7 @@ namespace Oracle.VsDevTools
     [OracleUILPropertyNameAttribute(OracleRESStr.LblCaptionPlsqlWarningsInformational)]
     [OracleUILPropertyCategoryAttribute(OracleRESStr.LblCaptionPlsqlWarnings)]
     [OracleUILPropertyDescriptionAttribute(OracleRESStr.DescriptionPlsqlWarningsInformational)]
-    [DefaultValue(PLSQLWarningsEnum.Ignore)]
+    [DefaultValue(PLSQLWarningsEnum.None)]
     public PLSQLWarningsEnum WarningsInformational
     {
       get
@@ -169,7 +169,7 @@ namespace Oracle.VsDevTools
     [OracleUILPropertyNameAttribute(OracleRESStr.LblCaptionPlsqlWarningsSevere)]
     [TypeConverter(typeof(OracleUILPropertyTypeConverter))]
     [OracleUILPropertyDescriptionAttribute(OracleRESStr.DescriptionPlsqlWarningsSevere)]
-    [DefaultValue(PLSQLWarningsEnum.Ignore)]
+    [DefaultValue(PLSQLWarningsEnum.None)]
     [OracleUILPropertyCategoryAttribute(OracleRESStr.LblCaptionPlsqlWarnings)]
     public PLSQLWarningsEnum WarningsSevere
     {
@@ -186,7 +186,7 @@ namespace Oracle.VsDevTools
     [OracleUILPropertyNameAttribute(OracleRESStr.LblCaptionPlsqlWarningsPerformance)]
     [TypeConverter(typeof(OracleUILPropertyTypeConverter))]
     [OracleUILPropertyCategoryAttribute(OracleRESStr.LblCaptionPlsqlWarnings)]
-    [DefaultValue(PLSQLWarningsEnum.Ignore)]
+    [DefaultValue(PLSQLWarningsEnum.None)]
     [OracleUILPropertyDescriptionAttribute(OracleRESStr.DescriptionPlsqlWarningsPerformance)]
     public PLSQLWarningsEnum WarningsPerformance
     {
@@ -401,15 +401,15 @@ namespace Oracle.VsDevTools
       // type converter.
       OptimizationLevel = m_plsqlCompilerFlags.Debug.HasValue ?
         m_plsqlCompilerFlags.Debug.Value ?
-        PLSQLOptimizationLevelEnum.Level1 : PLSQLOptimizationLevelEnum.Level3 :
-        PLSQLOptimizationLevelEnum.NotSet;
+        PLSQLOptimizationLevelEnum.One : PLSQLOptimizationLevelEnum.Three :
+        PLSQLOptimizationLevelEnum.Default;
       m_plsqlCompilerFlags.CompileAs = PLSQLCompileAsEnum.Interpreted;
-      m_plsqlCompilerFlags.PLScopeSettings = PLSQLScopeSettingsEnum.NoScope;
+      m_plsqlCompilerFlags.PLScopeSettings = PLSQLScopeSettingsEnum.IncludeNoIdentifier;
       m_plsqlCompilerFlags.NLSLengthSemantics = LengthSemantics.Byte;
-      m_plsqlCompilerFlags.WarningsAll = PLSQLWarningsEnum.Ignore;
-      m_plsqlCompilerFlags.WarningsSevere = PLSQLWarningsEnum.Ignore;
-      m_plsqlCompilerFlags.WarningsInformational = PLSQLWarningsEnum.Ignore;
-      m_plsqlCompilerFlags.WarningsPerformance = PLSQLWarningsEnum.Ignore;
+      m_plsqlCompilerFlags.WarningsAll = PLSQLWarningsEnum.None;
+      m_plsqlCompilerFlags.WarningsSevere = PLSQLWarningsEnum.None;
+      m_plsqlCompilerFlags.WarningsInformational = PLSQLWarningsEnum.None;
+      m_plsqlCompilerFlags.WarningsPerformance = PLSQLWarningsEnum.None;
       m_plsqlCompilerFlags.WarningsOthers = String.Empty;
     }
 
@@ -518,7 +518,7 @@ namespace Oracle.VsDevTools
   /// </summary>
   internal class OracleUILPropertyTypeConverter : TypeConverter
   {
-    private Type m_type;
+    private System.Type m_type;
 
     private static Hashtable s_hashOptimizationLevel;
     private static Hashtable s_hashPlscopeSettings;
@@ -529,22 +529,22 @@ namespace Oracle.VsDevTools
     /// created for that type. They map both ways, from enum to display text and from text back to
     /// enum, so one table serves ConvertFrom and ConvertTo.
     /// </summary>
-    public OracleUILPropertyTypeConverter(Type type)
+    public OracleUILPropertyTypeConverter(System.Type type)
     {
       m_type = type;
 
       if (type == typeof(PLSQLOptimizationLevelEnum) && s_hashOptimizationLevel == null)
       {
         s_hashOptimizationLevel = new Hashtable(8);
-        s_hashOptimizationLevel.Add(PLSQLOptimizationLevelEnum.Level0, "0");
-        s_hashOptimizationLevel.Add(PLSQLOptimizationLevelEnum.Level1, "1");
-        s_hashOptimizationLevel.Add(PLSQLOptimizationLevelEnum.Level2, "2");
-        s_hashOptimizationLevel.Add(PLSQLOptimizationLevelEnum.Level3, "3");
+        s_hashOptimizationLevel.Add(PLSQLOptimizationLevelEnum.Zero, "0");
+        s_hashOptimizationLevel.Add(PLSQLOptimizationLevelEnum.One, "1");
+        s_hashOptimizationLevel.Add(PLSQLOptimizationLevelEnum.Two, "2");
+        s_hashOptimizationLevel.Add(PLSQLOptimizationLevelEnum.Three, "3");
 
-        s_hashOptimizationLevel.Add("0", PLSQLOptimizationLevelEnum.Level0);
-        s_hashOptimizationLevel.Add("1", PLSQLOptimizationLevelEnum.Level1);
-        s_hashOptimizationLevel.Add("2", PLSQLOptimizationLevelEnum.Level2);
-        s_hashOptimizationLevel.Add("3", PLSQLOptimizationLevelEnum.Level3);
+        s_hashOptimizationLevel.Add("0", PLSQLOptimizationLevelEnum.Zero);
+        s_hashOptimizationLevel.Add("1", PLSQLOptimizationLevelEnum.One);
+        s_hashOptimizationLevel.Add("2", PLSQLOptimizationLevelEnum.Two);
+        s_hashOptimizationLevel.Add("3", PLSQLOptimizationLevelEnum.Three);
       }
       else if (type == typeof(PLSQLScopeSettingsEnum) && s_hashPlscopeSettings == null)
       {
@@ -552,12 +552,12 @@ namespace Oracle.VsDevTools
         // The scope display strings come from localized resources, so the stored text depends on
         // the UI culture at the time the table was first built.
         String strDefaultValue = OracleSVCRes.GetString(OracleRESStr.PLSCOPESettingsIncludeAllIdentifiers);
-        s_hashPlscopeSettings.Add(PLSQLScopeSettingsEnum.IdentifiersAndStatements, strDefaultValue);
-        s_hashPlscopeSettings.Add(strDefaultValue, PLSQLScopeSettingsEnum.IdentifiersAndStatements);
+        s_hashPlscopeSettings.Add(PLSQLScopeSettingsEnum.IncludeAllIdentifiers, strDefaultValue);
+        s_hashPlscopeSettings.Add(strDefaultValue, PLSQLScopeSettingsEnum.IncludeAllIdentifiers);
 
         strDefaultValue = OracleSVCRes.GetString(OracleRESStr.PLSCOPESettingsIncludeNoIdentifier);
-        s_hashPlscopeSettings.Add(PLSQLScopeSettingsEnum.NoScope, strDefaultValue);
-        s_hashPlscopeSettings.Add(strDefaultValue, PLSQLScopeSettingsEnum.NoScope);
+        s_hashPlscopeSettings.Add(PLSQLScopeSettingsEnum.IncludeNoIdentifier, strDefaultValue);
+        s_hashPlscopeSettings.Add(strDefaultValue, PLSQLScopeSettingsEnum.IncludeNoIdentifier);
       }
       else if (type == typeof(PLSQLCompileAsEnum) && s_hashPlsqlCompileAs == null)
       {
@@ -592,11 +592,11 @@ namespace Oracle.VsDevTools
           // and Level3. The two defaults, Level1 and Level3, fall inside their own lists.
           if (compilerFlags.Debug.Value)
             return new StandardValuesCollection(new object[]
-              { PLSQLOptimizationLevelEnum.Level0, PLSQLOptimizationLevelEnum.Level1 });
+              { PLSQLOptimizationLevelEnum.Zero, PLSQLOptimizationLevelEnum.One });
           else
             return new StandardValuesCollection(new object[]
-              { PLSQLOptimizationLevelEnum.Level2,
-                PLSQLOptimizationLevelEnum.Level3 });
+              { PLSQLOptimizationLevelEnum.Two,
+                PLSQLOptimizationLevelEnum.Three });
         }
       }
       else if (m_type == typeof(PLSQLCompileAsEnum))
@@ -605,8 +605,8 @@ namespace Oracle.VsDevTools
       }
       else if (m_type == typeof(PLSQLScopeSettingsEnum))
       {
-        return new StandardValuesCollection(new object[] { PLSQLScopeSettingsEnum.IdentifiersAndStatements,
-          PLSQLScopeSettingsEnum.NoScope });
+        return new StandardValuesCollection(new object[] { PLSQLScopeSettingsEnum.IncludeAllIdentifiers,
+          PLSQLScopeSettingsEnum.IncludeNoIdentifier });
       }
       else if (m_type == typeof(LengthSemantics))
       {
@@ -615,8 +615,8 @@ namespace Oracle.VsDevTools
       }
       else if (m_type == typeof(PLSQLWarningsEnum))
       {
-        return new StandardValuesCollection(new object[] { PLSQLWarningsEnum.Never,
-          PLSQLWarningsEnum.Ignore, PLSQLWarningsEnum.Always });
+        return new StandardValuesCollection(new object[] { PLSQLWarningsEnum.Disable,
+          PLSQLWarningsEnum.None, PLSQLWarningsEnum.Enable });
       }
 
       // For any other enum type, every defined value is offered.
@@ -630,15 +630,15 @@ namespace Oracle.VsDevTools
       if (value == null)
       {
         if (m_type == typeof(PLSQLCompileAsEnum))
-          return PLSQLCompileAsEnum.NotSet;
+          return PLSQLCompileAsEnum.Default;
         else if (m_type == typeof(LengthSemantics))
-          return LengthSemantics.NotSet;
+          return LengthSemantics.Default;
         else if (m_type == typeof(PLSQLOptimizationLevelEnum))
-          return PLSQLOptimizationLevelEnum.NotSet;
+          return PLSQLOptimizationLevelEnum.Default;
         else if (m_type == typeof(PLSQLScopeSettingsEnum))
-          return PLSQLScopeSettingsEnum.NotSet;
+          return PLSQLScopeSettingsEnum.Default;
         else if (m_type == typeof(PLSQLWarningsEnum))
-          return PLSQLWarningsEnum.NotSet;
+          return PLSQLWarningsEnum.None;
       }
 
       // An unknown text returns null from the table lookup rather than throwing.
@@ -654,26 +654,26 @@ namespace Oracle.VsDevTools
       return Enum.Parse(m_type, value as string);
     }
 
-    public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
+    public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, System.Type destinationType)
     {
       // Any NotSet value is shown as null, which displays as an empty cell. Parsing
       // value.ToString() relies on value already being a member of m_type.
       if ((m_type == typeof(PLSQLCompileAsEnum)
-        && (PLSQLCompileAsEnum)Enum.Parse(typeof(PLSQLCompileAsEnum), value.ToString()) == PLSQLCompileAsEnum.NotSet)
+        && (PLSQLCompileAsEnum)Enum.Parse(typeof(PLSQLCompileAsEnum), value.ToString()) == PLSQLCompileAsEnum.Default)
         || (m_type == typeof(LengthSemantics)
-        && (LengthSemantics)Enum.Parse(typeof(LengthSemantics), value.ToString()) == LengthSemantics.NotSet)
+        && (LengthSemantics)Enum.Parse(typeof(LengthSemantics), value.ToString()) == LengthSemantics.Default)
         || (m_type == typeof(PLSQLOptimizationLevelEnum)
-        && (PLSQLOptimizationLevelEnum)Enum.Parse(typeof(PLSQLOptimizationLevelEnum), value.ToString()) == PLSQLOptimizationLevelEnum.NotSet)
+        && (PLSQLOptimizationLevelEnum)Enum.Parse(typeof(PLSQLOptimizationLevelEnum), value.ToString()) == PLSQLOptimizationLevelEnum.Default)
         || (m_type == typeof(PLSQLScopeSettingsEnum)
-        && (PLSQLScopeSettingsEnum)Enum.Parse(typeof(PLSQLScopeSettingsEnum), value.ToString()) == PLSQLScopeSettingsEnum.NotSet)
+        && (PLSQLScopeSettingsEnum)Enum.Parse(typeof(PLSQLScopeSettingsEnum), value.ToString()) == PLSQLScopeSettingsEnum.Default)
         || (m_type == typeof(PLSQLWarningsEnum)
-        && (PLSQLWarningsEnum)Enum.Parse(typeof(PLSQLWarningsEnum), value.ToString()) == PLSQLWarningsEnum.NotSet))
+        && (PLSQLWarningsEnum)Enum.Parse(typeof(PLSQLWarningsEnum), value.ToString()) == PLSQLWarningsEnum.None))
       {
         return null;
       }
 
       // For the table-backed types, a value that is missing from the table converts to null. For
-      // example, PLSQLOptimizationLevelEnum.NotSet is caught above, but any other level outside
+      // example, PLSQLOptimizationLevelEnum.Default is caught above, but any other level outside
       // Level0 to Level3 would come out as null here.
       if (m_type == typeof(PLSQLOptimizationLevelEnum))
         return s_hashOptimizationLevel[value];
@@ -711,7 +711,7 @@ namespace Oracle.VsDevTools
     /// Only string sources are accepted, which matches ConvertFrom treating its value as display
     /// text.
     /// </summary>
-    public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+    public override bool CanConvertFrom(ITypeDescriptorContext context, System.Type sourceType)
     {
       if (sourceType != typeof(string))
         return false;
@@ -723,7 +723,7 @@ namespace Oracle.VsDevTools
     /// Only conversion to string is supported, so the grid can show the display text for each
     /// value.
     /// </summary>
-    public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+    public override bool CanConvertTo(ITypeDescriptorContext context, System.Type destinationType)
     {
       if (destinationType != typeof(string))
         return false;

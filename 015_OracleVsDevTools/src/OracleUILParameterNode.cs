@@ -82,7 +82,7 @@ namespace Oracle.VsDevTools
             // or
             // SYS.XMLTYPE.FRAGMENT - not sure why
             if ((param != null)
-				&& param.DataType.PLSQLType == PLSQLType.PLSQL_UDT)
+				&& param.DataType.PLSQLType == PLSQLType.USERDEFINEDTYPE)
 			{
 				IsLeaf = false;
 			}
@@ -124,7 +124,7 @@ namespace Oracle.VsDevTools
 
 			// The type name joins non-empty parts with dots, for schema "HR", package "PKG" and
 			// type "T" giving "HR.PKG.T"; empty parts and their dots are left out.
-			if ((type == PLSQLType.PLSQL_OBJECT) || (type == PLSQLType.PLSQL_UDT))
+			if ((type == PLSQLType.USERDEFINEDTYPE) || (type == PLSQLType.USERDEFINEDTYPE))
 			{
 				bool isFirst = false;
                 if (m_param.DataType.TypeSchema.Length != 0)
@@ -152,7 +152,7 @@ namespace Oracle.VsDevTools
 
                 // Object types show the enum name as data type and the qualified name as a
                 // separate base type property; UDTs show only the qualified name.
-                if (type == PLSQLType.PLSQL_OBJECT)
+                if (type == PLSQLType.USERDEFINEDTYPE)
 				{
 					val=Connection.PLSQLTypeEnumValue(type);
 					isScalarType = true;
@@ -220,7 +220,7 @@ namespace Oracle.VsDevTools
 				{
 					// A UDT with no package name that is not inline is looked up as an object type
 					// first, then as a collection type; if neither is found, no child is added.
-					if(m_param.DataType.PLSQLType == PLSQLType.PLSQL_UDT 
+					if(m_param.DataType.PLSQLType == PLSQLType.USERDEFINEDTYPE 
 						&& (m_param.DataType.UDTPackageName == null 
 						|| m_param.DataType.UDTPackageName.Trim().Length == 0)
 						&& !m_isInLineUDT)

@@ -85,7 +85,7 @@ namespace Oracle.VsDevTools
 			//
 			// Icon: 
 			//
-			if (pkgBody.State == ObjectState.Available && pkgBody.Status == Status.Invalid)
+			if (pkgBody.State == ObjectState.InDatabase && pkgBody.Status == Status.Invalid)
 			{
 				m_icon = OracleRESOENodeIcon.PkgError;
 			}
@@ -139,7 +139,7 @@ namespace Oracle.VsDevTools
 
 			// Compile with debug is created only on DB92 or later, so m_vsgCompileDebugCmd can
 			// stay null and must be checked before use.
-			if (ConnCtx.UILConn.OmoConn.DBVersion.CompareTo(DatabaseVersion.DB92) >= 0)
+			if (ConnCtx.UILConn.OmoConn.DBVersion.CompareTo(DatabaseVersion.Ora9iR2) >= 0)
 			{
 				m_vsgCompileDebugCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (int)OracleRESSatId.cmdOECompileDebug);
 				m_vsgCompileDebugCmd.Execed += new OracleVSGCmdExecHandler(OnCmdCompileDebug);
@@ -435,7 +435,7 @@ namespace Oracle.VsDevTools
 			// Add the properties (supplement).
 			string timeCreated = String.Empty;
 			string timeEdited = String.Empty;
-			if (m_omoPkgBodyObj.State == ObjectState.Available)
+			if (m_omoPkgBodyObj.State == ObjectState.InDatabase)
 			{
 				timeCreated = m_omoPkgBodyObj.OracleCreateDateTime;
 				timeEdited = m_omoPkgBodyObj.OracleModifyDateTime;
@@ -447,7 +447,7 @@ namespace Oracle.VsDevTools
 											 OracleRESStr.PropDescTimeEdited, OracleRESStr.PropCatMisc));
 			// The debug property is added only on DB90 or later, matching the version check on the
 			// icon.
-			if (ConnCtx.UILConn.OmoConn.DBVersion.CompareTo(DatabaseVersion.DB90) >= 0)
+			if (ConnCtx.UILConn.OmoConn.DBVersion.CompareTo(DatabaseVersion.Ora9iR1) >= 0)
 			{
 				Properties.AddProperty(new OracleUILProperty(OracleRESStr.PropNameDebug, m_omoPkgBodyObj.IsCompiledWithDebug,
 												 OracleRESStr.PropDescDebug, OracleRESStr.PropCatMisc));
@@ -467,7 +467,7 @@ namespace Oracle.VsDevTools
 
 				// The debug variants are built from m_icon on every read, so the setter stores
 				// only the base icon.
-				if (ConnCtx.UILConn.OmoConn.DBVersion.CompareTo(DatabaseVersion.DB90) >= 0)
+				if (ConnCtx.UILConn.OmoConn.DBVersion.CompareTo(DatabaseVersion.Ora9iR1) >= 0)
 				{
 					if (m_omoPkgBodyObj.IsCompiledWithDebug == true)
 					{

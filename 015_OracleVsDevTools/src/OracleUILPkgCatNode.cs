@@ -87,7 +87,7 @@ namespace Oracle.VsDevTools
                 dlg.Run();
 				//in the case of create, nothing is created on the node itself but added to the view,
 				//the node count increases by one, not very efficient, but works quickly and safisfies concurrency requests
-				if(dlg.OmoPackage != null && dlg.OmoPackage.State == ObjectState.New)
+				if(dlg.OmoPackage != null && dlg.OmoPackage.State == ObjectState.NotInDatabase)
 				{
 					// The path is rebuilt from the dialog's owner schema rather than this node,
 					// because the package may have been created in a different schema than the one
@@ -134,7 +134,7 @@ namespace Oracle.VsDevTools
                         pkgNode = OracleUILNodeBase.PathToNode(OracleUILGlobal.UILOE.RootNode, pkgPath);
 
                         //Immidiately open the package/package body editing window
-                        if (dlg.OmoPackageBody != null && dlg.OmoPackageBody.State == ObjectState.New)
+                        if (dlg.OmoPackageBody != null && dlg.OmoPackageBody.State == ObjectState.NotInDatabase)
                         {
                             // When a body was created too, the body editor is opened; otherwise
                             // the package specification editor is opened.

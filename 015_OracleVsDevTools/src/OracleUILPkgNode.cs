@@ -114,7 +114,7 @@ namespace Oracle.VsDevTools
 				
 			// An invalid package starts with the error icon; the Icon getter may still swap it for
 			// the debug variant.
-			if (pkg.Status == Oracle.Management.Omo.Status.OMOINVALID)
+			if (pkg.Status == Oracle.Management.Omo.Status.Invalid)
 			{
 				m_icon = OracleRESOENodeIcon.PkgError;
 			}
@@ -635,7 +635,7 @@ namespace Oracle.VsDevTools
 			string modifyDateTime = string.Empty;
 			// Times are read only from an initialized object; otherwise the properties show empty
 			// strings.
-			if(m_omoPkgObj.State == ObjectState.INITIALIZED)
+			if(m_omoPkgObj.State == ObjectState.InDatabase)
 			{
 				createDateTime = m_omoPkgObj.OracleCreateDateTime;
 				modifyDateTime = m_omoPkgObj.OracleModifyDateTime;

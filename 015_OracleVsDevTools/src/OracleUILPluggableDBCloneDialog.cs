@@ -45,7 +45,7 @@ namespace Oracle.VsDevTools
 
                 // None marks that the source has not been reopened yet; RestoreSourcePDB relies on
                 // this to skip restoring.
-                m_sourceOpenMode = PluggableDBOpenMode.None;
+                m_sourceOpenMode = PluggableDBOpenMode.PLUGGABLE_DB_OPEN_MODE_NONE;
                 m_sourceRestricted = false;
 
                 // Create source Pluggable DB to be cloned
@@ -206,7 +206,7 @@ namespace Oracle.VsDevTools
                 m_sourceOpenMode = m_sourcePDB.OpenMode;
                 m_sourceRestricted = m_sourcePDB.Restricted;
                 //close if not mounted
-                if (PluggableDBOpenMode.Mounted != m_sourcePDB.OpenMode)
+                if (PluggableDBOpenMode.PLUGGABLE_DB_OPEN_MODE_CLOSED != m_sourcePDB.OpenMode)
                 {
                     OracleUILGlobal.VSGOutputWindowPane.DisplayHeader( string.Format( OracleSVCRes.GetString( OracleRESStr.MsgClosingPluggableDB ), m_sourcePDB.Name ) );
                     m_sourcePDB.Close();
@@ -215,7 +215,7 @@ namespace Oracle.VsDevTools
                 }
                 //open read write with restricted=false
                 OracleUILGlobal.VSGOutputWindowPane.DisplayHeader( string.Format( OracleSVCRes.GetString( OracleRESStr.MsgOpeningPluggableDB ), m_sourcePDB.Name ) );
-                m_sourcePDB.OpenMode = PluggableDBOpenMode.ReadWrite;
+                m_sourcePDB.OpenMode = PluggableDBOpenMode.PLUGGABLE_DB_OPEN_MODE_READ_WRITE;
                 m_sourcePDB.Restricted = false;
                 m_sourcePDB.Open();
                 OracleUILGlobal.VSGOutputWindowPane.DisplayMessage( string.Format( OracleSVCRes.GetString( OracleRESStr.MsgSuccess ), 0, 0 ) );
@@ -246,7 +246,7 @@ namespace Oracle.VsDevTools
         internal bool RestoreSourcePDB()
         {
             // Restore the source PDB's open mode
-            if (m_sourceOpenMode == PluggableDBOpenMode.None)
+            if (m_sourceOpenMode == PluggableDBOpenMode.PLUGGABLE_DB_OPEN_MODE_NONE)
             {
                 // It means we did not change it before, so we don't need to restore it.
                 return true;
@@ -259,7 +259,7 @@ namespace Oracle.VsDevTools
                     OracleUILGlobal.VSGOutputWindowPane.DisplayMessage( string.Format( OracleSVCRes.GetString( OracleRESStr.MsgSuccess ), 0, 0 ) );
                     OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter();
                 //open use original m_sourceOpenMode
-                if (PluggableDBOpenMode.Mounted != m_sourceOpenMode)
+                if (PluggableDBOpenMode.PLUGGABLE_DB_OPEN_MODE_CLOSED != m_sourceOpenMode)
                 {
                     OracleUILGlobal.VSGOutputWindowPane.DisplayHeader( string.Format( OracleSVCRes.GetString( OracleRESStr.MsgOpeningPluggableDB ), m_sourcePDB.Name ) );
                     m_sourcePDB.OpenMode = m_sourceOpenMode;

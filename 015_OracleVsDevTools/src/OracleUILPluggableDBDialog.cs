@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using OracleUIDev;
 using Oracle.Management.Omo;
 using Microsoft.Win32;
 using Microsoft.VisualStudio;
@@ -43,7 +42,7 @@ namespace Oracle.VsDevTools
 
                 Connection conn = connCtx.UILConn.OmoConn;
                 m_PluggableDB = new PluggableDB(conn, false);
-                m_PluggableDB.OpenMode = PluggableDBOpenMode.READ_WRITE;
+                m_PluggableDB.OpenMode = PluggableDBOpenMode.PLUGGABLE_DB_OPEN_MODE_READ_WRITE;
                 m_PluggableDB.Restricted = false;
                 // The name must be set before the default data files are built, because their
                 // directory is named after the database.

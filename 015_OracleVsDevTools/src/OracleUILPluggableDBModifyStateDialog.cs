@@ -31,9 +31,9 @@ namespace Oracle.VsDevTools
                 m_PluggableDB = m_PluggableDB.Clone();
                 // Defaults are open, not restricted and close immediately; the dialog may change
                 // them through the properties below.
-                m_PluggableDB.OpenMode = PluggableDBOpenMode.PDB_OPEN;
+                m_PluggableDB.OpenMode = PluggableDBOpenMode.PLUGGABLE_DB_OPEN_MODE_READ_WRITE;
                 m_PluggableDB.Restricted = false;
-                m_PluggableDB.CloseMode = PluggableDBCloseMode.PDB_CLOSE_IMMEDIATE;
+                m_PluggableDB.CloseMode = PluggableDBCloseMode.PLUGGABLE_DB_CLOSE_MODE_IMMEDIATE;
                 m_openDatabase = openDatabase;
                 string uivObjName = "Oracle.ODT.VSDevTools.Close_pdb_dialog";
                 // The UI object name chooses between the open and close dialog layouts.

@@ -3,9 +3,7 @@ using System.Text;
 
 using System.Collections.Generic;
 
-using Oracle.Attunity.ApsPackage;
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.PackageSite;
 
 namespace Oracle.VsDevTools
 {

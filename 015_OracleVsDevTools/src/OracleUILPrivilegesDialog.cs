@@ -331,7 +331,7 @@ namespace Oracle.VsDevTools
 
                     // omoObject is null or does not exist in db
                     if (null == omoObject ||
-                        ObjectState.NonExistent == omoObject.State)
+                        ObjectState.NotInDatabase == omoObject.State)
                     {
                         // Message context reads as "<type label>@<connection name>".
                         tmpSB.Length = 0;
@@ -363,7 +363,7 @@ namespace Oracle.VsDevTools
                         //
                         synBaseObject = OracleUILPrivilegesDialog.GetSynonymBaseObject(pconnCtx, omoObject as Synonym);
                         if (null == synBaseObject ||
-                            ObjectState.NonExistent == synBaseObject.State)
+                            ObjectState.NotInDatabase == synBaseObject.State)
                         {
                             tmpSB.Length = 0;
                             tmpSB.Append(OracleSVCRes.GetString(nodeTypeStr)).Append("@").Append(pconnCtx.UILConn.Name);

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Oracle.Management.Omo;
-using Oracle.Attunity.ApsPackage;
 using System.IO;
 
 namespace Oracle.VsDevTools
@@ -77,7 +76,7 @@ namespace Oracle.VsDevTools
       // The CLR procedure command is registered only when the version is at least 102 and the
       // connection role is SYSDBA; otherwise command 24 has no handler on this node.
       if (( int )ConnCtx.UILConn.DBVersion >= 102
-            && ConnCtx.UILConn.Role == DBAPrivilegeType.SYSDBA )
+            && ConnCtx.UILConn.Role == DBAPrivilegeType.SysDBA )
       {
         cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, 24u);
         cmd.Execed += new OracleVSGCmdExecHandler(OnCmdCreateClrProc);
@@ -96,7 +95,7 @@ namespace Oracle.VsDevTools
         a.Run();
 
         if ( a.StoredProcedure != null &&
-             a.StoredProcedure.State == ObjectState.Create )
+             a.StoredProcedure.State == ObjectState.NotInDatabase )
         {
           // The procedure may belong to a different schema than this node, so the category node is
           // looked up by the procedure's owner schema instead of using this.

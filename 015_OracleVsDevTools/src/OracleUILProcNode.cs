@@ -570,7 +570,7 @@ namespace Oracle.VsDevTools
         protected override bool OnPreDropData()
         {
             StoredProcedure omoProc = ConnCtx.GetStoredProcedure(m_dbObjectName, m_dbObjectOwnerSchema);
-            return OnObjectDeletedPromptUser(omoProc, SchemaObjectType.Type, false);
+            return OnObjectDeletedPromptUser(omoProc, SchemaObjectType.ObjectType, false);
         }
 
         protected override bool OnPreRefresh()
@@ -579,7 +579,7 @@ namespace Oracle.VsDevTools
             if (!(m_omoProcObj is PackageMethod))
             {
                 StoredProcedure omoProc = ConnCtx.GetStoredProcedure(m_dbObjectName, m_dbObjectOwnerSchema);
-                return OnObjectDeletedPromptUser(omoProc, SchemaObjectType.Type, true);
+                return OnObjectDeletedPromptUser(omoProc, SchemaObjectType.ObjectType, true);
             }
             return true; //nothing to do with package methods!
         }
@@ -784,7 +784,7 @@ namespace Oracle.VsDevTools
                 String sModifyDateTm = String.Empty;
                 // Creation and modification times are shown only for objects in the Normal state.
                 // In any other state the properties show an empty string.
-                if (m_omoProcObj.State == ObjectState.Normal) //only provide valid info
+                if (m_omoProcObj.State == ObjectState.InDatabase) //only provide valid info
                 {
                     sCreateDateTm = ((m_omoProcObj as StoredProcedure)).OracleCreateDateTime;
                     sModifyDateTm = ((m_omoProcObj as StoredProcedure)).OracleModifyDateTime;

@@ -835,7 +835,7 @@ namespace Oracle.VsDevTools
                     string cleanUpStatementId = string.Empty;
                     DatabaseVersion dBVersion = m_uilConn.GetDBVersionFromMeltalinConn();
 
-                    if (dBVersion <= DatabaseVersion.DbVersion9iR2)
+                    if (dBVersion <= DatabaseVersion.Ora9iR2)
                     {
                         // The statement id is "STMTID" plus the static counter, e.g. STMTID7. The
                         // counter is shared by all instances in the process.
@@ -884,7 +884,7 @@ namespace Oracle.VsDevTools
                         buf.Append(PlanTableDDF.PARTITION_STOP);
                         // The selected columns depend on the server version: CPU and IO cost plus
                         // the predicates need 9i or later, and TIME needs 10g or later.
-                        if (dBVersion >= DatabaseVersion.DbVersion9i)
+                        if (dBVersion >= DatabaseVersion.Ora9iR1)
                         {
                             buf.Append(",");
                             buf.Append(PlanTableDDF.CPU_COST); buf.Append(",");
@@ -893,7 +893,7 @@ namespace Oracle.VsDevTools
                             buf.Append(PlanTableDDF.FILTER_PREDICATES);
                         }
 
-                        if (dBVersion >= DatabaseVersion.DbVersion10g)
+                        if (dBVersion >= DatabaseVersion.Ora10g)
                         {
                             buf.Append(",");
                             buf.Append(PlanTableDDF.TIME);
@@ -931,7 +931,7 @@ namespace Oracle.VsDevTools
 
                         // We cleanup the STMTID we added for just this set of data
                         // only for Oracle versions 9.2 or earlier
-                        if (dBVersion <= DatabaseVersion.DbVersion9iR2)
+                        if (dBVersion <= DatabaseVersion.Ora9iR2)
                         {
                             // Reuses the DELETE built before the explain, which targets the same
                             // id.

@@ -9,7 +9,6 @@ using Microsoft.VisualStudio.Data.Framework;
 using Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser; 
 using System.Data.Common;
 using Oracle.Management.Omo;
-using Oracle.Management.Omo.Lib;
 
 namespace Oracle.VsDevTools { 
 #region OracleUILQueryData class

@@ -7,7 +7,6 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 
-using Oracle.Management.Omo.Sql;
 using Oracle.Management.Omo;
 
 namespace Oracle.VsDevTools {
@@ -172,7 +171,7 @@ namespace Oracle.VsDevTools {
             m_dtGen.Columns.Add(Schema, typeof(string)).DefaultValue = String.Empty;
             m_dtGen.Columns.Add(IsSimple, typeof(bool)).DefaultValue = true;
             m_dtGen.Columns.Add(IsComplex, typeof(bool)).DefaultValue = false;
-            m_dtGen.Columns.Add(QType, typeof(Oracle.Management.Omo.QType)).DefaultValue = Oracle.Management.Omo.QType.NORMAL_QUEUE;
+            m_dtGen.Columns.Add(QType, typeof(Oracle.Management.Omo.QType)).DefaultValue = Oracle.Management.Omo.QType.Normal;
             m_dtGen.Columns.Add(PayloadType, typeof(QueuePayloadType)).DefaultValue = QueuePayloadType.BUILT_IN;
             m_dtGen.Columns.Add(PayloadUDTTypeOwner, typeof(string)).DefaultValue = String.Empty;
             m_dtGen.Columns.Add(PayloadUDTType, typeof(string)).DefaultValue = String.Empty;
@@ -227,9 +226,9 @@ namespace Oracle.VsDevTools {
             m_dtQTable.Columns.Add(AddQTableNode, typeof(bool)).DefaultValue = false;
             m_dtQTable.Columns.Add(ExistingQTableName, typeof(string)).DefaultValue = String.Empty;
             m_dtQTable.Columns.Add(IsExistingQTable, typeof(bool)).DefaultValue = false;
-            m_dtQTable.Columns.Add(MsgGrouping, typeof(QTMessageGrouping)).DefaultValue = QTMessageGrouping.NONE;
-            m_dtQTable.Columns.Add(SortList, typeof(QTSortList)).DefaultValue = QTSortList.ENQ_TIME;
-            m_dtQTable.Columns.Add(Compatible, typeof(QTCompatible)).DefaultValue = QTCompatible.V_8_1;
+            m_dtQTable.Columns.Add(MsgGrouping, typeof(QTMessageGrouping)).DefaultValue = QTMessageGrouping.None;
+            m_dtQTable.Columns.Add(SortList, typeof(QTSortList)).DefaultValue = QTSortList.EnqueueTime;
+            m_dtQTable.Columns.Add(Compatible, typeof(QTCompatible)).DefaultValue = QTCompatible.EightOne;
             m_dtQTable.Columns.Add(MultiConsumer, typeof(bool)).DefaultValue = true;
             m_dtQTable.Columns.Add(Secure, typeof(bool)).DefaultValue = true;
             m_dtQTable.Columns.Add(Comments, typeof(string)).DefaultValue = String.Empty;
@@ -552,16 +551,16 @@ namespace Oracle.VsDevTools {
                             // NOT_SET is shown as Persistent, the same value new rows get by
                             // default.
                             switch (sub.DeliveryMode) {
-                                case DeliveryMode.PERSISTENT:
+                                case DeliveryMode.Persistent:
                                     drQSubscribers[OracleUILAQSubscriberPropertyNames.DeliveryMode] = OracleUILQueueDesigner.Persistent;
                                     break;
-                                case DeliveryMode.BUFFERED:
+                                case DeliveryMode.Buffered:
                                     drQSubscribers[OracleUILAQSubscriberPropertyNames.DeliveryMode] = OracleUILQueueDesigner.Buffered;
                                     break;
-                                case DeliveryMode.PERSISTENT_OR_BUFFERED:
+                                case DeliveryMode.PersistentOrBuffered:
                                     drQSubscribers[OracleUILAQSubscriberPropertyNames.DeliveryMode] = OracleUILQueueDesigner.BufferedOrPersistent;
                                     break;
-                                case DeliveryMode.NOT_SET:
+                                case DeliveryMode.Default:
                                     drQSubscribers[OracleUILAQSubscriberPropertyNames.DeliveryMode] = OracleUILQueueDesigner.Persistent;
                                     break;
                             }
@@ -678,15 +677,15 @@ namespace Oracle.VsDevTools {
                     else {
                         m_drQTable[NewQTableName] = queueTableName;
                     }
-                    m_drQTable[MsgGrouping] = QTMessageGrouping.NONE;
-                    m_drQTable[SortList] = QTSortList.ENQ_TIME;
+                    m_drQTable[MsgGrouping] = QTMessageGrouping.None;
+                    m_drQTable[SortList] = QTSortList.EnqueueTime;
                     // A database newer than 9.2.0 gets V_8_1 compatibility. Anything at or below
                     // that version gets V_8_0.
                     if (ConnCtx.UILConn.OmoConn.DBVersion > DBVersion.Ver9_2_0) {
-                        m_drQTable[Compatible] = QTCompatible.V_8_1;
+                        m_drQTable[Compatible] = QTCompatible.EightOne;
                     }
                     else {
-                        m_drQTable[Compatible] = QTCompatible.V_8_0;
+                        m_drQTable[Compatible] = QTCompatible.EightZero;
                     }
                     m_drQTable[Secure] = true;
                     m_drQTable[MultiConsumer] = true;
@@ -854,7 +853,7 @@ namespace Oracle.VsDevTools {
                 }
 
                 // If the queue existed before then create alter statement
-                if (q.State == ObjectState.CREATED) {
+                if (q.State == ObjectState.InDatabase) {
                     // Some object needs changes.
                     try {
                         ICollection changedColumns;
@@ -968,16 +967,16 @@ namespace Oracle.VsDevTools {
                                     // strings. Any other value, including an unexpected one, maps
                                     // to PERSISTENT.
                                     if (deliveryMode == OracleUILQueueDesigner.Persistent) {
-                                        subs.DeliveryMode = DeliveryMode.PERSISTENT;
+                                        subs.DeliveryMode = DeliveryMode.Persistent;
                                     }
                                     else if (deliveryMode == OracleUILQueueDesigner.Buffered) {
-                                        subs.DeliveryMode = DeliveryMode.BUFFERED;
+                                        subs.DeliveryMode = DeliveryMode.Buffered;
                                     }
                                     else if (deliveryMode == OracleUILQueueDesigner.BufferedOrPersistent) {
-                                        subs.DeliveryMode = DeliveryMode.PERSISTENT_OR_BUFFERED;
+                                        subs.DeliveryMode = DeliveryMode.PersistentOrBuffered;
                                     }
                                     else {
-                                        subs.DeliveryMode = DeliveryMode.PERSISTENT;
+                                        subs.DeliveryMode = DeliveryMode.Persistent;
                                     }
 
                                     // Database access for a new subscriber follows the queue
@@ -1321,7 +1320,7 @@ namespace Oracle.VsDevTools {
                 }
 
                 // If the queue existed before then create alter statement
-                if (q.State == ObjectState.CREATED) {
+                if (q.State == ObjectState.InDatabase) {
                     // Some object needs changes.
                     try {
                         ICollection changedColumns;
@@ -1466,7 +1465,7 @@ namespace Oracle.VsDevTools {
                     // Queue is created; Need to turn ON enqueue/dequeue
                     // Once created then turn on enqueue/dequeue if queue is not an exception queue..
                     // Ready no-op if the start happens multiple times..
-                    if (q.QueueType != Oracle.Management.Omo.QType.EXCEPTION_QUEUE) {
+                    if (q.QueueType != Oracle.Management.Omo.QType.Exception) {
                         // Method Entry
                         OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.METHOD_ENTRY, debugHead, "Begin processing Enable Enqueue/Dequeue Queue command");
                         try {
@@ -1521,16 +1520,16 @@ namespace Oracle.VsDevTools {
 
                                     string deliveryMode = (string)dr[OracleUILAQSubscriberPropertyNames.DeliveryMode];
                                     if (deliveryMode == OracleUILQueueDesigner.Persistent) {
-                                        subs.DeliveryMode = DeliveryMode.PERSISTENT;
+                                        subs.DeliveryMode = DeliveryMode.Persistent;
                                     }
                                     else if (deliveryMode == OracleUILQueueDesigner.Buffered) {
-                                        subs.DeliveryMode = DeliveryMode.BUFFERED;
+                                        subs.DeliveryMode = DeliveryMode.Buffered;
                                     }
                                     else if (deliveryMode == OracleUILQueueDesigner.BufferedOrPersistent) {
-                                        subs.DeliveryMode = DeliveryMode.PERSISTENT_OR_BUFFERED;
+                                        subs.DeliveryMode = DeliveryMode.PersistentOrBuffered;
                                     }
                                     else {
-                                        subs.DeliveryMode = DeliveryMode.PERSISTENT;
+                                        subs.DeliveryMode = DeliveryMode.Persistent;
                                     }
 
                                     // Output Window Pane Information

@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 using System.Collections.Generic;
 
-using Oracle.VsDevTools.DataAccess;
 using Oracle.Management.Omo;
 
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 
 //ODT dependencies
-using Oracle.VsDevTools.Utilities;
 
 namespace Oracle.VsDevTools
 {

@@ -6,10 +6,7 @@ namespace Oracle.VsDevTools {
     using Microsoft.Win32;
     using System.Text;
 
-    using Oracle.VsDevTools.UI.Support ;
-    using Oracle.VsDevTools.UI.UIHelper ;
     using Oracle.Management.Omo;
-    using OracleShared.Logging;
 
     public class OracleUILQueuePropagationsPage : OracleUILTabPageBase {
         // Member Variable
@@ -34,7 +31,7 @@ namespace Oracle.VsDevTools {
             {
                 DataRow queueRow = this.DataSet.Tables["General"].Rows[0] ;
 
-                QueuePayloadType payloadType = QueuePayloadType.Raw;
+                QueuePayloadType payloadType = QueuePayloadType.RAW;
                 // This is an unboxing cast, so IsComplex must not be DBNull. Schema and Name are
                 // checked for DBNull, but this column is not.
                 bool isComplex = (bool) queueRow[ "IsComplex" ];

@@ -188,7 +188,7 @@ namespace Oracle.VsDevTools
       // IsSimple false as an object payload.
       m_dtGen.Columns.Add(IsSimple, typeof(bool)).DefaultValue = true;
       m_dtGen.Columns.Add(IsComplex, typeof(bool)).DefaultValue = false;
-      m_dtGen.Columns.Add(PayloadType, typeof(QueuePayloadType)).DefaultValue = QueuePayloadType.Raw;
+      m_dtGen.Columns.Add(PayloadType, typeof(QueuePayloadType)).DefaultValue = QueuePayloadType.RAW;
       m_dtGen.Columns.Add(PayloadUDTTypeOwner, typeof(string)).DefaultValue = string.Empty;
       m_dtGen.Columns.Add(PayloadUDTType, typeof(string)).DefaultValue = string.Empty;
       m_dtGen.Columns.Add(Create, typeof(bool)).DefaultValue = false;
@@ -200,9 +200,9 @@ namespace Oracle.VsDevTools
       m_drGen[Create] = create;
       OracleUIVConComboBox payloadCombo = new OracleUIVConComboBox(new System.Windows.Forms.ComboBox(),
                                                                    new string[] {PayloadUDTTypeOwner, PayloadUDTType});
-      payloadCombo.Options = OracleUIVConOptions.SortItemValues | OracleUIVConOptions.BlankItem |
-                             OracleUIVConOptions.BlankItemValueNull | OracleUIVConOptions.DefaultItem |
-                             OracleUIVConOptions.DefaultItemValueNull;
+      payloadCombo.Options = OracleUIVConOptions.CbSortItems | OracleUIVConOptions.None |
+                             OracleUIVConOptions.NullValueOk | OracleUIVConOptions.None |
+                             OracleUIVConOptions.NullValueOk;
       this.PopulatePayloadTypesInCombo(payloadCombo);
       // The first item of the sorted payload type list becomes the starting user-defined type;
       // each item is an owner and type name pair.
@@ -220,9 +220,9 @@ namespace Oracle.VsDevTools
 
       // queue table properties
       m_dtQTable = DataSet.Tables.Add(QTable);
-      m_dtQTable.Columns.Add(MsgGrouping, typeof(QTMessageGrouping)).DefaultValue = QTMessageGrouping.MessageGroupingNone;
-      m_dtQTable.Columns.Add(SortList, typeof(QTSortList)).DefaultValue = QTSortList.PriorityEnqTime;
-      m_dtQTable.Columns.Add(Compatible, typeof(QTCompatible)).DefaultValue = QTCompatible.Version801;
+      m_dtQTable.Columns.Add(MsgGrouping, typeof(QTMessageGrouping)).DefaultValue = QTMessageGrouping.None;
+      m_dtQTable.Columns.Add(SortList, typeof(QTSortList)).DefaultValue = QTSortList.PE;
+      m_dtQTable.Columns.Add(Compatible, typeof(QTCompatible)).DefaultValue = QTCompatible.EightOne;
       m_dtQTable.Columns.Add(MultiConsumer, typeof(bool)).DefaultValue = true;
       m_dtQTable.Columns.Add(Secure, typeof(bool)).DefaultValue = true;
       m_dtQTable.Columns.Add(Comments, typeof(string)).DefaultValue = string.Empty;
@@ -240,11 +240,11 @@ namespace Oracle.VsDevTools
       {
         if (ConnCtx.UILConn.OmoConn.DBVersion > OracleDBVersion.VERSION_9_2)
         {
-          m_drQTable[Compatible] = QTCompatible.Version801;
+          m_drQTable[Compatible] = QTCompatible.EightOne;
         }
         else
         {
-          m_drQTable[Compatible] = QTCompatible.Version800;
+          m_drQTable[Compatible] = QTCompatible.EightZero;
         }
       }
 
@@ -505,7 +505,7 @@ namespace Oracle.VsDevTools
 
           string payloadUDTTypeOwner = string.Empty;
           string payloadUDTTypeName = string.Empty;
-          if (qt.PayloadType == QueuePayloadType.Object)
+          if (qt.PayloadType == QueuePayloadType.UDT)
           {
             m_drGen[IsSimple] = false;
             m_drGen[IsComplex] = true;
@@ -694,7 +694,7 @@ namespace Oracle.VsDevTools
         }
 
         // check if the queue table already exists and is being altered
-        if (qt.State == ObjectState.Altered)
+        if (qt.State == ObjectState.InDatabase)
         {
           // The object was already cloned above; this is a second clone taken just before Alter.
           qt = qt.Clone();
@@ -913,7 +913,7 @@ namespace Oracle.VsDevTools
         }
 
         // check if the queue table already exists and is being altered
-        if (qt.State == ObjectState.Altered)
+        if (qt.State == ObjectState.InDatabase)
         {         
           // Don't call Alter if none of the columns has changed.
           if (GetChangedColumns(drTmpQTable).Count > 0)
@@ -961,7 +961,7 @@ namespace Oracle.VsDevTools
       }
       else // object
       {
-        qt.PayloadType = QueuePayloadType.Object;
+        qt.PayloadType = QueuePayloadType.UDT;
         qt.PayloadUDTType = OracleUIVHelper.FormatIdentifier((string)qtGenRow[PayloadUDTTypeOwner],
                                                               (string)qtGenRow[PayloadUDTType]);
       }
@@ -1052,7 +1052,7 @@ namespace Oracle.VsDevTools
             storageClause.PhysicalAttributes.InitialExtentUnit = ((string)drGen[InitExtUnit] == string.Empty) ?
                                                   MemoryUnit.Blocks : 
                                                   ((string)drGen[InitExtUnit] == ExtUnitKilobyte) ?
-                                                      MemoryUnit.Kilobytes : MemoryUnit.Megabytes;
+                                                      MemoryUnit.KiloBytes : MemoryUnit.MegaBytes;
             break;
 
           case NextExt :
@@ -1069,7 +1069,7 @@ namespace Oracle.VsDevTools
             storageClause.PhysicalAttributes.NextExtentUnit = ((string)drGen[NextExtUnit] == string.Empty) ?
                                                 MemoryUnit.Blocks :
                                                 ((string)drGen[NextExtUnit] == ExtUnitKilobyte) ?
-                                                    MemoryUnit.Kilobytes : MemoryUnit.Megabytes;
+                                                    MemoryUnit.KiloBytes : MemoryUnit.MegaBytes;
             break;
                        
           case MinExt:

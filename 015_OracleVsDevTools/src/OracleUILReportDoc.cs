@@ -83,7 +83,7 @@ namespace Oracle.VsDevTools
                         strObjectTypeCaption = OracleSVCRes.GetString(OracleRESStr.NodeTypeADDMTask);
                         strReportHelpKeyword = "Oracle.ODT.VSDevTools.Connection_Dialog_Box";
                         break;
-                    case TypeOfDatabaseObject.SQLTuningTask:
+                    case TypeOfDatabaseObject.SQLTuningAdvisorTask:
                         strObjectTypeId = OracleUILADDMUtils.SQLTuningTaskTypeID;
                         strObjectTypeCaption = OracleSVCRes.GetString(OracleRESStr.TuneSQL);
                         strReportHelpKeyword = "Oracle.ODT.VSDevTools.Connection_Dialog_Box";

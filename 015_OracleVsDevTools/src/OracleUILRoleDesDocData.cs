@@ -149,7 +149,7 @@ namespace Oracle.VsDevTools
 		private void CopyPropertiesFromDataTableToOmoObject(ODT_Oracle.Role roleObj)
 		{
 			// Name
-			if (roleObj.State != ODT_Oracle.ObjectState.PersistentDirty)
+			if (roleObj.State != ODT_Oracle.ObjectState.InDatabase)
 				roleObj.Name = (string)m_dtRoleProps.Rows[0][ROLENAME];
 
 			// Authentication type/role
@@ -312,7 +312,7 @@ namespace Oracle.VsDevTools
 					//Copy properties form our DataTable to the Role object
 					this.CopyPropertiesFromDataTableToOmoObject(roleObj);
 
-					if (roleObj.State == ODT_Oracle.ObjectState.PersistentNew)
+					if (roleObj.State == ODT_Oracle.ObjectState.NotInDatabase)
 					{
 						// Declare that we're creating the role
 						OracleUILGlobal.VSGOutputWindowPane.DisplayHeader(
@@ -606,7 +606,7 @@ namespace Oracle.VsDevTools
 				this.CopyPropertiesFromDataTableToOmoObject(roleObj);
 
 				// Add stmt to stmts buffer.
-				if (roleObj.State == ODT_Oracle.ObjectState.PersistentDirty)
+				if (roleObj.State == ODT_Oracle.ObjectState.InDatabase)
 				{
 					sqlBuilder.Append(roleObj.GetAlterSQL());
 				}

@@ -11,7 +11,6 @@ using Oracle.VsDevTools;
 using System.ComponentModel.Design;
 using System.Xml;
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.Xsl;
 using EnvDTE;
 using System.Windows.Forms;
 using System.Collections;
@@ -181,7 +180,7 @@ namespace Oracle.VsDevTools
                 string ownerName;
                 int parameterCount;
                 DbParameter returnParameter = null; //the return parameter for functions
-                PLSQLType returnPLSQLType= PLSQLType.PL_INTEGER;   //the return parameter PL/SQL type
+                PLSQLType returnPLSQLType= PLSQLType.PLS_INTEGER;   //the return parameter PL/SQL type
                 Hashtable parametersMap = new Hashtable();  //key is parameter name, value is DbParameter
                 Hashtable outPLSQLTypesMap = new Hashtable();  //key is parameter name, value is PL/SQL INOUT Type
 
@@ -198,7 +197,7 @@ namespace Oracle.VsDevTools
 
                 try
                 {
-                    if (m_omoObject.State == Oracle.Management.Omo.ObjectState.Deleted)
+                    if (m_omoObject.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                         return;
 
                     if (!m_omoObject.IsInitialized)

@@ -115,13 +115,13 @@ namespace Oracle.VsDevTools
                 // Any other privilege value keeps the default role set above.
                 switch (conn.Role)
                 {
-                    case DBAPrivilegeType.NONE:
+                    case DBAPrivilegeType.Default:
                         role = OracleDbConnectRole.DEFAULT_ROLE;
                         break;
-                    case DBAPrivilegeType.SYSDBA:
+                    case DBAPrivilegeType.SysDBA:
                         role = OracleDbConnectRole.SYSDBA_ROLE;
                         break;
-                    case DBAPrivilegeType.SYSOPER:
+                    case DBAPrivilegeType.SysOPER:
                         role = OracleDbConnectRole.SYSOPER_ROLE;
                         break;
                 }

@@ -25,7 +25,7 @@ namespace Oracle.VsDevTools
 			ArrayList path;
 
 			// Equals is called on ownerSchemaName, so a null name throws here for DBA connections.
-			if (connCtx.UILConn.Role == DBAPrivilegeType.DBA && !(ownerSchemaName.Equals("SYS")))
+			if (connCtx.UILConn.Role == DBAPrivilegeType.SysDBA && !(ownerSchemaName.Equals("SYS")))
 			{
 				path = OracleUILSchCatNode.GetPath(connCtx.UILConn);
 				path.Add(GetId(ownerSchemaName));

@@ -1,6 +1,5 @@
 using Microsoft.VisualStudio.Shell.Interop;
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.SchemaObjectEditor;
 
 namespace Oracle.VsDevTools
 {

@@ -120,13 +120,13 @@ namespace Oracle.VsDevTools
             Sequence seq = ConnCtx.GetSequence(m_dbObjectName, m_dbObjectOwnerSchema);
             // The final false/true argument is the only difference from OnPreRefresh; the drop and
             // refresh paths pass different values.
-            return OnObjectDeletedPromptUser(seq, SchemaObjectType.Seq, false);
+            return OnObjectDeletedPromptUser(seq, SchemaObjectType.Sequence, false);
         }
 
         protected override bool OnPreRefresh()
         {
             Sequence seq = ConnCtx.GetSequence(m_dbObjectName, m_dbObjectOwnerSchema);
-            return OnObjectDeletedPromptUser(seq, SchemaObjectType.Seq, true);
+            return OnObjectDeletedPromptUser(seq, SchemaObjectType.Sequence, true);
         }
 
         protected override void OnRefreshNode(out OracleUILNodeBase node)

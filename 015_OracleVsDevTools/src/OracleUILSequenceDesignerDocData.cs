@@ -441,7 +441,7 @@ namespace Oracle.VsDevTools
 
                     // The state of the object decides between create and alter: a freshly built
                     // Sequence is in the Creating state, while a clone of an existing one is not.
-                    if (seqObj.State == ObjectState.Creating)
+                    if (seqObj.State == ObjectState.NotInDatabase)
                     {
                         OracleUILGlobal.VSGOutputWindowPane.DisplayHeader(String.Format(OracleSVCRes.GetString(OracleRESStr.MsgCreating),
                                     OracleSVCRes.GetString(OracleRESStr.NodeTypeSeq), qualifySeqName));
@@ -550,7 +550,7 @@ namespace Oracle.VsDevTools
 
             // for new sequences, we will always need to 
             // pass in the object name in the sequence.
-            if (seqObj.State != ObjectState.Altering)
+            if (seqObj.State != ObjectState.InDatabase)
             {
                 seqObj.Name = (string)row[SEQNAME];
                 seqObj.OwnerSchemaName = (string)row[SEQSCHEMA];
@@ -633,7 +633,7 @@ namespace Oracle.VsDevTools
                 //this method will raise exceptions for invalid values - catch it.
                 this.CopyPropertiesFromDataTableToOmoObject(sObj);
 
-                if (sObj.State == ObjectState.Altering)
+                if (sObj.State == ObjectState.InDatabase)
                 {
                     createSql.Append(sObj.GetAlterSQL(OracleUILConn.AppendSchemaName));
 

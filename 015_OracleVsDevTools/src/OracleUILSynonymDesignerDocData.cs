@@ -228,7 +228,7 @@ namespace   Oracle.VsDevTools
             DataRow dr = m_dtSynProps.Rows[0];
 
             // Setting the name on an initialized object raises Omo exception
-            if (synObj.State != ObjectState.Dirty)
+            if (synObj.State != ObjectState.InDatabase)
             {
                 synObj.Name = (string)dr[SYNNAME];
                 synObj.OwnerSchemaName = (string)dr[SYNSCHEMA];
@@ -746,7 +746,7 @@ namespace   Oracle.VsDevTools
                         CopyPropertiesFromDataTableToOmoObject(synObj);
 
                         // The object doesn't exist - create a new object
-                        if (synObj.State == ObjectState.New)
+                        if (synObj.State == ObjectState.NotInDatabase)
                         {
                             OracleUILGlobal.VSGOutputWindowPane.DisplayHeader(string.Format(
                                     OracleSVCRes.GetString(OracleRESStr.MsgCreating),
@@ -922,7 +922,7 @@ namespace   Oracle.VsDevTools
                 CopyPropertiesFromDataTableToOmoObject(synObj);
 
                 // The object exists - create or replace it
-                if (synObj.State == ObjectState.Dirty)
+                if (synObj.State == ObjectState.InDatabase)
                 {
                     sqlStmt.Append(synObj.GetCreateOrReplaceSQL(OracleUILConn.AppendSchemaName));
                     // A terminator is appended only when the statement text is not empty.

@@ -12,8 +12,6 @@ using Microsoft.VisualStudio.Data.Services;
 using System.Windows.Forms ;
 using System.Drawing;
 using Microsoft.Build ;
-using TCA = Microsoft.VisualStudio.Data.Services.DataAnnotations.TagCollectionAttribute ;
-using TRA = Microsoft.VisualStudio.Data.Services.DataAnnotations.TagReferenceAttribute ;
 using System.Resources;
 using Drawing = System.Drawing;
 using System.Data;
@@ -221,7 +219,7 @@ namespace Oracle.VsDevTools
 
 			// A null result or a table still in the New state both mean it is not in the database,
 			// so the deleted-object message is shown.
-			if (table == null || table.State == Temp2.ObjectState.New)
+			if (table == null || table.State == Temp2.ObjectState.NotInDatabase)
 			{
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, methodName, string.Format("Error Table No Longer Exists when refreshing table designer: {0}", Caption), 0, null);
 
@@ -341,7 +339,7 @@ namespace Oracle.VsDevTools
 						m_drGen["IsOIDSystemGenerated"] = true ;
 						m_drGen["IsOIDPrimaryKey"] = false ;
 					}
-					else if (objt.ObjectIdentifier == TableOIDType.PrimaryKey)
+					else if (objt.ObjectIdentifier == TableOIDType.UserDefined)
 					{
 						m_drGen["IsOIDPrimaryKey"] = true ;
 						m_drGen["IsOIDSystemGenerated"] = false ;
@@ -376,9 +374,9 @@ namespace Oracle.VsDevTools
 
 						// Ref columns are shown as VARCHAR2 with CreateAsRef set, so the Ref kind
 						// lives only in that flag.
-						if (col.DataType.OracleType == Temp2.DataBaseType.Ref)
+						if (col.DataType.OracleType == Temp2.DataBaseType.REF)
 						{
-							dr["DataType"  ] = Temp2.DataBaseType.VarChar2;
+							dr["DataType"  ] = Temp2.DataBaseType.VARCHAR2;
 							dr["CreateAsRef"] = true;
 						}
 						else
@@ -448,7 +446,7 @@ namespace Oracle.VsDevTools
 						dr[StrXmlSchemaOwner] = col.XMLSchemaOwner;
 
 
-						dr["Create"] = (col.State == Temp2.ObjectState.New);
+						dr["Create"] = (col.State == Temp2.ObjectState.NotInDatabase);
 
 	// populate the table with value of identity.
 						if (col.Identity) 
@@ -545,7 +543,7 @@ namespace Oracle.VsDevTools
 						dr["CheckCondition"]       = string.Empty;
 						dr["FkeyTableOwner"]       = string.Empty;
 						dr["FkeyTable"]            = string.Empty;
-						dr["OnDelete"]             = Temp2.OnForeignKeyDelete.None;
+						dr["OnDelete"]             = Temp2.OnForeignKeyDelete.NoAction;
 						dr["IsScoped"]             = false;
 						dr["ScopeTableOwner"]      = string.Empty;
 						dr["ScopeTable"]           = string.Empty;
@@ -616,7 +614,7 @@ namespace Oracle.VsDevTools
 						{
 							dr["Type"]            = OracleUILConstraintType.Unknown;
 						}
-						dr["Create"]               = (con.State == Temp2.ObjectState.New);
+						dr["Create"]               = (con.State == Temp2.ObjectState.NotInDatabase);
 
 						m_dtCons.Rows.Add(dr);
 

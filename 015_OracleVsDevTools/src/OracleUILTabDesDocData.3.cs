@@ -97,7 +97,7 @@ namespace Oracle.VsDevTools
                     table = ConnCtx.GetTable(strOriginalName, (string)m_drGen[TABLESCHEMACOLUMN]);
                     // A Detached object means the lookup returned a placeholder, not a live server
                     // object. It is treated the same as a missing table.
-                    if (table != null && ((Oracle.Management.Omo.OmoObject)table).State == Oracle.Management.Omo.ObjectState.Detached) // we could not retrieve the object
+                    if (table != null && ((Oracle.Management.Omo.OmoObject)table).State == Oracle.Management.Omo.ObjectState.NotInDatabase) // we could not retrieve the object
                     {
                         table = null;
                     }
@@ -821,8 +821,8 @@ namespace Oracle.VsDevTools
 
                         DataBaseType dbtDelColumnType = (DataBaseType)drDelColumn["DataType", DataRowVersion.Original];
                         DataBaseType dbtAddColumnType = (DataBaseType)drAddColumn["DataType"];
-                        bool bDelIsLong = dbtDelColumnType == DataBaseType.Long || dbtDelColumnType == DataBaseType.LongRaw;
-                        bool bAddIsLong = dbtAddColumnType == DataBaseType.Long || dbtAddColumnType == DataBaseType.LongRaw;
+                        bool bDelIsLong = dbtDelColumnType == DataBaseType.LONG || dbtDelColumnType == DataBaseType.LONG_RAW;
+                        bool bAddIsLong = dbtAddColumnType == DataBaseType.LONG || dbtAddColumnType == DataBaseType.LONG_RAW;
 
                         // Case where just one column is Deleted (which is a LONG) and a LONG is Added.
                         if (iCrtDelColumns == 1)
@@ -853,7 +853,7 @@ namespace Oracle.VsDevTools
                                 DataRow drAddedColumn = drCreateCols[1];
                                 string strAddedName = (string)drAddedColumn[NAMECOLUMNFORALL];
                                 DataBaseType dbtAddedColumnType = (DataBaseType)drAddedColumn["DataType"];
-                                bool ExistingAddIsLong = dbtAddedColumnType == DataBaseType.Long || dbtAddedColumnType == DataBaseType.LongRaw;
+                                bool ExistingAddIsLong = dbtAddedColumnType == DataBaseType.LONG || dbtAddedColumnType == DataBaseType.LONG_RAW;
                                 if ((bAddIsLong && strAddedName == strDelName) || (ExistingAddIsLong && strAddName == strDelName))
                                 {
                                     foreach (DataRow dr in drDelCols)
@@ -878,7 +878,7 @@ namespace Oracle.VsDevTools
                                 DataRow drDeletedColumn = drDelCols[1];
                                 string strDeletedName = (string)drDeletedColumn[NAMECOLUMNFORALL, DataRowVersion.Original];
                                 DataBaseType dbtDeletedColumnType = (DataBaseType)drDeletedColumn["DataType", DataRowVersion.Original];
-                                bool ExistingDelIsLong = dbtDeletedColumnType == DataBaseType.Long || dbtDeletedColumnType == DataBaseType.LongRaw;
+                                bool ExistingDelIsLong = dbtDeletedColumnType == DataBaseType.LONG || dbtDeletedColumnType == DataBaseType.LONG_RAW;
                                 // We like to Undo, Rename, Drop and then Add, if the ADDED COLUMN is dropped or made Temporary
                                 if ((bDelIsLong && strAddName == strDeletedName) || (ExistingDelIsLong && strDelName == strAddName))
                                 {
@@ -912,7 +912,7 @@ namespace Oracle.VsDevTools
                                     continue;
                                 DataBaseType dbtExistingType = (DataBaseType)drDrop["DataType", DataRowVersion.Original];
                                 if ((bAddIsLong) &&
-                                    (dbtExistingType == DataBaseType.Long || dbtExistingType == DataBaseType.LongRaw))
+                                    (dbtExistingType == DataBaseType.LONG || dbtExistingType == DataBaseType.LONG_RAW))
                                     continue;
                                 drTempAddColumn = drDrop;
                                 break;
@@ -937,7 +937,7 @@ namespace Oracle.VsDevTools
                                     continue;
                                 DataBaseType dbtCurrentType = (DataBaseType)drAdd["DataType"];
                                 if ((bDelIsLong) &&
-                                    (dbtCurrentType == DataBaseType.Long || dbtCurrentType == DataBaseType.LongRaw))
+                                    (dbtCurrentType == DataBaseType.LONG || dbtCurrentType == DataBaseType.LONG_RAW))
                                     continue;
                                 drTempDropColumn = drAdd;
                                 break;

@@ -47,7 +47,7 @@ namespace Oracle.VsDevTools
                     break;
 
                 case OracleUILConstraintType.ForeignKey:
-                    omoCon = new ForeignKeyConstraint((TableViewBase)table);
+                    omoCon = new Oracle.Management.Omo.ForeignKeyConstraint((TableViewBase)table);
                     break;
 
                 case OracleUILConstraintType.Check:
@@ -68,7 +68,7 @@ namespace Oracle.VsDevTools
                     break;
 
                 case OracleUILConstraintType.Unique:
-                    omoCon = new UniqueConstraint((TableViewBase)table);
+                    omoCon = new Oracle.Management.Omo.UniqueConstraint((TableViewBase)table);
                     break;
 
                 default:
@@ -125,7 +125,7 @@ namespace Oracle.VsDevTools
                 }
                 else if (eConType == OracleUILConstraintType.ForeignKey) {
                     // Setup ForeignKeyConstraint.ReferencedSchema, .ReferencedTable and .OnDelete
-                    ForeignKeyConstraint fkc = (ForeignKeyConstraint)omoCon;
+                    Oracle.Management.Omo.ForeignKeyConstraint fkc = (Oracle.Management.Omo.ForeignKeyConstraint)omoCon;
                     // A self-referencing key takes its referenced schema and table from this
                     // table's own general row, and its target from the constraint id in the edited
                     // row.
@@ -310,9 +310,9 @@ namespace Oracle.VsDevTools
                             // name that already contains "." or is not present is added as it
                             // stands.
                             if ((sRefColName.IndexOf("\".\"") == -1) && (bIsPresent!=false))
-                                ((ForeignKeyConstraint)omoCon).ReferencedColumnNames.Add(string.Format("\"{0}\"", sRefColName), string.Format("\"{0}\"", sRefColName));
+                                ((Oracle.Management.Omo.ForeignKeyConstraint)omoCon).ReferencedColumnNames.Add(string.Format("\"{0}\"", sRefColName), string.Format("\"{0}\"", sRefColName));
                             else
-                                ((ForeignKeyConstraint)omoCon).ReferencedColumnNames.Add(sRefColName, sRefColName);
+                                ((Oracle.Management.Omo.ForeignKeyConstraint)omoCon).ReferencedColumnNames.Add(sRefColName, sRefColName);
                         }
                     }
                     // An empty column list means the loop above added nothing. Primary key and
@@ -352,7 +352,7 @@ namespace Oracle.VsDevTools
                 if (!bRefCon) {
                     // Referential constraints go into RefConstraints; every other type goes into
                     // Constraints. The catch block below removes them along the same split.
-                    if (omoCon.Type == ConstraintType.Referential)
+                    if (omoCon.Type == ConstraintType.ForeignKey)
                     {
                         ((TableViewBase)table).RefConstraints.Add(omoCon);
                     }
@@ -488,7 +488,7 @@ namespace Oracle.VsDevTools
             OnSave_WriteDrToCol(drCol, omoCol, dtCols.Columns);
             // An empty XML schema means a non-registered schema, so the schema and root element
             // are both cleared. A named schema also requires a root element.
-            if (omoCol.DataType.OracleType == DataBaseType.XmlType)
+            if (omoCol.DataType.OracleType == DataBaseType.XMLTYPE)
             {
                 string schema = (string)drCol[StrXmlSchema];
                 if (schema == string.Empty) // non-registered schema
@@ -612,7 +612,7 @@ namespace Oracle.VsDevTools
                     case "UsingIndexId":
                         // Only primary key and unique constraints can carry a using index. Other
                         // types skip this column silently.
-                        if (!(omoCon is PrimaryKeyConstraint) && !(omoCon is UniqueConstraint))
+                        if (!(omoCon is PrimaryKeyConstraint) && !(omoCon is Oracle.Management.Omo.UniqueConstraint))
                         {
                             break;
                         }
@@ -639,7 +639,7 @@ namespace Oracle.VsDevTools
                             }
                             else
                             {
-                                UniqueConstraint uc = (UniqueConstraint)omoCon;
+                                Oracle.Management.Omo.UniqueConstraint uc = (Oracle.Management.Omo.UniqueConstraint)omoCon;
                                 uc.UsingIndex = sIndex;
                                 uc.UsingIndexOwner = sIndexOwner;
                             }

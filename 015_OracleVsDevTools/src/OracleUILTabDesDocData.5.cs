@@ -60,7 +60,7 @@ namespace Oracle.VsDevTools
                         (string)drGen["InitExtUnit"] == "" ?
                             MemoryUnit.Blocks :
                             (string)drGen["InitExtUnit"] == "K" ?
-                                MemoryUnit.Kilobytes : MemoryUnit.Megabytes;
+                                MemoryUnit.KiloBytes : MemoryUnit.MegaBytes;
                      continue;
 
                 case "NextExt": case "NextExtUnit":
@@ -73,7 +73,7 @@ namespace Oracle.VsDevTools
                         (string)drGen["NextExtUnit"] == "" ?
                             MemoryUnit.Blocks :
                                 (string)drGen["NextExtUnit"] == "K" ?
-                                    MemoryUnit.Kilobytes : MemoryUnit.Megabytes;
+                                    MemoryUnit.KiloBytes : MemoryUnit.MegaBytes;
 
                     continue;
 
@@ -186,7 +186,7 @@ namespace Oracle.VsDevTools
                             continue;
                         case "IsOIDPrimaryKey":
                             if (!(bool)obj) continue;
-                            objTab.ObjectIdentifier = TableOIDType.PrimaryKey;
+                            objTab.ObjectIdentifier = TableOIDType.UserDefined;
                             continue;
                         case "ObjectTypeOwner":
                             if ((string)obj != string.Empty)
@@ -358,7 +358,7 @@ namespace Oracle.VsDevTools
                     b = (bool)obj;
                     // The REF-with-ROWID form is used only when the type is already REF. On other
                     // types the flag is ignored.
-                    if (omoCol.DataType.OracleType == DataBaseType.Ref) {
+                    if (omoCol.DataType.OracleType == DataBaseType.REF) {
                         if (b) {
                             omoCol.DataType.OracleType =
                                 DataBaseType.RefWithRowId;
@@ -660,7 +660,7 @@ namespace Oracle.VsDevTools
                         // add a row for each column of the referenced constraint
                         //
                         if (omoRefCons is PrimaryKeyConstraint ||
-                            omoRefCons is UniqueConstraint) {
+                            omoRefCons is Oracle.Management.Omo.UniqueConstraint) {
 
                             foreach (string str in omoRefCons.ColumnNames.Values) {
                                 DataRow drw = m_dtConCols.NewRow();

@@ -85,7 +85,7 @@ namespace Oracle.VsDevTools
           // database yet.
           preTable = this.ConnCtx.GetTable(oldTableName, tableSchemaName);
 
-          if (preTable != null && preTable.State == ObjectState.Nonexistent)
+          if (preTable != null && preTable.State == ObjectState.NotInDatabase)
           {
             preTable = null;
           }
@@ -200,7 +200,7 @@ namespace Oracle.VsDevTools
           // A table already existing under the target name is dropped first, so the create or
           // rename that follows does not collide with it.
           if (noTable != null &&
-            noTable.State == Oracle.Management.Omo.ObjectState.Existent)
+            noTable.State == Oracle.Management.Omo.ObjectState.InDatabase)
           {
 
             // Table exists. Delete existing table and all columns to start from scratch.
@@ -631,10 +631,10 @@ namespace Oracle.VsDevTools
             DataBaseType newDataType = (DataBaseType)addColumnRow["DataType"];
             // LongText and LongRaw are flagged because a table may hold only one such column.
             // Pairings that would briefly leave two of them side by side are rejected below.
-            bool oldLongOrLob = (oldDataType == DataBaseType.LongText ||
-                       oldDataType == DataBaseType.LongRaw);
-            bool newLongOrLob = (newDataType == DataBaseType.LongText ||
-                       newDataType == DataBaseType.LongRaw);
+            bool oldLongOrLob = (oldDataType == DataBaseType.CLOB ||
+                       oldDataType == DataBaseType.LONG_RAW);
+            bool newLongOrLob = (newDataType == DataBaseType.CLOB ||
+                       newDataType == DataBaseType.LONG_RAW);
 
             if (delColRows.Length == 1)
             {
@@ -666,8 +666,8 @@ namespace Oracle.VsDevTools
                 DataRow sameColumnRow = colCreateRows[1];
                 string sameName = (string)sameColumnRow[NAMECOLUMNFORALL];
                 DataBaseType sameDataType = (DataBaseType)sameColumnRow["DataType"];
-                bool sameLong = (sameDataType == DataBaseType.LongText ||
-                    sameDataType == DataBaseType.LongRaw);
+                bool sameLong = (sameDataType == DataBaseType.CLOB ||
+                    sameDataType == DataBaseType.LONG_RAW);
                 if ((newLongOrLob && sameName == delColName) ||
                       (sameLong && addColName == delColName))
                 {
@@ -692,16 +692,16 @@ namespace Oracle.VsDevTools
               {
                 string renLongColName = (string)delColumnRow[NAMECOLUMNFORALL, DataRowVersion.Original];
                 DataBaseType delDataType = (DataBaseType)delColumnRow["DataType", DataRowVersion.Original];
-                bool delLong = (delDataType == DataBaseType.LongText ||
-                      delDataType == DataBaseType.LongRaw);
+                bool delLong = (delDataType == DataBaseType.CLOB ||
+                      delDataType == DataBaseType.LONG_RAW);
 
                 DataRow duplicateRow = delColRows[1];
                 string dupColName = (string)duplicateRow[NAMECOLUMNFORALL,
                               DataRowVersion.Original];
                 DataBaseType dupDataType =
                               (DataBaseType)duplicateRow["DataType", DataRowVersion.Original];
-                bool dupLong = (dupDataType == DataBaseType.LongText ||
-                      dupDataType == DataBaseType.LongRaw);
+                bool dupLong = (dupDataType == DataBaseType.CLOB ||
+                      dupDataType == DataBaseType.LONG_RAW);
                 if (delLong && dupColName == addColName ||
                       dupLong && renLongColName == addColName)
                 {
@@ -742,8 +742,8 @@ namespace Oracle.VsDevTools
                     switch (check)
                     {
                         // Check for types that should not be renamed.
-                      case DataBaseType.LongText:
-                      case DataBaseType.LongRaw:
+                      case DataBaseType.CLOB:
+                      case DataBaseType.LONG_RAW:
                         {
                           continue;
                         }
@@ -780,8 +780,8 @@ namespace Oracle.VsDevTools
                   {
                     switch (check)
                     {
-                      case DataBaseType.LongText:
-                      case DataBaseType.LongRaw:
+                      case DataBaseType.CLOB:
+                      case DataBaseType.LONG_RAW:
                         {
                           continue;
                         }

@@ -371,15 +371,15 @@ namespace Oracle.VsDevTools
             m_dtGen.Columns.Add("Type", typeof(OracleUILTableType)).DefaultValue = OracleUILTableType.Unknown;
             m_dtGen.Columns.Add("ObjectTypeOwner", typeof(string)).DefaultValue = string.Empty;
             m_dtGen.Columns.Add("ObjectType", typeof(string)).DefaultValue = string.Empty;
-            m_dtGen.Columns.Add("OID", typeof(TableOIDType)).DefaultValue = TableOIDType.System_generated;
+            m_dtGen.Columns.Add("OID", typeof(TableOIDType)).DefaultValue = TableOIDType.SystemGenerated;
             m_dtGen.Columns.Add("SubstitutableAtAllLevels", typeof(bool)).DefaultValue = true;
             m_dtGen.Columns.Add(OracleUILTabDesDocData.StrXmlSchemaOwner, typeof(string)).DefaultValue = string.Empty;
             m_dtGen.Columns.Add(OracleUILTabDesDocData.StrXmlSchema, typeof(string)).DefaultValue = string.Empty;
             m_dtGen.Columns.Add(OracleUILTabDesDocData.StrXmlRootElement, typeof(string)).DefaultValue = string.Empty;
             // OBJECT/STRUCTURED STORE AS - starting from Oracle 11, structured storage is enabled by default
             m_dtGen.Columns.Add(OracleUILTabDesDocData.StrStoreAs, typeof(SpecialTypeStoreAs)).DefaultValue = 
-                m_connCtx.UILConn.DBVersion >= OracleDBVersion.ORACLE_VERSION_11_0 ? SpecialTypeStoreAs.STRUCTURED_OBJECT :
-                SpecialTypeStoreAs.OBJECT;
+                m_connCtx.UILConn.DBVersion >= OracleDBVersion.ORACLE_VERSION_11_0 ? SpecialTypeStoreAs.Objectrelational :
+                SpecialTypeStoreAs.Objectrelational;
 
             // DBNull marks a storage setting as not set by the user, as opposed to an explicit
             // value.
@@ -397,7 +397,7 @@ namespace Oracle.VsDevTools
             m_dtGen.Columns.Add("PctInc", typeof(decimal)).DefaultValue = DBNull.Value;
             m_dtGen.Columns.Add("FreeLists", typeof(decimal)).DefaultValue = DBNull.Value;
             m_dtGen.Columns.Add("FreeListGroups", typeof(decimal)).DefaultValue = DBNull.Value;
-            m_dtGen.Columns.Add("BufferPool", typeof(BufferPool)).DefaultValue = BufferPool.DEFAULT;
+            m_dtGen.Columns.Add("BufferPool", typeof(BufferPool)).DefaultValue = BufferPool.Default;
             m_dtGen.Columns.Add("Logging", typeof(bool)).DefaultValue = DBNull.Value;
             m_dtGen.Columns.Add("Create", typeof(bool)).DefaultValue = true;
             // VALUE: OBJECT ID / ROW
@@ -422,12 +422,12 @@ namespace Oracle.VsDevTools
             m_dtCols.Columns.Add("Precision", typeof(System.Int32)).DefaultValue = OracleUILTabDesDocData.ScaleDefault;
             m_dtCols.Columns.Add("Scale", typeof(System.Int32)).DefaultValue = OracleUILTabDesDocData.PrecisionDefault;
             m_dtCols.Columns.Add("LengthSemantics", typeof
-				(LengthSemantics)).DefaultValue = LengthSemantics.NOT_APPLICAPLE;
+				(LengthSemantics)).DefaultValue = LengthSemantics.Default;
             m_dtCols.Columns.Add("DefaultValue", typeof(string)).DefaultValue = string.Empty;
-            m_dtCols.Columns.Add("ReturnAs", typeof(NestedReturnAs)).DefaultValue = NestedReturnAs.LOCATOR;
+            m_dtCols.Columns.Add("ReturnAs", typeof(NestedReturnAs)).DefaultValue = NestedReturnAs.Locator;
             m_dtCols.Columns.Add(OracleUILTabDesDocData.StrStoreAs, typeof(SpecialTypeStoreAs)).DefaultValue = 
-                m_connCtx.UILConn.DBVersion >= OracleDBVersion.ORACLE_VERSION_11_0 ? SpecialTypeStoreAs.STRUCTURED_OBJECT :
-                SpecialTypeStoreAs.OBJECT;
+                m_connCtx.UILConn.DBVersion >= OracleDBVersion.ORACLE_VERSION_11_0 ? SpecialTypeStoreAs.Objectrelational :
+                SpecialTypeStoreAs.Objectrelational;
 
             m_dtCols.Columns.Add("SubstitutableAtAllLevels", typeof(bool)).DefaultValue = true;
             m_dtCols.Columns.Add(OracleUILTabDesDocData.StrXmlRootElement, typeof(string)).DefaultValue = string.Empty;
@@ -460,10 +460,10 @@ namespace Oracle.VsDevTools
             m_dtCons.Columns.Add(OracleUILTabDesDocData.NAMECOLUMNFORALL, typeof(string)).DefaultValue = string.Empty;
             m_dtCons.Columns.Add("Deferrable", typeof(bool)).DefaultValue = false;
             m_dtCons.Columns.Add("Enabled", typeof(bool)).DefaultValue = true;
-            m_dtCons.Columns.Add("Initially", typeof(ConstraintInitialState)).DefaultValue = ConstraintInitialState.IMMEDIATE;
+            m_dtCons.Columns.Add("Initially", typeof(ConstraintInitialState)).DefaultValue = ConstraintInitialState.Immediate;
             m_dtCons.Columns.Add("Validated", typeof(bool)).DefaultValue = true;
             m_dtCons.Columns.Add("CheckCondition", typeof(string)).DefaultValue = "1 > 0";
-            m_dtCons.Columns.Add("OnDelete", typeof(Oracle.Management.Omo.OnForeignKeyDelete)).DefaultValue = Oracle.Management.Omo.OnForeignKeyDelete.NO_ACTION;
+            m_dtCons.Columns.Add("OnDelete", typeof(Oracle.Management.Omo.OnForeignKeyDelete)).DefaultValue = Oracle.Management.Omo.OnForeignKeyDelete.NoAction;
             m_dtCons.Columns.Add("IsScoped", typeof(bool)).DefaultValue = false;
             m_dtCons.Columns.Add("ScopeTableOwner", typeof(string)).DefaultValue = string.Empty;
             m_dtCons.Columns.Add("ScopeTable", typeof(string)).DefaultValue = string.Empty;
@@ -532,7 +532,7 @@ namespace Oracle.VsDevTools
                 // item value is an {owner, type name} pair, and the first one becomes the initial
                 // object type.
                 OracleUIVConComboBox dummy = new OracleUIVConComboBox(new System.Windows.Forms.ComboBox(), new string[] { "ViewTypeOwner", "ViewTypeName" });
-                dummy.Options = OracleUIVConOptions.TypeIDIsInternal | OracleUIVConOptions.ReadOnly | OracleUIVConOptions.ReadOnlyItemValue | OracleUIVConOptions.CancelsEarly;
+                dummy.Options = OracleUIVConOptions.None | OracleUIVConOptions.DontBeginEdit | OracleUIVConOptions.DontBeginEdit | OracleUIVConOptions.None;
                 OracleUILHelper.PopulateObjectTypesInCombo(dummy, this.ConnCtx);
                 if (dummy.ItemValues != null && dummy.ItemValues.Count > 0)
                 {

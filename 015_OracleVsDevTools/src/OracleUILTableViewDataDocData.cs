@@ -18,7 +18,6 @@ using System.Data.OleDb;
 using System.Diagnostics;
 using Oracle.Management.Omo;
 using Microsoft.VisualStudio.Data;
-using PERSISTFILEFORMAT = Microsoft.VisualStudio.Shell.Interop.PERSISTFILEFORMAT;
 
 namespace Oracle.VsDevTools
 {
@@ -299,7 +298,7 @@ namespace Oracle.VsDevTools
                     {
                         foreach (DMLTrigger t in host.Triggers)
                         {
-                            if (TriggerType.InsteadOfTrigger == t.Type)
+                            if (TriggerType.InsteadOf == t.Type)
                             {
                                 fViewHasInstTrig = true;
                                 break;
@@ -330,7 +329,7 @@ namespace Oracle.VsDevTools
                     foreach (Column c0 in colMetaData.Values)
                     {
                         DataBaseType colDataType0 = c0.DataType.OracleType;
-                        if (DataBaseType.UserDefined == colDataType0)
+                        if (DataBaseType.USERDEFINEDTYPE == colDataType0)
                         {
                             OnRefreshError(eventArgs, new OracleUILTabViewDataDocDataError(this, 1, string.Format(OracleSVCRes.GetString(OracleRESStr.MsgODPMUnsupportedColumnDataType), m_connCtx.UILConn.Name), null, false, null, false));
                             return;
@@ -406,7 +405,7 @@ namespace Oracle.VsDevTools
                     DataRow drRowNum = colMetaTable.NewRow();
                     drRowNum["Order"] = 0;
                     drRowNum["Name"] = m_strHeaderRowNum;
-                    drRowNum["DatabaseType"] = DataBaseType.Varchar2;
+                    drRowNum["DatabaseType"] = DataBaseType.VARCHAR2;
                     drRowNum["Selectable"] = true;
                     drRowNum["ValueInsertable"] = false;
                     drRowNum["ValueUpdatable"] = false;
@@ -428,7 +427,7 @@ namespace Oracle.VsDevTools
 
                     // ROWID columns are not selected directly. AppendSelectSql reads them only as
                     // a null or not-null marker.
-                    if (colDataType == DataBaseType.RowId)
+                    if (colDataType == DataBaseType.ROWID)
                     {
                         colRec["Selectable"] = false;
                     }
@@ -451,8 +450,8 @@ namespace Oracle.VsDevTools
 
                     switch (colDataType)
                     {
-                        case DataBaseType.UserDefined:
-                        case DataBaseType.ObjectType:
+                        case DataBaseType.USERDEFINEDTYPE:
+                        case DataBaseType.USERDEFINEDTYPE:
                             colRec["ValueInsertable"] = false;
                             colRec["ValueUpdatable"] = false;
                             colRec["Insertable"] = false;
@@ -461,13 +460,13 @@ namespace Oracle.VsDevTools
                             colMetaTable.Rows.Add(colRec);
                             migratedLongCols[nUpdatableFalseCount++] = c.Name;
                             continue;
-                        case DataBaseType.Long:
-                        case DataBaseType.LongRaw:
-                        case DataBaseType.Blob:
-                        case DataBaseType.NClob:
-                        case DataBaseType.Clob:
-                        case DataBaseType.BFile:
-                        case DataBaseType.RowId:
+                        case DataBaseType.LONG:
+                        case DataBaseType.LONG_RAW:
+                        case DataBaseType.BLOB:
+                        case DataBaseType.NCLOB:
+                        case DataBaseType.CLOB:
+                        case DataBaseType.BFILE:
+                        case DataBaseType.ROWID:
                             colRec["ValueInsertable"] = false;
                             colRec["ValueUpdatable"] = false;
                             colRec["Insertable"] = false;
@@ -496,12 +495,12 @@ namespace Oracle.VsDevTools
                                 break;
                     }
                     colMetaTable.Rows.Add(colRec);
-                    if (colDataType == DataBaseType.Long || colDataType == DataBaseType.LongRaw)
+                    if (colDataType == DataBaseType.LONG || colDataType == DataBaseType.LONG_RAW)
                     {
                         tableHasLongCol = true;
                     }
-                    else if (colDataType == DataBaseType.Blob || colDataType == DataBaseType.Clob ||
-                   colDataType == DataBaseType.NClob)
+                    else if (colDataType == DataBaseType.BLOB || colDataType == DataBaseType.CLOB ||
+                   colDataType == DataBaseType.NCLOB)
                     {
                         tableHasLOBCol = true;
                     }
@@ -953,37 +952,37 @@ namespace Oracle.VsDevTools
                                     #region Binding Cases
 
                                     #region Varchar2 Bind Data Types
-                                    case DataBaseType.Char:
-                                    case DataBaseType.VarChar:
-                                    case DataBaseType.Varchar2:
-                                    case DataBaseType.Number:
-                                    case DataBaseType.Float:
-                                    case DataBaseType.Long:
-                                    case DataBaseType.Date:
-                                    case DataBaseType.LongRaw:
-                                    case DataBaseType.Raw:
-                                    case DataBaseType.BFloat:
-                                    case DataBaseType.BDouble:
-                                    case DataBaseType.Timestamp:
-                                    case DataBaseType.TimestampTZ:
-                                    case DataBaseType.TimestampLTZ:
-                                    case DataBaseType.IntervalYM:
-                                    case DataBaseType.IntervalDS:
-                                    case DataBaseType.Blob:
-                                    case DataBaseType.Clob:
-                                    case DataBaseType.BFile:
-                                    case DataBaseType.Int16:
-                                    case DataBaseType.Int32:
+                                    case DataBaseType.CHAR:
+                                    case DataBaseType.VARCHAR:
+                                    case DataBaseType.VARCHAR2:
+                                    case DataBaseType.NUMBER:
+                                    case DataBaseType.FLOAT:
+                                    case DataBaseType.LONG:
+                                    case DataBaseType.DATE:
+                                    case DataBaseType.LONG_RAW:
+                                    case DataBaseType.RAW:
+                                    case DataBaseType.BINARY_FLOAT:
+                                    case DataBaseType.BINARY_DOUBLE:
+                                    case DataBaseType.TIMESTAMP:
+                                    case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
+                                    case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
+                                    case DataBaseType.INTERVAL_YEAR_TO_MONTH:
+                                    case DataBaseType.INTERVAL_DAY_TO_SECOND:
+                                    case DataBaseType.BLOB:
+                                    case DataBaseType.CLOB:
+                                    case DataBaseType.BFILE:
+                                    case DataBaseType.SMALLINT:
+                                    case DataBaseType.INTEGER:
                                     case DataBaseType.Int64:
-                                    case DataBaseType.Double:
-                                    case DataBaseType.Decimal:
-                                    case DataBaseType.CHR:
-                                    case DataBaseType.URAW:
-                                    case DataBaseType.LongVarChar:
-                                    case DataBaseType.LongVarRaw:
+                                    case DataBaseType.DOUBLE_PRECISION:
+                                    case DataBaseType.DECIMAL:
+                                    case DataBaseType.CHAR:
+                                    case DataBaseType.RAW:
+                                    case DataBaseType.LONG:
+                                    case DataBaseType.LONG_RAW:
                                     case DataBaseType.VarBitMap:
                                     case DataBaseType.ImageBlob:
-                                    case DataBaseType.URowId:
+                                    case DataBaseType.UROWID:
                                         {
                                             odParam.Size = MaxFetchSize;
                                             ConnCtx.UILConn.DbProvider.SetParameterProviderDbType(odParam, "Varchar2");
@@ -992,12 +991,12 @@ namespace Oracle.VsDevTools
                                         }
                                     #endregion
                                     #region NVarchar2 Bind Data Types
-                                    case DataBaseType.NChar:
-                                    case DataBaseType.NVarchar2:
-                                    case DataBaseType.NClob:
-                                    case DataBaseType.VarCharUnicode:
-                                    case DataBaseType.LongVarCharUnicode:
-                                    case DataBaseType.XML:
+                                    case DataBaseType.NCHAR:
+                                    case DataBaseType.NVARCHAR2:
+                                    case DataBaseType.NCLOB:
+                                    case DataBaseType.NVARCHAR2:
+                                    case DataBaseType.NCLOB:
+                                    case DataBaseType.XMLTYPE:
                                     case DataBaseType.ImageClob:
                                     case DataBaseType.ImageCell:
                                         {
@@ -1127,37 +1126,37 @@ namespace Oracle.VsDevTools
                                         #region Binding Cases
 
                                         #region Varchar2 Bind Data Types
-                                        case DataBaseType.Char:
-                                        case DataBaseType.VarChar:
-                                        case DataBaseType.Varchar2:
-                                        case DataBaseType.Number:
-                                        case DataBaseType.Float:
-                                        case DataBaseType.Long:
-                                        case DataBaseType.Date:
-                                        case DataBaseType.LongRaw:
-                                        case DataBaseType.Raw:
-                                        case DataBaseType.BFloat:
-                                        case DataBaseType.BDouble:
-                                        case DataBaseType.Timestamp:
-                                        case DataBaseType.TimestampTZ:
-                                        case DataBaseType.TimestampLTZ:
-                                        case DataBaseType.IntervalYM:
-                                        case DataBaseType.IntervalDS:
-                                        case DataBaseType.Blob:
-                                        case DataBaseType.Clob:
-                                        case DataBaseType.BFile:
-                                        case DataBaseType.Int16:
-                                        case DataBaseType.Int32:
+                                        case DataBaseType.CHAR:
+                                        case DataBaseType.VARCHAR:
+                                        case DataBaseType.VARCHAR2:
+                                        case DataBaseType.NUMBER:
+                                        case DataBaseType.FLOAT:
+                                        case DataBaseType.LONG:
+                                        case DataBaseType.DATE:
+                                        case DataBaseType.LONG_RAW:
+                                        case DataBaseType.RAW:
+                                        case DataBaseType.BINARY_FLOAT:
+                                        case DataBaseType.BINARY_DOUBLE:
+                                        case DataBaseType.TIMESTAMP:
+                                        case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
+                                        case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
+                                        case DataBaseType.INTERVAL_YEAR_TO_MONTH:
+                                        case DataBaseType.INTERVAL_DAY_TO_SECOND:
+                                        case DataBaseType.BLOB:
+                                        case DataBaseType.CLOB:
+                                        case DataBaseType.BFILE:
+                                        case DataBaseType.SMALLINT:
+                                        case DataBaseType.INTEGER:
                                         case DataBaseType.Int64:
-                                        case DataBaseType.Double:
-                                        case DataBaseType.Decimal:
-                                        case DataBaseType.CHR:
-                                        case DataBaseType.URAW:
-                                        case DataBaseType.LongVarChar:
-                                        case DataBaseType.LongVarRaw:
+                                        case DataBaseType.DOUBLE_PRECISION:
+                                        case DataBaseType.DECIMAL:
+                                        case DataBaseType.CHAR:
+                                        case DataBaseType.RAW:
+                                        case DataBaseType.LONG:
+                                        case DataBaseType.LONG_RAW:
                                         case DataBaseType.VarBitMap:
                                         case DataBaseType.ImageBlob:
-                                        case DataBaseType.URowId:
+                                        case DataBaseType.UROWID:
                                         {
                                             odParam.Size = MaxFetchSize;
                                             ConnCtx.UILConn.DbProvider.SetParameterProviderDbType(odParam, "Varchar2");
@@ -1166,12 +1165,12 @@ namespace Oracle.VsDevTools
                                         }
                                         #endregion
                                         #region NVarchar2 Bind Data Types
-                                        case DataBaseType.NChar:
-                                        case DataBaseType.NVarchar2:
-                                        case DataBaseType.NClob:
-                                        case DataBaseType.VarCharUnicode:
-                                        case DataBaseType.LongVarCharUnicode:
-                                        case DataBaseType.XML:
+                                        case DataBaseType.NCHAR:
+                                        case DataBaseType.NVARCHAR2:
+                                        case DataBaseType.NCLOB:
+                                        case DataBaseType.NVARCHAR2:
+                                        case DataBaseType.NCLOB:
+                                        case DataBaseType.XMLTYPE:
                                         case DataBaseType.ImageClob:
                                         case DataBaseType.ImageCell:
                                         {
@@ -1481,54 +1480,54 @@ namespace Oracle.VsDevTools
                         switch (colDataType)
                         {
                             #region Cases
-                            case DataBaseType.Char:
-                            case DataBaseType.NChar:
-                            case DataBaseType.VarChar:
-                            case DataBaseType.NVarchar2:
-                            case DataBaseType.Varchar2:
-                            case DataBaseType.Number:
-                            case DataBaseType.Float:
-                            case DataBaseType.Long:
-                            case DataBaseType.Date:
-                            case DataBaseType.LongRaw:
-                            case DataBaseType.Raw:
-                            case DataBaseType.BFloat:
-                            case DataBaseType.BDouble:
-                            case DataBaseType.Timestamp:
-                            case DataBaseType.TimestampTZ:
-                            case DataBaseType.TimestampLTZ:
-                            case DataBaseType.IntervalYM:
-                            case DataBaseType.IntervalDS:
-                            case DataBaseType.Blob:
-                            case DataBaseType.NClob:
-                            case DataBaseType.Clob:
-                            case DataBaseType.BFile:
-                            case DataBaseType.Int16:
-                            case DataBaseType.Int32:
+                            case DataBaseType.CHAR:
+                            case DataBaseType.NCHAR:
+                            case DataBaseType.VARCHAR:
+                            case DataBaseType.NVARCHAR2:
+                            case DataBaseType.VARCHAR2:
+                            case DataBaseType.NUMBER:
+                            case DataBaseType.FLOAT:
+                            case DataBaseType.LONG:
+                            case DataBaseType.DATE:
+                            case DataBaseType.LONG_RAW:
+                            case DataBaseType.RAW:
+                            case DataBaseType.BINARY_FLOAT:
+                            case DataBaseType.BINARY_DOUBLE:
+                            case DataBaseType.TIMESTAMP:
+                            case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
+                            case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
+                            case DataBaseType.INTERVAL_YEAR_TO_MONTH:
+                            case DataBaseType.INTERVAL_DAY_TO_SECOND:
+                            case DataBaseType.BLOB:
+                            case DataBaseType.NCLOB:
+                            case DataBaseType.CLOB:
+                            case DataBaseType.BFILE:
+                            case DataBaseType.SMALLINT:
+                            case DataBaseType.INTEGER:
                             case DataBaseType.Int64:
-                            case DataBaseType.VarCharUnicode:
-                            case DataBaseType.LongVarCharUnicode:
-                            case DataBaseType.XML:
+                            case DataBaseType.NVARCHAR2:
+                            case DataBaseType.NCLOB:
+                            case DataBaseType.XMLTYPE:
                             case DataBaseType.ImageClob:
                             case DataBaseType.ImageCell:
-                            case DataBaseType.Double:
-                            case DataBaseType.Decimal:
-                            case DataBaseType.CHR:
-                            case DataBaseType.URAW:
-                            case DataBaseType.LongVarChar:
-                            case DataBaseType.LongVarRaw:
+                            case DataBaseType.DOUBLE_PRECISION:
+                            case DataBaseType.DECIMAL:
+                            case DataBaseType.CHAR:
+                            case DataBaseType.RAW:
+                            case DataBaseType.LONG:
+                            case DataBaseType.LONG_RAW:
                             case DataBaseType.VarBitMap:
                             case DataBaseType.ImageBlob:
-                            case DataBaseType.URowId:
-                            case DataBaseType.UserDefined:
-                            case DataBaseType.ObjectType:
+                            case DataBaseType.UROWID:
+                            case DataBaseType.USERDEFINEDTYPE:
+                            case DataBaseType.USERDEFINEDTYPE:
                                 {
                                     sb.AppendFormat("\"{0}\"", colName);
                                     break;
                                 }
                             // An unsupported type makes the whole SELECT fail instead of dropping
                             // the column, which would shift the reader's field positions.
-                            case DataBaseType.MLSLabel:
+                            case DataBaseType.MLSLABEL:
                             default:
                                 {
                                     OracleSVCDbg.Assert(false);
@@ -1732,7 +1731,7 @@ int numFields = meltalinDataReader.FieldCount;
                     host = m_connCtx.GetView(m_objectName, ObjectOwnerSchemaName, true);
 
                 }
-                if (host != null && host.State == ObjectState.Existent)
+                if (host != null && host.State == ObjectState.InDatabase)
                 {
                     // The first use initializes the object, and later uses refresh it. Its columns
                     // are initialized afterwards so their types and identity flags are available.

@@ -229,7 +229,7 @@ namespace Oracle.VsDevTools
                     case DataBaseType.NVARCHAR2:
                     case DataBaseType.RAW:
                     case DataBaseType.LONG:
-                    case DataBaseType.LONGRAW:
+                    case DataBaseType.LONG_RAW:
                     case DataBaseType.BINARY_FLOAT:
                     case DataBaseType.BINARY_DOUBLE:
                         bLength = true;
@@ -241,10 +241,10 @@ namespace Oracle.VsDevTools
                     case DataBaseType.FLOAT:
                         bPrecision = true;
                         break;
-                    case DataBaseType.INTERVAL_YEARTOMONTH:
+                    case DataBaseType.INTERVAL_YEAR_TO_MONTH:
                         bYearPrecision = true;
                         break;
-                    case DataBaseType.INTERVAL_DAYTOSECOND:
+                    case DataBaseType.INTERVAL_DAY_TO_SECOND:
                         bDayPrecision = true;
                         bFracSecPrecision = true;
                         break;
@@ -257,8 +257,8 @@ namespace Oracle.VsDevTools
                     case DataBaseType.SMALLINT:
                         break;
                     case DataBaseType.TIMESTAMP:
-                    case DataBaseType.TIMESTAMPTZ:
-                    case DataBaseType.TIMESTAMPLTZ:
+                    case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
+                    case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
                         bFracSecPrecision = true;
                         break;
                     default:

@@ -4,7 +4,6 @@ namespace Oracle.VsDevTools
     using System.Collections;
     using Microsoft.VisualStudio;
     using Oracle.Management.Omo;
-    using Oracle.VsDevTools.Design;
 
     // Node in the dbExplorer Ui tree that represents User Defined Type category
     internal sealed class OracleUILUDTCatNode : OracleUILConnChildNodeBase
@@ -124,7 +123,7 @@ namespace Oracle.VsDevTools
 
         private void OnCreateNewNestedTable(object sender, OracleVSGCmdExecArgs args)
         {
-            OnCreateCollectionType(sender, args, CollType.Table);
+            OnCreateCollectionType(sender, args, CollType.NestedTable);
         }
 
         /// <summary>
@@ -143,7 +142,7 @@ namespace Oracle.VsDevTools
                 // Nothing happens in the tree unless the dialog returned an object that exists in
                 // the database.
                 if (dlgCollectionType.EnclosedOmoObject != null &&
-                    dlgCollectionType.EnclosedOmoObject.State == ObjectState.Exists)
+                    dlgCollectionType.EnclosedOmoObject.State == ObjectState.InDatabase)
                 {
                     // The category node is looked up by path under the new type's owner schema,
                     // which can differ from this node's schema; the tree root is searched so the
@@ -256,7 +255,7 @@ namespace Oracle.VsDevTools
                 dlgObjectType.Run();
 
                 if (dlgObjectType.EnclosedOmoObject != null &&
-                    dlgObjectType.EnclosedOmoObject.State == ObjectState.Exists)
+                    dlgObjectType.EnclosedOmoObject.State == ObjectState.InDatabase)
                 {
                     // The path from the schema node down to the category is built from the owner
                     // schema of the created type.

@@ -39,9 +39,9 @@ namespace Oracle.VsDevTools
         internal DataSet m_dataSetComplete;
         internal DataTable m_typeDataTable;
         internal DataTable m_elemAttributeDataTable;
-        public DataBaseType[] DBtypesNotSupportedInUDT = new DataBaseType[] { DataBaseType.BFILEPOINTER, 
-            DataBaseType.BINARYFLOAT, DataBaseType.BFILE, DataBaseType.INTERVALDAYTOSECOND,
-            DataBaseType.INTERVALYEARTOMONTH, DataBaseType.PLSINTEGER, DataBaseType.ROWID, DataBaseType.TIMESTAMPWITHLOCALTZ };
+        public DataBaseType[] DBtypesNotSupportedInUDT = new DataBaseType[] { DataBaseType.BFILE, 
+            DataBaseType.BINARY_FLOAT, DataBaseType.BFILE, DataBaseType.INTERVAL_DAY_TO_SECOND,
+            DataBaseType.INTERVAL_YEAR_TO_MONTH, DataBaseType.PLS_INTEGER, DataBaseType.ROWID, DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE };
 
         internal OracleUILUDTDialogBase(OracleUILConnCtx connCtx)
         {
@@ -306,7 +306,7 @@ namespace Oracle.VsDevTools
                         {
                             if (pointerValue == true)
                             {
-                                dataTypeObj.OracleType = DataBaseType.BFILEPOINTER;
+                                dataTypeObj.OracleType = DataBaseType.BFILE;
                             }
                         }
 
@@ -442,7 +442,7 @@ namespace Oracle.VsDevTools
                 {
                     //check if user type actually exist in the database or not
                     if (m_connCtx.UILConn.OmoConn.CheckObjectExistanceInDB(m_omoObjectToOperate.OwnerSchemaName, m_omoObjectToOperate.Name,
-                        SchemaObjectType.UserDefinedType))
+                        SchemaObjectType.ObjectType))
                     {
                         // The default button is No, so dismissing the prompt with the default
                         // keeps the existing type and the method returns false.

@@ -5,10 +5,7 @@ using System.Text ;
 using System.Collections ;
 
 using Oracle.Management.Omo ;
-using Oracle.VsDevTools.UI.Support ;
-using Oracle.VsDevTools.UI.UIHelper ;
 using Oracle.VsDevTools.DDEX_Interface ;
-using OracleShared.Logging ;
 
 namespace Oracle.VsDevTools {
     /// <summary>
@@ -198,7 +195,7 @@ namespace Oracle.VsDevTools {
             DataTable dtBasicProps = m_dsUserProps.Tables[DTBASICPROPS] ;
 
             // Set name
-            if ( userObj.State != ObjectState.Modified )    // Cannot rename in Alter statement
+            if ( userObj.State != ObjectState.InDatabase )    // Cannot rename in Alter statement
                 userObj.Name = (string)dtBasicProps.Rows[0][USERNAME] ;
 
             // An empty profile leaves the object's current profile unchanged instead of clearing
@@ -210,7 +207,7 @@ namespace Oracle.VsDevTools {
                 (Oracle.Management.Omo.AuthenticationType)dtBasicProps.Rows[0][USERAUTHENTICATION] ;
             // Local user password ?
             if ( userObj.AuthenticationType
-                        == Oracle.Management.Omo.AuthenticationType.Local ) {
+                        == Oracle.Management.Omo.AuthenticationType.Password ) {
                 // The password and expiry are copied only for local authentication. For any other
                 // type they stay at whatever the object already holds.
                 userObj.Password = (string)dtBasicProps.Rows[0][USERPWD] ;
@@ -223,8 +220,8 @@ namespace Oracle.VsDevTools {
             }
             // Lock account
             userObj.LockAccount = ( bool ) ( dtBasicProps.Rows[0][USERLOCKAC] )
-                                            ? LockAccount.True 
-                                            : LockAccount.False ;
+                                            ? LockAccount.Yes 
+                                            : LockAccount.No ;
 
             // Tablespaces DataTable
             DataTable dtTs = m_dsUserProps.Tables[DTTABLESPACES] ;
@@ -267,8 +264,8 @@ namespace Oracle.VsDevTools {
                         // Any unit other than exactly "KB" is treated as MB. For example, "kb"
                         // gives MB.
                         tsQuotaDetails.MemoryUnit =
-                            tsUnit.Equals ( s_strKBytes ) ? MemoryUnit.KBytes
-                                                          : MemoryUnit.MBytes ;
+                            tsUnit.Equals ( s_strKBytes ) ? MemoryUnit.KiloBytes
+                                                          : MemoryUnit.MegaBytes ;
                     }
                 } else if ( tsQuotaDetails != null ) {
                     // Setting the quota back to NONE or empty drops an existing entry, so the
@@ -303,7 +300,7 @@ namespace Oracle.VsDevTools {
             row[USERPWD] = string.Empty ;
             row[USERPWDCONFIRM] = string.Empty ;
             row[USERPWDEXPIRE] = userObj.PasswordExpire ;
-            row[USERLOCKAC] = ( userObj.LockAccount == LockAccount.True ) ;
+            row[USERLOCKAC] = ( userObj.LockAccount == LockAccount.Yes ) ;
             row[USERGLOBALNAME] = userObj.GlobalName;
 
             // Accepts all the changes made to this table since it was loaded, 
@@ -501,7 +498,7 @@ namespace Oracle.VsDevTools {
                     // Fill Omos Object with values stored in the DataSet
                     CopyPropertiesFromDataTableToOmoObject(userObj);
                     // Creates or alters the database, depending on the status of the object.
-                    if (userObj.State == ObjectState.New) {
+                    if (userObj.State == ObjectState.NotInDatabase) {
                         OracleUILGlobal.VSGOutputWindowPane.DisplayHeader(string.Format(OracleSVCRes.GetString(OracleRESStr.MsgCreating),
                                           OracleSVCRes.GetString(OracleRESStr.NodeTypeUser),
                                           userObj.Name));
@@ -688,7 +685,7 @@ namespace Oracle.VsDevTools {
                 // Fill Omos Object with values stored in the DataSet
                 CopyPropertiesFromDataTableToOmoObject(userObj);
                 // Creates or alters the database, depending on the status of the object.
-                if (userObj.State == ObjectState.Modified) {
+                if (userObj.State == ObjectState.InDatabase) {
                     sbSql.Append(userObj.GetAlterSQL());
                 } else {
                     sbSql.Append(userObj.GetCreateSQL());

@@ -336,9 +336,9 @@ namespace Oracle.VsDevTools
 			{
 				OracleUIVConComboBox cfgOV = new OracleUIVConComboBox(new ComboBox(),
 					new string[]{"ViewTypeOwner", "ViewTypeName"});
-				cfgOV.Options = OracleUIVConOptions.AllowEmptyValue |
-					OracleUIVConOptions.SortList |
-					OracleUIVConOptions.UseSchemaNames;
+				cfgOV.Options = OracleUIVConOptions.NullValueOk |
+					OracleUIVConOptions.CbSortItems |
+					OracleUIVConOptions.None;
         
 				OracleUILHelper.PopulateObjectTypesInCombo(cfgOV, ConnCtx);
 				if (cfgOV.ItemValues != null && cfgOV.ItemValues.Count > 0)
@@ -480,7 +480,7 @@ namespace Oracle.VsDevTools
 			// Reaching here means the refresh was successful
 			// Extract the data we need from the connCtx
 			ViewBase				view = ConnCtx.GetViewonRefresh(viewName, viewOwnerSchema);
-			if (view == null || view.State == ObjectState.Dropped)
+			if (view == null || view.State == ObjectState.NotInDatabase)
 			{
 				OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, 
 					"OracleUILViewDesDocData.OnRefresh for view designer: " + Caption, 
@@ -1412,7 +1412,7 @@ namespace Oracle.VsDevTools
 
 				view = ConnCtx.GetView(viewName, viewOwnerSchema);
 				// Only views in the Initialized state are refreshed; others are left as they are.
-				if (view != null && view.State == ObjectState.Initialized)
+				if (view != null && view.State == ObjectState.InDatabase)
 				{
 					if (!view.IsInitialized)
 					{

@@ -6,10 +6,8 @@ using Microsoft.VisualStudio.Data.Services;
 using EnvDTE;
 using VSLangProj;
 using OL = Oracle.Management.Omo;
-using Oracle.VsDevTools.Xsl;
 using System.Xaml;
 using System.Windows;
-using Oracle.VsDevTools.XsdEditor;
 
 namespace Oracle.VsDevTools
 {

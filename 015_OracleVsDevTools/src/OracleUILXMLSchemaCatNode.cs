@@ -7,7 +7,6 @@ using OL = Oracle.Management.Omo;
 using OraBaseType = OracleInternal.ServiceObjects;
 using System.Data;
 using System.ComponentModel.Design;
-using Oracle.VsDevTools.XsdEditor;
 
 namespace Oracle.VsDevTools
 {
@@ -120,7 +119,7 @@ namespace Oracle.VsDevTools
                 // Navigation runs only when the dialog returns a schema whose state is Persistent.
                 // If the dialog is closed without a persistent schema, nothing changes in the
                 // tree.
-                if(xmlSchemaDlg.XMLSchema != null && xmlSchemaDlg.XMLSchema.State == OL.ObjectState.Persistent)
+                if(xmlSchemaDlg.XMLSchema != null && xmlSchemaDlg.XMLSchema.State == OL.ObjectState.InDatabase)
                 {
                     string[] ns = (string[])GetPath(ConnCtx,
                                         xmlSchemaDlg.XMLSchema.OwnerSchemaName).ToArray(typeof(string));

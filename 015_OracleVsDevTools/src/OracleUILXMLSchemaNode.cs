@@ -114,7 +114,7 @@ namespace Oracle.VsDevTools
         xmlSchema.Initialize();
 
         OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(xmlSchema.GetDropSQL(OracleUILConn.AppendSchemaName));
-        xmlSchema.Delete(XMLSchemaDeleteOption.Cascade);
+        xmlSchema.Delete(XMLSchemaDeleteOption.DeleteCascade);
       }
 
       XMLSchemaCollection xmlSchemas = ConnCtx.GetXMLSchemas();

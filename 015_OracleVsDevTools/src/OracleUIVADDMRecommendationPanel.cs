@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml.Xsl;
 using Microsoft.VisualStudio.Shell.Interop;
 using Oracle.Management.Omo;
-using Oracle.VsDevToolsXsl;
 namespace Oracle.VsDevTools
 {
   /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Oracle.Management.Omo;
-using Oracle.Management.Server.Design;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;

@@ -80,7 +80,7 @@ namespace Oracle.VsDevTools
                 if (m_SnapshotLevelComboBox.Text.Equals(m_SnapshotLevelTypical))
                     m_uilAWRSnapshotDialog.SnapshotLevel = AWRSnapshotLevel.Typical;
                 else if (m_SnapshotLevelComboBox.Text.Equals(m_SnapshotLevelAll))
-                    m_uilAWRSnapshotDialog.SnapshotLevel = AWRSnapshotLevel.ALL;
+                    m_uilAWRSnapshotDialog.SnapshotLevel = AWRSnapshotLevel.All;
 
                 e.Cancel = !m_uilAWRSnapshotDialog.CreateAWRSnapshot();
             }

@@ -15,9 +15,6 @@ namespace Oracle.VsDevTools
     using Microsoft.VisualStudio.Shell;
     using Microsoft.VisualStudio.Shell.Interop;
     using Oracle.Management.Omo;
-    using Oracle.VsDevTools.EXT.Vs;
-    using Oracle.VsDevTools.SVC.Vsd;
-    using Oracle.VsDevTools.UIL;
 
     public class OracleUIVClassGenWizard : OracleUIVWizardBase
     {
@@ -55,18 +52,18 @@ namespace Oracle.VsDevTools
         private System.Windows.Forms.Label m_lResultsPageDescLabel;
         private System.Windows.Forms.TreeView m_tvcTypesTreeViewCtl;
         private System.Windows.Forms.Label m_lTypesPageObjectTypesCaptionLabel;
-        private Oracle.VsDevTools.SVC.Vsd.OracleUIVDynamicPanelContainer m_dpTypesPageTreeViewContainer;
-        private Oracle.VsDevTools.SVC.Vsd.OracleUIVDynamicPanel m_pTypesPageDetailsPanel;
+        private OracleUIVDynamicPanelContainer m_dpTypesPageTreeViewContainer;
+        private OracleUIVDynamicPanel m_pTypesPageDetailsPanel;
         private System.Windows.Forms.GroupBox m_gbTypesPageCustomDetailsGroupBox;
-        private Oracle.VsDevTools.SVC.Vsd.OracleUIVDynamicPanelContainer m_dpTypesPageDetailsContainer;
-        private Oracle.VsDevTools.SVC.Vsd.OracleUIVDynamicPanelContainer m_dpcCustAttrTreeViewPanelContainer;
-        private Oracle.VsDevTools.SVC.Vsd.OracleUIVDynamicPanel m_dpCustAttrPanel;
+        private OracleUIVDynamicPanelContainer m_dpTypesPageDetailsContainer;
+        private OracleUIVDynamicPanelContainer m_dpcCustAttrTreeViewPanelContainer;
+        private OracleUIVDynamicPanel m_dpCustAttrPanel;
         private System.Windows.Forms.TreeView m_tvcCustAttrPageTreeViewCtl;
         private System.Windows.Forms.Label m_lCustAttrPageAttributesLabel;
         private System.Windows.Forms.GroupBox m_gbCustAttrPageGroupBox;
-        private Oracle.VsDevTools.SVC.Vsd.OracleUIVDynamicPanelContainer m_dpcCustAttrDetailsContainer;
-        private Oracle.VsDevTools.SVC.Vsd.OracleUIVDynamicPanel m_dpCustAttrDetailsPanel;
-        private Oracle.VsDevTools.SVC.Vsd.OracleUIVDynamicPanel m_dpCustAttrTypePanel;
+        private OracleUIVDynamicPanelContainer m_dpcCustAttrDetailsContainer;
+        private OracleUIVDynamicPanel m_dpCustAttrDetailsPanel;
+        private OracleUIVDynamicPanel m_dpCustAttrTypePanel;
         private System.Windows.Forms.Label m_lCustAttrPropNameLabel;
         private System.Windows.Forms.Label m_lCustAttrClassAttrLabel;
         private System.Windows.Forms.Label m_lCustAttrNetTypeLabel;
@@ -107,7 +104,7 @@ namespace Oracle.VsDevTools
         private System.Windows.Forms.ComboBox m_cbTypesPageProjectCombo;
         private System.Windows.Forms.Panel m_pCustomClassDetailsPanel;
         private System.Windows.Forms.Panel m_pCustattrCustClassDetailsPanel;
-        private Oracle.VsDevTools.SVC.Vsd.OracleUIVDynamicPanel m_dpResults;
+        private OracleUIVDynamicPanel m_dpResults;
         private ImageList m_nodeIconImageList;
 
         public OracleUIVClassGenWizard() { InitializeComponent(); }

@@ -46,7 +46,7 @@ namespace Oracle.VsDevTools
 		protected bool				m_cbNeedsRefresh = false;
 
 		// Used to mark whether we've populated items in this edit.  We don't
-		//   repopulate if OracleUIVConOptions.CbPopulateItemsOncePerChange is
+		//   repopulate if OracleUIVConOptions.CbPopulateItemsOncePerEdit is
 		//   set and we're editing and this flag is set.
 		protected bool				m_populatedItemsForThisEdit = false;
 

@@ -1056,7 +1056,7 @@ namespace Oracle.VsDevTools
       this.m_cbConn.DropDownStyle = ComboBoxStyle.DropDownList;
       this.m_cbConn.Sorted = false;
       this.m_cbcConn = new OracleUIVConComboBox(this.m_cbConn, new string[] { "Id" });
-      this.m_cbcConn.Options = OracleUIVConOptions.CbSortItems | OracleUIVConOptions.IgnoreExceptions | OracleUIVConOptions.ChangePopulateRefreshes;
+      this.m_cbcConn.Options = OracleUIVConOptions.CbSortItems | OracleUIVConOptions.None | OracleUIVConOptions.None;
       this.m_cbcConn.Populating += new OracleUIVConComboBoxPopulatingEventHandler(this.OnConnPopulating);
       this.m_cbcConn.Refreshing += new OracleUIVConRefreshEventHandler(this.OnConnRefreshing);
       this.m_cbcConn.Committed += new OracleUIVConCommitEventHandler(this.OnConnCommitted);
@@ -1095,7 +1095,7 @@ namespace Oracle.VsDevTools
       this.m_csSelSpParamType.FormatDisplay += new OracleUIVDataGridColumnStyleConvertEventHandler(this.OnParamTypeFormatDisplay);
       this.m_tsSelParams.GridColumnStyles.Add(m_csSelSpParamType);
       this.m_cbcSelParamsType = new OracleUIVConComboBox(this.m_csSelSpParamType, new string[] { "OracleDbType", "DbType", "UseDbType" });
-      this.m_cbcSelParamsType.Options = OracleUIVConOptions.CbSortItems | OracleUIVConOptions.IgnoreExceptions | OracleUIVConOptions.ChangePopulateRefreshes | OracleUIVConOptions.RowChangePopulates;
+      this.m_cbcSelParamsType.Options = OracleUIVConOptions.CbSortItems | OracleUIVConOptions.None | OracleUIVConOptions.None | OracleUIVConOptions.None;
       this.m_cbcSelParamsType.Populating += new OracleUIVConComboBoxPopulatingEventHandler(this.OnSelSpParamTypePopulating);
       this.m_dgSelSpParams.DataSource = m_dvParams;
       this.m_dgSelSpParams.TableStyles.Add(m_tsSelParams);
@@ -1187,7 +1187,7 @@ namespace Oracle.VsDevTools
       this.m_csIudParamsType.FormatDisplay += new OracleUIVDataGridColumnStyleConvertEventHandler(this.OnParamTypeFormatDisplay);
       this.m_tsIudParams.GridColumnStyles.Add(m_csIudParamsType);
       this.m_cbcIudParamsType = new OracleUIVConComboBox(this.m_csIudParamsType, new string[] { "OracleDbType", "DbType", "UseDbType" });
-      this.m_cbcIudParamsType.Options = OracleUIVConOptions.CbSortItems | OracleUIVConOptions.IgnoreExceptions | OracleUIVConOptions.ChangePopulateRefreshes | OracleUIVConOptions.RowChangePopulates;
+      this.m_cbcIudParamsType.Options = OracleUIVConOptions.CbSortItems | OracleUIVConOptions.None | OracleUIVConOptions.None | OracleUIVConOptions.None;
       this.m_cbcIudParamsType.Populating += new OracleUIVConComboBoxPopulatingEventHandler(this.OnIudSpParamTypePopulating);
       this.m_csIudParamsSourceColumn = new OracleUIVDataGridTextBoxColumnStyle();
       this.m_csIudParamsSourceColumn.HeaderText = OracleSVCRes.GetString(OracleRESStr.CaptionSourceColumn);

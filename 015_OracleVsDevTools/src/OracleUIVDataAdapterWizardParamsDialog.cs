@@ -631,8 +631,8 @@ namespace Oracle.VsDevTools
       m_cMaster = new OracleUIVConDataGrid(m_dg);
       // RowSelect keeps one whole row current, and that row feeds every detail controller added
       // below.
-      m_cMaster.Options = OracleUIVConOptions.SortDataView |
-                          OracleUIVConOptions.RowSelect;
+      m_cMaster.Options = OracleUIVConOptions.CbSortItems |
+                          OracleUIVConOptions.None;
       OracleUIVDataGridLayoutMgr dglm = new OracleUIVDataGridLayoutMgr();
       dglm.AutosizeColumns = true;
       dglm.DataGrid = m_dg;
@@ -729,7 +729,7 @@ namespace Oracle.VsDevTools
       m_cbcDirection = new OracleUIVConComboBox(
                        m_cbDirection, "Direction");
       m_cbcDirection.Options = OracleUIVConOptions.CbSortItems |
-                               OracleUIVConOptions.CbPopulateAlways;
+                               OracleUIVConOptions.None;
       m_cbcDirection.Populating += new
         OracleUIVConComboBoxPopulatingEventHandler(OnDirectionPopulating);
       m_cMaster.AddDetails(m_cbcDirection);

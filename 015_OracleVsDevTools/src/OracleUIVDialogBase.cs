@@ -68,7 +68,7 @@ namespace Oracle.VsDevTools
             {
                 // Any failure while getting or using the help service is caught below and logged,
                 // so pressing F1 never throws out of the dialog.
-                Help help = OracleUILGlobal.VSGPkg.ServiceProvider.GetHelp();
+                Microsoft.VisualStudio.VSHelp.Help help = OracleUILGlobal.VSGPkg.ServiceProvider.GetHelp();
                 // With no help service available, nothing is shown and nothing is logged.
                 if (help != null)
                 {

@@ -446,7 +446,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
             }
             // Invalid means the text matched no supported type, so the raw text is stored as the
             // type name. Otherwise the provider's canonical name is stored.
-            if (selectedOmoDbType == DataBaseType.Invalid)
+            if (selectedOmoDbType == DataBaseType.UNDEFINED)
             {
                 tableColumn.ColumnTypeName = typeBox.Text;
             }
@@ -473,7 +473,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                 RefreshColumnTypeParameters(selectedOmoDbType, true, null);
             }
 
-            if (selectedOmoDbType == DataBaseType.Invalid)
+            if (selectedOmoDbType == DataBaseType.UNDEFINED)
             {
                 tableColumn.ColumnTypeName = typeBox.Text;
             }
@@ -499,7 +499,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                 tableColumn.ColumnDbType = omoType;
                 RefreshColumnTypeParameters(selectedOmoDbType, true, null);
             }
-            if (selectedOmoDbType == DataBaseType.Invalid)
+            if (selectedOmoDbType == DataBaseType.UNDEFINED)
             {
                 tableColumn.ColumnTypeName = typeBox.Text;
             }
@@ -906,11 +906,11 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
 
         switch (omoDbType)
         {
-            case DataBaseType.Char:
-            case DataBaseType.NChar:
-            case DataBaseType.NVarChar:
-            case DataBaseType.VarChar:
-            case DataBaseType.VarChar2:
+            case DataBaseType.CHAR:
+            case DataBaseType.NCHAR:
+            case DataBaseType.NVARCHAR2:
+            case DataBaseType.VARCHAR:
+            case DataBaseType.VARCHAR2:
             {
                 int length;
                 int lengthSemantics;
@@ -936,14 +936,14 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                 m_columnTypeLengthSemanticsComboBox.Visible = true;
                 break;
             }
-            case DataBaseType.LongChar:
-            case DataBaseType.LongRaw:
-            case DataBaseType.LongVarChar:
-            case DataBaseType.Raw:
+            case DataBaseType.LONG:
+            case DataBaseType.LONG_RAW:
+            case DataBaseType.LONG:
+            case DataBaseType.RAW:
             case DataBaseType.BLOB:
             case DataBaseType.CLOB:
             case DataBaseType.NCLOB:
-            case DataBaseType.BFile:
+            case DataBaseType.BFILE:
                 {
                     int length;
 
@@ -961,7 +961,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                     m_columnTypeParameterTextBox1.Visible = true;
                     break;
                 }
-            case DataBaseType.Float:
+            case DataBaseType.FLOAT:
                 {
                     int precision;
 
@@ -980,7 +980,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                     m_columnTypeParameterTextBox1.Visible = true;
                     break;
                 }
-            case DataBaseType.INTERVALDS:
+            case DataBaseType.INTERVAL_DAY_TO_SECOND:
             {
                 int dayPrec;
                 int fsPrec;
@@ -1005,7 +1005,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                 m_columnTypeParameterTextBox2.Visible = true;
                 break;
                 }
-            case DataBaseType.INTERVALYM:
+            case DataBaseType.INTERVAL_YEAR_TO_MONTH:
                 {
                     int yearPrec;
 
@@ -1024,7 +1024,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                     m_columnTypeParameterTextBox1.Visible = true;
                     break;
                 }
-            case DataBaseType.Number:
+            case DataBaseType.NUMBER:
                 {
                     int precision;
                     int scale;
@@ -1059,8 +1059,8 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                     break;
                 }
             case DataBaseType.TIMESTAMP:
-            case DataBaseType.TIMESTAMPLTZ:
-            case DataBaseType.TIMESTAMPTZ:
+            case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
+            case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
                 {
                     int fsPrec;
 
@@ -1100,7 +1100,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                     m_columnTypeParameterTextBox1.Visible = true;
                     break;
                 }
-            case DataBaseType.XmlType:
+            case DataBaseType.XMLTYPE:
                 {
                         String xmlSchemaName;
                         String xmlRootElement;
@@ -1162,11 +1162,11 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
 
         switch (selectedOmoDbType) 
         {
-            case DataBaseType.Char:
-            case DataBaseType.NChar:
-            case DataBaseType.NVarChar:
-            case DataBaseType.VarChar:               
-            case DataBaseType.VarChar2:              
+            case DataBaseType.CHAR:
+            case DataBaseType.NCHAR:
+            case DataBaseType.NVARCHAR2:
+            case DataBaseType.VARCHAR:               
+            case DataBaseType.VARCHAR2:              
 
             {
                 int length = OracleUILOracleDataTypeInfo.DefaultVariableLength;
@@ -1199,14 +1199,14 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                 tableColumn.LengthSemantics = semantics;
                 break;
             }
-            case DataBaseType.LongChar:              
-            case DataBaseType.LongRaw:               
-            case DataBaseType.LongVarChar:          
-            case DataBaseType.Raw:                   
+            case DataBaseType.LONG:              
+            case DataBaseType.LONG_RAW:               
+            case DataBaseType.LONG:          
+            case DataBaseType.RAW:                   
             case DataBaseType.BLOB:                  
             case DataBaseType.CLOB:                  
             case DataBaseType.NCLOB:                 
-            case DataBaseType.BFile:                 
+            case DataBaseType.BFILE:                 
                 {
                     int length = OracleUILOracleDataTypeInfo.DefaultVariableLength;
                     try
@@ -1223,7 +1223,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                     tableColumn.Length = length;
                     break;
                 }
-            case DataBaseType.Float:               
+            case DataBaseType.FLOAT:               
                 {
                     int precision = OracleUILOracleDataTypeInfo.DefaultFloatPrecision;
                     try
@@ -1241,7 +1241,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                     tableColumn.Precision = precision;                
                     break;
                 }
-            case DataBaseType.INTERVALDS:            
+            case DataBaseType.INTERVAL_DAY_TO_SECOND:            
                 {
                     int dayPrec = OracleUILOracleDataTypeInfo.DefaultIDSDayPrec;
                     int fsPrec = OracleUILOracleDataTypeInfo.DefaultIDSFSPrec;
@@ -1272,7 +1272,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                     tableColumn.Scale = fsPrec;
                     break;
                 }
-            case DataBaseType.INTERVALYM:            
+            case DataBaseType.INTERVAL_YEAR_TO_MONTH:            
                 {
                     int yearPrec = OracleUILOracleDataTypeInfo.DefaultIYMYearPrec;
                     try
@@ -1291,7 +1291,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
 
                     break;
                 }
-            case DataBaseType.Number:                
+            case DataBaseType.NUMBER:                
                 {
                     // An empty or unparsable box saves the invalid markers, meaning no precision
                     // or scale, the same as a new Number column.
@@ -1327,8 +1327,8 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                     break;
                 }
             case DataBaseType.TIMESTAMP:             
-            case DataBaseType.TIMESTAMPLTZ:
-            case DataBaseType.TIMESTAMPTZ:
+            case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
+            case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
                 {
                     int precision = OracleUILOracleDataTypeInfo.DefaultTSFSPrec;
                     try
@@ -1364,7 +1364,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
                     tableColumn.Length = length;
                     break;
                 }
-            case DataBaseType.XmlType:
+            case DataBaseType.XMLTYPE:
                 {
                             String xmlSchemaName;
                             String xmlRootElement;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Oracle.VsDevTools.DDEX_Interface;
 
-using IDataConnection = Microsoft.VisualStudio.Data.AdoDotNet.IDataConnection;
 
 namespace Oracle.VsDevTools
 {

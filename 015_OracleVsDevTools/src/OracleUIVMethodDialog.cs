@@ -574,7 +574,7 @@ namespace Oracle.VsDevTools
             {
                 if(true == m_methodTypeComboBox.Text.Equals("Function"))
                 {
-                    m_uilMethodDialog.PackageMethod.MethodType = MethodType.FUNCTION;
+                    m_uilMethodDialog.PackageMethod.MethodType = MethodType.Function;
                     m_returnTypeComboBox.Enabled = true;
                     if(true == m_returnTypeComboBox.Text.Equals(string.Empty))
                         m_returnTypeComboBox.Text = "NUMBER";
@@ -585,7 +585,7 @@ namespace Oracle.VsDevTools
                 }
                 else if(true == m_methodTypeComboBox.Text.Equals("Procedure"))
                 {
-                    m_uilMethodDialog.PackageMethod.MethodType = MethodType.PROCEDURE;
+                    m_uilMethodDialog.PackageMethod.MethodType = MethodType.Procedure;
                     m_returnTypeComboBox.Enabled    = false;
                     m_pipelinedCheckBox.Enabled     = false;
                 }
@@ -862,7 +862,7 @@ namespace Oracle.VsDevTools
             }
             else
             {
-                if(MethodType.FUNCTION == m_uilMethodDialog.PackageMethod.MethodType)
+                if(MethodType.Function == m_uilMethodDialog.PackageMethod.MethodType)
                 {
                     string dateType = string.Empty;
                     bool exactMatchFoundForDataType = false;

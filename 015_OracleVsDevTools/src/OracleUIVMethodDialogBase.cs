@@ -160,7 +160,7 @@ namespace Oracle.VsDevTools
                     // On Ora90, when the owner is not SYS, XMLTYPE is left out of the built-in
                     // list and placed among the user-defined types as SYS.XMLTYPE; auto-complete
                     // gets both spellings.
-                    if (s.Equals("XMLTYPE") && m_uilMethodDialog.DBVersionEnum == DatabaseVersion.Ora90 &&
+                    if (s.Equals("XMLTYPE") && m_uilMethodDialog.DBVersionEnum == DatabaseVersion.Ora9iR1 &&
                         m_uilMethodDialog.ConnCtx.OwnerSchemaName != "SYS")
                     {
                         // XMLTYPE is listed with the user defined types, qualified by SYS
@@ -470,7 +470,7 @@ namespace Oracle.VsDevTools
             // The parameter object is added at the end, in the same position as the new row, with
             // the same defaults: IN, no NOCOPY, NUMBER, empty default.
             m_uilMethodDialog.AddNewOmoParameter(newParamName, ParameterDirection.Input,
-                false, PLSQLType.pNumber, string.Empty, omoParams);
+                false, PLSQLType.NUMBER, string.Empty, omoParams);
             //The following updates the selection in the datagrid 
             dg.CurrentRowIndex = ParamDataSet.Tables["ParamTable"].Rows.Count - 1;
             m_modifyingParameters = false;
@@ -636,7 +636,7 @@ namespace Oracle.VsDevTools
                             // SYS.XMLTYPE. The selection is stored as plain XMLTYPE, and a plain
                             // XMLTYPE typed by the user is rewritten in the combo box and in grid
                             // column 1 to SYS.XMLTYPE.
-                            if (m_uilMethodDialog.DBVersionEnum == DatabaseVersion.Ora90 &&
+                            if (m_uilMethodDialog.DBVersionEnum == DatabaseVersion.Ora9iR1 &&
                                 m_uilMethodDialog.ConnCtx.OwnerSchemaName != "SYS")
                             {
                                 if (paramDataType.ToUpper().Equals("SYS.XMLTYPE"))
@@ -684,7 +684,7 @@ namespace Oracle.VsDevTools
         /// </summary>
         internal void SetRefCheckBoxStatus(CheckBox checkCtrl, string paramDataType, bool paramREF)
         {
-            if (Connection.PLSQLTypeEnumValue(paramDataType) == PLSQLType.pObject)
+            if (Connection.PLSQLTypeEnumValue(paramDataType) == PLSQLType.USERDEFINEDTYPE)
             {
                 checkCtrl.Checked = paramREF;
                 checkCtrl.Enabled = true;
@@ -755,11 +755,11 @@ namespace Oracle.VsDevTools
                 PLSQLType plsqlType = Connection.PLSQLTypeEnumValue(paramDataType.ToUpper());
                 // A REF to the OBJECT type is stored as a cursor with the type name in
                 // UserDefinedType; GetDataTypeFromOmoParameter reads a pCursor back as REF.
-                if ((plsqlType == PLSQLType.pObject) && (isREF))
+                if ((plsqlType == PLSQLType.USERDEFINEDTYPE) && (isREF))
                 {
-                    omoParam.DataType.PLSQLType = PLSQLType.pCursor;
+                    omoParam.DataType.PLSQLType = PLSQLType.REF_CURSOR;
                     omoParam.DataType.UserDefinedType = paramDataType;
-                    if (m_uilMethodDialog.DBVersionEnum == DatabaseVersion.Ora90)
+                    if (m_uilMethodDialog.DBVersionEnum == DatabaseVersion.Ora9iR1)
                     {
                         omoParam.DataType.TypeSchema = "SYS";
                     }
@@ -808,11 +808,11 @@ namespace Oracle.VsDevTools
                     {
                         if (isREF)
                         {
-                            omoParam.DataType.PLSQLType = PLSQLType.pCursor;
+                            omoParam.DataType.PLSQLType = PLSQLType.REF_CURSOR;
                         }
                         else
                         {
-                            omoParam.DataType.PLSQLType = PLSQLType.pUserDefinedType;
+                            omoParam.DataType.PLSQLType = PLSQLType.USERDEFINEDTYPE;
                         }
                         // UDT needs to save the schema, config setting will be
                         // considered when CreateSource the object name is formatted
@@ -839,7 +839,7 @@ namespace Oracle.VsDevTools
 
                 // Not a standard PL/SQL type or a user defined type,
                 // so just save the string value instead
-                omoParam.DataType.PLSQLType = PLSQLType.pCustomType;
+                omoParam.DataType.PLSQLType = PLSQLType.CUSTOM_TYPE;
                 if (isREF)
                     omoParam.DataType.CustomType = "REF " + paramDataType;
                 else
@@ -998,7 +998,7 @@ namespace Oracle.VsDevTools
             // example HR and ADDR_T give HR.ADDR_T. Any pCursor is reported as REF.
             switch (omoParam.DataType.PLSQLType)
             {
-                case PLSQLType.pUserDefinedType:
+                case PLSQLType.USERDEFINEDTYPE:
                     if (!omoParam.DataType.UserDefinedType.Equals(string.Empty))
                     {
                         // Not a collection
@@ -1022,7 +1022,7 @@ namespace Oracle.VsDevTools
 
                     }
                     break;
-                case PLSQLType.pCursor:
+                case PLSQLType.REF_CURSOR:
                     if (!omoParam.DataType.UserDefinedType.Equals(string.Empty))
                     {
                         // Not a collection
@@ -1054,7 +1054,7 @@ namespace Oracle.VsDevTools
                     }
                     bIsREF = true;
                     break;
-                case PLSQLType.pCustomType:
+                case PLSQLType.CUSTOM_TYPE:
                     dataTypeName = omoParam.DataType.CustomType;
                     break;
                 default:

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Microsoft.VisualStudio.TextManager.Interop;
 
 using Oracle.Management.Omo;
-using Oracle.Management.Omo.Core;
 
 namespace Oracle.VsDevTools
 {

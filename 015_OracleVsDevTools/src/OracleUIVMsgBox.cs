@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Oracle.VsDevTools;
-using Oracle.VsDevTools.Extensibility;
 
 namespace Oracle.VsDevTools
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Oracle.VsDevTools.Services;
 
 namespace Oracle.VsDevTools
 {

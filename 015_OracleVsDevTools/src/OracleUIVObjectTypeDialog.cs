@@ -600,10 +600,10 @@ namespace Oracle.VsDevTools
                                                             "SUPERTYPEOWNER"});
             
             // Since we can have null (or empty string) as a value of this field, we need to allow this.
-            m_cbcSuperType.Options = OracleUIVConOptions.ForceInvalid |
-                OracleUIVConOptions.DontRefreshOldValueOnError |
-                OracleUIVConOptions.SendCommitAfterEnter |
-                OracleUIVConOptions.SendCommitOnLostFocus;
+            m_cbcSuperType.Options = OracleUIVConOptions.None |
+                OracleUIVConOptions.None |
+                OracleUIVConOptions.None |
+                OracleUIVConOptions.None;
 
             m_cbcSuperType.Populating += new OracleUIVConComboBoxPopulatingEventHandler (OnSuperTypePopulating);
             m_cbcSuperType.Refreshing += new OracleUIVConRefreshEventHandler (OnSuperTypeRefreshing);
@@ -625,7 +625,7 @@ namespace Oracle.VsDevTools
 
             m_cbcTypeAuthID.AddItem 
                (Oracle.Management.Omo.Utils.GetAuthenticationID 
-                   (AuthID.Currentuser), AuthID.Currentuser);
+                   (AuthID.CurrentUser), AuthID.CurrentUser);
 
             m_cbcTypeAuthID.Refreshing += 
                 new OracleUIVConRefreshEventHandler (OnAuthIDRefreshing);

@@ -154,7 +154,7 @@ namespace Oracle.VsDevTools
             {
                 // Any failure in fetching or showing help is caught and logged, and the event is
                 // left unhandled.
-                Help help = m_vsgPkg.ServiceProvider.GetHelp(); // Fetch the VS "help" object
+                Microsoft.VisualStudio.VSHelp.Help help = m_vsgPkg.ServiceProvider.GetHelp(); // Fetch the VS "help" object
                 if (help != null)
                 {
                     help.DisplayTopicFromF1Keyword("VS.ToolsOptionsPages.Oracle_Developer_Tools.General");

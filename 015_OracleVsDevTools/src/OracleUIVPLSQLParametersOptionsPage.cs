@@ -156,7 +156,7 @@ namespace Oracle.VsDevTools
         }
 
         m_tmpPLSQLParameters.CompileAs = compile.CompileAs == compiledebug.CompileAs ?
-          compile.CompileAs : PLSQLCompileAsEnum.UNDEFINED;
+          compile.CompileAs : PLSQLCompileAsEnum.Default;
 
         // Strings differ by content, not reference, so Equals is used; a blank means the two
         // builds disagree, so nothing shared can be shown.
@@ -165,35 +165,35 @@ namespace Oracle.VsDevTools
 
         m_tmpPLSQLParameters.NLSLengthSemantics = compile.NLSLengthSemantics ==
           compiledebug.NLSLengthSemantics ? compile.NLSLengthSemantics :
-          LengthSemantics.UNDEFINED;
+          LengthSemantics.Default;
 
         // Optimization level is never merged; it is always blank and made read-only below, so it
         // cannot be set for both builds at once.
-        m_tmpPLSQLParameters.OptimizationLevel = PLSQLOptimizationLevelEnum.UNDEFINED;
+        m_tmpPLSQLParameters.OptimizationLevel = PLSQLOptimizationLevelEnum.Default;
 
         m_tmpPLSQLParameters.PLScopeSettings = compile.PLScopeSettings ==
           compiledebug.PLScopeSettings ? compile.PLScopeSettings :
-          PLSQLScopeSettingsEnum.UNDEFINED;
+          PLSQLScopeSettingsEnum.Default;
 
         // NONE is the "builds differ" marker here, so NONE also reads as "leave each build as it
         // is" when saving. A user who picks NONE under all configurations changes nothing.
         m_tmpPLSQLParameters.WarningsAll = compile.WarningsAll == compiledebug.WarningsAll ?
-          compile.WarningsAll : PLSQLWarningsEnum.NONE;
+          compile.WarningsAll : PLSQLWarningsEnum.None;
 
         m_tmpPLSQLParameters.WarningsInformational = compile.WarningsInformational ==
           compiledebug.WarningsInformational ? compile.WarningsInformational :
-          PLSQLWarningsEnum.NONE;
+          PLSQLWarningsEnum.None;
 
         m_tmpPLSQLParameters.WarningsOthers = compile.WarningsOthers.Equals(
           compiledebug.WarningsOthers) ? compile.WarningsOthers : string.Empty;
 
         m_tmpPLSQLParameters.WarningsPerformance = compile.WarningsPerformance ==
           compiledebug.WarningsPerformance ? compile.WarningsPerformance :
-          PLSQLWarningsEnum.NONE;
+          PLSQLWarningsEnum.None;
 
         m_tmpPLSQLParameters.WarningsSevere = compile.WarningsSevere ==
           compiledebug.WarningsSevere ? compile.WarningsSevere :
-          PLSQLWarningsEnum.NONE;
+          PLSQLWarningsEnum.None;
 
         m_tmpPLSQLParameters.SetOptimizationLevelReadOnly(true);
       }
@@ -231,7 +231,7 @@ namespace Oracle.VsDevTools
             m_chkUseCompileSettings.Checked;
         }
 
-        if (m_tmpPLSQLParameters.CompileAs != PLSQLCompileAsEnum.UNDEFINED)
+        if (m_tmpPLSQLParameters.CompileAs != PLSQLCompileAsEnum.Default)
           compile.CompileAs = compileDebug.CompileAs = m_tmpPLSQLParameters.CompileAs;
 
         // This tests the stored builds, not the grid: if they differed, the blank shown in the
@@ -243,13 +243,13 @@ namespace Oracle.VsDevTools
             m_tmpPLSQLParameters.ConditionalFlags;
         }
 
-        if (m_tmpPLSQLParameters.NLSLengthSemantics != LengthSemantics.UNDEFINED)
+        if (m_tmpPLSQLParameters.NLSLengthSemantics != LengthSemantics.Default)
         {
           compile.NLSLengthSemantics = compileDebug.NLSLengthSemantics =
             m_tmpPLSQLParameters.NLSLengthSemantics;
         }
 
-        if (m_tmpPLSQLParameters.PLScopeSettings != PLSQLScopeSettingsEnum.UNDEFINED)
+        if (m_tmpPLSQLParameters.PLScopeSettings != PLSQLScopeSettingsEnum.Default)
         {
           compile.PLScopeSettings = compileDebug.PLScopeSettings =
             m_tmpPLSQLParameters.PLScopeSettings;
@@ -257,10 +257,10 @@ namespace Oracle.VsDevTools
 
         // NONE and UNDEFINED mean "keep each build's own value", so only a concrete choice is
         // copied to both.
-        if (m_tmpPLSQLParameters.WarningsAll != PLSQLWarningsEnum.NONE)
+        if (m_tmpPLSQLParameters.WarningsAll != PLSQLWarningsEnum.None)
           compile.WarningsAll = compileDebug.WarningsAll = m_tmpPLSQLParameters.WarningsAll;
 
-        if (m_tmpPLSQLParameters.WarningsInformational != PLSQLWarningsEnum.NONE)
+        if (m_tmpPLSQLParameters.WarningsInformational != PLSQLWarningsEnum.None)
         {
           compile.WarningsInformational = compileDebug.WarningsInformational =
             m_tmpPLSQLParameters.WarningsInformational;
@@ -274,13 +274,13 @@ namespace Oracle.VsDevTools
             m_tmpPLSQLParameters.WarningsOthers;
         }
 
-        if (m_tmpPLSQLParameters.WarningsPerformance != PLSQLWarningsEnum.NONE)
+        if (m_tmpPLSQLParameters.WarningsPerformance != PLSQLWarningsEnum.None)
         {
           compile.WarningsPerformance = compileDebug.WarningsPerformance =
             m_tmpPLSQLParameters.WarningsPerformance;
         }
 
-        if (m_tmpPLSQLParameters.WarningsSevere != PLSQLWarningsEnum.NONE)
+        if (m_tmpPLSQLParameters.WarningsSevere != PLSQLWarningsEnum.None)
         {
           compile.WarningsSevere = compileDebug.WarningsSevere =
             m_tmpPLSQLParameters.WarningsSevere;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.VisualStudio.Shell;
 using System.Data;
-using Oracle.VsDevTools.Logging;
 using Oracle.Management.Omo;
 
 namespace Oracle.VsDevTools

@@ -7,7 +7,6 @@ namespace Oracle.VsDevTools
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel;
     using System.Collections.Generic;
-    using Oracle.VsDevTools.Xsl;
 
     // ------------------------------------------------------------------
     // OracleUIVPreviewSqlDialog - Dialog that previews the generated SQL.

@@ -1074,10 +1074,10 @@ namespace Oracle.VsDevTools
         {
             // system privileges information table
             sysPrivsDtbl = new DataTable(SYSTEM_PRIVILEGES_TABLE);
-            sysGranteeColl = new DataColumn(GRANTEE_COLL, Type.GetType("System.String"));
-            sysPrivilegeNameColl = new DataColumn(PRIVILEGE_COLL, Type.GetType("System.String"));
-            sysGrantColl = new DataColumn(GRANT_COLL, Type.GetType("System.Boolean"));
-            sysWithGrantColl = new DataColumn(WITHGRANTOPTION_COLL, Type.GetType("System.Boolean"));
+            sysGranteeColl = new DataColumn(GRANTEE_COLL, System.Type.GetType("System.String"));
+            sysPrivilegeNameColl = new DataColumn(PRIVILEGE_COLL, System.Type.GetType("System.String"));
+            sysGrantColl = new DataColumn(GRANT_COLL, System.Type.GetType("System.Boolean"));
+            sysWithGrantColl = new DataColumn(WITHGRANTOPTION_COLL, System.Type.GetType("System.Boolean"));
             sysPrivsDtbl.Columns.Add(sysGranteeColl);
             sysPrivsDtbl.Columns.Add(sysPrivilegeNameColl);
             sysPrivsDtbl.Columns.Add(sysGrantColl);
@@ -1093,10 +1093,10 @@ namespace Oracle.VsDevTools
 
             // role to role privileges information table
             roleRolesDtbl = new DataTable(ROLE_ROLES_TABLE);
-            roleGranteeColl = new DataColumn(GRANTEE_COLL, Type.GetType("System.String"));
-            roleRoleNameColl = new DataColumn(PRIVILEGE_COLL, Type.GetType("System.String"));
-            roleGrantColl = new DataColumn(GRANT_COLL, Type.GetType("System.Boolean"));
-            roleWithGrantColl = new DataColumn(WITHGRANTOPTION_COLL, Type.GetType("System.Boolean"));
+            roleGranteeColl = new DataColumn(GRANTEE_COLL, System.Type.GetType("System.String"));
+            roleRoleNameColl = new DataColumn(PRIVILEGE_COLL, System.Type.GetType("System.String"));
+            roleGrantColl = new DataColumn(GRANT_COLL, System.Type.GetType("System.Boolean"));
+            roleWithGrantColl = new DataColumn(WITHGRANTOPTION_COLL, System.Type.GetType("System.Boolean"));
             roleRolesDtbl.Columns.Add(roleGranteeColl);
             roleRolesDtbl.Columns.Add(roleRoleNameColl);
             roleRolesDtbl.Columns.Add(roleGrantColl);
@@ -1109,10 +1109,10 @@ namespace Oracle.VsDevTools
 
             // system or roles privileges information changes table
             sysOrRolesChangesDtbl = new DataTable(SYSTEM_ROLES_PRIVILEGES_CHANGE_TABLE);
-            sysOrRolesChangesGranteeColl = new DataColumn(GRANTEE_COLL, Type.GetType("System.String"));
-            sysOrRolesPrivilegeColl = new DataColumn(PRIVILEGE_COLL, Type.GetType("System.String"));
-            sysOrRolesChangesGROperationsColl = new DataColumn(GR_OPERATION_COLL, Type.GetType("System.Int32"));
-            sysOrRolesChangesIsIncludedColl = new DataColumn(INCLUDED_COLL, Type.GetType("System.Boolean"));
+            sysOrRolesChangesGranteeColl = new DataColumn(GRANTEE_COLL, System.Type.GetType("System.String"));
+            sysOrRolesPrivilegeColl = new DataColumn(PRIVILEGE_COLL, System.Type.GetType("System.String"));
+            sysOrRolesChangesGROperationsColl = new DataColumn(GR_OPERATION_COLL, System.Type.GetType("System.Int32"));
+            sysOrRolesChangesIsIncludedColl = new DataColumn(INCLUDED_COLL, System.Type.GetType("System.Boolean"));
             sysOrRolesChangesDtbl.Columns.Add(sysOrRolesChangesGranteeColl);
             sysOrRolesChangesDtbl.Columns.Add(sysOrRolesPrivilegeColl);
             sysOrRolesChangesDtbl.Columns.Add(sysOrRolesChangesGROperationsColl);
@@ -1124,12 +1124,12 @@ namespace Oracle.VsDevTools
 
             // object privileges information table
             objectPrivsDtbl = new DataTable(OBJECT_PRIVILEGES_TABLE);
-            objectGranteeColl = new DataColumn(GRANTEE_COLL, Type.GetType("System.String"));
-            objectOwnerSchemaNameColl = new DataColumn(OWNERSCHEMANAME_COLL, Type.GetType("System.String"));
-            objectObjNameColl = new DataColumn(OBJECTNAME_COLL, Type.GetType("System.String"));
-            objectPrivilegeNameColl = new DataColumn(PRIVILEGE_COLL, Type.GetType("System.String"));
-            objectGrantColl = new DataColumn(GRANT_COLL, Type.GetType("System.Boolean"));
-            objectWithGrantColl = new DataColumn(WITHGRANTOPTION_COLL, Type.GetType("System.Boolean"));
+            objectGranteeColl = new DataColumn(GRANTEE_COLL, System.Type.GetType("System.String"));
+            objectOwnerSchemaNameColl = new DataColumn(OWNERSCHEMANAME_COLL, System.Type.GetType("System.String"));
+            objectObjNameColl = new DataColumn(OBJECTNAME_COLL, System.Type.GetType("System.String"));
+            objectPrivilegeNameColl = new DataColumn(PRIVILEGE_COLL, System.Type.GetType("System.String"));
+            objectGrantColl = new DataColumn(GRANT_COLL, System.Type.GetType("System.Boolean"));
+            objectWithGrantColl = new DataColumn(WITHGRANTOPTION_COLL, System.Type.GetType("System.Boolean"));
             objectPrivsDtbl.Columns.Add(objectGranteeColl);
             objectPrivsDtbl.Columns.Add(objectOwnerSchemaNameColl);
             objectPrivsDtbl.Columns.Add(objectObjNameColl);
@@ -1144,12 +1144,12 @@ namespace Oracle.VsDevTools
 
             // object privileges information changes table
             objectChangesDtbl = new DataTable(OBJECT_PRIVILEGES_CHANGE_TABLE);
-            objectChangesSchemaNameColl = new DataColumn(OWNERSCHEMANAME_COLL, Type.GetType("System.String"));
-            objectChangesObjectNameColl = new DataColumn(OBJECTNAME_COLL, Type.GetType("System.String"));
-            objectChangesGranteeColl = new DataColumn(GRANTEE_COLL, Type.GetType("System.String"));
-            objectChangesPrivilegeColl = new DataColumn(PRIVILEGE_COLL, Type.GetType("System.String"));
-            objectChangesGROperationsColl = new DataColumn(GR_OPERATION_COLL, Type.GetType("System.Int32"));
-            objectChangesIsIncludedColl = new DataColumn(INCLUDED_COLL, Type.GetType("System.Boolean"));
+            objectChangesSchemaNameColl = new DataColumn(OWNERSCHEMANAME_COLL, System.Type.GetType("System.String"));
+            objectChangesObjectNameColl = new DataColumn(OBJECTNAME_COLL, System.Type.GetType("System.String"));
+            objectChangesGranteeColl = new DataColumn(GRANTEE_COLL, System.Type.GetType("System.String"));
+            objectChangesPrivilegeColl = new DataColumn(PRIVILEGE_COLL, System.Type.GetType("System.String"));
+            objectChangesGROperationsColl = new DataColumn(GR_OPERATION_COLL, System.Type.GetType("System.Int32"));
+            objectChangesIsIncludedColl = new DataColumn(INCLUDED_COLL, System.Type.GetType("System.Boolean"));
             objectChangesDtbl.Columns.Add(objectChangesGranteeColl);
             objectChangesDtbl.Columns.Add(objectChangesSchemaNameColl);
             objectChangesDtbl.Columns.Add(objectChangesObjectNameColl);
@@ -1163,9 +1163,9 @@ namespace Oracle.VsDevTools
 
             // grid view datasource
             m_privivilegesGridDS = new DataTable(GRIDVIEWDATASOURCE);
-            m_privilegeName = new DataColumn(PRIVILEGE_COLL, Type.GetType("System.String"));
-            m_privilegeGrantStatus = new DataColumn(GRANT_COLL, Type.GetType("System.Boolean"));
-            m_privilegeWithGrantStatus = new DataColumn(WITHGRANTOPTION_COLL, Type.GetType("System.Boolean"));
+            m_privilegeName = new DataColumn(PRIVILEGE_COLL, System.Type.GetType("System.String"));
+            m_privilegeGrantStatus = new DataColumn(GRANT_COLL, System.Type.GetType("System.Boolean"));
+            m_privilegeWithGrantStatus = new DataColumn(WITHGRANTOPTION_COLL, System.Type.GetType("System.Boolean"));
             m_privivilegesGridDS.Columns.Add(m_privilegeName);
             m_privivilegesGridDS.Columns.Add(m_privilegeGrantStatus);
             m_privivilegesGridDS.Columns.Add(m_privilegeWithGrantStatus);
@@ -1599,7 +1599,7 @@ namespace Oracle.VsDevTools
                         baseObject = OracleUILPrivilegesDialog.GetSynonymBaseObject(m_uilPrivilegesDialog.ConnCtx, omoObject as Synonym);
                         // A synonym whose base object is missing or has state None is treated like
                         // a deleted object: an optional warning, then its cached rows are purged.
-                        if (baseObject == null || baseObject.State == ObjectState.None)
+                        if (baseObject == null || baseObject.State == ObjectState.NotInDatabase)
                         {
                             if (!ignoreMsg)
                             {
@@ -1628,7 +1628,7 @@ namespace Oracle.VsDevTools
 
                 // Any object that cannot be resolved, or has state None, has its cached privilege
                 // rows removed so the grid stops showing it.
-                if (omoObject == null || omoObject.State == ObjectState.None)
+                if (omoObject == null || omoObject.State == ObjectState.NotInDatabase)
                 {
                     if (!ignoreMsg)
                     {

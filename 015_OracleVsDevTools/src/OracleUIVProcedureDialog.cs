@@ -618,10 +618,10 @@ namespace Oracle.VsDevTools
       if (-1 != m_authidComboBox.SelectedIndex)
       {
         if (m_authidComboBox.Text.Equals("CURRENT_USER"))
-          m_uilMethodDialog.StoredProcedure.AuthenticationID = Oracle.Management.Omo.AuthID.CURRENTUSER;
+          m_uilMethodDialog.StoredProcedure.AuthenticationID = Oracle.Management.Omo.AuthID.CurrentUser;
         else
         if (m_authidComboBox.Text.Equals("DEFINER"))
-          m_uilMethodDialog.StoredProcedure.AuthenticationID = Oracle.Management.Omo.AuthID.DEFINER;
+          m_uilMethodDialog.StoredProcedure.AuthenticationID = Oracle.Management.Omo.AuthID.Definer;
       }
     } // OnAuthIDComboBox_SelectedIndexChanged ()
 
@@ -1066,7 +1066,7 @@ namespace Oracle.VsDevTools
 
       // The indexes match the item order added in InitializeComponent: 0 is CURRENT_USER and 1 is
       // DEFINER. Any value other than DEFINER falls back to CURRENT_USER.
-      if (m_uilMethodDialog.StoredProcedure.AuthenticationID == Oracle.Management.Omo.AuthID.DEFINER)
+      if (m_uilMethodDialog.StoredProcedure.AuthenticationID == Oracle.Management.Omo.AuthID.Definer)
         this.m_authidComboBox.SelectedIndex = 1;
       else
         this.m_authidComboBox.SelectedIndex = 0;

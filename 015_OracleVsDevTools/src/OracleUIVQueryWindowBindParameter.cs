@@ -98,14 +98,14 @@ namespace Oracle.VsDevTools
             {
                 enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeArrayLong));
                 enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeIndexTableLong));
-                enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeRefCursor));
+                enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.REF_CURSOR));
                 enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeArrayVarchar));
             }
 
             // These LOB and Unicode types are removed for every direction. Remove is a no-op if an
             // entry is absent.
-            enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeClob));
-            enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeBlob));
+            enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.CLOB));
+            enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.BLOB));
             enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeUTFString));
             enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeUTFSClob));
             return enums;

@@ -17,8 +17,8 @@ namespace Oracle.VsDevTools
         /// Types listed here are filtered out of the type drop-down for DML bind parameters;
         /// removal compares by value, so entries absent from the display list are ignored.
         /// </summary>
-        public DataBaseType[] DBtypesNotSupported = new DataBaseType[]{ DataBaseType.Clob, DataBaseType.NClob, DataBaseType.Blob,
-            DataBaseType.Bfile, DataBaseType.Long, DataBaseType.LongRaw, DataBaseType.BinaryDouble, DataBaseType.BinaryFloat, DataBaseType.Date, DataBaseType.TimeStamp, DataBaseType.TimeStampLocalTZ, DataBaseType.TimeStampWithTZ
+        public DataBaseType[] DBtypesNotSupported = new DataBaseType[]{ DataBaseType.CLOB, DataBaseType.NCLOB, DataBaseType.BLOB,
+            DataBaseType.BFILE, DataBaseType.LONG, DataBaseType.LONG_RAW, DataBaseType.BINARY_DOUBLE, DataBaseType.BINARY_FLOAT, DataBaseType.DATE, DataBaseType.TIMESTAMP, DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE, DataBaseType.TIMESTAMP_WITH_TIME_ZONE
         };
         
         /// <summary> 

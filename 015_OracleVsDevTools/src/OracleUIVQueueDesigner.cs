@@ -89,7 +89,7 @@ namespace Oracle.VsDevTools
         private int[] m_simplePayloadTypesEnums =
         {
             (int)QueuePayloadType.XML,
-            (int)QueuePayloadType.Raw
+            (int)QueuePayloadType.RAW
         };
 
         public OracleUIVQueueDesigner() : this(null) { }
@@ -371,10 +371,10 @@ namespace Oracle.VsDevTools
             m_schemaNameController = new OracleUIVConComboBox(m_schemaNameComboBox, 
                 new string[] { "Schema" });
             m_schemaNameController.Options = 
-                OracleUIVConOptions.DoNotShowParameterMarkers |
-                OracleUIVConOptions.DontAllowEmptyString |
-                OracleUIVConOptions.DontCommitKeepFocus |
-                OracleUIVConOptions.RefreshOnEmptySelection;
+                OracleUIVConOptions.None |
+                OracleUIVConOptions.None |
+                OracleUIVConOptions.DontCommit |
+                OracleUIVConOptions.None;
 
             m_schemaNameController.Populating += new OracleUIVConComboBoxPopulatingEventHandler(
                 OnSchemaNamePopulating);
@@ -428,8 +428,8 @@ namespace Oracle.VsDevTools
             // Complex Payload Type Controller
             m_complexPayloadTypeConComboBox = new OracleUIVConComboBox(m_complexPayloadTypeComboBox,
                 new string[] { "PayloadUDTTypeOwner", "PayloadUDTType" });
-            m_complexPayloadTypeConComboBox.Options = OracleUIVConOptions.Default |
-                OracleUIVConOptions.RefreshOnEmptySelection | OracleUIVConOptions.DontTestForBindingRecursion;
+            m_complexPayloadTypeConComboBox.Options = OracleUIVConOptions.None |
+                OracleUIVConOptions.None | OracleUIVConOptions.None;
 
             m_complexPayloadTypeConComboBox.Populating += 
                 new OracleUIVConComboBoxPopulatingEventHandler(OnComplexPayloadTypePopulating);
@@ -603,16 +603,16 @@ namespace Oracle.VsDevTools
             string display =string.Empty;
             // Object payloads show an empty text in the simple combo. Any other value is used
             // directly as an index into the simple display strings.
-            if ((QueuePayloadType)args.Value[0] != QueuePayloadType.Object)
+            if ((QueuePayloadType)args.Value[0] != QueuePayloadType.UDT)
             {
                 display = m_simplePayloadTypeDisplayStrings[(int)args.Value[0]];
             }
             // A User payload value gets its display string added as an item if it is not already
             // present, so the text set below can match an entry.
-            if ((QueuePayloadType)args.Value[0] == QueuePayloadType.User)
+            if ((QueuePayloadType)args.Value[0] == QueuePayloadType.UDT)
             {
-                if (!argscb.OracleUIVConComboBox.ItemDisplays.Contains(m_simplePayloadTypeDisplayStrings[(int)QueuePayloadType.User]))
-                    argscb.OracleUIVConComboBox.AddItem(m_simplePayloadTypeDisplayStrings[(int)QueuePayloadType.User]);
+                if (!argscb.OracleUIVConComboBox.ItemDisplays.Contains(m_simplePayloadTypeDisplayStrings[(int)QueuePayloadType.UDT]))
+                    argscb.OracleUIVConComboBox.AddItem(m_simplePayloadTypeDisplayStrings[(int)QueuePayloadType.UDT]);
             }
          
             argscb.Text = display;

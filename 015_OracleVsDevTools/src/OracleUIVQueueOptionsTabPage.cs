@@ -181,7 +181,7 @@ namespace Oracle.VsDevTools
             DataRow dr = m_uilOptionPage.DataSet.Tables["QTable"].Rows[0];
             Oracle.Management.Omo.QTCompatible queueCompatible = (Oracle.Management.Omo.QTCompatible)dr["Compatible"];
             // Max retries is shown but disabled for queue tables that are compatible with 8.0.
-            if (queueCompatible == Oracle.Management.Omo.QTCompatible.Compatible_8_0)
+            if (queueCompatible == Oracle.Management.Omo.QTCompatible.EightZero)
             {
                 args.Enabled = false;  // Max-Retries not supported for Compatible = 8.0 queues
             }
@@ -231,7 +231,7 @@ namespace Oracle.VsDevTools
             Boolean bMultiConsumer = (Boolean)dr["MultiConsumer"];
             // The box is disabled only when the queue is both 8.0-compatible and multi-consumer;
             // single-consumer 8.0 queues stay editable.
-            if (queueCompatible == Oracle.Management.Omo.QTCompatible.Compatible_8_0)
+            if (queueCompatible == Oracle.Management.Omo.QTCompatible.EightZero)
             {
                 if (bMultiConsumer)
                 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using Oracle.Management.Server.Design;
 using Oracle.Management.Omo;
 
 namespace Oracle.VsDevTools
@@ -77,7 +76,7 @@ namespace Oracle.VsDevTools
             m_propagationsGrid.Columns[0].Visible = false;
             // The destination queue column is hidden before release 10.2, and the other columns
             // are widened to fill the space.
-            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.TenR2)
+            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.Ora10gR2)
             {                
                 m_propagationsGrid.Columns[1].Visible = false;
             }
@@ -297,7 +296,7 @@ namespace Oracle.VsDevTools
             OracleUIVDataGridViewComboBoxColumn tColumn = new OracleUIVDataGridViewComboBoxColumn();
             tColumn.DataPropertyName = OracleUILAQPropagationPropertyNames.DestDB;
             tColumn.HeaderText = OracleSVCRes.GetString(OracleRESStr.CaptionDestDB);
-            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.TenR2)
+            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.Ora10gR2)
             {
                 tColumn.Width = 159;
             }
@@ -315,7 +314,7 @@ namespace Oracle.VsDevTools
             DataGridViewTextBoxColumn tColumn = new DataGridViewTextBoxColumn();
             tColumn.DataPropertyName = OracleUILAQPropagationPropertyNames.StartTime;            
             tColumn.HeaderText = OracleSVCRes.GetString(OracleRESStr.CaptionStartTime);
-            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.TenR2)
+            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.Ora10gR2)
             {
                 tColumn.Width = 114;
             }
@@ -333,7 +332,7 @@ namespace Oracle.VsDevTools
             DataGridViewTextBoxColumn tColumn = new DataGridViewTextBoxColumn();
             tColumn.DataPropertyName = OracleUILAQPropagationPropertyNames.Duration;
             tColumn.HeaderText = OracleSVCRes.GetString(OracleRESStr.CaptionDuration);
-            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.TenR2)
+            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.Ora10gR2)
             {
                 tColumn.Width = 114;
             }
@@ -350,7 +349,7 @@ namespace Oracle.VsDevTools
             DataGridViewTextBoxColumn tColumn = new DataGridViewTextBoxColumn();
             tColumn.DataPropertyName = OracleUILAQPropagationPropertyNames.NextTime;
             tColumn.HeaderText = OracleSVCRes.GetString(OracleRESStr.CaptionNextTime);
-            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.TenR2)
+            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.Ora10gR2)
             {
                 tColumn.Width = 114;
             }
@@ -367,7 +366,7 @@ namespace Oracle.VsDevTools
             DataGridViewTextBoxColumn tColumn = new DataGridViewTextBoxColumn();
             tColumn.DataPropertyName = OracleUILAQPropagationPropertyNames.Latency;
             tColumn.HeaderText = OracleSVCRes.GetString(OracleRESStr.CaptionLatency);
-            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.TenR2)
+            if (m_uilQPropagationPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.Ora10gR2)
             {
                 tColumn.Width = 114;
             }

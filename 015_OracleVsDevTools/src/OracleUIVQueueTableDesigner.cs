@@ -5,7 +5,6 @@ using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 using Oracle.Management.Omo;
-using OLEGUID = Microsoft.VisualStudio.OLE.Interop.GUID;
 
 namespace Oracle.VsDevTools
 {
@@ -56,7 +55,7 @@ namespace Oracle.VsDevTools
 		/// only when a loaded queue table already uses it.
 		/// </summary>
 		private int[] m_simplePayloadTypesEnums = { 
-													  (int) QueuePayloadType.XMLType,
+													  (int) QueuePayloadType.XML,
 													  (int) QueuePayloadType.RAW
 												  };
 
@@ -312,8 +311,8 @@ namespace Oracle.VsDevTools
 			// Binds to the Schema column of the General row.
 			m_schemaNameController = new OracleUIVConComboBox(m_schemaNameComboBox, new string[] { "Schema" });
 			// The schema box stays enabled even when the column or row value is null.
-			m_schemaNameController.Options = OracleUIVConOptions.DontDisableOnColValNull | OracleUIVConOptions.DontDisableOnRowValNull |
-				OracleUIVConOptions.ResetModifiedOnRefreshed | OracleUIVConOptions.ResetModifiedOnCommitted;
+			m_schemaNameController.Options = OracleUIVConOptions.None | OracleUIVConOptions.None |
+				OracleUIVConOptions.None | OracleUIVConOptions.None;
 			m_schemaNameController.Populating += new OracleUIVConComboBoxPopulatingEventHandler(OnSchemaNamePopulating);
 			m_schemaNameController.Refreshing += new OracleUIVConRefreshEventHandler(OnSchemaNameRefreshing);
 			m_schemaNameController.Committing += new OracleUIVConCommitEventHandler(OnSchemaNameCommitting);
@@ -342,7 +341,7 @@ namespace Oracle.VsDevTools
 			m_complexPayloadTypeConComboBox = new OracleUIVConComboBox(m_complexPayloadTypeComboBox, new string[] { "PayloadUDTTypeOwner", "PayloadUDTType" });
 			// Free text must not be replaced by list matching while typing, restored, or
 			// auto-selected when the list loads.
-			m_complexPayloadTypeConComboBox.Options = OracleUIVConOptions.ResetModifiedOnRefreshed | OracleUIVConOptions.ResetModifiedOnCommitted | OracleUIVConOptions.DontRestoreSelection | OracleUIVConOptions.DontAutoSelectOnChar | OracleUIVConOptions.DontSelectOnPopulate;
+			m_complexPayloadTypeConComboBox.Options = OracleUIVConOptions.None | OracleUIVConOptions.None | OracleUIVConOptions.None | OracleUIVConOptions.None | OracleUIVConOptions.None;
 			m_complexPayloadTypeConComboBox.Populating += new OracleUIVConComboBoxPopulatingEventHandler(OnComplexPayloadTypePopulating);
 			m_complexPayloadTypeConComboBox.Refreshing += new OracleUIVConRefreshEventHandler(OnComplexPayloadTypeRefreshing);
 			m_complexPayloadTypeConComboBox.Committing += new OracleUIVConCommitEventHandler(OnComplexPayloadTypeCommitting);

@@ -89,9 +89,9 @@ namespace Oracle.VsDevTools
 		private OracleUIVConComboBox m_compatibleComboBoxController;
 		private string[] m_compatibleDisplayStrings= 
 		{
-			Utils.GetQTCompatible(Oracle.Management.Omo.QTCompatible.DB_8_0),
-			Utils.GetQTCompatible(Oracle.Management.Omo.QTCompatible.DB_8_1),
-			Utils.GetQTCompatible(Oracle.Management.Omo.QTCompatible.DB_10_0)
+			Utils.GetQTCompatible(Oracle.Management.Omo.QTCompatible.EightZero),
+			Utils.GetQTCompatible(Oracle.Management.Omo.QTCompatible.EightOne),
+			Utils.GetQTCompatible(Oracle.Management.Omo.QTCompatible.TenZero)
 		};
 		/// <summary>
 		/// Kept parallel to m_compatibleDisplayStrings; the handlers also look up captions by the
@@ -99,9 +99,9 @@ namespace Oracle.VsDevTools
 		/// </summary>
 		private int[] m_compatibleEnums = 
 		{
-			(int)Oracle.Management.Omo.QTCompatible.DB_8_0,
-			(int)Oracle.Management.Omo.QTCompatible.DB_8_1,
-			(int)Oracle.Management.Omo.QTCompatible.DB_10_0
+			(int)Oracle.Management.Omo.QTCompatible.EightZero,
+			(int)Oracle.Management.Omo.QTCompatible.EightOne,
+			(int)Oracle.Management.Omo.QTCompatible.TenZero
 		};
 		private Hashtable m_compatibleIndexHash;
 
@@ -389,7 +389,7 @@ namespace Oracle.VsDevTools
 
 				m_existingQueueTableComboBoxController	= new OracleUIVConComboBox( m_existingQueueTableComboBox, new string[]{"ExistingQTableName"} );
 				//For EDITABLE combobox it sorts the suggestion list. In this case I don't want to sort if it's a metadata order list
-				m_existingQueueTableComboBoxController.Options = OracleUIVConOptions.SuppressRefreshFocusEvent|OracleUIVConOptions.SortOnPopulate|OracleUIVConOptions.DisableAutoSort;
+				m_existingQueueTableComboBoxController.Options = OracleUIVConOptions.None|OracleUIVConOptions.CbSortItems|OracleUIVConOptions.None;
 				m_existingQueueTableComboBoxController.Populating += new OracleUIVConComboBoxPopulatingEventHandler( OnExistingQueueTableNamePopulating );
 				m_existingQueueTableComboBoxController.Refreshing += new OracleUIVConRefreshEventHandler( OnExistingQueueTableNameRefreshing );
 				m_existingQueueTableComboBoxController.Committing += new OracleUIVConCommitEventHandler( OnExistingQueueTableNameCommitting );
@@ -842,7 +842,7 @@ namespace Oracle.VsDevTools
 			// The column holds the QTCompatible integer, so the cast compares directly with the
 			// enum members.
 			QTCompatible compatible = (QTCompatible) args.Row[ "Compatible" ];
-			if ( compatible == QTCompatible.DB_8_0 )
+			if ( compatible == QTCompatible.EightZero )
 			{
 				args.Enabled			= false;
 			}

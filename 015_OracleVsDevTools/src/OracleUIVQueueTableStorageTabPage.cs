@@ -639,11 +639,11 @@ namespace Oracle.VsDevTools {
                       new string[] { "Tablespace" }); 
       // ShowDefaultForNull and Dynamic let a null tablespace show as the default while the list is
       // fetched from the database on demand.
-      m_cbcStoTablespaces.Options         = OracleUIVConOptions.ShowDefaultForNull
-                                          | OracleUIVConOptions.Populated
+      m_cbcStoTablespaces.Options         = OracleUIVConOptions.None
+                                          | OracleUIVConOptions.None
                                           | OracleUIVConOptions.Complete 
-                                          | OracleUIVConOptions.Dynamic
-                                          | OracleUIVConOptions.Recommend;
+                                          | OracleUIVConOptions.None
+                                          | OracleUIVConOptions.None;
       m_cbcStoTablespaces.Populating     += new OracleUIVConComboBoxPopulatingEventHandler(OnStoTablespacesPopulating);
       m_cbcStoTablespaces.Refreshing     += new OracleUIVConRefreshEventHandler(OnStoTablespacesRefreshing);
       m_cbcStoTablespaces.Committing     += new OracleUIVConCommitEventHandler(OnStoTablespacesCommitting);

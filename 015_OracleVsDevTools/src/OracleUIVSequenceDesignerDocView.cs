@@ -12,11 +12,8 @@ namespace Oracle.VsDevTools
 
 using Microsoft.VisualStudio.PlatformUI;
 
-    using Oracle.VsDevTools.Xsl;
 
-    using Oracle.Management.Conn;
     using Oracle.Management.Omo;
-    using Oracle.Management.Xsql;
 
     using Microsoft.Win32;
     using Microsoft.VisualStudio.Data.Services;

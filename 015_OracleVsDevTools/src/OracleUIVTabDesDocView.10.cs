@@ -1255,85 +1255,85 @@ namespace Oracle.VsDevTools
       {
          switch (dataType)
          {
-            case DataBaseType.BFile:
+            case DataBaseType.BFILE:
                return "BFILE";
-            case DataBaseType.BinaryFloat:
+            case DataBaseType.BINARY_FLOAT:
                return "BINARY_FLOAT";
-            case DataBaseType.BinaryDouble:
+            case DataBaseType.BINARY_DOUBLE:
                return "BINARY_DOUBLE";
-            case DataBaseType.Blob:
+            case DataBaseType.BLOB:
                return "BLOB";
-            case DataBaseType.Char:
+            case DataBaseType.CHAR:
                return "CHAR";
-            case DataBaseType.Clob:
+            case DataBaseType.CLOB:
                return "CLOB";
-            case DataBaseType.Date:
+            case DataBaseType.DATE:
                return "DATE";
-            case DataBaseType.Decimal:
+            case DataBaseType.DECIMAL:
                return "DECIMAL";
-            case DataBaseType.IntervalDS:
+            case DataBaseType.INTERVAL_DAY_TO_SECOND:
                return "INTERVAL DAY TO SECOND";
-            case DataBaseType.IntervalYM:
+            case DataBaseType.INTERVAL_YEAR_TO_MONTH:
                return "INTERVAL YEAR TO MONTH";
-            case DataBaseType.Long:
+            case DataBaseType.LONG:
                return "LONG";
-            case DataBaseType.LongRaw:
+            case DataBaseType.LONG_RAW:
                return "LONG RAW";
-            case DataBaseType.NChar:
+            case DataBaseType.NCHAR:
                return "NCHAR";
-            case DataBaseType.NClob:
+            case DataBaseType.NCLOB:
                return "NCLOB";
-            case DataBaseType.NVarchar2:
+            case DataBaseType.NVARCHAR2:
                return "NVARCHAR2";
-            case DataBaseType.Number:
+            case DataBaseType.NUMBER:
                return "NUMBER";
-            case DataBaseType.Raw:
+            case DataBaseType.RAW:
                return "RAW";
-            case DataBaseType.RowID:
+            case DataBaseType.ROWID:
                return "ROWID";
-            case DataBaseType.TimeStamp:
+            case DataBaseType.TIMESTAMP:
                return "TIMESTAMP";
-            case DataBaseType.TimeStampTZ:
+            case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
                return "TIMESTAMP WITH TIME ZONE";
-            case DataBaseType.TimeStampLTZ:
+            case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
                return "TIMESTAMP WITH LOCAL TIME ZONE";
-            case DataBaseType.UniversalRowID:
+            case DataBaseType.UROWID:
                return "UROWID";
-            case DataBaseType.Varchar2:
+            case DataBaseType.VARCHAR2:
                return "VARCHAR2";
-            case DataBaseType.XMLType:
+            case DataBaseType.XMLTYPE:
                return "XMLTYPE";
 
             // Synonyms
-            case DataBaseType.CharVarying:
+            case DataBaseType.CHAR_VARYING:
                return "CHAR VARYING";
-            case DataBaseType.Character:
+            case DataBaseType.CHARACTER:
                return "CHARACTER";
-            case DataBaseType.CharacterVarying:
+            case DataBaseType.CHARACTER_VARYING:
                return "CHARACTER VARYING";
-            case DataBaseType.DoublePrecision:
+            case DataBaseType.DOUBLE_PRECISION:
                return "DOUBLE PRECISION";
-            case DataBaseType.Float:
+            case DataBaseType.FLOAT:
                return "FLOAT";
-            case DataBaseType.Int:
+            case DataBaseType.INT:
                return "INT";
-            case DataBaseType.Integer:
+            case DataBaseType.INTEGER:
                return "INTEGER";
-            case DataBaseType.NationalChar:
+            case DataBaseType.NATIONAL_CHAR:
                return "NATIONAL CHAR";
-            case DataBaseType.NationalCharVarying:
+            case DataBaseType.NATIONAL_CHAR_VARYING:
                return "NATIONAL CHAR VARYING";
-            case DataBaseType.NationalCharacter:
+            case DataBaseType.NATIONAL_CHARACTER:
                return "NATIONAL CHARACTER";
-            case DataBaseType.NationalCharacterVarying:
+            case DataBaseType.NATIONAL_CHARACTER_VARYING:
                return "NATIONAL CHARACTER VARYING";
-            case DataBaseType.NCharVarying:
+            case DataBaseType.NCHAR_VARYING:
                return "NCHAR VARYING";
-            case DataBaseType.Numeric:
+            case DataBaseType.NUMERIC:
                return "NUMERIC";
-            case DataBaseType.Real:
+            case DataBaseType.REAL:
                return "REAL";
-            case DataBaseType.SmallInt:
+            case DataBaseType.SMALLINT:
                return "SMALLINT";
 
             // A null result signals a type that is not simple, and GetDisplayNameForType relies on
@@ -1348,11 +1348,11 @@ namespace Oracle.VsDevTools
       {
          // XMLTYPE needs a schema prefix only on the version checked below. Unless the owner
          // schema is SYS, it is written as SYS.XMLTYPE.
-         if (dataType == DataBaseType.XMLType)
+         if (dataType == DataBaseType.XMLTYPE)
          {
             // Check for the database version
             UpdateDatabaseVersion();
-            if ((m_databaseVersion == DatabaseVersion.Oracle11gRelease2) && (dataType == DataBaseType.XMLType))
+            if ((m_databaseVersion == DatabaseVersion.Ora11g) && (dataType == DataBaseType.XMLTYPE))
             {
                string xmlType = null;
                if (m_tdDocData.ConnCtx.OwnerSchemaName == "SYS")
@@ -1394,7 +1394,7 @@ namespace Oracle.VsDevTools
                return sTypeName;
 
             // Pickler types and other types that can't be table columns.
-            case DataBaseType.XMLType:
+            case DataBaseType.XMLTYPE:
             default:
                return OracleSVCRes.GetString(OracleRESStr.CaptionUnsupported);
          }
@@ -1408,8 +1408,8 @@ namespace Oracle.VsDevTools
          int iScale = 0;
          switch (dataType)
          {
-            case DataBaseType.IntervalYM:
-            case DataBaseType.Float:
+            case DataBaseType.INTERVAL_YEAR_TO_MONTH:
+            case DataBaseType.FLOAT:
                // Get precision
                iPrecision = (int)drv["Precision"];
                // Precision 0 or less means none was set, so no suffix is shown; for example, FLOAT
@@ -1420,10 +1420,10 @@ namespace Oracle.VsDevTools
                }
                break;
 
-            case DataBaseType.Number:
-            case DataBaseType.IntervalDS:
-            case DataBaseType.Numeric:
-            case DataBaseType.Decimal:
+            case DataBaseType.NUMBER:
+            case DataBaseType.INTERVAL_DAY_TO_SECOND:
+            case DataBaseType.NUMERIC:
+            case DataBaseType.DECIMAL:
                // Get precision and scale
                iPrecision = (int)drv["Precision"];
                iScale = (int)drv["Scale"];
@@ -1436,9 +1436,9 @@ namespace Oracle.VsDevTools
                }
                break;
 
-            case DataBaseType.TimeStamp:
-            case DataBaseType.TimeStampTZ:
-            case DataBaseType.TimeStampLTZ:
+            case DataBaseType.TIMESTAMP:
+            case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
+            case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
                //Get Scale
                iScale = (int)drv["Scale"];
                // A timestamp with scale 0 shows no suffix, because only a positive
@@ -1449,20 +1449,20 @@ namespace Oracle.VsDevTools
                }
                break;
 
-            case DataBaseType.Varchar2:
-            case DataBaseType.NVarchar2:
-            case DataBaseType.Char:
-            case DataBaseType.NChar:
-            case DataBaseType.Raw:
-            case DataBaseType.UniversalRowID:
-            case DataBaseType.CharVarying:
-            case DataBaseType.Character:
-            case DataBaseType.CharacterVarying:
-            case DataBaseType.NationalChar:
-            case DataBaseType.NationalCharVarying:
-            case DataBaseType.NationalCharacter:
-            case DataBaseType.NationalCharacterVarying:
-            case DataBaseType.NCharVarying:
+            case DataBaseType.VARCHAR2:
+            case DataBaseType.NVARCHAR2:
+            case DataBaseType.CHAR:
+            case DataBaseType.NCHAR:
+            case DataBaseType.RAW:
+            case DataBaseType.UROWID:
+            case DataBaseType.CHAR_VARYING:
+            case DataBaseType.CHARACTER:
+            case DataBaseType.CHARACTER_VARYING:
+            case DataBaseType.NATIONAL_CHAR:
+            case DataBaseType.NATIONAL_CHAR_VARYING:
+            case DataBaseType.NATIONAL_CHARACTER:
+            case DataBaseType.NATIONAL_CHARACTER_VARYING:
+            case DataBaseType.NCHAR_VARYING:
                // Get Length
                sSizeInString = String.Format(" ({0})", (int)drv["Length"]);
                break;

@@ -1285,12 +1285,6 @@ namespace Oracle.VsDevTools
             }
         }
 
-        /// <summary>
-        /// This is never assigned in this file. Its value comes from elsewhere in the class or
-        /// stays null.
-        /// </summary>
-        private string LimitValue;
-
         #endregion
     }
 }

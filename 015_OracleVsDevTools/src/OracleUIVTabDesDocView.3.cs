@@ -25,14 +25,6 @@ namespace Oracle.VsDevTools
     {
         #region Constants
 
-        /// <summary>
-        /// Display texts for the identity column options, loaded from resources once per view
-        /// instance.
-        /// </summary>
-        string ALWAYS = OracleSVCRes.GetString(OracleRESStr.Always);
-        string BYDEFAULT = OracleSVCRes.GetString(OracleRESStr.ByDefault);
-        string BYDEFAULTONNULL = OracleSVCRes.GetString(OracleRESStr.ByDefaultOnNull);
-        string LimitValue = OracleSVCRes.GetString(OracleRESStr.LimitValue);
 
         #endregion
 

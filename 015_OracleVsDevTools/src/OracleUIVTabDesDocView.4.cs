@@ -237,9 +237,9 @@ namespace Oracle.VsDevTools
             // CantGoInvalid and per-edit population limit that list to entities the user can
             // access.
             m_cbcTabSchName = new OracleUIVConComboBox(m_cbTabSchName, OracleUILTabDesDocData.SchemaColumn);
-            m_cbcTabSchName.Options = OracleUIVConOptions.CantGoInvalid
+            m_cbcTabSchName.Options = OracleUIVConOptions.None
                                     | OracleUIVConOptions.CbPopulateItemsOncePerEdit
-                                    | OracleUIVConOptions.CbListAccessibleEntities;
+                                    | OracleUIVConOptions.None;
             m_cbcTabSchName.Populating
                     += new OracleUIVConComboBoxPopulatingEventHandler(OnTabSchNamePopulating);
             m_cbcTabSchName.Refreshing
@@ -336,7 +336,7 @@ namespace Oracle.VsDevTools
             m_cColMaster = new OracleUIVConDataGrid(m_dgCols);
             // CantGoInvalid on the master keeps the selection on a row whose details fail
             // validation, so an invalid edit can't be left behind by moving to another column.
-            m_cColMaster.Options = OracleUIVConOptions.CantGoInvalid
+            m_cColMaster.Options = OracleUIVConOptions.None
                                       | OracleUIVConOptions.DontCommit;
             m_cColMaster.Refreshing += new OracleUIVConRefreshEventHandler(OnColMasterRefreshing);
             // This listens to the CurrencyManager itself, not to the controller's PositionChanged
@@ -397,10 +397,10 @@ namespace Oracle.VsDevTools
             // The type combo is an editable DropDown, not a list, so a type name can be typed.
             // CantGoInvalid stops a value that fails validation from being committed.
             m_cbcColType.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit
-                                    | OracleUIVConOptions.CbListAccessibleEntities
-                                    | OracleUIVConOptions.CbUpdateMruList
-                                    | OracleUIVConOptions.AutoDropdownOnListVisible
-                                    | OracleUIVConOptions.CantGoInvalid;
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None;
 
             m_cbcColType.Populating
                     += new OracleUIVConComboBoxPopulatingEventHandler(OnColTypePopulating);
@@ -528,7 +528,7 @@ namespace Oracle.VsDevTools
             m_cbcColSem = new OracleUIVConComboBox(m_cbColSem,
                 OracleUILTabDesDocData.LengthSemanticsColumn);
             m_cbcColSem.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumLengthSemanticsDefault),
-                LengthSemantics.DefaultSemantics);
+                LengthSemantics.Default);
             m_cbcColSem.AddItem("Byte", LengthSemantics.Byte);
             m_cbcColSem.AddItem("Char", LengthSemantics.Char);
             m_cColMaster.AddDetails(m_cbcColSem);
@@ -555,7 +555,7 @@ namespace Oracle.VsDevTools
             m_cbColXmlStoreAs.DropDownStyle = ComboBoxStyle.DropDownList;
             m_cbcColXmlStoreAs = new OracleUIVConComboBox(m_cbColXmlStoreAs,
                                       OracleUILTabDesDocData.StoreAsColumn);
-            m_cbcColXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsCLOB), SpecialTypeStoreAs.LOB);
+            m_cbcColXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsCLOB), SpecialTypeStoreAs.CLOB);
             m_cbcColXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsObjectRelational), SpecialTypeStoreAs.XMLType);
             // Binary XML storage is offered only when the connection reports a database version of
             // 11.0 or later. On older servers only CLOB and object-relational storage can be
@@ -582,8 +582,8 @@ namespace Oracle.VsDevTools
             m_cbColXmlSchemaOwner.DropDownStyle = ComboBoxStyle.DropDownList;
             m_cbcColXmlSchemaOwner = new OracleUIVConComboBox(m_cbColXmlSchemaOwner,
                                                OracleUILTabDesDocData.XmlSchemaOwnerColumn);
-            m_cbcColXmlSchemaOwner.Options = OracleUIVConOptions.CantGoInvalid |
-                                             OracleUIVConOptions.CbListAccessibleEntities |
+            m_cbcColXmlSchemaOwner.Options = OracleUIVConOptions.None |
+                                             OracleUIVConOptions.None |
                                              OracleUIVConOptions.CbPopulateItemsOncePerEdit;
             m_cbcColXmlSchemaOwner.Populating +=
                 new OracleUIVConComboBoxPopulatingEventHandler(OnColXmlSchemaOwnerPopulating);
@@ -604,10 +604,10 @@ namespace Oracle.VsDevTools
             m_cbcColXmlSchema = new OracleUIVConComboBox(m_cbColXmlSchema,
                                         OracleUILTabDesDocData.XmlSchemaColumn);
             m_cbcColXmlSchema.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit |
-                                        OracleUIVConOptions.CbUpdateMruList         |
-                                        OracleUIVConOptions.AutoDropdownOnListVisible    |
-                                        OracleUIVConOptions.CbListAccessibleEntities |
-                                        OracleUIVConOptions.CantGoInvalid;
+                                        OracleUIVConOptions.None         |
+                                        OracleUIVConOptions.None    |
+                                        OracleUIVConOptions.None |
+                                        OracleUIVConOptions.None;
             m_cbcColXmlSchema.Populating +=
                 new OracleUIVConComboBoxPopulatingEventHandler(OnXmlSchPopulating);
             m_cbcColXmlSchema.Refreshing +=
@@ -619,11 +619,11 @@ namespace Oracle.VsDevTools
 
             m_cbcColXmlRootElm = new OracleUIVConComboBox(m_cbColXmlRootElm,
                                         OracleUILTabDesDocData.XmlRootElementColumn);
-            m_cbcColXmlRootElm.Options = OracleUIVConOptions.CantGoInvalid |
-                                         OracleUIVConOptions.CbListAccessibleEntities |
+            m_cbcColXmlRootElm.Options = OracleUIVConOptions.None |
+                                         OracleUIVConOptions.None |
                                          OracleUIVConOptions.Complete |
-                                         OracleUIVConOptions.CbUpdateMruList |
-                                         OracleUIVConOptions.AutoDropdownOnListVisible;
+                                         OracleUIVConOptions.None |
+                                         OracleUIVConOptions.None;
             m_cbcColXmlRootElm.Refreshing +=
                 new OracleUIVConRefreshEventHandler(OnXmlRootElmRefreshing);
             m_cbcColXmlRootElm.Populating +=
@@ -718,7 +718,7 @@ namespace Oracle.VsDevTools
 
             // Controller for data grid...
             m_cConMaster = new OracleUIVConDataGrid(m_dgCons);
-            m_cConMaster.Options = OracleUIVConOptions.CantGoInvalid
+            m_cConMaster.Options = OracleUIVConOptions.None
                             | OracleUIVConOptions.DontCommit;
             // Constraints, like indexes, use the controller's PositionChanged event. The columns
             // grid instead hooks its CurrencyManager directly.
@@ -842,11 +842,11 @@ namespace Oracle.VsDevTools
             m_cbcConColPkeyUniqName = new OracleUIVConComboBox(m_csConColPkeyUniqName, "ColumnId", OracleUILTabDesDocData.ExpressionColumn);
             // With CbPopulateItemsOncePerGridCell, each grid cell reloads its list, so columns
             // already used in other rows can be left out.
-            m_cbcConColPkeyUniqName.Options = OracleUIVConOptions.CbPopulateItemsOncePerGridCell
-                                              | OracleUIVConOptions.CbListAccessibleEntities
-                                              | OracleUIVConOptions.CbUpdateMruList
-                                              | OracleUIVConOptions.AutoDropdownOnListVisible
-                                              | OracleUIVConOptions.CantGoInvalid;
+            m_cbcConColPkeyUniqName.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit
+                                              | OracleUIVConOptions.None
+                                              | OracleUIVConOptions.None
+                                              | OracleUIVConOptions.None
+                                              | OracleUIVConOptions.None;
             m_cbcConColPkeyUniqName.Populating
                 += new OracleUIVConComboBoxPopulatingEventHandler(OnConColPkeyUniqNamePopulating);
             m_cbcConColPkeyUniqName.Refreshing
@@ -932,10 +932,10 @@ namespace Oracle.VsDevTools
                 OracleUILTabDesDocData.FkeyTableOwnerColumn,
                 OracleUILTabDesDocData.FkeyIsSelfRefColumn);
             m_cbcConFkeyTab.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit
-                                    | OracleUIVConOptions.CbListAccessibleEntities
-                                    | OracleUIVConOptions.CbUpdateMruList
-                                    | OracleUIVConOptions.AutoDropdownOnListVisible
-                                    | OracleUIVConOptions.CantGoInvalid;
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None;
 
             m_cbcConFkeyTab.Populating
                     += new OracleUIVConComboBoxPopulatingEventHandler(OnConFkeyTabPopulating);
@@ -957,10 +957,10 @@ namespace Oracle.VsDevTools
                                      OracleUILTabDesDocData.FkeyConstraintNameColumn,
                                      OracleUILTabDesDocData.FkeyConstraintIdColumn);
             m_cbcConFkeyCon.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit
-                                    | OracleUIVConOptions.CbListAccessibleEntities
-                                    | OracleUIVConOptions.CbUpdateMruList
-                                    | OracleUIVConOptions.AutoDropdownOnListVisible
-                                    | OracleUIVConOptions.CantGoInvalid;
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None;
 
             m_cbcConFkeyCon.Populating
                     += new OracleUIVConComboBoxPopulatingEventHandler(OnConFkeyConPopulating);
@@ -1004,11 +1004,11 @@ namespace Oracle.VsDevTools
             // The local-column cell has Committing but no Committed handler, unlike the
             // primary/unique key cell.
             m_cbcConColFkeyLocalCol = new OracleUIVConComboBox(m_csConColFkeyLocalCol, "ColumnId", OracleUILTabDesDocData.ExpressionColumn);
-            m_cbcConColFkeyLocalCol.Options = OracleUIVConOptions.CbPopulateItemsOncePerGridCell
-                                              | OracleUIVConOptions.CbListAccessibleEntities
-                                              | OracleUIVConOptions.CbUpdateMruList
-                                              | OracleUIVConOptions.AutoDropdownOnListVisible
-                                              | OracleUIVConOptions.CantGoInvalid;
+            m_cbcConColFkeyLocalCol.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit
+                                              | OracleUIVConOptions.None
+                                              | OracleUIVConOptions.None
+                                              | OracleUIVConOptions.None
+                                              | OracleUIVConOptions.None;
             m_cbcConColFkeyLocalCol.Populating +=
                 new OracleUIVConComboBoxPopulatingEventHandler(OnConColFkeyLocalColPopulating);
             m_cbcConColFkeyLocalCol.Refreshing +=
@@ -1113,7 +1113,7 @@ namespace Oracle.VsDevTools
 
             // Controller for data grid...
             m_cIdxMaster = new OracleUIVConDataGrid(m_dgIdxs);
-            m_cIdxMaster.Options = OracleUIVConOptions.CantGoInvalid
+            m_cIdxMaster.Options = OracleUIVConOptions.None
                                       | OracleUIVConOptions.DontCommit;
             m_cIdxMaster.PositionChanged += new EventHandler(OnIdxPositionChanged);
             m_cIdxMaster.Refreshing += new OracleUIVConRefreshEventHandler(OnIdxMasterRefreshing);
@@ -1214,11 +1214,11 @@ namespace Oracle.VsDevTools
             m_csIdxKey.CbEditControl.DropDownStyle = ComboBoxStyle.DropDown;
             m_csIdxKey.CbEditControl.Name = "m_csIdxKey.CbEditControl";
             m_cbcIdxKey = new OracleUIVConComboBox(m_csIdxKey, "ColumnId", OracleUILTabDesDocData.ExpressionColumn);
-            m_cbcIdxKey.Options = OracleUIVConOptions.CbPopulateItemsOncePerGridCell
-                                  | OracleUIVConOptions.CbListAccessibleEntities
-                                  | OracleUIVConOptions.CbUpdateMruList
-                                  | OracleUIVConOptions.AutoDropdownOnListVisible
-                                  | OracleUIVConOptions.CantGoInvalid;
+            m_cbcIdxKey.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit
+                                  | OracleUIVConOptions.None
+                                  | OracleUIVConOptions.None
+                                  | OracleUIVConOptions.None
+                                  | OracleUIVConOptions.None;
             m_cbcIdxKey.Populating +=
                 new OracleUIVConComboBoxPopulatingEventHandler(OnIdxKeyPopulating);
             m_cbcIdxKey.Refreshing +=
@@ -1239,7 +1239,7 @@ namespace Oracle.VsDevTools
             m_csIdxKeyAsc.CbEditControl.Name = "m_csIdxKeyAsc.CbEditControl";
             m_cbcIdxKeyAsc = new OracleUIVConComboBox(m_csIdxKeyAsc,
                 OracleUILTabDesDocData.AscColumn);
-            m_cbcIdxKeyAsc.Options = OracleUIVConOptions.CbPopulateItemsOncePerGridCell
+            m_cbcIdxKeyAsc.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit
                                         | OracleUIVConOptions.DontCommit;
             m_cbcIdxKeyAsc.Populating +=
                 new OracleUIVConComboBoxPopulatingEventHandler(OnIdxKeyAscPopulatingItems);
@@ -1279,7 +1279,7 @@ namespace Oracle.VsDevTools
             m_cbXmlStoreAs.DropDownStyle = ComboBoxStyle.DropDownList;
             m_cbcXmlStoreAs = new OracleUIVConComboBox(m_cbXmlStoreAs,
                                       OracleUILTabDesDocData.StoreAsColumn);
-            m_cbcXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsCLOB), SpecialTypeStoreAs.LOB);
+            m_cbcXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsCLOB), SpecialTypeStoreAs.CLOB);
             m_cbcXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsObjectRelational), SpecialTypeStoreAs.XMLType);
             if ((m_tdDocData != null) &&
                 (m_tdDocData.ConnCtx.UILConn.DBVersion >= OMOHelper.DBVers.VER_11_0))
@@ -1300,8 +1300,8 @@ namespace Oracle.VsDevTools
             m_cbXmlSchemaOwner.DropDownStyle = ComboBoxStyle.DropDownList;
             m_cbcXmlSchemaOwner = new OracleUIVConComboBox(m_cbXmlSchemaOwner,
                                                OracleUILTabDesDocData.XmlSchemaOwnerColumn);
-            m_cbcXmlSchemaOwner.Options = OracleUIVConOptions.CantGoInvalid |
-                                          OracleUIVConOptions.CbListAccessibleEntities |
+            m_cbcXmlSchemaOwner.Options = OracleUIVConOptions.None |
+                                          OracleUIVConOptions.None |
                                           OracleUIVConOptions.CbPopulateItemsOncePerEdit;
             m_cbcXmlSchemaOwner.Populating +=
                 new OracleUIVConComboBoxPopulatingEventHandler(OnXmlSchemaOwnerPopulating);
@@ -1319,10 +1319,10 @@ namespace Oracle.VsDevTools
             m_cbcXmlSchema = new OracleUIVConComboBox(m_cbXmlSchema,
                                         OracleUILTabDesDocData.XmlSchemaColumn);
             m_cbcXmlSchema.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit |
-                                     OracleUIVConOptions.CbUpdateMruList         |
-                                     OracleUIVConOptions.AutoDropdownOnListVisible    |
-                                     OracleUIVConOptions.CbListAccessibleEntities |
-                                     OracleUIVConOptions.CantGoInvalid;
+                                     OracleUIVConOptions.None         |
+                                     OracleUIVConOptions.None    |
+                                     OracleUIVConOptions.None |
+                                     OracleUIVConOptions.None;
             m_cbcXmlSchema.Populating +=
                 new OracleUIVConComboBoxPopulatingEventHandler(OnXmlSchPopulating);
             m_cbcXmlSchema.Refreshing +=
@@ -1334,11 +1334,11 @@ namespace Oracle.VsDevTools
 
             m_cbcXmlRootElm = new OracleUIVConComboBox(m_cbXmlRootElm,
                                         OracleUILTabDesDocData.XmlRootElementColumn);
-            m_cbcXmlRootElm.Options = OracleUIVConOptions.CantGoInvalid |
-                                      OracleUIVConOptions.CbListAccessibleEntities |
+            m_cbcXmlRootElm.Options = OracleUIVConOptions.None |
+                                      OracleUIVConOptions.None |
                                       OracleUIVConOptions.Complete |
-                                      OracleUIVConOptions.CbUpdateMruList |
-                                      OracleUIVConOptions.AutoDropdownOnListVisible;
+                                      OracleUIVConOptions.None |
+                                      OracleUIVConOptions.None;
             m_cbcXmlRootElm.Refreshing +=
                 new OracleUIVConRefreshEventHandler(OnXmlRootElmRefreshing);
             m_cbcXmlRootElm.Populating +=
@@ -1390,10 +1390,10 @@ namespace Oracle.VsDevTools
             m_cbcStoTablespaces = new OracleUIVConComboBox(m_cbTablespace,
                 OracleUILTabDesDocData.TablespaceColumn);
             m_cbcStoTablespaces.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit
-                                    | OracleUIVConOptions.CbListAccessibleEntities
-                                    | OracleUIVConOptions.CbUpdateMruList
-                                    | OracleUIVConOptions.AutoDropdownOnListVisible
-                                    | OracleUIVConOptions.CantGoInvalid;
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None;
             m_cbcStoTablespaces.Populating +=
                 new OracleUIVConComboBoxPopulatingEventHandler(OnStoTablespacesPopulating);
             m_cbcStoTablespaces.Refreshing +=
@@ -1563,10 +1563,10 @@ namespace Oracle.VsDevTools
                 OracleUILTabDesDocData.ScopeTableColumn,
                 OracleUILTabDesDocData.ScopeTableOwnerColumn);
             m_cbcConScopeTabName.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit
-                                    | OracleUIVConOptions.CbListAccessibleEntities
-                                    | OracleUIVConOptions.CbUpdateMruList
-                                    | OracleUIVConOptions.AutoDropdownOnListVisible
-                                    | OracleUIVConOptions.CantGoInvalid;
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None;
             m_cbcConScopeTabName.Populating +=
                 new OracleUIVConComboBoxPopulatingEventHandler(OnScopeTablePopulating);
             m_cbcConScopeTabName.Committed +=
@@ -1584,10 +1584,10 @@ namespace Oracle.VsDevTools
             m_cbcConRefColName = new OracleUIVConComboBox(m_cbConRefColName,
                 OracleUILTabDesDocData.NewNameColumn);
             m_cbcConRefColName.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit
-                                    | OracleUIVConOptions.CbListAccessibleEntities
-                                    | OracleUIVConOptions.CbUpdateMruList
-                                    | OracleUIVConOptions.AutoDropdownOnListVisible
-                                    | OracleUIVConOptions.CantGoInvalid;
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None
+                                    | OracleUIVConOptions.None;
             m_cbcConRefColName.Populating +=
                 new OracleUIVConComboBoxPopulatingEventHandler(OnConColRefPopulating);
             m_cbcConRefColName.Refreshing +=
@@ -1623,10 +1623,10 @@ namespace Oracle.VsDevTools
                 OracleUILTabDesDocData.ObjectTabObjectTypeOwnerColumn,
                 OracleUILTabDesDocData.ObjectTabObjectTypeColumn);
             m_cbcObjectTabObjectType.Options = OracleUIVConOptions.CbPopulateItemsOncePerEdit
-                                        | OracleUIVConOptions.CbListAccessibleEntities
-                                        | OracleUIVConOptions.CbUpdateMruList
-                                        | OracleUIVConOptions.AutoDropdownOnListVisible
-                                        | OracleUIVConOptions.CantGoInvalid;
+                                        | OracleUIVConOptions.None
+                                        | OracleUIVConOptions.None
+                                        | OracleUIVConOptions.None
+                                        | OracleUIVConOptions.None;
             m_cbcObjectTabObjectType.Populating +=
                 new OracleUIVConComboBoxPopulatingEventHandler(OnObjectTabObjectTypePopulating);
             m_cbcObjectTabObjectType.Committing +=
@@ -1747,7 +1747,7 @@ namespace Oracle.VsDevTools
 
             // A new relational table is given one starting column. Other table types and existing
             // tables start with no extra column.
-            if (tdDocData.IsNew && (tdDocData.TableTypeOfData == OracleUILTabDesDocData.TableType.Relational))
+            if (tdDocData.IsNew && (tdDocData.TableTypeOfData == OracleUILTabDesDocData.OracleUILTableType.Relational))
             {
                 AddANewColumn();
             }

@@ -51,7 +51,7 @@ namespace Oracle.VsDevTools
         {
             // A default version is set first so that it stands if opening the connection or
             // querying fails.
-            m_databaseVersion = DatabaseVersion.Oracle10g;
+            m_databaseVersion = DatabaseVersion.Ora10g;
             Cursor oldCursor = Cursor.Current;
             try
             {

@@ -266,58 +266,58 @@ namespace Oracle.VsDevTools
       // Types not listed here, for example DATE, leave dp null, so no type detail panel is shown.
       switch (omoType)
       {
-        case DataBaseType.Char:
-        case DataBaseType.VarChar2:
+        case DataBaseType.CHAR:
+        case DataBaseType.VARCHAR2:
           dp = m_dpColTypeSizeSem;
           break;
 
-        case DataBaseType.Number:
-        case DataBaseType.Numeric:
-        case DataBaseType.Decimal:
+        case DataBaseType.NUMBER:
+        case DataBaseType.NUMERIC:
+        case DataBaseType.DECIMAL:
           dp = m_dpColTypePrecScale;
           break;
 
-        case DataBaseType.IntervalDay:
+        case DataBaseType.INTERVAL_DAY_TO_SECOND:
           dp = m_dpColTypeDaySec;
           break;
 
-        case DataBaseType.IntervalYear:
+        case DataBaseType.INTERVAL_YEAR_TO_MONTH:
           dp = m_dpColTypeYear;
           break;
 
-        case DataBaseType.NChar:
-        case DataBaseType.NVarChar2:
-        case DataBaseType.Raw:
-        case DataBaseType.UniversalRowid:
-        case DataBaseType.NationalCharacter:
-        case DataBaseType.NationalChar:
-        case DataBaseType.NationalCharacterVarying:
-        case DataBaseType.NationalCharVarying:
-        case DataBaseType.NCharVarying:
+        case DataBaseType.NCHAR:
+        case DataBaseType.NVARCHAR2:
+        case DataBaseType.RAW:
+        case DataBaseType.UROWID:
+        case DataBaseType.NATIONAL_CHARACTER:
+        case DataBaseType.NATIONAL_CHAR:
+        case DataBaseType.NATIONAL_CHARACTER_VARYING:
+        case DataBaseType.NATIONAL_CHAR_VARYING:
+        case DataBaseType.NCHAR_VARYING:
           dp = m_dpColTypeSize;
           break;
 
-        case DataBaseType.Timestamp:
-        case DataBaseType.TimestampWithTz:
-        case DataBaseType.TimestampWithLocalTz:
+        case DataBaseType.TIMESTAMP:
+        case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
+        case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
           dp = m_dpColTypeSec;
           break;
 
-        case DataBaseType.XmlType:
+        case DataBaseType.XMLTYPE:
           dp = m_dpColTypXml;
           break;
 
-        case DataBaseType.Character:
-        case DataBaseType.CharacterVarying:
-        case DataBaseType.CharVarying:
+        case DataBaseType.CHARACTER:
+        case DataBaseType.CHARACTER_VARYING:
+        case DataBaseType.CHAR_VARYING:
           dp = m_dpColTypeSizeSem;
           break;
 
-        case DataBaseType.Float:
+        case DataBaseType.FLOAT:
           dp = m_dpColTypePrec;
           break;
 
-        case DataBaseType.UserDefined:
+        case DataBaseType.USERDEFINEDTYPE:
           // A user-defined type that resolves to an object type gets the REF panel; any other
           // user-defined type, for example a collection, gets no extra details.
           String typeName = args.Row["UserDefinedType"] as String;
@@ -336,7 +336,7 @@ namespace Oracle.VsDevTools
 
       // Identity columns are handled only for versions newer than DatabaseNkVer110; for those
       // versions and older, the method stops here.
-      if (m_tdDocData.ConnCtx.UILConn.DBVersion <= DatabaseVersion.DatabaseNkVer110)
+      if (m_tdDocData.ConnCtx.UILConn.DBVersion <= DatabaseVersion.Ora11g)
       {
         return;
       }
@@ -588,7 +588,7 @@ namespace Oracle.VsDevTools
     {
       UpdateDatabaseVersion();
 
-      if (m_databaseVersion > DatabaseVersion.DatabaseNkVer80)
+      if (m_databaseVersion > DatabaseVersion.Ora8i)
       {
         args.Enabled = true;
       }
@@ -817,33 +817,33 @@ namespace Oracle.VsDevTools
       // displayed with a max length
       if (dbnames.BinarySearch("NUMBER") >= 0)
       {
-        dbnames.Add(GetOmoNameForType(DataBaseType.Decimal));
-        dbnames.Add(GetOmoNameForType(DataBaseType.Real));
-        dbnames.Add(GetOmoNameForType(DataBaseType.Float));
-        dbnames.Add(GetOmoNameForType(DataBaseType.Int));
-        dbnames.Add(GetOmoNameForType(DataBaseType.Integer));
-        dbnames.Add(GetOmoNameForType(DataBaseType.Numeric));
-        dbnames.Add(GetOmoNameForType(DataBaseType.DoublePrecision));
-        dbnames.Add(GetOmoNameForType(DataBaseType.SmallInt));
+        dbnames.Add(GetOmoNameForType(DataBaseType.DECIMAL));
+        dbnames.Add(GetOmoNameForType(DataBaseType.REAL));
+        dbnames.Add(GetOmoNameForType(DataBaseType.FLOAT));
+        dbnames.Add(GetOmoNameForType(DataBaseType.INT));
+        dbnames.Add(GetOmoNameForType(DataBaseType.INTEGER));
+        dbnames.Add(GetOmoNameForType(DataBaseType.NUMERIC));
+        dbnames.Add(GetOmoNameForType(DataBaseType.DOUBLE_PRECISION));
+        dbnames.Add(GetOmoNameForType(DataBaseType.SMALLINT));
       }
       if (dbnames.BinarySearch("VARCHAR2") >= 0)
       {
-        dbnames.Add(GetOmoNameForType(DataBaseType.CharVarying));
-        dbnames.Add(GetOmoNameForType(DataBaseType.CharacterVarying));                
+        dbnames.Add(GetOmoNameForType(DataBaseType.CHAR_VARYING));
+        dbnames.Add(GetOmoNameForType(DataBaseType.CHARACTER_VARYING));                
       }
       if (dbnames.BinarySearch("CHAR") >= 0)
-        dbnames.Add(GetOmoNameForType(DataBaseType.Character));
+        dbnames.Add(GetOmoNameForType(DataBaseType.CHARACTER));
 
       if (dbnames.BinarySearch("NVARCHAR2") >= 0)
       {
-        dbnames.Add(GetOmoNameForType(DataBaseType.NationalCharVarying));
-        dbnames.Add(GetOmoNameForType(DataBaseType.NationalCharacterVarying));
-        dbnames.Add(GetOmoNameForType(DataBaseType.NCharVarying));
+        dbnames.Add(GetOmoNameForType(DataBaseType.NATIONAL_CHAR_VARYING));
+        dbnames.Add(GetOmoNameForType(DataBaseType.NATIONAL_CHARACTER_VARYING));
+        dbnames.Add(GetOmoNameForType(DataBaseType.NCHAR_VARYING));
       }
       if (dbnames.BinarySearch("NCHAR") >= 0)
       {
-        dbnames.Add(GetOmoNameForType(DataBaseType.NationalChar));
-        dbnames.Add(GetOmoNameForType(DataBaseType.NationalCharacter));                
+        dbnames.Add(GetOmoNameForType(DataBaseType.NATIONAL_CHAR));
+        dbnames.Add(GetOmoNameForType(DataBaseType.NATIONAL_CHARACTER));                
       }
       
       // Re-sort because Add appends the alias names at the end, out of order.
@@ -931,13 +931,13 @@ namespace Oracle.VsDevTools
 
         // On version DatabaseNkVer90, XmlType is listed as a user-defined type, so its sort key
         // starts with "2_" and it sorts with the UDTs.
-        if (omoType == DataBaseType.XmlType
-            && m_databaseVersion == DatabaseVersion.DatabaseNkVer90)
+        if (omoType == DataBaseType.XMLTYPE
+            && m_databaseVersion == DatabaseVersion.Ora9iR1)
         {
           // for database 9.0.1, XmlType is UDT
           String subtype = GetDisplayNameForType(omoType, String.Empty, String.Empty);
           args.OracleUIVConComboBox.AddSortedItem("2_" + subtype, subtype,
-              new object[] { DataBaseType.XmlType, String.Empty, String.Empty });
+              new object[] { DataBaseType.XMLTYPE, String.Empty, String.Empty });
         }
         else
         {
@@ -982,7 +982,7 @@ namespace Oracle.VsDevTools
           }
 
           args.OracleUIVConComboBox.AddSortedItem(desc, displayName,
-              new object[] { DataBaseType.UserDefined, name, schema });
+              new object[] { DataBaseType.USERDEFINEDTYPE, name, schema });
         }
       }
 

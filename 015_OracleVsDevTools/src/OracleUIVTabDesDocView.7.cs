@@ -160,13 +160,13 @@ namespace Oracle.VsDevTools
                     // The Version9i check must follow UpdateDatabaseVersion, which refreshes
                     // m_databaseVersion; owner and name are compared case-sensitively, so only the
                     // exact upper-case forms SYS and XMLTYPE are folded into the built-in XMLType.
-                    if ( m_databaseVersion == DatabaseVersion.Version9i
+                    if ( m_databaseVersion == DatabaseVersion.Ora9iR1
                       && theOwner == "SYS"
                       && theName == "XMLTYPE"
                        ) {
                         // In 9i, the SYS.XMLTYPE should be reduced into the BuiltIn.XMLType.
                         val = new object []
-                        { DataBaseType.XMLType
+                        { DataBaseType.XMLTYPE
                         , String.Empty
                         , String.Empty
                         };
@@ -174,7 +174,7 @@ namespace Oracle.VsDevTools
                         // Any parsed name that is not 9i SYS.XMLTYPE becomes an Object type column
                         // carrying name and owner.
                         val = new object []
-                        { DataBaseType.Object
+                        { DataBaseType.USERDEFINEDTYPE
                         , theName //Name
                         , theOwner //Owner
                         };
@@ -218,13 +218,13 @@ namespace Oracle.VsDevTools
             // the two TimeSpan intervals with 2, and every other type with 0.
             switch (type) {
             case DataBaseType.Boolean:
-            case DataBaseType.Int32:
+            case DataBaseType.INTEGER:
             case DataBaseType.Int64:
-            case DataBaseType.IntervalDayToSecond:
+            case DataBaseType.INTERVAL_DAY_TO_SECOND:
                 newPrecision = Int32.MinValue;
                 break;
-            case DataBaseType.TimeSpanYmInterval:
-            case DataBaseType.TimeSpanDsInterval:
+            case DataBaseType.INTERVAL_YEAR_TO_MONTH:
+            case DataBaseType.INTERVAL_DAY_TO_SECOND:
                 newPrecision = 2;
                 break;
             default:
@@ -237,15 +237,15 @@ namespace Oracle.VsDevTools
             // types to MinValue, and all others to 0.
             switch (type) {
             case DataBaseType.Boolean:
-            case DataBaseType.Int32:
+            case DataBaseType.INTEGER:
             case DataBaseType.Int64:
-            case DataBaseType.IntervalDayToSecond:
+            case DataBaseType.INTERVAL_DAY_TO_SECOND:
                 newScale = Int32.MinValue;
                 break;
-            case DataBaseType.Timestamp:
-            case DataBaseType.TimestampTZ:
-            case DataBaseType.TimestampLTZ:
-            case DataBaseType.TimeSpanDsInterval:
+            case DataBaseType.TIMESTAMP:
+            case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
+            case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
+            case DataBaseType.INTERVAL_DAY_TO_SECOND:
                 newScale = 6;
                 break;
             default:
@@ -265,9 +265,9 @@ namespace Oracle.VsDevTools
             case DataBaseType.AnsiStringFixedLength:
             case DataBaseType.AnsiText:
             case DataBaseType.Byte:
-            case DataBaseType.Char:
-            case DataBaseType.Decimal:
-            case DataBaseType.NChar:
+            case DataBaseType.CHAR:
+            case DataBaseType.DECIMAL:
+            case DataBaseType.NCHAR:
             case DataBaseType.NString:
             case DataBaseType.NStringFixedLength:
             case DataBaseType.String:
@@ -284,8 +284,8 @@ namespace Oracle.VsDevTools
             this.UpdateDatabaseVersion();
             // A 9i XMLType column has its XML root element and schema cleared, so values kept from
             // an earlier type do not carry over.
-            if ( DataBaseType.XMLType == type
-              && m_databaseVersion == DatabaseVersion.Version9i
+            if ( DataBaseType.XMLTYPE == type
+              && m_databaseVersion == DatabaseVersion.Ora9iR1
                ) {
                 args2.Row["XmlRootElement"] = String.Empty;
                 args2.Row["XmlSchema"] = String.Empty;
@@ -410,7 +410,7 @@ namespace Oracle.VsDevTools
         else {
             Int32 scale = (Int32)args2.Row["Scale"];
             if ( scale == Int32.MinValue
-              && !((DataBaseType)args2.Row["DataType"]).Equals(DataBaseType.IntervalDayToSecond)
+              && !((DataBaseType)args2.Row["DataType"]).Equals(DataBaseType.INTERVAL_DAY_TO_SECOND)
                ) {
               args2.Row["Scale"] = 0;
             }
@@ -603,7 +603,7 @@ namespace Oracle.VsDevTools
             args2.Row["ScopeTable"] = String.Empty;
         }
         args2.Row["CheckCondition"] = String.Empty;
-        args2.Row["OnDelete"] = OnForeignKeyDelete.None;
+        args2.Row["OnDelete"] = OnForeignKeyDelete.NoAction;
         args2.Row["IsScoped"] = false;
         args2.Row["WithRowId"] = true;
         args2.Row["FkeyTableOwner"] = String.Empty;
@@ -801,7 +801,7 @@ namespace Oracle.VsDevTools
             foreach (DataRowView row in this.m_dvCols) {
                 Int32            cid  = (Int32)row["Id"];
                 Oracle.Management.Omo.DataBaseType type = (Oracle.Management.Omo.DataBaseType)row["DataType"];
-                if (type.Equals(Oracle.Management.Omo.DataBaseType.Object)) {
+                if (type.Equals(Oracle.Management.Omo.DataBaseType.USERDEFINEDTYPE)) {
                     String      typeName = (String)row["UserDefinedType"];
                     String      typeOwner = (String)row["UserDefinedTypeOwner"];
                     // A non-null GetCollectionType result means the type is a collection, which is
@@ -829,8 +829,8 @@ namespace Oracle.VsDevTools
                 type.Initialize();
                 foreach (ObjectAttribute attr in type.Attributes) {
                     attr.Initialize();
-                    if ( attr.DataType.OracleType.Equals(DataBaseType.Object)
-                      || attr.DataType.OracleType.Equals(DataBaseType.Ref)
+                    if ( attr.DataType.OracleType.Equals(DataBaseType.USERDEFINEDTYPE)
+                      || attr.DataType.OracleType.Equals(DataBaseType.REF)
                        ) {
                         String insName = OracleUIVHelper.FormatIdentifier(attr.Name);
                         cc.AddSortedItem( attr.Name
@@ -863,17 +863,17 @@ namespace Oracle.VsDevTools
                 // LOB, XML, long, cursor, external-file, ref, object and time-zone timestamp
                 // columns, and columns created as REF, are not offered as key columns.
                 if ( createAsRef
-                  || type.Equals(DataBaseType.NClob)
-                  || type.Equals(DataBaseType.Blob)
-                  || type.Equals(DataBaseType.Clob)
-                  || type.Equals(DataBaseType.XMLType)
+                  || type.Equals(DataBaseType.NCLOB)
+                  || type.Equals(DataBaseType.BLOB)
+                  || type.Equals(DataBaseType.CLOB)
+                  || type.Equals(DataBaseType.XMLTYPE)
                   || type.Equals(DataBaseType.NText)
-                  || type.Equals(DataBaseType.LongRaw)
+                  || type.Equals(DataBaseType.LONG_RAW)
                   || type.Equals(DataBaseType.Cursor)
                   || type.Equals(DataBaseType.ExternalFile)
-                  || type.Equals(DataBaseType.Ref)
-                  || type.Equals(DataBaseType.Object)
-                  || type.Equals(DataBaseType.TimestampTZ)
+                  || type.Equals(DataBaseType.REF)
+                  || type.Equals(DataBaseType.USERDEFINEDTYPE)
+                  || type.Equals(DataBaseType.TIMESTAMP_WITH_TIME_ZONE)
                    ) continue;
                 String           displayName  = (String)row["Name"];
                 String           insertName   = OracleUIVHelper.FormatIdentifier(displayName);
@@ -895,17 +895,17 @@ namespace Oracle.VsDevTools
                 type.Initialize();
                 foreach (ObjectAttribute attr in type.Attributes) {
                     attr.Initialize();
-                    if ( attr.DataType.OracleType.Equals(DataBaseType.NClob)
-                      || attr.DataType.OracleType.Equals(DataBaseType.Blob)
-                      || attr.DataType.OracleType.Equals(DataBaseType.Clob)
-                      || attr.DataType.OracleType.Equals(DataBaseType.XMLType)
+                    if ( attr.DataType.OracleType.Equals(DataBaseType.NCLOB)
+                      || attr.DataType.OracleType.Equals(DataBaseType.BLOB)
+                      || attr.DataType.OracleType.Equals(DataBaseType.CLOB)
+                      || attr.DataType.OracleType.Equals(DataBaseType.XMLTYPE)
                       || attr.DataType.OracleType.Equals(DataBaseType.NText)
-                      || attr.DataType.OracleType.Equals(DataBaseType.LongRaw)
+                      || attr.DataType.OracleType.Equals(DataBaseType.LONG_RAW)
                       || attr.DataType.OracleType.Equals(DataBaseType.Cursor)
                       || attr.DataType.OracleType.Equals(DataBaseType.ExternalFile)
-                      || attr.DataType.OracleType.Equals(DataBaseType.Ref)
-                      || attr.DataType.OracleType.Equals(DataBaseType.Object)
-                      || attr.DataType.OracleType.Equals(DataBaseType.TimestampTZ)
+                      || attr.DataType.OracleType.Equals(DataBaseType.REF)
+                      || attr.DataType.OracleType.Equals(DataBaseType.USERDEFINEDTYPE)
+                      || attr.DataType.OracleType.Equals(DataBaseType.TIMESTAMP_WITH_TIME_ZONE)
                        ) continue;
                     String insName = OracleUIVHelper.FormatIdentifier(attr.Name);
                     cc.AddSortedItem( attr.Name
@@ -1025,7 +1025,7 @@ namespace Oracle.VsDevTools
 
         this.UpdateDatabaseVersion();
         // The index choice is shown only for databases later than 8i.
-        if (this.m_databaseVersion > DatabaseVersion.Version8i) {
+        if (this.m_databaseVersion > DatabaseVersion.Ora8i) {
             m_lConPkeyUniqIndex.Visible = true;
             args2.ComboBox.Visible      = true;
         } else {

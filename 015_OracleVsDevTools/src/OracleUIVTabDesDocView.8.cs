@@ -324,7 +324,7 @@ namespace Oracle.VsDevTools
 
 			foreach (ConstraintBase con in tab.Constraints)
 			{
-				if (!(con is PrimaryKeyConstraint || con is UniqueConstraint))
+				if (!(con is PrimaryKeyConstraint || con is Oracle.Management.Omo.UniqueConstraint))
 					continue;
 
 				String nameCon = con.Name;
@@ -651,7 +651,7 @@ namespace Oracle.VsDevTools
 
 			String        refColName = String.Empty;
 			// Unsupported here means "type unknown", and it turns the data-type filter below off.
-			DataBaseType  refColDataType = DataBaseType.Unsupported;
+			DataBaseType  refColDataType = DataBaseType.UNDEFINED;
 
 			if (isSelfRef)
 			{
@@ -713,7 +713,7 @@ namespace Oracle.VsDevTools
 				foreach (DataRowView rowView in m_dvCols)
 				{
 					DataRow colRow = rowView.Row;
-					if (refColDataType != DataBaseType.Unsupported)
+					if (refColDataType != DataBaseType.UNDEFINED)
 					{
 						// Only columns of the same type as the referenced column are offered.
 						// Composite columns are always let through.
@@ -769,10 +769,10 @@ namespace Oracle.VsDevTools
 						// Object attributes get the same type filter, but XmlType and Composite
 						// attributes are never offered. Items carry {-1, quoted name}, because
 						// attributes have no column id.
-						if (refColDataType == DataBaseType.Unsupported ||
+						if (refColDataType == DataBaseType.UNDEFINED ||
 							dt == refColDataType)
 						{
-							if (dt != DataBaseType.XmlType && dt != DataBaseType.Composite)
+							if (dt != DataBaseType.XMLTYPE && dt != DataBaseType.Composite)
 							{
 								if (!isSelfRef || refColName == null ||
 									refColName != attr.Name)
@@ -971,7 +971,7 @@ namespace Oracle.VsDevTools
 					if (icColRow != null)
 					{
 						DataBaseType dataType = (DataBaseType)icColRow["DataType"];
-						if (dataType == DataBaseType.RowId)
+						if (dataType == DataBaseType.ROWID)
 						{
 							expressionFlag = true;
 							icRow["ColumnId"]   = -1;
@@ -1046,17 +1046,17 @@ namespace Oracle.VsDevTools
 						// unsupported types cannot be index keys and are skipped.
 						switch (dataType)
 						{
-							case DataBaseType.Blob:    continue;
-							case DataBaseType.Char:    break;
-							case DataBaseType.Clob:    continue;
-							case DataBaseType.Long:    continue;
-							case DataBaseType.Number:  break;
-							case DataBaseType.LongRaw: continue;
-							case DataBaseType.NClob:   continue;
-							case DataBaseType.BFile:   continue;
+							case DataBaseType.BLOB:    continue;
+							case DataBaseType.CHAR:    break;
+							case DataBaseType.CLOB:    continue;
+							case DataBaseType.LONG:    continue;
+							case DataBaseType.NUMBER:  break;
+							case DataBaseType.LONG_RAW: continue;
+							case DataBaseType.NCLOB:   continue;
+							case DataBaseType.BFILE:   continue;
 							case DataBaseType.Composite: continue;
-							case DataBaseType.XmlType: continue;
-							case DataBaseType.Unsupported: continue;
+							case DataBaseType.XMLTYPE: continue;
+							case DataBaseType.UNDEFINED: continue;
 						}
 
 						// A reverse index cannot contain rowid keys, so those are also skipped
@@ -1066,7 +1066,7 @@ namespace Oracle.VsDevTools
 							// Check if rowid
 							switch (dataType)
 							{
-								case DataBaseType.RowId:   continue;
+								case DataBaseType.ROWID:   continue;
 							}
 						}
 
@@ -1099,17 +1099,17 @@ namespace Oracle.VsDevTools
 					
 						switch (dataType)
 						{
-							case DataBaseType.Blob:     continue;
-							case DataBaseType.Char:     break;
-							case DataBaseType.Clob:     continue;
-							case DataBaseType.Long:     continue;
-							case DataBaseType.Number:   break;
-							case DataBaseType.LongRaw:  continue;
-							case DataBaseType.NClob:    continue;
-							case DataBaseType.BFile:    continue;
+							case DataBaseType.BLOB:     continue;
+							case DataBaseType.CHAR:     break;
+							case DataBaseType.CLOB:     continue;
+							case DataBaseType.LONG:     continue;
+							case DataBaseType.NUMBER:   break;
+							case DataBaseType.LONG_RAW:  continue;
+							case DataBaseType.NCLOB:    continue;
+							case DataBaseType.BFILE:    continue;
 							case DataBaseType.Composite: continue;
-							case DataBaseType.XmlType:  continue;
-							case DataBaseType.Unsupported: continue;
+							case DataBaseType.XMLTYPE:  continue;
+							case DataBaseType.UNDEFINED: continue;
 						}
 
 						if (reverse)
@@ -1117,7 +1117,7 @@ namespace Oracle.VsDevTools
 							// Check if rowid
 							switch (dataType)
 							{
-								case DataBaseType.RowId:   continue;
+								case DataBaseType.ROWID:   continue;
 							}
 						}
 

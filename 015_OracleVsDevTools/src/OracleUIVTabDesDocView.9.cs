@@ -154,7 +154,7 @@ namespace Oracle.VsDevTools {
                 (Oracle.Management.Omo.SpecialTypeStoreAs) args.Value[0];
 
             // Object storage always uses a schema.
-            if (storeAs == Oracle.Management.Omo.SpecialTypeStoreAs.Object) {
+            if (storeAs == Oracle.Management.Omo.SpecialTypeStoreAs.Objectrelational) {
                 // Object storage forces schema-based mode; the use-schema check box is then
                 // disabled by its refresh handler.
                 args.Row["XmlUseSchema"] = true;
@@ -178,7 +178,7 @@ namespace Oracle.VsDevTools {
             DisableIfEqual(sender, args, "Create", false);
             
             // Disallow when stored as object
-            if ((Oracle.Management.Omo.SpecialTypeStoreAs) args.Row["StoreAs"] == Oracle.Management.Omo.SpecialTypeStoreAs.Object) {
+            if ((Oracle.Management.Omo.SpecialTypeStoreAs) args.Row["StoreAs"] == Oracle.Management.Omo.SpecialTypeStoreAs.Objectrelational) {
                 args.Enabled = false;
             }
         }
@@ -287,7 +287,7 @@ namespace Oracle.VsDevTools {
             if ((Boolean) args.Row["XmlUseSchema"]) {
                 UpdateDatabaseVersion();
                 // On Db90 the schema control is always disabled.
-                if (m_databaseVersion == Oracle.Management.Omo.DatabaseVersion.Db90) {
+                if (m_databaseVersion == Oracle.Management.Omo.DatabaseVersion.Ora9iR1) {
                     args.Enabled = false;
                     return;
                 }
@@ -382,7 +382,7 @@ namespace Oracle.VsDevTools {
             
             UpdateDatabaseVersion();
             // On Db90 the root element control is always disabled.
-            if (m_databaseVersion == Oracle.Management.Omo.DatabaseVersion.Db90) {
+            if (m_databaseVersion == Oracle.Management.Omo.DatabaseVersion.Ora9iR1) {
                 args.Enabled = false;
                 return;
             }
@@ -421,8 +421,8 @@ namespace Oracle.VsDevTools {
             bool xmlUseSchema = (bool) args.Row["XmlUseSchema"];
             
             // Don't do anything if the type is not XMLType or it is XMLType, but the schema-based setting is false
-            if ((dataType != Oracle.Management.Omo.DataBaseType.XmlType) ||
-                ((dataType == Oracle.Management.Omo.DataBaseType.XmlType) && 
+            if ((dataType != Oracle.Management.Omo.DataBaseType.XMLTYPE) ||
+                ((dataType == Oracle.Management.Omo.DataBaseType.XMLTYPE) && 
                 (xmlUseSchema == false))) {
                 return;
             }
@@ -1006,7 +1006,7 @@ namespace Oracle.VsDevTools {
                     
                     // Add only those that are not undo or default
                     if (tsSpace.Contents != Oracle.Management.Omo.TableSpaceContents.Undo 
-                            && tsSpace.Contents != Oracle.Management.Omo.TableSpaceContents.Default)
+                            && tsSpace.Contents != Oracle.Management.Omo.TableSpaceContents.Permanent)
                     {
                         lst.Add(tsSpace.Name);
                     }

@@ -22,40 +22,40 @@ namespace Oracle.VsDevTools
     /// Data types the designer can pair with identity handling. IsColDataTypeSupportIdentityColumn
     /// holds the narrower list of types that actually allow an identity column.
     /// </summary>
-    private static Omo.DataBaseType[] g_suppTypes    = { Omo.DataBaseType.Binary_Double,
-                                                         Omo.DataBaseType.Binary_Float,
+    private static Omo.DataBaseType[] g_suppTypes    = { Omo.DataBaseType.BINARY_DOUBLE,
+                                                         Omo.DataBaseType.BINARY_FLOAT,
                                                          Omo.DataBaseType.Byte,
                                                          Omo.DataBaseType.Date_LTZ,    
                                                          Omo.DataBaseType.Date_TZ,     
-                                                         Omo.DataBaseType.Integer,     
-                                                         Omo.DataBaseType.Interval_DS, 
-                                                         Omo.DataBaseType.Interval_YM, 
-                                                         Omo.DataBaseType.Number,      
-                                                         Omo.DataBaseType.Number_Float,
+                                                         Omo.DataBaseType.INTEGER,     
+                                                         Omo.DataBaseType.INTERVAL_DAY_TO_SECOND, 
+                                                         Omo.DataBaseType.INTERVAL_YEAR_TO_MONTH, 
+                                                         Omo.DataBaseType.NUMBER,      
+                                                         Omo.DataBaseType.FLOAT,
                                                          Omo.DataBaseType.NVARCHAR2,   
-                                                         Omo.DataBaseType.Raw,         
+                                                         Omo.DataBaseType.RAW,         
                                                          Omo.DataBaseType.SByte,       
-                                                         Omo.DataBaseType.Smallint,    
+                                                         Omo.DataBaseType.SMALLINT,    
                                                          Omo.DataBaseType.Special,     
                                                          Omo.DataBaseType.Time,
                                                          Omo.DataBaseType.Time_LTZ,  
                                                          Omo.DataBaseType.Time_TZ,   
-                                                         Omo.DataBaseType.Timestamp, 
-                                                         Omo.DataBaseType.Timestamp_LTZ,
-                                                         Omo.DataBaseType.Timestamp_TZ,
+                                                         Omo.DataBaseType.TIMESTAMP, 
+                                                         Omo.DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE,
+                                                         Omo.DataBaseType.TIMESTAMP_WITH_TIME_ZONE,
                                                          Omo.DataBaseType.UInteger,  
-                                                         Omo.DataBaseType.Undefined, 
-                                                         Omo.DataBaseType.Xml, 
+                                                         Omo.DataBaseType.UNDEFINED, 
+                                                         Omo.DataBaseType.XMLTYPE, 
                                                          Omo.DataBaseType.VARCHAR,  
                                                          Omo.DataBaseType.VARCHAR2, 
                                                          Omo.DataBaseType.Year_Date, 
                                                          Omo.DataBaseType.Year_Number,
-                                                         Omo.DataBaseType.Decimal,
-                                                         Omo.DataBaseType.Double,
-                                                         Omo.DataBaseType.Float,
-                                                         Omo.DataBaseType.Char,
-                                                         Omo.DataBaseType.NChar,
-                                                         Omo.DataBaseType.NClob,
+                                                         Omo.DataBaseType.DECIMAL,
+                                                         Omo.DataBaseType.DOUBLE_PRECISION,
+                                                         Omo.DataBaseType.FLOAT,
+                                                         Omo.DataBaseType.CHAR,
+                                                         Omo.DataBaseType.NCHAR,
+                                                         Omo.DataBaseType.NCLOB,
                                                          Omo.DataBaseType.Bit
                                                        };
 
@@ -450,16 +450,16 @@ namespace Oracle.VsDevTools
 
       switch (colType)
       {
-        case Omo.DataBaseType.Float:
-        case Omo.DataBaseType.Integer:
+        case Omo.DataBaseType.FLOAT:
+        case Omo.DataBaseType.INTEGER:
         case Omo.DataBaseType.Special:
-        case Omo.DataBaseType.Number:      
-        case Omo.DataBaseType.Number_Float:
-        case Omo.DataBaseType.Smallint:
-        case Omo.DataBaseType.Binary_Double:
-        case Omo.DataBaseType.Binary_Float:
-        case Omo.DataBaseType.Decimal:
-        case Omo.DataBaseType.Double:   
+        case Omo.DataBaseType.NUMBER:      
+        case Omo.DataBaseType.FLOAT:
+        case Omo.DataBaseType.SMALLINT:
+        case Omo.DataBaseType.BINARY_DOUBLE:
+        case Omo.DataBaseType.BINARY_FLOAT:
+        case Omo.DataBaseType.DECIMAL:
+        case Omo.DataBaseType.DOUBLE_PRECISION:   
           IsSupported = true;
           break;
        

@@ -872,7 +872,7 @@ namespace Oracle.VsDevTools
                                 break;
 
                             case ClipboardCmdType.Paste:
-                                IDataObject data = Clipboard.GetDataObject();
+                                System.Windows.Forms.IDataObject data = Clipboard.GetDataObject();
                                 if (data != null && data.GetDataPresent(typeof(string)))
                                 {
                                     cb.SelectedText = (string)data.GetData(typeof(string));
@@ -931,7 +931,7 @@ namespace Oracle.VsDevTools
                     // Paste is offered only when the clipboard holds text.
                     if (bIsCellMenu && bIsInEditMode && bIsCombo)
                     {
-                        IDataObject data = Clipboard.GetDataObject();
+                        System.Windows.Forms.IDataObject data = Clipboard.GetDataObject();
                         bPaste = data != null && data.GetDataPresent(typeof(string));
                     }
                     m_cmdPaste.Enabled = bPaste;

@@ -605,14 +605,14 @@ namespace Oracle.VsDevTools
 						}
 
 						// special case: system.xmltype (not available for pre 10i)
-						 if(m_uilDialog.DBVersionEnum == DatabaseVersion.Version90 &&
+						 if(m_uilDialog.DBVersionEnum == DatabaseVersion.Ora9iR1 &&
 							typeOwner == "SYS" && typeName =="XMLTYPE")
                         {
-                            value = new object[] { DataBaseType.ObjectXMLType, string.Empty, string.Empty};
+                            value = new object[] { DataBaseType.XMLTYPE, string.Empty, string.Empty};
 						}
 						else
 						{
-							value = new object[]{DataBaseType.ObjectUdt, typeName, typeOwner};
+							value = new object[]{DataBaseType.USERDEFINEDTYPE, typeName, typeOwner};
 						}
 					}
 				}
@@ -667,17 +667,17 @@ namespace Oracle.VsDevTools
 
 			switch (dataType)
 			{
-				case DataBaseType.Number:
-				case DataBaseType.Decimal:
-				case DataBaseType.Numeric:
-				case DataBaseType.Float:
+				case DataBaseType.NUMBER:
+				case DataBaseType.DECIMAL:
+				case DataBaseType.NUMERIC:
+				case DataBaseType.FLOAT:
 					// int.MinValue marks "unspecified". The precision and scale boxes show it as
 					// empty text, and a Number starts without a precision.
 					comboBoxArgs.Row["PRECISION"] = int.MinValue;
 					break;
 
-				case DataBaseType.IntDayToSec:
-				case DataBaseType.IntYeaarToMon:
+				case DataBaseType.INTERVAL_DAY_TO_SECOND:
+				case DataBaseType.INTERVAL_YEAR_TO_MONTH:
 					// Interval types start with a leading precision of 2.
 					comboBoxArgs.Row["PRECISION"] = 2;
 					break;
@@ -689,17 +689,17 @@ namespace Oracle.VsDevTools
 
 			switch (dataType)
 			{
-				case DataBaseType.Number:
-				case DataBaseType.Decimal:
-				case DataBaseType.Numeric:
-				case DataBaseType.Float:
+				case DataBaseType.NUMBER:
+				case DataBaseType.DECIMAL:
+				case DataBaseType.NUMERIC:
+				case DataBaseType.FLOAT:
 					comboBoxArgs.Row["SCALE"] = int.MinValue;
 					break;
 
-				case DataBaseType.TimeStamp:
-				case DataBaseType.TimeStampLTZ:
-				case DataBaseType.TimeStampTZ:
-				case DataBaseType.IntDayToSec:
+				case DataBaseType.TIMESTAMP:
+				case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
+				case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
+				case DataBaseType.INTERVAL_DAY_TO_SECOND:
 					// Timestamp types and INTERVAL DAY TO SECOND start with a fractional-seconds
 					// scale of 6.
 					comboBoxArgs.Row["SCALE"] = 6;
@@ -715,20 +715,20 @@ namespace Oracle.VsDevTools
 			switch (dataType)
 			{
 				// types that take a size
-				case DataBaseType.VarChar:
-				case DataBaseType.NVarChar:
-				case DataBaseType.Char:
-				case DataBaseType.NChar:
-				case DataBaseType.Raw:
+				case DataBaseType.VARCHAR:
+				case DataBaseType.NVARCHAR2:
+				case DataBaseType.CHAR:
+				case DataBaseType.NCHAR:
+				case DataBaseType.RAW:
 				case DataBaseType.UROWID:
-				case DataBaseType.Character:
-				case DataBaseType.CharVarying:
-				case DataBaseType.CharacterVarying:
-				case DataBaseType.NationalChar:
-				case DataBaseType.NationalCharacter:
-				case DataBaseType.NCharVarying:
-				case DataBaseType.NationalCharVarying:
-				case DataBaseType.NationalCharacterVarying:
+				case DataBaseType.CHARACTER:
+				case DataBaseType.CHAR_VARYING:
+				case DataBaseType.CHARACTER_VARYING:
+				case DataBaseType.NATIONAL_CHAR:
+				case DataBaseType.NATIONAL_CHARACTER:
+				case DataBaseType.NCHAR_VARYING:
+				case DataBaseType.NATIONAL_CHAR_VARYING:
+				case DataBaseType.NATIONAL_CHARACTER_VARYING:
 					// Character and raw types start with a length of 20; all other types get 0.
 					comboBoxArgs.Row["LENGTH"] = 20;
 					break;
@@ -758,57 +758,57 @@ namespace Oracle.VsDevTools
 				DataBaseType dataType = (DataBaseType)row["DATATYPE"];
                 switch (dataType)
 				{
-					case DataBaseType.VarChar:
-					case DataBaseType.Char:
-					case DataBaseType.Character:
-					case DataBaseType.CharVarying:
-					case DataBaseType.CharacterVarying:
+					case DataBaseType.VARCHAR:
+					case DataBaseType.CHAR:
+					case DataBaseType.CHARACTER:
+					case DataBaseType.CHAR_VARYING:
+					case DataBaseType.CHARACTER_VARYING:
 						panel = m_dpsizeAndLengthSem;
 						break;
 
-					case DataBaseType.Decimal:
-					case DataBaseType.Numeric:
-					case DataBaseType.Number:
+					case DataBaseType.DECIMAL:
+					case DataBaseType.NUMERIC:
+					case DataBaseType.NUMBER:
 						panel = m_dpnumericPrecisionScale;
 						break;
 
-					case DataBaseType.IntDayToSec:
+					case DataBaseType.INTERVAL_DAY_TO_SECOND:
 						panel = m_dpDayPrecision;
 						break;
 
-					case DataBaseType.IntYeaarToMon:
+					case DataBaseType.INTERVAL_YEAR_TO_MONTH:
 						panel = m_dpYearPrecision;
 						break;
 
-					case DataBaseType.NVarChar:
-					case DataBaseType.NChar:
-					case DataBaseType.Raw:
+					case DataBaseType.NVARCHAR2:
+					case DataBaseType.NCHAR:
+					case DataBaseType.RAW:
 					case DataBaseType.UROWID:
-					case DataBaseType.NationalChar:
-					case DataBaseType.NationalCharacter:
-					case DataBaseType.NCharVarying:
-					case DataBaseType.NationalCharVarying:
-					case DataBaseType.NationalCharacterVarying:
+					case DataBaseType.NATIONAL_CHAR:
+					case DataBaseType.NATIONAL_CHARACTER:
+					case DataBaseType.NCHAR_VARYING:
+					case DataBaseType.NATIONAL_CHAR_VARYING:
+					case DataBaseType.NATIONAL_CHARACTER_VARYING:
 						panel = m_dpSizeOnly;
 						break;
 
-					case DataBaseType.TimeStamp:
-					case DataBaseType.TimeStampLTZ:
-					case DataBaseType.TimeStampTZ:
+					case DataBaseType.TIMESTAMP:
+					case DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE:
+					case DataBaseType.TIMESTAMP_WITH_TIME_ZONE:
 						panel = m_dpscaleForTimeStampType;
 						break;
 
                     // xmltype has no attribute
-					case DataBaseType.ObjectXMLType:
+					case DataBaseType.XMLTYPE:
                         panel = m_dpEmptyPanel;
 						break;
 
-					case DataBaseType.Float:
+					case DataBaseType.FLOAT:
 						panel = m_dpNumericPrecisionOnly;
 						break;
 
                     // in our UI, the user-defined type exists as a separate type.
-					case DataBaseType.ObjectUdt:
+					case DataBaseType.USERDEFINEDTYPE:
 						string udtName = row["USERDEFINEDTYPE"] as string;
 						string udtOwner = row["USERDEFINEDTYPEOWNER"] as string;
 						// Derived dialogs may supply a panel for a given user-defined type; the
@@ -931,7 +931,7 @@ namespace Oracle.VsDevTools
 			    int scale = (int)textBoxArgs.Row["SCALE"];
 				// A new precision turns an unspecified scale into 0, except for Float, which has
 				// no scale box.
-				if(scale == int.MinValue && (DataBaseType)textBoxArgs.Row["DATATYPE"] != DataBaseType.Float)
+				if(scale == int.MinValue && (DataBaseType)textBoxArgs.Row["DATATYPE"] != DataBaseType.FLOAT)
 					textBoxArgs.Row["SCALE"] = 0;
 			}
 
@@ -994,7 +994,7 @@ namespace Oracle.VsDevTools
 		{
 			// Length semantics can be chosen only on database versions above Version80; older
 			// versions get a disabled combo.
-			if(m_uilDialog.DBVersionEnum > DatabaseVersion.Version80)
+			if(m_uilDialog.DBVersionEnum > DatabaseVersion.Ora8i)
 			{
 				args.Enabled = true;
 			}else
@@ -1350,15 +1350,15 @@ namespace Oracle.VsDevTools
 					if (autoComplImpl != null)
 						autoComplImpl.Items.Add(new OracleUIVAutoCompleteItem(displayName, true, true));
 
-					if (type.Equals(DataBaseType.ObjectXMLType) && 
-						m_uilDialog.DBVersionEnum == DatabaseVersion.Version90)
+					if (type.Equals(DataBaseType.XMLTYPE) && 
+						m_uilDialog.DBVersionEnum == DatabaseVersion.Ora9iR1)
 					{
 						// On Version90, XMLTYPE is listed under its schema display name with the
 						// "2_" prefix, among the other-schema types.
 						string sysXmlTypeName = this.GetDisplayNameForType(type, String.Empty, String.Empty);
 
 						cb.AddSortedItem(string.Concat("2_",sysXmlTypeName), sysXmlTypeName, 
-							new object[]{DataBaseType.ObjectXMLType, String.Empty, String.Empty});
+							new object[]{DataBaseType.XMLTYPE, String.Empty, String.Empty});
 					}
 					else
 					{
@@ -1395,7 +1395,7 @@ namespace Oracle.VsDevTools
 		
 				// The item value has the same three-part shape [type, name, owner] as a typed-in
 				// user-defined type.
-				cb.AddSortedItem(sortname, displayName, new object[]{DataBaseType.ObjectUdt, udtName, udtOwner});
+				cb.AddSortedItem(sortname, displayName, new object[]{DataBaseType.USERDEFINEDTYPE, udtName, udtOwner});
 			}
 		}
 
@@ -2011,10 +2011,10 @@ namespace Oracle.VsDevTools
             // The schema combo is a drop-down list, so only listed schemas can be chosen.
             m_cbcSchemaName = new OracleUIVConComboBox(m_cbSchemaName, new string[] { "SCHEMA" });
 
-            m_cbcSchemaName.Options = OracleUIVConOptions.Refreshing |
-                OracleUIVConOptions.Committing |
-                OracleUIVConOptions.Populating |
-                OracleUIVConOptions.Enabled;
+            m_cbcSchemaName.Options = OracleUIVConOptions.None |
+                OracleUIVConOptions.None |
+                OracleUIVConOptions.None |
+                OracleUIVConOptions.None;
 
 
 
@@ -2089,8 +2089,8 @@ namespace Oracle.VsDevTools
             /// Init the master controller for the data grid and have it manage the details.
             /// The details are a panel and 2 comboboxes, and a textbox
             m_cElemAttribMaster = new OracleUIVConDataGrid(m_dgAttributeElement);
-            m_cElemAttribMaster.Options = OracleUIVConOptions.Refreshing |
-                OracleUIVConOptions.Committing;
+            m_cElemAttribMaster.Options = OracleUIVConOptions.None |
+                OracleUIVConOptions.None;
 
             m_cElemAttribMaster.Refreshing += new OracleUIVConRefreshEventHandler(OnElemAttribMasterRefreshing);
             m_cElemAttribMaster.RefreshingDetails += new EventHandler(OnElemAttribMasterRefreshingDetails);
@@ -2114,12 +2114,12 @@ namespace Oracle.VsDevTools
             m_cbcElemAttribType = new OracleUIVConComboBox(m_cbElemAttribType, new string[] { "DATATYPE",
 																						  "USERDEFINEDTYPE",
 																						  "USERDEFINEDTYPEOWNER"});
-            m_cbcElemAttribType.Options = OracleUIVConOptions.Refreshing |
-                                          OracleUIVConOptions.Committing |
-                                          OracleUIVConOptions.Committed |
-                                          OracleUIVConOptions.Populating |
-                                          OracleUIVConOptions.Autocompleting |
-                                          OracleUIVConOptions.Enabled;
+            m_cbcElemAttribType.Options = OracleUIVConOptions.None |
+                                          OracleUIVConOptions.None |
+                                          OracleUIVConOptions.None |
+                                          OracleUIVConOptions.None |
+                                          OracleUIVConOptions.Complete |
+                                          OracleUIVConOptions.None;
 
 
             m_cbcElemAttribType.Populating += new OracleUIVConComboBoxPopulatingEventHandler(this.OnElemAttribTypePopulating);
@@ -2135,8 +2135,8 @@ namespace Oracle.VsDevTools
             m_cElemAttribPanel = new OracleUIVController(m_dpAttribElemDetaisl, new string[] { "DATATYPE",
                                                                                               "USERDEFINEDTYPE",
                                                                                               "USERDEFINEDTYPEOWNER"});
-            m_cElemAttribPanel.Options = OracleUIVConOptions.Refreshing |
-                                         OracleUIVConOptions.Committing;
+            m_cElemAttribPanel.Options = OracleUIVConOptions.None |
+                                         OracleUIVConOptions.None;
 
             m_cElemAttribPanel.Refreshing += new OracleUIVConRefreshEventHandler(OnElemAttribPanelRefreshing);
             m_cElemAttribMaster.AddDetails(m_cElemAttribPanel);
@@ -2367,7 +2367,7 @@ namespace Oracle.VsDevTools
 		{
             // On Version90 the XMLType name depends on the default schema: plain XMLTYPE when it
             // is SYS, otherwise SYS.XMLTYPE.
-            if (dataType == DataBaseType.ObjectXMLType && m_uilDialog.DBVersionEnum == DatabaseVersion.Version90)
+            if (dataType == DataBaseType.XMLTYPE && m_uilDialog.DBVersionEnum == DatabaseVersion.Ora9iR1)
             {
                 string typeName;
                 if (m_uilDialog.GetDefaultOwnerSchemaName() == "SYS")
@@ -2383,8 +2383,8 @@ namespace Oracle.VsDevTools
 			// otherwise, this is not a user-defined type in database terminogoly.
 			switch(dataType)
 			{
-				case DataBaseType.ObjectType:
-				case DataBaseType.ObjectUdt:
+				case DataBaseType.USERDEFINEDTYPE:
+				case DataBaseType.USERDEFINEDTYPE:
 				{
 					string defaultOwner = m_uilDialog.GetDefaultOwnerSchemaName();
 					// The owner is passed with the default schema so the display can leave out the

@@ -514,8 +514,8 @@ namespace Oracle.VsDevTools
       m_cbcViewSchema = new OracleUIVConComboBox(m_cbViewSchema, "Schema");
       // The list is also filled when the view is read only or not being created, so the current
       // schema can be displayed.
-      m_cbcViewSchema.Options = OracleUIVConOptions.Populate |
-        OracleUIVConOptions.PopulateOnReadOnly | OracleUIVConOptions.PopulateOnNotCreate;
+      m_cbcViewSchema.Options = OracleUIVConOptions.None |
+        OracleUIVConOptions.None | OracleUIVConOptions.None;
       m_cbcViewSchema.Populating += new OracleUIVConComboBoxPopulatingEventHandler(OnViewSchemaPopulating);
       m_cbcViewSchema.Refreshing += new OracleUIVConRefreshEventHandler(OnViewSchemaRefreshing);
       m_cbcViewSchema.Committing += new OracleUIVConCommitEventHandler(OnViewSchemaCommitting);
@@ -576,8 +576,8 @@ namespace Oracle.VsDevTools
       // CommitText lets free text be committed, not only list items. The committing handler
       // validates the text.
       m_cbcXmlSchema = new OracleUIVConComboBox(m_cbXmlSch, "XmlSchema");
-      m_cbcXmlSchema.Options = OracleUIVConOptions.CommitText | OracleUIVConOptions.Populate |
-        OracleUIVConOptions.PopulateOnReadOnly | OracleUIVConOptions.PopulateOnNotCreate;
+      m_cbcXmlSchema.Options = OracleUIVConOptions.None | OracleUIVConOptions.None |
+        OracleUIVConOptions.None | OracleUIVConOptions.None;
       m_cbcXmlSchema.Populating += new OracleUIVConComboBoxPopulatingEventHandler(OnXmlSchPopulating);
       m_cbcXmlSchema.Refreshing += new OracleUIVConRefreshEventHandler(OnXmlSchRefreshing);
       m_cbcXmlSchema.Committing += new OracleUIVConCommitEventHandler(OnXmlSchCommitting);
@@ -606,8 +606,8 @@ namespace Oracle.VsDevTools
 
       m_cbSuperView.DropDownStyle = ComboBoxStyle.DropDown;
       m_cbcSuperView = new OracleUIVConComboBox(m_cbSuperView, "SuperViewName");
-      m_cbcSuperView.Options = OracleUIVConOptions.CommitText | OracleUIVConOptions.Populate |
-        OracleUIVConOptions.PopulateOnReadOnly | OracleUIVConOptions.PopulateOnNotCreate;
+      m_cbcSuperView.Options = OracleUIVConOptions.None | OracleUIVConOptions.None |
+        OracleUIVConOptions.None | OracleUIVConOptions.None;
       m_cbcSuperView.Populating += new OracleUIVConComboBoxPopulatingEventHandler(this.OnSuperViewPopulating);
       m_cbcSuperView.Refreshing += new OracleUIVConRefreshEventHandler(this.OnSuperViewRefreshing);
       m_cbcSuperView.DependsOn(m_ccSuperView);
@@ -617,8 +617,8 @@ namespace Oracle.VsDevTools
       // Bound to two columns, owner and type name, so Value holds two entries in refresh and
       // commit.
       m_cbcViewBaseType = new OracleUIVConComboBox(m_cbViewBaseType, "ViewTypeOwner", "ViewTypeName");
-      m_cbcViewBaseType.Options = OracleUIVConOptions.CommitText | OracleUIVConOptions.Populate |
-        OracleUIVConOptions.PopulateOnReadOnly | OracleUIVConOptions.PopulateOnNotCreate;
+      m_cbcViewBaseType.Options = OracleUIVConOptions.None | OracleUIVConOptions.None |
+        OracleUIVConOptions.None | OracleUIVConOptions.None;
       m_cbcViewBaseType.Populating += new OracleUIVConComboBoxPopulatingEventHandler(this.OnBaseTypePopulating);
       m_cbcViewBaseType.Refreshing += new OracleUIVConRefreshEventHandler(this.OnBaseTypeRefreshing);
       m_cbcViewBaseType.Committing += new OracleUIVConCommitEventHandler(this.OnBaseTypeCommitting);

@@ -16,7 +16,7 @@ namespace Oracle.VsDevTools
     /// </summary>
     public class OracleUIVWPFDialogBase : DialogWindow, System.Windows.Forms.IWin32Window
     {
-        private Queue m_progressQueue = null;
+        private System.Collections.Queue m_progressQueue = null;
 
         #region Constructors
 
@@ -36,7 +36,7 @@ namespace Oracle.VsDevTools
 
         #region Properties
 
-        internal Queue ProgressQueue
+        internal System.Collections.Queue ProgressQueue
         {
             get
             {
@@ -44,7 +44,7 @@ namespace Oracle.VsDevTools
                 {
                     // The queue is created on first use and wrapped as synchronized, so producer
                     // threads can enqueue progress items while the UI thread dequeues them.
-                    m_progressQueue = Queue.Synchronized(new Queue());
+                    m_progressQueue = System.Collections.Queue.Synchronized(new System.Collections.Queue());
                 }
                 
                 return m_progressQueue;

@@ -2,15 +2,6 @@ using System;
 
 namespace Oracle.VsDevTools
 {
-  // How commands will be ran.
-  public enum OracleVSGCmdExecBehavior
-  {
-    // If it can ask user, it will.
-    DoPrompt,
-    // Otherwise it won't.
-    DontPrompt,
-  }  // public enum OracleVSGCmdExecBehavior.
-
   // Class that represents a menu command and its associated functionality.
   public class OracleVSGCmd : IDisposable
   {

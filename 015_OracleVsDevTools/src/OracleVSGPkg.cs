@@ -7,11 +7,9 @@ namespace Oracle.VsDevTools
     using Microsoft.VisualStudio.Project;
     using Microsoft.VisualStudio.Shell;
     using Microsoft.VisualStudio.Shell.Interop;
-    using Oracle.Data.Platform.Events;
     using Oracle.Management.Omo;
     using Oracle.VsDevTools.DDEX;
     using Oracle.VsDevTools.DDEX2;
-    using Oracle.VsDevTools.Xsl;
     using System;
     using System.Collections;
     using System.ComponentModel.Design;
@@ -22,7 +20,6 @@ namespace Oracle.VsDevTools
     using System.Threading;
     using System.Windows.Forms;
     using Oracle.VsDevTools.SchemaCompare.UI;
-    using Oracle.VsDevTools.SchemaCompare.Editor;
     using Oracle.VsDevTools.SchemaCompare.UserInterface;
 
     [ProvideOptionPage(typeof(OracleUIVOptionsPLSQLDebugPageProvider), "Oracle Developer Tools", "PL/SQL Debugging", 3001, 3003, true),
@@ -613,7 +610,7 @@ namespace Oracle.VsDevTools
         /// <summary>
         /// Convenience overload that takes the interface id from the managed type's GUID.
         /// </summary>
-        public object CreateInstance(ref Guid clsid, Type type)
+        public object CreateInstance(ref Guid clsid, System.Type type)
         {
             Guid guidType = type.GUID;
             return base.CreateInstance(ref clsid, ref guidType, type);
@@ -2061,10 +2058,10 @@ namespace Oracle.VsDevTools
         /// Resolves requests for the assembly named "Oracle.VsDevTools" to the running assembly,
         /// whatever version is asked for. Other names are left to other resolvers.
         /// </summary>
-        public Assembly OnAssemblyResolve(object sender, ResolveEventArgs e)
+        public System.Reflection.Assembly OnAssemblyResolve(object sender, ResolveEventArgs e)
         {
             AssemblyName loadAssembly = new AssemblyName(e.Name);
-            Assembly runningAssembly = Assembly.GetExecutingAssembly();
+            System.Reflection.Assembly runningAssembly = System.Reflection.Assembly.GetExecutingAssembly();
             if (loadAssembly.Name == "Oracle.VsDevTools")
             {
                 return runningAssembly;

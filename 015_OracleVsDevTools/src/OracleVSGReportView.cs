@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 
-using Oracle.VsDevTools.Xsl;
 
 namespace Oracle.VsDevTools
 {

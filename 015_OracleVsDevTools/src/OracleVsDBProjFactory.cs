@@ -12,7 +12,6 @@ namespace Oracle.VsDevTools
   using System.Xml;
 
 
-  using ResourceId = Oracle.VsDevTools.Xsl.RESStr.RECOOD.ResourceId;
 
   [Guid("218574D1-FF94-4b95-8577-A6D58C11C315")]
   class OracleVsDBProjFactory : ProjectFactory, IVsProjectUpgradeViaFactory

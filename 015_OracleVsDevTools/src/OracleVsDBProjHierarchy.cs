@@ -22,7 +22,6 @@ namespace Oracle.VsDevTools
   using Oracle.VsDevTools.DDEX2;
   using Oracle.VsDevTools.DDEX_Interface;
   using Oracle.VsDevTools.SchemaCompare.UserInterface;
-  using Oracle.VsDevTools.SchemaCompare.SchemaModelWrapperAndDDL;
   using IDataObject = Microsoft.VisualStudio.OLE.Interop.IDataObject;
   using OracleDSRefConstants = Oracle.VsDevTools.DDEX.OracleDSRefConstants;
   using OracleProviderUtilities = Oracle.VsDevTools.DDEX.OracleProviderUtilities;

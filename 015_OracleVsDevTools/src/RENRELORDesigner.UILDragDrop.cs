@@ -9,10 +9,6 @@ using Microsoft.VisualStudio.Data.Framework;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Designer.Interfaces;
 using Microsoft.VisualStudio.Shell.Design;
-using Microsoft.VsDevTools;
-using Oracle.VsDevTools.VSServices;
-using Oracle.VsDevTools.DataTools;
-using Oracle.VsDevTools.DataTools.DataSetDesigner;
 namespace Oracle.VsDevTools
 {
     internal sealed class OracleUILDragDropContainer

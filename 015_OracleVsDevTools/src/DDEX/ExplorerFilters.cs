@@ -5,6 +5,7 @@ namespace Oracle.VsDevTools.DDEX
     using System.Xml.Serialization;
     using System.Xml;
 
+#if EXPLORERFILTERS_ATTRIBUTES // other copies of these attributes are built: OracleFilterProperty and OracleFilterPropertyInternalName of OracleCategoryFilter.cs, OracleDisplayName of OracleSVCDbg.cs
     /// <summary>
     /// OracleFilterProperty. 
     /// 
@@ -217,6 +218,7 @@ namespace Oracle.VsDevTools.DDEX
         }
         #endregion
 	}
+#endif
 
 	/// <summary>
 	/// Filter template for user-defined types. The protected constructor means the only instance

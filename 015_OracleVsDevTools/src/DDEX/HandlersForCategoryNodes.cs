@@ -24,11 +24,9 @@ using DataViewHierarchyAccessor = Microsoft.VisualStudio.Data.DataViewHierarchyA
 using Oracle.Management.Omo;
 
 //Data designer
-using Oracle.Data.Designer.VSIP;
 
 //Oracle generic
 using Oracle.VsDevTools;
-using Oracle.VsDevTools.Interop;
 using Oracle.VsDevTools.DDEX_Interface; //provider enablers wrapping ddex sdk stuff
 
 
@@ -51,7 +49,7 @@ namespace Oracle.VsDevTools.DDEX
             OracleVSGCmd oCmd;
 
             //create sequence
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidCreateNewSequence);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCreateSequence);
             // Commands start on, visible and enabled. Only GetCommandStatus overrides can narrow
             // this later.
             oCmd.On = true;
@@ -60,31 +58,31 @@ namespace Oracle.VsDevTools.DDEX
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnCreateSequence);
             // m_vCommands uses the OleCommand as its key, so a second Add with the same guid and
             // id in one handler would collide.
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidCreateNewSequence), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateSequence), oCmd);
 
             //privileges
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidPrivileges);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidPrivileges);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnPrivileges);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidPrivileges), oCmd);   
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidPrivileges), oCmd);   
 
             //launch query
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidLaunchQueryWindow);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidLaunchQuery);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnLaunchQueryCommand);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidLaunchQueryWindow), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery), oCmd);
 
             //filters
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidEditFilters);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCategoryFilter);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnFilters);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidEditFilters), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCategoryFilter), oCmd);
         }
 
 
@@ -165,28 +163,28 @@ namespace Oracle.VsDevTools.DDEX
             OracleVSGCmd oCmd;
 
             //create XML schema
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidCreateNewXMLSchema);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCreateXMLSchema);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnCreateXMLSchema);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidCreateNewXMLSchema), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateXMLSchema), oCmd);
 
             //launch query
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidLaunchQueryWindow);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidLaunchQuery);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnLaunchQueryCommand);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidLaunchQueryWindow), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery), oCmd);
 
             //filters
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidEditFilters);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCategoryFilter);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnFilters);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidEditFilters), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCategoryFilter), oCmd);
         }
 
 
@@ -215,7 +213,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 // A null schema or a state other than New means nothing was created, for example
                 // when the dialog was closed without creating, so the tree is left alone.
-                if (oXMLSchemaDialog.XMLSchema != null && oXMLSchemaDialog.XMLSchema.State == ObjectState.New)
+                if (oXMLSchemaDialog.XMLSchema != null && oXMLSchemaDialog.XMLSchema.State == ObjectState.InDatabase)
                 {
                     string objName = oXMLSchemaDialog.XMLSchema.Name;
                     // The dialog may place the schema in a different owner than the clicked node.
@@ -270,28 +268,28 @@ namespace Oracle.VsDevTools.DDEX
             OracleVSGCmd oCmd;
 
             //deploy assembly
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidDeployNETAssembly);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidDeployCLRAssembly);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnDeployAssembly);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidDeployNETAssembly), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidDeployCLRAssembly), oCmd);
 
             //launch query
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidLaunchQueryWindow);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidLaunchQuery);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnLaunchQueryCommand);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidLaunchQueryWindow), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery), oCmd);
 
             //filters
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidEditFilters);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCategoryFilter);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnFilters);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidEditFilters), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCategoryFilter), oCmd);
         }
 
 
@@ -303,7 +301,7 @@ namespace Oracle.VsDevTools.DDEX
             status = base.GetCommandStatus(itemIds, command, textType, status);
             
             // Only the deploy command is gated. Query and filter commands keep their base status.
-            if (status.Supported && command.CommandId == (long)OracleCmdIds.cmdidDeployNETAssembly)
+            if (status.Supported && command.CommandId == (long)OracleRESSat.cmdidDeployCLRAssembly)
             {
                 // disable for non-sysdba
                 OracleConnectionProperties cProps = new OracleConnectionProperties(DataViewHierarchyAccessor.Connection.DisplayConnectionString);
@@ -390,52 +388,52 @@ namespace Oracle.VsDevTools.DDEX
             OracleVSGCmd oCmd;
 
             //create OBJECT
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidCreateNewObjectType);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidNewObjectType);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnCreateObjectType);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidCreateNewObjectType), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidNewObjectType), oCmd);
             
             //create VARRAY
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidCreateNewVarrayType);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidNewVarray);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnCreateVarrayType);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidCreateNewVarrayType), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidNewVarray), oCmd);
             
             //create NESTED TABLE
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidCreateNewNestedTableType);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidNewNestedTable);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnCreateNestedTableType);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidCreateNewNestedTableType), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidNewNestedTable), oCmd);
  
             //privileges
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidPrivileges);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidPrivileges);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnPrivileges);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidPrivileges), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidPrivileges), oCmd);
 
             //launch query
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidLaunchQueryWindow);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidLaunchQuery);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnLaunchQueryCommand);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidLaunchQueryWindow), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery), oCmd);
     
             //filters
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidEditFilters);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCategoryFilter);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnFilters);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidEditFilters), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCategoryFilter), oCmd);
         }
 
 
@@ -464,7 +462,7 @@ namespace Oracle.VsDevTools.DDEX
                 oUDTDialog.Run();
 
                 // The type counts as created only when the dialog returns an object in state New.
-                if (oUDTDialog.EnclosedOmoObject != null && oUDTDialog.EnclosedOmoObject.State == ObjectState.New)
+                if (oUDTDialog.EnclosedOmoObject != null && oUDTDialog.EnclosedOmoObject.State == ObjectState.InDatabase)
                 {
                     string objName = oUDTDialog.EnclosedOmoObject.Name;
                     // The owner comes from the dialog, not from the clicked node, because the user
@@ -611,7 +609,7 @@ namespace Oracle.VsDevTools.DDEX
                 oUILCollTypeDialog.Run();
 
                 // Nothing is added unless the dialog returns a New object.
-                if (oUILCollTypeDialog.EnclosedOmoObject != null && oUILCollTypeDialog.EnclosedOmoObject.State == ObjectState.New)
+                if (oUILCollTypeDialog.EnclosedOmoObject != null && oUILCollTypeDialog.EnclosedOmoObject.State == ObjectState.InDatabase)
                 {
                     string objName = oUILCollTypeDialog.EnclosedOmoObject.Name;
                     // The owner reported by the dialog replaces the clicked node's owner for the
@@ -696,20 +694,20 @@ namespace Oracle.VsDevTools.DDEX
             OracleVSGCmd oCmd;
 
             //launch query
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidLaunchQueryWindow);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidLaunchQuery);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnLaunchQueryCommand);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidLaunchQueryWindow), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery), oCmd);
 
             //filters
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidEditFilters);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCategoryFilter);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnFilters);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidEditFilters), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCategoryFilter), oCmd);
         }
     }
 
@@ -730,12 +728,12 @@ namespace Oracle.VsDevTools.DDEX
             OracleVSGCmd oCmd;
 
             //launch query
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidLaunchQueryWindow);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidLaunchQuery);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnLaunchQueryCommand);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidLaunchQueryWindow), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery), oCmd);
         }
     }
 
@@ -754,36 +752,36 @@ namespace Oracle.VsDevTools.DDEX
             OracleVSGCmd oCmd;
 
             //create user
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidCreateNewUser);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidNewUser);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnCreateUser);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidCreateNewUser), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidNewUser), oCmd);
 
             //privileges
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidPrivileges);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidPrivileges);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnPrivileges);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidPrivileges), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidPrivileges), oCmd);
 
             //launch query
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidLaunchQueryWindow);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidLaunchQuery);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnLaunchQueryCommand);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidLaunchQueryWindow), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery), oCmd);
 
             //filters
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleCmdIds.cmdidEditFilters);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCategoryFilter);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(this.OnFilters);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleCmdIds.cmdidEditFilters), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCategoryFilter), oCmd);
         }
 
 

@@ -1,8 +1,6 @@
 using System;
 using Microsoft.VisualStudio.Data;
-using Oracle.VsDevTools.UIL.DDEX;
 using Oracle.Management.Omo;
-using Oracle.Management.UIL;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -41,20 +39,20 @@ namespace Oracle.VsDevTools.DDEX
             m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreateADDMTask), cmd);
 
             // Get Data
-            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQueryCommand);
+            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQuery);
             cmd.On = true;
             cmd.Hidden = false;
             cmd.Enabled = true;
             cmd.Execed += OnLaunchQueryCommand;
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQueryCommand), cmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQuery), cmd);
 
             // Filters
-            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidFilters);
+            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCategoryFilter);
             cmd.On = true;
             cmd.Hidden = false;
             cmd.Enabled = true;
             cmd.Execed += OnFilters;
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidFilters), cmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCategoryFilter), cmd);
         }
         #endregion
 
@@ -110,7 +108,7 @@ namespace Oracle.VsDevTools.DDEX
                 ADDMTask addmTask = addmTaskDialog.ADDMTask;
                 // Only a task the dialog actually provisioned is added to the tree; a null or
                 // unprovisioned result adds nothing.
-                if (addmTask != null && addmTask.State == ObjectState.Provisioned)
+                if (addmTask != null && addmTask.State == ObjectState.InDatabase)
                 {
                     // Add the ADDM Task to the hierarchy
                     string name = addmTask.Name;

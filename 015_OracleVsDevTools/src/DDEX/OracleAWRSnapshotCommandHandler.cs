@@ -3,7 +3,6 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
-using Oracle.VsDevTools.Xml.Editor.Intellisense;
 using Oracle.Management.Omo;
 
 namespace Oracle.VsDevTools.DDEX
@@ -99,7 +98,7 @@ namespace Oracle.VsDevTools.DDEX
       omoObject = connCtx.GetAWRSnapshot(objectName);
       //Show Prompt
       return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId,
-                objTypename, TypeOfDatabaseObject.AWRSNAPSHOT, false);
+                objTypename, TypeOfDatabaseObject.AWRSnapshot, false);
     }
 
     /// <summary>
@@ -210,7 +209,7 @@ namespace Oracle.VsDevTools.DDEX
         ADDMTask addmTask = adlg.ADDMTask;
         // The tree is updated only when the dialog actually created the task; closing or failing
         // the dialog leaves it unchanged.
-        if (addmTask != null && addmTask.State == ObjectState.CREATED)
+        if (addmTask != null && addmTask.State == ObjectState.InDatabase)
         {
           string addmTaskName = addmTask.Name;
           string omoSchemaName = addmTask.OwnerSchemaName;

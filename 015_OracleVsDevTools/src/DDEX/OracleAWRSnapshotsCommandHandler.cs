@@ -1,8 +1,6 @@
 using System;
 using Microsoft.VisualStudio.Data;
-using Oracle.VsDevTools.UIL.DDEX;
 using Oracle.Management.Omo;
-using Oracle.Management.UIL;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -42,20 +40,20 @@ namespace Oracle.VsDevTools.DDEX
             m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreateAWRSnapshot), cmd);
 
             // Get Data
-            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQueryCommand);
+            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQuery);
             cmd.On = true;
             cmd.Hidden = false;
             cmd.Enabled = true;
             cmd.Execed += OnLaunchQueryCommand;
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQueryCommand), cmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQuery), cmd);
 
             // Filters
-            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidFilters);
+            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCategoryFilter);
             cmd.On = true;
             cmd.Hidden = false;
             cmd.Enabled = true;
             cmd.Execed += OnFilters;
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidFilters), cmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCategoryFilter), cmd);
         }
         #endregion
 
@@ -101,7 +99,7 @@ namespace Oracle.VsDevTools.DDEX
                 awrSnapshotDialog.Run();
                 AWRSnapshot awrSnapshot = awrSnapshotDialog.AWRSnapshot;
                 // Only a snapshot that reached the provisioned state is added to the tree.
-                if (awrSnapshot != null && awrSnapshot.State == ObjectState.Provisioned)
+                if (awrSnapshot != null && awrSnapshot.State == ObjectState.InDatabase)
                 {
                     // Add the AWR Snapshot to the hierarchy
                     string name = awrSnapshot.Name;

@@ -1,7 +1,5 @@
 using Oracle.Management.Omo;
-using Oracle.Management.UIL;
 using Microsoft.VisualStudio.Data;
-using Oracle.VsDevTools.UIL.DDEX;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -34,12 +32,12 @@ namespace Oracle.VsDevTools.DDEX
             OracleVSGCmd cmd = null;
 
             // Get Data
-            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQueryCommand);
+            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQuery);
             cmd.On = true;
             cmd.Hidden = false;
             cmd.Enabled = true;
             cmd.Execed += OnLaunchQueryCommand;
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQueryCommand), cmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQuery), cmd);
         }
         #endregion
 

@@ -5,9 +5,6 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop; // because of WinHelp3
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.Services;
-using Oracle.VsDevTools.VSComponents_Interface;
-using Oracle.VsDevTools.Oui.CrossPlatform.Wizards.ODT.Helper;
-using Oracle.VsDevTools.Oui.CrossPlatform.Wizards.ODT.DataObject;
 
 namespace Oracle.VsDevTools.DDEX
 {

@@ -7,15 +7,12 @@ using Microsoft.VisualStudio.TextManager.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.Data;
 using Oracle.VsDevTools.DDEX_Interface;
-using Oracle.Management.Connector;
 using EnvDTE;
 using System.Diagnostics;
 using System.Collections;
 using System.ComponentModel.Design;
 using Microsoft.VisualStudio;
-using Oracle.VsDevTools.VsDialogs;
 using Microsoft.Data.ConnectionUI;
-using Oracle.VsDevTools.DDEX_Runtime.Queues.UI;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -442,7 +439,7 @@ namespace Oracle.VsDevTools.DDEX
       try
       {
         OracleProviderInterfaceUtilities.UIHierarchyWindow.ExpandItem(ha.Hierarchy, (uint)nodeId, EXPANDFLAGS.EXPF_ExpandFolder);
-        ha.ExecuteCommand(nodeId, new Microsoft.VisualStudio.Data.OleCommand(OracleEXTVs.guidDataCmdId, (int)VSGCmdExt.RefreshNodeId));
+        ha.ExecuteCommand(nodeId, new Microsoft.VisualStudio.Data.OleCommand(OracleEXTVs.guidDataCmdId, (int)OracleEXTVs.cmdidRefresh));
       }
       catch
       {
@@ -458,7 +455,7 @@ namespace Oracle.VsDevTools.DDEX
         try
         {
           OracleProviderInterfaceUtilities.UIHierarchyWindow.ExpandItem(ha.Hierarchy, (uint)nodeId, EXPANDFLAGS.EXPF_ExpandFolder);
-          ha.ExecuteCommand(nodeId, new Microsoft.VisualStudio.Data.OleCommand(OracleEXTVs.guidDataCmdId, (int)VSGCmdExt.RefreshNodeId));
+          ha.ExecuteCommand(nodeId, new Microsoft.VisualStudio.Data.OleCommand(OracleEXTVs.guidDataCmdId, (int)OracleEXTVs.cmdidRefresh));
         }
         catch
         {
@@ -633,7 +630,7 @@ namespace Oracle.VsDevTools.DDEX
             (ha.Connection.ConnectionSupport as OracleConnectionSupport).ServerDataRefresh = serverRefresh;
             ha.SetNodePath(nodeId, nodePath);
             (ha.Connection.ConnectionSupport as OracleConnectionSupport).ServerDataRefresh = serverRefresh;
-            ha.ExecuteCommand(nodeId, new Microsoft.VisualStudio.Data.OleCommand(OracleEXTVs.guidDataCmdId, (int)VSGCmdExt.RefreshNodeId));
+            ha.ExecuteCommand(nodeId, new Microsoft.VisualStudio.Data.OleCommand(OracleEXTVs.guidDataCmdId, (int)OracleEXTVs.cmdidRefresh));
             break;
           }
       }
@@ -1122,14 +1119,14 @@ namespace Oracle.VsDevTools.DDEX
       OracleVSGMsgBoxBtn eUserChoice = OracleVSGMsgBoxBtn.Cancel;
       // The location names the object in messages: a URL for XML schemas, a bare name for users,
       // pools and roles, and "OWNER.NAME" for everything else.
-      if (Oracle.Management.Omo.TypeOfDatabaseObject.XMLSchema == objType && omoObject != null)
+      if (Oracle.Management.Omo.TypeOfDatabaseObject.XmlSchema == objType && omoObject != null)
       {
         strLocation = (omoObject as Oracle.Management.Omo.XMLSchema).FullQualifiedURL;
       }
       else if (omoObject != null)
       {
         if (Oracle.Management.Omo.TypeOfDatabaseObject.User == objType ||
-            Oracle.Management.Omo.TypeOfDatabaseObject.Pool == objType ||
+            Oracle.Management.Omo.TypeOfDatabaseObject.Schema == objType ||
             Oracle.Management.Omo.TypeOfDatabaseObject.Role == objType)
         {
           strLocation = omoObject.Name;
@@ -1142,7 +1139,7 @@ namespace Oracle.VsDevTools.DDEX
       else
       {
         if (Oracle.Management.Omo.TypeOfDatabaseObject.User == objType ||
-            Oracle.Management.Omo.TypeOfDatabaseObject.Pool == objType ||
+            Oracle.Management.Omo.TypeOfDatabaseObject.Schema == objType ||
             Oracle.Management.Omo.TypeOfDatabaseObject.Role == objType)
         {
           strLocation = nodeName;
@@ -1162,7 +1159,7 @@ namespace Oracle.VsDevTools.DDEX
       try
       {
         // Check if object deleted outside of VS
-        if (omoObject == null || omoObject.State == Oracle.Management.Omo.ObjectState.NotFound)
+        if (omoObject == null || omoObject.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
         {
           // When called from a refresh, the user may remove the stale node (Yes). Otherwise only a
           // "no longer exists" message is shown. Both paths return false.
@@ -1999,7 +1996,7 @@ namespace Oracle.VsDevTools.DDEX
               string tableName = ha.GetObjectProperty(itemId, "Table") as string;
               Oracle.Management.Omo.TableBase table = uilConn.GetTable(tableName, schemaName);
               // Make sure the table still exists
-              if (table == null || table.State == Oracle.Management.Omo.ObjectState.NotFound)
+              if (table == null || table.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
               {
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, functionName, string.Format("Error - Cannot refresh table object: {0}.{1}. Table object does not exist in database", schemaName, tableName), 0, null);
                 // Property -1000 is followed from node to node until a "Table" node or -1 is
@@ -2035,7 +2032,7 @@ namespace Oracle.VsDevTools.DDEX
               string viewName = ha.GetObjectProperty(itemId, "View") as string;
               Oracle.Management.Omo.ViewBase view = uilConn.GetView(viewName, schemaName);
               // Make sure the view still exists
-              if (view == null || view.State == Oracle.Management.Omo.ObjectState.NotFound)
+              if (view == null || view.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
               {
                 // Same walk as for tables, stopping at a "View" node.
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, functionName, string.Format("Error - Cannot refresh table object: {0}.{1}. Table object does not exist in database", schemaName, viewName), 0, null);
@@ -2121,7 +2118,7 @@ namespace Oracle.VsDevTools.DDEX
             break;
         }
 
-        if (omoObj == null || omoObj.State == Oracle.Management.Omo.ObjectState.NotFound)
+        if (omoObj == null || omoObj.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, functionName, string.Format("Error - Cannot refresh {0} omo object: {1}.{2}. Object does not exist in database", objTypename, schemaName, objectName), 0, null);
           HandleObjectNotFound(itemId);

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Oracle.VsDevTools.Utilities;
 using Microsoft.VisualStudio.Data;
 using Oracle.VsDevTools.DDEX_Interface;
 using Microsoft.VisualStudio.Data.Services;
 using Oracle.Management.Omo;
-using Oracle.Schemas.Providers;
 using System.Collections;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio;

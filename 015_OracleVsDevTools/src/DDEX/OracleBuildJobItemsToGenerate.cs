@@ -141,10 +141,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Assemblies 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetAssemblies(), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.Assemblies, OracleDDEXObjectTypes.Assemblies, owner);
+                                OracleFilterCategoryType.Assemblies, OracleDDEXObjectTypes.OraDDEX_Assembly, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
-                                if (obj.State == ObjectState.created)
+                                if (obj.State == ObjectState.InDatabase)
                                 {
                                     vObjs.Add(new OracleSEOmoObjectNode(obj, groupId));
                                 }
@@ -157,10 +157,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Functions 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetFunctions(), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.Functions, OracleDDEXObjectTypes.Functions, owner);
+                                OracleFilterCategoryType.Functions, OracleDDEXObjectTypes.OraDDEX_Function, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
-                                if (obj.State == ObjectState.created)
+                                if (obj.State == ObjectState.InDatabase)
                                 {
                                     vObjs.Add(new OracleSEOmoObjectNode(obj, groupId));
                                 }
@@ -173,10 +173,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Classes 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetJavaClasses(), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.JavaClasses, OracleDDEXObjectTypes.JavaClasses, owner);
+                                OracleFilterCategoryType.JavaClasses, OracleDDEXObjectTypes.OraDDEX_JavaClass, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
-                                if (obj.State == ObjectState.created)
+                                if (obj.State == ObjectState.InDatabase)
                                 {
                                     vObjs.Add(new OracleSEOmoObjectNode(obj, groupId));
                                 }
@@ -192,7 +192,7 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Packages 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetPackages(), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.Packages, OracleDDEXObjectTypes.Packages, owner);
+                                OracleFilterCategoryType.Packages, OracleDDEXObjectTypes.OraDDEX_Package, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
                                 if (!obj.IsInitialized)
@@ -216,10 +216,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Procedures 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetStoredProcedures(), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.Procedures, OracleDDEXObjectTypes.Procedures, owner);
+                                OracleFilterCategoryType.Procedures, OracleDDEXObjectTypes.OraDDEX_Procedure, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
-                                if (obj.State == ObjectState.created)
+                                if (obj.State == ObjectState.InDatabase)
                                 {
                                     vObjs.Add(new OracleSEOmoObjectNode(obj, groupId));
                                 }
@@ -232,10 +232,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Sequences 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetSequences(), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.Sequences, OracleDDEXObjectTypes.Sequences, owner);
+                                OracleFilterCategoryType.Sequences, OracleDDEXObjectTypes.OraDDEX_Sequence, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
-                                if (obj.State == ObjectState.created)
+                                if (obj.State == ObjectState.InDatabase)
                                 {
                                     vObjs.Add(new OracleSEOmoObjectNode(obj, groupId));
                                 }
@@ -248,10 +248,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Synonyms 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetSynonyms(), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.Synonyms, OracleDDEXObjectTypes.Synonyms, owner);
+                                OracleFilterCategoryType.Synonyms, OracleDDEXObjectTypes.OraDDEX_Synonym, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
-                                if (obj.State == ObjectState.created)
+                                if (obj.State == ObjectState.InDatabase)
                                 {
                                     vObjs.Add(new OracleSEOmoObjectNode(obj, groupId));
                                 }
@@ -267,10 +267,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Tables 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetTables(), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.Tables, OracleDDEXObjectTypes.Tables, owner);
+                                OracleFilterCategoryType.Tables, OracleDDEXObjectTypes.OraDDEX_Table, owner);
                             foreach (TableBase tbl in vObjCgr)
                             {
-                                if (tbl.State == ObjectState.created)
+                                if (tbl.State == ObjectState.InDatabase)
                                 {
                                     if (!tbl.IsInitialized)
                                     {
@@ -279,7 +279,7 @@ namespace Oracle.VsDevTools.DDEX
                                     vObjs.Add(new OracleSEOmoObjectNode(tbl, groupId));
                                     foreach (DMLTrigger trig in tbl.Triggers)
                                     {
-                                        if (trig.State == ObjectState.created)
+                                        if (trig.State == ObjectState.InDatabase)
                                         {
                                             vObjs.Add(new OracleSEOmoObjectNode(trig, groupId));
                                         }
@@ -296,10 +296,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Views 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetViews(), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.Views, OracleDDEXObjectTypes.Views, owner);
+                                OracleFilterCategoryType.Views, OracleDDEXObjectTypes.OraDDEX_View, owner);
                             foreach (ViewBase view in vObjCgr)
                             {
-                                if (view.State == ObjectState.created)
+                                if (view.State == ObjectState.InDatabase)
                                 {
                                     if (!view.IsInitialized)
                                     {
@@ -320,10 +320,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // XMLSchemas 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetXMLSchemas(), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.XMLSchemas, OracleDDEXObjectTypes.XMLSchemas, owner);
+                                OracleFilterCategoryType.XMLSchemas, OracleDDEXObjectTypes.OraDDEX_XMLSchema, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
-                                if (obj.State == ObjectState.created)
+                                if (obj.State == ObjectState.InDatabase)
                                 {
                                     vObjs.Add(new OracleSEOmoObjectNode(obj, groupId));
                                 }
@@ -336,10 +336,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Roles 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetRoles(false), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.Roles, OracleDDEXObjectTypes.Roles, owner);
+                                OracleFilterCategoryType.Roles, OracleDDEXObjectTypes.OraDDEX_Role, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
-                                if (obj.State == ObjectState.created)
+                                if (obj.State == ObjectState.InDatabase)
                                 {
                                     vObjs.Add(new OracleSEOmoObjectNode(obj, groupId));
                                 }
@@ -355,7 +355,7 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Schemas/Users 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetUsers(false), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.Users, OracleDDEXObjectTypes.Users, owner);
+                                OracleFilterCategoryType.Users, OracleDDEXObjectTypes.OraDDEX_User, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
                                 // Array.IndexOf returns -1 when the name is absent, so only listed
@@ -387,12 +387,12 @@ namespace Oracle.VsDevTools.DDEX
 
                             // UserDefinedTypes 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetUserDefinedTypes(), oUILConnCtx, oConnection, 
-                                OracleFilterCategoryType.UDTs, OracleDDEXObjectTypes.UserDataTypes, owner);
+                                OracleFilterCategoryType.UDTs, OracleDDEXObjectTypes.OraDDEX_UserDataType, owner);
                             // Only ObjectType entries can have a body. Collection types are added
                             // on their own.
                             foreach (OmoObject obj in vObjCgr)
                             {
-                                if (obj.State == ObjectState.created)
+                                if (obj.State == ObjectState.InDatabase)
                                 {
                                     if (!obj.IsInitialized)
                                     {
@@ -418,7 +418,7 @@ namespace Oracle.VsDevTools.DDEX
                             omoObject = oUILConnCtx.GetObjectType(oIdentifier[1] as string, oIdentifier[0] as string);
                             if (omoObject != null)
                             {
-                                if (omoObject.State == ObjectState.destroyed)
+                                if (omoObject.State == ObjectState.NotInDatabase)
                                 {
                                     ReportObjectNotExistsError(oConnection.ConnectionPersistentData.ConnectionDataProperties.ConnectionName, oType, oIdentifier);
                                 }
@@ -441,7 +441,7 @@ namespace Oracle.VsDevTools.DDEX
                             {
                                 // The collection lookup result is used without a null check.
                                 omoObject = oUILConnCtx.GetCollectionType(oIdentifier[1] as string, oIdentifier[0] as string);
-                                if (omoObject.State == ObjectState.destroyed)
+                                if (omoObject.State == ObjectState.NotInDatabase)
                                 {
                                     ReportObjectNotExistsError(oConnection.ConnectionPersistentData.ConnectionDataProperties.ConnectionName, oType, oIdentifier);
                                 }
@@ -450,7 +450,7 @@ namespace Oracle.VsDevTools.DDEX
 
                         case OracleProviderTypes.UDTTypeBodyType:
                             omoObject = oUILConnCtx.GetObjectTypeBody(oIdentifier[1] as string, oIdentifier[0] as string);
-                            if (omoObject.State == ObjectState.destroyed)
+                            if (omoObject.State == ObjectState.NotInDatabase)
                             {
                                 ReportObjectNotExistsError(oConnection.ConnectionPersistentData.ConnectionDataProperties.ConnectionName, oType, oIdentifier);
                             }
@@ -473,7 +473,7 @@ namespace Oracle.VsDevTools.DDEX
                             omoObject = oUILConnCtx.GetPackage(oIdentifier[1] as string, oIdentifier[0] as string);
                             if (omoObject != null) // omoObject might be null if we tried to lookup an invalid object
                             {
-                                if (omoObject.State == ObjectState.destroyed)
+                                if (omoObject.State == ObjectState.NotInDatabase)
                                 {
                                     ReportObjectNotExistsError(oConnection.ConnectionPersistentData.ConnectionDataProperties.ConnectionName, oType, oIdentifier);
                                 }
@@ -515,7 +515,7 @@ namespace Oracle.VsDevTools.DDEX
 
                             if (omoTableBase != null) // omoTableBase might be null if we tried to lookup an invalid object
                             {
-                                if (omoTableBase.State == ObjectState.destroyed)
+                                if (omoTableBase.State == ObjectState.NotInDatabase)
                                 {
                                     ReportObjectNotExistsError(oConnection.ConnectionPersistentData.ConnectionDataProperties.ConnectionName, oType, oIdentifier);
                                 }
@@ -561,7 +561,7 @@ namespace Oracle.VsDevTools.DDEX
 
                             if (viewBase != null) // viewBase might be null if we tried to lookup an invalid object
                             {
-                                if (viewBase.State == ObjectState.destroyed)
+                                if (viewBase.State == ObjectState.NotInDatabase)
                                 {
                                     ReportObjectNotExistsError(oConnection.ConnectionPersistentData.ConnectionDataProperties.ConnectionName, oType, oIdentifier);
                                 }
@@ -587,7 +587,7 @@ namespace Oracle.VsDevTools.DDEX
 
                             foreach (DMLTrigger trig in viewBase2.Triggers)
                             {
-                                if (trig.State == ObjectState.created)
+                                if (trig.State == ObjectState.InDatabase)
                                 {
                                     vObjs.Add(new OracleSEOmoObjectNode(trig, groupId));
                                 }
@@ -622,10 +622,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // Queues 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetQueues(), oUILConnCtx, oConnection
-                                , OracleFilterCategoryType.Queues, OracleDDEXObjectTypes.Queues, owner);
+                                , OracleFilterCategoryType.Queues, OracleDDEXObjectTypes.OraDDEX_Queue, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
-                                if (obj.State == ObjectState.created)
+                                if (obj.State == ObjectState.InDatabase)
                                 {
                                     vObjs.Add(new OracleSEOmoObjectNode(obj, groupId));
                                 }
@@ -642,10 +642,10 @@ namespace Oracle.VsDevTools.DDEX
 
                             // QueueTables 
                             vObjCgr = OracleProviderUtilities.GetFilteredObjects(oUILConnCtx.GetQueueTables(), oUILConnCtx, oConnection
-                                , OracleFilterCategoryType.QueueTables, OracleDDEXObjectTypes.QueueTables, owner);
+                                , OracleFilterCategoryType.QueueTables, OracleDDEXObjectTypes.OraDDEX_QueueTable, owner);
                             foreach (OmoObject obj in vObjCgr)
                             {
-                                if (obj.State == ObjectState.created)
+                                if (obj.State == ObjectState.InDatabase)
                                 {
                                     vObjs.Add(new OracleSEOmoObjectNode(obj, groupId));
                                 }
@@ -686,72 +686,71 @@ namespace Oracle.VsDevTools.DDEX
                             // empty type name.
                             switch (omoObject.DatabaseObjectType)
                             {
-                                case TypeOfDatabaseObject.assembly:
+                                case TypeOfDatabaseObject.Assembly:
                                     oType = "Assembly";
                                     break;
 
-                                case TypeOfDatabaseObject.USER_TYPE:
-                                case TypeOfDatabaseObject.CREATE_TYPE:
+                                case TypeOfDatabaseObject.ObjectType:
                                     oType = "UserDataType";
                                     break;
 
-                                case TypeOfDatabaseObject.CREATE_TYPE_BODY:
+                                case TypeOfDatabaseObject.ObjectTypeBody:
                                     oType = "UDTTypeBody";
                                     break;
 
-                                case TypeOfDatabaseObject.function:
+                                case TypeOfDatabaseObject.Function:
                                     oType = "Function";
                                     break;
 
-                                case TypeOfDatabaseObject.PACKAGE:
+                                case TypeOfDatabaseObject.Package:
                                     oType = "Package";
                                     break;
 
-                                case TypeOfDatabaseObject.PACKAGE_BODY:
+                                case TypeOfDatabaseObject.PackageBody:
                                     oType = "PackageBody";
                                     break;
 
-                                case TypeOfDatabaseObject.procedure:
+                                case TypeOfDatabaseObject.Procedure:
                                     oType = "Procedure";
                                     break;
 
-                                case TypeOfDatabaseObject.queue:
+                                case TypeOfDatabaseObject.Queue:
                                     oType = "Queue";
                                     break;
 
-                                case TypeOfDatabaseObject.queuetable:
+                                case TypeOfDatabaseObject.QueueTable:
                                     oType = "QueueTable";
                                     break;
 
-                                case TypeOfDatabaseObject.role:
+                                case TypeOfDatabaseObject.Role:
                                     oType = "Role";
                                     break;
 
-                                case TypeOfDatabaseObject.schema:
+                                case TypeOfDatabaseObject.Schema:
                                     oType = "Schema";
                                     break;
 
-                                case TypeOfDatabaseObject.sequence:
+                                case TypeOfDatabaseObject.Sequence:
                                     oType = "Sequence";
                                     break;
 
-                                case TypeOfDatabaseObject.synonym:
+                                case TypeOfDatabaseObject.Synonym:
                                     oType = "Synonym";
                                     break;
 
-                                case TypeOfDatabaseObject.TABLE:
+                                case TypeOfDatabaseObject.Table:
                                     oType = "Table";
                                     break;
 
-                                case TypeOfDatabaseObject.user:
+                                case TypeOfDatabaseObject.User:
                                     oType = "User";
                                     break;
 
-                                case TypeOfDatabaseObject.VIEW:
+                                case TypeOfDatabaseObject.View:
                                     oType = "View";
                                     break;
 
-                                case TypeOfDatabaseObject.xmlschema:
+                                case TypeOfDatabaseObject.XmlSchema:
                                     oType = "XMLSchema";
                                     break;
 
@@ -1044,7 +1043,7 @@ namespace Oracle.VsDevTools.DDEX
                                             if (vObjCgr.Count > 0)
                                             {
                                                 Connection.DummyBatchInitialize(vObjCgr);
-                                                SourceTypeBase.BatchRefreshAllSource(vObjCgr, true, SchemaObjectType.usertype, omoConn);
+                                                SourceTypeBase.BatchRefreshAllSource(vObjCgr, true, SchemaObjectType.ObjectType, omoConn);
 
                                                 List<ObjectTypeBody> objTypeBodies = new List<ObjectTypeBody>();
                                                 ObjectTypeBody objTypeBody = null;
@@ -1053,7 +1052,7 @@ namespace Oracle.VsDevTools.DDEX
                                                     // Only CREATE_TYPE entries are object types that can
                                                     // have a body. Collection types are skipped by this
                                                     // check.
-                                                    if (TypeOfDatabaseObject.CREATE_TYPE == udt.DatabaseObjectType)
+                                                    if (TypeOfDatabaseObject.ObjectType == udt.DatabaseObjectType)
                                                     {
                                                         // Skip adding body if it is 'null' - to handle cases initialization failure
                                                         objTypeBody = ((udt as ObjectType).Body);
@@ -1066,7 +1065,7 @@ namespace Oracle.VsDevTools.DDEX
 
                                                 if (objTypeBodies.Count > 0)
                                                 {
-                                                    Connection.FetchDependenciesInBatch(objTypeBodies, SchemaObjectType.usertypebody, omoConn, true, true);
+                                                    Connection.FetchDependenciesInBatch(objTypeBodies, SchemaObjectType.ObjectTypeBody, omoConn, true, true);
                                                 }
                                             }
                                             break;
@@ -1077,7 +1076,7 @@ namespace Oracle.VsDevTools.DDEX
                                         case OracleProviderTypes.FunctionsType:
                                             vObjCgr = oUILConnCtx.GetFunctions(false, true);
                                             Connection.DummyBatchInitialize(vObjCgr);
-                                            SourceTypeBase.BatchRefreshAllSource(vObjCgr, true, SchemaObjectType.function, omoConn);
+                                            SourceTypeBase.BatchRefreshAllSource(vObjCgr, true, SchemaObjectType.Function, omoConn);
                                             break;
                                         #endregion // Case FunctionsType
 
@@ -1086,7 +1085,7 @@ namespace Oracle.VsDevTools.DDEX
                                         case OracleProviderTypes.PackagesType:
                                             vObjCgr = oUILConnCtx.GetPackages(false, true);
                                             Connection.DummyBatchInitialize(vObjCgr);
-                                            SourceTypeBase.BatchRefreshAllSource(vObjCgr, true, SchemaObjectType.package, omoConn);
+                                            SourceTypeBase.BatchRefreshAllSource(vObjCgr, true, SchemaObjectType.Package, omoConn);
 
                                             // Bodies are read after the source refresh, so Body
                                             // reflects the refreshed package.
@@ -1098,7 +1097,7 @@ namespace Oracle.VsDevTools.DDEX
                                                     pkgBodies.Add(pkg.Body);
                                                 }
                                             }
-                                            Connection.FetchDependenciesInBatch(pkgBodies, SchemaObjectType.packagebody, omoConn, true, true);
+                                            Connection.FetchDependenciesInBatch(pkgBodies, SchemaObjectType.PackageBody, omoConn, true, true);
                                             break;
                                         #endregion // Case PackagesType
 
@@ -1107,7 +1106,7 @@ namespace Oracle.VsDevTools.DDEX
                                         case OracleProviderTypes.ProceduresType:
                                             vObjCgr = oUILConnCtx.GetStoredProcedures(false, true);
                                             Connection.DummyBatchInitialize(vObjCgr);
-                                            SourceTypeBase.BatchRefreshAllSource(vObjCgr, true, SchemaObjectType.procedure, omoConn);
+                                            SourceTypeBase.BatchRefreshAllSource(vObjCgr, true, SchemaObjectType.StoredProcedure, omoConn);
                                             break;
                                         #endregion // Case ProceduresType
 
@@ -1116,7 +1115,7 @@ namespace Oracle.VsDevTools.DDEX
                                         case OracleProviderTypes.SequencesType:
                                             vObjCgr = oUILConnCtx.GetSequences(false, true);
                                             Connection.DummyBatchInitialize(vObjCgr);
-                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.sequence, vObjCgr, true);
+                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.Sequence, vObjCgr, true);
                                             break;
                                         #endregion // Case SequencesType
 
@@ -1125,7 +1124,7 @@ namespace Oracle.VsDevTools.DDEX
                                         case OracleProviderTypes.SynonymsType:
                                             vObjCgr = oUILConnCtx.GetSynonyms(false, true);
                                             Connection.DummyBatchInitialize(vObjCgr);
-                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.synonym, vObjCgr, true);
+                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.Synonym, vObjCgr, true);
                                             break;
                                         #endregion // Case SynonymsType
 
@@ -1136,17 +1135,17 @@ namespace Oracle.VsDevTools.DDEX
                                         case OracleProviderTypes.TablesType:
                                             vObjCgr = oUILConnCtx.GetTables(false, true);
                                             Connection.DummyBatchInitialize(vObjCgr);
-                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.table, vObjCgr, true);
+                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.Table, vObjCgr, true);
 
                                             // Take only triggers into account of CREATED tables
                                             ArrayList trigList = new ArrayList();
                                             foreach (TableBase tb in vObjCgr)
                                             {
-                                                if (tb.State == ObjectState.created)
+                                                if (tb.State == ObjectState.InDatabase)
                                                 {
                                                     foreach (DMLTrigger trig in tb.Triggers)
                                                     {
-                                                        if (trig.State == ObjectState.created)
+                                                        if (trig.State == ObjectState.InDatabase)
                                                         {
                                                             trigList.Add(trig);
                                                         }
@@ -1155,7 +1154,7 @@ namespace Oracle.VsDevTools.DDEX
                                             }
                                             // Trigger dependencies are fetched in one batch per
                                             // folder rather than once per trigger.
-                                            DMLTrigger.FetchDependenciesForTriggersInBatch(trigList, omoConn, SchemaObjectType.table, true);
+                                            DMLTrigger.FetchDependenciesForTriggersInBatch(trigList, omoConn, SchemaObjectType.Table, true);
                                             break;
                                         #endregion // Case TablesType
 
@@ -1164,24 +1163,24 @@ namespace Oracle.VsDevTools.DDEX
                                         case OracleProviderTypes.ViewsType:
                                             vObjCgr = oUILConnCtx.GetViews(false, true);
                                             Connection.DummyBatchInitialize(vObjCgr);
-                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.view, vObjCgr, true);
+                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.View, vObjCgr, true);
 
                                             // Take only triggers into account of CREATED views
                                             ArrayList trigList2 = new ArrayList();
                                             foreach (ViewBase vb in vObjCgr)
                                             {
-                                                if (vb.State == ObjectState.created)
+                                                if (vb.State == ObjectState.InDatabase)
                                                 {
                                                     foreach (DMLTrigger trig in vb.Triggers)
                                                     {
-                                                        if (trig.State == ObjectState.created)
+                                                        if (trig.State == ObjectState.InDatabase)
                                                         {
                                                             trigList2.Add(trig);
                                                         }
                                                     }
                                                 }
                                             }
-                                            DMLTrigger.FetchDependenciesForTriggersInBatch(trigList2, omoConn, SchemaObjectType.view, true);
+                                            DMLTrigger.FetchDependenciesForTriggersInBatch(trigList2, omoConn, SchemaObjectType.View, true);
                                             break;
 
                                         #endregion // Case ViewsType
@@ -1190,14 +1189,14 @@ namespace Oracle.VsDevTools.DDEX
                                         case OracleProviderTypes.QueuesType:
                                             vObjCgr = oUILConnCtx.GetQueues(false, true);
                                             Connection.DummyBatchInitialize(vObjCgr);
-                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.queue, vObjCgr, true);
+                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.Queue, vObjCgr, true);
 
                                             break;
 
                                         case OracleProviderTypes.QueueTablesType:
                                             vObjCgr = oUILConnCtx.GetQueueTables(false, true);
                                             Connection.DummyBatchInitialize(vObjCgr);
-                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.queuetable, vObjCgr, true);
+                                            omoConn.BatchRefreshAllProperties(SchemaObjectType.QueueTable, vObjCgr, true);
                                         break;
                                         #endregion // Case AQ
                                     }
@@ -1382,14 +1381,14 @@ namespace Oracle.VsDevTools.DDEX
                     // Tables and views are processed first: initialize, refresh their properties,
                     // then fetch their dependencies.
                     Connection.DummyBatchInitialize(tables);
-                    omoConn.BatchRefreshAllProperties(SchemaObjectType.table, tables, false);
-                    Connection.FetchDependenciesInBatch(tables, SchemaObjectType.table, oConnection.UILConnection.OmoConn, true, false);
+                    omoConn.BatchRefreshAllProperties(SchemaObjectType.Table, tables, false);
+                    Connection.FetchDependenciesInBatch(tables, SchemaObjectType.Table, oConnection.UILConnection.OmoConn, true, false);
                 }
                 if (views != null && views.Count > 0)
                 {
                     Connection.DummyBatchInitialize(views);
-                    omoConn.BatchRefreshAllProperties(SchemaObjectType.view, views, false);
-                    Connection.FetchDependenciesInBatch(views, SchemaObjectType.view, oConnection.UILConnection.OmoConn, true, false);
+                    omoConn.BatchRefreshAllProperties(SchemaObjectType.View, views, false);
+                    Connection.FetchDependenciesInBatch(views, SchemaObjectType.View, oConnection.UILConnection.OmoConn, true, false);
                 }
 
                 // Next, handle the procedures, functions, packages
@@ -1398,14 +1397,14 @@ namespace Oracle.VsDevTools.DDEX
                     // Procedures and functions are refreshed before their dependencies are
                     // fetched.
                     Connection.DummyBatchInitialize(procedures);
-                    SourceTypeBase.BatchRefreshAllSource(procedures, false, SchemaObjectType.procedure, omoConn);
-                    Connection.FetchDependenciesInBatch(procedures, SchemaObjectType.procedure, oConnection.UILConnection.OmoConn, true, false);
+                    SourceTypeBase.BatchRefreshAllSource(procedures, false, SchemaObjectType.StoredProcedure, omoConn);
+                    Connection.FetchDependenciesInBatch(procedures, SchemaObjectType.StoredProcedure, oConnection.UILConnection.OmoConn, true, false);
                 }
                 if (functions != null && functions.Count > 0)
                 {
                     Connection.DummyBatchInitialize(functions);
-                    SourceTypeBase.BatchRefreshAllSource(functions, false, SchemaObjectType.procedure, omoConn);
-                    Connection.FetchDependenciesInBatch(functions, SchemaObjectType.function, oConnection.UILConnection.OmoConn, true, false);
+                    SourceTypeBase.BatchRefreshAllSource(functions, false, SchemaObjectType.StoredProcedure, omoConn);
+                    Connection.FetchDependenciesInBatch(functions, SchemaObjectType.Function, oConnection.UILConnection.OmoConn, true, false);
                 }
                 if (packages != null && packages.Count > 0)
                 {
@@ -1413,8 +1412,8 @@ namespace Oracle.VsDevTools.DDEX
                     // source refresh. Bodies are collected afterwards, and their dependencies are
                     // fetched as a separate batch.
                     Connection.DummyBatchInitialize(packages);
-                    Connection.FetchDependenciesInBatch(packages, SchemaObjectType.package, oConnection.UILConnection.OmoConn, true, false);
-                    SourceTypeBase.BatchRefreshAllSource(packages, false, SchemaObjectType.package, omoConn);
+                    Connection.FetchDependenciesInBatch(packages, SchemaObjectType.Package, oConnection.UILConnection.OmoConn, true, false);
+                    SourceTypeBase.BatchRefreshAllSource(packages, false, SchemaObjectType.Package, omoConn);
 
                     List<PackageBody> pkgBodies = new List<PackageBody>(packages.Count);
                     foreach (Package pkg in packages)
@@ -1424,7 +1423,7 @@ namespace Oracle.VsDevTools.DDEX
                             pkgBodies.Add(pkg.Body);
                         }
                     }
-                    Connection.FetchDependenciesInBatch(pkgBodies, SchemaObjectType.packagebody, oConnection.UILConnection.OmoConn, true, false);
+                    Connection.FetchDependenciesInBatch(pkgBodies, SchemaObjectType.PackageBody, oConnection.UILConnection.OmoConn, true, false);
                 }
 
                 // Next, handle the user defined types
@@ -1433,13 +1432,13 @@ namespace Oracle.VsDevTools.DDEX
                     // User types follow the same order as packages: dependencies first, then
                     // source. Bodies are taken only from CREATE_TYPE entries.
                     Connection.DummyBatchInitialize(udts);
-                    Connection.FetchDependenciesInBatch(udts, SchemaObjectType.usertype, oConnection.UILConnection.OmoConn, true, false);
-                    SourceTypeBase.BatchRefreshAllSource(udts, false, SchemaObjectType.usertype, omoConn);
+                    Connection.FetchDependenciesInBatch(udts, SchemaObjectType.ObjectType, oConnection.UILConnection.OmoConn, true, false);
+                    SourceTypeBase.BatchRefreshAllSource(udts, false, SchemaObjectType.ObjectType, omoConn);
 
 
                     List<ObjectTypeBody> objTypeBodies = new List<ObjectTypeBody>(udts.Count);
                     foreach (SourceTypeBase stype in udts) {
-                        if (stype.DatabaseObjectType == TypeOfDatabaseObject.CREATE_TYPE)
+                        if (stype.DatabaseObjectType == TypeOfDatabaseObject.ObjectType)
                         {
                             ObjectTypeBody objTypeBody = (stype as ObjectType).Body;
                             if (objTypeBody != null)
@@ -1451,7 +1450,7 @@ namespace Oracle.VsDevTools.DDEX
 
                     if (objTypeBodies.Count > 0)
                     {
-                        Connection.FetchDependenciesInBatch(objTypeBodies, SchemaObjectType.usertypebody, oConnection.UILConnection.OmoConn, true, false);
+                        Connection.FetchDependenciesInBatch(objTypeBodies, SchemaObjectType.ObjectTypeBody, oConnection.UILConnection.OmoConn, true, false);
                     }
                 }
 
@@ -1461,8 +1460,8 @@ namespace Oracle.VsDevTools.DDEX
                     // Package bodies that were selected directly are refreshed on their own, after
                     // the packages.
                     Connection.DummyBatchInitialize(packageBodies);
-                    SourceTypeBase.BatchRefreshAllSource(packageBodies, false, SchemaObjectType.packagebody, omoConn);
-                    Connection.FetchDependenciesInBatch(packageBodies, SchemaObjectType.packagebody, oConnection.UILConnection.OmoConn, true, false);
+                    SourceTypeBase.BatchRefreshAllSource(packageBodies, false, SchemaObjectType.PackageBody, omoConn);
+                    Connection.FetchDependenciesInBatch(packageBodies, SchemaObjectType.PackageBody, oConnection.UILConnection.OmoConn, true, false);
                 }
 
                 // Next, handle the synonyms
@@ -1471,28 +1470,28 @@ namespace Oracle.VsDevTools.DDEX
                     // Synonyms, sequences, queues and queue tables each refresh their properties
                     // and then fetch dependencies.
                     Connection.DummyBatchInitialize(synonyms);
-                    omoConn.BatchRefreshAllProperties(SchemaObjectType.synonym, synonyms, false);
-                    Connection.FetchDependenciesInBatch(synonyms, SchemaObjectType.synonym, oConnection.UILConnection.OmoConn, true, false);
+                    omoConn.BatchRefreshAllProperties(SchemaObjectType.Synonym, synonyms, false);
+                    Connection.FetchDependenciesInBatch(synonyms, SchemaObjectType.Synonym, oConnection.UILConnection.OmoConn, true, false);
                 }
                 if (sequences != null && sequences.Count > 0)
                 {
                     Connection.DummyBatchInitialize(sequences);
-                    omoConn.BatchRefreshAllProperties(SchemaObjectType.sequence, sequences, false);
-                    Connection.FetchDependenciesInBatch(sequences, SchemaObjectType.sequence, oConnection.UILConnection.OmoConn, true, false);
+                    omoConn.BatchRefreshAllProperties(SchemaObjectType.Sequence, sequences, false);
+                    Connection.FetchDependenciesInBatch(sequences, SchemaObjectType.Sequence, oConnection.UILConnection.OmoConn, true, false);
                 }
 
                 if (queues != null && queues.Count > 0)
                 {
                     Connection.DummyBatchInitialize(queues);
-                    omoConn.BatchRefreshAllProperties(SchemaObjectType.queue, queues, false);
-                    Connection.FetchDependenciesInBatch(queues, SchemaObjectType.queue, oConnection.UILConnection.OmoConn, true, false);
+                    omoConn.BatchRefreshAllProperties(SchemaObjectType.Queue, queues, false);
+                    Connection.FetchDependenciesInBatch(queues, SchemaObjectType.Queue, oConnection.UILConnection.OmoConn, true, false);
                 }
 
                 if (queueTables != null && queueTables.Count > 0)
                 {
                     Connection.DummyBatchInitialize(queueTables);
-                    omoConn.BatchRefreshAllProperties(SchemaObjectType.queuetable, queueTables, false);
-                    Connection.FetchDependenciesInBatch(queueTables, SchemaObjectType.queuetable, oConnection.UILConnection.OmoConn, true, false);
+                    omoConn.BatchRefreshAllProperties(SchemaObjectType.QueueTable, queueTables, false);
+                    Connection.FetchDependenciesInBatch(queueTables, SchemaObjectType.QueueTable, oConnection.UILConnection.OmoConn, true, false);
                 }
             }
             catch

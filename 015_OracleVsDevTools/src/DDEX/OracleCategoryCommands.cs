@@ -142,7 +142,7 @@ namespace Oracle.VsDevTools.DDEX
         Function function = uilMethodDlg.Function;
         // A null function or one not in the Active state means nothing was created. In that case
         // no node is added and no designer is opened.
-        if (null != function && function.State == ObjectState.Active)
+        if (null != function && function.State == ObjectState.InDatabase)
         {
           string methodName = function.Name;
           string ownerName = function.OwnerSchemaName;
@@ -171,12 +171,12 @@ namespace Oracle.VsDevTools.DDEX
               OracleSaveObjectEventCommandHandler saveCommandHandler =
                 new OracleSaveObjectEventCommandHandler(dvhAccessor, nodePath,
                                                         cachedClassIdPath);
-              saveCommandHandler.AttachEventHandler(method, (int)OracleUILWindow.UIWindowType.Function);
+              saveCommandHandler.AttachEventHandler(method, (int)OracleUILObjectType.Function);
 
               OracleCompileObjectEventCommandHandler compileCommandHandler =
                 new OracleCompileObjectEventCommandHandler(dvhAccessor, nodePath,
                                                            cachedClassIdPath);
-              compileCommandHandler.AttachEventHandler(method, (int)OracleUILWindow.UIWindowType.Function);
+              compileCommandHandler.AttachEventHandler(method, (int)OracleUILObjectType.Function);
             }
           }
         }
@@ -341,7 +341,7 @@ namespace Oracle.VsDevTools.DDEX
         // opened only if it also reached the Active state.
         Package package = uilPackageDlg.OmoPackage;
         PackageBody packageBody = uilPackageDlg.OmoPackageBody;
-        if (null != package && package.State == ObjectState.Active)
+        if (null != package && package.State == ObjectState.InDatabase)
         {
           string packageName = uilPackageDlg.PackageName;
           // The owner and name are taken from the dialog, because the user may have chosen a
@@ -359,7 +359,7 @@ namespace Oracle.VsDevTools.DDEX
 
           // When an active body exists, the body is opened in the designer rather than the
           // specification, and it gets its own child node.
-          if (null != packageBody && packageBody.State == ObjectState.Active)
+          if (null != packageBody && packageBody.State == ObjectState.InDatabase)
           {
             addPkgBodyNode = true;
           }
@@ -408,12 +408,12 @@ namespace Oracle.VsDevTools.DDEX
                 OracleSaveObjectEventCommandHandler saveCommandHandler =
                   new OracleSaveObjectEventCommandHandler(dvhAccessor, cachedPkgClassIdPath,
                                                           cachedPkgBodyClassIdPath);
-                saveCommandHandler.AttachEventHandler(method, (int)OracleUILWindow.UIWindowType.PackageBody);
+                saveCommandHandler.AttachEventHandler(method, (int)OracleUILObjectType.PackageBody);
 
                 OracleCompileObjectEventCommandHandler compileCommandHandler =
                   new OracleCompileObjectEventCommandHandler(dvhAccessor, cachedPkgClassIdPath,
                                                              cachedPkgBodyClassIdPath);
-                compileCommandHandler.AttachEventHandler(method, (int)OracleUILWindow.UIWindowType.PackageBody);
+                compileCommandHandler.AttachEventHandler(method, (int)OracleUILObjectType.PackageBody);
               }
             }
             else
@@ -431,12 +431,12 @@ namespace Oracle.VsDevTools.DDEX
                 OracleSaveObjectEventCommandHandler saveCommandHandler =
                   new OracleSaveObjectEventCommandHandler(dvhAccessor, pkgNodePath,
                                                           cachedPkgClassIdPath);
-                saveCommandHandler.AttachEventHandler(method, (int)OracleUILWindow.UIWindowType.Package);
+                saveCommandHandler.AttachEventHandler(method, (int)OracleUILObjectType.Package);
 
                 OracleCompileObjectEventCommandHandler compileCommandHandler =
                   new OracleCompileObjectEventCommandHandler(dvhAccessor, pkgNodePath,
                                                              cachedPkgClassIdPath);
-                compileCommandHandler.AttachEventHandler(method, (int)OracleUILWindow.UIWindowType.Package);
+                compileCommandHandler.AttachEventHandler(method, (int)OracleUILObjectType.Package);
               }
             }
           }
@@ -666,7 +666,7 @@ namespace Oracle.VsDevTools.DDEX
             new OracleRefreshObjectEventCommandHandler(dvhAccessor,
                                                        OracleEventCommandHandler.GetNodePath(dvhAccessor, itemID), null);
           refreshHandler.AttachEventHandler(
-            docData, (int)OracleUILWindow.UIWindowType.Synonym);
+            docData, (int)OracleUILObjectType.Synonym);
 
           // Show the window
           OracleUIVSynonymDesignerDocView uiv =

@@ -1011,7 +1011,7 @@ namespace Oracle.VsDevTools.DDEX
                 {
                     int lvCount = 0;
                     string lvCombineWithStringExpression =
-                        (m_vCombineConditionsMode == OracleCategoryFilterConditionsMatchMode.MatchAllConditions) ?
+                        (m_vCombineConditionsMode == OracleCategoryFilterConditionsMatchMode.All) ?
                         " AND " : " OR ";
                     StringBuilder lvFilterString = new StringBuilder(128);
 

@@ -1,5 +1,4 @@
 using System;
-using Oracle.VsDevTools.Utilities;
 
 namespace Oracle.VsDevTools.DDEX
 {

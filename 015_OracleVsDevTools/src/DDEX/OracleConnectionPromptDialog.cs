@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.VSHelp;
 using System.Text;
+using Help = Microsoft.VisualStudio.VSHelp.Help;
 
 namespace  Oracle.VsDevTools.DDEX
 {

@@ -9,7 +9,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 using Microsoft.VisualStudio.Data;
-using Oracle.Management.Omo.DbProvider;
+using static Oracle.Management.Omo.DbProvider;
 
 
 namespace Oracle.VsDevTools.DDEX

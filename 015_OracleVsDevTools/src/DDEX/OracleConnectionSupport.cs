@@ -13,12 +13,9 @@ using Microsoft.VisualStudio.Data.AdoDotNet;
 
 // MELTALIN.Net specific
 using System.Data.Common;
-using Oracle.Management.Omo.DbProvider;
+using static Oracle.Management.Omo.DbProvider;
 using System.Reflection;
 
-using Oracle.VsDevTools.VSComponents_Interface;
-using Oracle.VsDevTools.Oui.CrossPlatform.Wizards.ODT.Helper;
-using Oracle.VsDevTools.Oui.CrossPlatform.Wizards.ODT.DataObject;
 using Oracle.VsDevTools.DDEX_Interface;
 
 namespace Oracle.VsDevTools.DDEX

@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 
-using Oracle.Management.Omo.DbProvider;
+using static Oracle.Management.Omo.DbProvider;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.VSHelp;
 
@@ -1333,7 +1333,7 @@ namespace Oracle.VsDevTools.DDEX
         {
             if (e.DesiredType == typeof(Boolean))
             {
-                e.Value = m_vWorkingCategoryFilter.CombineConditionsMode == OracleCategoryFilterConditionsMatchMode.cmmMatchAll;
+                e.Value = m_vWorkingCategoryFilter.CombineConditionsMode == OracleCategoryFilterConditionsMatchMode.All;
             }
         }
 
@@ -1347,7 +1347,7 @@ namespace Oracle.VsDevTools.DDEX
             if (e.DesiredType == typeof(OracleCategoryFilterConditionsMatchMode))
             {
                 e.Value = m_vWorkingCategoryFilter.CombineConditionsMode =
-                          ((RadioButton)((Binding)sender).Control).Checked ? OracleCategoryFilterConditionsMatchMode.cmmMatchAll : OracleCategoryFilterConditionsMatchMode.cmmMatchAny;
+                          ((RadioButton)((Binding)sender).Control).Checked ? OracleCategoryFilterConditionsMatchMode.All : OracleCategoryFilterConditionsMatchMode.Any;
             }
         }
 

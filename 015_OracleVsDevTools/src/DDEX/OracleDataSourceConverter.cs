@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 
-using Oracle.Management.Uil.VsInteg;
 using Oracle.VsDevTools.DDEX_Interface;
 
 namespace Oracle.VsDevTools.DDEX

@@ -44,56 +44,56 @@ namespace Oracle.VsDevTools.DDEX
 			s_vDataTypeEnumeratorInfoDictionary = new Dictionary<string, OracleDataTypeEnumeratorInfo>();
 			// Each key must equal the typeName that EnumerateObjects receives, since the lookup
 			// uses the key.
-			s_vDataTypeEnumeratorInfoDictionary.Add("Connection", new OracleDataTypeEnumeratorInfo("Connection", OracleProviderTypes.ConnectionType, OracleDDEXObjectTypes.Connection, new OracleDataTypeEnumeratorDelegate(OracleConnectionEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("Table", new OracleDataTypeEnumeratorInfo("Table", OracleProviderTypes.TableType, OracleDDEXObjectTypes.Table, new OracleDataTypeEnumeratorDelegate(OracleTableEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("TableColumn", new OracleDataTypeEnumeratorInfo("TableColumn", OracleProviderTypes.TableColumnType, OracleDDEXObjectTypes.TableColumn, new OracleDataTypeEnumeratorDelegate(OracleTableColumnEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("TableIndex", new OracleDataTypeEnumeratorInfo("TableIndex", OracleProviderTypes.TableIndexType, OracleDDEXObjectTypes.TableIndex, new OracleDataTypeEnumeratorDelegate(OracleTableIndexEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("TableIndexColumn", new OracleDataTypeEnumeratorInfo("TableIndexColumn", OracleProviderTypes.TableIndexColumnType, OracleDDEXObjectTypes.TableIndexColumn, new OracleDataTypeEnumeratorDelegate(OracleTableIndexColumnEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("TableConstraint", new OracleDataTypeEnumeratorInfo("TableConstraint", OracleProviderTypes.TableConstraintType, OracleDDEXObjectTypes.TableConstraint, new OracleDataTypeEnumeratorDelegate(OracleTableConstraintEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("TableConstraintColumn", new OracleDataTypeEnumeratorInfo("TableConstraintColumn", OracleProviderTypes.TableConstraintColumnType, OracleDDEXObjectTypes.TableConstraintColumn, new OracleDataTypeEnumeratorDelegate(OracleTableConstraintColumnEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("TableTrigger", new OracleDataTypeEnumeratorInfo("TableTrigger", OracleProviderTypes.TableTriggerType, OracleDDEXObjectTypes.TableTrigger, new OracleDataTypeEnumeratorDelegate(OracleTableTriggerEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("View", new OracleDataTypeEnumeratorInfo("View", OracleProviderTypes.ViewType, OracleDDEXObjectTypes.View, new OracleDataTypeEnumeratorDelegate(OracleViewEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("ViewColumn", new OracleDataTypeEnumeratorInfo("ViewColumn", OracleProviderTypes.ViewColumnType, OracleDDEXObjectTypes.ViewColumn, new OracleDataTypeEnumeratorDelegate(OracleViewColumnEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("ViewTrigger", new OracleDataTypeEnumeratorInfo("ViewTrigger", OracleProviderTypes.ViewTriggerType, OracleDDEXObjectTypes.ViewTrigger, new OracleDataTypeEnumeratorDelegate(OracleViewTriggerEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("Procedure", new OracleDataTypeEnumeratorInfo("Procedure", OracleProviderTypes.ProcedureType, OracleDDEXObjectTypes.Procedure, new OracleDataTypeEnumeratorDelegate(OracleProcedureEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("Function", new OracleDataTypeEnumeratorInfo("Function", OracleProviderTypes.FunctionType, OracleDDEXObjectTypes.Function, new OracleDataTypeEnumeratorDelegate(OracleFunctionEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("ProgramParameter", new OracleDataTypeEnumeratorInfo("ProgramParameter", OracleProviderTypes.ProgramParameterType, OracleDDEXObjectTypes.ProgramParameter, new OracleDataTypeEnumeratorDelegate(OracleProgramParameterEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Connection", new OracleDataTypeEnumeratorInfo("Connection", OracleProviderTypes.ConnectionType, OracleDDEXObjectTypes.OraDDEX_Connection, new OracleDataTypeEnumeratorDelegate(OracleConnectionEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Table", new OracleDataTypeEnumeratorInfo("Table", OracleProviderTypes.TableType, OracleDDEXObjectTypes.OraDDEX_Table, new OracleDataTypeEnumeratorDelegate(OracleTableEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("TableColumn", new OracleDataTypeEnumeratorInfo("TableColumn", OracleProviderTypes.TableColumnType, OracleDDEXObjectTypes.OraDDEX_TableColumn, new OracleDataTypeEnumeratorDelegate(OracleTableColumnEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("TableIndex", new OracleDataTypeEnumeratorInfo("TableIndex", OracleProviderTypes.TableIndexType, OracleDDEXObjectTypes.OraDDEX_Index, new OracleDataTypeEnumeratorDelegate(OracleTableIndexEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("TableIndexColumn", new OracleDataTypeEnumeratorInfo("TableIndexColumn", OracleProviderTypes.TableIndexColumnType, OracleDDEXObjectTypes.OraDDEX_IndexColumn, new OracleDataTypeEnumeratorDelegate(OracleTableIndexColumnEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("TableConstraint", new OracleDataTypeEnumeratorInfo("TableConstraint", OracleProviderTypes.TableConstraintType, OracleDDEXObjectTypes.OraDDEX_Constraint, new OracleDataTypeEnumeratorDelegate(OracleTableConstraintEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("TableConstraintColumn", new OracleDataTypeEnumeratorInfo("TableConstraintColumn", OracleProviderTypes.TableConstraintColumnType, OracleDDEXObjectTypes.OraDDEX_ConstraintColumn, new OracleDataTypeEnumeratorDelegate(OracleTableConstraintColumnEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("TableTrigger", new OracleDataTypeEnumeratorInfo("TableTrigger", OracleProviderTypes.TableTriggerType, OracleDDEXObjectTypes.OraDDEX_TableTrigger, new OracleDataTypeEnumeratorDelegate(OracleTableTriggerEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("View", new OracleDataTypeEnumeratorInfo("View", OracleProviderTypes.ViewType, OracleDDEXObjectTypes.OraDDEX_View, new OracleDataTypeEnumeratorDelegate(OracleViewEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("ViewColumn", new OracleDataTypeEnumeratorInfo("ViewColumn", OracleProviderTypes.ViewColumnType, OracleDDEXObjectTypes.OraDDEX_ViewColumn, new OracleDataTypeEnumeratorDelegate(OracleViewColumnEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("ViewTrigger", new OracleDataTypeEnumeratorInfo("ViewTrigger", OracleProviderTypes.ViewTriggerType, OracleDDEXObjectTypes.OraDDEX_ViewTrigger, new OracleDataTypeEnumeratorDelegate(OracleViewTriggerEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Procedure", new OracleDataTypeEnumeratorInfo("Procedure", OracleProviderTypes.ProcedureType, OracleDDEXObjectTypes.OraDDEX_Procedure, new OracleDataTypeEnumeratorDelegate(OracleProcedureEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Function", new OracleDataTypeEnumeratorInfo("Function", OracleProviderTypes.FunctionType, OracleDDEXObjectTypes.OraDDEX_Function, new OracleDataTypeEnumeratorDelegate(OracleFunctionEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("ProgramParameter", new OracleDataTypeEnumeratorInfo("ProgramParameter", OracleProviderTypes.ProgramParameterType, OracleDDEXObjectTypes.OraDDEX_StoredProcedureParameter, new OracleDataTypeEnumeratorDelegate(OracleProgramParameterEnumerator)));
             //366787 - Drag and Drop REF CURSOR from Sql Server Object Explorer to Model Designer should work  
-            s_vDataTypeEnumeratorInfoDictionary.Add("ProgramColumn", new OracleDataTypeEnumeratorInfo("ProgramColumn", OracleProviderTypes.ProgramColumnType, OracleDDEXObjectTypes.ProgramColumn, new OracleDataTypeEnumeratorDelegate(OracleProgramColumnEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("Package", new OracleDataTypeEnumeratorInfo("Package", OracleProviderTypes.PackageType, OracleDDEXObjectTypes.Package, new OracleDataTypeEnumeratorDelegate(OraclePackageEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("PackageBody", new OracleDataTypeEnumeratorInfo("PackageBody", OracleProviderTypes.PackageBodyType, OracleDDEXObjectTypes.PackageBody, new OracleDataTypeEnumeratorDelegate(OraclePackageBodyEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("PackageMethod", new OracleDataTypeEnumeratorInfo("PackageMethod", OracleProviderTypes.PackageMethodType, OracleDDEXObjectTypes.PackageMethod, new OracleDataTypeEnumeratorDelegate(OraclePackageMethodEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("PackageProgramParameter", new OracleDataTypeEnumeratorInfo("PackageProgramParameter", OracleProviderTypes.PackageProgramParameterType, OracleDDEXObjectTypes.PackageProgramParameter, new OracleDataTypeEnumeratorDelegate(OraclePackageProgramParameterEnumerator)));
+            s_vDataTypeEnumeratorInfoDictionary.Add("ProgramColumn", new OracleDataTypeEnumeratorInfo("ProgramColumn", OracleProviderTypes.ProgramColumnType, OracleDDEXObjectTypes.OraDDEX_StoredProcedureColumn, new OracleDataTypeEnumeratorDelegate(OracleProgramColumnEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Package", new OracleDataTypeEnumeratorInfo("Package", OracleProviderTypes.PackageType, OracleDDEXObjectTypes.OraDDEX_Package, new OracleDataTypeEnumeratorDelegate(OraclePackageEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("PackageBody", new OracleDataTypeEnumeratorInfo("PackageBody", OracleProviderTypes.PackageBodyType, OracleDDEXObjectTypes.OraDDEX_PackageBody, new OracleDataTypeEnumeratorDelegate(OraclePackageBodyEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("PackageMethod", new OracleDataTypeEnumeratorInfo("PackageMethod", OracleProviderTypes.PackageMethodType, OracleDDEXObjectTypes.OraDDEX_PackageMethod, new OracleDataTypeEnumeratorDelegate(OraclePackageMethodEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("PackageProgramParameter", new OracleDataTypeEnumeratorInfo("PackageProgramParameter", OracleProviderTypes.PackageProgramParameterType, OracleDDEXObjectTypes.OraDDEX_PackageStoredProcedureParameter, new OracleDataTypeEnumeratorDelegate(OraclePackageProgramParameterEnumerator)));
             //366787 - Drag and Drop REF CURSOR from Sql Server Object Explorer to Model Designer should work  
-            s_vDataTypeEnumeratorInfoDictionary.Add("PackageProgramColumn", new OracleDataTypeEnumeratorInfo("PackageProgramColumn", OracleProviderTypes.PackageProgramColumnType, OracleDDEXObjectTypes.PackageProgramColumn, new OracleDataTypeEnumeratorDelegate(OraclePackageProgramColumnEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("Synonym", new OracleDataTypeEnumeratorInfo("Synonym", OracleProviderTypes.SynonymType, OracleDDEXObjectTypes.Synonym, new OracleDataTypeEnumeratorDelegate(OracleSynonymEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("Sequence", new OracleDataTypeEnumeratorInfo("Sequence", OracleProviderTypes.SequenceType, OracleDDEXObjectTypes.Sequence, new OracleDataTypeEnumeratorDelegate(OracleSequenceEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("XMLSchema", new OracleDataTypeEnumeratorInfo("XMLSchema", OracleProviderTypes.XMLSchemaType, OracleDDEXObjectTypes.XMLSchema, new OracleDataTypeEnumeratorDelegate(OracleXMLSchemaEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("Queue", new OracleDataTypeEnumeratorInfo("Queue", OracleProviderTypes.QueueType, OracleDDEXObjectTypes.Queue, new OracleDataTypeEnumeratorDelegate(OracleQueueEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("QueueTable", new OracleDataTypeEnumeratorInfo("QueueTable", OracleProviderTypes.QueueTableType, OracleDDEXObjectTypes.QueueTable, new OracleDataTypeEnumeratorDelegate(OracleQueueTableEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("QueueSubscriber", new OracleDataTypeEnumeratorInfo("QueueSubscriber", OracleProviderTypes.QueueSubscriberType, OracleDDEXObjectTypes.QueueSubscriber, new OracleDataTypeEnumeratorDelegate(OracleQueueSubscriberEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("QueuePropagation", new OracleDataTypeEnumeratorInfo("QueuePropagation", OracleProviderTypes.QueuePropagationType, OracleDDEXObjectTypes.QueuePropagation, new OracleDataTypeEnumeratorDelegate(OracleQueuePropagationEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("JavaClass", new OracleDataTypeEnumeratorInfo("JavaClass", OracleProviderTypes.JavaClassType, OracleDDEXObjectTypes.JavaClass, new OracleDataTypeEnumeratorDelegate(OracleJavaClassEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("Assembly", new OracleDataTypeEnumeratorInfo("Assembly", OracleProviderTypes.AssemblyType, OracleDDEXObjectTypes.Assembly, new OracleDataTypeEnumeratorDelegate(OracleAssemblyEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("Schema", new OracleDataTypeEnumeratorInfo("Schema", OracleProviderTypes.SchemaType, OracleDDEXObjectTypes.Schema, new OracleDataTypeEnumeratorDelegate(OracleSchemaEnumerator)));
+            s_vDataTypeEnumeratorInfoDictionary.Add("PackageProgramColumn", new OracleDataTypeEnumeratorInfo("PackageProgramColumn", OracleProviderTypes.PackageProgramColumnType, OracleDDEXObjectTypes.OraDDEX_PackageStoredProcedureColumn, new OracleDataTypeEnumeratorDelegate(OraclePackageProgramColumnEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Synonym", new OracleDataTypeEnumeratorInfo("Synonym", OracleProviderTypes.SynonymType, OracleDDEXObjectTypes.OraDDEX_Synonym, new OracleDataTypeEnumeratorDelegate(OracleSynonymEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Sequence", new OracleDataTypeEnumeratorInfo("Sequence", OracleProviderTypes.SequenceType, OracleDDEXObjectTypes.OraDDEX_Sequence, new OracleDataTypeEnumeratorDelegate(OracleSequenceEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("XMLSchema", new OracleDataTypeEnumeratorInfo("XMLSchema", OracleProviderTypes.XMLSchemaType, OracleDDEXObjectTypes.OraDDEX_XMLSchema, new OracleDataTypeEnumeratorDelegate(OracleXMLSchemaEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Queue", new OracleDataTypeEnumeratorInfo("Queue", OracleProviderTypes.QueueType, OracleDDEXObjectTypes.OraDDEX_Queue, new OracleDataTypeEnumeratorDelegate(OracleQueueEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("QueueTable", new OracleDataTypeEnumeratorInfo("QueueTable", OracleProviderTypes.QueueTableType, OracleDDEXObjectTypes.OraDDEX_QueueTable, new OracleDataTypeEnumeratorDelegate(OracleQueueTableEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("QueueSubscriber", new OracleDataTypeEnumeratorInfo("QueueSubscriber", OracleProviderTypes.QueueSubscriberType, OracleDDEXObjectTypes.OraDDEX_QueueSubscriber, new OracleDataTypeEnumeratorDelegate(OracleQueueSubscriberEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("QueuePropagation", new OracleDataTypeEnumeratorInfo("QueuePropagation", OracleProviderTypes.QueuePropagationType, OracleDDEXObjectTypes.OraDDEX_QueuePropagation, new OracleDataTypeEnumeratorDelegate(OracleQueuePropagationEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("JavaClass", new OracleDataTypeEnumeratorInfo("JavaClass", OracleProviderTypes.JavaClassType, OracleDDEXObjectTypes.OraDDEX_JavaClass, new OracleDataTypeEnumeratorDelegate(OracleJavaClassEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Assembly", new OracleDataTypeEnumeratorInfo("Assembly", OracleProviderTypes.AssemblyType, OracleDDEXObjectTypes.OraDDEX_Assembly, new OracleDataTypeEnumeratorDelegate(OracleAssemblyEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Schema", new OracleDataTypeEnumeratorInfo("Schema", OracleProviderTypes.SchemaType, OracleDDEXObjectTypes.OraDDEX_Schema, new OracleDataTypeEnumeratorDelegate(OracleSchemaEnumerator)));
 			// Users share the schema enumerator; it picks its columns and filter from the Users
 			// category.
-			s_vDataTypeEnumeratorInfoDictionary.Add("User", new OracleDataTypeEnumeratorInfo("User", OracleProviderTypes.UserType, OracleDDEXObjectTypes.User, new OracleDataTypeEnumeratorDelegate(OracleSchemaEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("Role", new OracleDataTypeEnumeratorInfo("Role", OracleProviderTypes.RoleType, OracleDDEXObjectTypes.Role, new OracleDataTypeEnumeratorDelegate(OracleRoleEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("UserDataType", new OracleDataTypeEnumeratorInfo("UserDataType", OracleProviderTypes.UserDataTypeType, OracleDDEXObjectTypes.UserDataType, new OracleDataTypeEnumeratorDelegate(OracleUserDataTypeEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("UDTTypeBody", new OracleDataTypeEnumeratorInfo("UDTTypeBody", OracleProviderTypes.UDTTypeBodyType, OracleDDEXObjectTypes.UDTTypeBody, new OracleDataTypeEnumeratorDelegate(OracleUDTTypeBodyEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("UDTMethod", new OracleDataTypeEnumeratorInfo("UDTMethod", OracleProviderTypes.UDTMethodType, OracleDDEXObjectTypes.UDTMethod, new OracleDataTypeEnumeratorDelegate(OracleUDTMethodEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("UDTAttribute", new OracleDataTypeEnumeratorInfo("UDTAttribute", OracleProviderTypes.UDTAttributeType, OracleDDEXObjectTypes.UDTAttribute, new OracleDataTypeEnumeratorDelegate(OracleUDTAttributeEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("UDTMethodParameter", new OracleDataTypeEnumeratorInfo("UDTMethodParameter", OracleProviderTypes.UDTMethodParameterType, OracleDDEXObjectTypes.UDTMethodParameter, new OracleDataTypeEnumeratorDelegate(OracleUDTMethodParameterEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("UDTMethodResult", new OracleDataTypeEnumeratorInfo("UDTMethodResult", OracleProviderTypes.UDTMethodResultType, OracleDDEXObjectTypes.UDTMethodResult, new OracleDataTypeEnumeratorDelegate(OracleUDTMethodResultEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("User", new OracleDataTypeEnumeratorInfo("User", OracleProviderTypes.UserType, OracleDDEXObjectTypes.OraDDEX_User, new OracleDataTypeEnumeratorDelegate(OracleSchemaEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Role", new OracleDataTypeEnumeratorInfo("Role", OracleProviderTypes.RoleType, OracleDDEXObjectTypes.OraDDEX_Role, new OracleDataTypeEnumeratorDelegate(OracleRoleEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("UserDataType", new OracleDataTypeEnumeratorInfo("UserDataType", OracleProviderTypes.UserDataTypeType, OracleDDEXObjectTypes.OraDDEX_UserDataType, new OracleDataTypeEnumeratorDelegate(OracleUserDataTypeEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("UDTTypeBody", new OracleDataTypeEnumeratorInfo("UDTTypeBody", OracleProviderTypes.UDTTypeBodyType, OracleDDEXObjectTypes.OraDDEX_UDTTypeBody, new OracleDataTypeEnumeratorDelegate(OracleUDTTypeBodyEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("UDTMethod", new OracleDataTypeEnumeratorInfo("UDTMethod", OracleProviderTypes.UDTMethodType, OracleDDEXObjectTypes.OraDDEX_UDTMethod, new OracleDataTypeEnumeratorDelegate(OracleUDTMethodEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("UDTAttribute", new OracleDataTypeEnumeratorInfo("UDTAttribute", OracleProviderTypes.UDTAttributeType, OracleDDEXObjectTypes.OraDDEX_UDTAttribute, new OracleDataTypeEnumeratorDelegate(OracleUDTAttributeEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("UDTMethodParameter", new OracleDataTypeEnumeratorInfo("UDTMethodParameter", OracleProviderTypes.UDTMethodParameterType, OracleDDEXObjectTypes.OraDDEX_UDTMethodParameter, new OracleDataTypeEnumeratorDelegate(OracleUDTMethodParameterEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("UDTMethodResult", new OracleDataTypeEnumeratorInfo("UDTMethodResult", OracleProviderTypes.UDTMethodResultType, OracleDDEXObjectTypes.OraDDEX_UDTMethodResult, new OracleDataTypeEnumeratorDelegate(OracleUDTMethodResultEnumerator)));
 			// The DBLink and navigation entries carry the Synonym object type because they appear
 			// as nodes under synonyms.
-			s_vDataTypeEnumeratorInfoDictionary.Add("DBLinkObject", new OracleDataTypeEnumeratorInfo("DBLinkObject", OracleProviderTypes.DBLinkObjectType, OracleDDEXObjectTypes.Synonym, new OracleDataTypeEnumeratorDelegate(OracleDBLinkObjectEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("Navigation", new OracleDataTypeEnumeratorInfo("Navigation", OracleProviderTypes.NavigationType, OracleDDEXObjectTypes.Synonym, new OracleDataTypeEnumeratorDelegate(OracleSynonymsNavigationEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("NavigationPrevious", new OracleDataTypeEnumeratorInfo("NavigationPrevious", OracleProviderTypes.NavigationPreviousType, OracleDDEXObjectTypes.Synonym, new OracleDataTypeEnumeratorDelegate(OracleSynonymsPreviousEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("NavigationNext", new OracleDataTypeEnumeratorInfo("NavigationNext", OracleProviderTypes.NavigationNextType, OracleDDEXObjectTypes.Synonym, new OracleDataTypeEnumeratorDelegate(OracleSynonymsNextEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("ADDMTask", new OracleDataTypeEnumeratorInfo("ADDMTask", OracleProviderTypes.ADDMTaskType, OracleDDEXObjectTypes.ADDMTask, new OracleDataTypeEnumeratorDelegate(OracleADDMTaskEnumerator)));
-			s_vDataTypeEnumeratorInfoDictionary.Add("AWRSnapshot", new OracleDataTypeEnumeratorInfo("AWRSnapshot", OracleProviderTypes.AWRSnapshotType, OracleDDEXObjectTypes.AWRSnapshot, new OracleDataTypeEnumeratorDelegate(OracleAWRSnapshotEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("DBLinkObject", new OracleDataTypeEnumeratorInfo("DBLinkObject", OracleProviderTypes.DBLinkObjectType, OracleDDEXObjectTypes.OraDDEX_Synonym, new OracleDataTypeEnumeratorDelegate(OracleDBLinkObjectEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("Navigation", new OracleDataTypeEnumeratorInfo("Navigation", OracleProviderTypes.NavigationType, OracleDDEXObjectTypes.OraDDEX_Synonym, new OracleDataTypeEnumeratorDelegate(OracleSynonymsNavigationEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("NavigationPrevious", new OracleDataTypeEnumeratorInfo("NavigationPrevious", OracleProviderTypes.NavigationPreviousType, OracleDDEXObjectTypes.OraDDEX_Synonym, new OracleDataTypeEnumeratorDelegate(OracleSynonymsPreviousEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("NavigationNext", new OracleDataTypeEnumeratorInfo("NavigationNext", OracleProviderTypes.NavigationNextType, OracleDDEXObjectTypes.OraDDEX_Synonym, new OracleDataTypeEnumeratorDelegate(OracleSynonymsNextEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("ADDMTask", new OracleDataTypeEnumeratorInfo("ADDMTask", OracleProviderTypes.ADDMTaskType, OracleDDEXObjectTypes.OraDDEX_ADDMTask, new OracleDataTypeEnumeratorDelegate(OracleADDMTaskEnumerator)));
+			s_vDataTypeEnumeratorInfoDictionary.Add("AWRSnapshot", new OracleDataTypeEnumeratorInfo("AWRSnapshot", OracleProviderTypes.AWRSnapshotType, OracleDDEXObjectTypes.OraDDEX_AWRSnapshot, new OracleDataTypeEnumeratorDelegate(OracleAWRSnapshotEnumerator)));
         }
 		#endregion
 
@@ -240,23 +240,23 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
                 // With an owner, the schema lists are not added; the owner alone narrows the
                 // query.
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -271,7 +271,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -458,15 +458,15 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ParentName'(is the Table name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
 			//'Name'(column name) restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -521,21 +521,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -548,7 +548,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -601,15 +601,15 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ParentName'(is the Table/View name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
 			//'Name' restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -657,15 +657,15 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ParentName'(is the Table name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
 			//'Name' restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -714,18 +714,18 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(3);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ParentName'(is the Table name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
 			//'ReferencedName'(is the Index name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ReferencedName, restrictions[2]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[2]));
 
 			//'Name'(column name) restriction
 			if (restrictions[3] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[3]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[3]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -774,20 +774,20 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ParentName'(Table Name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
 			//'Name'(constraint name) restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 				// ConstraintType is taken only together with a constraint name; when the name is
 				// null, restrictions[3] is ignored.
 				if (restrictions[3] != null) 
 				{
-					vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ConstraintType, restrictions[3]));
+					vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ConstraintType, restrictions[3]));
 				}
 			}
 
@@ -839,21 +839,21 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(3);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ParentName' (is the Table name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
 			//'ReferencedName' (is the constraint name) restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ReferencedName, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[2]));
 			}
 
 			//'Name' (is the column name) restriction
 			if (restrictions[3] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[3]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[3]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -901,15 +901,15 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ParentName' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
 			//'Name' restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -957,15 +957,15 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ParentName' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
 			//'Name' restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -1040,21 +1040,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -1067,7 +1067,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -1126,21 +1126,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -1153,7 +1153,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -1220,15 +1220,15 @@ namespace Oracle.VsDevTools.DDEX
 
             //366787 - Drag and Drop REF CURSOR from Sql Server Object Explorer to Model Designer should work
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ParentName'(is the Package or Standalone ProcedureName name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
 			//'Name' restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -1295,15 +1295,15 @@ namespace Oracle.VsDevTools.DDEX
             List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
             //'Owner' restriction
-            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
             //'ParentName'(is the Package or Standalone ProcedureName name) restriction
-            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
             //'Name' restriction
             if (restrictions[2] != null)
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
             }
 
             OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -1363,21 +1363,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -1390,7 +1390,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -1443,10 +1443,10 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'Name'(is the package name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
 			vRestrictionsList.CopyTo(vRestrictions);
@@ -1497,29 +1497,29 @@ namespace Oracle.VsDevTools.DDEX
 			// schema lists are used alone.
 			if (restrictions[0] == null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
 			}
 			else
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 				//'ReferencedName'(is the Package name) restriction
 				if (restrictions[1] != null)
 				{
-					vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ReferencedName, restrictions[1]));
+					vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 				}
 
 				//'SubName'(is the Standalone ProcedureName name) restriction
 				if (restrictions[2] != null)
 				{
-					vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SubName, restrictions[2]));
+					vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[2]));
 				}
 
 				//'Name'(method name) restriction
 				if (restrictions[3] != null)
 				{
-					vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[3]));
+					vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[3]));
 				}
 			}
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -1575,21 +1575,21 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>();
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ReferencedName'(is the Package name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ReferencedName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 
 			//'Type' restriction
 			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Type, restrictions[2]));
 
 			//'ParentName' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[3]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[3]));
 
 			//'Name'(parameter name) restriction
 			if (restrictions[4] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[4]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[4]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -1651,21 +1651,21 @@ namespace Oracle.VsDevTools.DDEX
             List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>();
 
             //'Owner' restriction
-            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
             //'ReferencedName'(is the Package name) restriction
-            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ReferencedName, restrictions[1]));
+            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 
             //'Type' restriction
             vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Type, restrictions[2]));
 
             //'ParentName' restriction
-            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[3]));
+            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[3]));
 
             //'Name'(parameter name) restriction
             if (restrictions[4] != null)
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[4]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[4]));
             }
 
             OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -2020,7 +2020,7 @@ namespace Oracle.VsDevTools.DDEX
 
                     // A synonym that is only named in the list but not yet loaded gives no row;
                     // only initialized synonyms are returned.
-                    if ((syn != null) && (syn.State == ObjectState.Initialized))
+                    if ((syn != null) && (syn.State == ObjectState.InDatabase))
                     {
 						FillSynDtbl(dataTable, syn);
                     }
@@ -2074,21 +2074,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -2101,7 +2101,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -2161,21 +2161,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -2188,7 +2188,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -2248,21 +2248,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -2275,7 +2275,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -2335,21 +2335,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -2362,7 +2362,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -2415,15 +2415,15 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ReferencedName'(is the Queue name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ReferencedName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 
 			//'Name'(subscriber name) restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -2472,15 +2472,15 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ReferencedName'(is the Queue name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ReferencedName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 
 			//'Name'(propagation name) restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -2535,21 +2535,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -2562,7 +2562,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -2622,21 +2622,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -2649,7 +2649,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -2707,13 +2707,13 @@ namespace Oracle.VsDevTools.DDEX
 
             if (restrictions[0] == null)
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
             }
             else
             {
                 // For schemas, restrictions[0] is matched as the Name, not the Owner.
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[0]));
             }
 
             //Get the user filter for schmas/users and create a restriction for it
@@ -2725,7 +2725,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -2850,7 +2850,7 @@ namespace Oracle.VsDevTools.DDEX
             // Roles take no owner; restrictions[0] is the role name.
             if (restrictions[0] != null)
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[0]));
             }
 
             //Get the user filter for Roles and create a restriction for it
@@ -2862,7 +2862,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -2924,21 +2924,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -2951,7 +2951,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -3004,10 +3004,10 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'Name'(udt name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
 			vRestrictionsList.CopyTo(vRestrictions);
@@ -3054,15 +3054,15 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ReferencedName'(UDT name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ReferencedName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 
 			//'Name' restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -3111,21 +3111,21 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(2);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ReferencedName'(UDT name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ReferencedName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 
 			//'SubName'(attribute name) restriction
 			if (restrictions[2] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SubName, restrictions[2]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[2]));
 			}
 
 			//'Name'(method name) restriction
 			if (restrictions[3] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[3]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[3]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -3174,13 +3174,13 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(4);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ReferencedName'(is the UDT name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ReferencedName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 
 			//'ParentName'(is the method name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[2]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[2]));
 
 			//'Type'(Function or Procedure) restriction
 			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Type, restrictions[3]));
@@ -3188,7 +3188,7 @@ namespace Oracle.VsDevTools.DDEX
 			//'Name'(parameter name) restriction
 			if (restrictions[4] != null)
 			{
-				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[4]));
+				vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[4]));
 			}
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
@@ -3237,13 +3237,13 @@ namespace Oracle.VsDevTools.DDEX
 			List<OracleDDEXRestriction> vRestrictionsList = new List<OracleDDEXRestriction>(4);
 
 			//'Owner' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
 			//'ReferencedName'(is the UDT name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ReferencedName, restrictions[1]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 
 			//'ParentName'(is the method name) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[2]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[2]));
 
 			//'Type'(Function or Procedure) restriction
 			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Type, restrictions[3]));
@@ -3500,21 +3500,21 @@ namespace Oracle.VsDevTools.DDEX
             {
                 if (restrictions[1] == null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
                 else
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNames, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaNames, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -3527,7 +3527,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -3583,7 +3583,7 @@ namespace Oracle.VsDevTools.DDEX
             // AWR snapshots use restrictions[0] as the Name restriction; no schema lists apply.
             if (restrictions[0] != null)
             {
-                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[0]));
+                vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[0]));
             }
 
             //Get the user filter for AWR Snapshots and create a restriction for it
@@ -3595,7 +3595,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 if ((filterString != null) && (filterString.Length > 0))
                 {
-                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, filterString));
+                    vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 

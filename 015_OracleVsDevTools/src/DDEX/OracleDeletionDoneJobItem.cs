@@ -1,5 +1,4 @@
 using System;
-using Oracle.VsDevTools.Utilities;
 using Microsoft.VisualStudio.Data;
 using Oracle.VsDevTools.DDEX_Interface;
 using Microsoft.VisualStudio.Shell.Interop;

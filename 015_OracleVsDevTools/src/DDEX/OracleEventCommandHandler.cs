@@ -16,6 +16,11 @@ namespace Oracle.VsDevTools.DDEX
     // Base OracleEventCommandHandler class is used to handle common attribute and methods.
     class OracleEventCommandHandler
     {
+        // An item id no node has (the value the hierarchy lookups return for "not found"), and
+        // the result of a string comparison that matched.
+        protected const int c_iInitialValue = -1;
+        protected const int c_iSuccessful = 0;
+
         // Delegate definition
         private delegate string BuildObjectIdDelegate(string objectType, object[] objectIdentifier);
 
@@ -279,7 +284,7 @@ namespace Oracle.VsDevTools.DDEX
             return sb.ToString();
         }
 
-        public static string OwnerNameBuildObjectId(string objectType, object[] objectIdentifier)
+        public static string OwnerNameBuildObjectId(string objectType, params object[] objectIdentifier)
         {
             StringBuilder sb = new StringBuilder(64);
 
@@ -319,7 +324,7 @@ namespace Oracle.VsDevTools.DDEX
             return sb.ToString();
         }
 
-        public static string TableObjectBuildObjectId(string objectType, object[] objectIdentifier)
+        public static string TableObjectBuildObjectId(string objectType, params object[] objectIdentifier)
         {
             StringBuilder sb = new StringBuilder(64);
 
@@ -348,7 +353,7 @@ namespace Oracle.VsDevTools.DDEX
             return sb.ToString();
         }
 
-        public static string ViewObjectBuildObjectId(string objectType, object[] objectIdentifier)
+        public static string ViewObjectBuildObjectId(string objectType, params object[] objectIdentifier)
         {
             StringBuilder sb = new StringBuilder(64);
 

@@ -1,5 +1,4 @@
 using System;
-using Microsoft.VisualStudio.VSCommon;
 using Microsoft.VisualStudio.Debugger.Interop;
 using Microsoft.Win32;
 using System.Windows.Forms;
@@ -15,7 +14,6 @@ using SchemaNP = System.Data.DataTableReader;
 using Globalization = System.Globalization;
 using Microsoft.VisualStudio.Data;
 
-using OracleUtilities = Oracle.VsDevTools.UtilitiesComponent.OracleUtilities;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -33,84 +31,84 @@ namespace Oracle.VsDevTools.DDEX
     {
       OracleVSGCmd cmd;
 
-      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandEdit);
+      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidEdit);
       cmd.On = true;
       cmd.Hidden = false;
       cmd.Enabled = true;
       cmd.Execed += new OracleVSGCmdExecHandler(OnEdit);
-      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandEdit), cmd);
+      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidEdit), cmd);
 
-      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandRun);
+      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidRun);
       cmd.On = true;
       cmd.Hidden = false;
       cmd.Enabled = true;
       cmd.Execed += new OracleVSGCmdExecHandler(OnRun);
-      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandRun), cmd);
+      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidRun), cmd);
 
-      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandDebug);
+      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidRunDebug);
       cmd.On = true;
       cmd.Hidden = false;
       cmd.Enabled = true;
       cmd.Execed += new OracleVSGCmdExecHandler(OnRunDebug);
-      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandDebug), cmd);
+      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidRunDebug), cmd);
 
-      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandStepInto);
+      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidOracleStepInto);
       cmd.On = true;
       cmd.Hidden = false;
       cmd.Enabled = true;
       cmd.Execed += new OracleVSGCmdExecHandler(OnStepInto);
-      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandStepInto), cmd);
+      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidOracleStepInto), cmd);
 
-      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandCompile);
+      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCompile);
       cmd.On = true;
       cmd.Hidden = false;
       cmd.Enabled = true;
       cmd.Execed += new OracleVSGCmdExecHandler(OnCompile);
-      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandCompile), cmd);
+      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCompile), cmd);
 
-      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandCompileDebug);
+      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCompileDebug);
       cmd.On = true;
       cmd.Hidden = false;
       cmd.Enabled = true;
       cmd.Execed += new OracleVSGCmdExecHandler(OnCompileDebug);
-      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandCompileDebug), cmd);
+      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCompileDebug), cmd);
 
-      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandGenerateCreateScript);
+      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCreateScript);
       cmd.On = true;
       cmd.Hidden = false;
       cmd.Enabled = true;
       cmd.Execed += new OracleVSGCmdExecHandler(OnGenerateCreateScript);
-      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandGenerateCreateScript), cmd);
+      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript), cmd);
 
-      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandGenerateCreateScriptToProject);
+      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCreateScript2Project);
       cmd.On = true;
       cmd.Hidden = false;
       cmd.Enabled = true;
       cmd.Execed += new OracleVSGCmdExecHandler(this.OnGenerateCreateScriptToProject);
-      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandGenerateCreateScriptToProject), cmd);
+      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript2Project), cmd);
 
       // Delete is registered on the standard Visual Studio command set rather than the Oracle one,
       // so the IDE's own Delete command on a function node routes to OnDrop.
-      cmd = new OracleVSGCmd(OracleEXTVs.guidVSStd97, (uint)OracleEXTVs.VSConst97CmdID.Delete);
+      cmd = new OracleVSGCmd(OracleEXTVs.guidVSStd97, (uint)OracleEXTVs.cmdidDelete);
       cmd.On = true;
       cmd.Hidden = false;
       cmd.Enabled = true;
       cmd.Execed += new OracleVSGCmdExecHandler(OnDrop);
-      this.m_vCommands.Add(new OleCommand(OracleEXTVs.guidVSStd97, (int)OracleEXTVs.VSConst97CmdID.Delete), cmd);
+      this.m_vCommands.Add(new OleCommand(OracleEXTVs.guidVSStd97, (int)OracleEXTVs.cmdidDelete), cmd);
 
-      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandPrivileges);
+      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidPrivileges);
       cmd.On = true;
       cmd.Hidden = false;
       cmd.Enabled = true;
       cmd.Execed += new OracleVSGCmdExecHandler(OnPrivileges);
-      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandPrivileges), cmd);
+      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidPrivileges), cmd);
 
-      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandLaunchQuery);
+      cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidLaunchQuery);
       cmd.On = true;
       cmd.Hidden = false;
       cmd.Enabled = true;
       cmd.Execed += new OracleVSGCmdExecHandler(OnLaunchQueryCommand);
-      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleFunctionCommandId.IDOracleFunctionCommandLaunchQuery), cmd);
+      this.m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery), cmd);
     }
 
     /// <summary>
@@ -139,7 +137,7 @@ namespace Oracle.VsDevTools.DDEX
         Oracle.Management.Omo.Function omoFunction = connCtx.GetFunction(objectName, schemaName);
         // A function that cannot be found and one marked Deleted are treated alike. The node is
         // handed to HandleObjectNotFound instead of opening an editor.
-        if (omoFunction == null || omoFunction.State == ObjectState.Deleted)
+        if (omoFunction == null || omoFunction.State == ObjectState.NotInDatabase)
         {
           this.HandleObjectNotFound(itemId);
         }
@@ -228,7 +226,7 @@ namespace Oracle.VsDevTools.DDEX
         OracleUILConnCtx connCtx = omoConnectionSupport.GetOracleUILConnectionCtx(schemaName);
         OracleProviderUtilities.DisplayStatementTracing(omoConnectionSupport.UILConnection.Name);
         Oracle.Management.Omo.Function omoFunction = connCtx.GetFunction(objectName, schemaName);
-        if (omoFunction == null || omoFunction.State == ObjectState.Deleted)
+        if (omoFunction == null || omoFunction.State == ObjectState.NotInDatabase)
         {
           this.HandleObjectNotFound(itemId);
         }
@@ -280,7 +278,7 @@ namespace Oracle.VsDevTools.DDEX
         string schemaName = DataViewHierarchyAccessor.GetObjectProperty(itemId, "Owner") as string;
         OracleUILConnCtx connCtx = omoConnectionSupport.GetOracleUILConnectionCtx(schemaName);
         Oracle.Management.Omo.Function omoFunction = connCtx.GetFunction(objectName, schemaName);
-        if (omoFunction == null || omoFunction.State == ObjectState.Deleted)
+        if (omoFunction == null || omoFunction.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strFctName,
             String.Format("Error - Cannot run function: {0}.{1}. Function object does not exist in the database", schemaName, objectName));
@@ -349,7 +347,7 @@ namespace Oracle.VsDevTools.DDEX
         string schemaName = DataViewHierarchyAccessor.GetObjectProperty(itemId, "Owner") as string;
         OracleUILConnCtx connCtx = omoConnectionSupport.GetOracleUILConnectionCtx(schemaName);
         Oracle.Management.Omo.Function omoFunction = connCtx.GetFunction(objectName, schemaName);
-        if (omoFunction == null || omoFunction.State == ObjectState.Deleted)
+        if (omoFunction == null || omoFunction.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strFctName,
             String.Format("Error - Cannot run function: {0}.{1} in debugging mode. Function object does not exist in the database", schemaName, objectName));
@@ -466,7 +464,7 @@ namespace Oracle.VsDevTools.DDEX
         string schemaName = DataViewHierarchyAccessor.GetObjectProperty(itemId, "Owner") as string;
         OracleUILConnCtx connCtx = omoConnectionSupport.GetOracleUILConnectionCtx(schemaName);
         Oracle.Management.Omo.Function omoFunction = connCtx.GetFunction(objectName, schemaName);
-        if (omoFunction == null || omoFunction.State == ObjectState.Deleted)
+        if (omoFunction == null || omoFunction.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strFctName,
             String.Format("Error - Cannot step into function: {0}.{1}. Function object does not exist in the database", schemaName, objectName));
@@ -576,7 +574,7 @@ namespace Oracle.VsDevTools.DDEX
         string schemaName = DataViewHierarchyAccessor.GetObjectProperty(itemId, "Owner") as string;
         OracleUILConnCtx connCtx = omoConnectionSupport.GetOracleUILConnectionCtx(schemaName);
         Oracle.Management.Omo.Function omoFunction = connCtx.GetFunction(objectName, schemaName);
-        if (omoFunction == null || omoFunction.State == ObjectState.Deleted)
+        if (omoFunction == null || omoFunction.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strFctName,
             String.Format("Error - Cannot generate create script for function object: {0}.{1}. Function object does not exist in the database", schemaName, objectName));

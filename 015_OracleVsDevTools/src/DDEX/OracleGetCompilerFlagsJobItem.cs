@@ -1,5 +1,4 @@
 using System;
-using Oracle.VsDevTools.Utilities;
 using Oracle.VsDevTools.DDEX_Interface;
 using Oracle.Management.Omo;
 

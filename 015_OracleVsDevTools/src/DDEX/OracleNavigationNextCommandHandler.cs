@@ -17,13 +17,13 @@ namespace Oracle.VsDevTools.DDEX
 
 		protected override void InitializeCommands()
 		{
-			OracleVSGCmd cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleCmdId.idNext);
+			OracleVSGCmd cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidNavigationNext);
 			cmd.On = true;
 			cmd.Hidden = false;
 			cmd.Enabled = true;
 			cmd.Execed += new OracleVSGCmdExecHandler(OnNavigationNext);
 
-			OleCommand oleCmd = new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleCmdId.idNext);
+			OleCommand oleCmd = new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidNavigationNext);
 			m_vCommands.Add(oleCmd, cmd);
 		}
 
@@ -50,12 +50,12 @@ namespace Oracle.VsDevTools.DDEX
 				OracleProviderInterfaceUtilities.UIHierarchyWindow.ExpandItem(service.Hierarchy, (uint)itemidParent, EXPANDFLAGS.EXPF_CollapseFolder);
 				try
 				{
-					service.ExecuteCommand(itemidParent, new OleCommand(OracleEXTVs.guidDataCmdId, (int)OracleEXTVs.OracleDataCmdId.cmdidServerRefresh));
+					service.ExecuteCommand(itemidParent, new OleCommand(OracleEXTVs.guidDataCmdId, (int)OracleEXTVs.cmdidRefresh));
 				}
 				catch
 				{
 					connSupport.SynonymsNavigationStatus.NavigationRequestRefreshType = OracleObjectsNavigationRequestRefreshType.Update;
-					service.ExecuteCommand(itemidParent, new OleCommand(OracleEXTVs.guidDataCmdId, (int)OracleEXTVs.OracleDataCmdId.cmdidServerRefresh));
+					service.ExecuteCommand(itemidParent, new OleCommand(OracleEXTVs.guidDataCmdId, (int)OracleEXTVs.cmdidRefresh));
 				}
 
 				// On the first page the Previous node, when it is the first child, is dropped so

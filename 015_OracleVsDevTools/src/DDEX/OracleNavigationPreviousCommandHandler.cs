@@ -17,13 +17,13 @@ namespace Oracle.VsDevTools.DDEX
 
 		protected override void InitializeCommands()
 		{
-			OracleVSGCmd cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleCmdId.idPrevious);
+			OracleVSGCmd cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidNavigationPrevious);
 			cmd.On = true;
 			cmd.Hidden = false;
 			cmd.Enabled = true;
 			cmd.Execed += new OracleVSGCmdExecHandler(OnNavigationPrevious);
 
-			OleCommand oleCmd = new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.OracleCmdId.idPrevious);
+			OleCommand oleCmd = new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidNavigationPrevious);
 			m_vCommands.Add(oleCmd, cmd);
 		}
 
@@ -50,12 +50,12 @@ namespace Oracle.VsDevTools.DDEX
 				OracleProviderInterfaceUtilities.UIHierarchyWindow.ExpandItem(service.Hierarchy, (uint)itemidParent, EXPANDFLAGS.EXPF_CollapseFolder);
 				try
 				{
-					service.ExecuteCommand(itemidParent, new OleCommand(OracleEXTVs.guidDataCmdId, (int)OracleEXTVs.OracleDataCmdId.cmdidServerRefresh));
+					service.ExecuteCommand(itemidParent, new OleCommand(OracleEXTVs.guidDataCmdId, (int)OracleEXTVs.cmdidRefresh));
 				}
 				catch
 				{
 					connSupport.SynonymsNavigationStatus.NavigationRequestRefreshType = OracleObjectsNavigationRequestRefreshType.Update;
-					service.ExecuteCommand(itemidParent, new OleCommand(OracleEXTVs.guidDataCmdId, (int)OracleEXTVs.OracleDataCmdId.cmdidServerRefresh));
+					service.ExecuteCommand(itemidParent, new OleCommand(OracleEXTVs.guidDataCmdId, (int)OracleEXTVs.cmdidRefresh));
 				}
 
 				// Once the first page is reached, the Previous node, when it is the first child,

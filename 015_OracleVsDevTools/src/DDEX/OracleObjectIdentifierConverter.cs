@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using Microsoft.VisualStudio.Data;
 
 using Oracle.VsDevTools.DDEX_Interface;
-using Oracle.Management.Uil.VsInteg;
 
 namespace Oracle.VsDevTools.DDEX
 {

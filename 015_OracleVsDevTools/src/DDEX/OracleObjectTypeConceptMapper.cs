@@ -522,8 +522,8 @@ namespace Oracle.VsDevTools.DDEX
 
       List<OracleDDEXRestriction> udtTypeRestrictions = new List<OracleDDEXRestriction>(2);
 
-      udtTypeRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerNameRestriction, owner));
-      udtTypeRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.NameRestriction, typeName));
+      udtTypeRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, owner));
+      udtTypeRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, typeName));
 
       // The query takes an array, so the list of owner and name restrictions is copied into one of
       // matching size.
@@ -534,9 +534,9 @@ namespace Oracle.VsDevTools.DDEX
       int maxLength = 0;
 
       OracleConnectionSupport cs = Connection.ConnectionSupport as OracleConnectionSupport;
-      cs.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.UDT_TYPE_INFO,
+      cs.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_UserDataType,
                                                     restrictions, null, false,
-                                                    ref DDEXObjects, ref maxLength);
+                                                    out DDEXObjects, out maxLength);
 
       // Only the first matching row is used. An empty result throws here, and MapValuesToConcept
       // turns that into a missing-mapping exception.

@@ -812,7 +812,7 @@ namespace Oracle.VsDevTools.DDEX
                 CollectionType collType = oracleUILConnectionConntext.GetCollectionType(objectOwner, objectName);
                 if (collType != null)
                 {
-                    if (collType.CollectionsType == CollType.VARRAY)
+                    if (collType.CollectionsType == CollType.Varray)
                     {
                         preciseType = (int)DBOBJECT_PreciseTypes.DBOBJECT_VARRAY;
                     }
@@ -922,7 +922,7 @@ namespace Oracle.VsDevTools.DDEX
                 CollectionType collType = oracleUILConnectionConntext.GetCollectionType(objectOwner, objectName);
                 if (collType != null)
                 {
-                    if (collType.CollectionsType == CollType.VARRAY)
+                    if (collType.CollectionsType == CollType.Varray)
                     {
                         preciseType = (int)DBOBJECT_PreciseTypes.DBOBJECT_VARRAY;
                     }

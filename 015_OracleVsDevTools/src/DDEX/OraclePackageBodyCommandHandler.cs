@@ -3,11 +3,9 @@ using Microsoft.VisualStudio.Shell.Interop;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
 using Oracle.VsDevTools.DDEX_Interface;
-using Oracle.VsDevTools.Xsl;
 using Microsoft.Data.ConnectionUI;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.Services;
-using Microsoft.Build.Utilities;
 
 using Oracle.Management.Omo;
 
@@ -33,49 +31,49 @@ namespace Oracle.VsDevTools.DDEX
         protected override void InitializeCommands()
         {
 
-            OracleVSGCmd oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.enumCmdSet.cmdidEditProc);
+            OracleVSGCmd oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidEdit);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(OnEditPackageBody);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.enumCmdSet.cmdidEditProc), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidEdit), oCmd);
 
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.enumCmdSet.cmdidCompile);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCompile);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(OnCompile);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.enumCmdSet.cmdidCompile), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCompile), oCmd);
 
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.enumCmdSet.cmdidCompileDebug);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCompileDebug);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(OnCompileDebug);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.enumCmdSet.cmdidCompileDebug), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCompileDebug), oCmd);
 
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.enumCmdSet.cmdidGenerateCreateScript);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCreateScript);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(OnGenerateCreateScript);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.enumCmdSet.cmdidGenerateCreateScript), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript), oCmd);
 
-            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.enumCmdSet.cmdidGenerateCreateScriptToProject);
+            oCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidCreateScript2Project);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(OnGenerateCreateScriptToProject);
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.enumCmdSet.cmdidGenerateCreateScriptToProject), oCmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript2Project), oCmd);
 
             // Delete uses the standard Visual Studio command set rather than the custom one, so
             // the usual Delete key and menu entry trigger OnDrop.
-            oCmd = new OracleVSGCmd(OracleEXTVs.guidVSStd97, (uint)OracleEXTVs.vsStd97CmdID.Delete);
+            oCmd = new OracleVSGCmd(OracleEXTVs.guidVSStd97, (uint)OracleEXTVs.cmdidDelete);
             oCmd.On = true;
             oCmd.Hidden = false;
             oCmd.Enabled = true;
             oCmd.Execed += new OracleVSGCmdExecHandler(OnDrop);
-            m_vCommands.Add(new OleCommand(OracleEXTVs.guidVSStd97, (int)OracleEXTVs.vsStd97CmdID.Delete), oCmd);
+            m_vCommands.Add(new OleCommand(OracleEXTVs.guidVSStd97, (int)OracleEXTVs.cmdidDelete), oCmd);
 
 
         }
@@ -105,7 +103,7 @@ namespace Oracle.VsDevTools.DDEX
                 // A lookup that returns null or an object already marked Destroyed both mean the
                 // body was removed outside this tree, so the stale node is handled instead of
                 // opening an editor.
-                if (null == oPackageBody || (oPackageBody.State == ObjectState.Destroyed))
+                if (null == oPackageBody || (oPackageBody.State == ObjectState.NotInDatabase))
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OraclePackageBodyCommandHandler.OnEditPackageBody", 
                         string.Format("Error - Cannot edit package body for package: {0}.{1}. Package body object does not exist in the database", strSchemaName, strName));
@@ -197,7 +195,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx uilConnCtx = oConSup.GetOracleUILConnectionCtx(strSchemaName);
 
                 PackageBody oPackageBody = uilConnCtx.GetPackageBody(strName, strSchemaName);
-                if (null == oPackageBody || (oPackageBody.State == ObjectState.Destroyed))
+                if (null == oPackageBody || (oPackageBody.State == ObjectState.NotInDatabase))
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OraclePackageBodyCommandHandler.CompileNode", 
                         string.Format("Error - Cannot compile package body for package: {0}.{1}. Package body object does not exist in the database", strSchemaName, strName));
@@ -270,7 +268,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx uilConnCtx = oConSup.GetOracleUILConnectionCtx(strSchemaName);
 
                 PackageBody oPackageBody = uilConnCtx.GetPackageBody(strName, strSchemaName);
-                if (null == oPackageBody || (oPackageBody.State == ObjectState.Destroyed))
+                if (null == oPackageBody || (oPackageBody.State == ObjectState.NotInDatabase))
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strMethod, 
                         string.Format("Error - Cannot generate create script for package body of package: {0}.{1}. Package body object does not exist in the database", strSchemaName, strName));
@@ -325,7 +323,7 @@ namespace Oracle.VsDevTools.DDEX
 
             // Returns false to stop the drop; bCanForceDrop stays false, so this handler never
             // offers a forced drop for package bodies.
-            return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId, objTypename, TypeOfDatabaseObject.packageBody, false);
+            return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId, objTypename, TypeOfDatabaseObject.PackageBody, false);
         }
 
         protected override void OnDropData(OmoObject omoObject, OracleUILConnCtx connCtx, int itemId, bool justDoTheCleanUp)

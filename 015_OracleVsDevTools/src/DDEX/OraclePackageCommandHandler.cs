@@ -6,9 +6,6 @@ using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Shell.Interop;
 
-using Oracle.VsDevTools.Util;
-using Oracle.VsDevTools.UIL;
-using Oracle.VsDevTools.PackageUtilities;
 using System.Data.Common;
 using Omo = Oracle.Management.Omo;
 
@@ -154,7 +151,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx objuilConnCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
                 Omo.Package packageOMO = objuilConnCtx.GetPackage(packageName, schemaName);
                 // bug 5822153: OMO.Package might not exist
-                if (packageOMO == null || packageOMO.State == Omo.ObjectState.Undefined)
+                if (packageOMO == null || packageOMO.State == Omo.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                         methodName, String.Format("Error - Cannot edit package specification for package: {0}" +
@@ -249,7 +246,7 @@ namespace Oracle.VsDevTools.DDEX
                 StringBuilder buf = new StringBuilder(256);
                 Omo.Package packageOMO = objuilConnCtx.GetPackage(packageName, schemaName);
                 // bug 5822153: OMO.Package might not exist so handle exception
-                if (packageOMO == null || packageOMO.State == Omo.ObjectState.Undefined)
+                if (packageOMO == null || packageOMO.State == Omo.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                         methodName, String.Format("Error - Cannot edit package body for package: {0}.{1}." +
@@ -296,7 +293,7 @@ namespace Oracle.VsDevTools.DDEX
                         // that does not exist yet.
                         packageBodyOMO.SourceText = OracleUILHelper.RemoveCreateFromText(
                             packageBodyOMO.GetCreateSQL(packageOMO, OracleUILConn.AppendSchemaName),
-                            TypeOfDatabaseObject.TypePackageBody);
+                            TypeOfDatabaseObject.PackageBody);
                         // With no body node, the handlers below get a null document path and key
                         // only on the package node.
                         string docParentKey = OracleEventCommandHandler.GetNodePath(dataHierarchy, itemId);
@@ -416,7 +413,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx objuilConnCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
                 Omo.Package packageOMO = objuilConnCtx.GetPackage(packageName, schemaName);
                 // bug 5822153: OMO.Package might not exist so handle exception
-                if (packageOMO == null || packageOMO.State == Omo.ObjectState.Undefined)
+                if (packageOMO == null || packageOMO.State == Omo.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                         methodName, String.Format("Error - Cannot compile package: {0}.{1}. " +
@@ -511,7 +508,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx objuilConnCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
                 Omo.Package packageOMO = objuilConnCtx.GetPackage(packageName, schemaName);
                 // bug 5822153: OMO.Package might not exist so handle exception
-                if (packageOMO == null || packageOMO.State == Omo.ObjectState.Undefined)
+                if (packageOMO == null || packageOMO.State == Omo.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                         methodName, String.Format("Error - Cannot generate create script for package: {0}." +
@@ -575,7 +572,7 @@ namespace Oracle.VsDevTools.DDEX
             // the prompt.
             omoObject = connCtx.GetPackage(objectName, schemaName);
             return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId, objTypename,
-                            TypeOfDatabaseObject.TypePackage, false);
+                            TypeOfDatabaseObject.Package, false);
         }
         /// <summary>
         /// Drops the package unless only cleanup is asked for, then passes to the base handler.

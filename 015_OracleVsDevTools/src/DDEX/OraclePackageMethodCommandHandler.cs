@@ -159,7 +159,7 @@ namespace Oracle.VsDevTools.DDEX
 
 				Oracle.Management.Omo.Package package = uilConCtx.GetPackage(packageName, packageOwner);
 
-				if (package == null || package.State == ObjectState.Unknown)
+				if (package == null || package.State == ObjectState.NotInDatabase)
 				{
 					// When the package is gone, the parent node of the method (the package node)
 					// is reported as not found, not the method itself; if that node cannot be
@@ -301,7 +301,7 @@ namespace Oracle.VsDevTools.DDEX
 
                     Oracle.Management.Omo.Package package = uilConCtx.GetPackage(packageName, packageOwner);
 
-					if (package == null || package.State == ObjectState.Unknown)
+					if (package == null || package.State == ObjectState.NotInDatabase)
 					{
 						int packageItemId = hierAccessor.GetItemIdFromNodePath(OracleEventCommandHandler.GetNodePath(hierAccessor, (int)hierAccessor.GetProperty(methodItemId, (int)__VSHPROPID.VSHPROPID_Parent)));
 						if (packageItemId != -1)
@@ -410,7 +410,7 @@ namespace Oracle.VsDevTools.DDEX
                     OracleUILConnCtx uilConCtx = connectionSupport.GetOracleUILConnectionCtx(packageOwner);
 					Oracle.Management.Omo.Package package = uilConCtx.GetPackage(packageName, packageOwner);
 
-					if (package == null || package.State == ObjectState.Unknown)
+					if (package == null || package.State == ObjectState.NotInDatabase)
 					{
 						int packageItemId = hierAccessor.GetItemIdFromNodePath(OracleEventCommandHandler.GetNodePath(hierAccessor, (int)hierAccessor.GetProperty(methodItemId, (int)__VSHPROPID.VSHPROPID_Parent)));
 						if (packageItemId != -1)
@@ -557,7 +557,7 @@ namespace Oracle.VsDevTools.DDEX
 
                     Oracle.Management.Omo.Package package = uilConCtx.GetPackage(packageName, packageOwner);
 
-					if (package == null || package.State == ObjectState.Unknown)
+					if (package == null || package.State == ObjectState.NotInDatabase)
 					{
 						int packageItemId = hierAccessor.GetItemIdFromNodePath(OracleEventCommandHandler.GetNodePath(hierAccessor, (int)hierAccessor.GetProperty(methodItemId, (int)__VSHPROPID.VSHPROPID_Parent)));
 						if (packageItemId != -1)

@@ -150,7 +150,7 @@ namespace Oracle.VsDevTools.DDEX
 				// A null object and an object in the NotExisting state are both treated as deleted
 				// and go to HandleObjectNotFound.
 				if (procObj == null ||
-					procObj.State == ObjectState.NotExisting)
+					procObj.State == ObjectState.NotInDatabase)
 				{
 					HandleObjectNotFound(ndItemId, new object[] { });
 					return;
@@ -269,7 +269,7 @@ namespace Oracle.VsDevTools.DDEX
 				OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(procOwner);
 				Oracle.Management.Omo.StoredProcedure procObj = connCtx.GetStoredProcedure(procName, procOwner);
 				if (procObj == null ||
-					procObj.State == ObjectState.NotExisting)
+					procObj.State == ObjectState.NotInDatabase)
 				{
 					HandleObjectNotFound(ndItemId, new object[] { });
 					return;
@@ -337,7 +337,7 @@ namespace Oracle.VsDevTools.DDEX
 				OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(procOwner);
 				Oracle.Management.Omo.StoredProcedure procObj = connCtx.GetStoredProcedure(procName, procOwner);
 				if (procObj == null ||
-					procObj.State == ObjectState.NotExisting)
+					procObj.State == ObjectState.NotInDatabase)
 				{
 					OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
 										 strMethodName,
@@ -431,7 +431,7 @@ namespace Oracle.VsDevTools.DDEX
 				OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(procOwner);
 				Oracle.Management.Omo.StoredProcedure procObj = connCtx.GetStoredProcedure(procName, procOwner);
 				if (procObj == null ||
-					procObj.State == ObjectState.NotExisting)
+					procObj.State == ObjectState.NotInDatabase)
 				{
 					OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
 										 strMethodName,
@@ -553,7 +553,7 @@ namespace Oracle.VsDevTools.DDEX
 				OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(procOwner);
 				Oracle.Management.Omo.StoredProcedure procObj = connCtx.GetStoredProcedure(procName, procOwner);
 				if (procObj == null ||
-					procObj.State == ObjectState.NotExisting)
+					procObj.State == ObjectState.NotInDatabase)
 				{
 					OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
 										 strMethodName,
@@ -665,7 +665,7 @@ namespace Oracle.VsDevTools.DDEX
 				OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(procOwner);
 				Oracle.Management.Omo.StoredProcedure procObj = connCtx.GetStoredProcedure(procName, procOwner);
 				if (procObj == null ||
-					procObj.State == ObjectState.NotExisting)
+					procObj.State == ObjectState.NotInDatabase)
 				{
 					OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
 										 strMethodName,
@@ -732,7 +732,7 @@ namespace Oracle.VsDevTools.DDEX
 			bCanForceDrop = false;
 			OracleProviderUtilities.DisplayStatementTracing(connCtx.UILConn.Name);
 			omoObject = connCtx.GetStoredProcedure(objectName, schemaName);
-			return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId, objTypename, TypeOfDatabaseObject.StoredProcedure, false);
+			return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId, objTypename, TypeOfDatabaseObject.Procedure, false);
 		}
 
 		/// <summary>

@@ -140,7 +140,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 // The doc window is opened only when a procedure exists and is Persistent.
                 // Otherwise the method ends without changing the tree.
-                if (plsqlProc != null && plsqlProc.State == ObjectState.Persistent)
+                if (plsqlProc != null && plsqlProc.State == ObjectState.InDatabase)
                 {   // object is created successfully
                     string objName = plsqlProc.Name;
                     string schName = plsqlProc.OwnerSchemaName;

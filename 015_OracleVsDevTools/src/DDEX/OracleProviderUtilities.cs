@@ -18,7 +18,6 @@ using EnvDTE;
 using EnvDTE80;
 using Microsoft.Win32;
 using VSLangProj;
-using OraProviderTypes = Oracle.Management.Omo.ProviderObjectTypeNames;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.Services;
@@ -33,6 +32,10 @@ using Microsoft.VisualStudio.OLE.Interop;
 using OLEDB = System.Data.OleDb;
 using Oracle.Management.Omo;
 using Oracle.VsDevTools.DDEX_Interface;
+using Type = System.Type;
+using StackFrame = System.Diagnostics.StackFrame;
+using MethodBase = System.Reflection.MethodBase;
+using DataProtection = Microsoft.VisualStudio.Data.DataProtection;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -517,7 +520,7 @@ namespace Oracle.VsDevTools.DDEX
             DataConnection dataConnection = dva.Connection;
             OracleConnectionSupport ocs = dataConnection.ConnectionSupport as OracleConnectionSupport;
             string objectTypeName = dva.GetObjectType(nodeId);
-            int providerObjectType = OracleProviderTypeNames.GetProviderObjectType(objectTypeName);
+            OracleProviderTypes providerObjectType = OracleProviderTypeNames.GetProviderObjectType(objectTypeName);
 
             switch (providerObjectType)
             {
@@ -1477,7 +1480,7 @@ namespace Oracle.VsDevTools.DDEX
             }
 
             // Do not apply filter if no filter string is given or filter is disabled
-            if (strFilterString == null && DDEXObjectType != OracleDDEXObjectTypes.ctDDEX_OBJECTS_ADDMTASK) 
+            if (strFilterString == null && DDEXObjectType != OracleDDEXObjectTypes.OraDDEX_ADDMTask) 
             {
                 possiblyFilteredObjects = collToFilter;
             }

@@ -13,13 +13,10 @@ using ProviderServices = Microsoft.VisualStudio.Data.Services;
 namespace Oracle.VsDevTools.DDEX
 {
     using Oracle.VsDevTools.DDEX_Interface;
-    using Oracle.VsDevTools.Globalization;
     using System.Windows.Forms;
     using Microsoft.VisualStudio.Shell.Interop;
     using Microsoft.Data.ConnectionUI;
 
-    using Oracle.VsDevTools.DDEX_Utility;
-    using Oracle.VsDevTools.UI;
     using System.Windows;
     using Microsoft.VisualStudio.Data.Framework;
 
@@ -208,7 +205,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 // A null queue or a None state means the queue no longer exists in the database,
                 // so the stale tree node is handled instead of opening the designer.
-                if (null == queue || ObjectState.None == queue.State)
+                if (null == queue || ObjectState.NotInDatabase == queue.State)
                 {
                     HandleObjectNotFound(itemId);
                     return;
@@ -263,7 +260,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
                 Queue queue = connCtx.GetQueue(queueName, schemaName);
 
-                if (null == queue || ObjectState.None == queue.State)
+                if (null == queue || ObjectState.NotInDatabase == queue.State)
                 {
                     HandleObjectNotFound(itemId);
                     return;
@@ -322,7 +319,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
                 Queue queue = connCtx.GetQueue(queueName, schemaName);
 
-                if (null == queue || ObjectState.None == queue.State)
+                if (null == queue || ObjectState.NotInDatabase == queue.State)
                 {
                     HandleObjectNotFound(itemId);
                     return;
@@ -377,7 +374,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
                 Queue queue = connCtx.GetQueue(queueName, schemaName);
 
-                if (null == queue || ObjectState.None == queue.State)
+                if (null == queue || ObjectState.NotInDatabase == queue.State)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, procName, String.Format("Error - Cannot generate Create Script for queue object: {0}. {1}. Queue object does not exist in database", schemaName, queueName), 0, null);
                     HandleObjectNotFound(itemId);
@@ -533,7 +530,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 // A missing queue also means its subscriber is gone, so the subscriber node is
                 // handled as not found.
-                if (null == queue || ObjectState.None == queue.State)
+                if (null == queue || ObjectState.NotInDatabase == queue.State)
                 {
                     HandleObjectNotFound(itemId);
                     return;
@@ -589,7 +586,7 @@ namespace Oracle.VsDevTools.DDEX
                 // The queue node is again the grandparent of the subscriber node. It is used after
                 // the drop to expand and refresh the queue's subtree.
                 int queueNodeId = (int)hva.GetProperty((int)hva.GetProperty(itemId, (int)__VSHPROPID.VSHPROPID_Parent), (int)__VSHPROPID.VSHPROPID_Parent);
-                if (null == queue || ObjectState.None == queue.State)
+                if (null == queue || ObjectState.NotInDatabase == queue.State)
                 {
                     HandleObjectNotFound(itemId);
                     return;

@@ -5,7 +5,7 @@ using Oracle.VsDevTools.DDEX_Interface;
 
 using EventCmdHandler = Oracle.VsDevTools.DDEX.OracleEventCommandHandler;
 
-using RESStr = Oracle.VsDevTools.Resources.OracleRESStr;
+using RESStr = Oracle.VsDevTools.OracleRESStr;
 
 namespace Oracle.VsDevTools.DDEX {
 
@@ -178,7 +178,7 @@ namespace Oracle.VsDevTools.DDEX {
         M.Queue queue = connCtx.GetQueue ( strQueueName, strQueueOwner );
         // A queue that is missing or invalid is reported through HandleObjectNotFound and the
         // designer is not opened.
-        if ( null == queue || M.ObjectState.Invalid == queue.State ) {
+        if ( null == queue || M.ObjectState.NotInDatabase == queue.State ) {
           HandleObjectNotFound ( propagationNodeId );
           return;
         }
@@ -265,7 +265,7 @@ namespace Oracle.VsDevTools.DDEX {
 
         OracleUILConnCtx connCtx = cs.GetOracleUILConnectionCtx ( strQueueOwner );
         M.Queue queue = connCtx.GetQueue ( strQueueName, strQueueOwner );
-        if ( null == queue || M.ObjectState.Invalid == queue.State ) {
+        if ( null == queue || M.ObjectState.NotInDatabase == queue.State ) {
           HandleObjectNotFound ( propagationNodeId );
           return;
         }
@@ -401,7 +401,7 @@ namespace Oracle.VsDevTools.DDEX {
 
         OracleUILConnCtx connCtx = cs.GetOracleUILConnectionCtx ( strQueueOwner );
         M.Queue queue = connCtx.GetQueue ( strQueueName, strQueueOwner );
-        if ( null == queue || M.ObjectState.Invalid == queue.State ) {
+        if ( null == queue || M.ObjectState.NotInDatabase == queue.State ) {
           HandleObjectNotFound ( propagationNodeId );
           return;
         }
@@ -531,7 +531,7 @@ namespace Oracle.VsDevTools.DDEX {
 
         // This check comes after the grandparent lookup, so a failing tree lookup reaches the
         // outer catch even when the queue is missing.
-        if ( null == queue || M.ObjectState.Invalid == queue.State ) {
+        if ( null == queue || M.ObjectState.NotInDatabase == queue.State ) {
           HandleObjectNotFound ( propagationNodeId );
           return;
         }

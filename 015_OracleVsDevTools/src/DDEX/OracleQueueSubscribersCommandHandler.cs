@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 
 using Oracle.Management.Omo;
-using Oracle.Management.Omo.Production;
-using Oracle.Management.UIL;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Shell.Interop;
-using Oracle.VsDevTools.UIL.DDEX;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -56,12 +53,12 @@ namespace Oracle.VsDevTools.DDEX
 
 
             // Get Data
-            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQueryCommand);
+            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQuery);
             cmd.On = true;
             cmd.Hidden = false;
             cmd.Enabled = true;
             cmd.Execed += OnLaunchQueryCommand;
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQueryCommand), cmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQuery), cmd);
 
 
         }
@@ -95,7 +92,7 @@ namespace Oracle.VsDevTools.DDEX
                 Queue queue = uilConnCtx.GetQueue(name, schema);
                 // A missing or deleted queue means the node is stale: HandleObjectNotFound drops
                 // it and the command ends without opening a designer.
-                if (queue == null || queue.State == ObjectState.Deleted)
+                if (queue == null || queue.State == ObjectState.NotInDatabase)
                 {
                     // The underlying queue is deleted, remove the node from the hierarchy
                     HandleObjectNotFound(itemID);

@@ -117,7 +117,7 @@ namespace Oracle.VsDevTools.DDEX
                 Oracle.Management.Omo.QueueTable queueTable = connCtx.GetQueueTable(objectName, schemaName);
                 // A missing or invalid queue table means the explorer node is stale.
                 // HandleObjectNotFound handles the node instead of opening a designer on nothing.
-                if(queueTable == null || queueTable.State == ObjectState.Invalid)
+                if(queueTable == null || queueTable.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(itemId);
                     return;
@@ -181,7 +181,7 @@ namespace Oracle.VsDevTools.DDEX
                 Oracle.Management.Omo.QueueTable queueTable = connCtx.GetQueueTable(objectName, schemaName);
                 // The missing object is logged as an error before the stale node is handled, which
                 // leaves a trace for why no script appeared.
-                if(queueTable == null || queueTable.State == ObjectState.Invalid)
+                if(queueTable == null || queueTable.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, methodName,
                         string.Format("Error - Cannot generate Create Script for queue table object: {0}.{1}. Queue table object does not exist in database",
@@ -256,7 +256,7 @@ namespace Oracle.VsDevTools.DDEX
                 typeName = dvha.GetObjectType(itemId);
                 connCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
                 Oracle.Management.Omo.QueueTable queueTable = connCtx.GetQueueTable(objectName, schemaName);
-                if(queueTable == null || queueTable.State == ObjectState.Invalid)
+                if(queueTable == null || queueTable.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(itemId);
                     return;
@@ -351,7 +351,7 @@ namespace Oracle.VsDevTools.DDEX
             omoObject = connCtx.GetQueueTable(objectName, schemaName);
             // The return value of the prompt decides whether the drop goes ahead. The object found
             // above is passed back through omoObject for OnDropData or OnForceDropData.
-            return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId, objTypename, TypeOfDatabaseObject.QUEUE_TABLE, false);
+            return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId, objTypename, TypeOfDatabaseObject.QueueTable, false);
         }
 
         protected override void OnDropData(OmoObject omoObject, OracleUILConnCtx connCtx, int itemId, bool justDoTheCleanUp)

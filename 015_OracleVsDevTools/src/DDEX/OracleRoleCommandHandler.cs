@@ -95,7 +95,7 @@ internal class OracleRoleCommandHandler : OracleBaseCommandHandler
 			// The node shows the display form of the name, so it is turned into the database form
 			// before the collection lookup.
 			Role omo = roles[OracleProviderInterfaceObjectIdentifierUtilities.IdentifierPartSEToDbRepresentation(strObjName)];
-			if (null == omo || omo.State == ObjectState.Deleted)  // VS deleted the object if not found
+			if (null == omo || omo.State == ObjectState.NotInDatabase)  // VS deleted the object if not found
 			{
 				// A missing or deleted role is handed to HandleObjectNotFound for this node
 				// instead of opening a designer on it.
@@ -207,7 +207,7 @@ internal class OracleRoleCommandHandler : OracleBaseCommandHandler
 			OracleUILConnCtx connCtx = osup.GetOracleUILConnectionCtx(osup.UILConnection.DefaultSchemaName);
 			OmoCollectionByName<Role> roles  = connCtx.GetRoles(false);
 			Role omo = roles[OracleProviderInterfaceObjectIdentifierUtilities.IdentifierPartSEToDbRepresentation(strObjName)];
-			if(null == omo || omo.State == ObjectState.Deleted)  // VS deleted the object if not found
+			if(null == omo || omo.State == ObjectState.NotInDatabase)  // VS deleted the object if not found
 			{
 				OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, METHOD_NAME, string.Format("Error - Cannot generate Create Script for role object: {0}. Role object does not exist in database", strObjName));
 				HandleObjectNotFound(nodeId);
@@ -226,7 +226,7 @@ internal class OracleRoleCommandHandler : OracleBaseCommandHandler
 			uilGenerateSqlDialog.Run();
 			// Scripts for password-authenticated roles need a real password put in by hand, so the
 			// user is warned unless the dialog was cancelled.
-			if(false == uilGenerateSqlDialog.Cancelled && omo.AuthenticationType == AuthenticationType.Database)
+			if(false == uilGenerateSqlDialog.Cancelled && omo.AuthenticationType == AuthenticationType.Password)
 			{
 				OracleUILGlobal.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, OracleSVCRes.GetString(OracleRESStr.MsgWarningReplacePasswordInScript), 0, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.Warning);
 			}

@@ -1,10 +1,7 @@
 using System;
 
 using Oracle.Management.Omo;
-using Oracle.Management.Omo.Production;
-using Oracle.Management.UIL;
 using Microsoft.VisualStudio.Data;
-using Oracle.VsDevTools.UIL.DDEX;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -36,12 +33,12 @@ namespace Oracle.VsDevTools.DDEX
             OracleVSGCmd cmd = null;
 
             // Create Role
-            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreateRole);
+            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidNewRole);
             cmd.On = true;
             cmd.Hidden = false;
             cmd.Enabled = true;
             cmd.Execed += OnCreateRole;
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreateRole), cmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidNewRole), cmd);
 
 
             // Privileges
@@ -54,21 +51,21 @@ namespace Oracle.VsDevTools.DDEX
 
 
             // Get Data
-            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQueryCommand);
+            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQuery);
             cmd.On = true;
             cmd.Hidden = false;
             cmd.Enabled = true;
             cmd.Execed += OnLaunchQueryCommand;
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQueryCommand), cmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidLaunchQuery), cmd);
 
 
             // Filters
-            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidFilters);
+            cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCategoryFilter);
             cmd.On = true;
             cmd.Hidden = false;
             cmd.Enabled = true;
             cmd.Execed += OnFilters;
-            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidFilters), cmd);
+            m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCategoryFilter), cmd);
         }
 
         private void OnCreateRole(object sender, OracleVSGCmdExecArgs args)

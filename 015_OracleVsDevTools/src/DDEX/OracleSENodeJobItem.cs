@@ -75,7 +75,7 @@ namespace Oracle.VsDevTools.DDEX
 
 						// Directories are shown without an owner prefix, and triggers add their
 						// parent's name, for example "Trigger HR.EMP.TRG1".
-						if (TypeOfDatabaseObject.Directory != m_vOmoObjectNode.m_vOmoObject.DatabaseObjectType)
+						if (TypeOfDatabaseObject.Schema != m_vOmoObjectNode.m_vOmoObject.DatabaseObjectType)
 						{
 							vBuilder.Append(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName);
 							vBuilder.Append('.');
@@ -141,7 +141,7 @@ namespace Oracle.VsDevTools.DDEX
 			// A missing or Void object gets only the not-found report and no process step,
 			// whatever the job type.
 			if (m_vOmoObjectNode.m_vOmoObject == null ||
-				m_vOmoObjectNode.m_vOmoObject.State == ObjectState.Void)
+				m_vOmoObjectNode.m_vOmoObject.State == ObjectState.NotInDatabase)
 			{
 				SetupJobItem += new BatchJobProcessingDelegate(DoReportObjectNotFound);
 				return;
@@ -458,23 +458,22 @@ namespace Oracle.VsDevTools.DDEX
 				switch (m_vOmoObjectNode.m_vOmoObject.DatabaseObjectType)
 				{
 					case TypeOfDatabaseObject.Index:
-					case TypeOfDatabaseObject.IndexOrganizedTable:
-					case TypeOfDatabaseObject.NestedTable:
+					case TypeOfDatabaseObject.Table:
 						vComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.Table);
 						vSQLs = ((TableBase)m_vOmoObjectNode.m_vOmoObject).GetCreateSQLsNoTriggers(OracleUILConn.AppendSchemaName);
 						break;
-					case TypeOfDatabaseObject.ADTView:
-					case TypeOfDatabaseObject.LibraryView:
-					case TypeOfDatabaseObject.XMLTypeView:
+					case TypeOfDatabaseObject.ObjectView:
+					case TypeOfDatabaseObject.RelationalView:
+					case TypeOfDatabaseObject.XmlView:
 						vComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.View);
 						vSQLs = ((ViewBase)m_vOmoObjectNode.m_vOmoObject).GetCreateSQLsNoTriggers(false);
 						break;
 					case TypeOfDatabaseObject.Trigger:
 						OmoObject vParent = m_vOmoObjectNode.m_vOmoObject.Parent;
 						OracleUILObjectType vTriggerType = OracleUILObjectType.TableTrigger;
-						if (vParent.DatabaseObjectType == TypeOfDatabaseObject.ADTView ||
-							vParent.DatabaseObjectType == TypeOfDatabaseObject.LibraryView ||
-							vParent.DatabaseObjectType == TypeOfDatabaseObject.XMLTypeView)
+						if (vParent.DatabaseObjectType == TypeOfDatabaseObject.ObjectView ||
+							vParent.DatabaseObjectType == TypeOfDatabaseObject.RelationalView ||
+							vParent.DatabaseObjectType == TypeOfDatabaseObject.XmlView)
 						{
 							vTriggerType = OracleUILObjectType.ViewTrigger;
 						}
@@ -487,7 +486,7 @@ namespace Oracle.VsDevTools.DDEX
 						// executes the block.
 						bTerminatorSemicolon = true;
 						break;
-					case TypeOfDatabaseObject.StoredProcedure:
+					case TypeOfDatabaseObject.Procedure:
 						vComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.StoredProcedure);
 						vSQLs = new string[] { ((StoredProcedure)m_vOmoObjectNode.m_vOmoObject).GetCreateSQL(false, OracleUILConn.AppendSchemaName) };
 						bTerminatorSemicolon = true;
@@ -505,7 +504,7 @@ namespace Oracle.VsDevTools.DDEX
 						vComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.Synonym);
 						vSQLs = new string[] { ((Synonym)m_vOmoObjectNode.m_vOmoObject).GetCreateSQL(OracleUILConn.AppendSchemaName) };
 						break;
-					case TypeOfDatabaseObject.XMLSchema:
+					case TypeOfDatabaseObject.XmlSchema:
 						vComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.XMLSchema);
 						vSQLs = new string[] { ((XMLSchema)m_vOmoObjectNode.m_vOmoObject).GetRegisterSQL(OracleUILConn.AppendSchemaName) };
 						break;
@@ -519,17 +518,17 @@ namespace Oracle.VsDevTools.DDEX
 						vSQLs = new string[] { ((PackageBody)m_vOmoObjectNode.m_vOmoObject).GetCreateSQL(false, OracleUILConn.AppendSchemaName) };
 						bTerminatorSemicolon = true;
 						break;
-					case TypeOfDatabaseObject.Varray:
+					case TypeOfDatabaseObject.CollectionType:
 						vComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.Varray);
 						vSQLs = new string[] { ((CollectionType)m_vOmoObjectNode.m_vOmoObject).GetCreateSQL(false, OracleUILConn.AppendSchemaName) };
 						bTerminatorSemicolon = true;
 						break;
-					case TypeOfDatabaseObject.PLSqlObject:
+					case TypeOfDatabaseObject.ObjectType:
 						vComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.OBJECT);
 						vSQLs = new string[] { ((ObjectType)m_vOmoObjectNode.m_vOmoObject).GetCreateSQL(false, OracleUILConn.AppendSchemaName) };
 						bTerminatorSemicolon = true;
 						break;
-					case TypeOfDatabaseObject.UDTTypeBody:
+					case TypeOfDatabaseObject.ObjectTypeBody:
 						vComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.UDTTypeBody);
 						vSQLs = new string[] { ((ObjectTypeBody)m_vOmoObjectNode.m_vOmoObject).GetCreateSQL(false, OracleUILConn.AppendSchemaName) };
 						bTerminatorSemicolon = true;
@@ -636,7 +635,7 @@ namespace Oracle.VsDevTools.DDEX
 			{
 				// Only shallow objects are initialized here; an object in any other uninitialized
 				// state is left as it is.
-				if (!m_vOmoObjectNode.m_vOmoObject.IsInitialized && m_vOmoObjectNode.m_vOmoObject.State == ObjectState.Shallow)
+				if (!m_vOmoObjectNode.m_vOmoObject.IsInitialized && m_vOmoObjectNode.m_vOmoObject.State == ObjectState.InDatabase)
 				{
 					m_vOmoObjectNode.m_vOmoObject.Initialize();
 				}

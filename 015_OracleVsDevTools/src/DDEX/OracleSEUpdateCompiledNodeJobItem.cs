@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Oracle.VsDevTools.Utilities;
 using Oracle.VsDevTools.DDEX_Interface;
 using Microsoft.VisualStudio.Shell.Interop;
 

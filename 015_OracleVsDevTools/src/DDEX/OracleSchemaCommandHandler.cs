@@ -3,8 +3,6 @@ using System;
 using Microsoft.Win32;
 
 using Oracle.VsDevTools.DDEX_Interface;
-using Oracle.Management.Uil.VsInteg;
-using Oracle.Management.Uil.VsInteg.Dialogs;
 using Oracle.Management.Omo;
 using System.Data;
 using Microsoft.VisualStudio.Shell.Interop;
@@ -38,37 +36,37 @@ namespace Oracle.VsDevTools.DDEX
             // the handler is never reached.
             OracleVSGCmd vsgCmd;
 
-            vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleCommandID.E_CMDID_BROWSER_EDIT);           
+            vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidEdit);           
             vsgCmd.On = true; vsgCmd.Hidden = false; vsgCmd.Enabled = true;
             vsgCmd.Execed += new OracleVSGCmdExecHandler(OnEdit);            
-            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleRESSat.guidCmdSet, (int)OracleCommandID.E_CMDID_BROWSER_EDIT), vsgCmd);
+            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidEdit), vsgCmd);
 
             // Delete is the shared Visual Studio standard command, not a provider command, so it
             // takes the standard command-set GUID while the others use the provider's own set.
-            vsgCmd = new OracleVSGCmd(OracleEXTVs.guidVSStd97, (int)OracleCommandID.E_CMD_VSSTD97_Delete);
+            vsgCmd = new OracleVSGCmd(OracleEXTVs.guidVSStd97, (int)OracleEXTVs.cmdidDelete);
             vsgCmd.On = true; vsgCmd.Hidden = false; vsgCmd.Enabled = true;
             vsgCmd.Execed += new OracleVSGCmdExecHandler(OnDrop);
-            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleEXTVs.guidVSStd97, (int)OracleCommandID.E_CMD_VSSTD97_Delete), vsgCmd);
+            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleEXTVs.guidVSStd97, (int)OracleEXTVs.cmdidDelete), vsgCmd);
 
-            vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleCommandID.E_CMDID_PRIVILEGES);
+            vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidPrivileges);
             vsgCmd.On = true; vsgCmd.Hidden = false; vsgCmd.Enabled = true;
             vsgCmd.Execed += new OracleVSGCmdExecHandler(OnPrivileges);
-            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleRESSat.guidCmdSet, (int)OracleCommandID.E_CMDID_PRIVILEGES), vsgCmd);
+            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidPrivileges), vsgCmd);
             
-            vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleCommandID.E_CMDID_NEW_SQL_QUERY);
+            vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery);
             vsgCmd.On = true; vsgCmd.Hidden = false; vsgCmd.Enabled = true;
             vsgCmd.Execed += new OracleVSGCmdExecHandler(OnLaunchQueryCommand);
-            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleRESSat.guidCmdSet, (int)OracleCommandID.E_CMDID_NEW_SQL_QUERY), vsgCmd);
+            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery), vsgCmd);
 
-            vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleCommandID.E_CMDID_CREATE_SCRIPT);
+            vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript);
             vsgCmd.On = true; vsgCmd.Hidden = false; vsgCmd.Enabled = true;
             vsgCmd.Execed += new OracleVSGCmdExecHandler(OnGenerateCreateScript);
-            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleRESSat.guidCmdSet, (int)OracleCommandID.E_CMDID_CREATE_SCRIPT), vsgCmd);
+            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript), vsgCmd);
 
-            vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleCommandID.E_CMDID_CREATE_SCRIPT_PROJECT);
+            vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript2Project);
             vsgCmd.On = true; vsgCmd.Hidden = false; vsgCmd.Enabled = true;
             vsgCmd.Execed += new OracleVSGCmdExecHandler(OnGenerateCreateScriptToProject);
-            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleRESSat.guidCmdSet, (int)OracleCommandID.E_CMDID_CREATE_SCRIPT_PROJECT), vsgCmd);
+            m_vCommands.Add(new Microsoft.VisualStudio.Data.OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript2Project), vsgCmd);
 
         }
 
@@ -103,7 +101,7 @@ namespace Oracle.VsDevTools.DDEX
                 string userName = viewHierarchyAccessor.GetObjectProperty(itemIds[0], "Name") as string;
                 // The comparison is case-sensitive Equals, so the node name and the owner schema
                 // name must share the same case for the Drop command to be disabled.
-                if (command.CommandId == (int)OracleCommandID.CommandID.Drop && schemaName.Equals(userName))
+                if (command.CommandId == (int)OracleRESSat.cmdidDrop && schemaName.Equals(userName))
                 {
                     // The connected user cannot be dropped.
                     status.Enabled = false;
@@ -144,7 +142,7 @@ namespace Oracle.VsDevTools.DDEX
                 // A user absent from the collection, or one whose state is NotLoaded, is treated
                 // as gone from the database and the node is handled as not found instead of
                 // opening a designer.
-                if (user == null || user.State == Oracle.Management.Omo.ObjectState.NotLoaded)
+                if (user == null || user.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(itemId);
                     return;
@@ -320,7 +318,7 @@ namespace Oracle.VsDevTools.DDEX
                 schemaName = viewHierarchyAccessor.GetObjectProperty(itemId, "Name") as string;
                 OracleUILConnCtx connCtx = cs.GetOracleUILConnectionCtx(cs.UILConnection.DefaultSchemaName);
                 Oracle.Management.Omo.User user = connCtx.GetUsers(false)[OracleProviderInterfaceObjectIdentifierUtilities.IdentifierPartSEToDbRepresentation(schemaName)];
-                if (user == null || user.State == Oracle.Management.Omo.ObjectState.NotLoaded)
+                if (user == null || user.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, cszMethodName, String.Format("Error - Cannot generate Create Script for schema object: {0}. Schema object does not exist in database", schemaName), 0, null);
                     HandleObjectNotFound(itemId);

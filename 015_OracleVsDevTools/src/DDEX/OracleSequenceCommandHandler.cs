@@ -147,7 +147,7 @@ namespace Oracle.VsDevTools.DDEX
         // Check if object still exists
         Sequence sequence = connCtx.GetSequence(objName, objOwner);
         if (sequence == null ||
-            sequence.State == ObjectState.Nonexisting)
+            sequence.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                                                METHODNAME,
@@ -243,7 +243,7 @@ namespace Oracle.VsDevTools.DDEX
         // Check if object still exists
         Sequence sequence = connCtx.GetSequence(objName, objOwner);
         if (sequence == null ||
-            sequence.State == ObjectState.Nonexisting)
+            sequence.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                                                METHODNAME,
@@ -477,7 +477,7 @@ namespace Oracle.VsDevTools.DDEX
             // Check if object still exists
             Sequence sequence = connCtx.GetSequence(objName, objOwner);
             if (sequence == null ||
-                sequence.State == ObjectState.Nonexisting)
+                sequence.State == ObjectState.NotInDatabase)
             {
               OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                                                    "OracleSequenceCommandHandler.OnRename",

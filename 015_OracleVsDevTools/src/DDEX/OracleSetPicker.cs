@@ -9,7 +9,6 @@ using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.AdoDotNet;
 using Oracle.VsDevTools.DDEX_Interface;
-using Oracle.VsDevTools.DDEX.Services;
 
 namespace Oracle.VsDevTools.DDEX
 {

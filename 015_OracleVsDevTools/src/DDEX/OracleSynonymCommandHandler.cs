@@ -132,7 +132,7 @@ namespace Oracle.VsDevTools.DDEX
                 Synonym synonym = connCtx.GetSynonym(synonymName, owner);
 
                 // Hack Alert: Determine if the object exists in the database
-                if (null == synonym || synonym.State == ObjectState.Nonexistent)
+                if (null == synonym || synonym.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, logSrc, string.Format("Cannot Launch Synonym Designer for existing synonym object: {0}.{1}. Synonym object does not exist in the database", owner, synonymName));
 
@@ -211,7 +211,7 @@ namespace Oracle.VsDevTools.DDEX
                 // does not actually fetch the object from the database, and as a result a null condition
                 // could occur if the object was deleted through another source.
                  // Hack Alert: Determine if the object exists in the database
-                if (null == synonym || synonym.State == ObjectState.Nonexistent)
+                if (null == synonym || synonym.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, logSrc, string.Format("Error - Cannot generate create script for synonym object: {0}.{1}. Synonym object does not exist in the database", owner, synonymName));
 
@@ -461,7 +461,7 @@ namespace Oracle.VsDevTools.DDEX
                         Synonym synonym = connCtx.GetSynonym(synName, owner);
 
                         // Hack Alert: Determine if the object exists in the database
-                        if (null == synonym || synonym.State == ObjectState.Nonexistent)
+                        if (null == synonym || synonym.State == ObjectState.NotInDatabase)
                         {
                             OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleSynonymCommandHandler.OnRename", string.Format("Error - Cannot rename synonym object: {0}.{1}. Synonym object does not exist in the database", owner, synName));
 

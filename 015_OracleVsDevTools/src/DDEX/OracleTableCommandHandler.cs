@@ -17,8 +17,6 @@ using VSConstants = Microsoft.VisualStudio.VSConstants;
 
 using Oracle.VsDevTools.DDEX_Interface;
 
-using OROMOFW = Oracle.Management.Omo.Framework;
-using OROMOMG = Oracle.Management.Omo.Management;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -127,7 +125,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 // A null table or one in Deleted state means the node is stale.
                 // HandleObjectNotFound deals with the node, and no editor opens.
-                if (oraTableObj == null || oraTableObj.State == ORDDTB.ObjectState.Deleted)
+                if (oraTableObj == null || oraTableObj.State == ORDDTB.ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(nItemId);
                     return;
@@ -276,7 +274,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 // The trigger dialog needs the live table object, so a stale node is cleaned up
                 // before the dialog is shown.
-                if (tableObj == null || tableObj.State == ORDDTB.ObjectState.Deleted)
+                if (tableObj == null || tableObj.State == ORDDTB.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                                       traceTag,
@@ -319,7 +317,7 @@ namespace Oracle.VsDevTools.DDEX
 
                     nodePathBuf.Append('/');
                     // The trigger id is built only from its name; the leading two parts are null.
-                    nodePathBuf.Append(OracleEventCommandHandler.TableObjectBuildObjectId(ORDDTB.TypeOfDatabaseObject.TableTrigger.ToString(), new object[] { null, null, dialog.Trigger.Name }));
+                    nodePathBuf.Append(OracleEventCommandHandler.TableObjectBuildObjectId(ORDDTB.TypeOfDatabaseObject.Trigger.ToString(), new object[] { null, null, dialog.Trigger.Name }));
 
                     nodePath = nodePathBuf.ToString();
 
@@ -433,7 +431,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 // A stale node gets the same treatment here: no script dialog is shown for a table
                 // that no longer exists.
-                if (tableObj == null || tableObj.State == ORDDTB.ObjectState.Deleted)
+                if (tableObj == null || tableObj.State == ORDDTB.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                                       traceTag,
@@ -567,7 +565,7 @@ namespace Oracle.VsDevTools.DDEX
 
                         // The check is repeated after the designer test, so a table dropped
                         // elsewhere is cleaned from the tree instead of failing inside Rename.
-                        if (TableObj == null || TableObj.State == ORDDTB.ObjectState.Deleted)
+                        if (TableObj == null || TableObj.State == ORDDTB.ObjectState.NotInDatabase)
                         {
                             OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                                                 traceTag,

@@ -195,7 +195,7 @@ namespace Oracle.VsDevTools.DDEX
                             // If the owning table is gone or in an unknown state, the nearest
                             // "Table" ancestor is passed to HandleObjectNotFound so that the stale
                             // branch of the tree is handled, and nothing is renamed.
-                            if (tableObj == null || tableObj.State == Oracle.Management.Omo.ObjectState.Unknown)
+                            if (tableObj == null || tableObj.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                             {
                                 //Ancestor chain ordering is different for table index object.
 

@@ -137,7 +137,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx uilConnCtx = connSupport.GetOracleUILConnectionCtx(owner);
                 OracleProviderUtilities.DisplayStatementTracing(connSupport.UILConnection.Name);
                 Oracle.Management.Omo.TableViewBase tableObj = uilConnCtx.GetTable(tableName, owner);
-                if (tableObj == null || tableObj.State == Oracle.Management.Omo.ObjectState.Unknown)
+                if (tableObj == null || tableObj.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     if (tableItemId != -1)
                     {
@@ -149,7 +149,7 @@ namespace Oracle.VsDevTools.DDEX
                 // matched exactly, including its case.
                 Oracle.Management.Omo.TriggerBase triggerObj = tableObj.Triggers[string.Format("\"{0}\"", triggerName)];
 
-                if (triggerObj == null || triggerObj.State == Oracle.Management.Omo.ObjectState.Unknown)
+                if (triggerObj == null || triggerObj.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(itemId);
                     return;
@@ -267,7 +267,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx uilConnCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
                 Oracle.Management.Omo.TableViewBase tableObj = uilConnCtx.GetTable(tableName, schemaName);
 
-                if (tableObj == null || tableObj.State == Oracle.Management.Omo.ObjectState.Unknown)
+                if (tableObj == null || tableObj.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     var tableItemId = (int)dataViewHierarchyAccessor.GetProperty(itemId,
                                     (int)__VSHPROPID.VSHPROPID_Parent);
@@ -295,7 +295,7 @@ namespace Oracle.VsDevTools.DDEX
                 // The table is initialized before its Triggers collection is read, so that the
                 // quoted-name lookup runs against loaded data.
                 Oracle.Management.Omo.TriggerBase triggerObj = tableObj.Triggers[string.Format("\"{0}\"", triggerName)];
-                if (triggerObj == null || triggerObj.State == Oracle.Management.Omo.ObjectState.Unknown)
+                if (triggerObj == null || triggerObj.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(itemId);
                     return;
@@ -363,7 +363,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx uilConnCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
                 Oracle.Management.Omo.TableViewBase tableObj = uilConnCtx.GetTable(tableName, schemaName);
 
-                if (tableObj == null || tableObj.State == Oracle.Management.Omo.ObjectState.Unknown)
+                if (tableObj == null || tableObj.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     var tableItemId = (int)dataViewHierarchyAccessor.GetProperty(itemId,
                                 (int)__VSHPROPID.VSHPROPID_Parent);
@@ -390,7 +390,7 @@ namespace Oracle.VsDevTools.DDEX
                 }
                 Oracle.Management.Omo.TriggerBase triggerObj = tableObj.Triggers[string.Format("\"{0}\"", triggerName)];
 
-                if (triggerObj == null || triggerObj.State == Oracle.Management.Omo.ObjectState.Unknown)
+                if (triggerObj == null || triggerObj.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(itemId);
                     return;
@@ -468,7 +468,7 @@ namespace Oracle.VsDevTools.DDEX
             }
 
             return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId, objTypename,
-                                Oracle.Management.Omo.TypeOfDatabaseObject.TableTrigger, false);
+                                Oracle.Management.Omo.TypeOfDatabaseObject.Trigger, false);
         }
 
 

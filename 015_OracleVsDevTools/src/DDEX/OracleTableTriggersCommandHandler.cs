@@ -63,7 +63,7 @@ namespace Oracle.VsDevTools.DDEX {
           Management.Omo.TableViewBase objTable = objConnCtx.GetTable( strTableName, strOwner );
           // if the table can't be found bail
           if ( objTable == null ||
-               objTable.State == Management.Omo.ObjectState.Pending ) {
+               objTable.State == Management.Omo.ObjectState.NotInDatabase ) {
             // A missing or still-pending table is handled like a deleted object and nothing else
             // runs.
             HandleObjectNotFound( iNodeItemID );

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.VisualStudio.Data;
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.MicrosoftInterop;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -60,7 +59,7 @@ namespace Oracle.VsDevTools.DDEX
                 ObjectType udt = nextUILConnCtx.GetObjectType(typeName, schemaName);
 
                 // A null type or a state of None both count as missing.
-                if ((udt == null) || (udt.State == Oracle.Management.Omo.ObjectState.None))
+                if ((udt == null) || (udt.State == Oracle.Management.Omo.ObjectState.NotInDatabase))
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleUDTAttributeCommandHandler.OnEditObject", String.Format("Error - Cannot launch PL/SQL editor for object type: {0}.{1}. Object type does not exist in the database", schemaName, typeName), 0, null);
                     HandleObjectNotFound(itemID);
@@ -71,7 +70,7 @@ namespace Oracle.VsDevTools.DDEX
                 if (!udt.IsInitialized)
                     udt.Initialize();
 
-                string hierNodePath = OracleEventCommandHandler.GetNodePath(viewHier, (int)viewHier.GetProperty(itemID, (int)VSHPROPID.VSHPROPID_Parent));
+                string hierNodePath = OracleEventCommandHandler.GetNodePath(viewHier, (int)viewHier.GetProperty(itemID, (int)Microsoft.VisualStudio.Shell.Interop.__VSHPROPID.VSHPROPID_Parent));
                 string nodePath = OracleEventCommandHandler.GetNodePath(viewHier, itemID);
                 OracleRefreshObjectEventCommandHandler refreshObjEventCmdHandler = new OracleRefreshObjectEventCommandHandler(viewHier, hierNodePath, nodePath);
 
@@ -126,8 +125,8 @@ namespace Oracle.VsDevTools.DDEX
                 int grandParentItemID = 0;
 
                 itemID = itemIds[0];
-                parentItemID = (int)base.DataViewHierarchyAccessor.GetProperty(itemID, (int)VSHPROPID.VSHPROPID_Parent);
-                grandParentItemID = (int)base.DataViewHierarchyAccessor.GetProperty(parentItemID, (int)VSHPROPID.VSHPROPID_Parent);
+                parentItemID = (int)base.DataViewHierarchyAccessor.GetProperty(itemID, (int)Microsoft.VisualStudio.Shell.Interop.__VSHPROPID.VSHPROPID_Parent);
+                grandParentItemID = (int)base.DataViewHierarchyAccessor.GetProperty(parentItemID, (int)Microsoft.VisualStudio.Shell.Interop.__VSHPROPID.VSHPROPID_Parent);
                 // A grandparent id of 0 or less leaves the base status unchanged.
                 if (grandParentItemID > 0)
                 {

@@ -40,61 +40,61 @@ namespace Oracle.VsDevTools.DDEX
                 /// </summary>
                 protected override void InitializeCommands()
                 {/*{{*/
-                    OracleVSGCmd vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)PkgCmdIDList.cmdidEditCollection);
+                    OracleVSGCmd vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)OracleRESSat.cmdidEdit);
                     vsgCmd.On       = true;
                     vsgCmd.Hidden   = false;
                     vsgCmd.Enabled  = true;
                     vsgCmd.Execed  += new OracleVSGCmdExecHandler(this.OnEditCollection);
-                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidEditCollection), vsgCmd);
+                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidEdit), vsgCmd);
                     
-                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)PkgCmdIDList.cmdidEditObject);
+                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)OracleRESSat.cmdidEditObjSpec);
                     vsgCmd.On       = true;
                     vsgCmd.Hidden   = false;
                     vsgCmd.Enabled  = true;
                     vsgCmd.Execed  += new OracleVSGCmdExecHandler(this.OnEditObject);
-                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidEditObject), vsgCmd);
+                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidEditObjSpec), vsgCmd);
 
-                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)PkgCmdIDList.cmdidEditObjectBody);
+                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)OracleRESSat.cmdidEditObjBody);
                     vsgCmd.On       = true;
                     vsgCmd.Hidden   = false;
                     vsgCmd.Enabled  = true;
                     vsgCmd.Execed  += new OracleVSGCmdExecHandler(this.OnEditObjectBody);
-                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidEditObjectBody), vsgCmd);
+                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidEditObjBody), vsgCmd);
 
-                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)PkgCmdIDList.cmdidCompile);
+                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)OracleRESSat.cmdidCompile);
                     vsgCmd.On       = true;
                     vsgCmd.Hidden   = false;
                     vsgCmd.Enabled  = true;
                     vsgCmd.Execed  += new OracleVSGCmdExecHandler(this.OnCompile);
-                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidCompile), vsgCmd);
+                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCompile), vsgCmd);
 
-                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)PkgCmdIDList.cmdidCompileDebug);
+                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)OracleRESSat.cmdidCompileDebug);
                     vsgCmd.On       = true;
                     vsgCmd.Hidden   = false;
                     vsgCmd.Enabled  = true;
                     vsgCmd.Execed  += new OracleVSGCmdExecHandler(this.OnCompileDebug);
-                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidCompileDebug), vsgCmd);
+                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCompileDebug), vsgCmd);
 
-                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)PkgCmdIDList.cmdidGenerateCreateScript);
+                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)OracleRESSat.cmdidCreateScript);
                     vsgCmd.On       = true;
                     vsgCmd.Hidden   = false;
                     vsgCmd.Enabled  = true;
                     vsgCmd.Execed  += new OracleVSGCmdExecHandler(this.OnGenerateCreateScript);
-                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidGenerateCreateScript), vsgCmd);
+                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript), vsgCmd);
 
-                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)PkgCmdIDList.cmdidGenerateCreateScriptToProject);
+                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)OracleRESSat.cmdidCreateScript2Project);
                     vsgCmd.On       = true;
                     vsgCmd.Hidden   = false;
                     vsgCmd.Enabled  = true;
                     vsgCmd.Execed  += new OracleVSGCmdExecHandler(this.OnGenerateCreateScriptToProject);
-                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidGenerateCreateScriptToProject), vsgCmd);
+                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript2Project), vsgCmd);
 
-                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)PkgCmdIDList.cmdidGenerateCustomClass);
+                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet,(int)OracleRESSat.cmdidGenCustomClass);
                     vsgCmd.On       = true;
                     vsgCmd.Hidden   = false;
                     vsgCmd.Enabled  = true;
                     vsgCmd.Execed  += new OracleVSGCmdExecHandler(this.OnGenerateCustomClass);
-                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidGenerateCustomClass), vsgCmd);
+                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidGenCustomClass), vsgCmd);
 
                     // Delete is the standard shell command from the VSStd97 set, not one from the
                     // package command set. Keep its guid as guidVSStd97, or the Delete key and
@@ -106,19 +106,19 @@ namespace Oracle.VsDevTools.DDEX
                     vsgCmd.Execed += new OracleVSGCmdExecHandler(this.OnDrop);
                     m_vCommands.Add(new OleCommand(OracleEXTVs.guidVSStd97, (int)VSConstants.VSStd97CmdID.Delete), vsgCmd);
 
-                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidPrivileges);
+                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidPrivileges);
                     vsgCmd.On = true;
                     vsgCmd.Hidden = false;
                     vsgCmd.Enabled = true;
                     vsgCmd.Execed += new OracleVSGCmdExecHandler(this.OnPrivileges);
-                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidPrivileges), vsgCmd);
+                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidPrivileges), vsgCmd);
 
-                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidLaunchQueryCommand);
+                    vsgCmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery);
                     vsgCmd.On = true;
                     vsgCmd.Hidden = false;
                     vsgCmd.Enabled = true;
                     vsgCmd.Execed += new OracleVSGCmdExecHandler(this.OnLaunchQueryCommand);
-                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)PkgCmdIDList.cmdidLaunchQueryCommand), vsgCmd);
+                    m_vCommands.Add(new OleCommand(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidLaunchQuery), vsgCmd);
                 }/*}}*/
 
                 /// <summary>
@@ -208,7 +208,7 @@ namespace Oracle.VsDevTools.DDEX
                                         case UDTObjectTypeCode.UDT_ObjectTC:     // object type
                                                 switch (command.CommandId)
                                                 {/*{{*/
-                                                        case (int)PkgCmdIDList.cmdidEditCollection:
+                                                        case (int)OracleRESSat.cmdidEdit:
                                                                 {/*{{*/
                                                                         status.Supported = false;
                                                                         status.Visible = false;
@@ -223,9 +223,9 @@ namespace Oracle.VsDevTools.DDEX
                                                         // cmdidCreate is hidden here even though
                                                         // InitializeCommands does not register it on this
                                                         // handler.
-                                                        case (int)PkgCmdIDList.cmdidCompileDebug:
-                                                        case (int)PkgCmdIDList.cmdidEditObjectBody:
-                                                        case (int)PkgCmdIDList.cmdidEditObject:
+                                                        case (int)OracleRESSat.cmdidCompileDebug:
+                                                        case (int)OracleRESSat.cmdidEditObjBody:
+                                                        case (int)OracleRESSat.cmdidEditObjSpec:
                                                         case (int)PkgCmdIDList.cmdidCreate:
                                                                 {/*{{*/
                                                                         status.Supported = false;
@@ -243,10 +243,10 @@ namespace Oracle.VsDevTools.DDEX
                                                         switch (command.CommandId)
                                                         {/*{{*/
                                                                 case (int)VSConstants.VSStd97CmdID.Delete:
-                                                                case (int)PkgCmdIDList.cmdidCompile:
-                                                                case (int)PkgCmdIDList.cmdidGenerateCustomClass:
-                                                                case (int)PkgCmdIDList.cmdidGenerateCreateScript:
-                                                                case (int)PkgCmdIDList.cmdidGenerateCreateScriptToProject:
+                                                                case (int)OracleRESSat.cmdidCompile:
+                                                                case (int)OracleRESSat.cmdidGenCustomClass:
+                                                                case (int)OracleRESSat.cmdidCreateScript:
+                                                                case (int)OracleRESSat.cmdidCreateScript2Project:
                                                                         break;
                                                                 default:
                                                                         {/*{{*/
@@ -290,7 +290,7 @@ namespace Oracle.VsDevTools.DDEX
 
                                 // An Unreferenced state is treated the same as not found, and
                                 // HandleObjectNotFound deals with the node.
-                                if (objColl == null || objColl.State ==  ObjectState.Unreferenced)
+                                if (objColl == null || objColl.State ==  ObjectState.NotInDatabase)
                                 {/*{{*/
                                         OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strProcName
                                                     , String.Format("Error launching PL/SQL editor for varray/nested table type: {0}.{1}"
@@ -380,7 +380,7 @@ namespace Oracle.VsDevTools.DDEX
                                 OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
                                 ObjectType objType = connCtx.GetObjectType(objName, schemaName);
 
-                                if (objType == null || objType.State == ObjectState.Unreferenced)
+                                if (objType == null || objType.State == ObjectState.NotInDatabase)
                                 {/*{{*/
                                         OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strProcName
                                                 , String.Format("Error - Cannot launching PL/SQL editor for object type: {0}.{1}. Object type does not exist in the database", schemaName, objName),0, null);
@@ -463,7 +463,7 @@ namespace Oracle.VsDevTools.DDEX
                                 OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
                                 ObjectType objType = connCtx.GetObjectType(objName, schemaName);
 
-                                if (objType == null || objType.State == ObjectState.Unreferenced)
+                                if (objType == null || objType.State == ObjectState.NotInDatabase)
                                 {/*{{*/
                                         OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strProcName
                                                 , String.Format("Error - Cannot launching PL/SQL editor with object type body for object type: {0}.{1}. Object type does not exist in the database", schemaName, objName), 0, null);
@@ -525,7 +525,7 @@ namespace Oracle.VsDevTools.DDEX
                                                 objBody.Name = "\"" + objType.Name + "\"";
                                                 // The leading CREATE is stripped from the generated
                                                 // SQL before it becomes the editor text.
-                                                objBody.SourceText = OracleUILHelper.RemoveCreateFromText(objBody.GetCreateSQL(objType, OracleUILConn.AppendSchemaName), TypeOfDatabaseObject.TypeBody);
+                                                objBody.SourceText = OracleUILHelper.RemoveCreateFromText(objBody.GetCreateSQL(objType, OracleUILConn.AppendSchemaName), TypeOfDatabaseObject.ObjectTypeBody);
 
                                                 // No thisPath is passed because the body node does
                                                 // not exist yet. The handlers are attached with save
@@ -629,7 +629,7 @@ namespace Oracle.VsDevTools.DDEX
                                         syncObj = objType;
                                 }/*}}*/
 
-                                if (syncObj == null || syncObj.State == ObjectState.Unreferenced)
+                                if (syncObj == null || syncObj.State == ObjectState.NotInDatabase)
                                 {/*{{*/
                                         OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleUDTCommandHandler.CompileNode"
                                                 , String.Format("Error when Compiling object type: {0}.{1}. Object type does not exist in the database", schemaName, objName), 0, null);
@@ -758,7 +758,7 @@ namespace Oracle.VsDevTools.DDEX
                                 {/*{{*/
                                         syncObj = connCtx.GetCollectionType(objName, schemaName);
                                 }/*}}*/
-                                if (syncObj == null || syncObj.State == ObjectState.Unreferenced)
+                                if (syncObj == null || syncObj.State == ObjectState.NotInDatabase)
                                 {/*{{*/
                                         OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strProcName
                                                 , String.Format("Error when Generating create script for user-defined type: {0}.{1}. Object type does not exist in the database", schemaName, objName), 0, null);
@@ -856,7 +856,7 @@ namespace Oracle.VsDevTools.DDEX
                                         }/*}}*/
                                 }/*}}*/
 
-                                if (syncObj == null || syncObj.State == ObjectState.Unreferenced)
+                                if (syncObj == null || syncObj.State == ObjectState.NotInDatabase)
                                 {/*{{*/
                                         OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strProcName
                                                 , String.Format("Error - Cannot launch Oracle Custom Class Wizard for user-defined type: {0}.{1}. USer-defined type does not exist in the database", schemaName, objName), 0, null);
@@ -986,7 +986,7 @@ namespace Oracle.VsDevTools.DDEX
                         }/*}}*/
 
                         return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId, objTypename,
-                                                         TypeOfDatabaseObject.Type, false);
+                                                         TypeOfDatabaseObject.ObjectType, false);
                 }/*}}*/
 
                 /// <summary>

@@ -65,7 +65,7 @@ namespace Oracle.VsDevTools.DDEX {
                 ObjectType vObjectType = vUcc.GetObjectType(vObjectTypeName, vSchemaName);
 
                 //Check for the object type's existance and status. remove item from the server explorer if obj NOT FOUND
-                if ((vObjectType == null) || (vObjectType.State == ObjectState.NOT_FOUND)) {
+                if ((vObjectType == null) || (vObjectType.State == ObjectState.NotInDatabase)) {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                         "OracleUDTMethodCommandHandler.OnEditObject",
                         string.Format("Error - Cannot launch PL/SQL editor for object type: {0}.{1}. Object type does not exist in the database", vSchemaName, vObjectTypeName), 0, null);
@@ -152,7 +152,7 @@ namespace Oracle.VsDevTools.DDEX {
                 ObjectType vObjectType = vUcc.GetObjectType(vObjectTypeName, vSchemaName);
 
                 //Check for the object type's existance and status. remove item from the server explorer if obj NOT FOUND
-                if ((vObjectType == null) || (vObjectType.State == ObjectState.NOT_FOUND)) {
+                if ((vObjectType == null) || (vObjectType.State == ObjectState.NotInDatabase)) {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR,
                         "OracleUDTMethodCommandHandler.OnEditObjectBody",
                         string.Format("Error - Cannot launch PL/SQL editor with object type body for object type: {0}.{1}. Object type does not exist in the database", vSchemaName, vObjectTypeName), 0, null);

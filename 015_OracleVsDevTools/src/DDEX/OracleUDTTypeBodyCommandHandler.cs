@@ -1,7 +1,6 @@
 using System;
 using Microsoft.VisualStudio.Data;
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.MicrosoftInterop;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -114,7 +113,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 // A null result or a state of None both count as a missing object, and both get
                 // the same report.
-                if ((udt == null) || (udt.State == Oracle.Management.Omo.ObjectState.None))
+                if ((udt == null) || (udt.State == Oracle.Management.Omo.ObjectState.NotInDatabase))
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleUDTTypeBodyCommandHandler.OnEditObjectBody", String.Format("Error - Cannot launch PL/SQL editor with object type body for object type: {0}.{1}. Object type does not exist in the database", schemaName, objName), 0, null);
                     HandleObjectNotFound(itemID);
@@ -128,7 +127,7 @@ namespace Oracle.VsDevTools.DDEX
                 // The paths are built from the parent node and from the node itself. The refresh,
                 // save and compile handlers use them to find the explorer nodes again after the
                 // editor acts.
-                string hierNodePath = OracleEventCommandHandler.GetNodePath(viewHier, (int)viewHier.GetProperty(itemID, (int)VSHPROPID.VSHPROPID_Parent));
+                string hierNodePath = OracleEventCommandHandler.GetNodePath(viewHier, (int)viewHier.GetProperty(itemID, (int)Microsoft.VisualStudio.Shell.Interop.__VSHPROPID.VSHPROPID_Parent));
                 string nodePath = OracleEventCommandHandler.GetNodePath(viewHier, itemID);
                 OracleRefreshObjectEventCommandHandler refreshObjEventCmdHandler = new OracleRefreshObjectEventCommandHandler(viewHier, hierNodePath, nodePath);
 
@@ -185,7 +184,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx nextUILConnCtx = oraConnSupport.GetOracleUILConnectionCtx(schemaName);
                 ObjectTypeBody udt = nextUILConnCtx.GetObjectTypeBody(objName, schemaName);
 
-                if ((udt == null) || (udt.State == Oracle.Management.Omo.ObjectState.None))
+                if ((udt == null) || (udt.State == Oracle.Management.Omo.ObjectState.NotInDatabase))
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleUDTTypeBodyCommandHandler.CompileNode", String.Format("Error when Compiling object type body for object type: {0}.{1}. Object type does not exist in the database", schemaName, objName), 0, null);
                     HandleObjectNotFound(itemID);
@@ -253,7 +252,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx nextUILConnCtx = oraConnSupport.GetOracleUILConnectionCtx(schemaName);
                 ObjectTypeBody udt = nextUILConnCtx.GetObjectTypeBody(objName, schemaName);
 
-                if ((udt == null) || (udt.State == Oracle.Management.Omo.ObjectState.None))
+                if ((udt == null) || (udt.State == Oracle.Management.Omo.ObjectState.NotInDatabase))
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, sourceMethod, String.Format("Error when Generating create script for object type body: {0}.{1}. Object type does not exist in the database", schemaName, objName), 0, null);
                     HandleObjectNotFound(itemID);
@@ -311,7 +310,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleUILConnCtx nextUILConnCtx = oraConnSupport.GetOracleUILConnectionCtx(schemaName);
                 ObjectTypeBody udtbody = nextUILConnCtx.GetObjectTypeBody(objName, schemaName);
 
-                if ((udtbody == null) || (udtbody.State == Oracle.Management.Omo.ObjectState.None))
+                if ((udtbody == null) || (udtbody.State == Oracle.Management.Omo.ObjectState.NotInDatabase))
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleUDTTypeBodyCommandHandler.OnGenerateCustomClass", String.Format("Error when launching Oracle Custom Class Wizard for object type body: {0}.{1}. Object type does not exist in the database", schemaName, objName), 0, null);
                     HandleObjectNotFound(itemID);
@@ -368,7 +367,7 @@ namespace Oracle.VsDevTools.DDEX
             omoObject = connCtx.GetObjectTypeBody(objectName, schemaName);
 
             // The object kind is passed as UDT, even though the object looked up is a type body.
-            return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId, objTypename, Oracle.Management.Omo.TypeOfDatabaseObject.UDT, false);
+            return OnObjectDeletedPromptUser(omoObject, connCtx, nodeName, itemId, objTypename, Oracle.Management.Omo.TypeOfDatabaseObject.ObjectType, false);
         }
 
         /// <summary>
@@ -413,8 +412,8 @@ namespace Oracle.VsDevTools.DDEX
                 int grandParentItemID = 0;
 
                 itemID = itemIds[0];
-                parentItemID = (int)base.DataViewHierarchyAccessor.GetProperty(itemID, (int)VSHPROPID.VSHPROPID_Parent);
-                grandParentItemID = (int)base.DataViewHierarchyAccessor.GetProperty(parentItemID, (int)VSHPROPID.VSHPROPID_Parent);
+                parentItemID = (int)base.DataViewHierarchyAccessor.GetProperty(itemID, (int)Microsoft.VisualStudio.Shell.Interop.__VSHPROPID.VSHPROPID_Parent);
+                grandParentItemID = (int)base.DataViewHierarchyAccessor.GetProperty(parentItemID, (int)Microsoft.VisualStudio.Shell.Interop.__VSHPROPID.VSHPROPID_Parent);
                 // A grandparent id of 0 or less is treated as no grandparent, and the status is
                 // left as the base class set it.
                 if (grandParentItemID > 0)

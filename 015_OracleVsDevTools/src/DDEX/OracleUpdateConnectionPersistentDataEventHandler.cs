@@ -211,7 +211,7 @@ namespace Oracle.VsDevTools.DDEX
                   commandExecuted = unchecked((int)VSConstants.VSITEMID_ROOT);
 
                   m_vDVA.ExecuteCommand(commandExecuted, new OleCommand(
-                    OracleEXTVs.guidDataCmdId, OracleEXTVs.cmdidRefreshItem));
+                    OracleEXTVs.guidDataCmdId, OracleEXTVs.cmdidRefresh));
                   break;
                 }
 
@@ -317,7 +317,7 @@ namespace Oracle.VsDevTools.DDEX
                 itemId = unchecked((int)VSConstants.VSITEMID_ROOT);
 
                 m_vDVA.ExecuteCommand(itemId, new OleCommand(
-                  OracleEXTVs.guidDataCmdId, OracleEXTVs.cmdidRefreshItem));
+                  OracleEXTVs.guidDataCmdId, OracleEXTVs.cmdidRefresh));
                 break;
               }
 

@@ -33,7 +33,7 @@ namespace Oracle.VsDevTools.DDEX
                 {
                     // The target is the node right after Synonyms, and it is dropped only if it is
                     // of type NavigationPrevious.
-                    vSynonymsItemID = (int)m_vDVA.GetProperty(vSynonymsItemID, (int)__VSHPROPID.VSHPROPID_Next);
+                    vSynonymsItemID = (int)m_vDVA.GetProperty(vSynonymsItemID, (int)__VSHPROPID.VSHPROPID_NextSibling);
                     if ((vSynonymsItemID != -1) && ("NavigationPrevious" == m_vDVA.GetObjectType(vSynonymsItemID)))
                     {
                         //For unknown reason VSG will throw a exception if it can't find my "go previous" item. I will do it myself.

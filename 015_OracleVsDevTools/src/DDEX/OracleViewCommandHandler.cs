@@ -196,7 +196,7 @@ namespace Oracle.VsDevTools.DDEX
         ViewBase oView = vConnCtx.GetView(vViewName, vViewSchema);
         // A missing view, or one whose State is Unknown, is treated as dropped. The node is
         // handled as not found and no dialog opens.
-        if (oView == null || oView.State == ObjectState.Unknown)
+        if (oView == null || oView.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, vFunctionName,
             string.Format("Cannot launch trigger designer to create a new trigger for view object: {0}.{1}", vViewSchema, vViewName));
@@ -326,7 +326,7 @@ namespace Oracle.VsDevTools.DDEX
         string vSchema = oDataViewHierarchyAccess.GetObjectProperty(iPosition, "Owner") as string;               
         OracleUILConnCtx vConnCtx = oConnSupport.GetOracleUILConnectionCtx(vSchema);
         ViewBase oView = vConnCtx.GetView(vName, vSchema);
-        if (oView == null ||  oView.State == ObjectState.Unknown)
+        if (oView == null ||  oView.State == ObjectState.NotInDatabase)
         {
           // Object no longer exists in the database, inform the user and refresh the tree.
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, vFunctionName,
@@ -508,7 +508,7 @@ namespace Oracle.VsDevTools.DDEX
 		  		}	
                                   
             ViewBase vView = vConnCtx.GetView(vObjectName, vObjectSchma);
-            if (vView == null || vView.State == ObjectState.Unknown)
+            if (vView == null || vView.State == ObjectState.NotInDatabase)
             {
               // Object no longer exists in the database, inform the user and refresh the tree.
               OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleViewCommandHandler.OnRename",

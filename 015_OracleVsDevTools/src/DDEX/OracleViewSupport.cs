@@ -63,7 +63,7 @@ namespace Oracle.VsDevTools.DDEX
                 s_vObjectsViewMemoryStreamBuffer = objectsViewMemoryStream.ToArray();
                 s_vSchemasViewMemoryStreamBuffer = schemasViewMemoryStream.ToArray();
             }
-            if (m_vViewType == OracleViewType.Objects)
+            if (m_vViewType == OracleViewType.ObjectsView)
             {
                 // A new stream over the shared buffer on each call, so callers get independent
                 // positions.

@@ -125,7 +125,7 @@ namespace Oracle.VsDevTools.DDEX
                 // A view that is missing or in Unknown state is reported against the view node,
                 // not the trigger, so the whole view branch is handled as gone; with no view
                 // ancestor nothing is reported.
-                if (vView == null || vView.State == ObjectState.Unknown)
+                if (vView == null || vView.State == ObjectState.NotInDatabase)
                 {
                     if (iParentItemID != unchecked((int)VSConstants.VSITEMID_NIL))
                     {
@@ -138,7 +138,7 @@ namespace Oracle.VsDevTools.DDEX
                 // under the key "abc" with its case kept as stored.
                 Oracle.Management.Omo.TriggerBase vOmoTrigger = vView.Triggers[
                     string.Format("\"{0}\"", sTriggerName)];
-                if (vOmoTrigger == null || vOmoTrigger.State == ObjectState.Unknown)
+                if (vOmoTrigger == null || vOmoTrigger.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(iItemID);
                     return;
@@ -252,7 +252,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 OracleUILConnCtx vConnCtx = vConnSupport.GetOracleUILConnectionCtx(sOwnerName);
                 Oracle.Management.Omo.ViewBase vView = vConnCtx.GetView(sViewName, sOwnerName);
-                if (vView == null || vView.State == ObjectState.Unknown)
+                if (vView == null || vView.State == ObjectState.NotInDatabase)
                 {
                     // we need to get the view Node in case there is a delete listener out there
                     // that will close the DocData window
@@ -278,7 +278,7 @@ namespace Oracle.VsDevTools.DDEX
                 }
 
                 Oracle.Management.Omo.TriggerBase vOmoTrigger = vView.Triggers[string.Format("\"{0}\"", sTriggerName)];
-                if (vOmoTrigger == null || vOmoTrigger.State == ObjectState.Unknown)
+                if (vOmoTrigger == null || vOmoTrigger.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(iItemID);
                     return;
@@ -335,7 +335,7 @@ namespace Oracle.VsDevTools.DDEX
                 // other handlers, which show it first.
                 OracleProviderUtilities.DisplayStatementTracing(vConnSupport.UILConnection.Name);
                 Oracle.Management.Omo.ViewBase vOmoView = vConnCtx.GetView(sViewName, sOwnerName);
-                if (vOmoView == null || vOmoView.State == ObjectState.Unknown)
+                if (vOmoView == null || vOmoView.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, sThisMethod,
                         string.Format("Error - Cannot generate Create Script for view object: {0}.{1}. View object does not exist in database",
@@ -363,7 +363,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 Oracle.Management.Omo.TriggerBase vOmoTrigger = vOmoView.Triggers[
                     string.Format("\"{0}\"", sTriggerName)];
-                if (vOmoTrigger == null || vOmoTrigger.State == ObjectState.Unknown)
+                if (vOmoTrigger == null || vOmoTrigger.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, sThisMethod,
                         string.Format("Error - Cannot refresh view trigger object: {0}.{1}.{2}. Trigger object does not exist in database",
@@ -434,7 +434,7 @@ namespace Oracle.VsDevTools.DDEX
 
             bContinue = OnObjectDeletedPromptUser(vOmoView, connCtx,
                 nodeName, itemId, objTypename,
-                Oracle.Management.Omo.TypeOfDatabaseObject.DbObject_View, false);
+                Oracle.Management.Omo.TypeOfDatabaseObject.View, false);
 
             if (bContinue)
             {
@@ -443,7 +443,7 @@ namespace Oracle.VsDevTools.DDEX
             // The final answer is the trigger check, which also runs when the view check failed
             // and omoObject is still null.
             return OnObjectDeletedPromptUser(omoObject, connCtx,
-                nodeName, itemId, objTypename, Oracle.Management.Omo.TypeOfDatabaseObject.DbObject_ViewTrigger, false);
+                nodeName, itemId, objTypename, Oracle.Management.Omo.TypeOfDatabaseObject.Trigger, false);
         }
 
         protected override void OnDropData(Oracle.Management.Omo.OmoObject omoObject,

@@ -67,7 +67,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 OracleUILConnCtx vConnCtx = vConnSupport.GetOracleUILConnectionCtx(sOwnerName);
                 Oracle.Management.Omo.ViewBase vView = vConnCtx.GetView(sObjName, sOwnerName);
-                if (vView == null || vView.State == Oracle.Management.Omo.ObjectState.Unknown)
+                if (vView == null || vView.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(iItemID);
                     return;

@@ -56,7 +56,7 @@ namespace Oracle.VsDevTools.DDEX
                                               nodeName,
                                               itemId,
                                               objTypename,
-                                              TypeOfDatabaseObject.XMLSchema,
+                                              TypeOfDatabaseObject.XmlSchema,
                                               false);
         }
 

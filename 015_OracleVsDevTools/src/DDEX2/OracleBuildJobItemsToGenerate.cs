@@ -3,9 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
-using Oracle.DatabaseTools.Sql;
 using Oracle.Management.Omo;
 using Oracle.VsDevTools.DDEX_Interface;
+using Queue = Oracle.Management.Omo.Queue;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -114,10 +114,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetAssemblies(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.Assemblies, OracleDDEXObjectTypes.Assembly, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.Assemblies, OracleDDEXObjectTypes.OraDDEX_Assembly, sCurrConnSchema);
                             foreach (OmoObject childObj in vOmoObjects)
                             {
-                                if (childObj.State == ObjectState.Alive)
+                                if (childObj.State == ObjectState.InDatabase)
                                     oList.Add(new OracleSEOmoObjectNode(childObj, iStamp));
                             }
 
@@ -129,10 +129,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetFunctions(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.Functions, OracleDDEXObjectTypes.Function, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.Functions, OracleDDEXObjectTypes.OraDDEX_Function, sCurrConnSchema);
                             foreach (OmoObject childObj in vOmoObjects)
                             {
-                                if (childObj.State == ObjectState.Alive)
+                                if (childObj.State == ObjectState.InDatabase)
                                     oList.Add(new OracleSEOmoObjectNode(childObj, iStamp));
                             }
 
@@ -144,10 +144,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetJavaClasses(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.JavaClasses, OracleDDEXObjectTypes.JavaClass, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.JavaClasses, OracleDDEXObjectTypes.OraDDEX_JavaClass, sCurrConnSchema);
                             foreach (OmoObject childObj in vOmoObjects)
                             {
-                                if (childObj.State == ObjectState.Alive)
+                                if (childObj.State == ObjectState.InDatabase)
                                     oList.Add(new OracleSEOmoObjectNode(childObj, iStamp));
                             }
 
@@ -159,7 +159,7 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetPackages(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.Packages, OracleDDEXObjectTypes.Package, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.Packages, OracleDDEXObjectTypes.OraDDEX_Package, sCurrConnSchema);
                             // Package children are not filtered on State, unlike most other
                             // folders. Each spec is initialized so that Body can be read, and its
                             // body is added right after the spec.
@@ -180,7 +180,7 @@ namespace Oracle.VsDevTools.DDEX2
                             if (oObj != null)
                             {
                                 // the package exists, but if the object is an invalid name, warn the user.  will need this if using an old connection string, but trying to export using a new script
-                                if (oObj.State == ObjectState.NotAvailable)
+                                if (oObj.State == ObjectState.NotInDatabase)
                                     ReportObjectNotExistsError(oConnSupport.ConnectionPersistentData.ConnectionDataProperties.ConnectionName, sType, vIdentifier);
 
                                 if (!oObj.IsInitialized)
@@ -201,10 +201,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetStoredProcedures(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.Procedures, OracleDDEXObjectTypes.StoredProcedure, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.Procedures, OracleDDEXObjectTypes.OraDDEX_Procedure, sCurrConnSchema);
                             foreach (OmoObject childObj in vOmoObjects)
                             {
-                                if (childObj.State == ObjectState.Alive)
+                                if (childObj.State == ObjectState.InDatabase)
                                     oList.Add(new OracleSEOmoObjectNode(childObj, iStamp));
                             }
 
@@ -216,10 +216,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetSequences(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.Sequences, OracleDDEXObjectTypes.Sequence, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.Sequences, OracleDDEXObjectTypes.OraDDEX_Sequence, sCurrConnSchema);
                             foreach (OmoObject childObj in vOmoObjects)
                             {
-                                if (childObj.State == ObjectState.Alive)
+                                if (childObj.State == ObjectState.InDatabase)
                                     oList.Add(new OracleSEOmoObjectNode(childObj, iStamp));
                             }
                             break;
@@ -230,10 +230,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetSynonyms(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.Synonyms, OracleDDEXObjectTypes.Synonym, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.Synonyms, OracleDDEXObjectTypes.OraDDEX_Synonym, sCurrConnSchema);
                             foreach (OmoObject childObj in vOmoObjects)
                             {
-                                if (childObj.State == ObjectState.Alive)
+                                if (childObj.State == ObjectState.InDatabase)
                                     oList.Add(new OracleSEOmoObjectNode(childObj, iStamp));
                             }
 
@@ -245,12 +245,12 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetTables(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.Tables, OracleDDEXObjectTypes.Table, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.Tables, OracleDDEXObjectTypes.OraDDEX_Table, sCurrConnSchema);
                             // Each Alive table is followed by its Alive triggers, all with the
                             // same stamp. This keeps each trigger next to the table that owns it.
                             foreach (TableBase tbl in vOmoObjects)
                             {
-                                if (tbl.State == ObjectState.Alive)
+                                if (tbl.State == ObjectState.InDatabase)
                                 {
                                     if (!tbl.IsInitialized)
                                         tbl.Initialize();
@@ -258,7 +258,7 @@ namespace Oracle.VsDevTools.DDEX2
                                     oList.Add(new OracleSEOmoObjectNode(tbl, iStamp));
                                     foreach (DMLTrigger trigger in tbl.Triggers)
                                     {
-                                        if (trigger.State == ObjectState.Alive)
+                                        if (trigger.State == ObjectState.InDatabase)
                                             oList.Add(new OracleSEOmoObjectNode(trigger, iStamp));
                                     }
                                 }
@@ -271,7 +271,7 @@ namespace Oracle.VsDevTools.DDEX2
                             {
                                 // the object exists, but if the object is an invalid name, warn the user
                                 // if using an old connection string, but trying to export using a new script
-                                if (oObj.State == ObjectState.NotAvailable)
+                                if (oObj.State == ObjectState.NotInDatabase)
                                     ReportObjectNotExistsError(oConnSupport.ConnectionPersistentData.ConnectionDataProperties.ConnectionName,
                                         sType, vIdentifier);
 
@@ -312,10 +312,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetUserDefinedTypes(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.UDTs, OracleDDEXObjectTypes.UDT, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.UDTs, OracleDDEXObjectTypes.OraDDEX_UserDataType, sCurrConnSchema);
                             foreach (OmoObject udt in vOmoObjects)
                             {
-                                if (udt.State == ObjectState.Alive)
+                                if (udt.State == ObjectState.InDatabase)
                                 {
                                     if (!udt.IsInitialized)
                                         udt.Initialize();
@@ -339,7 +339,7 @@ namespace Oracle.VsDevTools.DDEX2
                             {
                                 // the object exists, but if the object is an invalid name, warn the user
                                 // if using an old connection string, but trying to export using a new script
-                                if (oObj.State == ObjectState.NotAvailable)
+                                if (oObj.State == ObjectState.NotInDatabase)
                                     ReportObjectNotExistsError(oConnSupport.ConnectionPersistentData.ConnectionDataProperties.ConnectionName,
                                         sType, vIdentifier);
 
@@ -362,7 +362,7 @@ namespace Oracle.VsDevTools.DDEX2
                             break;
                         case OracleProviderObjectTypes.UserDefinedTypeBodyType:
                             oObj = oConnCtx.GetObjectTypeBody(vIdentifier[1] as String, vIdentifier[0] as String);
-                            if (oObj.State == ObjectState.NotAvailable)
+                            if (oObj.State == ObjectState.NotInDatabase)
                                 ReportObjectNotExistsError(oConnSupport.ConnectionPersistentData.ConnectionDataProperties.ConnectionName,
                                     sType, vIdentifier);
                             break;
@@ -370,10 +370,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetViews(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.Views, OracleDDEXObjectTypes.View, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.Views, OracleDDEXObjectTypes.OraDDEX_View, sCurrConnSchema);
                             foreach (ViewBase view in vOmoObjects)
                             {
-                                if (view.State == ObjectState.Alive)
+                                if (view.State == ObjectState.InDatabase)
                                 {
                                     if (!view.IsInitialized)
                                         view.Initialize();
@@ -392,7 +392,7 @@ namespace Oracle.VsDevTools.DDEX2
                             {
                                 // the object exists, but if the object is an invalid name, warn the user
                                 // if using an old connection string, but trying to export using a new script
-                                if (oObj.State == ObjectState.NotAvailable)
+                                if (oObj.State == ObjectState.NotInDatabase)
                                     ReportObjectNotExistsError(oConnSupport.ConnectionPersistentData.ConnectionDataProperties.ConnectionName,
                                         sType, vIdentifier);
 
@@ -417,7 +417,7 @@ namespace Oracle.VsDevTools.DDEX2
                             bSortDependents = false;
                             foreach (DMLTrigger trigger in parentView.Triggers)
                             {
-                                if (trigger.State == ObjectState.Alive)
+                                if (trigger.State == ObjectState.InDatabase)
                                     oList.Add(new OracleSEOmoObjectNode(trigger, iStamp));
                             }
                             break;
@@ -431,10 +431,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetXMLSchemas(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.XMLSchemas, OracleDDEXObjectTypes.XMLSchema, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.XMLSchemas, OracleDDEXObjectTypes.OraDDEX_XMLSchema, sCurrConnSchema);
                             foreach (OmoObject xmlSchema in vOmoObjects)
                             {
-                                if (xmlSchema.State == ObjectState.Alive)
+                                if (xmlSchema.State == ObjectState.InDatabase)
                                     oList.Add(new OracleSEOmoObjectNode(xmlSchema, iStamp));
                             }
 
@@ -452,10 +452,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetRoles(false), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.Roles, OracleDDEXObjectTypes.Role, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.Roles, OracleDDEXObjectTypes.OraDDEX_Role, sCurrConnSchema);
                             foreach (OmoObject role in vOmoObjects)
                             {
-                                if (role.State == ObjectState.Alive)
+                                if (role.State == ObjectState.InDatabase)
                                     oList.Add(new OracleSEOmoObjectNode(role, iStamp));
                             }
 
@@ -470,7 +470,7 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetUsers(false),
-                                oConnCtx, oConnSupport, OracleFilterCategoryType.Users, OracleDDEXObjectTypes.User, sCurrConnSchema);
+                                oConnCtx, oConnSupport, OracleFilterCategoryType.Users, OracleDDEXObjectTypes.OraDDEX_User, sCurrConnSchema);
                             foreach (OmoObject user in vOmoObjects)
                             {
                                 // Only users whose names appear in the connection's
@@ -487,10 +487,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetQueues(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.Queues, OracleDDEXObjectTypes.Queue, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.Queues, OracleDDEXObjectTypes.OraDDEX_Queue, sCurrConnSchema);
                             foreach (OmoObject queue in vOmoObjects)
                             {
-                                if (queue.State == ObjectState.Alive)
+                                if (queue.State == ObjectState.InDatabase)
                                     oList.Add(new OracleSEOmoObjectNode(queue, iStamp));
                             }
                             break;
@@ -501,10 +501,10 @@ namespace Oracle.VsDevTools.DDEX2
                             iStamp = -iId;
                             bSortDependents = false;
                             vOmoObjects = OracleProviderUtilities.GetFilteredObjects(oConnCtx.GetQueueTables(), oConnCtx,
-                                oConnSupport, OracleFilterCategoryType.QueueTables, OracleDDEXObjectTypes.QueueTable, sCurrConnSchema);
+                                oConnSupport, OracleFilterCategoryType.QueueTables, OracleDDEXObjectTypes.OraDDEX_QueueTable, sCurrConnSchema);
                             foreach (OmoObject queueTable in vOmoObjects)
                             {
-                                if (queueTable.State == ObjectState.Alive)
+                                if (queueTable.State == ObjectState.InDatabase)
                                     oList.Add(new OracleSEOmoObjectNode(queueTable, iStamp));
                             }
                             break;
@@ -576,14 +576,11 @@ namespace Oracle.VsDevTools.DDEX2
                                 case TypeOfDatabaseObject.QueueTable:
                                     sType = "QueueTable";
                                     break;
-                                case TypeOfDatabaseObject.XMLSchema:
+                                case TypeOfDatabaseObject.XmlSchema:
                                     sType = "XMLSchema";
                                     break;
-                                case TypeOfDatabaseObject.AssemblyCodeObject:
+                                case TypeOfDatabaseObject.Assembly:
                                     sType = "Assembly";
-                                    break;
-                                case TypeOfDatabaseObject.SourceCodeObjectType:
-                                    sType = "UserDefinedType";
                                     break;
                                 default:
                                     sType = String.Empty;
@@ -648,7 +645,7 @@ namespace Oracle.VsDevTools.DDEX2
                             {
                                 // Only foreign keys are pulled out. Other constraint types are
                                 // left for the table's own script to cover.
-                                if (cons.Type == ConstraintType.Foreign)
+                                if (cons.Type == ConstraintType.ForeignKey)
                                 {
                                     constraints.Add(new OracleSEOmoObjectNode(cons));
                                 }
@@ -896,7 +893,7 @@ namespace Oracle.VsDevTools.DDEX2
                                             Oracle.Management.Omo.Connection.DummyBatchInitialize(vOmoObjects);
 
                                             // batch refresh source code
-                                            SourceTypeBase.BatchRefreshAllSource(vOmoObjects, true, SchemaObjectType.UDT,
+                                            SourceTypeBase.BatchRefreshAllSource(vOmoObjects, true, SchemaObjectType.ObjectType,
                                                 oOmoConn);
 
                                             // pull ALL bodies for body LDDL export
@@ -914,7 +911,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                                             if (oBodies.Count > 0)
                                                 Oracle.Management.Omo.Connection.FetchDependenciesInBatch(oBodies,
-                                                    SchemaObjectType.UDTBody, oOmoConn, true, true);
+                                                    SchemaObjectType.ObjectTypeBody, oOmoConn, true, true);
                                         }
                                         break;
                                     case OracleProviderObjectTypes.FunctionsType:
@@ -958,7 +955,7 @@ namespace Oracle.VsDevTools.DDEX2
                                         Oracle.Management.Omo.Connection.DummyBatchInitialize(vOmoObjects);
 
                                         // batch refresh source code
-                                        SourceTypeBase.BatchRefreshAllSource(vOmoObjects, true, SchemaObjectType.Procedure,
+                                        SourceTypeBase.BatchRefreshAllSource(vOmoObjects, true, SchemaObjectType.StoredProcedure,
                                             oOmoConn);
                                         break;
                                     case OracleProviderObjectTypes.SequencesType:
@@ -997,11 +994,11 @@ namespace Oracle.VsDevTools.DDEX2
                                         ArrayList omoTrigs = new ArrayList();
                                         foreach (TableBase tab in vOmoObjects)
                                         {
-                                            if (tab.State == ObjectState.Alive)
+                                            if (tab.State == ObjectState.InDatabase)
                                             {
                                                 foreach (DMLTrigger trigger in tab.Triggers)
                                                 {
-                                                    if (trigger.State == ObjectState.Alive)
+                                                    if (trigger.State == ObjectState.InDatabase)
                                                         omoTrigs.Add(trigger);
                                                 }
                                             }
@@ -1027,11 +1024,11 @@ namespace Oracle.VsDevTools.DDEX2
                                         ArrayList trigs = new ArrayList();
                                         foreach (ViewBase vw in vOmoObjects)
                                         {
-                                            if (vw.State == ObjectState.Alive)
+                                            if (vw.State == ObjectState.InDatabase)
                                             {
                                                 foreach (DMLTrigger trigger in vw.Triggers)
                                                 {
-                                                    if (trigger.State == ObjectState.Alive)
+                                                    if (trigger.State == ObjectState.InDatabase)
                                                         trigs.Add(trigger);
                                                 }
                                             }
@@ -1242,8 +1239,8 @@ namespace Oracle.VsDevTools.DDEX2
                 if (null != oStoreProcs && oStoreProcs.Count > 0)
                 {
                     Oracle.Management.Omo.Connection.DummyBatchInitialize(oStoreProcs);
-                    SourceTypeBase.BatchRefreshAllSource(oStoreProcs, false, SchemaObjectType.Procedure, oOmoConn);
-                    Oracle.Management.Omo.Connection.FetchDependenciesInBatch(oStoreProcs, SchemaObjectType.Procedure, oOmoConn, true, false);
+                    SourceTypeBase.BatchRefreshAllSource(oStoreProcs, false, SchemaObjectType.StoredProcedure, oOmoConn);
+                    Oracle.Management.Omo.Connection.FetchDependenciesInBatch(oStoreProcs, SchemaObjectType.StoredProcedure, oOmoConn, true, false);
                 }
 
                 if (null != oFunctions && oFunctions.Count > 0)
@@ -1251,7 +1248,7 @@ namespace Oracle.VsDevTools.DDEX2
                     Oracle.Management.Omo.Connection.DummyBatchInitialize(oFunctions);
                     // Functions go through the source refresh with the Procedure schema-object
                     // type, and then through the dependency fetch with the Function type.
-                    SourceTypeBase.BatchRefreshAllSource(oFunctions, false, SchemaObjectType.Procedure, oOmoConn);
+                    SourceTypeBase.BatchRefreshAllSource(oFunctions, false, SchemaObjectType.StoredProcedure, oOmoConn);
                     Oracle.Management.Omo.Connection.FetchDependenciesInBatch(oFunctions, SchemaObjectType.Function, oOmoConn, true, false);
                 }
 
@@ -1281,8 +1278,8 @@ namespace Oracle.VsDevTools.DDEX2
                     // UDTs follow the same order as packages. After that, the bodies of queued
                     // object types are fetched in one batch, and that batch is skipped when there
                     // are none.
-                    Oracle.Management.Omo.Connection.FetchDependenciesInBatch(oUdts, SchemaObjectType.UDT, oOmoConn, true, false);
-                    SourceTypeBase.BatchRefreshAllSource(oUdts, false, SchemaObjectType.UDT, oOmoConn);
+                    Oracle.Management.Omo.Connection.FetchDependenciesInBatch(oUdts, SchemaObjectType.ObjectType, oOmoConn, true, false);
+                    SourceTypeBase.BatchRefreshAllSource(oUdts, false, SchemaObjectType.ObjectType, oOmoConn);
 
                     // pull ALL bodies for body LDDL export
                     List<ObjectTypeBody> oBodies = new List<ObjectTypeBody>(oUdts.Count);
@@ -1299,7 +1296,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                     if (oBodies.Count > 0)
                         Oracle.Management.Omo.Connection.FetchDependenciesInBatch(oBodies,
-                            SchemaObjectType.UDTBody, oOmoConn, true, false);
+                            SchemaObjectType.ObjectTypeBody, oOmoConn, true, false);
                 }
 
                 if (null != oPackageBodies && oPackageBodies.Count > 0)

@@ -1,5 +1,6 @@
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Oracle.Management.Omo;
+using Type = System.Type;
 using Oracle.VsDevTools.DDEX_Interface;
 using System;
 using System.Collections;

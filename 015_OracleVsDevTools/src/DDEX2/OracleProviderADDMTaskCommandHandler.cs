@@ -104,7 +104,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 ADDMTask oADDMTask = ctx.GetADDMTask(sTaskName, sOwner);
 
-                if (oADDMTask == null || oADDMTask.State == ObjectState.Deleted)
+                if (oADDMTask == null || oADDMTask.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, currentNodeIdentifier, strType);
 

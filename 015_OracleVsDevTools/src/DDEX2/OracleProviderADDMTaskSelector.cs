@@ -64,26 +64,26 @@ namespace Oracle.VsDevTools.DDEX2
         // string.IsNullOrEmpty method is used.
         if ( !string.IsNullOrEmpty(ConnectionSupport.UILConnection.IncludeSchemaNames) )
           listRestrictions.Add(new OracleDDEXRestriction(
-            OracleDDEXRestrictionType.IncludeSchema,
+            OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas,
             ConnectionSupport.UILConnection.IncludeSchemaNames));
 
         // Similarly, exclude filter can be null-- check using the
         // string.IsNullOrEmpty method.
         if ( !string.IsNullOrEmpty(ConnectionSupport.UILConnection.ExcludeSchemaNames) )
           listRestrictions.Add(new OracleDDEXRestriction(
-            OracleDDEXRestrictionType.ExcludeSchema,
+            OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas,
             ConnectionSupport.UILConnection.ExcludeSchemaNames));
       }
       else
       {
         // When an owner is given, the include and exclude schema lists are not applied.
         listRestrictions.Add(new OracleDDEXRestriction(
-          OracleDDEXRestrictionType.Owner, restrictions[0]));
+          OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
         // The name pattern in restrictions[1] is only honoured together with an owner.
         if ( restrictions[1] != null )
           listRestrictions.Add(new OracleDDEXRestriction(
-            OracleDDEXRestrictionType.Like, restrictions[1]));
+            OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
       }
 
       OracleCategoryFilter filter =
@@ -96,7 +96,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         if ( (filterString != null) && (filterString.Length > 0) )
           listRestrictions.Add(new OracleDDEXRestriction(
-            OracleDDEXRestrictionType.Filter, filterString));
+            OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
       }
 
       // This stays null when there is no owner, both schema lists are empty and no filter is
@@ -114,11 +114,10 @@ namespace Oracle.VsDevTools.DDEX2
 
       // Do the object retrieval from the connection.
       ConnectionSupport.UILConnection.OmoConn.GetObjects(
-        OracleDDEXObjectTypes.ADDMTasks,
+        OracleDDEXObjectTypes.OraDDEX_ADDMTask,
         omoRestrictions, "",
         RefreshFromDB,
-        out qr,
-        out totalNumOfObjects);
+        ref qr, ref totalNumOfObjects);
 
       // Set the resulting query result field.
       QueryResult = qr;

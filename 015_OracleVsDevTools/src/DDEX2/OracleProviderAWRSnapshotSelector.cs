@@ -4,8 +4,6 @@ using Microsoft.VisualStudio.Data.Framework;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.Data.ConnectionUI;
 using Oracle.Management.Omo;
-using OmoHelpers; // For OmoExceptions
-using OdtOmoHelpers; // For OdtOmoExceptions
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -37,7 +35,7 @@ namespace Oracle.VsDevTools.DDEX2
 			// category filter allows.
 			if (restrictions[0] != null)  // using restrictions[0] (the beginning snapshot id) is enough to determine what we are going to retrieve
 			{
-				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectName, restrictions[0]));
+				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[0]));
 			}
 
 			// Set the category filter
@@ -48,7 +46,7 @@ namespace Oracle.VsDevTools.DDEX2
 				string sCategoryFilter = categoryFilter.FilterString;
 				if ((sCategoryFilter != null) && (sCategoryFilter.Length > 0))
 				{
-					ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.UnstandardFilter, sCategoryFilter));
+					ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, sCategoryFilter));
 				}
 			}
 
@@ -63,7 +61,7 @@ namespace Oracle.VsDevTools.DDEX2
 			QueryResult retrievedQueryResult = null; // this is the query result that we will retrieve
 			int rowsaffected = 0;
 			// Call the appropriate omo OmoConnection function to set up the result to what we will get
-			this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.AWRSnapshot, 
+			this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_AWRSnapshot, 
 				omoRestrictions, "", RefreshFromDB, ref retrievedQueryResult, ref rowsaffected); // we are not sorting and we will not use the rownum for now
 
 			// The query result is handed back unchanged. rowsaffected is ignored.

@@ -4,8 +4,6 @@ using Microsoft.VisualStudio.Data.Framework;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.Data.ConnectionUI;
 using Oracle.Management.Omo;
-using OmoHelpers; // For OmoExceptions
-using OdtOmoHelpers; // For OdtOmoExceptions
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -36,15 +34,15 @@ namespace Oracle.VsDevTools.DDEX2
 			// present, narrows it further to one assembly name.
 			if (restrictions[0] == null) // we are setting the restrictions
 			{
-				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerFilterInclude, this.ConnectionSupport.UILConnection.IncludeSchemaNames));
-				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerFilterExclude, this.ConnectionSupport.UILConnection.ExcludeSchemaNames));
+				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, this.ConnectionSupport.UILConnection.IncludeSchemaNames));
+				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, this.ConnectionSupport.UILConnection.ExcludeSchemaNames));
 			}
 			else // we are retrieving a single assembly
 			{
-				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner,  restrictions[0]));
+				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName,  restrictions[0]));
 				if (restrictions[1] != null)
 				{
-					ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectName, restrictions[1]));
+					ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
 				}
 			}
 			
@@ -58,7 +56,7 @@ namespace Oracle.VsDevTools.DDEX2
 				// is passed as a free-form filter next to the standard restrictions.
 				if ((sCategoryFilter != null) && (sCategoryFilter.Length > 0))
 				{
-					ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.UnstandardFilter, sCategoryFilter));
+					ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, sCategoryFilter));
 				}
 			}
 
@@ -73,7 +71,7 @@ namespace Oracle.VsDevTools.DDEX2
 			Int32 rowsaffected = 0;
 			QueryResult retrievedQueryResult = null; // this is the query result that we will retrieve
 			// Call the appropriate omo OmoConnection function to set up the result to what we will get
-			this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.CLRAssembly, 
+			this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_Assembly, 
 				omoRestrictions, "", RefreshFromDB, ref retrievedQueryResult, ref rowsaffected); // we are not sorting and we will not use the rownum for now
 			// QueryResult holds whatever GetObjects returned, which may be null.
 			this.QueryResult = retrievedQueryResult;			

@@ -142,7 +142,7 @@ namespace Oracle.VsDevTools.DDEX2
         return true;
 
       //for xml schema , take the full url from the omo objects as the objname in hierarchy have been changed to file name only
-      if(omoObject != null && omoObject.DatabaseObjectType == TypeOfDatabaseObject.XMLSCHEMA)
+      if(omoObject != null && omoObject.DatabaseObjectType == TypeOfDatabaseObject.XmlSchema)
         objName = ((XMLSchema)omoObject).FullQualifiedURL;
 
       // Built as type@connection, the same way the node-based overload builds its message.
@@ -151,7 +151,7 @@ namespace Oracle.VsDevTools.DDEX2
       try
       {
         // A null object or one still in NEW state means the database object was not found.
-        if(omoObject == null || omoObject.State == ObjectState.NEW) // If the omo object is null illustrates that the db object does not exist anymore
+        if(omoObject == null || omoObject.State == ObjectState.NotInDatabase) // If the omo object is null illustrates that the db object does not exist anymore
         {
           if(bCallFromRefresh)
           {

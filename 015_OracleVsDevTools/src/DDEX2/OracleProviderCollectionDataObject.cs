@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Oracle.Management.Data;
 
 namespace Oracle.VsDevTools.DDEX2
 {

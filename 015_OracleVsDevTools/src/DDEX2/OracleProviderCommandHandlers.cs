@@ -154,7 +154,7 @@ namespace Oracle.VsDevTools.DDEX2
       // SYSDBA.
       if (command.CommandID.ID == 53)
       {
-        if (connectionSupport.UILConnection.OmoConn.Role != DBAPrivilegeType.SYSDBA)
+        if (connectionSupport.UILConnection.OmoConn.Role != DBAPrivilegeType.SysDBA)
         {
           command.Enabled = false;
         }

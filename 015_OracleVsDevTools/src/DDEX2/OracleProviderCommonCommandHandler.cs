@@ -12,11 +12,11 @@ using System.Runtime.InteropServices;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 using System.Data;
-using Oracle.VsDevTools.Commands;
 using System.Collections;
 using Microsoft.VisualStudio.Data.Services;
-using Oracle.VsDevTools.Build;
 using System.Globalization;
+using Queue = Oracle.Management.Omo.Queue;
+using MethodBase = System.Reflection.MethodBase;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -284,10 +284,10 @@ namespace Oracle.VsDevTools.DDEX2
                         }
 
                         parentTableName = tableName as string;
-                        Table table = connCtx.GetTable(parentTableName, schema);
+                        TableBase table = connCtx.GetTable(parentTableName, schema);
                         // When the parent table is gone, the node two levels up is handed to
                         // HandleObjectNotFound.
-                        if (table == null || table.State == ObjectState.Deleted)
+                        if (table == null || table.State == ObjectState.NotInDatabase)
                         {
                             //find the table, schema nodes
                             OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleProviderCommonCommandHandler.OnRename",
@@ -318,7 +318,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                         parentTableName = tableName as string;
                         table = connCtx.GetTable(parentTableName, schema);
-                        if (table == null || table.State == ObjectState.Deleted)
+                        if (table == null || table.State == ObjectState.NotInDatabase)
                         {
                             //find the table, schema nodes
                             OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleProviderCommonCommandHandler.OnRename",
@@ -369,7 +369,7 @@ namespace Oracle.VsDevTools.DDEX2
                     return;
                 }
 
-                if (omoObj == null || omoObj.State == ObjectState.Deleted)
+                if (omoObj == null || omoObj.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleProviderCommonCommandHandler.OnRename",
                         string.Format("Error - Cannot rename {2} object: {0}.{1}. {2} object does not exist in the database", schema, name, strType), 0, null);
@@ -408,14 +408,14 @@ namespace Oracle.VsDevTools.DDEX2
                                         schema+"."+name, schema+"."+displayName));
 
                 OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(renameable.GetRenameSQL(displayName,
-                    Oracle.VsDevTools.Commands.OracleUILConn.AppendSchemaName));
+                    Oracle.VsDevTools.OracleUILConn.AppendSchemaName));
                 // Any failure returns before the explorer and the documents are touched. The
                 // footer is still written by the finally.
                 try
                 {
                     //Do the actual rename
                     renameable.Rename(displayName,
-                        Oracle.VsDevTools.Commands.OracleUILConn.AppendSchemaName);
+                        Oracle.VsDevTools.OracleUILConn.AppendSchemaName);
 
                     OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(String.Format(OracleSVCRes.GetString
                         (OracleRESStr.MsgSuccess), 0, 0));
@@ -846,7 +846,7 @@ namespace Oracle.VsDevTools.DDEX2
                         omoobj = connCtx.GetSynonym(strname, schema);
                         break;
                     case "TableTrigger":
-                        Table table = connCtx.GetTable(strname, schema);
+                        TableBase table = connCtx.GetTable(strname, schema);
                         if (table != null)
                         {
                             // Trigger collections are keyed by the quoted trigger name taken from
@@ -865,7 +865,7 @@ namespace Oracle.VsDevTools.DDEX2
                         omoobj = connCtx.GetObjectTypeBody(strname, schema);
                         break;
                     case "ViewTrigger":
-                        View view = connCtx.GetView(strname, schema);
+                        ViewBase view = connCtx.GetView(strname, schema);
                         if (view != null)
                         {
                             omoobj = view.Triggers[Utils.AddQuotes(identifier[2].ToString())];
@@ -914,7 +914,7 @@ namespace Oracle.VsDevTools.DDEX2
                 String _objFQN = null;
 
                 //Special treatment for xml schemas - the fully qualified url must be used for user confirmation
-                if (omoobj.DatabaseObjectType == TypeOfDatabaseObject.XMLSchema)
+                if (omoobj.DatabaseObjectType == TypeOfDatabaseObject.XmlSchema)
                 {
                     _objFQN = ((XMLSchema)omoobj).FullQualifiedURL;
                 }
@@ -996,7 +996,7 @@ namespace Oracle.VsDevTools.DDEX2
                     if (!bIsPropagation && !bIsSubscriber)
                     {
                         OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(
-                            opDrop.GetDropSQL(Oracle.VsDevTools.Commands.OracleUILConn.AppendSchemaName));
+                            opDrop.GetDropSQL(Oracle.VsDevTools.OracleUILConn.AppendSchemaName));
                     }
 
                     // A queue is stopped before it is dropped. A failure to stop is only traced,
@@ -1016,7 +1016,7 @@ namespace Oracle.VsDevTools.DDEX2
                     //If NOT propagation or subscriber Call drop, else call special
                     if (!bIsPropagation && !bIsSubscriber)
                     {
-                        opDrop.Drop(Oracle.VsDevTools.Commands.OracleUILConn.AppendSchemaName);
+                        opDrop.Drop(Oracle.VsDevTools.OracleUILConn.AppendSchemaName);
                     }
                     else
                     {
@@ -1134,8 +1134,8 @@ namespace Oracle.VsDevTools.DDEX2
                                 String.Format(OracleSVCRes.GetString(OracleRESStr.MsgForceDeleting),
                                                 (omoType + " " + report)));
                             OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(dropForce.
-                                    GetDropForceSQL(Oracle.VsDevTools.Commands.OracleUILConn.AppendSchemaName));
-                            dropForce.DropForce(Oracle.VsDevTools.Commands.OracleUILConn.AppendSchemaName);
+                                    GetDropForceSQL(Oracle.VsDevTools.OracleUILConn.AppendSchemaName));
+                            dropForce.DropForce(Oracle.VsDevTools.OracleUILConn.AppendSchemaName);
                             DoNodeCleanup(command.ViewHierarchy, command.ItemId);
                         }
                     }
@@ -1595,8 +1595,8 @@ namespace Oracle.VsDevTools.DDEX2
                             {
                                 // The parent table is looked up by its name (the middle identifier
                                 // part) within the owner schema.
-                                Table table = connCtx.GetTable(schema, objSchema);
-                                if (table == null || table.State == ObjectState.Deleted)
+                                TableBase table = connCtx.GetTable(schema, objSchema);
+                                if (table == null || table.State == ObjectState.NotInDatabase)
                                 {
                                     //find the table, schema nodes
                                     node = node.Parent.Parent;
@@ -1620,9 +1620,9 @@ namespace Oracle.VsDevTools.DDEX2
 
                             case "ViewTrigger":
                             {
-                                View view = connCtx.GetView(schema, objSchema);
+                                ViewBase view = connCtx.GetView(schema, objSchema);
 
-                                if (view == null || view.State == ObjectState.Deleted)
+                                if (view == null || view.State == ObjectState.NotInDatabase)
                                 {
                                     //find the table, schema nodes
                                     node = node.Parent.Parent;
@@ -1668,7 +1668,7 @@ namespace Oracle.VsDevTools.DDEX2
                                 break;
                         }
 
-                        if ((creatable == null) || (creatable.State == ObjectState.Deleted))
+                        if ((creatable == null) || (creatable.State == ObjectState.NotInDatabase))
                         {
                             OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, callingMethodName,
                                 string.Format("Error - Cannot generate create script for {0} object: {1}.{2}. {0} object does not exist in the database", omoType
@@ -2096,7 +2096,7 @@ namespace Oracle.VsDevTools.DDEX2
                             break;
                         case "Assembly":
                             // Assemblies can be dropped only on a SYSDBA connection.
-                            if (connection.UILConnection.OmoConn.Role == DBAPrivilegeType.SYSDBA)
+                            if (connection.UILConnection.OmoConn.Role == DBAPrivilegeType.SysDBA)
                             {
                                 command.Enabled = true;
                             }

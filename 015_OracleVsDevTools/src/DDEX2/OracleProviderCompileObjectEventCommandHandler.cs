@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
-using Microsoft.VisualStudio.OLE.Interop.Ex;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using System.Data;
@@ -10,7 +9,6 @@ using Microsoft.Data.ConnectionUI;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using OracleInternal.Common;
-using Oracle.Management.DataTools.Session;
 
 namespace Oracle.VsDevTools.DDEX2
 {

@@ -6,7 +6,6 @@ using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Oracle.Management.Omo;
 using Oracle.VsDevTools.DDEX_Interface;
-using Oracle.VsDevTools.DDEX2.Properties;
 using System;
 using System.ComponentModel;
 using System.Data;

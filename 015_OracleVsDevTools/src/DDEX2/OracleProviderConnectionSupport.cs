@@ -15,6 +15,7 @@ using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
 
 using Oracle.Management.Omo;
+using Type = System.Type;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -219,7 +220,7 @@ namespace Oracle.VsDevTools.DDEX2
                     foreach (OracleProviderCollectionDataObject dataObject in CollectionObjectsDictionary.Values)
                     {
                         type = OracleProviderUtilities.GetFilterCategoryTypeFromCollectionTypeName(dataObject.Name);
-                        if (type != OracleFilterCategoryType.Unknown)
+                        if (type != OracleFilterCategoryType.Undefined)
                         {
                             categoryFilter = m_vConnectionPersistentData.CategoryFiltersDictionary[type];
                             dataObject.Filtered = (categoryFilter != null && !categoryFilter.Disabled && categoryFilter.FilterConditionsCollection.Count > 0);
@@ -251,7 +252,7 @@ namespace Oracle.VsDevTools.DDEX2
                         foreach (OracleProviderCollectionDataObject dataObject in CollectionObjectsDictionary.Values)
                         {
                             type = OracleProviderUtilities.GetFilterCategoryTypeFromCollectionTypeName(dataObject.Name);
-                            if (type != OracleFilterCategoryType.Unknown)
+                            if (type != OracleFilterCategoryType.Undefined)
                             {
                                 categoryFilter = m_vConnectionPersistentData.CategoryFiltersDictionary[type];
                                 dataObject.Filtered = (categoryFilter != null && !categoryFilter.Disabled && categoryFilter.FilterConditionsCollection.Count > 0);
@@ -781,7 +782,7 @@ namespace Oracle.VsDevTools.DDEX2
             switch (commandType)
             {
                 case DataCommandType.Text:
-                case DataCommandType.Prepared:
+                case DataCommandType.Prepare:
                     dbCommand.CommandType = CommandType.Text;
                     break;
                 case DataCommandType.StoredProcedure:

@@ -13,6 +13,8 @@
   using Microsoft.VisualStudio.Data.Services;
   using Oracle.VsDevTools.DDEX_Interface;
   using System.IO;
+  using Type = System.Type;
+  using Help = Microsoft.VisualStudio.VSHelp.Help;
 
 
 

@@ -10,6 +10,7 @@ using Microsoft.Win32;
 using System.Globalization;
 using Microsoft.VisualStudio.Shell;
 using Oracle.Management.Omo;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 
 namespace Oracle.VsDevTools.DDEX2
 {

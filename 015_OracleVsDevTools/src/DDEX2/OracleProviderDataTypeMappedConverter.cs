@@ -483,8 +483,8 @@ namespace Oracle.VsDevTools.DDEX2
             object[] typeInfo = new object[4];
 
             var restrictions = new List<OracleDDEXRestriction>(2);
-            restrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, owner));
-            restrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, typeName));
+            restrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, owner));
+            restrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, typeName));
 
             OracleDDEXRestriction[] restrictionsArray = new OracleDDEXRestriction[restrictions.Count];
             restrictions.CopyTo(restrictionsArray);
@@ -495,7 +495,7 @@ namespace Oracle.VsDevTools.DDEX2
 
             // Restrictions are owner then name, so the result should be exactly the one type being
             // described.
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.UDT, restrictionsArray, null, false, ref dt, ref retVal);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_UserDataType, restrictionsArray, null, false, out dt, out retVal);
 
             // Expects at least one row. An empty result throws here, and Dispose below is then not
             // reached.

@@ -123,7 +123,7 @@ namespace Oracle.VsDevTools.DDEX2
                 Function function = uilConnCtx.GetFunction(funcName, ownerName);
                 // A null result or state None both mean the function is gone, so the node is
                 // handled as not found and nothing runs.
-                if (function == null || function.State == ObjectState.None)
+                if (function == null || function.State == ObjectState.NotInDatabase)
                 {
                     string errorMsg =
                         String.Format("Error - Cannot run function: {0}.{1}. Function object does not exist in the database",
@@ -207,7 +207,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 OracleUILConnCtx uilConnCtx = connSupport.GetOracleUILConnectionCtx(ownerName);
                 Function function = uilConnCtx.GetFunction(funcName, ownerName);
-                if (function == null || function.State == ObjectState.None)
+                if (function == null || function.State == ObjectState.NotInDatabase)
                 {
                     string errorMsg =
                         String.Format("Error - Cannot run function: {0}.{1} in debugging mode. Function object does not exist in the database"
@@ -308,7 +308,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 OracleUILConnCtx uilConnCtx = connSupport.GetOracleUILConnectionCtx(ownerName);
                 Function function = uilConnCtx.GetFunction(funcName, ownerName);
-                if (function == null || function.State == ObjectState.None)
+                if (function == null || function.State == ObjectState.NotInDatabase)
                 {
                     string errorMsg =
                         String.Format("Error - Cannot step into function: {0}.{1}. Function object does not exist in the database",
@@ -408,7 +408,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 OracleUILConnCtx uilConnCtx = connSupport.GetOracleUILConnectionCtx(ownerName);
                 Function function = uilConnCtx.GetFunction(funcName, ownerName);
-                if (function == null || function.State == ObjectState.None)
+                if (function == null || function.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, objId, objType);
                     return;
@@ -521,7 +521,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 OracleUILConnCtx uilConnCtx = connSupport.GetOracleUILConnectionCtx(ownerName);
                 Function function = uilConnCtx.GetFunction(funcName, ownerName);
-                if (function == null || function.State == ObjectState.None)
+                if (function == null || function.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, objId, objType);
                     return;

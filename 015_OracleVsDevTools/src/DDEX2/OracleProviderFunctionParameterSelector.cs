@@ -6,10 +6,8 @@ using Microsoft.VisualStudio.Data.Framework;
 using Oracle.Management.Omo;
 using System.Data;
 using Microsoft.VisualStudio.Data.Core.Native;
-using Oracle.VsDevTools.Resources;
 using System.Windows;
 using Oracle.VsDevTools;
-using Oracle.Management.Connection;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -54,10 +52,10 @@ namespace Oracle.VsDevTools.DDEX2
             // Database and name restrictions are always passed, even when null. The owner is added
             // only when the caller supplied a third restriction.
             List<OracleDDEXRestriction> restrictionsAsStr = new List<OracleDDEXRestriction>(2);
-            restrictionsAsStr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Database, restrictions[0]));
-            restrictionsAsStr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraName, restrictions[1]));
+            restrictionsAsStr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+            restrictionsAsStr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
             if (restrictions.Length > 2 && restrictions[2] != null) {
-                restrictionsAsStr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerName, restrictions[2]));
+                restrictionsAsStr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[2]));
             }
 
             OracleDDEXRestriction[] restrictionsArray = new OracleDDEXRestriction[restrictionsAsStr.Count];
@@ -68,7 +66,7 @@ namespace Oracle.VsDevTools.DDEX2
             int totalRowsCnt = 0;
             // Starts at zero and is filled by the call through the ref argument together with qr.
             // The empty string is passed as the third argument unchanged.
-            this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.Argument, restrictionsArray, "", RefreshFromDB, ref qr, ref totalRowsCnt);
+            this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_StoredProcedureParameter, restrictionsArray, "", RefreshFromDB, ref qr, ref totalRowsCnt);
             this.QueryResult = qr;
         }
 

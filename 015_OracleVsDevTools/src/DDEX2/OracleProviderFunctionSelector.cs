@@ -5,8 +5,6 @@ using Microsoft.VisualStudio.Data.Framework;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.Data.ConnectionUI;
 using Oracle.Management.Omo;
-using OmoHelpers; // For OmoExceptions
-using OdtOmoHelpers; // For OdtOmoExceptions
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -37,12 +35,12 @@ namespace Oracle.VsDevTools.DDEX2
 			// exclude schema lists then limit the owners. Otherwise only that owner is queried.
 			if (restrictions[0] == null) // we are setting the restrictions
 			{
-				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerFilterInclude, this.ConnectionSupport.UILConnection.IncludeSchemaNames));
-				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerFilterExclude, this.ConnectionSupport.UILConnection.ExcludeSchemaNames));
+				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, this.ConnectionSupport.UILConnection.IncludeSchemaNames));
+				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, this.ConnectionSupport.UILConnection.ExcludeSchemaNames));
 			}
 			else // we are retrieving a single function
 			{
-				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner,  restrictions[0]));
+				ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName,  restrictions[0]));
 				if (restrictions[1] != null)  // scalar function
 				{
 					OracleProviderPackageMethodMappedConverter packageMethodMappedConverter = new OracleProviderPackageMethodMappedConverter();
@@ -60,7 +58,7 @@ namespace Oracle.VsDevTools.DDEX2
 							return;
 						}
 					}
-					ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectName, restrictions[1]));
+					ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
 				}
 			}
 
@@ -74,7 +72,7 @@ namespace Oracle.VsDevTools.DDEX2
 				// category filter lists everything.
 				if ((sCategoryFilter != null) && (sCategoryFilter.Length > 0))
 				{
-					ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.UnstandardFilter, sCategoryFilter));
+					ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, sCategoryFilter));
 				}
 			}
 
@@ -91,7 +89,7 @@ namespace Oracle.VsDevTools.DDEX2
 			QueryResult retrievedQueryResult = null; // this is the query result that we will retrieve
 			int rowsaffected = 0;
 			// Call the appropriate omo OmoConnection function to set up the result to what we will get
-			this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.Function, 
+			this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_Function, 
 				omoRestrictions, "", RefreshFromDB, ref retrievedQueryResult, ref rowsaffected); // we are not sorting and we will not use the rownum for now
 
 			// The result is stored only after GetObjects fills it through the ref argument.

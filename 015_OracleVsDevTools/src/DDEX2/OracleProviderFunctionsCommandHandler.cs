@@ -8,9 +8,7 @@ using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Design;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Microsoft.VisualStudio.Data.Services.SupportEntities.PropertyPage;
-using Microsoft.VisualStudio.Shell.Data;
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.Utilities;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -130,7 +128,7 @@ namespace Oracle.VsDevTools.DDEX2
         vMethodDialog.Run();
 
         Function function = vMethodDialog.Function;
-        if ((function != null) && (function.State == ObjectState.CREATED))
+        if ((function != null) && (function.State == ObjectState.InDatabase))
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.INFO, msgId,
         String.Format("Adding the function node {0}.{1} to Server Explorer",
@@ -325,7 +323,7 @@ namespace Oracle.VsDevTools.DDEX2
       // Only command 32 is handled here; any other ID keeps its current Enabled state.
       if (command.CommandID.ID == 32)
       {
-        if (cs.UILConnection.OmoConn.Role != Oracle.Management.Omo.DBAPrivilegeType.User)
+        if (cs.UILConnection.OmoConn.Role != Oracle.Management.Omo.DBAPrivilegeType.Default)
           command.Enabled = false;
         else
           command.Enabled = true;

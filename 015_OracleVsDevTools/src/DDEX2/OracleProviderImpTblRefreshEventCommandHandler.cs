@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
-using Microsoft.VisualStudio.OLE.Interop.Ex;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using System.Data;
 using Microsoft.Data.ConnectionUI;
 using Microsoft.VisualStudio.Data.Services;
 using OracleInternal.Common;
-using Oracle.Management.DataTools.Session;
 
 namespace Oracle.VsDevTools.DDEX2
 {

@@ -30,18 +30,18 @@ namespace Oracle.VsDevTools.DDEX2
       // restrictions[1] is then ignored.
       if (restrictions[0] == null)
       {
-         ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.IncludeSchemaNamesList,
+         ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas,
             ConnectionSupport.UILConnection.IncludeSchemaNames));
 
-         ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludeSchemaNamesList,
+         ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas,
             ConnectionSupport.UILConnection.ExcludeSchemaNames));
       }
       else
       {
-         ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerName, restrictions[0]));
+         ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
          if (restrictions[1] != null)
-            ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+            ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
       }
 
       // The dictionary indexer throws KeyNotFoundException if no JavaClasses entry exists. A
@@ -52,7 +52,7 @@ namespace Oracle.VsDevTools.DDEX2
       {
          string filterString = oracleCategoryFilter.FilterString;
          if (filterString != null && filterString.Length > 0)
-            ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.JavaClassNameFilterString, filterString));
+            ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
       }
 
       OracleDDEXRestriction[] ddexRestrictionsArray = null;
@@ -65,8 +65,8 @@ namespace Oracle.VsDevTools.DDEX2
 
       QueryResult queryResult = null;
       int totalRows = 0;
-      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.JavaClass,
-         ddexRestrictionsArray, "", this.RefreshFromDB, out queryResult, out totalRows);
+      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_JavaClass,
+         ddexRestrictionsArray, "", this.RefreshFromDB, ref queryResult, ref totalRows);
 
       this.QueryResult = queryResult;
     }

@@ -9,7 +9,6 @@ using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using System.Windows.Forms;
-using OracleUIDev;
 namespace Oracle.VsDevTools.DDEX2
 {
     /// <summary>

@@ -116,7 +116,7 @@ namespace Oracle.VsDevTools.DDEX2
                 StoredProcedure procedure = oUILConnCtx.GetStoredProcedure(owner, procedureName);
                 // A null result and a NonExistent state are both treated as a procedure deleted on
                 // the server. The node is cleaned up and no editor opens.
-                if (procedure == null || procedure.State == ObjectState.NonExistent)
+                if (procedure == null || procedure.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, id, originalNodeType);
                     return;
@@ -225,7 +225,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 OracleUILConnCtx oUILConnCtx = oConnSupport.GetOracleUILConnectionCtx(procedureName);
                 StoredProcedure procedure = oUILConnCtx.GetStoredProcedure(owner, procedureName);
-                if (procedure == null || procedure.State == ObjectState.NonExistent)
+                if (procedure == null || procedure.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, id, originalNodeType);
                     return;
@@ -285,7 +285,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 OracleUILConnCtx oUILConnCtx = oConnSupport.GetOracleUILConnectionCtx(procedureName);
                 StoredProcedure procedure = oUILConnCtx.GetStoredProcedure(owner, procedureName);
-                if (procedure == null || procedure.State == ObjectState.NonExistent)
+                if (procedure == null || procedure.State == ObjectState.NotInDatabase)
                 {
                     // The message formats the name first and then the owner.
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, SOURCE, string.Format("Error - Cannot run Procedure: {0}.{1}. Procedure object does not exist in the database", procedureName, owner), 0, null);
@@ -361,7 +361,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 OracleUILConnCtx oUILConnCtx = oConnSupport.GetOracleUILConnectionCtx(procedureName);
                 StoredProcedure procedure = oUILConnCtx.GetStoredProcedure(owner, procedureName);
-                if (procedure == null || procedure.State == ObjectState.NonExistent)
+                if (procedure == null || procedure.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, SOURCE, string.Format("Error - Cannot run Procedure: {0}.{1} in debugging mode. Procedure object does not exist in the database", procedureName, owner), 0, null);
                     HandleObjectNotFound(command.ViewHierarchy, id, originalNodeType);
@@ -456,7 +456,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 OracleUILConnCtx oUILConnCtx = oConnSupport.GetOracleUILConnectionCtx(procedureName);
                 StoredProcedure procedure = oUILConnCtx.GetStoredProcedure(owner, procedureName);
-                if (procedure == null || procedure.State == ObjectState.NonExistent)
+                if (procedure == null || procedure.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, SOURCE, string.Format("Error - Cannot step into Procedure: {0}.{1}. Procedure object does not exist in the database", procedureName, owner), 0, null);
                     HandleObjectNotFound(command.ViewHierarchy, id, originalNodeType);

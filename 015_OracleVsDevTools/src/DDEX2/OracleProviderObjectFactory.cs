@@ -7,6 +7,7 @@ using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Microsoft.VisualStudio.Data.Framework;
 
 using Oracle.Management.Omo;
+using Type = System.Type;
 
 namespace Oracle.VsDevTools.DDEX2
 {

@@ -8,9 +8,6 @@ using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data;
 
-using Oracle.VsDevTools.UILibrary;
-using OracleInternal.ConnectionUI;
-using OracleInternal.ConnectionUI.DDEX2;
 
 
 namespace Oracle.VsDevTools.DDEX2
@@ -100,7 +97,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 // A missing package removes the parent package node, since the body can't exist
                 // without it.
-                if (package == null || package.State == Oracle.Management.Omo.ObjectState.Deleted)
+                if (package == null || package.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, METHOD_NAME,
                         string.Format("Error - Cannot edit package body for package: {0}.{1}. Package body object does not exist in the database", ownerName, packageName),
@@ -235,7 +232,7 @@ namespace Oracle.VsDevTools.DDEX2
                 OracleUILConnCtx connCtxt = connWrapper.GetOracleUILConnectionCtx(ownerName);
                 Oracle.Management.Omo.Package package = connCtxt.GetPackage(packageName, ownerName);
 
-                if (package == null || package.State == Oracle.Management.Omo.ObjectState.Deleted)
+                if (package == null || package.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, METHOD_NAME,
                         string.Format("Error - Cannot compile package body: {0}.{1}. Package body object does not exist in the database", ownerName, packageName),

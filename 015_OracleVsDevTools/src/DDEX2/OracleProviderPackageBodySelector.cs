@@ -27,9 +27,9 @@ namespace Oracle.VsDevTools.DDEX2
 
             // Both restrictions are always added, even when null, and restrictions must have at
             // least two entries.
-            restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.BaseSchemaName, restrictions[0]));
+            restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
-            restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.BaseObjectName, restrictions[1]));
+            restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
 
             OracleDDEXRestriction[] oRestrictions = new OracleDDEXRestriction[restrictionsList.Count];
 
@@ -37,9 +37,9 @@ namespace Oracle.VsDevTools.DDEX2
 
             QueryResult queryResult = null;
 
-            int totalCount;
+            int totalCount = 0;
 
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.WithPackage, oRestrictions, "", RefreshFromDB, out queryResult, out totalCount);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_PackageBody, oRestrictions, "", RefreshFromDB, ref queryResult, ref totalCount);
 
             QueryResult = queryResult;
         }

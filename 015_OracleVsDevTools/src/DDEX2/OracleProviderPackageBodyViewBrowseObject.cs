@@ -6,7 +6,6 @@ using Oracle.Management.Omo;
 
 namespace Oracle.VsDevTools.DDEX2
 {
-  using ResourceId = Oracle.VsDevTools.Xsl.RESStr.RECOOD.ResourceId;
 
   /// <summary>
   /// Browse object for package body nodes; it adds no properties of its own and reports its class

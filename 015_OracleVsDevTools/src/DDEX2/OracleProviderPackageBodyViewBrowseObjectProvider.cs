@@ -1,10 +1,8 @@
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.DDEX2.ConnUI;
 using Oracle.VsDevTools.DDEX;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
 
-using BrowseObject = Oracle.VsDevTools.DDEX.OraclePropGridUIItems;
 
 namespace Oracle.VsDevTools.DDEX2
 {

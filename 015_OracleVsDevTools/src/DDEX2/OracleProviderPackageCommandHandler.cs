@@ -8,9 +8,6 @@ using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data;
 
-using Oracle.VsDevTools.UILibrary;
-using OracleInternal.ConnectionUI;
-using OracleInternal.ConnectionUI.DDEX2;
 
 
 namespace Oracle.VsDevTools.DDEX2
@@ -116,7 +113,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 // A missing or deleted package removes its node from the tree, using the
                 // identifier and type read before the refresh, and opens no editor.
-                if (package == null || package.State == Oracle.Management.Omo.ObjectState.Deleted)
+                if (package == null || package.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, METHOD_NAME,
                         string.Format("Error - Cannot edit package specification for package: {0}.{1}. Package object does not exist in the database", ownerName, packageName),
@@ -227,7 +224,7 @@ namespace Oracle.VsDevTools.DDEX2
                 OracleUILConnCtx connCtxt = connWrapper.GetOracleUILConnectionCtx(ownerName);
                 Oracle.Management.Omo.Package package = connCtxt.GetPackage(packageName, ownerName);
 
-                if (package == null || package.State == Oracle.Management.Omo.ObjectState.Deleted)
+                if (package == null || package.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, METHOD_NAME,
                         string.Format("Error - Cannot edit package body for package: {0}.{1}. Package object does not exist in the database", ownerName, packageName),
@@ -414,7 +411,7 @@ namespace Oracle.VsDevTools.DDEX2
                 OracleUILConnCtx connCtxt = connWrapper.GetOracleUILConnectionCtx(ownerName);
                 Oracle.Management.Omo.Package package = connCtxt.GetPackage(packageName, ownerName);
 
-                if (package == null || package.State == Oracle.Management.Omo.ObjectState.Deleted)
+                if (package == null || package.State == Oracle.Management.Omo.ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, METHOD_NAME,
                         string.Format("Error - Cannot compile package: {0}.{1}. Package object does not exist in the database", ownerName, packageName),

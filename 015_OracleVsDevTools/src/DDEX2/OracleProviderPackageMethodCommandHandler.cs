@@ -48,7 +48,7 @@ namespace Oracle.VsDevTools.DDEX2
             // Commands specific to packages and package methods
             // 
             m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet,
-                (int)OracleVSGCmdIDNo.DDEXCmdIDCompile),
+                (int)OracleRESSat.cmdidCompile),
                 (itemId, viewHierarchy, command) =>
                     new OracleProviderViewMenuCommand(itemId,
                         viewHierarchy,
@@ -60,7 +60,7 @@ namespace Oracle.VsDevTools.DDEX2
             // OnUpdateCommandStatus never sees them and their visibility is left to the base
             // command.
             m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet,
-                (int)OracleVSGCmdIDNo.DDEXCmdIDPackageObjectEditSpecificationQuickMenu),
+                (int)OracleRESSat.cmdidEditPkgSpec),
                 (itemId, viewHierarchy, command) =>
                     new OracleProviderViewMenuCommand(itemId,
                         viewHierarchy,
@@ -68,7 +68,7 @@ namespace Oracle.VsDevTools.DDEX2
                         OnEditSpecification));
 
             m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet,
-                (int)OracleVSGCmdIDNo.DDEXCmdIDPackageObjectEditBodyQuickMenu),
+                (int)OracleRESSat.cmdidEditPkgBody),
                 (itemId, viewHierarchy, command) =>
                     new OracleProviderViewMenuCommand(itemId,
                         viewHierarchy,
@@ -76,7 +76,7 @@ namespace Oracle.VsDevTools.DDEX2
                         OnEditBody));
 
             m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet,
-                (int)OracleVSGCmdIDNo.DDEXCmdIDRun),
+                (int)OracleRESSat.cmdidRun),
                 (itemId, viewHierarchy, command) =>
                     new OracleProviderViewMenuCommand(itemId,
                         viewHierarchy,
@@ -87,14 +87,14 @@ namespace Oracle.VsDevTools.DDEX2
             // lower bound and null as the upper, so their menu commands are created through that
             // builder's CreateViewMenuCommand rather than directly.
             m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet,
-                (int)OracleVSGCmdIDNo.DDEXCmdIDStepInto),
+                (int)OracleRESSat.cmdidOracleStepInto),
                 new OracleProviderViewCommandVersionBuilder(
                     (itemId, viewHierarchy, command) =>
                         new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnStepInto),
                     "9.2.0.0.0", null).CreateViewMenuCommand);
 
             m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet,
-                (int)OracleVSGCmdIDNo.DDEXCmdIDDebugRun),
+                (int)OracleRESSat.cmdidRunDebug),
                 new OracleProviderViewCommandVersionBuilder(
                     (itemId, viewHierarchy, command) =>
                         new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnRunDebug),
@@ -163,7 +163,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 // A null package or one still Pending is treated as missing from the database, and
                 // the package node, not the method node, is passed to HandleObjectNotFound.
-                if (pkgObj == null || pkgObj.State == ObjectState.Pending)
+                if (pkgObj == null || pkgObj.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, funcName,
                         string.Format("Error - Cannot run package method: {0} for package: {1}.{2}. Package object does not exist in the database",
@@ -321,7 +321,7 @@ namespace Oracle.VsDevTools.DDEX2
                 // Reconstructing PackageMethod Object from identifier
                 Package pkgObj = oraUILConnCtx.GetPackage(pkgNameStr, pkgMethodOwnerStr);
 
-                if (pkgObj == null || pkgObj.State == ObjectState.Pending)
+                if (pkgObj == null || pkgObj.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, funcName,
                         string.Format("Error - Cannot run package method: {0} in debugging mode for package: {1}.{2}. Package object does not exist in the database",
@@ -508,7 +508,7 @@ namespace Oracle.VsDevTools.DDEX2
                 // Reconstructing PackageMethod Object from identifier
                 Package pkgObj = oraUILConnCtx.GetPackage(pkgNameStr, pkgMethodOwnerStr);
 
-                if (pkgObj == null || pkgObj.State == ObjectState.Pending)
+                if (pkgObj == null || pkgObj.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, funcName,
                         string.Format("Error - Cannot step into package method: {0} for package: {1}.{2}. Package object does not exist in the database",
@@ -744,7 +744,7 @@ namespace Oracle.VsDevTools.DDEX2
                 // Reconstructing PackageMethod Object from identifier
                 Package pkgObj = oraUILConnCtx.GetPackage(pkgNameStr, pkgMethodOwnerStr);
 
-                if (pkgObj == null || pkgObj.State == ObjectState.Pending)
+                if (pkgObj == null || pkgObj.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, funcName,
                         string.Format("Error - Cannot edit package method: {0} for package: {1}.{2}. Package object does not exist in the database",
@@ -916,7 +916,7 @@ namespace Oracle.VsDevTools.DDEX2
             switch (cmdId)
             {
                 // Compile
-                case (uint)OracleVSGCmdIDNo.DDEXCmdIDCompile:
+                case (uint)OracleRESSat.cmdidCompile:
                     command.Visible = false;
                     break;
             }

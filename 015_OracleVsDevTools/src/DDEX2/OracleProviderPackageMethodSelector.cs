@@ -47,8 +47,8 @@ namespace Oracle.VsDevTools.DDEX2
       // exclude schema filters.
       if (restrictions[0] == null)
       {
-        restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerIncludeSchemaName, (object)(ConnectionSupport.UILConnection.IncludeSchemaNames)));
-        restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerExcludeSchemaName, (object)(ConnectionSupport.UILConnection.ExcludeSchemaNames)));
+        restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, (object)(ConnectionSupport.UILConnection.IncludeSchemaNames)));
+        restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, (object)(ConnectionSupport.UILConnection.ExcludeSchemaNames)));
       }
       else
       {
@@ -60,19 +60,19 @@ namespace Oracle.VsDevTools.DDEX2
           this.ObjectDataTable = new DataTable();
           return;
         }
-        restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerName, restrictions[0]));
+        restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
         if (restrictions[1] != null)
         {
-          restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ProcName, restrictions[1]));
+          restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
         }
         // The method restriction is added only when the array is long enough, and the overload
         // restriction only when a method is also given.
         if (restrictions.Length > 2 && restrictions[2] != null)
         {
-          restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.MethodName, restrictions[2]));
+          restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
           if (restrictions.Length > 3 && restrictions[3] != null)
           {
-            restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Overload, restrictions[3]));
+            restrictList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectId, restrictions[3]));
           }
         }
       }
@@ -80,7 +80,7 @@ namespace Oracle.VsDevTools.DDEX2
       restrictList.CopyTo(restrictionArray);
       QueryResult queryResult = null;
       int numRecordsRetrieved = 0;
-      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.StoredProcedure, restrictionArray, "", this.RefreshFromDB,
+      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_Procedure, restrictionArray, "", this.RefreshFromDB,
         ref queryResult, ref numRecordsRetrieved);
       this.QueryResult = queryResult;
 

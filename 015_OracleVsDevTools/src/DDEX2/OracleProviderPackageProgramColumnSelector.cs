@@ -52,13 +52,13 @@ namespace Oracle.VsDevTools.DDEX2
         // Owner, procedure, parameter name and position are always restricted, even when null;
         // restrictions[4] is never used and restrictions[5] adds a package restriction only when
         // present.
-        restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerRestriction, restrictions[0]));
-        restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.StoredProcedureRestriction, restrictions[1]));
-        restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParameterNameRestriction, restrictions[2]));
+        restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+        restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
+        restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
         restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParameterPositionRestriction, restrictions[3]));
         if (restrictions[5] != null)
         {
-          restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.PackageRestriction, restrictions[5]));
+          restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[5]));
         }
 
         // setup the restriction array
@@ -73,7 +73,7 @@ namespace Oracle.VsDevTools.DDEX2
         DataTable queryResult = null;
         Int32 iRetVal = 0;
         ConnectionSupport.UILConnection.OmoConn.GetObjects(
-          OracleDDEXObjectTypes.MethodProgramColumns, restrArray, "", false, ref queryResult, ref iRetVal);
+          OracleDDEXObjectTypes.OraDDEX_PackageStoredProcedureColumn, restrArray, "", false, out queryResult, out iRetVal);
         ObjectDataTable = queryResult;
       }
     }

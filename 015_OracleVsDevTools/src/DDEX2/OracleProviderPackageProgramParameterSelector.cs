@@ -60,9 +60,9 @@ namespace Oracle.VsDevTools.DDEX2
             // restrictions array. Index 4 is never read. The datatype at index 5 is added only
             // when present, so a null means "no datatype filter".
             List<OracleDDEXRestriction> restrictionList = new List<OracleDDEXRestriction>();
-            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OracleDDEXRestrictionOwner, restrictions[0]));
-            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OracleDDEXRestrictionPackage, restrictions[1]));
-            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OracleDDEXRestrictionObjectName, restrictions[2]));
+            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
+            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[2]));
             restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OracleDDEXRestrictionOwner2, restrictions[3]));
             if (restrictions[5] != null)
             {
@@ -73,17 +73,16 @@ namespace Oracle.VsDevTools.DDEX2
             restrictionList.CopyTo(restrictionsInput);
 
             QueryResult vQueryResultUIL = null;
-            int nRefreshedCount;
+            int nRefreshedCount = 0;
 
             // An empty sort string keeps the server's order. RefreshFromDB chooses between a
             // server query and the cache. The refreshed count is not used.
             ConnectionSupport.UILConnection.OmoConn.GetObjects(
-                OracleDDEXObjectTypes.ORACLE_PS_PROC_OR_FUNC_PARAM,
+                OracleDDEXObjectTypes.OraDDEX_StoredProcedureParameter,
                 restrictionsInput,
                 "",  // sort string
                 this.RefreshFromDB,
-                out vQueryResultUIL,
-                out nRefreshedCount);
+                ref vQueryResultUIL, ref nRefreshedCount);
             this.QueryResult = vQueryResultUIL;
         }
     }

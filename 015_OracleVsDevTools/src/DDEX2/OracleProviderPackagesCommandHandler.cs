@@ -7,7 +7,7 @@ using Microsoft.VisualStudio.Data.Services;
 using Oracle.Management.Omo;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Shell;
-using OracleUILAPI;
+using Package = Oracle.Management.Omo.Package;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -27,7 +27,7 @@ namespace Oracle.VsDevTools.DDEX2
             m_vCommandBuilderDictionary = new Dictionary<CommandID, OracleProviderViewMenuCommandBuilderDelegate>();
             // Maps the New Package command ID to a builder that binds the command to
             // OnCreatePackage.
-            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int) RESCommandID.cmdidNewPackage),
+            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int) OracleRESSat.cmdidCreatePkg),
                                                          delegate(int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command)
                                                          {
                                                              return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(OnCreatePackage));
@@ -57,7 +57,7 @@ namespace Oracle.VsDevTools.DDEX2
                 dlg.Run();
                 // The package must exist on the server after the dialog closes. A cancelled
                 // dialog, or one that did not create the package, leaves nothing to add.
-                if (dlg.OmoPackage != null && dlg.OmoPackage.State == ObjectState.Existing)
+                if (dlg.OmoPackage != null && dlg.OmoPackage.State == ObjectState.InDatabase)
                 {
                     Package pkg = dlg.OmoPackage;
                     PackageBody pkgBody = dlg.OmoPackageBody;
@@ -68,7 +68,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                     // We want to launch the code editor for package body at the end, this variable is for us to decide what should be launched at the end.
                     bool openPkgBodyDoc = false;
-                    if (pkgBody != null && pkgBody.State == ObjectState.Existing)
+                    if (pkgBody != null && pkgBody.State == ObjectState.InDatabase)
                     {
                         openPkgBodyDoc = true;
                     }

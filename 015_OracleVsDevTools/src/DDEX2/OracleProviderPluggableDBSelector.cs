@@ -74,7 +74,7 @@ namespace Oracle.VsDevTools.DDEX2
                     string pDBFilterString = pDBFilter.FilterString;
                     if (pDBFilterString != null && pDBFilterString.Length > 0)
                     {
-                        restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectNameFilter, pDBFilterString));
+                        restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, pDBFilterString));
                     }
                 }
             }

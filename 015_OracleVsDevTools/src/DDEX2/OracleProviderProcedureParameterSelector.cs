@@ -63,13 +63,13 @@ namespace Oracle.VsDevTools.DDEX2
             }
 
             List<OracleDDEXRestriction> restrictionCollection = new List<OracleDDEXRestriction>(2);
-            restrictionCollection.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
-            restrictionCollection.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+            restrictionCollection.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+            restrictionCollection.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
             // restrictions[2] is used to restrict to only a specific parameter name.
             if (restrictions.Length > 2 && restrictions[2] != null)
             {
-                restrictionCollection.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectName, restrictions[2]));
+                restrictionCollection.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
             }
 
             OracleDDEXRestriction[] ddexRestrictions = new OracleDDEXRestriction[restrictionCollection.Count];
@@ -80,7 +80,7 @@ namespace Oracle.VsDevTools.DDEX2
 
             // Only the owner and parent name are always applied; the parameter name is added only
             // when given.
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.Argument, ddexRestrictions, "", RefreshFromDB, ref result, ref numTotalRows);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_StoredProcedureParameter, ddexRestrictions, "", RefreshFromDB, ref result, ref numTotalRows);
             QueryResult = result;
         }
         #endregion

@@ -38,16 +38,16 @@ namespace Oracle.VsDevTools.DDEX2
       if (restrictions[0] == null)
       {
         restrictionList.Add(
-          new OracleDDEXRestriction(OracleDDEXRestrictionType.IncludedSchemaRestriction,
+          new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas,
             ConnectionSupport.UILConnection.IncludeSchemaNames));
         restrictionList.Add(
-          new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchemaRestriction,
+          new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas,
             ConnectionSupport.UILConnection.ExcludeSchemaNames));
       }
       else
       {
         restrictionList.Add(
-          new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerRestriction,
+          new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName,
             restrictions[0]));
         if (restrictions[1] != null)
         {
@@ -59,7 +59,7 @@ namespace Oracle.VsDevTools.DDEX2
           // The package name is passed through the mapped converter; a non-null result other than
           // the dummy package name makes this query return an empty table instead of querying.
           string strPackageName = mappedConverter.ConvertToUnderlyingRestriction("StoredProcedure",
-            (int)OracleDDEXRestrictionType.OwnerRestriction, arrayParam) as string;
+            (int)OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, arrayParam) as string;
 
           // Last opportunity for Public Synonym Resolution to happen
           if (strPackageName != null && !"_DDEX_PROVIDER_DUMMY_PACKAGE_".Equals(strPackageName))
@@ -74,7 +74,7 @@ namespace Oracle.VsDevTools.DDEX2
           {
             restrictionList.Add(
               new OracleDDEXRestriction(
-              OracleDDEXRestrictionType.PackageRestriction, restrictions[1]));
+              OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
           }
         }
       }
@@ -89,7 +89,7 @@ namespace Oracle.VsDevTools.DDEX2
           string strFilter = filter.FilterString;
           if (strFilter != null && strFilter.Length > 0)
           {
-            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.NameRestriction, strFilter));
+            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, strFilter));
           }
         }
       }
@@ -109,7 +109,7 @@ namespace Oracle.VsDevTools.DDEX2
       // RefreshFromDB is passed through so the caller decides whether this reads from the database
       // or from cached data.
       ConnectionSupport.UILConnection.OmoConn.GetObjects(
-        OracleDDEXObjectTypes.MethodsOnly, restrArray, "", RefreshFromDB, 
+        OracleDDEXObjectTypes.OraDDEX_PackageMethod, restrArray, "", RefreshFromDB, 
         ref queryResult, ref iRetVal);
       QueryResult = queryResult;
     }

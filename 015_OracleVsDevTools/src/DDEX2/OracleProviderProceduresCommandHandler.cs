@@ -88,7 +88,7 @@ namespace Oracle.VsDevTools.DDEX2
                 Oracle.Management.Omo.StoredProcedure sp = createMethod.StoredProcedure;
                 // A node is only added when the dialog returned a procedure still in the New
                 // state; otherwise nothing else happens.
-                if ((sp != null) && (sp.State == Oracle.Management.Omo.ObjectState.New))
+                if ((sp != null) && (sp.State == Oracle.Management.Omo.ObjectState.InDatabase))
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.INFO, source, String.Format("Adding the procedure node {0}.{1} to Server Explorer", sp.OwnerSchemaName, sp.Name), 0, null);
                     // Add the new node and select it...
@@ -242,7 +242,7 @@ namespace Oracle.VsDevTools.DDEX2
 
             if (command.CommandID.ID == 24)
             {
-                if (csSupport.UILConnection.OmoConn.Role != Oracle.Management.Omo.DBAPrivilegeType.SYSDBA)
+                if (csSupport.UILConnection.OmoConn.Role != Oracle.Management.Omo.DBAPrivilegeType.SysDBA)
                 {
                     command.Enabled = false;
                 }

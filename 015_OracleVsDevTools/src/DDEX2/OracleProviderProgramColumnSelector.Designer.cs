@@ -56,13 +56,13 @@ namespace Oracle.VsDevTools.DDEX2
             System.Collections.Generic.List<Oracle.Management.Omo.OracleDDEXRestriction> listOfRestrictions =
                 new System.Collections.Generic.List<Oracle.Management.Omo.OracleDDEXRestriction>(2);
             listOfRestrictions.Add(new Oracle.Management.Omo.OracleDDEXRestriction(
-                    Oracle.Management.Omo.OracleDDEXRestrictionType.OracleDDEXRestrictionOwner, restrictions[(int)ProgramColumnRestrictions.Owner]));       
+                    Oracle.Management.Omo.OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[(int)ProgramColumnRestrictions.Owner]));       
             listOfRestrictions.Add(new Oracle.Management.Omo.OracleDDEXRestriction(
-                    Oracle.Management.Omo.OracleDDEXRestrictionType.OracleDDEXRestrictionProcedure, restrictions[(int)ProgramColumnRestrictions.ProcedureName]));
+                    Oracle.Management.Omo.OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[(int)ProgramColumnRestrictions.ProcedureName]));
             if(restrictions[(int)ProgramColumnRestrictions.CollectionName] != null)
             {
                 listOfRestrictions.Add(new Oracle.Management.Omo.OracleDDEXRestriction(
-                    Oracle.Management.Omo.OracleDDEXRestrictionType.OracleDDEXRestrictionName, restrictions[(int)ProgramColumnRestrictions.CollectionName]));
+                    Oracle.Management.Omo.OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[(int)ProgramColumnRestrictions.CollectionName]));
             }
 
             Oracle.Management.Omo.OracleDDEXRestriction[] omoRestrictions = new Oracle.Management.Omo.OracleDDEXRestriction[listOfRestrictions.Count];
@@ -75,8 +75,8 @@ namespace Oracle.VsDevTools.DDEX2
             // do the populating
             System.Data.DataTable tbl = null;
             int iSummaryOfRows = 0;
-            this.ConnectionSupport.UILConnection.OmoConn.GetObjects(Oracle.Management.Omo.OracleDDEXObjectTypes.OracleDDEXObjectProgramColumns,
-                                                                    omoRestrictions, "", false, ref tbl, ref iSummaryOfRows);
+            this.ConnectionSupport.UILConnection.OmoConn.GetObjects(Oracle.Management.Omo.OracleDDEXObjectTypes.OraDDEX_StoredProcedureColumn,
+                                                                    omoRestrictions, "", false, out tbl, out iSummaryOfRows);
             this.ObjectDataTable = tbl;
         }
         #endregion // Protected methods

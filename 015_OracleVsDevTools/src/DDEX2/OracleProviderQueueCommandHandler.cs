@@ -55,12 +55,12 @@ namespace Oracle.VsDevTools.DDEX2
             // menu command; re-running Initialize replaces the dictionary rather than adding to
             // it, so duplicate keys never reach Add.
             this.m_vCommandBuilderDictionary = new Dictionary<CommandID, OracleProviderViewMenuCommandBuilderDelegate>();
-            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)CommandIdList.DesignQueue), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnDesignQueue)); });
-            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)CommandIdList.ManageSubscribers), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnManageSubscribers)); });
+            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidDesignQueue), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnDesignQueue)); });
+            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidManageSubscribers), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnManageSubscribers)); });
             // Manage Propagations is the only command here given a status handler, so it is the
             // only one whose visibility is decided per node at run time; the other two stay as the
             // menu defines them.
-            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)CommandIdList.ManagePropagations), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnUpdateCommandStatus)
+            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidManagePropagations), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnUpdateCommandStatus)
                                                                                                                                                       , new OracleProviderCommandHandler(this.OnManagePropagations)); });
         }
 
@@ -100,7 +100,7 @@ namespace Oracle.VsDevTools.DDEX2
                 Queue queue = uilConnCtx.GetQueue(objName, schema);
                 // A null queue or one in state None means it was dropped outside the explorer; the
                 // node is then handled as missing and no designer opens.
-                if (queue == null || queue.State == ObjectState.None)
+                if (queue == null || queue.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, id, objType);
                     return;
@@ -175,7 +175,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 // Retrieve the queue object.
                 Queue queue = uilConnCtx.GetQueue(objName, schema);
-                if (queue == null || queue.State == ObjectState.None)
+                if (queue == null || queue.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, id, objType);
                     return;
@@ -248,7 +248,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 // Retrieve the queue object.
                 Queue queue = uilConnCtx.GetQueue(objName, schema);
-                if (queue == null || queue.State == ObjectState.None)
+                if (queue == null || queue.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, id, objType);
                     return;
@@ -299,7 +299,7 @@ namespace Oracle.VsDevTools.DDEX2
             IVsDataExplorerConnection explorerConn = command.ViewHierarchy.ExplorerConnection;
             IVsDataExplorerNode node = explorerConn.FindNode(command.ItemId);
 
-            if (command.CommandID.ID == (int)CommandIdList.StartEnqueue)
+            if (command.CommandID.ID == (int)OracleRESSat.cmdidEnableEnqueue)
             {
                 // The property is cast straight to bool, so a null or missing value throws here
                 // rather than defaulting to false.
@@ -308,28 +308,28 @@ namespace Oracle.VsDevTools.DDEX2
                 command.Visible = !enqueueEnabled;
                 command.Enabled = !enqueueEnabled;
             }
-            else if (command.CommandID.ID == (int)CommandIdList.StopEnqueue)
+            else if (command.CommandID.ID == (int)OracleRESSat.cmdidDisableEnqueue)
             {
                 bool enqueueEnabled = (bool)(node.Object.Properties["EnqueueEnabled"]);
 
                 command.Visible = enqueueEnabled;
                 command.Enabled = enqueueEnabled;
             }
-            else if (command.CommandID.ID == (int)CommandIdList.StartDequeue)
+            else if (command.CommandID.ID == (int)OracleRESSat.cmdidEnableDequeue)
             {
                 bool dequeueEnabled = (bool)(node.Object.Properties["DequeueEnabled"]);
 
                 command.Visible = !dequeueEnabled;
                 command.Enabled = !dequeueEnabled;
             }
-            else if (command.CommandID.ID == (int)CommandIdList.StopDequeue)
+            else if (command.CommandID.ID == (int)OracleRESSat.cmdidDisableDequeue)
             {
                 bool dequeueEnabled = (bool)(node.Object.Properties["DequeueEnabled"]);
 
                 command.Visible = dequeueEnabled;
                 command.Enabled = dequeueEnabled;
             }
-            else if (command.CommandID.ID == (int)CommandIdList.ManagePropagations)
+            else if (command.CommandID.ID == (int)OracleRESSat.cmdidManagePropagations)
             {
                 // Propagation management is limited to admin connections; connSupport is assumed
                 // non-null, as the cast uses as and is not checked.

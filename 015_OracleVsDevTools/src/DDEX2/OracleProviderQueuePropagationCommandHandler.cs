@@ -123,7 +123,7 @@ namespace Oracle.VsDevTools.DDEX2
 
 				// A missing or deleted queue is reported against this node's identifier together
 				// with the parent's type name.
-				if(queue == null || queue.State == ObjectState.Deleted)
+				if(queue == null || queue.State == ObjectState.NotInDatabase)
 				{
 					HandleObjectNotFound(command.ViewHierarchy, id, origNodeType);
 					return;
@@ -186,7 +186,7 @@ namespace Oracle.VsDevTools.DDEX2
 		
 				// If the queue is gone, the queue node is reported missing, not the propagation
 				// node.
-				if(queue == null || queue.State == ObjectState.Deleted)
+				if(queue == null || queue.State == ObjectState.NotInDatabase)
 				{
 					HandleObjectNotFound(command.ViewHierarchy, qID, origNodeType);
 					return;
@@ -291,7 +291,7 @@ namespace Oracle.VsDevTools.DDEX2
 				OracleUILConnCtx uilConn = connSupport.GetOracleUILConnectionCtx(username);
 				Queue queue = uilConn.GetQueue(qName, username);
 		
-				if(queue == null || queue.State == ObjectState.Deleted)
+				if(queue == null || queue.State == ObjectState.NotInDatabase)
 				{
 					HandleObjectNotFound(command.ViewHierarchy, qID, origNodeType);
 					return;

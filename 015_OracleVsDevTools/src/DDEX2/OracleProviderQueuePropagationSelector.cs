@@ -54,14 +54,14 @@ namespace Oracle.VsDevTools.DDEX2
       // Parent owner and name are always added, even when null, so restrictions must hold at least
       // three elements. Only restrictions[2], the name pattern, is optional.
       listRestrictions.Add(new OracleDDEXRestriction(
-        OracleDDEXRestrictionType.ParentOwner, restrictions[0]));
+        OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
       listRestrictions.Add(new OracleDDEXRestriction(
-        OracleDDEXRestrictionType.ParentName, restrictions[1]));
+        OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 
       if ( restrictions[2] != null )
         listRestrictions.Add(new OracleDDEXRestriction(
-          OracleDDEXRestrictionType.Like, restrictions[2]));
+          OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 
       // The array always has at least the two parent entries. No category filter applies here.
       OracleDDEXRestriction[] omoRestrictions =
@@ -73,11 +73,10 @@ namespace Oracle.VsDevTools.DDEX2
 
       // Do the object retrieval from the connection.
       ConnectionSupport.UILConnection.OmoConn.GetObjects(
-        OracleDDEXObjectTypes.QueueSubscribers,
+        OracleDDEXObjectTypes.OraDDEX_QueueSubscriber,
         omoRestrictions, "",
         RefreshFromDB,
-        out qr,
-        out totalNumOfObjects);
+        ref qr, ref totalNumOfObjects);
 
       // Set the resulting query result field.
       QueryResult = qr;

@@ -6,7 +6,6 @@ using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Framework;
 using System.ComponentModel.Design;
 using Oracle.Management.Omo;
-using Oracle.Management.Omo.Base;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -87,7 +86,7 @@ namespace Oracle.VsDevTools.DDEX2
                 Queue queue = connCtx.GetQueue(queueName, schemaName);
 
                 // handle the condition where the object no longer exists
-                if (queue == null || queue.State == ObjectState.Missing)
+                if (queue == null || queue.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, objectId, objType);
                     return;

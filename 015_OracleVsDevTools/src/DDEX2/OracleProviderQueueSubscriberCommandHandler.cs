@@ -84,7 +84,7 @@ namespace Oracle.VsDevTools.DDEX2
 				OracleUILConnCtx uilConn = connSupport.GetOracleUILConnectionCtx(username);
 				Queue queue = uilConn.GetQueue(qName, username);
 
-				if(queue == null || queue.State == ObjectState.Deleted)
+				if(queue == null || queue.State == ObjectState.NotInDatabase)
 				{
 					HandleObjectNotFound(command.ViewHierarchy, rawParentId, origParentNodeType);
 					return;

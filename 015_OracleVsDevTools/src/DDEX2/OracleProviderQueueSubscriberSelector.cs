@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Microsoft.VisualStudio.Data.Services;
 
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.DDEX2.ConnUI;
 using Oracle.VsDevTools.DDEX;
 
 namespace Oracle.VsDevTools.DDEX2
@@ -42,18 +41,18 @@ namespace Oracle.VsDevTools.DDEX2
         {
             OracleProviderUtilities.DisplayStatementTracing(ConnectionSupport.UILConnection.Name);
             List<OracleDDEXRestriction> restrictionList = new List<OracleDDEXRestriction>();
-            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Schemas, restrictions[0]));
-            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.QueueName, restrictions[1]));
+            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
             if (restrictions[2] != null)
-                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectName, restrictions[2]));
+                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
             // The array always holds two or three restrictions.
             OracleDDEXRestriction[] restrictionsArr = new OracleDDEXRestriction[restrictionList.Count];
             restrictionList.CopyTo(restrictionsArr);
             QueryResult qsQueryResult = null;
-            int maxNumOfObjectsReturned;
+            int maxNumOfObjectsReturned = 0;
 
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.QueueSubscribers, restrictionsArr, "",
-                RefreshFromDB, out qsQueryResult, out maxNumOfObjectsReturned);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_QueueSubscriber, restrictionsArr, "",
+                RefreshFromDB, ref qsQueryResult, ref maxNumOfObjectsReturned);
             QueryResult = qsQueryResult;
 
         }

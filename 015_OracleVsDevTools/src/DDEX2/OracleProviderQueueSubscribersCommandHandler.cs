@@ -6,7 +6,6 @@ using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Framework;
 using System.ComponentModel.Design;
 using Oracle.Management.Omo;
-using Oracle.Management.Omo.Base;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -85,7 +84,7 @@ namespace Oracle.VsDevTools.DDEX2
                 // Null or Missing means the queue was dropped since the tree was built;
                 // HandleObjectNotFound deals with the stale node and the designer is not opened.
                 Queue queue = connCtx.GetQueue(queueName, schemaName);
-                if (queue == null || queue.State == ObjectState.Missing)
+                if (queue == null || queue.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, objectId, objType);
                     return;

@@ -55,9 +55,9 @@ namespace Oracle.VsDevTools.DDEX2
             // Maps the design, purge and show-messages command IDs to their builders; Initialize
             // replaces any earlier dictionary.
             this.m_vCommandBuilderDictionary = new Dictionary<CommandID, OracleProviderViewMenuCommandBuilderDelegate>();
-            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)CommandIdList.DesignQueueTable), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnDesignQueueTable)); });
-            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)CommandIdList.PurgeMessages), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnPurgeMessages)); });
-            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)CommandIdList.ShowMessages), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnShowMessages)); });
+            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidDesignQueueTable), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnDesignQueueTable)); });
+            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidPurgeMessages), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnPurgeMessages)); });
+            this.m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidShowMessages), (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(this.OnShowMessages)); });
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace Oracle.VsDevTools.DDEX2
                 QueueTable queueTable = uilConnCtx.GetQueueTable(objName, schema);
                 // A null table or state None means it no longer exists, so the node is handled as
                 // missing before any designer opens.
-                if (queueTable == null || queueTable.State == ObjectState.None)
+                if (queueTable == null || queueTable.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, id, objType);
                     return;
@@ -170,7 +170,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 // Retrieve the queue table object.
                 QueueTable queueTable = uilConnCtx.GetQueueTable(tableName, schema);
-                if (queueTable == null || queueTable.State == ObjectState.None)
+                if (queueTable == null || queueTable.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, id, objectType);
                     return;

@@ -53,19 +53,19 @@ namespace Oracle.VsDevTools.DDEX2
             if (restrictions[0] == null)
             {
                 restrictionsList.Add(new OracleDDEXRestriction(
-                                       OracleDDEXRestrictionType.IncludeSchemaNames, ConnectionSupport.UILConnection.IncludeSchemaNames));
+                                       OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, ConnectionSupport.UILConnection.IncludeSchemaNames));
 
                 restrictionsList.Add(new OracleDDEXRestriction(
-                            OracleDDEXRestrictionType.ExcludeSchemaNames, ConnectionSupport.UILConnection.ExcludeSchemaNames));
+                            OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, ConnectionSupport.UILConnection.ExcludeSchemaNames));
             }
             else
             {
                 restrictionsList.Add(new OracleDDEXRestriction(
-                      OracleDDEXRestrictionType.NameRestriction, queueTableName));
+                      OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, queueTableName));
                 // A schema name narrows the search only when a queue table name is given as well.
                 if (restrictions[1] != null)
                 {
-                    restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNameRestriction, restrictions[1]));
+                    restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[1]));
                 }
             }
 
@@ -79,7 +79,7 @@ namespace Oracle.VsDevTools.DDEX2
                     string clauses = filter.FilterString;
                     if ((clauses != null) && (clauses.Length > 0))
                     {
-                        restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.WhereClauses, clauses));
+                        restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, clauses));
                     }
                 }
             }
@@ -93,7 +93,7 @@ namespace Oracle.VsDevTools.DDEX2
 
             QueryResult QueryResult = null;
             int batchSize = -1;
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.QueueTables,
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_QueueTable,
                 restrictionsArray, "", RefreshFromDB,
                       ref QueryResult, ref batchSize);
             // The local variable hides the QueryResult member, so this. stores the result on the

@@ -6,7 +6,6 @@ using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Framework;
 using System.ComponentModel.Design;
 using Oracle.Management.Omo;
-using Oracle.Management.Omo.Base;
 
 namespace Oracle.VsDevTools.DDEX2
 {

@@ -87,7 +87,7 @@ namespace Oracle.VsDevTools.DDEX2
                 Role role = uilConnCtx.GetRoles(false)[OracleProviderInterfaceObjectIdentifierUtilities.IdentifierPartSEToDbRepresentation(roleName)];
 
                 // Confirm node still exists
-                if (role == null || role.State == ObjectState.None)
+                if (role == null || role.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, omoObjectIdentifier2, typeName);
                     return;

@@ -43,7 +43,7 @@ namespace Oracle.VsDevTools.DDEX2
       // pattern adds no Like restriction and lists all roles.
       if ( restrictions[0] != null )
         listRestrictions.Add(new OracleDDEXRestriction(
-          OracleDDEXRestrictionType.Like, restrictions[0]));
+          OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[0]));
 
       OracleCategoryFilter filter =
         connPD.CategoryFiltersDictionary[OracleFilterCategoryType.Roles];
@@ -55,7 +55,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         if ( (filterString != null) && (filterString.Length > 0) )
           listRestrictions.Add(new OracleDDEXRestriction(
-            OracleDDEXRestrictionType.Filter, filterString));
+            OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
       }
 
       OracleDDEXRestriction[] omoRestrictions = null;
@@ -72,11 +72,10 @@ namespace Oracle.VsDevTools.DDEX2
 
       // Do the object retrieval from the connection.
       ConnectionSupport.UILConnection.OmoConn.GetObjects(
-        OracleDDEXObjectTypes.Roles,
+        OracleDDEXObjectTypes.OraDDEX_Role,
         omoRestrictions, "",
         RefreshFromDB,
-        out qr,
-        out totalNumOfObjects);
+        ref qr, ref totalNumOfObjects);
 
       // Set the resulting query result field.
       QueryResult = qr;

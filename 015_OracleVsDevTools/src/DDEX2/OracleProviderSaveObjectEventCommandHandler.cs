@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
-using Microsoft.VisualStudio.OLE.Interop.Ex;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using System.Data;
@@ -11,7 +10,6 @@ using Microsoft.Data.ConnectionUI;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using OracleInternal.Common;
-using Oracle.Management.DataTools.Session;
 
 namespace Oracle.VsDevTools.DDEX2
 {

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.AdoDotNet;
-using Oracle.ConnectionUI;
 using System.Reflection;
 using Microsoft.VisualStudio;
 using DTE = EnvDTE;
@@ -40,21 +39,21 @@ namespace Oracle.VsDevTools.DDEX2
         public override void Initialize()
         {
             m_vCommandBuilderDictionary = new Dictionary<CommandID, OracleProviderViewMenuCommandBuilderDelegate>();
-            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidOMExplorerGenerateCreateScript),
+            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript),
                 new OracleProviderViewMenuCommandBuilderDelegate((itemId, viewHierarchy, command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnGenerateCreateScript); }));
 
-            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidOMExplorerGenerateCreateScriptToProject),
+            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCreateScript2Project),
                 new OracleProviderViewMenuCommandBuilderDelegate((itemId, viewHierarchy, command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnGenerateCreateScriptToProject); }));
 
             m_vCommandBuilderDictionary.Add(new CommandID(OracleEXTVs.guidVSStd97, (int)VSConstants.VSStd97CmdID.Delete),
                 new OracleProviderViewMenuCommandBuilderDelegate((itemId, viewHierarchy, command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnDeleteStatusHandler, OnDelete); }));
 
-            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidOMExplorerCompileSchemaObjMenuItem),
+            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCompile),
                 new OracleProviderViewMenuCommandBuilderDelegate((itemId, viewHierarchy, command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnCompileStatusHandler, OnCompile); }));
 
             // Compile for debugging is wrapped in a version builder with the minimum "9.2.0.0.0",
             // so the command is built only when the server version allows it.
-            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidOMExplorerCompileDebugSchemaObjMenuItem),
+            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidCompileDebug),
                 new OracleProviderViewMenuCommandBuilderDelegate (
                     new OracleProviderViewCommandVersionBuilder (
                         new OracleProviderViewMenuCommandBuilderDelegate((itemId, viewHierarchy, command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnCompileStatusHandler, OnCompileDebug); }), "9.2.0.0.0", null).CreateViewMenuCommand));

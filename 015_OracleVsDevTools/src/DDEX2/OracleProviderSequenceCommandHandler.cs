@@ -71,7 +71,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 // A missing or deleted sequence is treated as not found. The explorer is updated
                 // by identifier and type, and no designer opens.
-                if (sequence == null || sequence.State == ObjectState.Deleted)
+                if (sequence == null || sequence.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strMethodName,
                         String.Format("Cannot Launch Sequence Designer for sequence object: {0}.{1}. Sequence object does not exist in the database",

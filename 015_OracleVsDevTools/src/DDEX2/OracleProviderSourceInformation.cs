@@ -5,9 +5,7 @@ using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Microsoft.VisualStudio.Data.Framework.AdoDotNet;
 
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.UILTp;
 using Oracle.VsDevTools.DDEX_Interface;
-using Oracle.VsDevTools.UILE;
 
 namespace Oracle.VsDevTools.DDEX2
 {

@@ -76,7 +76,7 @@ namespace Oracle.VsDevTools.DDEX2
                 Synonym synonym = connCtx.GetSynonym(synonymName, ownerName);
 
                 // Both a missing object and one marked as not existing are handled as not found.
-                if (synonym == null || synonym.State == ObjectState.OBJECT_STATE_NOT_EXISTS)
+                if (synonym == null || synonym.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, methodName,
                         String.Format("Cannot Launch Synonym Designer for existing synonym object: {0}.{1}. " +

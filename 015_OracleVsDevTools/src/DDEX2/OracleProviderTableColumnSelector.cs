@@ -40,13 +40,13 @@ namespace Oracle.VsDevTools.DDEX2
 
             OracleConnectionPersistentData persistentData = this.ConnectionSupport.ConnectionPersistentData;
 
-            vectRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.DDEXRT_SchemaName, restrictions[0]));
-            vectRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.DDEXRT_ObjectName, restrictions[1]));
+            vectRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+            vectRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
             // A null third restriction means all columns of the object are returned.
             if (restrictions[2] != null)
             {
-                vectRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.DDEXRT_ColumnNames, restrictions[2]));
+                vectRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
             }
 
             OracleDDEXRestriction[] ddexRestrictions = new OracleDDEXRestriction[vectRestrictions.Count];
@@ -58,7 +58,7 @@ namespace Oracle.VsDevTools.DDEX2
 
             // Columns come from the connection's object model, which fills db and NumRows by
             // reference. RefreshFromDB decides whether cached data may be used.
-            this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.DDEXOT_ObjectColumns, ddexRestrictions, "", this.RefreshFromDB, ref db, ref NumRows);
+            this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_TableColumn, ddexRestrictions, "", this.RefreshFromDB, ref db, ref NumRows);
 
             this.QueryResult = db;
         }

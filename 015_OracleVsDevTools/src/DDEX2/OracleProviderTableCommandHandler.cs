@@ -119,7 +119,7 @@ namespace Oracle.VsDevTools.DDEX2
 
 				// A null table or an Unknown state means the table was dropped outside the
 				// explorer, so the node is treated as missing and nothing is launched.
-				if (tblObj == null || tblObj.State == ObjectState.Unknown)
+				if (tblObj == null || tblObj.State == ObjectState.NotInDatabase)
 				{
 					HandleObjectNotFound(command.ViewHierarchy, objId, objType);
 					return;
@@ -141,7 +141,7 @@ namespace Oracle.VsDevTools.DDEX2
 
 				// Only regular heap tables can be designed; any index-organized kind is refused
 				// with a message.
-				if (tblObj.IOTType != IndexOrganizedTableType.REGULAR)
+				if (tblObj.IOTType != IndexOrganizedTableType.None)
 				{
 					OracleUILGlobal.VSGPkg.ShowMessageBox(
 						OracleSVCRes.GetString(OracleRESStr.CaptionTableDesigner),
@@ -237,7 +237,7 @@ namespace Oracle.VsDevTools.DDEX2
 
 				// A missing or Unknown table is handled as not found; unlike the designer path,
 				// nested and index-organized tables are not refused here.
-				if (tblObj == null || tblObj.State == ObjectState.Unknown)
+				if (tblObj == null || tblObj.State == ObjectState.NotInDatabase)
 				{
 					HandleObjectNotFound(command.ViewHierarchy, objId, objType);
 					return;
@@ -307,7 +307,7 @@ namespace Oracle.VsDevTools.DDEX2
 
 				// Log the schema and table that could not be found before the node is handled as
 				// missing.
-				if (tblObj == null || tblObj.State == ObjectState.Unknown)
+				if (tblObj == null || tblObj.State == ObjectState.NotInDatabase)
 				{
 					OracleUILGlobal.WriteToVsActivityLog(
 						OracleVSTraceMsgType.ERROR,
@@ -537,7 +537,7 @@ namespace Oracle.VsDevTools.DDEX2
 					OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(schemaName);
 					TableBase tblObj = connCtx.GetTable(tableName, schemaName);
 
-					if (tblObj == null || tblObj.State == ObjectState.Unknown)
+					if (tblObj == null || tblObj.State == ObjectState.NotInDatabase)
 					{
 						HandleObjectNotFound(command.ViewHierarchy, objId, objType);
 						return;
@@ -555,7 +555,7 @@ namespace Oracle.VsDevTools.DDEX2
 						return;
 					}
 
-					if (tblObj.IOTType != IndexOrganizedTableType.REGULAR)
+					if (tblObj.IOTType != IndexOrganizedTableType.None)
 					{
 						OracleUILGlobal.VSGPkg.ShowMessageBox(
 							OracleSVCRes.GetString(OracleRESStr.CaptionTableDesigner),

@@ -31,15 +31,15 @@ namespace Oracle.VsDevTools.DDEX2
             // Owner and table name are always passed. The parent constraint and column name are
             // added only when not null, so restrictions must hold at least four entries.
             List<OracleDDEXRestriction> lstRestrictions = new List<OracleDDEXRestriction>(3);
-            lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
-            lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.TableName, restrictions[1]));
+            lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+            lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
             if (restrictions[2] != null)
             {
-                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[2]));
+                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[2]));
             }
             if (restrictions[3] != null)
             {
-                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[3]));
+                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[3]));
             }
 
             OracleDDEXRestriction[] arrRestrictions = new OracleDDEXRestriction[lstRestrictions.Count];
@@ -47,7 +47,7 @@ namespace Oracle.VsDevTools.DDEX2
 
             Oracle.Management.Omo.QueryResult queryResult = null;
             Int32 nCount = 0;
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.TableConstraintColumn, arrRestrictions, "", RefreshFromDB, ref queryResult, ref nCount);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_ConstraintColumn, arrRestrictions, "", RefreshFromDB, ref queryResult, ref nCount);
             QueryResult = queryResult;
         }
     }

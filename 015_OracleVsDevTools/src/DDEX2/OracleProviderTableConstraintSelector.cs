@@ -56,21 +56,21 @@ namespace Oracle.VsDevTools.DDEX2
       // restrictions must hold at least four entries: schema list, type, table name and constraint
       // name. Entries 0 and 1 are always passed on, even when null.
       restrictionsList.Add(new OracleDDEXRestriction(
-          OracleDDEXRestrictionType.SchemaList, restrictions[0]));
+          OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
       restrictionsList.Add(new OracleDDEXRestriction(
-          OracleDDEXRestrictionType.Type, restrictions[1]));
+          OracleDDEXRestrictionType.OraDDEXRestriction_ConstraintType, restrictions[1]));
 
       if (restrictions[2] != null)
       {
         restrictionsList.Add(new OracleDDEXRestriction(
-            OracleDDEXRestrictionType.TableNameRestriction, restrictions[2]));
+            OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[2]));
 
         // A constraint name is used only together with a table name. When restrictions[2] is null,
         // restrictions[3] is ignored.
         if (restrictions[3] != null)
 	{
           restrictionsList.Add(new OracleDDEXRestriction(
-	      OracleDDEXRestrictionType.ConstraintNameRestriction, restrictions[3]));
+	      OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[3]));
 	}
       }
 
@@ -79,7 +79,7 @@ namespace Oracle.VsDevTools.DDEX2
 
       QueryResult QueryResult = null;
       int batchSize = -1;
-      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.CheckAndForeignKeyConstraints, 
+      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_Constraint, 
         restrictionsArray, "", RefreshFromDB, 
 	ref QueryResult, ref batchSize);
 

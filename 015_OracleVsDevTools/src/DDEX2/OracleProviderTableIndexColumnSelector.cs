@@ -47,22 +47,22 @@ namespace Oracle.VsDevTools.DDEX2
       List<OracleDDEXRestriction> ldxrRestrictions = new List<OracleDDEXRestriction>();
       // restrictions needs at least five entries: [0] schema, [2] index, [3] table, [4] column or
       // null. [1] is not read here.
-      ldxrRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Schema, restrictions[0]));
-      ldxrRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Index, restrictions[2]));
-      ldxrRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Table, restrictions[3]));
+      ldxrRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+      ldxrRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[2]));
+      ldxrRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[3]));
       // With no column given, every column of the index is returned.
       if (restrictions[4] != null)
       {
-        ldxrRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Column, restrictions[4])); 
+        ldxrRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[4])); 
       }               
 
       OracleDDEXRestriction[] oddexrArray = new OracleDDEXRestriction[ldxrRestrictions.Count];
       ldxrRestrictions.CopyTo(oddexrArray);
 
       QueryResult localUseToVariable = null;
-      Int32 localUseToVariable2;
+      Int32 localUseToVariable2 = 0;
       // The count output is not used. Only the query result is kept for the selector to display.
-      this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.TableColumnOfIndex, oddexrArray, null, false, out localUseToVariable, out localUseToVariable2);
+      this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_IndexColumn, oddexrArray, null, false, ref localUseToVariable, ref localUseToVariable2);
       this.QueryResult = localUseToVariable;
     }
   } 

@@ -39,30 +39,30 @@ namespace Oracle.VsDevTools.DDEX2
                 if (restrictions[1] == null)
                 {
                     restrictionsList.Add(new OracleDDEXRestriction(
-                        OracleDDEXRestrictionType.IncludeSchemaNames, ConnectionSupport.UILConnection.IncludeSchemaNames));
+                        OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, ConnectionSupport.UILConnection.IncludeSchemaNames));
 
                     restrictionsList.Add(new OracleDDEXRestriction(
-                        OracleDDEXRestrictionType.ExcludeSchemaNames, ConnectionSupport.UILConnection.ExcludeSchemaNames));
+                        OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, ConnectionSupport.UILConnection.ExcludeSchemaNames));
 
                 }
                 else
                 {
                     restrictionsList.Add(new OracleDDEXRestriction(
-                        OracleDDEXRestrictionType.IncludeSchemaNames, ConnectionSupport.UILConnection.IncludeSchemaNames));
+                        OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, ConnectionSupport.UILConnection.IncludeSchemaNames));
 
                     restrictionsList.Add(new OracleDDEXRestriction(
-                        OracleDDEXRestrictionType.ExcludeSchemaNames, ConnectionSupport.UILConnection.ExcludeSchemaNames));
+                        OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, ConnectionSupport.UILConnection.ExcludeSchemaNames));
                 }
             }
             else
             {
                 // A given schema replaces the include/exclude lists, and a name narrows the result
                 // to one table.
-                restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.BaseSchemaName, restrictions[0]));
+                restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
                 if (restrictions[1] != null)
                 {
-                    restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.BaseObjectName, restrictions[1]));
+                    restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
 
@@ -76,7 +76,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 if (sFilterString != null && sFilterString.Length > 0)
                 {
-                    restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.UserDefinedFilterString, sFilterString));
+                    restrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, sFilterString));
                 }
             }
 
@@ -92,10 +92,10 @@ namespace Oracle.VsDevTools.DDEX2
 
             QueryResult queryResult = null;
 
-            int totalCount;
+            int totalCount = 0;
 
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.WithTable,
-                oRestrictions, "", RefreshFromDB, out queryResult, out totalCount);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_Table,
+                oRestrictions, "", RefreshFromDB, ref queryResult, ref totalCount);
 
             QueryResult = queryResult;
         }

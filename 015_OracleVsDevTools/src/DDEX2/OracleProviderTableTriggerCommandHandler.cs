@@ -4,7 +4,6 @@ using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Microsoft.VisualStudio.Shell.Interop;
 using Oracle.Management.Omo;
 using Oracle.VsDevTools;
-using Oracle.VsDevTools.Xsl;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
@@ -49,7 +48,7 @@ namespace Oracle.VsDevTools.DDEX2
       m_vCommandBuilderDictionary.Add(
         new CommandID(
           OracleRESSat.guidCmdSet,
-          (int)OracleRESSat.OracleToolbarCmdSet.EditCommand),
+          (int)OracleRESSat.cmdidEdit),
         (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) =>
         {
           return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnEditTrigger);
@@ -60,7 +59,7 @@ namespace Oracle.VsDevTools.DDEX2
       m_vCommandBuilderDictionary.Add(
         new CommandID(
           OracleRESSat.guidCmdSet,
-          (int)OracleRESSat.OracleToolbarCmdSet.CompileCommand),
+          (int)OracleRESSat.cmdidCompile),
         (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) =>
         {
           return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnCompile);
@@ -71,7 +70,7 @@ namespace Oracle.VsDevTools.DDEX2
       m_vCommandBuilderDictionary.Add(
         new CommandID(
           OracleRESSat.guidCmdSet,
-          (int)OracleRESSat.OracleToolbarCmdSet.CompileDebugCommand),
+          (int)OracleRESSat.cmdidCompileDebug),
         new OracleProviderViewCommandVersionBuilder(
           (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) =>
           {
@@ -138,7 +137,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         // A missing or unavailable table is reported against the table node two levels up, not
         // against the trigger node, so the stale part of the tree is what gets handled.
-        if (table == null || table.State == ObjectState.NotAvailable)
+        if (table == null || table.State == ObjectState.NotInDatabase)
         {
           HandleObjectNotFound(command.ViewHierarchy, selectedNodeParentIdentifier, strParentTableNodeTypeName);
           return;
@@ -153,7 +152,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         // Past this check the trigger exists, so a failure from here on is treated as an editor or
         // database error rather than a missing object.
-        if (trigger == null || trigger.State == ObjectState.NotAvailable)
+        if (trigger == null || trigger.State == ObjectState.NotInDatabase)
         {
           HandleObjectNotFound(command.ViewHierarchy, selectedNodeObjectIdentifier, strTypeName);
           return;
@@ -184,12 +183,12 @@ namespace Oracle.VsDevTools.DDEX2
             dataExplorerConn, parentNodeFullName, selectedNodeFullName);
           // The save handler is attached under the CompileCommand id, the same id the compile
           // handler uses below.
-          saveEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.OracleToolbarCmdSet.CompileCommand);
+          saveEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.cmdidCompile);
 
           // Attach to onCompileObject
           OracleProviderCompileObjectEventCommandHandler compileEventCommandHandler = new OracleProviderCompileObjectEventCommandHandler(
             dataExplorerConn, parentNodeFullName, selectedNodeFullName);
-          compileEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.OracleToolbarCmdSet.CompileCommand);
+          compileEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.cmdidCompile);
         }
       }
       catch (OmoException omoex)
@@ -291,7 +290,7 @@ namespace Oracle.VsDevTools.DDEX2
         TableViewBase table = connCtx.GetTable(strSchemaName, userSID);
 
         // When the table is gone, the parent table node is handled and nothing is compiled.
-        if (table == null || table.State == ObjectState.NotAvailable)
+        if (table == null || table.State == ObjectState.NotInDatabase)
         {
           HandleObjectNotFound(command.ViewHierarchy, selectedNodeParentIdentifier, strParentTableNodeTypeName);
           return;
@@ -303,7 +302,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         // Retrieve the trigger object
         TriggerBase trigger = table.Triggers[@"""" + strTriggerName + @""""];
-        if (trigger == null || trigger.State == ObjectState.NotAvailable)
+        if (trigger == null || trigger.State == ObjectState.NotInDatabase)
         {
           HandleObjectNotFound(command.ViewHierarchy, selectedNodeObjectIdentifier, strTypeName);
           return;

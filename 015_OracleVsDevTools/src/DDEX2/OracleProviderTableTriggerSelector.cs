@@ -60,17 +60,17 @@ namespace Oracle.VsDevTools.DDEX2
             List<OracleDDEXRestriction> rst_list = new List<OracleDDEXRestriction>();
 
             // Owner
-            rst_list.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner,
+            rst_list.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName,
                 restrictions[(int)Restrictions.ObjectsRestrictions.Owner]));
 
             // Table
-            rst_list.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Table,
+            rst_list.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName,
                 restrictions[(int)Restrictions.ObjectsRestrictions.Table]));
 
             // Name
             if (restrictions[(int)Restrictions.ObjectsRestrictions.Name] != null)
             {
-                rst_list.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name,
+                rst_list.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName,
                     restrictions[(int)Restrictions.ObjectsRestrictions.Name]));
             }
     
@@ -81,7 +81,7 @@ namespace Oracle.VsDevTools.DDEX2
             int rowCount = 0;
             // Only the result is kept. The row count returned by ref is discarded.
             ConnectionSupport.UILConnection.OmoConn.GetObjects(
-                    Oracle.Management.Omo.OracleDDEXObjectTypes.Triggers,
+                    Oracle.Management.Omo.OracleDDEXObjectTypes.OraDDEX_TableTrigger,
                     rf_list,
                     string.Empty,
                     RefreshFromDB,

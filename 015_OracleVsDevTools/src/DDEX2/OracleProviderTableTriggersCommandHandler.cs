@@ -49,7 +49,7 @@ namespace Oracle.VsDevTools.DDEX2
       m_vCommandBuilderDictionary.Add(
         new CommandID(
           OracleRESSat.guidCmdSet,
-          (int)OracleRESSat.OracleToolbarCmdSet.AddTriggerCommand),
+          (int)OracleRESSat.cmdidAddTrig),
         (int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command) =>
         {
           return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnAddTrigger);
@@ -103,7 +103,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         // When the table is gone, the folder's parent table node is handled and no dialog is
         // shown.
-        if (table == null || table.State == ObjectState.NotAvailable)
+        if (table == null || table.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strMethodName, string.Format("Cannot launch trigger designer to create a new trigger for table object: {0}.{1}", userSID, strSchemaName), 0, null);
           HandleObjectNotFound(command.ViewHierarchy, tableTriggersFolderNodeIdentifier, strParentFolderTypeName);
@@ -187,12 +187,12 @@ namespace Oracle.VsDevTools.DDEX2
             // Attach to OnSaveObject
             OracleProviderSaveObjectEventCommandHandler saveEventCommandHandler = new OracleProviderSaveObjectEventCommandHandler(
               dataExplorerConn, parentNodeFullName, selectedTriggerNodeFullName);
-            saveEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.OracleToolbarCmdSet.CompileCommand);
+            saveEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.cmdidCompile);
 
             // Attach to OnCompileObject
             OracleProviderCompileObjectEventCommandHandler compileEventCommandHandler = new OracleProviderCompileObjectEventCommandHandler(
               dataExplorerConn, parentNodeFullName, selectedTriggerNodeFullName);
-            compileEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.OracleToolbarCmdSet.CompileCommand);
+            compileEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.cmdidCompile);
           }
         }
       }

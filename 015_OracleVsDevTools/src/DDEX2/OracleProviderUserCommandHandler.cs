@@ -6,8 +6,6 @@ using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Microsoft.VisualStudio.Shell.Interop;
 
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.UILE;
-using Oracle.VsDevTools.UILTp;
 using Oracle.VsDevTools.DDEX_Interface;
 
 
@@ -46,11 +44,11 @@ namespace Oracle.VsDevTools.DDEX2
             // Each call replaces the dictionary, so commands added earlier are dropped.
             m_vCommandBuilderDictionary = new Dictionary<CommandID,OracleProviderViewMenuCommandBuilderDelegate>();
 
-            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)(OracleRESSat.OracleSchemaCmdId.CmdEdit)), delegate(int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command)
+            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)(OracleRESSat.cmdidEdit)), delegate(int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command)
             { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(OnEdit)); });
             // Only this command gets a status handler, so its visibility is set each time the menu
             // is queried.
-            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)(OracleRESSat.OracleSchemaCmdId.CmdGrantDebugPrivileges)), delegate(int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command)
+            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)(OracleRESSat.cmdidGrantDbgPrivilege)), delegate(int itemId, IVsDataViewHierarchy viewHierarchy, CommandID command)
             { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command
                                                        , new OracleProviderCommandHandler(OnUpdateCommandStatus)
                                                        , new OracleProviderCommandHandler(OnGrantDebugPrivileges)); });
@@ -106,7 +104,7 @@ namespace Oracle.VsDevTools.DDEX2
                 User vUsr = vUILConnCtx.GetUsers(false)[OracleProviderInterfaceObjectIdentifierUtilities.IdentifierPartSEToDbRepresentation(vUsrName)];
 
                 // Check if user(schema) object still exists in the database
-                if ((vUsr == null) || (vUsr.State == ObjectState.Deleted))
+                if ((vUsr == null) || (vUsr.State == ObjectState.NotInDatabase))
                 {
                     // The node is handled as not found when the lookup returns null or the cached
                     // Omo object is marked Deleted.
@@ -228,11 +226,11 @@ namespace Oracle.VsDevTools.DDEX2
 
             // Only the Grant Debug Privileges command has a status handler, but the ID is checked
             // so other commands sharing this handler keep their visibility.
-            if (command.CommandID.ID == (int)OracleRESSat.OracleSchemaCmdId.CmdGrantDebugPrivileges)
+            if (command.CommandID.ID == (int)OracleRESSat.cmdidGrantDbgPrivilege)
             {
                 // The command is shown only when the connection's role is SYSDBA; every other
                 // role, including a normal user login, hides it.
-                if (vConnSvc.UILConnection.OmoConn.Role != DBAPrivilegeType.SYSDBA)
+                if (vConnSvc.UILConnection.OmoConn.Role != DBAPrivilegeType.SysDBA)
                 {
                     command.Visible = false;
                 }

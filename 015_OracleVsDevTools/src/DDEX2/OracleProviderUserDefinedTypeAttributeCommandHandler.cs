@@ -8,15 +8,10 @@ namespace Oracle.VsDevTools.DDEX2
   using Microsoft.VisualStudio;
   using Microsoft.VisualStudio.Data.Services;
   using Microsoft.VisualStudio.Data.Services.Extensions;
-  using Microsoft.VisualStudio.Data.Services.Priority.SupportEntities;
   using Microsoft.VisualStudio.Data.Services.SupportEntities;
   using Microsoft.VisualStudio.Shell.Interop;
-  using Oracle.Data.Design;
-  using Oracle.Data.Design.Framework;
-  using Oracle.Data.Extensions;
   using Oracle.Management.Omo;
   using Oracle.VsDevTools;
-  using Oracle.VsDevTools.DataServices;
 
   /// <summary>
   /// Handles the Edit command on an attribute node of an object type. It opens the whole owning
@@ -90,7 +85,7 @@ namespace Oracle.VsDevTools.DDEX2
         //So first refresh parent node which will make the current node to be not stale and then user can re-click the same menu item again
         OracleUILConnCtx uilConnCtx = vsDataConnSupport.GetOracleUILConnectionCtx(strOwner);
         ObjectType objType = uilConnCtx.GetObjectType(strObjTypeName, strOwner);
-        if (objType == null || objType.State == ObjectState.Unknown)
+        if (objType == null || objType.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strMethodName, string.Format("Error - Cannot launch PL/SQL editor for object type: {0}.{1}. Object type does not exist in the database", strOwner, strObjTypeName), 0, null);
           HandleObjectNotFound(command.ViewHierarchy, vsDataParentIdentifier, parentNodeType);

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Oracle.VsDevTools.UI;
 using Microsoft.VisualStudio;
 
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.PlatformUI;
 
-using OUIUtil = Oracle.VsDevTools.UI.OracleVSUIUtilities;
 
 using OMO = Oracle.Management.Omo;
 
@@ -49,25 +47,24 @@ namespace Oracle.VsDevTools.DDEX2
             OracleProviderUtilities.DisplayStatementTracing(ConnectionSupport.UILConnection.Name);
 
             List<OMO.OracleDDEXRestriction> restrictionList = new List<OMO.OracleDDEXRestriction>() ;
-            restrictionList.Add(new OMO.OracleDDEXRestriction(OMO.OracleDDEXRestrictionType.Owner, restrictions[0]));
-            restrictionList.Add(new OMO.OracleDDEXRestriction(OMO.OracleDDEXRestrictionType.TypeName, restrictions[1]));
+            restrictionList.Add(new OMO.OracleDDEXRestriction(OMO.OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+            restrictionList.Add(new OMO.OracleDDEXRestriction(OMO.OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
             if (restrictions[2] != null)
             {
-                restrictionList.Add(new OMO.OracleDDEXRestriction(OMO.OracleDDEXRestrictionType.Name, restrictions[2]));
+                restrictionList.Add(new OMO.OracleDDEXRestriction(OMO.OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
             }
             OMO.OracleDDEXRestriction[] restrict = new OMO.OracleDDEXRestriction[restrictionList.Count];
             restrictionList.CopyTo(restrict);
 
 
             OMO.QueryResult result = null;
-            int nRowsAffected;
+            int nRowsAffected = 0;
 
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OMO.OracleDDEXObjectTypes.UserDefinedTypeAttributes,
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OMO.OracleDDEXObjectTypes.OraDDEX_UDTAttribute,
                                                 restrict,
                                                 "",
                                                 RefreshFromDB,
-                                                out result,
-                                                out nRowsAffected);
+                                                ref result, ref nRowsAffected);
             // Replaces any earlier result with the one from this query.
             QueryResult = result;
         }

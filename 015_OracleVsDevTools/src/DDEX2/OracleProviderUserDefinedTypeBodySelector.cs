@@ -27,15 +27,15 @@ namespace Oracle.VsDevTools.DDEX2
             List<OracleDDEXRestriction> rList = new List<OracleDDEXRestriction>();
             // restrictions must hold at least two entries, schema at index 0 and name at index 1,
             // or an IndexOutOfRangeException is thrown.
-            rList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Schema, restrictions[0]));
-            rList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[1]));
+            rList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+            rList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
             OracleDDEXRestriction[] r = new OracleDDEXRestriction[rList.Count];
             rList.CopyTo(r);
             QueryResult rslt = null;
             int cnt = 0;
             // rslt is filled by reference and exposed through QueryResult; RefreshFromDB decides
             // whether the values are fetched again from the database.
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.UserDefinedTypeImplementation, r, "", RefreshFromDB, ref rslt, ref cnt);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_UDTTypeBody, r, "", RefreshFromDB, ref rslt, ref cnt);
             this.QueryResult = rslt;
         }
     }

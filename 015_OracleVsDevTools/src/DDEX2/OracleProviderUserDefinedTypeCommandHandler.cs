@@ -129,7 +129,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         // Load collection type
         CollectionType oCollectionType = oOracleUILConnectionCtx.GetCollectionType(sObjName, sSchemaName);
-        if (null == oCollectionType || oCollectionType.State == ObjectState.NotExisting)
+        if (null == oCollectionType || oCollectionType.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, sMethodName, string.Format("Error launching PL/SQL editor for varray/nested table type: {0}.{1}", sSchemaName, sObjName));
           // A missing type is reported by identifier and type name, not by item id, because the
@@ -204,7 +204,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         // Load object type
         Management.Omo.ObjectType pObjectType = oOracleUILConnectionCtx.GetObjectType(sObjName, sSchemaName);
-        if (null == pObjectType || pObjectType.State == ObjectState.NotExisting)
+        if (null == pObjectType || pObjectType.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, sMethodName, string.Format("Error - Cannot launching PL/SQL editor for object type: {0}.{1}. Object type does not exist in the database", sSchemaName, sObjName));
           HandleObjectNotFound(command.ViewHierarchy, oVsDataObjectIdentifier, sUDTObjectType);
@@ -284,7 +284,7 @@ namespace Oracle.VsDevTools.DDEX2
         // Load object type
         Management.Omo.ObjectType pObjectType = oOracleUILConnectionCtx.GetObjectType(sObjName, sSchemaName);
 
-        if (null == pObjectType || pObjectType.State == ObjectState.NotExisting)
+        if (null == pObjectType || pObjectType.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, sMethodName, string.Format("Error - Cannot launching PL/SQL editor with object type body for object type: {0}.{1}. Object type does not exist in the database", sSchemaName, sObjName));
           HandleObjectNotFound(command.ViewHierarchy, oVsDataObjectIdentifier, sUDTObjectType);
@@ -337,7 +337,7 @@ namespace Oracle.VsDevTools.DDEX2
           // The body skeleton is derived from the type's own declaration. The CREATE keyword is
           // stripped so that the editor holds only the body text, and the document will issue the
           // create itself when saved.
-          pObjectTypeBody.SourceText = OracleUILHelper.RemoveCreateFromText(pObjectTypeBody.GetCreateSQL(pObjectType, OracleUILConn.AppendSchemaName), TypeOfDatabaseObject.OBJECT_TYPE_BODY);
+          pObjectTypeBody.SourceText = OracleUILHelper.RemoveCreateFromText(pObjectTypeBody.GetCreateSQL(pObjectType, OracleUILConn.AppendSchemaName), TypeOfDatabaseObject.ObjectTypeBody);
 
           string sNodeFullName = oVsDataExplorerNode.FullName;
 
@@ -435,7 +435,7 @@ namespace Oracle.VsDevTools.DDEX2
         // Load type
         SourceTypeBase pSourceTypeBase = oOracleUILConnectionCtx.GetUserDefinedType(sObjName, sSchemaName);
 
-        if (null == pSourceTypeBase || pSourceTypeBase.State == ObjectState.NotExisting)
+        if (null == pSourceTypeBase || pSourceTypeBase.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, sMethodName, string.Format("Error when Compiling object type: {0}.{1}. Object type does not exist in the database", sSchemaName, sObjName));
           HandleObjectNotFound(command.ViewHierarchy, oVsDataObjectIdentifier, sUDTObjectType);
@@ -448,7 +448,7 @@ namespace Oracle.VsDevTools.DDEX2
         }
 
         // Only object types can have a body. Collections skip straight to compiling.
-        if (TypeOfDatabaseObject.OBJECT_TYPE == pSourceTypeBase.DatabaseObjectType)
+        if (TypeOfDatabaseObject.ObjectType == pSourceTypeBase.DatabaseObjectType)
         {
           // Body is not part of UDT node, we need to compile body first if exist.
           ObjectTypeBody objTypeBody = oOracleUILConnectionCtx.GetObjectTypeBody(sObjName, sSchemaName);
@@ -549,7 +549,7 @@ namespace Oracle.VsDevTools.DDEX2
         SourceTypeBase pSourceTypeBase = oOracleUILConnectionCtx.GetUserDefinedType(sObjName, sSchemaName);
         // The instantiability check runs before the existence check. A non-instantiable object
         // type is rejected with a warning even if its State is NotExisting.
-        if (null != pSourceTypeBase && TypeOfDatabaseObject.OBJECT_TYPE == pSourceTypeBase.DatabaseObjectType)
+        if (null != pSourceTypeBase && TypeOfDatabaseObject.ObjectType == pSourceTypeBase.DatabaseObjectType)
         {
           // The cast relies on DatabaseObjectType being OBJECT_TYPE, which the enclosing condition
           // has just checked.
@@ -560,7 +560,7 @@ namespace Oracle.VsDevTools.DDEX2
           }
         }
 
-        if (null == pSourceTypeBase || pSourceTypeBase.State == ObjectState.NotExisting)
+        if (null == pSourceTypeBase || pSourceTypeBase.State == ObjectState.NotInDatabase)
         {
           OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, sMethodName, string.Format("Error - Cannot launch Oracle Custom Class Wizard for user-defined type: {0}.{1}. USer-defined type does not exist in the database", sSchemaName, sObjName));
           // Unlike the edit handlers, the node is reported by item id here. No Refresh(true) was

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Oracle.Management.Omo;
-using OmoHelpers;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -59,7 +58,7 @@ namespace Oracle.VsDevTools.DDEX2
 				else if (userDefinedType is CollectionType)
 				{
 					CollectionType collectionType = userDefinedType as CollectionType;
-					if (collectionType.CollectionsType == CollType.TableType)
+					if (collectionType.CollectionsType == CollType.NestedTable)
 					{
 						reflectionDefn = 18;
 					}

@@ -30,21 +30,21 @@ namespace Oracle.VsDevTools.DDEX2
 
       List<OracleDDEXRestriction> ddexRestrictions = new List<OracleDDEXRestriction>();
 
-      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerName, restrictions[0]));
+      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
       ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.PackageName, restrictions[1]));
-      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.TypeName, restrictions[2]));
-      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.MethodName, restrictions[3]));
+      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[2]));
+      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[3]));
 
       if (restrictions[4] != null)
-        ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OverloadName, restrictions[4]));
+        ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectId, restrictions[4]));
 
       OracleDDEXRestriction[] ddexRestrictionsArray = new OracleDDEXRestriction[ddexRestrictions.Count];
       ddexRestrictions.CopyTo(ddexRestrictionsArray);
 
       QueryResult queryResult = null;
       int totalRows = 0;
-      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.UserDefinedMethodParameter,
-         ddexRestrictionsArray, "", this.RefreshFromDB, out queryResult, out totalRows);
+      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_UDTMethodParameter,
+         ddexRestrictionsArray, "", this.RefreshFromDB, ref queryResult, ref totalRows);
 
       this.QueryResult = queryResult;
     }

@@ -20,18 +20,18 @@ namespace Oracle.VsDevTools.DDEX2
 
       List<OracleDDEXRestriction> ddexRestrictions = new List<OracleDDEXRestriction>();
 
-      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OwnerName, restrictions[0]));
+      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
       ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.PackageName, restrictions[1]));
-      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.TypeName, restrictions[2]));
-      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.MethodName, restrictions[3]));
+      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[2]));
+      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[3]));
 
       OracleDDEXRestriction[] ddexRestrictionsArray = new OracleDDEXRestriction[ddexRestrictions.Count];
       ddexRestrictions.CopyTo(ddexRestrictionsArray);
 
       QueryResult queryResult = null;
       int totalRows = 0;
-      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.UserDefinedMethodResult,
-         ddexRestrictionsArray, "", this.RefreshFromDB, out queryResult, out totalRows);
+      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_UDTMethodResult,
+         ddexRestrictionsArray, "", this.RefreshFromDB, ref queryResult, ref totalRows);
 
       this.QueryResult = queryResult;
     }

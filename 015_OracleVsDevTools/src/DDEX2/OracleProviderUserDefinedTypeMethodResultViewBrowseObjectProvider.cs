@@ -1,6 +1,5 @@
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
-using Oracle.VsDevTools.DDEX.GUI;
 
 namespace Oracle.VsDevTools.DDEX2
 {

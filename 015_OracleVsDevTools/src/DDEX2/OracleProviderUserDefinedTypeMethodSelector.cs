@@ -40,19 +40,19 @@ namespace Oracle.VsDevTools.DDEX2
             // restrictions must hold at least four entries. The two owner values are always added,
             // even when null; the type name and method name are added only when given, so a null
             // leaves that filter out.
-            restr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
-            restr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.TObjectOwner, restrictions[1]));
+            restr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+            restr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[1]));
             if (restrictions[2] != null)
-                restr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.TObjectName, restrictions[2]));
+                restr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[2]));
             if (restrictions[3] != null)
-                restr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[3]));
+                restr.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[3]));
             OracleDDEXRestriction[] oddr = new OracleDDEXRestriction[restr.Count];
             restr.CopyTo(oddr);
             QueryResult qResult = null;
-            int rowsAffected;
+            int rowsAffected = 0;
             // Passes RefreshFromDB through, and stores the result in QueryResult for the base
             // selector to read.
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.UserDefinedTypeMethod, oddr, null, RefreshFromDB, out qResult, out rowsAffected);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_UDTMethod, oddr, null, RefreshFromDB, ref qResult, ref rowsAffected);
             this.QueryResult = qResult;
         }
 

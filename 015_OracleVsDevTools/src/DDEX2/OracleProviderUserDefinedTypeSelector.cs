@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Microsoft.VisualStudio.Data.Services;
 
 using Oracle.Management.Omo;
-using Oracle.VsDevTools.DDEX2.ConnUI;
 using Oracle.VsDevTools.DDEX;
 
 namespace Oracle.VsDevTools.DDEX2
@@ -41,16 +40,16 @@ namespace Oracle.VsDevTools.DDEX2
             // for a specific schema
             if (restrictions[0] == null)
             {
-                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.IncludeSchemas, ConnectionSupport.UILConnection.IncludeSchemaNames));
-                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludeSchemas, ConnectionSupport.UILConnection.ExcludeSchemaNames));
+                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, ConnectionSupport.UILConnection.IncludeSchemaNames));
+                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, ConnectionSupport.UILConnection.ExcludeSchemaNames));
             }
             else
             {
                 // With a schema given, the connection's include and exclude lists are not applied.
                 // The name restriction is added only when present.
-                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Schemas, restrictions[0]));
+                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
-                    restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectName, restrictions[1]));
+                    restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
             }
             // The category filter is applied only when it exists, is enabled and has a non-empty
             // string.
@@ -60,7 +59,7 @@ namespace Oracle.VsDevTools.DDEX2
                 filterString = catFilter.FilterString;
                 if (filterString != null && filterString.Length > 0)
                 {
-                    restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.AMFilter, filterString));
+                    restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                 }
             }
 
@@ -72,11 +71,11 @@ namespace Oracle.VsDevTools.DDEX2
                 restrictionList.CopyTo(restrictionsArr);
             }
             QueryResult udtQueryResult = null;
-            int maxNumOfObjectsReturned;
+            int maxNumOfObjectsReturned = 0;
 
             // The result replaces QueryResult; maxNumOfObjectsReturned is not used here.
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.UDTs, restrictionsArr, "",
-                RefreshFromDB, out udtQueryResult, out maxNumOfObjectsReturned);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_UserDataType, restrictionsArr, "",
+                RefreshFromDB, ref udtQueryResult, ref maxNumOfObjectsReturned);
             QueryResult = udtQueryResult;
         }
     }

@@ -111,7 +111,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         // Nothing is added to the tree when the dialog is closed without producing an object that
         // exists in the database.
-        if(null != cUDialog.EnclosedOmoObject && cUDialog.EnclosedOmoObject.State == ObjectState.EXISTING)
+        if(null != cUDialog.EnclosedOmoObject && cUDialog.EnclosedOmoObject.State == ObjectState.InDatabase)
         {
           string sOracleObjName = cUDialog.EnclosedOmoObject.Name;
           string sOracleObjOwner = cUDialog.EnclosedOmoObject.OwnerSchemaName;
@@ -307,12 +307,12 @@ namespace Oracle.VsDevTools.DDEX2
 
     private void OnCreateVarrayType(OracleProviderViewMenuCommand command)
     {
-      OnCreateCollectionType(command, CollType.VARRAY);
+      OnCreateCollectionType(command, CollType.Varray);
     }
 
     private void OnCreateNestedTableType(OracleProviderViewMenuCommand command)
     {
-      OnCreateCollectionType(command, CollType.NESTED_TABLE);
+      OnCreateCollectionType(command, CollType.NestedTable);
     }
 
     private void OnCreateCollectionType(OracleProviderViewMenuCommand command, CollType collTypeToCreate)
@@ -337,7 +337,7 @@ namespace Oracle.VsDevTools.DDEX2
         cUDialog.Run();
 
         // As with object types, only an object that exists in the database changes the tree.
-        if(null != cUDialog.EnclosedOmoObject && cUDialog.EnclosedOmoObject.State == ObjectState.EXISTING)
+        if(null != cUDialog.EnclosedOmoObject && cUDialog.EnclosedOmoObject.State == ObjectState.InDatabase)
         {
           string sOracleObjName = cUDialog.EnclosedOmoObject.Name;
           string sOracleObjOwner = cUDialog.EnclosedOmoObject.OwnerSchemaName;

@@ -31,12 +31,12 @@ namespace Oracle.VsDevTools.DDEX2
             // query. When a name is given, only that user is looked up.
             if (restrictions[0] == null)
             {
-                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.IncludeSchemas, ConnectionSupport.UILConnection.IncludeSchemaNames));
-                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludeSchemas, ConnectionSupport.UILConnection.ExcludeSchemaNames));
+                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, ConnectionSupport.UILConnection.IncludeSchemaNames));
+                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, ConnectionSupport.UILConnection.ExcludeSchemaNames));
             }
             else
             {
-                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[0]));
+                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[0]));
             }
 
             OracleCategoryFilter categoryFilter = persistentData.CategoryFiltersDictionary[OracleFilterCategoryType.Users];
@@ -45,7 +45,7 @@ namespace Oracle.VsDevTools.DDEX2
                 String strFilter = categoryFilter.FilterString;
                 if (strFilter != null && strFilter.Length > 0)
                 {
-                    lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, strFilter));
+                    lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, strFilter));
                 }
             }
 
@@ -60,7 +60,7 @@ namespace Oracle.VsDevTools.DDEX2
 
             Oracle.Management.Omo.QueryResult queryResult = null;
             Int32 nCount = 0;
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.User, arrRestrictions, "", RefreshFromDB, ref queryResult, ref nCount);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_User, arrRestrictions, "", RefreshFromDB, ref queryResult, ref nCount);
             DataTable dataTable = queryResult.GetDataTable();
 
             if (restrictions[0] == null)

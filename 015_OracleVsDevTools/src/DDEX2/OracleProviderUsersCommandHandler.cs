@@ -5,7 +5,6 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
-using oracle_94_dte_client;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -67,7 +66,7 @@ namespace Oracle.VsDevTools.DDEX2
                     null);
 
                 // A null User opens the designer in create mode rather than on an existing user.
-                OracleUILUserDesDocData.LaunchDocWindow((User)null, sup.UILConnection, connCtx, refreshHandler);
+                OracleUILUserDesDocData.LaunchDocWindow((Oracle.Management.Omo.User)null, sup.UILConnection, connCtx, refreshHandler);
             }
             catch (Exception ex)
             {

@@ -18,7 +18,10 @@ using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Oracle.Management.Omo;
+using Assembly = System.Reflection.Assembly;
 using Oracle.VsDevTools.DDEX_Interface;
+using Type = System.Type;
+using MethodBase = System.Reflection.MethodBase;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -1773,7 +1776,7 @@ namespace Oracle.VsDevTools.DDEX2
 
       // Columns are always filtered, even without a filter string, so schema scoping still
       // applies.
-      if (filterString == null && DDEXObjectType != OracleDDEXObjectTypes.Columns)
+      if (filterString == null && DDEXObjectType != OracleDDEXObjectTypes.OraDDEX_TableColumn)
       {
         filteredColl = collToFilter;
       }

@@ -1,5 +1,4 @@
 using System;
-using Oracle.VsDevTools.UI.DbObjectManager;
 using Oracle.Management.Omo;
 using Microsoft.VisualStudio.Data.Framework;
 using OMO = Oracle.Management.Omo;

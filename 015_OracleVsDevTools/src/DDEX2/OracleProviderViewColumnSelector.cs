@@ -64,7 +64,7 @@ namespace Oracle.VsDevTools.DDEX2
             // add column name, if specified
             if (restrictions[2] != null)
                 ddexRestrictions.Add(new OracleDDEXRestriction(
-                    OracleDDEXRestrictionType.Like, restrictions[2]));
+                    OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
 
             OracleDDEXRestriction[] omoRestrictions =
                 new OracleDDEXRestriction[ddexRestrictions.Count];
@@ -72,11 +72,11 @@ namespace Oracle.VsDevTools.DDEX2
             ddexRestrictions.CopyTo(omoRestrictions);
 
             QueryResult queryResult = null;
-            int totalNumObjects;
+            int totalNumObjects = 0;
             // totalNumObjects is not used; only the query result is kept.
-            this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.Column,
+            this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_TableColumn,
                 omoRestrictions, String.Empty, this.RefreshFromDB,
-                out queryResult, out totalNumObjects);
+                ref queryResult, ref totalNumObjects);
 
             this.QueryResult = queryResult;
         }

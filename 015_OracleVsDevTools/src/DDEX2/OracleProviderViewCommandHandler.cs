@@ -101,7 +101,7 @@ namespace Oracle.VsDevTools.DDEX2
                 // A null or Pending view is not treated as an existing database object. The node
                 // is reported as missing, no designer opens, and the finally block still logs the
                 // method exit.
-                if (viewObject == null || viewObject.State == ObjectState.Pending)
+                if (viewObject == null || viewObject.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, viewNodeIdentifier, viewNodeObjType);
                     return;
@@ -166,7 +166,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 // A null or Pending view is reported as missing and no data window opens. The exit
                 // is still logged by the finally block.
-                if (viewObject == null || viewObject.State == ObjectState.Pending)
+                if (viewObject == null || viewObject.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, viewNodeIdentifier, viewNodeObjType);
                     return;
@@ -223,7 +223,7 @@ namespace Oracle.VsDevTools.DDEX2
                 OracleUILConnCtx uilConnCtx = connSupport.GetOracleUILConnectionCtx(ownerName);
                 ViewBase viewObject = uilConnCtx.GetView(viewName, ownerName);
 
-                if (viewObject == null || viewObject.State == ObjectState.Pending)
+                if (viewObject == null || viewObject.State == ObjectState.NotInDatabase)
                 {
                     // Unlike the other view commands, this path also logs an error before
                     // reporting the view as missing.

@@ -9,6 +9,7 @@ using Microsoft.VisualStudio.Data.Framework.AdoDotNet;
 
 namespace Oracle.VsDevTools.DDEX2
 {
+#if VIEWCOMMANDPROVIDER_DELEGATE // the copy of OracleProviderViewMenuCommand.2.cs is built: its hierarchy parameter fits the handlers
   /// <summary>
   /// Signature every handler's CreateViewMenuCommand must match so it can be stored in the builder
   /// table and called with the item id, site and command id.
@@ -18,6 +19,7 @@ namespace Oracle.VsDevTools.DDEX2
                                                             int itemId,
                                                             IServiceProvider site,
                                                             CommandID commandId);
+#endif
 
   /// <summary>
   /// Command menu handler class for Oracle Provider that

@@ -85,7 +85,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                     // A null or Pending view is reported through the view node's identifier, not
                     // the clicked node's.
-                    if (viewObject == null || viewObject.State == ObjectState.Pending)
+                    if (viewObject == null || viewObject.State == ObjectState.NotInDatabase)
                     {
                         HandleObjectNotFound(command.ViewHierarchy, viewNodeIdentifier, viewNodeObjType);
                         return;

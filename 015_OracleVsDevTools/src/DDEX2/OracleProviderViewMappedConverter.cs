@@ -9,7 +9,6 @@ using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Oracle.Management.Omo;
 using P = Microsoft.VisualStudio.Data.Services;
-using Oracle.Management.Omo.Export;
 
 namespace Oracle.VsDevTools.DDEX2
 {

@@ -25,14 +25,14 @@ namespace Oracle.VsDevTools.DDEX2
       // listing instead.
       if (restrictions[0] == null)
       {
-        lResList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Schema, ConnectionSupport.UILConnection.IncludeSchemaNames));
-        lResList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludedSchema, ConnectionSupport.UILConnection.ExcludeSchemaNames));
+        lResList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, ConnectionSupport.UILConnection.IncludeSchemaNames));
+        lResList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, ConnectionSupport.UILConnection.ExcludeSchemaNames));
       }
       else
       {
-        lResList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Object, restrictions[0]));
+        lResList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
         if (restrictions[1] != null)
-          lResList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Container, restrictions[1]));
+          lResList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
       }
 
       OracleCategoryFilter lCatFilter = lConnData.CategoryFiltersDictionary[OracleFilterCategoryType.Views];
@@ -42,7 +42,7 @@ namespace Oracle.VsDevTools.DDEX2
       {
         string lFilterString = lCatFilter.FilterString;
         if (lFilterString != null && lFilterString.Length > 0)
-          lResList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Filter, lFilterString));
+          lResList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, lFilterString));
       }
 
       OracleDDEXRestriction[] lResArr = null;
@@ -56,7 +56,7 @@ namespace Oracle.VsDevTools.DDEX2
       int lTotalCount = 0;
       // An empty string is passed as the query text; the result is published through the
       // QueryResult property.
-      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.View, lResArr, "", this.RefreshFromDB, ref lQueryResult, ref lTotalCount);
+      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_View, lResArr, "", this.RefreshFromDB, ref lQueryResult, ref lTotalCount);
       QueryResult = lQueryResult;
     }
 

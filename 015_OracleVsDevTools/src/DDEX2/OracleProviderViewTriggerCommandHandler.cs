@@ -102,7 +102,7 @@ namespace Oracle.VsDevTools.DDEX2
                 OracleUILConnCtx uilConnCtx = connSupport.GetOracleUILConnectionCtx(ownerName);
                 ViewBase viewObject = uilConnCtx.GetView(viewName, ownerName);
 
-                if (viewObject == null || viewObject.State == ObjectState.Pending)
+                if (viewObject == null || viewObject.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, viewNodeIdentifier, viewNodeObjType);
                     return;
@@ -123,7 +123,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                     // A null or Pending trigger is reported through the trigger node's own
                     // identifier.
-                    if (triggerObject == null || triggerObject.State == ObjectState.Pending)
+                    if (triggerObject == null || triggerObject.State == ObjectState.NotInDatabase)
                     {
                         HandleObjectNotFound(command.ViewHierarchy, triggerNodeIdentifier2, triggerNodeObjType);
                         return;
@@ -247,7 +247,7 @@ namespace Oracle.VsDevTools.DDEX2
                 OracleUILConnCtx uilConnCtx = connSupport.GetOracleUILConnectionCtx(ownerName);
                 ViewBase viewObject = uilConnCtx.GetView(viewName, ownerName);
 
-                if (viewObject == null || viewObject.State == ObjectState.Pending)
+                if (viewObject == null || viewObject.State == ObjectState.NotInDatabase)
                 {
                     HandleObjectNotFound(command.ViewHierarchy, viewNodeIdentifier, viewNodeObjType);
                     return;
@@ -265,7 +265,7 @@ namespace Oracle.VsDevTools.DDEX2
                     // Triggers are keyed by the quoted trigger name.
                     TriggerBase triggerObject = viewObject.Triggers[string.Format("\"{0}\"", triggerObjName)];
 
-                    if (triggerObject == null || triggerObject.State == ObjectState.Pending)
+                    if (triggerObject == null || triggerObject.State == ObjectState.NotInDatabase)
                     {
                         HandleObjectNotFound(command.ViewHierarchy, triggerNodeIdentifier2, triggerNodeObjType);
                         return;

@@ -31,11 +31,11 @@ namespace Oracle.VsDevTools.DDEX2
             List<OracleDDEXRestriction> lstRestrictions = new List<OracleDDEXRestriction>();
             // restrictions must hold at least three entries: owner and parent view are always
             // passed, and the trigger name is added only when it is not null.
-            lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Owner, restrictions[0]));
-            lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ParentName, restrictions[1]));
+            lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+            lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
             if (restrictions[2] != null)
             {
-                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Name, restrictions[2]));
+                lstRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
             }
 
             OracleDDEXRestriction[] arrRestrictions = new OracleDDEXRestriction[lstRestrictions.Count];
@@ -44,7 +44,7 @@ namespace Oracle.VsDevTools.DDEX2
             Oracle.Management.Omo.QueryResult queryResult = null;
             Int32 nCount = 0;
             // The result is kept as the raw QueryResult with no row filtering.
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.ViewTrigger, arrRestrictions, "", RefreshFromDB, ref queryResult, ref nCount);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_ViewTrigger, arrRestrictions, "", RefreshFromDB, ref queryResult, ref nCount);
             QueryResult = queryResult;
         }
     }

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Design;
 using System.Collections.Generic;
 using Oracle.Management.Omo;
-using OracleUILAPI;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -27,7 +26,7 @@ namespace Oracle.VsDevTools.DDEX2
         public override void Initialize() 
         {
             m_vCommandBuilderDictionary = new Dictionary<CommandID, OracleProviderViewMenuCommandBuilderDelegate>();
-            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int) RESCommandID.cmdidTriggers),
+            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int) OracleRESSat.cmdidAddTrig),
                                                           delegate(int itemId, Microsoft.VisualStudio.Data.Services.SupportEntities.IVsDataViewHierarchy viewHierarchy, CommandID command)
                                                           {
                                                               return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, new OracleProviderCommandHandler(OnAddTrigger));
@@ -70,10 +69,10 @@ namespace Oracle.VsDevTools.DDEX2
 
                 // Get the View object off the server so that we can launch the trigger
                 OracleUILConnCtx connCtx = connSupport.GetOracleUILConnectionCtx(ownerName);
-                // A null result or ObjectState.Null means the view is gone from the server. The
+                // A null result or ObjectState.NotInDatabase means the view is gone from the server. The
                 // stale node is then removed instead of opening the designer.
                 TableViewBase view = connCtx.GetView(objectName, ownerName);
-                if (view == null || view.State == ObjectState.Null)
+                if (view == null || view.State == ObjectState.NotInDatabase)
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, function_name,
                                                          String.Format(

@@ -8,8 +8,6 @@ using Oracle.Management.Omo;
 
 namespace Oracle.VsDevTools.DDEX2
 {
-  using Oracle.VsDevTools.Xsl.RESStr.RECOOD;
-  using Xsl_RESStrDBProj = Oracle.VsDevTools.Xsl.RESStr.RECOOD.RESStrDBProj;
 
   class OracleProviderXMLSchemaSelector : OracleProviderObjectSelector
   {
@@ -54,16 +52,16 @@ namespace Oracle.VsDevTools.DDEX2
       if (restrictions[0] == null)
       {
         // No schema name specified; restrict to the connection's included and excluded schemas
-        ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNamed,
+        ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName,
           this.ConnectionSupport.UILConnection.IncludeSchemaNames));
-        ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludeSchemaNamed,
+        ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas,
           this.ConnectionSupport.UILConnection.ExcludeSchemaNames));
       }
       else
       {
-        ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNamed, restrictions[0]));
+        ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
         if (restrictions[1] != null)
-          ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectNamed, restrictions[1]));
+          ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
       }
 
       OracleCategoryFilter filter = connStringBuilder.CategoryFiltersDictionary[OracleFilterCategoryType.XMLSchemas];
@@ -74,7 +72,7 @@ namespace Oracle.VsDevTools.DDEX2
         string filterString = filter.FilterString;
         if (filterString != null && filterString.Length > 0)
         {
-          ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectFilter,
+          ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter,
               filterString));
         }
       }
@@ -88,12 +86,12 @@ namespace Oracle.VsDevTools.DDEX2
         ddexRestrictions.CopyTo(restrictionsArr);
       }
 
-      int totalLeft;
+      int totalLeft = 0;
       QueryResult queryResult = null;
       bool refreshFromDp = this.RefreshFromDB;
-      this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.XmlSchemas, restrictionsArr,
+      this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_XMLSchema, restrictionsArr,
         "",
-          refreshFromDp, ref queryResult, out totalLeft);
+          refreshFromDp, ref queryResult, ref totalLeft);
       // Callers read the rows from QueryResult; this method returns nothing itself.
       this.QueryResult = queryResult;
     }

@@ -74,7 +74,7 @@ namespace Oracle.VsDevTools.DDEX2
         xmlschemaDialog.Run();
 
         // start of additional edit flow
-        if (null != xmlschemaDialog.XMLSchema && ObjectState.New == xmlschemaDialog.XMLSchema.State)
+        if (null != xmlschemaDialog.XMLSchema && ObjectState.InDatabase == xmlschemaDialog.XMLSchema.State)
         {
           string strXMLSchemaName = xmlschemaDialog.XMLSchema.Name;
           // The owner is reread from the dialog result, because the schema may have been created

@@ -6,7 +6,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.Threading;
 using Microsoft.Win32;
-using Oracle.VsDevTools.DDEX.DC;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 
@@ -54,6 +53,8 @@ namespace Oracle.VsDevTools.DDEX2 {
 			get {
 				return null;
 			}
+			set {
+			}
 		}
 
 		public virtual string PreProcessingOperationDescription {
@@ -71,6 +72,8 @@ namespace Oracle.VsDevTools.DDEX2 {
 		public virtual string ItemName {
 			get {
 				return null;
+			}
+			set {
 			}
 		}
 

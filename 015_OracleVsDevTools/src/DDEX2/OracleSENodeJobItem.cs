@@ -7,6 +7,7 @@ using Microsoft.VisualStudio.VSHelp;
 using Microsoft.VisualStudio.Data.Services;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
 using Oracle.Management.Omo;
+using Queue = Oracle.Management.Omo.Queue;
 
 namespace Oracle.VsDevTools.DDEX2
 {
@@ -33,7 +34,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                         // Database objects get no owner prefix. Every other type is shown as "Type
                         // OWNER.Name".
-                        if ((int)TypeOfDatabaseObject.Database != (int)m_vOmoObjectNode.m_vOmoObject.DatabaseObjectType)
+                        if ((int)TypeOfDatabaseObject.Schema != (int)m_vOmoObjectNode.m_vOmoObject.DatabaseObjectType)
                         {
                             sb.Append(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName);
                             sb.Append('.');
@@ -146,7 +147,7 @@ namespace Oracle.VsDevTools.DDEX2
 			m_vOmoObjectNode = objectNode;
 			// A missing or non-persistent object gets no real work. Setup always throws "not
 			// found", and Completion still discards the node from the explorer.
-			if (m_vOmoObjectNode.m_vOmoObject == null || m_vOmoObjectNode.m_vOmoObject.State == ObjectState.NotPersistent)
+			if (m_vOmoObjectNode.m_vOmoObject == null || m_vOmoObjectNode.m_vOmoObject.State == ObjectState.NotInDatabase)
 			{
 				SetupJobItem += new BatchJobProcessingDelegate(DoReportObjectNotFound);
 				CompletionJobItem += new BatchJobProcessingDelegate(DoDeleteObjectCompletion);
@@ -460,15 +461,11 @@ namespace Oracle.VsDevTools.DDEX2
                 switch (m_vOmoObjectNode.m_vOmoObject.DatabaseObjectType)
                 {
                     case TypeOfDatabaseObject.Table:
-                    case TypeOfDatabaseObject.EditionableTable:
-                    case TypeOfDatabaseObject.ExternalTable:
                         generatedComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.Table);
                         sqlCollection = ((TableBase)m_vOmoObjectNode.m_vOmoObject).GetCreateSQLsNoTriggers(OracleUILConn.AppendSchemaName, false);
                         break;
 
                     case TypeOfDatabaseObject.View:
-                    case TypeOfDatabaseObject.View_Editioning:
-                    case TypeOfDatabaseObject.View_NonEditioning:
                         generatedComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.View);
                         sqlCollection = ((ViewBase)m_vOmoObjectNode.m_vOmoObject).GetCreateSQLsNoTriggers(false, false);
                         break;
@@ -478,8 +475,8 @@ namespace Oracle.VsDevTools.DDEX2
                             OmoObject parentObject = m_vOmoObjectNode.m_vOmoObject.Parent;
                             OracleUILObjectType objectType = OracleUILObjectType.TableTrigger;
                             if ((parentObject.DatabaseObjectType == TypeOfDatabaseObject.View) ||
-                                (parentObject.DatabaseObjectType == TypeOfDatabaseObject.View_Editioning) ||
-                                (parentObject.DatabaseObjectType == TypeOfDatabaseObject.View_NonEditioning))
+                                (parentObject.DatabaseObjectType == TypeOfDatabaseObject.View) ||
+                                (parentObject.DatabaseObjectType == TypeOfDatabaseObject.View))
                             {
                                 objectType = OracleUILObjectType.ViewTrigger;
                             }
@@ -489,7 +486,7 @@ namespace Oracle.VsDevTools.DDEX2
                         }
                         break;
 
-                    case TypeOfDatabaseObject.StoredProcedure:
+                    case TypeOfDatabaseObject.Procedure:
                         generatedComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.StoredProcedure);
                         sqlCollection = new string[] { ((StoredProcedure)m_vOmoObjectNode.m_vOmoObject).GetCreateSQL(false, OracleUILConn.AppendSchemaName) };
                         addTrailingSlash = true;
@@ -511,7 +508,7 @@ namespace Oracle.VsDevTools.DDEX2
                         sqlCollection = new string[] { ((Synonym)m_vOmoObjectNode.m_vOmoObject).GetCreateSQL(OracleUILConn.AppendSchemaName) };
                         break;
 
-                    case TypeOfDatabaseObject.XMLSchema:
+                    case TypeOfDatabaseObject.XmlSchema:
                         generatedComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.XMLSchema);
                         sqlCollection = new string[] { ((XMLSchema)m_vOmoObjectNode.m_vOmoObject).GetRegisterSQL(OracleUILConn.AppendSchemaName) };
                         break;
@@ -689,7 +686,7 @@ namespace Oracle.VsDevTools.DDEX2
 			{
 				// Only objects in synch with the database are initialized here.
 				if (false == m_vOmoObjectNode.m_vOmoObject.IsInitialized
-					&& (m_vOmoObjectNode.m_vOmoObject.State == ObjectState.InSynch))
+					&& (m_vOmoObjectNode.m_vOmoObject.State == ObjectState.InDatabase))
 					m_vOmoObjectNode.m_vOmoObject.Initialize();
 
 				docId = OracleUILMethodDoc.GetDocId(uILConnCtx.UILConn, m_vOmoObjectNode.m_vOmoObject);

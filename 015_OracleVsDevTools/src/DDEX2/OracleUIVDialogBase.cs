@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.ComponentModel;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
-using Oracle.VsDevTools.Logger;
 
 namespace Oracle.VsDevTools.DDEX2
 {

@@ -14,7 +14,6 @@ namespace Oracle.VsDevTools.DDEX2
     using System.Data.SqlClient;
 
     using Microsoft.Data.Entity.Design;
-    using Microsoft.Data.Entity.Design.DatabaseGeneration;
     using Microsoft.VisualStudio.Data;
     using Microsoft.VisualStudio.Data.Services;
 
@@ -84,12 +83,12 @@ namespace Oracle.VsDevTools.DDEX2
             // asks for that single schema name.
             if (restrictions[0] == null)
             {
-                ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.IncludeSchemaNames, ConnectionSupport.UILConnection.IncludeSchemaNames));
-                ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ExcludeSchemaNames, ConnectionSupport.UILConnection.ExcludeSchemaNames));
+                ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, ConnectionSupport.UILConnection.IncludeSchemaNames));
+                ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, ConnectionSupport.UILConnection.ExcludeSchemaNames));
             }
             else
             {
-                ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectName, restrictions[0]));
+                ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[0]));
             }
 
             // See if objects should also be filtered.
@@ -106,7 +105,7 @@ namespace Oracle.VsDevTools.DDEX2
                     {
                         if (filterString.Length > 0)
                         {
-                            ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectNameFilter, filterString));
+                            ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filterString));
                         }
                     }
                 }
@@ -125,7 +124,7 @@ namespace Oracle.VsDevTools.DDEX2
 
             // GetObjects fills queryResult by reference. actualNumRestrictions is passed only
             // because the signature requires it.
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.Schemas, omoRestrictionsArray, "", RefreshFromDB, ref queryResult, ref actualNumRestrictions);
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_Schema, omoRestrictionsArray, "", RefreshFromDB, ref queryResult, ref actualNumRestrictions);
 
             DataTable resultTable = queryResult.GetDataTable();
 

@@ -63,12 +63,12 @@ namespace Oracle.VsDevTools.DDEX2
       List<OracleDDEXRestriction> restrictionList = new List<OracleDDEXRestriction>();
       // restrictions[0] is the schema and restrictions[1] is the table, and both are always
       // passed, even when null; an index name is added only when one is given.
-      restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaName, restrictions[0]));
-      restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.TableName, restrictions[1]));
+      restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
+      restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
       
       if (restrictions[2] != null)
       {
-        restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectName, restrictions[2]));
+        restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[2]));
       }
       
       OracleDDEXRestriction[] ddexRestrictions = new OracleDDEXRestriction[restrictionList.Count];
@@ -76,7 +76,7 @@ namespace Oracle.VsDevTools.DDEX2
       QueryResult ret = null;
       int hr = 0;
       // The hr output is not checked, and the query result is stored as it comes back.
-      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.Index, ddexRestrictions, "", RefreshFromDB, ref ret, ref hr);
+      ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_Index, ddexRestrictions, "", RefreshFromDB, ref ret, ref hr);
       QueryResult = ret;
     }
     
@@ -122,15 +122,15 @@ namespace Oracle.VsDevTools.DDEX2
             // object name filter is used only together with an explicit schema.
             if (restrictions[0] == null)
             {
-              restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNamesToInclude, ConnectionSupport.UILConnection.IncludeSchemaNames));
-              restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNamesToExclude, ConnectionSupport.UILConnection.ExcludeSchemaNames));
+              restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, ConnectionSupport.UILConnection.IncludeSchemaNames));
+              restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, ConnectionSupport.UILConnection.ExcludeSchemaNames));
             }
             else
             {
-                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaName, restrictions[0]));
+                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                  restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectName, restrictions[1]));
+                  restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
             
@@ -142,7 +142,7 @@ namespace Oracle.VsDevTools.DDEX2
               String filtString = filt.FilterString;
               if ((filtString != null) && (filtString.Length > 0))
               {
-                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectNamePattern, filtString));
+                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filtString));
               }
             }
             
@@ -157,7 +157,7 @@ namespace Oracle.VsDevTools.DDEX2
             
             QueryResult ret = null;
             int hr = 0;
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.Synonym, ddexRestrictions, "", RefreshFromDB, ref ret, ref hr); 
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_Synonym, ddexRestrictions, "", RefreshFromDB, ref ret, ref hr); 
             QueryResult = ret;
         } // RetrieveObjects()
         
@@ -200,15 +200,15 @@ namespace Oracle.VsDevTools.DDEX2
             // collections and uses the Queues category filter.
             if (restrictions[0] == null)
             {
-              restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNamesToInclude, ConnectionSupport.UILConnection.IncludeSchemaNames));
-              restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaNamesToExclude, ConnectionSupport.UILConnection.ExcludeSchemaNames));
+              restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas, ConnectionSupport.UILConnection.IncludeSchemaNames));
+              restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas, ConnectionSupport.UILConnection.ExcludeSchemaNames));
             }
             else
             {
-                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.SchemaName, restrictions[0]));
+                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
                 if (restrictions[1] != null)
                 {
-                  restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectName, restrictions[1]));
+                  restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ObjectName, restrictions[1]));
                 }
             }
             
@@ -218,7 +218,7 @@ namespace Oracle.VsDevTools.DDEX2
               String filtString = filt.FilterString;
               if ((filtString != null) && (filtString.Length > 0))
               {
-                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.ObjectNamePattern, filtString));
+                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_CategoryFilter, filtString));
               }
             }
             
@@ -232,7 +232,7 @@ namespace Oracle.VsDevTools.DDEX2
             
             QueryResult ret = null;
             int hr = 0;
-            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.Queues, ddexRestrictions, "", RefreshFromDB, ref ret, ref hr); 
+            ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_Queue, ddexRestrictions, "", RefreshFromDB, ref ret, ref hr); 
             QueryResult = ret;
         } // RetrieveObjects()
         

@@ -94,7 +94,7 @@ namespace Oracle.VsDevTools.DDEX_Interface
     {
         try
         {
-            Help vsHelp = OracleUILGlobal.VSGPkg.ServiceProvider.GetHelp();
+            Microsoft.VisualStudio.VSHelp.Help vsHelp = OracleUILGlobal.VSGPkg.ServiceProvider.GetHelp();
             if (vsHelp != null)
             {
                 vsHelp.DisplayTopicFromF1Keyword("VS.ToolsOptionsPages.Oracle_Developer_Tools.Data_Connections");

@@ -11,8 +11,6 @@ using Oracle.VsDevTools.DDEX;
 /// </summary>
 namespace Oracle.VsDevTools.DDEX_Interface
 {
-  using Oracle.VsDevTools.Xsl.RESStr.RECOOD;
-  using Xsl_RESStrDBProj = Oracle.VsDevTools.Xsl.RESStr.RECOOD.RESStrDBProj;
 
   /// <summary>
   /// Utilities used by property browser objects who create DB project scripts

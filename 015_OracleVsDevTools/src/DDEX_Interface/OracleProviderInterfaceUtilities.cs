@@ -858,7 +858,7 @@ namespace Oracle.VsDevTools.DDEX_Interface
             Form af = Form.ActiveForm;
             if (af != null)
             {
-                Type afType = af.GetType();
+                System.Type afType = af.GetType();
                 // Matched by the dialog's full type name, because the type is not referenced here.
                 if (afType.FullName.Equals("Microsoft.Data.Entity.Design.UI.Views.Dialogs.NewFunctionImportDialog"))
                 {

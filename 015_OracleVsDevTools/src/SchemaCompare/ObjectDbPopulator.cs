@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Collections;
-using VsMELTALINPkg = Oracle.VsDevTools.MeltalinNet;
 using System.Data;
 using System.Data.Common;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Oracle.VsDevTools.General;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

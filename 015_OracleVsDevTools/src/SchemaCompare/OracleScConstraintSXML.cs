@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using Oracle.VsDevTools.SchemaCompare.Logic;
-using Oracle.VsDevTools.SchemaCompare.Logic.Database;
-using Oracle.VsDevTools.SchemaCompare.Logic.Difference;
 using Oracle.VsDevTools.SchemaCompare.UserInterface;
 using Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser;
 
-using UseDb = Oracle.VsDevTools.SchemaCompare.Logic.Database;
-using UseDif = Oracle.VsDevTools.SchemaCompare.Logic.Difference;
+using UseDb = Oracle.VsDevTools.SchemaCompare;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Data.Common;
 using System.ComponentModel;
-using Oracle.VsDevTools.XsltPipeline;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

@@ -4,7 +4,6 @@ using System.Xml;
 using System.Data.Common;
 
 using Oracle.VsDevTools.SchemaCompare.UserInterface;
-using Oracle.VsDevTools.General;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

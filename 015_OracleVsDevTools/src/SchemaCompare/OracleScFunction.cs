@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Text;
-using Oracle.VsDevTools.Sql.Common;
 using Microsoft.VisualStudio.Data.Core;
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
 

@@ -254,24 +254,19 @@ namespace Oracle.VsDevTools.SchemaCompare
 
     // extension ( or requirement ) for the databse object
     // to be IOracleScObject :
-    // serialized direct ddl for database object
+    // the names a generated script of the database object is filed under
     internal interface IOracleScriptableObject
     {
         /// <summary>
-        /// Each script method returns an int status and hands back DDL statements as an array, one
-        /// entry per statement.
+        /// What its implementers (OracleScObject, OracleScriptableObject) provide and the script
+        /// writers read.
         /// </summary>
-        int CreationScript(
-            out string[] ddl
-            );
-
-        int AlterationScript(
-            out string[] ddl
-            );
-
-        int DroppingScript(
-            out string[] ddl
-            );
+        string ObjectTypeName { get; }
+        string ObjectDisplayType { get; }
+        string FolderName { get; }
+        string FileName { get; }
+        string ObjectDisplayName { get; }
+        string SchemaName { get; }
     }
 
     // extension for database object to be input to algorithm as source or target 

@@ -78,6 +78,18 @@ namespace Oracle.VsDevTools.SchemaCompare
             return iRetVal;
         }
 
+        // The two orderings the interface names (population merge and comparison); both default
+        // to the identifier order above and subclasses refine either.
+        public virtual int LogicalCompare_1(IOracleScObject targetObject)
+        {
+            return LogicalCompare(targetObject);
+        }
+
+        public virtual int LogicalCompare_2(IOracleScObject targetObject)
+        {
+            return LogicalCompare(targetObject);
+        }
+
         #region INamedEntity Members
         public string Name
         {

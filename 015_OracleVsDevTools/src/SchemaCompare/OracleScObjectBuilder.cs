@@ -1,8 +1,4 @@
 using System;
-using Oracle.VsDevTools.SchemaCompare.Enums;
-using Oracle.VsDevTools.SchemaCompare.Objects;
-using Oracle.VsDevTools.SchemaCompare.Objects.Collection;
-using Oracle.VsDevTools.SchemaCompare.Database.Comments;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

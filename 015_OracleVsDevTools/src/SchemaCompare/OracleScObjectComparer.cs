@@ -1,5 +1,4 @@
 using System;
-using Namespace_OracleForVisualStudio_Properties;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Oracle.VsDevTools.SchemaCompare

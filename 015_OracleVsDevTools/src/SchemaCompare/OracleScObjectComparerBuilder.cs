@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Namespace_OracleForVisualStudio_Properties;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Oracle.VsDevTools.SchemaCompare

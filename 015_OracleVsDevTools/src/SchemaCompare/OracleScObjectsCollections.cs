@@ -1,6 +1,3 @@
-using Oracle.VsDevTools.XmlFile;
-using Oracle.VsDevTools.XmlStream;
-using Oracle.VsDevTools.XmlStream.Document;
 
 
 namespace Oracle.VsDevTools.SchemaCompare

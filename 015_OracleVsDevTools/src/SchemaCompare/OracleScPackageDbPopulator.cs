@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using System.Security.AccessControl;
 using System.Text;
-using Oracle.VsDevTools.General;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.ObjectModel;
 using DevPart = Microsoft.VisualStudio.Data.Services.SupportEntities;
 using VsdataCore = Microsoft.VisualStudio.Data.Core;
-using OracleConnHelper = Oracle.VsDevTools.ConnectivityHelper.OracleConnectionHelper;
 using System.Collections.Generic;
 
 namespace Oracle.VsDevTools.SchemaCompare

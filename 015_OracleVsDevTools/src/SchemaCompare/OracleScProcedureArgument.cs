@@ -1,4 +1,3 @@
-using DataToolsHelper = Oracle.VsDevTools.DataTools.IntelliSenseHelper;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

@@ -2,9 +2,7 @@ using System;
 using System.Data.Common;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
-using Oracle.VsDevTools.Project;
 
-using Namespace_OracleForVisualStudio_Properties;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

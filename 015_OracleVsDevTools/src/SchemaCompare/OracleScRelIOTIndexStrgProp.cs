@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using OracleScripting_Schema_compare.Properties;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

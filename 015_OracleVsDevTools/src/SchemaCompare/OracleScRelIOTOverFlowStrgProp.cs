@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using OracleScripting_Schema_compare.Properties;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

@@ -2,12 +2,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using Oracle.VsDevTools.SchemaCompare.Utils;
-using Oracle.VsDevTools.SchemaCompare.Enums;
-using Oracle.VsDevTools.SchemaCompare.Interfaces;
-using Oracle.VsDevTools.SchemaCompare.Objects.Collection;
-using Oracle.VsDevTools.SchemaCompare.PropertiesGrid;
-using Oracle.VsDevTools.SchemaCompare.Enums.OracleScPropertyDescriptor;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

@@ -340,6 +340,15 @@ namespace Oracle.VsDevTools.SchemaCompare
 
       #region Common Methods
       /// <summary>
+      /// Value of the first element of the SXML with the given name; empty when there is none.
+      /// </summary>
+      public virtual string GetSXMLNodeValue(string nodePath)
+      {
+         XmlNodeList nodes = XML.GetElementsByTagName(nodePath);
+         return (nodes.Count > 0) ? nodes[0].InnerText : string.Empty;
+      }
+
+      /// <summary>
       /// Adds the XML declaration and a root element in the ku namespace at version 1.0. Call it
       /// once per fresh document, because a second declaration or a second root element makes
       /// AppendChild throw.

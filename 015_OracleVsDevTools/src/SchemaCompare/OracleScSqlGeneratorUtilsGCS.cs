@@ -4,7 +4,6 @@ using System.Collections;
 using System.Text;
 using System.Data;
 using System.Data.Common;
-using Oracle.VsDevTools.XsltPipeline;
 using Oracle.Management.Omo;
 using System.Windows.Forms;
 using SysGlobalization = System.Globalization;

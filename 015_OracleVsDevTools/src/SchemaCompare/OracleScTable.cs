@@ -1,14 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Text;
-using Oracle.VsDevTools.SchemaCompare.Enums;
-using Oracle.VsDevTools.SchemaCompare.Interfaces;
 using System.Data;
-using Oracle.VsDevTools.SchemaCompare.Objects;
-using Oracle.VsDevTools.SchemaCompare.Enums.OracleScPropertyDescriptor;
-using Oracle.VsDevTools.SchemaCompare.PropertiesGrid;
-using Oracle.VsDevTools.SchemaCompare.Objects.Collection;
-using Oracle.VsDevTools.SchemaCompare.Core;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Data.Common;
 using System.Data;
 
-using Namespace_OracleForVisualStudio_Properties;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

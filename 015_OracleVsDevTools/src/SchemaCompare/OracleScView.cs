@@ -1,7 +1,4 @@
 using System;
-using DataToolsHelper = Oracle.VsDevTools.DataTools.IntelliSenseHelper;
-using OracleConnHelper = Oracle.VsDevTools.ConnectivityHelper.OracleConnectionHelper;
-using Oracle.VsDevTools.DDEX2.OracleProviderUtilities;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

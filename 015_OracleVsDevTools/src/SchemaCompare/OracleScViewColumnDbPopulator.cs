@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data.Common;
 
-using Namespace_OracleForVisualStudio_Properties;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

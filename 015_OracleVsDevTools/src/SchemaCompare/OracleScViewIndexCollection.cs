@@ -1,4 +1,3 @@
-using Oracle.VsDevTools.General;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {

@@ -2,6 +2,7 @@ using System;
 using System.Xml.Xsl;
 using System.Collections.Generic;
 using System.Threading;
+using Oracle.VsDevTools.Xsl;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {
@@ -168,10 +169,10 @@ namespace Oracle.VsDevTools.SchemaCompare
                {
                  if (!m_xsltStore.ContainsKey(xslType))
                  {
-                   // Passing true enables debugging when the stylesheet is compiled. Loading from
-                   // a Type expects a stylesheet compiled into a class.
+                   // Passing true enables debugging when the stylesheet is compiled. The type names
+                   // its stylesheet, embedded as "<type>.xsl".
                    XslCompiledTransform xslTransform = new XslCompiledTransform(true);
-                   xslTransform.Load(xslType);
+                   xslTransform.Load(System.Xml.XmlReader.Create(xslType.Assembly.GetManifestResourceStream(xslType.FullName + ".xsl")));
 
                    m_xsltStore.Add(xslType, xslTransform);
                  }

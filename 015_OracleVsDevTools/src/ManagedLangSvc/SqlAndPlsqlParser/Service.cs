@@ -3,7 +3,6 @@ using System.Text;
 using System.IO;
 using System.Resources;
 using System.Diagnostics;
-using Oracle.VsDevTools.ManagedLangSvc.Internal.Logging;
 
 namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
 {

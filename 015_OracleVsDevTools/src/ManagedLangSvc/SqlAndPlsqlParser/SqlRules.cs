@@ -322,7 +322,7 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
 
         private static bool fetchFromFixes(StreamableSet<RuleTuple> output, string masterRuleName)
         {
-            string input = Oracle.VsDevTools.ManagedLangSvc.Service.readFile(@"/devuser/odt/sqlparser/sqlparser.net/dbtools/parser/plsql/SqlBnf.fixed");
+            string input = Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser.Service.readFile(@"/devuser/odt/sqlparser/sqlparser.net/dbtools/parser/plsql/SqlBnf.fixed");
             List<LexerToken> src = LexerToken.parse(input, false, false);
             ParseNode root = parseFixesFile(src, input);
             return descend(root, output, masterRuleName, src);

@@ -3,9 +3,8 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
     using System;
     using System.Diagnostics;
 
-    using Microsoft.VisualStudio.Package.LanguageService;
+    using Microsoft.VisualStudio.Package;
     using Microsoft.VisualStudio.Shell.Interop;
-    using Oracle.VsDevTools.src.SharedUtilities;
 
     /// <summary>
     /// Supplies machine-wide memory figures from the Windows performance counters, through a lazily

@@ -7,7 +7,6 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
     using Microsoft.VisualStudio.Data.Framework;
     using Microsoft.VisualStudio.Data.Services;
 
-    using Oracle.VsDevTools.UI;
     using Oracle.VsDevTools.DDEX2;
     partial class OracleScConnectionPickerDialog
     {

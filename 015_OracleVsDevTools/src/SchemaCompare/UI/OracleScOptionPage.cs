@@ -5,10 +5,6 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using DevPart = Microsoft.VisualStudio.Data.Services.SupportEntities;
 using VsdataCore = Microsoft.VisualStudio.Data.Core;
-using Oracle.VsDevTools.DDEX2.OracleProviderUtilities;
-using OracleEXT;
-using OracleEXTWin32;
-using Oracle.VsDevTools.DataToolsIntegration;
 
 namespace Oracle.VsDevTools.SchemaCompare.UI
 {

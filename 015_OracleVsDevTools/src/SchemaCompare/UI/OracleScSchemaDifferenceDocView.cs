@@ -12,10 +12,6 @@ using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 
 using Oracle.VsDevTools.DDEX2;
-using Oracle.VsDevTools.DDEX2.Framework.Model;
-using Oracle.VsDevTools.DDEX2.Framework.View;
-using Oracle.VsDevTools.DDEX2.Framework.ViewModel;
-using Oracle.VsDevTools.DDEX2.UILFramework.UIV;
 using Oracle.VsDevTools.SchemaCompare;
 using Oracle.VsDevTools.SchemaCompare.UI;
 

@@ -10,20 +10,6 @@ using Oracle.VsDevTools.DDEX2;
 namespace Oracle.VsDevTools.SchemaCompare.UI
 {
     /// <summary>
-    /// The kinds of text markers used in Schema Comparison
-    /// </summary>
-    public enum OracleScTextMarkerTypeKind
-    {
-        /// <summary>
-        /// The order of these values has no effect on the marker GUIDs or IDs, which are set per
-        /// kind in the provider.
-        /// </summary>
-        DifferentLine,
-        OnlyInSource,
-        OnlyInTarget
-    }
-
-    /// <summary>
     /// One instance per marker kind; the kind chosen at construction selects the names, description
     /// and background colour it reports.
     /// </summary>

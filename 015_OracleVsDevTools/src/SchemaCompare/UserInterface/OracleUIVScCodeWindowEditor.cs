@@ -9,10 +9,10 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
     using System.Windows.Forms;
     using Microsoft.VisualStudio;
     using OLEInterop = Microsoft.VisualStudio.OLE.Interop;
-    using UI;
     using VSInterop9 = Microsoft.VisualStudio.Shell.Interop;
     using VSInterop10 = Microsoft.VisualStudio.TextManager.Interop;
     using Oracle.VsDevTools.DDEX_Interface;
+    using Oracle.VsDevTools.SchemaCompare.UI;
     using Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser;
     #endregion
 

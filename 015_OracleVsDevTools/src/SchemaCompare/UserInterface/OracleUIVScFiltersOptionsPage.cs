@@ -59,7 +59,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
     {
       try
       {
-        Help help = m_vsgPkg.ServiceProvider.GetHelp();
+        Microsoft.VisualStudio.VSHelp.Help help = m_vsgPkg.ServiceProvider.GetHelp();
         if (help != null)
         {
           // F1 keyword that selects the help topic for this options page.

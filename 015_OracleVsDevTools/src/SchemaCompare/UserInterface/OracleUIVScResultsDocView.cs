@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.OLE.Interop;
-using Oracle.VsDevTools.SchemaCompare.UserInterface.SQLGenerator;
 using System.Drawing;
 using System.Diagnostics.CodeAnalysis;
 using Oracle.VsDevTools.SchemaCompare.UI;

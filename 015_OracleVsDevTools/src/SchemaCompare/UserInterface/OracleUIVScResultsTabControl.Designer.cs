@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Oracle.Data.Tools.UI;
 using Oracle.VsDevTools.SchemaCompare.UI;
 
 namespace Oracle.VsDevTools.SchemaCompare.UserInterface

@@ -6,10 +6,8 @@ using System.Drawing;
 using System.Diagnostics;
 
 using Microsoft.VisualStudio.TextManager.Interop;
-using Oracle.Data.Tools.UI;
 using Oracle.VsDevTools.SchemaCompare.UI;
 using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
-using IVsServiceProvider = Microsoft.VisualStudio.Shell.Interop.IServiceProvider;
 
 namespace Oracle.VsDevTools.SchemaCompare.UserInterface
 {

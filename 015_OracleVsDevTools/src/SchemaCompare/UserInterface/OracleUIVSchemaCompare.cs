@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Windows.Forms;
 using System.Data;
 using Oracle.VsDevTools.DDEX_Interface;
-using Oracle.VsDevTools.Logging;
 using System.Collections.Generic;
 using Oracle.VsDevTools.SchemaCompare;
 using System.Collections;

@@ -1,0 +1,26 @@
+// The arguments a DDEX command handler hands on with a command (item id, selected item ids, extra
+// data). 015 calls it and has no copy; the class stands in 016's src/DDEX/OracleConnectionCommandHandler.cs,
+// a file that also holds other versions of classes 015 builds, so it is written here as 016 has it.
+namespace Oracle.VsDevTools.DDEX
+{
+  internal class OracleCommandArguments
+  {
+    public int m_vItemID;
+    public object m_vArguments;
+
+    public int[] m_vItemIDArray;
+    public object m_vResult;
+
+    public OracleCommandArguments(int itemID, object args)
+    {
+      this.m_vItemID = itemID;
+      this.m_vArguments = args;
+    }
+    public OracleCommandArguments(int itemID, int[] itemIDArray, object args)
+    {
+      this.m_vItemID = itemID;
+      this.m_vItemIDArray = itemIDArray;
+      this.m_vArguments = args;
+    }
+  }
+}

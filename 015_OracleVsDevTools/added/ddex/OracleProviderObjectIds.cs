@@ -1,0 +1,10 @@
+// The positions of the parts of a schema object's identifier (owner, then name) that the queue and
+// queue table command handlers read. 015 names it and no part has it; written here.
+namespace Oracle.VsDevTools.DDEX2
+{
+    internal enum OracleProviderObjectIds
+    {
+        Schema = 0,
+        Name = 1
+    }
+}

@@ -1,0 +1,26 @@
+// Written for the build: the DDL stylesheets schema compare applies (OracleScXSLTCache), which the
+// first commit names by type and lacks. Each class names its stylesheet, an embedded resource
+// "Oracle.VsDevTools.Xsl.<class>.xsl" (kus*: create from the SXML of an object, kua*: alter from
+// the SXML difference of two objects).
+namespace Oracle.VsDevTools.Xsl
+{
+    internal sealed class kuaindex { }
+    internal sealed class kuarole { }
+    internal sealed class kuaseq { }
+    internal sealed class kuasyn { }
+    internal sealed class kuatable { }
+    internal sealed class kuatrig { }
+    internal sealed class kuauser { }
+    internal sealed class kuaview { }
+    internal sealed class kubody { }
+    internal sealed class kuproc { }
+    internal sealed class kusdblkd { }
+    internal sealed class kusindxd { }
+    internal sealed class kusroled { }
+    internal sealed class kusseqd { }
+    internal sealed class kussynd { }
+    internal sealed class kustabld { }
+    internal sealed class kustrigd { }
+    internal sealed class kususerd { }
+    internal sealed class kusviewd { }
+}

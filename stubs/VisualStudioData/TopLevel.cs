@@ -1,0 +1,10 @@
+// Stand-in for the parts of the Visual Studio data designer API that the top level of the tools
+// assembly names: the namespaces its files name.
+namespace Microsoft.VisualStudio.Data.Services.SupportEntities.Editors { internal static class TopNamespaceMarker { } }
+namespace Microsoft.VisualStudio.Data.Services.DataAnnotations { internal static class TopNamespaceMarker { } }
+namespace Microsoft.VisualStudio.Data.Services.Providers { internal static class TopNamespaceMarker { } }
+namespace Microsoft.VisualStudio.Data.Design { internal static class TopNamespaceMarker { } }
+namespace Microsoft.VisualStudio.Data.Tools.DataWizard { internal static class TopNamespaceMarker { } }
+namespace Microsoft.VisualStudio.Data.Tools.DataWizard.DataSourceTree { internal static class TopNamespaceMarker { } }
+namespace Microsoft.VisualStudio.Data.Tools.DataWizard.Connection { internal static class TopNamespaceMarker { } }
+namespace Microsoft.VisualStudio.Data.Tools.DataWizard.Actions { internal static class TopNamespaceMarker { } }

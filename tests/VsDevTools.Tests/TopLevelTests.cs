@@ -1,0 +1,90 @@
+#if WITH_TOP
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Oracle.VsDevTools;
+using Xunit;
+
+namespace VsDevTools.Tests
+{
+    // The top level of the tools assembly (built with -p:WithTop=true, which also defines WITH_TOP).
+    public class TopLevelTests
+    {
+        private static byte[] ReadExactly(NetworkStream stream, int count)
+        {
+            byte[] buffer = new byte[count];
+            for (int read = 0; read < count; )
+            {
+                int n = stream.Read(buffer, read, count - read);
+                Assert.True(n > 0, "the debugger closed the connection");
+                read += n;
+            }
+            return buffer;
+        }
+
+        // The debugger listens, the database connects back and both sides exchange the JDWP
+        // handshake; then the virtual machine's start-up commands (ID sizes, version,
+        // capabilities) go out and the peer's replies are read back into its properties.
+        [Fact]
+        public void Debugger_handshakes_with_the_database_and_reads_its_replies()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            JDWPDBListener listener = new JDWPDBListener();
+            Socket connected = null;
+            ManualResetEvent connectedEvent = new ManualResetEvent(false);
+            listener.DBConnected += socket => { connected = socket; connectedEvent.Set(); };
+            Assert.True(listener.StartListening("127.0.0.1", (ushort)port));
+
+            using (TcpClient database = new TcpClient())
+            {
+                database.Connect(IPAddress.Loopback, port);
+                NetworkStream stream = database.GetStream();
+                Assert.Equal("JDWP-Handshake", Encoding.ASCII.GetString(ReadExactly(stream, 14)));
+                byte[] handshake = Encoding.ASCII.GetBytes("JDWP-Handshake");
+                stream.Write(handshake, 0, handshake.Length);
+                Assert.True(connectedEvent.WaitOne(5000));
+
+                List<byte> commands = new List<byte>();
+                Thread peer = new Thread(() =>
+                {
+                    for (int n = 0; n < 3; n++)
+                    {
+                        byte[] header = ReadExactly(stream, 11);
+                        commands.Add(header[10]);
+                        List<byte> data = new List<byte>();
+                        Action<int> int32 = v => { data.Add((byte)(v >> 24)); data.Add((byte)(v >> 16)); data.Add((byte)(v >> 8)); data.Add((byte)v); };
+                        Action<string> text = v => { byte[] b = Encoding.UTF8.GetBytes(v); int32(b.Length); data.AddRange(b); };
+                        if (header[10] == 7) { int32(4); int32(4); int32(8); int32(4); int32(4); }
+                        else if (header[10] == 1) { text("PL/SQL"); int32(1); int32(4); text("11.2.0.4"); text("Oracle"); }
+                        else { for (int k = 0; k < 7; k++) data.Add(1); }
+                        byte[] reply = new byte[11 + data.Count];
+                        reply[3] = (byte)reply.Length;
+                        Array.Copy(header, 4, reply, 4, 4);
+                        reply[8] = 0x80;
+                        data.CopyTo(reply, 11);
+                        stream.Write(reply, 0, reply.Length);
+                    }
+                });
+                peer.Start();
+
+                JDWPVirtualMachine vm = new JDWPVirtualMachine();
+                Assert.True(vm.Start(connected));
+                peer.Join();
+
+                Assert.Equal(new byte[] { 7, 1, 12 }, commands.ToArray());
+                Assert.Equal(8, vm.VMProperties.ObjectIDSize);
+                Assert.Equal(11, vm.DBVersion);
+                vm.Terminate();
+            }
+            listener.StopListening();
+        }
+    }
+}
+#endif
