@@ -42,7 +42,7 @@ namespace OracleServer.Managed
     }
   }
 
-  public sealed class ServerSession : IDisposable
+  public sealed partial class ServerSession : IDisposable
   {
     NpgsqlConnection m_conn;
     NpgsqlTransaction m_txn;

@@ -7,7 +7,7 @@ namespace OracleInternal.Common
   /// Provider-wide configuration read from the application and OracleConfiguration: the values
   /// every connection starts from.
   /// </summary>
-  internal static class ConfigBaseClass
+  internal static partial class ConfigBaseClass
   {
     /// <summary>Pool names by password-less connection string (OracleConfiguration.OraclePoolNameCollection).</summary>
     internal static Hashtable m_connectionPoolNameMapping = new Hashtable(StringComparer.OrdinalIgnoreCase);

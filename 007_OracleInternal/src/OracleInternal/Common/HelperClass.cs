@@ -7,7 +7,7 @@ namespace OracleInternal.Common
   /// <summary>
   /// Checks shared by the configuration and token providers on file locations they are given.
   /// </summary>
-  internal static class HelperClass
+  internal static partial class HelperClass
   {
     /// <summary>
     /// A file location a configuration names for attribute attrName is accepted when it is a

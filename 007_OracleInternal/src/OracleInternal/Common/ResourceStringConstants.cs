@@ -41,5 +41,7 @@ namespace OracleInternal.Common
     internal const int CONFIG_INVALID_URL_PARAMETER = 50234;
     internal const int CONFIG_CHANGE_NOTIF_REG_FAILED = 50235;
     internal const int CON_STR_INVALID_VALUE = 50236;
+    internal const int CON_POOL_TIMEOUT = 50237;
+    internal const int CON_STR_NOT_UPDATABLE = 50238;
   }
 }

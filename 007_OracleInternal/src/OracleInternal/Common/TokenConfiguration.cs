@@ -31,6 +31,9 @@ namespace OracleInternal.Common
   /// </summary>
   public abstract class AbstractTokenAuthentication
   {
+    /// <summary>Set once a connection has opened with the settings: they may not change afterwards.</summary>
+    internal bool IsReadOnly { get; set; }
+
     internal static event EventHandler ClearTokenCacheEvent;
 
     internal static void ClearTokenCache(object sender)

@@ -8,7 +8,7 @@ namespace OracleInternal.Common
   /// Writes trace lines (time, thread, level, tag, class::function, text) to the trace file named by
   /// OracleConfiguration.TraceFileLocation, or to the standard error when none is set.
   /// </summary>
-  internal static class Trace
+  internal static partial class Trace
   {
     static readonly object s_lock = new object();
     internal static string s_traceFileLocation;

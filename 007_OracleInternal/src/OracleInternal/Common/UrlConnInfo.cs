@@ -10,7 +10,7 @@ namespace OracleInternal.Common
   /// passwords with where each came from. TimeToLive and its grace period (seconds) say how long
   /// the result may be cached.
   /// </summary>
-  internal class UrlConnInfo : UrlProviderInfo
+  internal partial class UrlConnInfo : UrlProviderInfo
   {
     internal OracleConnectionStringBuilder m_connStrBuilder;
     internal Dictionary<string, string> m_attributes;
@@ -79,6 +79,12 @@ namespace OracleInternal.Common
       m_bConnStrWithPassw = bConnStrWithPassw;
       m_bEZConnWithPassw = bEZConnWithPassw;
       m_bPasswordKV = bPasswordKV;
+    }
+
+    /// <summary>The provider gave no connection string.</summary>
+    internal bool IsEmpty
+    {
+      get { return m_connStrBuilder == null || string.IsNullOrWhiteSpace(m_connStrBuilder.ConnectionString); }
     }
 
     internal bool IsSameResultingConnStr(UrlConnInfo other)

@@ -12,7 +12,7 @@ namespace OracleInternal.ConnectionPool
   /// user, password and data source, and the settings the connection uses. Data Source is an
   /// EZConnect string ([//]host[:port][/service]) or a connect descriptor (DESCRIPTION=...).
   /// </summary>
-  internal class ConnectionString
+  internal partial class ConnectionString
   {
     internal bool m_bInitilialized;
     internal string m_compString;
@@ -144,7 +144,7 @@ namespace OracleInternal.ConnectionPool
       return n;
     }
 
-    void ResolveDataSource()
+    internal void ResolveDataSource()
     {
       string ds = m_dataSource == null ? null : m_dataSource.Trim();
       if (string.IsNullOrEmpty(ds))

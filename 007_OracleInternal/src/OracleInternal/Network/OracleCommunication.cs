@@ -11,7 +11,7 @@ namespace OracleInternal.Network
   /// calls go to the server stand-in (stubs/OracleServer/Managed), and the server's errors come
   /// back as OracleExceptions with their ORA numbers.
   /// </summary>
-  internal class OracleCommunication
+  internal partial class OracleCommunication
   {
     ServerSession m_session;
     internal ConnectionOption m_connectionOption;

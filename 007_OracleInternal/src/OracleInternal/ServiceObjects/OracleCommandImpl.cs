@@ -10,7 +10,6 @@ using Oracle.ManagedDataAccess.OpenTelemetry;
 using Oracle.ManagedDataAccess.Types;
 using OracleInternal.Common;
 using OracleInternal.Network;
-using OracleInternal.Security;
 using OracleInternal.SqlAndPlsqlParser;
 using OracleInternal.TTC;
 using OracleInternal.TTC.Accessors;

@@ -13,7 +13,6 @@ using OracleInternal.TTC;
 using System.Runtime.CompilerServices;
 using OracleInternal.ConnectionPool;
 using OracleInternal.SqlAndPlsqlParser;
-using OracleInternal.Utilities;
 using OracleInternal.NotificationServices;
 using Oracle.ManagedDataAccess.OpenTelemetry;
 

@@ -679,8 +679,7 @@ namespace OracleInternal.ServiceObjects
               m_urlConnInfo = OracleInternal.ConnectionPool.ConnectionString.GetConnInfoFromMELTALINUrlProvider(
                                                    m_connStrProviderType,
                                                    m_originalConnectionString,
-                                                   doFiltering,
-                                                   this.TnsAdmin);
+                                                   doFiltering);
             }
             catch (Exception ex)
             {
@@ -936,7 +935,7 @@ namespace OracleInternal.ServiceObjects
         // implementation object's end-to-end metrics.
         if (ConnectionState.Closed == m_connectionState)
           throw new InvalidOperationException(
-                       OC.OracleStringResourceManager.GetErrorMesg(
+                       OracleStringResourceManager.GetErrorMesg(
                                               ResourceStringConstants.CON_CLOSED));
 
         // Writing the same value again sets no flags.
@@ -961,7 +960,7 @@ namespace OracleInternal.ServiceObjects
       {
         if (ConnectionState.Closed == m_connectionState)
           throw new InvalidOperationException(
-                       OC.OracleStringResourceManager.GetErrorMesg(
+                       OracleStringResourceManager.GetErrorMesg(
                                               ResourceStringConstants.CON_CLOSED));
 
         if (value != m_oracleConnectionImpl.m_endToEndMetrics[(int)E2EMetrics.Action])
@@ -981,7 +980,7 @@ namespace OracleInternal.ServiceObjects
       {
         if (ConnectionState.Closed == m_connectionState)
           throw new InvalidOperationException(
-                       OC.OracleStringResourceManager.GetErrorMesg(
+                       OracleStringResourceManager.GetErrorMesg(
                                               ResourceStringConstants.CON_CLOSED));
 
         if (value != m_oracleConnectionImpl.m_endToEndMetrics[(int)E2EMetrics.ClientIdentifier]) 
@@ -1001,7 +1000,7 @@ namespace OracleInternal.ServiceObjects
       {
         if (ConnectionState.Closed == m_connectionState)
           throw new InvalidOperationException(
-                       OC.OracleStringResourceManager.GetErrorMesg(
+                       OracleStringResourceManager.GetErrorMesg(
                                               ResourceStringConstants.CON_CLOSED));
 
         if (value != m_oracleConnectionImpl.m_endToEndMetrics[(int)E2EMetrics.ClientInfo]) 

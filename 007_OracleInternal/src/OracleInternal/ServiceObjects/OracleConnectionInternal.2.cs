@@ -1004,7 +1004,7 @@ namespace OracleInternal.ServiceObjects
         // Within the range of values for txn priority?
         if (value != OracleTransactionPriority.Medium &&
              value != OracleTransactionPriority.High &&
-              value != OracleTransactionPriority.Default)
+              value != OracleTransactionPriority.Low)
           throw new ArgumentOutOfRangeException();
 
         // The value is stored before any open-state check, so it changes even when a later check

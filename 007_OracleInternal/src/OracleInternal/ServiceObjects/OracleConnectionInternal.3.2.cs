@@ -15,7 +15,7 @@ namespace OracleInternal.ServiceObjects
         /// then the connection option's own setting, then its SNO configuration, then the global
         /// OracleConfiguration default.
         /// </summary>
-        internal OracleTokenAuth GetTokenAuthenticationInternal(ConnectionOption connOption)
+        internal OracleTokenAuth GetTokenAuthenticationInternal(ConnectionOption connOption = null)
         {
          OracleTokenAuth result = OracleTokenAuth.Disabled;
          if(m_bTokenAuth_setByApp)
@@ -425,7 +425,7 @@ namespace OracleInternal.ServiceObjects
 
                 if (m_oracleConnectionImpl != null &&
                     m_oracleConnectionImpl.m_mtsTxnCtx != null &&
-                    m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != MtsTxnType.NONE)
+                    m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != OracleInternal.MTS.MTSTxnType.None)
                 {
                     if (ProviderConfig.m_bTraceLevelPrivate)
                     {
@@ -494,7 +494,7 @@ namespace OracleInternal.ServiceObjects
           {
            bool bNativeTxn = m_oracleConnectionImpl.CurrentlyInTransaction;
            bool bDotNetTxn = (m_oracleConnectionImpl.m_mtsTxnCtx != null &&
-                   m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != MtsTxnType.NONE);
+                   m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != OracleInternal.MTS.MTSTxnType.None);
            bool bSessionlessTxn = IsAssociatedWithSessionlessTransaction;
 
            // Any one source counts: a native server transaction, a BeginTransaction object, a
@@ -541,7 +541,7 @@ namespace OracleInternal.ServiceObjects
          }
 
          if (m_oracleConnectionImpl != null && m_oracleConnectionImpl.m_mtsTxnCtx != null && 
-             m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != MtsTxnType.NONE)
+             m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != OracleInternal.MTS.MTSTxnType.None)
          {
           if (ProviderConfig.m_bTraceLevelPrivate)
           {

@@ -9,23 +9,17 @@ using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using System.Collections;
 using System.Transactions;
-using OracleInternal.TimeZone;
 
 //Common
 using OracleInternal.Common;
 using OracleInternal.SqlAndPlsqlParser;
 using OracleInternal.ConnectionPool;
 using OracleInternal.Network;
-using OracleInternal.Network.KeyResolution;
-using OracleInternal.Security;
-using OracleInternal.ShardingService;
 using OracleInternal.Sharding;
-using OracleInternal.Core;
 
 // Common to both Assemblies
 using Oracle.ManagedDataAccess.Types;
 using Oracle.ManagedDataAccess.Client;
-using Oracle.ManagedDataAccess.Core;
 
 namespace OracleInternal.ServiceObjects
 {
@@ -216,7 +210,7 @@ namespace OracleInternal.ServiceObjects
 
         // The cached provider entry is removed before throwing, so a later open resolves the
         // connection string again.
-        if (m_connStrProviderType != OracleConfigurationProviderType.None &&
+        if (m_connStrProviderType != UrlProviderType.Standard &&
           OracleConfiguration.IsConfigProviderEnabled(m_connStrProviderType) == false)
         {
           OracleInternal.ConnectionPool.ConnectionString.RemoveMELTALINUrlProviderFromCache(m_cs);

@@ -74,8 +74,8 @@ namespace OracleInternal.ServiceObjects
 
             // Request new Token UrlConnectionInfo:
             var urlProviderRequestType = UrlProviderRequestType.ConnectInfo;
-            IUrlProvider urlProvider = MELTALINUrlProviderFactory.CreateProvider(m_connStrProviderType, m_originalConnectionString, urlProviderRequestType, m_bRemoteConfigurationFiltering, TnsAdmin);
-            UrlConnInfo newUrlConnInfo = (UrlConnInfo)urlProvider.GetProviderInfo(urlProviderRequestType);
+            AbstractUrlProvider urlProvider = MELTALINUrlProviderFactory.CreateProvider(m_connStrProviderType, m_originalConnectionString, urlProviderRequestType, m_bRemoteConfigurationFiltering);
+            UrlConnInfo newUrlConnInfo = (UrlConnInfo)urlProvider.GetConnectionInfo();
             // If the fresh info would produce a different connection string, the old failure is
             // rethrown instead of retrying.
             if (!m_urlConnInfo.IsSameResultingConnStr(newUrlConnInfo))

@@ -98,7 +98,7 @@ namespace OracleInternal.ServiceObjects
                 // A connection enlisted in a distributed transaction must be committed through
                 // that transaction, so a local commit is refused.
                 if (this.m_oracleConnectionImpl.m_mtsTxnCtx != null && 
-                    this.m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != OracleInternal.Transaction.Interop.TransactionType.notransaction)
+                    this.m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != OracleInternal.MTS.MTSTxnType.None)
                 {
                     if (ProviderConfig.m_bTraceLevelPrivate == true)
                     {
@@ -201,7 +201,7 @@ namespace OracleInternal.ServiceObjects
                 // Rollback of a distributed enlistment belongs to the distributed transaction, not
                 // to this connection.
                 if (this.m_oracleConnectionImpl.m_mtsTxnCtx != null && 
-                    this.m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != OracleInternal.Transaction.Interop.TransactionType.notransaction)
+                    this.m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != OracleInternal.MTS.MTSTxnType.None)
                 {
                     if (ProviderConfig.m_bTraceLevelPrivate == true)
                     {
@@ -294,7 +294,7 @@ namespace OracleInternal.ServiceObjects
                 }
 
                 if (this.m_oracleConnectionImpl.m_mtsTxnCtx != null && 
-                    this.m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != OracleInternal.Transaction.Interop.TransactionType.notransaction)
+                    this.m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != OracleInternal.MTS.MTSTxnType.None)
                 {
                     if (ProviderConfig.m_bTraceLevelPrivate == true)
                     {
@@ -361,7 +361,7 @@ namespace OracleInternal.ServiceObjects
                 }
 
                 if (this.m_oracleConnectionImpl.m_mtsTxnCtx != null && 
-                    this.m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != OracleInternal.Transaction.Interop.TransactionType.notransaction)
+                    this.m_oracleConnectionImpl.m_mtsTxnCtx.m_txnType != OracleInternal.MTS.MTSTxnType.None)
                 {
                     if (ProviderConfig.m_bTraceLevelPrivate == true)
                     {

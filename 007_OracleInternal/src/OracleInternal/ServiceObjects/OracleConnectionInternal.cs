@@ -13,7 +13,6 @@ using OracleInternal.Sharding;
 
 using Oracle.ManagedDataAccess.Client;
 using Oracle.ManagedDataAccess.Types;
-using OracleInternal.ConnectionHA.Implementation;
 
 namespace OracleInternal.ServiceObjects
 {
@@ -794,9 +793,9 @@ namespace OracleInternal.ServiceObjects
                     // sits at index 1, and the slice "2.1" splits into "2" and "1". The name must
                     // contain a comma, an equals sign and at least one digit, or this line or the
                     // next two throw.
-                    var frameworkArr = attr.FrameworkName.Split(',', StringSplitOptions.None)[1].Split('=', StringSplitOptions.None)[1];
+                    var frameworkArr = attr.FrameworkName.Split(',')[1].Split('=')[1];
                     int startIndex = frameworkArr.IndexOfAny("0123456789".ToCharArray());
-                    var versionArr = frameworkArr[startIndex..].Split('.', StringSplitOptions.None);
+                    var versionArr = frameworkArr.Substring(startIndex).Split('.');
                     string targetFramework = versionArr.Length > 0 ? versionArr[0] : "0";
                     string builtForFrameworkVersion = versionArr.Length > 1 ? versionArr[1] : "0";
                     // Gives ClientVersion.Name + " : " + NuGetVersionNumber + ".0.0 : 2.1". Only

@@ -1,6 +1,5 @@
 using OracleInternal.Common;
 using OracleInternal.ConnectionPool;
-using OracleInternal.Services;
 
 namespace OracleInternal.TTC
 {

@@ -3,7 +3,6 @@ using Oracle.ManagedDataAccess.Client;
 using OracleInternal.Common;
 using OracleInternal.ConnectionPool;
 using OracleInternal.Network;
-using OracleInternal.Security;
 using OracleInternal.ServiceObjects;
 
 namespace OracleInternal.TTC

@@ -14,6 +14,17 @@ namespace Oracle.ManagedDataAccess.Client
     internal OracleOpaqueString m_opaquePrivateKey;
     internal DateTime m_dbExpTimeInUTC = DateTime.MaxValue;
 
+    // How the token was obtained, and whether the driver made it for itself (not the application).
+    internal OracleTokenAuth m_tokenAuth = OracleTokenAuth.OAuth;
+    internal bool m_bCreatedForInternalUse;
+    internal bool m_bTimerStarted;
+
+    /// <summary>From now on the token counts toward its refresh: an expired token is fetched again at the next open.</summary>
+    internal void StartTokenRefreshTimer()
+    {
+      m_bTimerStarted = true;
+    }
+
     public OracleAccessToken(char[] token)
       : this(token, null)
     {
@@ -28,6 +39,15 @@ namespace Oracle.ManagedDataAccess.Client
       if (privateKey != null)
         m_opaquePrivateKey = OracleOpaqueString.NewOracleOpaqueString(privateKey);
       m_dbExpTimeInUTC = ReadExpiry(m_opaqueDBToken.GetString());
+    }
+
+    /// <summary>
+    /// A token a plug-in got from its identity service, expiring when the service says.
+    /// </summary>
+    internal OracleAccessToken(string token, DateTimeOffset expiresOn)
+      : this(token == null ? null : token.ToCharArray())
+    {
+      m_dbExpTimeInUTC = expiresOn.UtcDateTime;
     }
 
     internal bool IsExpired

@@ -10,7 +10,7 @@ namespace Oracle.ManagedDataAccess.Client
   /// "Oracle.ManagedDataAccess.Core". Set (with its switches) on OracleCommand.OracleActivitySource
   /// by the OpenTelemetry plug-in; no spans are made while it is not set.
   /// </summary>
-  internal sealed class OracleActivitySource
+  internal sealed partial class OracleActivitySource
   {
     internal const string SourceName = "Oracle.ManagedDataAccess.Core";
     static readonly ActivitySource s_activitySource = new ActivitySource(SourceName);

@@ -12,7 +12,7 @@ namespace Oracle.ManagedDataAccess.Client
   /// A SQL statement or PL/SQL block with its bind variables, run on a connection. Parameters bind
   /// by position unless BindByName is set.
   /// </summary>
-  public sealed class OracleCommand : DbCommand, ICloneable
+  public sealed partial class OracleCommand : DbCommand, ICloneable
   {
     string m_commandText = string.Empty;
     CommandType m_commandType = CommandType.Text;
@@ -24,8 +24,17 @@ namespace Oracle.ManagedDataAccess.Client
     int m_arrayBindCount;
     internal OracleDependency m_dependency;
 
-    /// <summary>The driver's tracing, set by the OpenTelemetry plug-in (null: no tracing).</summary>
-    internal static OracleActivitySource OracleActivitySource;
+    // The driver's tracing as the OpenTelemetry plug-in sets it; while it is not set (or set to null)
+    // a default that makes no spans stands in, so the switches can always be read.
+    static OracleActivitySource s_oracleActivitySource;
+    static readonly OracleActivitySource s_defaultActivitySource = new OracleActivitySource { EnableDBRoundTripTracing = false };
+
+    /// <summary>The driver's tracing, set by the OpenTelemetry plug-in.</summary>
+    internal static OracleActivitySource OracleActivitySource
+    {
+      get { return s_oracleActivitySource ?? s_defaultActivitySource; }
+      set { s_oracleActivitySource = value; }
+    }
 
     public OracleCommand() { }
 
@@ -120,52 +129,15 @@ namespace Oracle.ManagedDataAccess.Client
 
     public override void Prepare() { }
 
-    public override int ExecuteNonQuery()
-    {
-      if (m_arrayBindCount == 0)
-        return Execute().RowsAffected;
-      int rows = 0;
-      for (int i = 0; i < m_arrayBindCount; i++)
-        rows += Math.Max(0, Execute(i).RowsAffected);
-      return rows;
-    }
-
-    public override object ExecuteScalar()
-    {
-      ServerResult r = Execute();
-      if (r.Rows.Count == 0 || r.ColumnNames.Length == 0)
-        return null;
-      return r.Rows[0][0];
-    }
-
     public new OracleDataReader ExecuteReader() { return ExecuteReader(CommandBehavior.Default); }
-
-    public new OracleDataReader ExecuteReader(CommandBehavior behavior)
-    {
-      return new OracleDataReader(this, m_connection, Execute(), behavior);
-    }
 
     protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { return ExecuteReader(behavior); }
 
-    // Sends the statement and its binds over the connection. A StoredProcedure command becomes a
-    // PL/SQL block that calls the procedure with one bind per parameter.
-    ServerResult Execute()
+    // The statement text sent for the command type: a StoredProcedure command becomes a PL/SQL block
+    // that calls the procedure with one bind per parameter, a TableDirect command a query of the table.
+    string GetStatementText()
     {
-      return Execute(-1);
-    }
-
-    // arrayIndex >= 0 binds that element of each parameter's array value
-    ServerResult Execute(int arrayIndex)
-    {
-      if (m_connection == null)
-        throw new InvalidOperationException(OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CMD_NO_CONNECTION));
-      m_connection.CheckOpen();
-      if (ProviderConfig.m_bTraceLevelPublic)
-        Trace.Write(OracleTraceLevel.Public, OracleTraceTag.SQL, OracleTraceClassName.OracleCommand,
-          OracleTraceFuncName.ExecuteNonQuery, m_commandText);
-
       string sql = m_commandText;
-      bool byName = m_bBindByName;
       if (m_commandType == CommandType.StoredProcedure)
       {
         var names = new List<string>();
@@ -175,34 +147,7 @@ namespace Oracle.ManagedDataAccess.Client
       }
       else if (m_commandType == CommandType.TableDirect)
         sql = "select * from " + m_commandText;
-
-      var binds = new List<ServerBind>();
-      foreach (OracleParameter p in m_parameters)
-      {
-        binds.Add(new ServerBind
-        {
-          Name = byName ? p.ParameterName : null,
-          Value = arrayIndex < 0 ? p.GetBindValue() : p.GetBindValue(((Array)p.Value).GetValue(arrayIndex)),
-          IsInput = p.Direction != ParameterDirection.Output && p.Direction != ParameterDirection.ReturnValue,
-          IsOutput = p.Direction != ParameterDirection.Input,
-        });
-      }
-      OracleActivitySource tracing = OracleActivitySource;
-      Activity span = tracing == null || !tracing.EnableDBRoundTripTracing ? null :
-        tracing.SpanStart(m_commandType == CommandType.StoredProcedure ? m_commandText : "Execute", m_connection, m_commandText, m_commandType);
-      try
-      {
-        ServerResult result = m_connection.m_oracleCommunication.Execute(sql, binds, m_commandTimeout);
-        if (span != null)
-          tracing.SpanStop(span, result.ColumnNames.Length > 0 ? result.Rows.Count : result.RowsAffected, null);
-        return result;
-      }
-      catch (Exception e)
-      {
-        if (span != null)
-          tracing.SpanStop(span, -1, e);
-        throw;
-      }
+      return sql;
     }
 
     public object Clone()

@@ -8,9 +8,15 @@ namespace Oracle.ManagedDataAccess.Client
   /// Provider-wide settings an application makes in code before it opens connections: tracing and
   /// which configuration providers (connection strings from a cloud or file store) may be used.
   /// </summary>
-  public static class OracleConfiguration
+  public static partial class OracleConfiguration
   {
     internal static readonly object s_syncObj = new object();
+
+    /// <summary>The driver's awaits do not return to the caller's context.</summary>
+    internal static bool bConfigureAwait = false;
+
+    /// <summary>OpenTelemetry spans of the database calls for connections that set nothing of their own.</summary>
+    public static bool OpenTelemetryTracing { get; set; }
 
     // Every provider is enabled unless the application narrows the set.
     internal static HashSet<UrlProviderType> m_enabledConfigProviders = new HashSet<UrlProviderType>(

@@ -7,7 +7,7 @@ namespace Oracle.ManagedDataAccess.Client
   /// A user id and a read-only SecureString password (and optionally a proxy user) given to a
   /// connection apart from its connection string.
   /// </summary>
-  public sealed class OracleCredential
+  public sealed partial class OracleCredential
   {
     internal string m_userId;
     internal OracleOpaqueString m_opaquePassw;

@@ -10,81 +10,33 @@ using OracleServer.Managed;
 namespace Oracle.ManagedDataAccess.Client
 {
   /// <summary>Reads the rows a command returned, forward only.</summary>
-  public sealed class OracleDataReader : DbDataReader
+  public sealed partial class OracleDataReader : DbDataReader
   {
     readonly OracleCommand m_command;
     OracleConnection m_connection;
-    readonly ServerResult m_result;
     readonly CommandBehavior m_behavior;
-    int m_row = -1;
     bool m_bClosed;
-
-    internal OracleDataReader(OracleCommand command, OracleConnection connection, ServerResult result, CommandBehavior behavior)
-    {
-      m_command = command;
-      m_connection = connection;
-      m_result = result;
-      m_behavior = behavior;
-    }
 
     public override int Depth { get { return 0; } }
 
-    public override int FieldCount { get { return m_result.ColumnNames.Length; } }
-
-    public override bool HasRows { get { return m_result.Rows.Count > 0; } }
-
     public override bool IsClosed { get { return m_bClosed; } }
-
-    public override int RecordsAffected { get { return m_result.ColumnNames.Length > 0 ? -1 : m_result.RowsAffected; } }
 
     public override object this[int ordinal] { get { return GetValue(ordinal); } }
 
     public override object this[string name] { get { return GetValue(GetOrdinal(name)); } }
 
-    public override bool Read()
-    {
-      CheckNotClosed();
-      if ((m_behavior & CommandBehavior.SingleRow) != 0 && m_row >= 0)
-        return false;
-      if (m_row + 1 >= m_result.Rows.Count)
-      {
-        m_row = m_result.Rows.Count;
-        return false;
-      }
-      m_row++;
-      return true;
-    }
-
     public override bool NextResult() { return false; }
+
+    // What the source of the rows does when the reader closes
+    partial void OnClose();
 
     public override void Close()
     {
       if (m_bClosed) return;
       m_bClosed = true;
+      OnClose();
       if ((m_behavior & CommandBehavior.CloseConnection) != 0 && m_connection != null)
         m_connection.Close();
-    }
-
-    public override string GetName(int ordinal) { return m_result.ColumnNames[ordinal]; }
-
-    public override int GetOrdinal(string name)
-    {
-      for (int i = 0; i < m_result.ColumnNames.Length; i++)
-        if (string.Equals(m_result.ColumnNames[i], name, StringComparison.OrdinalIgnoreCase))
-          return i;
-      throw new IndexOutOfRangeException(name);
-    }
-
-    public override string GetDataTypeName(int ordinal) { return m_result.ColumnTypeNames[ordinal]; }
-
-    public override Type GetFieldType(int ordinal) { return m_result.ColumnTypes[ordinal]; }
-
-    public override object GetValue(int ordinal)
-    {
-      CheckNotClosed();
-      if (m_row < 0 || m_row >= m_result.Rows.Count)
-        throw new InvalidOperationException(OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.OBJECT_CLOSED));
-      return m_result.Rows[m_row][ordinal];
     }
 
     public override int GetValues(object[] values)

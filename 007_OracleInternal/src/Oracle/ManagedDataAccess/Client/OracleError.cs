@@ -21,6 +21,12 @@ namespace Oracle.ManagedDataAccess.Client
       m_source = "Oracle Data Provider for .NET, Managed Driver";
     }
 
+    internal OracleError(int number, string dataSource, string procedure, string message, int arrayBindIndex)
+      : this(number, dataSource, procedure, message)
+    {
+      m_arrayBindIndex = arrayBindIndex;
+    }
+
     public int Number { get { return m_number; } }
     public string Message { get { return m_message; } }
     public string Source { get { return m_source; } }

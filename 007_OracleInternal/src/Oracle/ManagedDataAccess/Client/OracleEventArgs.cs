@@ -8,7 +8,9 @@ namespace Oracle.ManagedDataAccess.Client
   public sealed class OracleConnectionOpenEventArgs : EventArgs
   {
     internal OracleConnection m_connection;
+    internal OracleConnectionOpenReason m_reason;
     internal OracleConnectionOpenEventArgs(OracleConnection connection) { m_connection = connection; }
+    internal OracleConnectionOpenEventArgs(OracleConnection connection, OracleConnectionOpenReason reason) { m_connection = connection; m_reason = reason; }
     public OracleConnection Connection { get { return m_connection; } }
   }
 

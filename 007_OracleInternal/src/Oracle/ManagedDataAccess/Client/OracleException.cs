@@ -61,6 +61,20 @@ namespace Oracle.ManagedDataAccess.Client
       HandleError(level, tag, className, funcName, null, ex);
     }
 
+    /// <summary>The outcome of the transaction the failed call ran in, when the server reported it.</summary>
+    internal OracleLogicalTransaction m_logicalTransaction;
+    public OracleLogicalTransaction OracleLogicalTransaction { get { return m_logicalTransaction; } }
+
+    /// <summary>Traces an error; the logical transaction of the call, when there is one, goes with the exception.</summary>
+    internal static void HandleError(OracleTraceLevel level, OracleTraceTag tag, OracleTraceClassName className,
+      OracleTraceFuncName funcName, object traceObj, Exception ex, OracleLogicalTransaction logicalTransaction)
+    {
+      OracleException oe = ex as OracleException;
+      if (oe != null && logicalTransaction != null && oe.m_logicalTransaction == null)
+        oe.m_logicalTransaction = logicalTransaction;
+      HandleError(level, tag, className, funcName, traceObj, ex);
+    }
+
     internal static void HandleError(OracleTraceLevel level, OracleTraceTag tag, OracleTraceClassName className,
       OracleTraceFuncName funcName, object traceObj, Exception ex)
     {

@@ -15,6 +15,8 @@ namespace Oracle.ManagedDataAccess.Client
     ParameterDirection m_direction = ParameterDirection.Input;
     int m_size;
     string m_sourceColumn = string.Empty;
+    // the value as converted for the last bind
+    object m_bindValue;
 
     public OracleParameter() { }
 
@@ -138,7 +140,8 @@ namespace Oracle.ManagedDataAccess.Client
     /// <summary>The value as it is bound: converted to the parameter's type when one was set.</summary>
     internal object GetBindValue()
     {
-      return GetBindValue(m_value);
+      m_bindValue = GetBindValue(m_value);
+      return m_bindValue;
     }
 
     internal object GetBindValue(object v)
@@ -172,6 +175,12 @@ namespace Oracle.ManagedDataAccess.Client
           return v is string ? v : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
         default: return v;
       }
+    }
+
+    /// <summary>Drops what a failed execution left of the bind (its value as converted for the bind).</summary>
+    internal void PreBindFree()
+    {
+      m_bindValue = null;
     }
 
     /// <summary>Releases the value: LOBs and ref cursors it holds are disposed.</summary>

@@ -19,6 +19,9 @@ namespace Oracle.ManagedDataAccess.Client
 
     public new OracleConnection Connection { get { return m_connection; } }
 
+    /// <summary>The transaction has ended (committed or rolled back).</summary>
+    internal bool Completed { get { return m_connection == null; } }
+
     protected override DbConnection DbConnection { get { return m_connection; } }
 
     public override IsolationLevel IsolationLevel { get { return m_isolationLevel; } }
@@ -26,14 +29,14 @@ namespace Oracle.ManagedDataAccess.Client
     public override void Commit()
     {
       CheckActive();
-      m_connection.m_oracleCommunication.Commit();
+      m_connection.TxnCommit();
       End();
     }
 
     public override void Rollback()
     {
       CheckActive();
-      m_connection.m_oracleCommunication.Rollback();
+      m_connection.TxnRollback();
       End();
     }
 
@@ -41,13 +44,13 @@ namespace Oracle.ManagedDataAccess.Client
     public void Rollback(string savepointName)
     {
       CheckActive();
-      m_connection.m_oracleCommunication.Rollback(savepointName);
+      m_connection.TxnRollback(savepointName);
     }
 
     public void Save(string savepointName)
     {
       CheckActive();
-      m_connection.m_oracleCommunication.Save(savepointName);
+      m_connection.TxnSave(savepointName);
     }
 
     void CheckActive()
@@ -58,7 +61,7 @@ namespace Oracle.ManagedDataAccess.Client
 
     void End()
     {
-      m_connection.m_oraTransaction = null;
+      m_connection.TxnEnd();
       m_connection = null;
     }
 

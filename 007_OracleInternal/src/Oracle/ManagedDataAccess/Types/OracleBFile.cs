@@ -8,6 +8,15 @@ namespace Oracle.ManagedDataAccess.Types
 
     public static readonly OracleBFile Null = new OracleBFile(null, null);
 
+    internal bool m_bClosed;
+
+    /// <summary>Closes the file when its connection closes.</summary>
+    internal System.Threading.Tasks.Task CloseAsync()
+    {
+      m_bClosed = true;
+      return System.Threading.Tasks.Task.CompletedTask;
+    }
+
     internal OracleBFile(string directoryName, string fileName)
     {
       m_directoryName = directoryName;

@@ -71,5 +71,12 @@ namespace Oracle.ManagedDataAccess.Types
       m_bDisposed = true;
       m_connection = null;
     }
+
+    /// <summary>Closes the LOB when its connection closes.</summary>
+    internal System.Threading.Tasks.Task CloseAsync()
+    {
+      Dispose();
+      return System.Threading.Tasks.Task.CompletedTask;
+    }
   }
 }

@@ -12,7 +12,14 @@ namespace Oracle.ManagedDataAccess.Types
 
     public static readonly OracleIntervalDS Null = new OracleIntervalDS();
 
-    public OracleIntervalDS(TimeSpan ts) { m_value = ts; m_bNotNull = true; }
+    public OracleIntervalDS(TimeSpan ts) { m_value = ts; m_bNotNull = true; initialZoneId = 0; }
+
+    /// <summary>Days, hours, minutes, seconds and milliseconds.</summary>
+    public OracleIntervalDS(int days, int hours, int minutes, int seconds, double milliSeconds)
+      : this(new TimeSpan(days, hours, minutes, seconds) + TimeSpan.FromTicks((long)Math.Round(milliSeconds * TimeSpan.TicksPerMillisecond))) { }
+
+    /// <summary>The time zone region id of a session time zone given as this offset (-1: none).</summary>
+    internal int initialZoneId;
 
     /// <summary>A number of days (with fractions).</summary>
     public OracleIntervalDS(double totalDays) : this(TimeSpan.FromTicks((long)Math.Round(totalDays * TimeSpan.TicksPerDay))) { }

@@ -10,5 +10,10 @@ namespace Oracle.ManagedDataAccess.Types
     internal OracleRef(byte[] refBytes) { m_refBytes = refBytes; }
 
     public bool IsNull { get { return m_refBytes == null; } }
+
+    internal bool m_bClosed;
+
+    /// <summary>Closes the reference when its connection closes.</summary>
+    internal void Close() { m_bClosed = true; }
   }
 }

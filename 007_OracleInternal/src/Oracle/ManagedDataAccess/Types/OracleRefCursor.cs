@@ -35,5 +35,10 @@ namespace Oracle.ManagedDataAccess.Types
       m_result = null;
       m_connection = null;
     }
+
+    /// <summary>A reader was handed out for the cursor (the reader closes it then).</summary>
+    internal bool m_bReaderGivenToRefCursor;
+
+    internal void Close() { Dispose(); }
   }
 }

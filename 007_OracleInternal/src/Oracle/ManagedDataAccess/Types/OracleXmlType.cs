@@ -11,6 +11,11 @@ namespace Oracle.ManagedDataAccess.Types
 
     public bool IsNull { get { return m_xml == null; } }
 
+    internal bool m_bClosed;
+
+    /// <summary>Closes the value when its connection closes.</summary>
+    internal void Close() { m_bClosed = true; }
+
     public string Value
     {
       get
