@@ -1,14 +1,11 @@
 using System;
 using System.Configuration;
 using System.Web.Profile;
-using Oracle.ManagedDataAccess.Client;
 using Oracle.Web.Profile;
 using Xunit;
 
 namespace OracleWeb.Tests
 {
-    // Each profile job calls its ora_aspnet_Prof_* procedure; the driver sends the call as a PL/SQL block, which the
-    // stand-in (PostgreSQL) does not run, so each job is followed to the stand-in's answer naming that procedure.
     [Collection("StandIn")]
     public class ProfileTests
     {
@@ -17,47 +14,75 @@ namespace OracleWeb.Tests
         public ProfileTests(StandIn standIn)
         {
             m_provider = standIn.Profiles;
+            // each test starts with no profiles of the application
+            StandIn.Run("DELETE FROM ora_aspnet_profile WHERE userid IN (SELECT userid FROM ora_aspnet_users"
+                + " WHERE applicationid = ora_aspnet_app_id('" + StandIn.Application + "', true))");
         }
 
-        static SettingsContext User(string name)
+        static SettingsContext User(string name, bool authenticated)
         {
             var context = new SettingsContext();
             context["UserName"] = name;
-            context["IsAuthenticated"] = true;
+            context["IsAuthenticated"] = authenticated;
             return context;
         }
 
-        SettingsPropertyValueCollection Values()
+        // As ASP.NET gives the profile properties of the configuration: each says whether anonymous users may keep it.
+        static SettingsAttributeDictionary AllowAnonymous()
         {
-            var properties = new SettingsPropertyCollection();
-            properties.Add(new SettingsProperty("Color", typeof(string), m_provider, false, "none", SettingsSerializeAs.String,
-                new SettingsAttributeDictionary(), false, false));
-            SettingsPropertyValueCollection values = m_provider.GetPropertyValues(User(null), properties);
-            values["Color"].PropertyValue = "Blue";
-            return values;
+            var attributes = new SettingsAttributeDictionary();
+            attributes.Add("AllowAnonymous", true);
+            return attributes;
         }
 
-        [Theory]
-        [InlineData("set", "ora_aspnet_Prof_SetProperties")]
-        [InlineData("get", "ora_aspnet_Prof_GetProperties")]
-        [InlineData("delete", "ora_aspnet_Prof_DeleteProfiles")]
-        [InlineData("find", "ora_aspnet_Prof_GetProfiles")]
-        [InlineData("count inactive", "ora_aspnet_Prof_GetNOfInactPf")]
-        public void Each_profile_job_calls_its_procedure_on_the_stand_in(string job, string procedure)
+        static SettingsPropertyCollection Properties(ProfileProvider provider)
         {
-            int total;
-            Action call;
-            switch (job)
-            {
-                case "set": call = () => m_provider.SetPropertyValues(User("alice"), Values()); break;
-                case "get": call = () => m_provider.GetPropertyValues(User("alice"), new SettingsPropertyCollection { new SettingsProperty("Color") { PropertyType = typeof(string) } }); break;
-                case "delete": call = () => m_provider.DeleteProfiles(new[] { "alice" }); break;
-                case "find": call = () => m_provider.FindProfilesByUserName(ProfileAuthenticationOption.All, "al%", 0, 10, out total); break;
-                default: call = () => m_provider.GetNumberOfInactiveProfiles(ProfileAuthenticationOption.All, DateTime.Now); break;
-            }
+            var properties = new SettingsPropertyCollection();
+            properties.Add(new SettingsProperty("Color", typeof(string), provider, false, "none", SettingsSerializeAs.String,
+                AllowAnonymous(), false, false));
+            properties.Add(new SettingsProperty("Visits", typeof(int), provider, false, 0, SettingsSerializeAs.String,
+                AllowAnonymous(), false, false));
+            return properties;
+        }
 
-            var e = Assert.Throws<OracleException>(call);
-            Assert.Contains(procedure, e.Message);
+        static void Save(OracleProfileProvider provider, string user, bool authenticated, string color)
+        {
+            SettingsPropertyValueCollection values = provider.GetPropertyValues(User(user, authenticated), Properties(provider));
+            values["Color"].PropertyValue = color;
+            values["Visits"].PropertyValue = 3;
+            provider.SetPropertyValues(User(user, authenticated), values);
+        }
+
+        [Fact]
+        public void Saved_properties_are_read_back_and_deleted_with_the_profile()
+        {
+            OracleProfileProvider provider = m_provider;
+            Save(provider, "alice", true, "Blue");
+
+            SettingsPropertyValueCollection read = provider.GetPropertyValues(User("alice", true), Properties(provider));
+            Assert.Equal("Blue", read["Color"].PropertyValue);
+            Assert.Equal(3, read["Visits"].PropertyValue);
+
+            Assert.Equal(1, provider.DeleteProfiles(new[] { "alice" }));
+            Assert.Equal("none", provider.GetPropertyValues(User("alice", true), Properties(provider))["Color"].PropertyValue);
+        }
+
+        [Fact]
+        public void Profiles_are_found_by_user_name_and_counted_when_inactive()
+        {
+            OracleProfileProvider provider = m_provider;
+            Save(provider, "bob", true, "Red");
+            Save(provider, "bobby", false, "Green");
+            int total;
+
+            ProfileInfoCollection found = provider.FindProfilesByUserName(ProfileAuthenticationOption.All, "bob%", 0, 10, out total);
+            Assert.Equal(2, total);
+            Assert.NotNull(found["bobby"]);
+            Assert.True(found["bobby"].IsAnonymous);
+            Assert.Equal(1, provider.GetNumberOfInactiveProfiles(ProfileAuthenticationOption.Anonymous, DateTime.Now.AddDays(1)));
+            Assert.Equal(0, provider.GetNumberOfInactiveProfiles(ProfileAuthenticationOption.All, DateTime.Now.AddDays(-1)));
+
+            Assert.Equal(2, provider.DeleteInactiveProfiles(ProfileAuthenticationOption.All, DateTime.Now.AddDays(1)));
         }
 
         [Fact]

@@ -1,6 +1,6 @@
 using System.IO;
+using System.Linq;
 using System.Web;
-using Oracle.ManagedDataAccess.Client;
 using Oracle.Web.SiteMap;
 using Xunit;
 
@@ -14,23 +14,28 @@ namespace OracleWeb.Tests
         public SiteMapTests(StandIn standIn)
         {
             m_provider = standIn.SiteMap;
+            // The application's site map: Home > Products > Widgets.
+            StandIn.Run("DELETE FROM ora_aspnet_sitemap WHERE applicationid = ora_aspnet_app_id('" + StandIn.Application + "', true);"
+                + "INSERT INTO ora_aspnet_sitemap (applicationid, id, title, url, parent)"
+                + " SELECT ora_aspnet_app_id('" + StandIn.Application + "', true), v.* FROM (VALUES"
+                + " (1, 'Home', '~/default.aspx', NULL::integer), (2, 'Products', '~/products.aspx', 1),"
+                + " (3, 'Widgets', '~/widgets.aspx', 2)) v");
         }
 
-        // The site map is read through the PL/SQL block "BEGIN ora_aspnet_GetSiteMapData(:1, :2); END;", which the
-        // stand-in (PostgreSQL) does not run: the build is followed to the stand-in's answer, and no root is kept, so
-        // the next request reads the table again.
         [Fact]
-        public void Site_map_is_read_through_ora_aspnet_GetSiteMapData()
+        public void Site_map_is_built_from_the_table()
         {
-            // The site map is built within a request, as ASP.NET serves it.
+            OracleSiteMapProvider provider = m_provider;
+            // The site map is built and read within a request, as ASP.NET serves it.
             HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
             try
             {
-                var first = Assert.Throws<OracleException>(() => m_provider.BuildSiteMap());
-                var again = Assert.Throws<OracleException>(() => m_provider.BuildSiteMap());
+                SiteMapNode root = provider.BuildSiteMap();
 
-                Assert.Contains("ora_aspnet_GetSiteMapData", first.Message);
-                Assert.Equal(first.Message, again.Message);
+                Assert.Equal("Home", root.Title);
+                SiteMapNode products = provider.GetChildNodes(root).Cast<SiteMapNode>().Single();
+                Assert.Equal("Products", products.Title);
+                Assert.Equal("Widgets", provider.GetChildNodes(products).Cast<SiteMapNode>().Single().Title);
             }
             finally
             {

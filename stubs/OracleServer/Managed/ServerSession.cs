@@ -26,6 +26,11 @@ namespace OracleServer.Managed
     public string[] ColumnTypeNames = new string[0];
     public List<object[]> Rows = new List<object[]>();
     public int RowsAffected = -1;
+    // Describes the columns again with what the catalog tells of them (see ServerSession.DescribeColumns)
+    internal Func<System.Collections.ObjectModel.ReadOnlyCollection<Npgsql.Schema.NpgsqlDbColumn>> m_catalogDescribe;
+    // The values of the output binds of a procedure call, by the index of the bind (null for the
+    // others); a REF CURSOR output is a ServerResult holding its rows.
+    public object[] OutValues;
   }
 
   /// <summary>An error the server returns: its ORA number and text.</summary>
@@ -145,7 +150,14 @@ namespace OracleServer.Managed
           cmd.Transaction = m_txn;
           if (timeoutSeconds > 0)
             cmd.CommandTimeout = timeoutSeconds;
-          cmd.CommandText = MapBinds(sql, binds, cmd);
+          var order = new List<ServerBind>();
+          cmd.CommandText = MapBinds(sql, binds, cmd, order);
+          string call = ProcedureCall(cmd.CommandText);
+          if (call != null)
+          {
+            cmd.CommandText = call;
+            return ExecuteCall(cmd, binds, order, timeoutSeconds);
+          }
           bool[] asText = DescribeTextColumns(cmd);
           if (asText != null)
             cmd.UnknownResultTypeList = asText;
@@ -157,6 +169,7 @@ namespace OracleServer.Managed
               result.ColumnNames = new string[n];
               result.ColumnTypes = new Type[n];
               result.ColumnTypeNames = new string[n];
+              result.m_catalogDescribe = CatalogDescribe(cmd);
               for (int i = 0; i < n; i++)
               {
                 result.ColumnNames[i] = rdr.GetName(i).ToUpperInvariant();
@@ -185,7 +198,8 @@ namespace OracleServer.Managed
     // Replaces each :name / :1 placeholder (outside quotes and comments) by a positional parameter.
     // Named binds go by their name. Positional binds are taken in the order the placeholders appear:
     // in SQL each occurrence takes the next one, in a PL/SQL block each distinct name does.
-    static string MapBinds(string sql, IList<ServerBind> binds, NpgsqlCommand cmd)
+    // order receives the binds in the order of their parameters.
+    static string MapBinds(string sql, IList<ServerBind> binds, NpgsqlCommand cmd, List<ServerBind> order)
     {
       if (binds == null || binds.Count == 0)
         return sql;
@@ -240,6 +254,7 @@ namespace OracleServer.Managed
             var p = new NpgsqlParameter();
             p.Value = bind.Value ?? DBNull.Value;
             cmd.Parameters.Add(p);
+            order.Add(bind);
             pos = cmd.Parameters.Count;
             used[name] = pos;
           }

@@ -72,6 +72,8 @@ namespace OracleInternal.ServiceObjects
     internal bool m_bFullExecute;
     internal long[] m_rowsAffectedPerBind;
     internal OracleIntervalDS m_sessionTimeZone;
+    // the connection of the execution (the LOBs and ref cursors of output binds belong to it)
+    internal OracleConnection m_connection;
 
     // The cached statement in use by this command, returned to the cache after the execution
     internal CachedStatement m_cachedStmt;
@@ -97,6 +99,7 @@ namespace OracleInternal.ServiceObjects
       // a stored procedure's parameters are its binds (its text is not parsed for placeholders)
       ctx.m_bBindParamPresent = commandType == CommandType.StoredProcedure && paramColl != null && paramColl.Count > 0;
       connectionImpl.ExecuteSqlObject.m_commandTimeout = m_commandTimeout;
+      m_connection = connection;
       m_cachedStmt = null;
       try
       {
@@ -340,6 +343,8 @@ namespace OracleInternal.ServiceObjects
         OracleParameter p = paramColl[i];
         Accessor accessor = m_bindAccessors[i] ?? (m_bindAccessors[i] = new Accessor());
         accessor.m_param = p;
+        // no output value until this execution returns one
+        accessor.m_rowValues.Clear();
         switch (p.Direction)
         {
           case ParameterDirection.Output:
@@ -485,7 +490,7 @@ namespace OracleInternal.ServiceObjects
       {
         if (accessor != null && accessor.m_param != null && (accessor.m_bindDirection & BindDirection.Output) != 0
             && accessor.RowCount > 0)
-          accessor.m_param.Value = accessor.GetValue(0);
+          accessor.m_param.Value = accessor.GetOutParamValue(m_connection);
       }
     }
 

@@ -106,6 +106,21 @@ namespace OracleInternal.ServiceObjects
       return true;
     }
 
+    /// <summary>
+    /// The describe information of the columns, with their nullability and declared sizes asked of
+    /// the server once (a REF CURSOR's rows come with no cursor to describe).
+    /// </summary>
+    internal ColumnDescribeInfo[] GetColumnDescribeInfo()
+    {
+      if (!m_bColumnsDescribed && m_cursorId > 0 && !m_closed)
+      {
+        m_connectionImpl.ExecuteSqlObject.Describe(m_connectionImpl, m_cursorId, m_sqlMetaData.m_columnDescribeInfo);
+        m_bColumnsDescribed = true;
+      }
+      return m_sqlMetaData.m_columnDescribeInfo;
+    }
+    bool m_bColumnsDescribed;
+
     /// <summary>The value of a column of the current row.</summary>
     internal object GetValue(int i)
     {

@@ -105,6 +105,32 @@ namespace OracleInternal.ServiceObjects
       return md;
     }
 
+    /// <summary>The OracleDbType of a column of the given external type.</summary>
+    internal static Oracle.ManagedDataAccess.Client.OracleDbType GetOracleDbType(int dataType)
+    {
+      switch (dataType)
+      {
+        case SQLT_NUM: return Oracle.ManagedDataAccess.Client.OracleDbType.Decimal;
+        case SQLT_LNG: return Oracle.ManagedDataAccess.Client.OracleDbType.Long;
+        case SQLT_DAT: return Oracle.ManagedDataAccess.Client.OracleDbType.Date;
+        case SQLT_BFLOAT: return Oracle.ManagedDataAccess.Client.OracleDbType.BinaryFloat;
+        case SQLT_BDOUBLE: return Oracle.ManagedDataAccess.Client.OracleDbType.BinaryDouble;
+        case SQLT_BIN: return Oracle.ManagedDataAccess.Client.OracleDbType.Raw;
+        case SQLT_LBI: return Oracle.ManagedDataAccess.Client.OracleDbType.LongRaw;
+        case SQLT_AFC: return Oracle.ManagedDataAccess.Client.OracleDbType.Char;
+        case SQLT_CLOB: return Oracle.ManagedDataAccess.Client.OracleDbType.Clob;
+        case SQLT_BLOB: return Oracle.ManagedDataAccess.Client.OracleDbType.Blob;
+        case SQLT_BFILE: return Oracle.ManagedDataAccess.Client.OracleDbType.BFile;
+        case SQLT_JSON: return Oracle.ManagedDataAccess.Client.OracleDbType.Json;
+        case SQLT_VEC: return Oracle.ManagedDataAccess.Client.OracleDbType.Vector;
+        case SQLT_TIMESTAMP: return Oracle.ManagedDataAccess.Client.OracleDbType.TimeStamp;
+        case SQLT_TIMESTAMP_TZ: return Oracle.ManagedDataAccess.Client.OracleDbType.TimeStampTZ;
+        case SQLT_INTERVAL_DS: return Oracle.ManagedDataAccess.Client.OracleDbType.IntervalDS;
+        case SQLT_BOL: return Oracle.ManagedDataAccess.Client.OracleDbType.Boolean;
+        default: return Oracle.ManagedDataAccess.Client.OracleDbType.Varchar2;
+      }
+    }
+
     // The external type and the inline size of a column of the given .NET type
     static void GetExternalType(Type type, string typeName, out int dataType, out int maxLength)
     {

@@ -24,6 +24,8 @@ namespace OracleInternal.TTC
     // Function codes: the execute (all-in-one) call and the fetch call
     internal const byte OALL8 = 94;
     internal const byte OFETCH = 5;
+    // the describe call of a cursor's select list
+    internal const byte ODSCRARR = 43;
 
     // Kept by the Send methods for the round trip of the Receive methods.
     struct ExecuteRequest
@@ -276,6 +278,18 @@ namespace OracleInternal.TTC
         return new ValueTask<RER_RefAndOutParamArgCtx>(rerOutCtx);
 
       ServerResult result = cursor.Result;
+      // the values of the output binds (of a PL/SQL call) into their bind accessors
+      if (result.OutValues != null && accessors != null)
+      {
+        for (int i = 0; i < accessors.Length && i < result.OutValues.Length; i++)
+        {
+          if (accessors[i] != null && (accessors[i].m_bindDirection & BindDirection.Output) != 0)
+          {
+            accessors[i].m_rowValues.Clear();
+            accessors[i].m_rowValues.Add(result.OutValues[i]);
+          }
+        }
+      }
       if (result.ColumnNames.Length > 0)
       {
         // Describe information: the columns and their define accessors
@@ -320,6 +334,33 @@ namespace OracleInternal.TTC
       }
       Accessor.SetRows(defineAccessors, rows);
       return rows.Count;
+    }
+
+    /// <summary>
+    /// The describe round trip of an open cursor: whether each column may be null, and the declared
+    /// size of character columns, into the columns' describe information.
+    /// </summary>
+    internal void Describe(OracleConnectionImpl connectionImpl, int cursorId, ColumnDescribeInfo[] columns)
+    {
+      m_functionCode = ODSCRARR;
+      WriteFunctionHeader();
+      m_marshallingEngine.m_oraBufWriter.FlushData();
+      bool[] nullable;
+      int[] sizes;
+      try
+      {
+        connectionImpl.m_oracleCommunication.Session.DescribeColumns(cursorId, out nullable, out sizes);
+      }
+      catch (ServerException e)
+      {
+        throw new OracleException(e.Number, connectionImpl.m_oracleCommunication.DataSource, string.Empty, e.Message);
+      }
+      for (int i = 0; i < columns.Length && i < nullable.Length; i++)
+      {
+        columns[i].m_bNullable = nullable[i];
+        if (sizes[i] > 0 && (columns[i].m_dataType == SQLMetaData.SQLT_CHR || columns[i].m_dataType == SQLMetaData.SQLT_AFC))
+          columns[i].m_maxLength = sizes[i];
+      }
     }
 
     // The bind values of one row of the request (row -1: no array binding)

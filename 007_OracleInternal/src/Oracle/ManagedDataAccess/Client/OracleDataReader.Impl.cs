@@ -66,6 +66,37 @@ namespace Oracle.ManagedDataAccess.Client
       return m_readerImpl.GetValue(ordinal);
     }
 
+    /// <summary>
+    /// The columns of the result as the describe information gives them: name, ordinal, size,
+    /// .NET and Oracle type, nullability.
+    /// </summary>
+    public override DataTable GetSchemaTable()
+    {
+      CheckNotClosed();
+      if (m_readerImpl == null || m_readerImpl.m_sqlMetaData == null)
+        return null;
+      DataTable table = new DataTable("SchemaTable");
+      table.Locale = System.Globalization.CultureInfo.InvariantCulture;
+      table.Columns.Add("ColumnName", typeof(string));
+      table.Columns.Add("ColumnOrdinal", typeof(int));
+      table.Columns.Add("ColumnSize", typeof(int));
+      table.Columns.Add("DataType", typeof(Type));
+      table.Columns.Add("ProviderType", typeof(int));
+      table.Columns.Add("AllowDBNull", typeof(bool));
+      table.Columns.Add("IsLong", typeof(bool));
+      table.Columns.Add("IsHidden", typeof(bool));
+      table.Columns.Add("IsReadOnly", typeof(bool));
+      OracleInternal.TTC.ColumnDescribeInfo[] columns = m_readerImpl.GetColumnDescribeInfo();
+      for (int i = 0; i < columns.Length; i++)
+      {
+        int dataType = columns[i].m_dataType;
+        bool isLong = SQLMetaData.IsLob(dataType) || dataType == SQLMetaData.SQLT_LNG || dataType == SQLMetaData.SQLT_LBI;
+        table.Rows.Add(columns[i].m_columnName, i, isLong ? int.MaxValue : columns[i].m_maxLength, GetFieldType(i),
+          (int)SQLMetaData.GetOracleDbType(dataType), columns[i].m_bNullable, isLong, false, false);
+      }
+      return table;
+    }
+
     partial void OnClose()
     {
       if (m_readerImpl != null)

@@ -140,6 +140,25 @@ namespace Oracle.ManagedDataAccess.Client
     /// <summary>The value as it is bound: converted to the parameter's type when one was set.</summary>
     internal object GetBindValue()
     {
+      // a PL/SQL associative array goes as one value: the array of its elements, each converted
+      Array elements = m_value as Array;
+      if (CollectionType == OracleCollectionType.PLSQLAssociativeArray && elements != null && !(m_value is byte[]))
+      {
+        object[] converted = new object[elements.Length];
+        Type elementType = null;
+        for (int i = 0; i < converted.Length; i++)
+        {
+          object v = GetBindValue(elements.GetValue(i));
+          converted[i] = v is DBNull ? null : v;
+          if (elementType == null && converted[i] != null)
+            elementType = converted[i].GetType();
+        }
+        Array values = Array.CreateInstance(elementType ?? typeof(string), converted.Length);
+        for (int i = 0; i < converted.Length; i++)
+          values.SetValue(converted[i], i);
+        m_bindValue = values;
+        return m_bindValue;
+      }
       m_bindValue = GetBindValue(m_value);
       return m_bindValue;
     }
