@@ -41,7 +41,7 @@ namespace Oracle.ManagedDataAccess.Kerberos
                     logger = new KerberosDelegateLogger((level, category, id,
                         scopeState, logState, exception, log) =>
                         {
-                            Trace.Write(OracleTraceLevel.Info,
+                            Trace.Write(OracleTraceLevel.Network,
                                 OracleTraceTag.NET, // Tag.NET
                                 OracleTraceClassName.K5NET,
                                 OracleTraceFuncName.Authenticate,
@@ -102,7 +102,7 @@ namespace Oracle.ManagedDataAccess.Kerberos
             {
                 if (ProviderConfig.m_bTraceLevelNetwork)
                 {
-                    Trace.Write(OracleTraceLevel.Info,
+                    Trace.Write(OracleTraceLevel.Network,
                                 OracleTraceTag.NET, // Tag.NET
                                 OracleTraceClassName.K5NET,
                                 OracleTraceFuncName.Authenticate,

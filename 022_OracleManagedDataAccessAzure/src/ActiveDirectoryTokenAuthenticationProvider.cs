@@ -32,7 +32,7 @@ namespace Oracle.ManagedDataAccess.Azure
             {
                 Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry,
                     OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                    OracleTraceFuncName.activeDirectoryProvider_GetAccessToken);
+                    OracleTraceFuncName.GetAccessToken);
             }
 
             OracleAccessToken? accessToken = null;
@@ -69,8 +69,8 @@ namespace Oracle.ManagedDataAccess.Azure
             {
                 if (ProviderConfig.m_bTraceLevelPrivate)
                 {
-                    Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Infrastructure, OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                        OracleTraceFuncName.activeDirectoryProvider_GetAccessToken,
+                    Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
+                        OracleTraceFuncName.GetAccessToken,
                         $@"azure authentication timed out.{Environment.NewLine}{e.ToString()}");
                 }
                 throw;
@@ -79,8 +79,8 @@ namespace Oracle.ManagedDataAccess.Azure
             {
                 if (ProviderConfig.m_bTraceLevelPrivate)
                 {
-                    Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Infrastructure, OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                        OracleTraceFuncName.activeDirectoryProvider_GetAccessToken,
+                    Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
+                        OracleTraceFuncName.GetAccessToken,
                         $@"Error getting access token from Azure.{Environment.NewLine}{e.ToString()}");
                 }
                 throw;
@@ -91,7 +91,7 @@ namespace Oracle.ManagedDataAccess.Azure
                 {
                     Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit,
                         OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                        OracleTraceFuncName.activeDirectoryProvider_GetAccessToken);
+                        OracleTraceFuncName.GetAccessToken);
                 }
             }
 
@@ -140,7 +140,7 @@ namespace Oracle.ManagedDataAccess.Azure
             {
                 return GetDeviceCodeCredentials(tokenConfiguration, tokenAuthentication);
             }
-            else if (oraclePasswordAuth == OraclePasswordAuth.Azure_AD)
+            else if (oraclePasswordAuth == OraclePasswordAuth.AzureToken)
             {
                 return GetUsernamePasswordCredential(tokenConfiguration, tokenAuthentication);
             }
@@ -176,7 +176,7 @@ namespace Oracle.ManagedDataAccess.Azure
                 {
                     Trace.Write(OracleTraceLevel.Private, OracleTraceTag.None,
                         OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                        OracleTraceFuncName.activeDirectoryProvider_getChainedTokenCredentials,
+                        OracleTraceFuncName.GetChainedTokenCredentials,
                         "Azure Service Principal Auth Flow cannot be added to Chained Token Auth Flow because of incompatible configuration parameters.");
                 }
             }
@@ -192,7 +192,7 @@ namespace Oracle.ManagedDataAccess.Azure
                 {
                     Trace.Write(OracleTraceLevel.Private, OracleTraceTag.None,
                         OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                        OracleTraceFuncName.activeDirectoryProvider_getChainedTokenCredentials,
+                        OracleTraceFuncName.GetChainedTokenCredentials,
                         "Azure Password Auth Flow cannot be added to Chained Token Auth Flow because of incompatible configuration parameters.");
                 }
             }
@@ -210,7 +210,7 @@ namespace Oracle.ManagedDataAccess.Azure
                 {
                     Trace.Write(OracleTraceLevel.Private, OracleTraceTag.None,
                         OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                        OracleTraceFuncName.activeDirectoryProvider_getChainedTokenCredentials,
+                        OracleTraceFuncName.GetChainedTokenCredentials,
                         "Azure Managed Identity Auth Flow cannot be added to Chained Token Auth Flow because of incompatible configuration parameters.");
                 }
             }
@@ -226,7 +226,7 @@ namespace Oracle.ManagedDataAccess.Azure
                 {
                     Trace.Write(OracleTraceLevel.Private, OracleTraceTag.None,
                         OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                        OracleTraceFuncName.activeDirectoryProvider_getChainedTokenCredentials,
+                        OracleTraceFuncName.GetChainedTokenCredentials,
                         "Visual Studio Auth Flow cannot be added to Chained Token Auth Flow because of incompatible configuration parameters.");
                 }
             }
@@ -237,8 +237,8 @@ namespace Oracle.ManagedDataAccess.Azure
             {
                 if (ProviderConfig.m_bTraceLevelPrivate)
                 {
-                    Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Infrastructure, OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                        OracleTraceFuncName.activeDirectoryProvider_getChainedTokenCredentials,
+                    Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
+                        OracleTraceFuncName.GetChainedTokenCredentials,
                         "Unable to authenticate using Azure Default Auth flow. No auth flow sources can be configured.");
                 }
                 throw new ArgumentException("Unable to authenticate using Azure Default Auth flow. No auth flow sources can be configured.");
@@ -285,7 +285,7 @@ namespace Oracle.ManagedDataAccess.Azure
                     ProviderConfig.m_bTraceLevelPrivate)
                 {
                     Trace.Write(OracleTraceLevel.Private, OracleTraceTag.None, OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                        OracleTraceFuncName.activeDirectoryProvider_getServicePrincipalCredentials,
+                        OracleTraceFuncName.GetServicePrincipalCredentials,
                         "Client secret is not configured on driver.");
                 }
             }
@@ -305,7 +305,7 @@ namespace Oracle.ManagedDataAccess.Azure
                     ProviderConfig.m_bTraceLevelPrivate)
                 {
                     Trace.Write(OracleTraceLevel.Private, OracleTraceTag.None, OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                        OracleTraceFuncName.activeDirectoryProvider_getServicePrincipalCredentials,
+                        OracleTraceFuncName.GetServicePrincipalCredentials,
                         "Client certificate is not configured on driver.");
                 }
 
@@ -393,7 +393,7 @@ namespace Oracle.ManagedDataAccess.Azure
                     if (ProviderConfig.m_bTraceLevelPrivate)
                     {
                         Trace.Write(OracleTraceLevel.Private, OracleTraceTag.None, OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                            OracleTraceFuncName.activeDirectoryProvider_getManagedIdentityCredentials,
+                            OracleTraceFuncName.GetManagedIdentityCredentials,
                             "User assigned managed identity is not configured on driver.");
                     }
                 }
@@ -416,7 +416,7 @@ namespace Oracle.ManagedDataAccess.Azure
                 if (ProviderConfig.m_bTraceLevelPrivate)
                 {
                     Trace.Write(OracleTraceLevel.Private, OracleTraceTag.None, OracleTraceClassName.ActiveDirectoryTokenAuthenticationProvider,
-                        OracleTraceFuncName.activeDirectoryProvider_getInteractiveCredentials,
+                        OracleTraceFuncName.GetInteractiveCredentials,
                         @"Redirect Uri is not configured. Default redirect uri will be used for Azure Interactive Token Authentication");
                 }
             }

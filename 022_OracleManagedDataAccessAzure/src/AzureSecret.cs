@@ -29,7 +29,7 @@ namespace Oracle.ManagedDataAccess.Azure
       }
       catch(Exception e)
       {
-        throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleTraceClassName.AzureSecret.ToString(), OracleTraceFuncName.GetSecretContent.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, SecretProviderType.AZURE.ToString(), secretName), e);
+        throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleTraceClassName.AzureSecret.ToString(), OracleTraceFuncName.GetSecretContent.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, SecretProviderType.Azure.ToString(), secretName), e);
       }
     }
     
@@ -58,7 +58,7 @@ namespace Oracle.ManagedDataAccess.Azure
       }
       catch(Exception e)
       {
-        throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleTraceClassName.AzureSecret.ToString(), OracleTraceFuncName.GetSecret.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, SecretProviderType.AZURE.ToString(), secretProviderInfo.m_secretName), e);
+        throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleTraceClassName.AzureSecret.ToString(), OracleTraceFuncName.GetSecret.ToString(), OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, SecretProviderType.Azure.ToString(), secretProviderInfo.m_secretName), e);
       }
     }
   }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Oracle.ManagedDataAccess.Client;
 using Oracle.ManagedDataAccess.Azure;
+using OracleInternal.Common;
 using System.Text.Json;
 using Azure.Messaging.ServiceBus;
 using System.Text.Json.Nodes;

@@ -73,7 +73,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Info, OracleTraceTag.TraceFunctionImpl, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.GetSessionTokenProvider);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.GetSessionToken);
       }
 
       Uri redirectAddress = new UriBuilder(Uri.UriSchemeHttp, "localhost", 8181).Uri;
@@ -116,7 +116,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Info, OracleTraceTag.TraceFunctionImpl, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.AcceptRedirect);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.AcceptRedirect);
       }
 
       try
@@ -132,7 +132,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Error, OracleTraceTag.TraceException, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.AcceptRedirect, $"Faild to start HttpListener server on http://localhost:8181{Environment.NewLine}{e}");
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.AcceptRedirect, $"Faild to start HttpListener server on http://localhost:8181{Environment.NewLine}{e}");
         }
 
         throw;
@@ -141,7 +141,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Info, OracleTraceTag.TraceFunctionExit, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.AcceptRedirect);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.AcceptRedirect);
         }
       }
     }
@@ -152,7 +152,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Info, OracleTraceTag.TraceFunctionImpl, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OnContext);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OnContext);
       }
 
       try
@@ -205,7 +205,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Error, OracleTraceTag.TraceException, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OnContext, $"Failed to get response on HttpListener server on http://localhost:8181{Environment.NewLine}{e}");
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OnContext, $"Failed to get response on HttpListener server on http://localhost:8181{Environment.NewLine}{e}");
         }
 
         throw;
@@ -214,7 +214,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Info, OracleTraceTag.TraceFunctionExit, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OnContext);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OnContext);
         }
       }
     } //OnContext
@@ -225,7 +225,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Info, OracleTraceTag.TraceFunctionImpl, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.GenerateKeyPair);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.GenerateKeyPair);
       }
 
       RSACryptoServiceProvider rsaServiceProvider = null;
@@ -241,7 +241,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Error, OracleTraceTag.TraceException, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.GenerateKeyPair, $"Failed to generate key pair{Environment.NewLine}{e}");
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.GenerateKeyPair, $"Failed to generate key pair{Environment.NewLine}{e}");
         }
 
         throw;
@@ -254,7 +254,7 @@ namespace Oracle.ManagedDataAccess.Oci
 
         if (m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Info, OracleTraceTag.TraceFunctionExit, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.GenerateKeyPair);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.GenerateKeyPair);
         }
       }
     } //GenerateKeyPair
@@ -265,7 +265,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Info, OracleTraceTag.TraceFunctionImpl, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OpenBrowser);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OpenBrowser);
       }
 
       string urlPath = string.Empty;
@@ -293,7 +293,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Error, OracleTraceTag.TraceException, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OpenBrowser, $"Failed open browser with url: {urlPath}{Environment.NewLine}{e}");
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OpenBrowser, $"Failed open browser with url: {urlPath}{Environment.NewLine}{e}");
         }
 
         return;
@@ -302,7 +302,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Info, OracleTraceTag.TraceFunctionExit, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OpenBrowser);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OpenBrowser);
         }
       }
     } //OpenBrowser
@@ -342,7 +342,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Error, OracleTraceTag.TraceException, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.CreateSessionTokenAuthDetailsProvider, $"Failed to create SessionTokenAuthenticationDetailsProvider object.\n{e}");
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.GetSessionToken, $"Failed to create SessionTokenAuthenticationDetailsProvider object.\n{e}");
         }
 
         throw;

@@ -137,7 +137,7 @@ namespace Oracle.ManagedDataAccess.Oci
         {
           //Trace exceptions
           if (ProviderConfig.m_bTraceLevelPrivate)
-            Trace.Write(OracleTraceLevel.Private, OracleTraceTag.OracleConfiguration, OracleTraceClassName.OciSecret, OracleTraceFuncName.GetSecretContentAsync, "Not able to set region name in SecretClient.  Use the region specified in the authentication. " + Environment.NewLine + "Exception message = " + e.Message);
+            Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Config, OracleTraceClassName.OciSecret, OracleTraceFuncName.GetSecretContent, "Not able to set region name in SecretClient.  Use the region specified in the authentication. " + Environment.NewLine + "Exception message = " + e.Message);
         }
       }
       var response = (await secretClient.GetSecretBundle(request)); ;

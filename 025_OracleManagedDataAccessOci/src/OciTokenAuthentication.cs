@@ -6,7 +6,6 @@ using Oci.Common.Auth;
 using Oci.Common.Utils;
 
 using OracleInternal.Common;
-using OracleInternal.TrustedEndpoint;
 using OracleInternal.ConnectionPool;
 
 using Oracle.ManagedDataAccess.Client;

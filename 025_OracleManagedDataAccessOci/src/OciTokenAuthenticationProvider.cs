@@ -44,7 +44,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (ProviderConfig.m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.OciTokenAuthenticationProviderGetAccessToken);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetAccessToken);
       }
       char[] privateKey = null;
       OciTokenAuthentication ociTokenAuthentication = (OciTokenAuthentication)tokenConfiguration.AbstractTokenAuthentication;
@@ -69,7 +69,7 @@ namespace Oracle.ManagedDataAccess.Oci
         {
           if (ProviderConfig.m_bTraceLevelPrivate)
           {
-            Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.OciTokenAuthenticationProviderGetAccessToken, $"CompartmentId must be configured if DatabaseId is set");
+            Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetAccessToken, $"CompartmentId must be configured if DatabaseId is set");
           }
           throw new ArgumentException(OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.MELTALIN_INVALID_VALUE, "Scope"));
         }
@@ -85,34 +85,34 @@ namespace Oracle.ManagedDataAccess.Oci
         OracleTokenAuth ociTokenAuth;
         // When the parameter is missing the out value is the enum default, and it is matched
         // against the cases below like any other value; an unmatched value is rejected.
-        tokenConfiguration.TryGetTokenParameterValue(TokenParameter.OCI_TOKEN_AUTH, out ociTokenAuth);
+        tokenConfiguration.TryGetTokenParameterValue(TokenParam.OracleTokenAuth, out ociTokenAuth);
         string dbToken;
-        if (ociTokenAuth == OracleTokenAuth.API_KEY)
+        if (ociTokenAuth == OracleTokenAuth.OciApiKey)
         {
           string configurationFile = GetConfigurationFile(tokenConfiguration, ociTokenAuthentication);
           string profile = GetProfileValue(tokenConfiguration, ociTokenAuthentication);
           dbToken = GetDBTokenUsingApiKey(publicKey, configurationFile, profile, scope);
         }
-        else if (ociTokenAuth == OracleTokenAuth.INSTANCE_PRINCIPAL)
+        else if (ociTokenAuth == OracleTokenAuth.OciInstancePrincipal)
         {
           dbToken = GetDBTokenUsingInstancePrincipal(publicKey, scope);
         }
-        else if (ociTokenAuth == OracleTokenAuth.OCI_INTERACTIVE)
+        else if (ociTokenAuth == OracleTokenAuth.OciInteractive)
         {
           string configurationFile = GetConfigurationFile(tokenConfiguration, ociTokenAuthentication);
           string profile = GetProfileValue(tokenConfiguration, ociTokenAuthentication);
-          tokenConfiguration.TryGetTokenParameterValue(TokenParameter.IAM_USERNAME, out string username);
+          tokenConfiguration.TryGetTokenParameterValue(TokenParam.IAM_USERNAME, out string username);
           dbToken = GetDBTokenUsingInteractive(publicKey, configurationFile, profile, scope, username);
         }
-        else if (ociTokenAuth == OracleTokenAuth.DELEGATION_TOKEN)
+        else if (ociTokenAuth == OracleTokenAuth.OciDelegationToken)
         {
           dbToken = GetDBTokenUsingDelegationToken(publicKey, scope);
         }
-        else if (ociTokenAuth == OracleTokenAuth.RESOURCE_PRINCIPAL)
+        else if (ociTokenAuth == OracleTokenAuth.OciResourcePrincipal)
         {
           dbToken = GetDBTokenUsingResourcePrincipal(publicKey, scope);
         }
-        else if (ociTokenAuth == OracleTokenAuth.DEFAULT)
+        else if (ociTokenAuth == OracleTokenAuth.OciDefault)
         {
           string configurationFile = GetConfigurationFile(tokenConfiguration, ociTokenAuthentication);
           string profile = GetProfileValue(tokenConfiguration, ociTokenAuthentication);
@@ -136,7 +136,7 @@ namespace Oracle.ManagedDataAccess.Oci
         }
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.OciTokenAuthenticationProviderGetAccessToken);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetAccessToken);
         }
       }
     }
@@ -152,7 +152,7 @@ namespace Oracle.ManagedDataAccess.Oci
       }
       else
       {
-        tokenConfiguration.TryGetTokenParameterValue(TokenParameter.COMPARTMENT, out compartment);
+        tokenConfiguration.TryGetTokenParameterValue(TokenParam.COMPARTMENT, out compartment);
       }
       return compartment;
     }
@@ -166,7 +166,7 @@ namespace Oracle.ManagedDataAccess.Oci
       }
       else
       {
-        tokenConfiguration.TryGetTokenParameterValue(TokenParameter.DATABASE, out database);
+        tokenConfiguration.TryGetTokenParameterValue(TokenParam.DATABASE, out database);
       }
       return database;
     }
@@ -180,7 +180,7 @@ namespace Oracle.ManagedDataAccess.Oci
       }
       else
       {
-        tokenConfiguration.TryGetTokenParameterValue(TokenParameter.CONFIGURATION_FILE, out configurationFile);
+        tokenConfiguration.TryGetTokenParameterValue(TokenParam.CONFIGURATION_FILE, out configurationFile);
       }
       return configurationFile;
     }
@@ -192,7 +192,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         profile = ociTokenAuthentication.m_profile;
       }
-      else if (!tokenConfiguration.TryGetTokenParameterValue(TokenParameter.CONFIGURATION_PROFILE, out profile))
+      else if (!tokenConfiguration.TryGetTokenParameterValue(TokenParam.CONFIGURATION_PROFILE, out profile))
       {
         profile = DEFAULT_PROFILE;
       }
@@ -203,7 +203,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (ProviderConfig.m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GenerateKeyPair);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GenerateKeyPair);
       }
       byte[] privateKeyBytes = null;
       MemoryStream memoryStream = null;
@@ -262,7 +262,7 @@ namespace Oracle.ManagedDataAccess.Oci
         }
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GenerateKeyPair);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GenerateKeyPair);
         }
       }
     }
@@ -271,7 +271,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (ProviderConfig.m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingApiKey);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingApiKey);
       }
       try
       {
@@ -292,7 +292,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingApiKey);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingApiKey);
         }
       }
     }
@@ -301,7 +301,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (ProviderConfig.m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInstancePrincipal);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInstancePrincipal);
       }
       try
       {
@@ -314,7 +314,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInstancePrincipal, $"Failed to get dbToken using OCI Instance Principal Authentication flow{Environment.NewLine}{ex.ToString()}");
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInstancePrincipal, $"Failed to get dbToken using OCI Instance Principal Authentication flow{Environment.NewLine}{ex.ToString()}");
         }
         throw;
       }
@@ -322,7 +322,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInstancePrincipal);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInstancePrincipal);
         }
       }
     }
@@ -335,7 +335,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (ProviderConfig.m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingDelegationToken);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingDelegationToken);
       }
       try
       {
@@ -346,7 +346,7 @@ namespace Oracle.ManagedDataAccess.Oci
         {
           if (ProviderConfig.m_bTraceLevelPrivate)
           {
-            Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingDelegationToken, "Current environment is not a Cloud Shell session: The \"" + ConfigFileReader.CONFIG_FILE_PATH_ENV_VAR_NAME + " environment variable is not set.");
+            Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingDelegationToken, "Current environment is not a Cloud Shell session: The \"" + ConfigFileReader.CONFIG_FILE_PATH_ENV_VAR_NAME + " environment variable is not set.");
           }
           throw new InvalidOperationException("Current environment is not a Cloud Shell session: The \"" + ConfigFileReader.CONFIG_FILE_PATH_ENV_VAR_NAME + " environment variable is not set.");
         }
@@ -356,7 +356,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingDelegationToken);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingDelegationToken);
         }
       }
     }
@@ -365,7 +365,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (ProviderConfig.m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingResourcePrincipal);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingResourcePrincipal);
       }
       try
       {
@@ -380,7 +380,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingResourcePrincipal, $"Failed to get dbToken using OCI Resource Principal Authentication flow{Environment.NewLine}{ex.ToString()}");
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingResourcePrincipal, $"Failed to get dbToken using OCI Resource Principal Authentication flow{Environment.NewLine}{ex.ToString()}");
         }
         throw;
       }
@@ -388,7 +388,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingResourcePrincipal);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingResourcePrincipal);
         }
       }
     }
@@ -397,7 +397,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (ProviderConfig.m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInteractive);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInteractive);
       }
       try
       {
@@ -418,7 +418,7 @@ namespace Oracle.ManagedDataAccess.Oci
           {
             if (ProviderConfig.m_bTraceLevelPrivate)
             {
-              Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInteractive, ex.ToString());
+              Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInteractive, ex.ToString());
             }
             throw new ArgumentException(OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.MELTALIN_INVALID_VALUE, "Config file"));
           }
@@ -489,7 +489,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInteractive, $"Failed to get dbToken using OCI Interactive Authentication flow{Environment.NewLine}{ex.ToString()}");
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInteractive, $"Failed to get dbToken using OCI Interactive Authentication flow{Environment.NewLine}{ex.ToString()}");
         }
         throw;
       }
@@ -497,7 +497,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInteractive);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingInteractive);
         }
       }
     }
@@ -519,7 +519,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (ProviderConfig.m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetTenancyNameUsingOciApi);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetTenancyNameUsingOciApi);
       }
       try
       {
@@ -553,7 +553,7 @@ namespace Oracle.ManagedDataAccess.Oci
         {
           if (ProviderConfig.m_bTraceLevelPrivate)
           {
-            Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetTenancyNameUsingOciApi, $"tenancy not specified in config file.");
+            Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetTenancyNameUsingOciApi, $"tenancy not specified in config file.");
           }
           return null;
         }
@@ -562,7 +562,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetTenancyNameUsingOciApi, $"Failed to get tenancy name using OCI SDK API.{Environment.NewLine}{ex.ToString()}");
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetTenancyNameUsingOciApi, $"Failed to get tenancy name using OCI SDK API.{Environment.NewLine}{ex.ToString()}");
         }
         return null;
       }
@@ -570,7 +570,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetTenancyNameUsingOciApi);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetTenancyNameUsingOciApi);
         }
       }
     }
@@ -583,7 +583,7 @@ namespace Oracle.ManagedDataAccess.Oci
     {
       if (ProviderConfig.m_bTraceLevelPrivate)
       {
-        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingDefault);
+        Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Entry, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingDefault);
       }
       try
       {
@@ -629,7 +629,7 @@ namespace Oracle.ManagedDataAccess.Oci
       {
         if (ProviderConfig.m_bTraceLevelPrivate)
         {
-          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciAccessTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingDefault);
+          Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Exit, OracleTraceClassName.OciTokenAuthenticationProvider, OracleTraceFuncName.GetDBTokenUsingDefault);
         }
       }
     }

@@ -63,7 +63,7 @@ namespace Oracle.ManagedDataAccess.Oci
         {
           //Trace exceptions
           if (ProviderConfig.m_bTraceLevelPrivate)
-            Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error | OracleTraceTag.OracleConfiguration, OracleTraceClassName.OciUrlAuth, OracleTraceFuncName.CreateConfigAuthentication, e);
+            Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error | OracleTraceTag.Config, OracleTraceClassName.OciConfigProvider, OracleTraceFuncName.OciConfigFile, e);
           // Parse failures are traced only at private trace level and then rethrown unchanged to
           // the caller.
           throw;

@@ -46,9 +46,9 @@ namespace Oracle.ManagedDataAccess.Oci
         // Any failure, including authentication or network errors, is reported as an invalid
         // secret naming the secret OCID, with the cause kept as the inner exception.
         throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET,
-                                  OracleTraceClassName.OciVaultProvider.ToString(),
-                                  OracleTraceFuncName.GetSecretStr.ToString(),
-                                  OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, SecretProviderType.Oci.ToString(), ociSecretUrl.m_secretOcid), e);
+                                  OracleTraceClassName.OciSecret.ToString(),
+                                  OracleTraceFuncName.GetSecretContent.ToString(),
+                                  OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, SecretProviderType.OCI.ToString(), ociSecretUrl.m_secretOcid), e);
       }
     }
 

@@ -46,7 +46,7 @@ namespace Oracle.ManagedDataAccess.Oci
 
         public override void AddProviderUrl(ProviderUrl providerUrl)
         {
-            if (providerUrl.UrlProviderType != UrlProviderType.OciConfig)
+            if (providerUrl.ProviderType != UrlProviderType.OCI)
                 return;
             OciConfigUrl ociConfigUrl = (OciConfigUrl)providerUrl;
             if (!providerUrl.m_changeNotificationMeta.ContainsKey("EVENT_LISTENER_PATH"))
@@ -61,7 +61,10 @@ namespace Oracle.ManagedDataAccess.Oci
                 m_watchedConfigUrls[eventPath].Add(providerUrl);
 
                 if (!m_listenerPrefixToResourceId.ContainsKey(listenerPrefix))
+                {
                     m_listenerPrefixToResourceId[listenerPrefix] = new HashSet<string>();
+                    m_httpListener!.Prefixes.Add(listenerPrefix);
+                }
                 m_listenerPrefixToResourceId[listenerPrefix].Add(eventPath);
 
 
@@ -96,7 +99,7 @@ namespace Oracle.ManagedDataAccess.Oci
 
         public override bool IsProviderUrlWatched(ProviderUrl providerUrl)
         {
-            if (providerUrl.UrlProviderType != UrlProviderType.OciConfig ||
+            if (providerUrl.ProviderType != UrlProviderType.OCI ||
                 !providerUrl.m_changeNotificationMeta.ContainsKey("EVENT_LISTENER_PATH"))
                 return false;
             string eventPath = ((OciConfigUrl)providerUrl).ListenerResourceId;

@@ -82,7 +82,20 @@ namespace OracleInternal.ConnectionPool
         cs = m_conStringPool.Get(key);
       if (cs == null)
       {
-        cs = new ConnectionString(connString);
+        // A configuration URL: the connection attributes and passwords its provider gave the connection.
+        UrlConnInfo connInfo = conn != null && conn.m_delegate != null && IsUrlConnStrType(GetUrlProviderType(connString)) ?
+          conn.m_delegate.UrlConnInfo : null;
+        cs = new ConnectionString(connInfo != null ? connInfo.ConnectionString : connString);
+        if (connInfo != null && connInfo.m_userOpaquePassw != null)
+        {
+          cs.m_opaquePassw = connInfo.m_userOpaquePassw;
+          cs.m_bPasswSet = true;
+        }
+        if (connInfo != null && connInfo.m_proxyOpaquePassw != null)
+        {
+          cs.m_opaqueProxyPassw = connInfo.m_proxyOpaquePassw;
+          cs.m_bProxyPasswSet = true;
+        }
         cs.m_pmId = connString ?? string.Empty;
         cs.m_passwlessConString = cs.PasswordlessText();
       }

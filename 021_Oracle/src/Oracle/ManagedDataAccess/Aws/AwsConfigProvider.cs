@@ -2,6 +2,7 @@ using Amazon.S3;
 using Amazon.S3.Model;
 using Microsoft.Extensions.Configuration;
 using Oracle.ManagedDataAccess.Client;
+using OracleInternal.Common;
 using OracleInternal.UrlCommon;
 using System;
 using System.Net;

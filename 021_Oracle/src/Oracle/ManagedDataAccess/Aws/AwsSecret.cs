@@ -162,7 +162,7 @@ namespace Oracle.ManagedDataAccess.Aws
       {
         throw new OracleException (ResourceStringConstants.CONFIG_INVALID_SECRET,
           OracleTraceClassName.AbstractUrlProvider.ToString(),
-          OracleTraceFuncName.AwsVaultProvider.ToString(),
+          OracleTraceFuncName.GetSecret.ToString(),
           OracleStringResourceManager.GetErrorMesg (
             ResourceStringConstants.CONFIG_INVALID_SECRET,
             SecretProviderType.AWS.ToString(), info.m_secretId),

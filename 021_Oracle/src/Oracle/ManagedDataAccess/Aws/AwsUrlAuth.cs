@@ -129,8 +129,8 @@ namespace Oracle.ManagedDataAccess.Aws
                 // unchanged.
                 if (OracleInternal.Common.ProviderConfig.m_bTraceLevelPrivate)
                 {
-                    Trace.Write(OracleInternal.Common.OracleTraceLevel.Debug, OracleInternal.Common.AwsConfiguration.TRACE_TAG_AWS,
-                        OracleInternal.Common.OracleTraceClassName.AWS_CONFIG_SECRET, OracleInternal.Common.OracleTraceFuncName.GET_CREDENTIALS, exp);
+                    Trace.Write(OracleInternal.Common.OracleTraceLevel.Private, OracleInternal.Common.OracleTraceTag.Error,
+                        OracleInternal.Common.OracleTraceClassName.AwsSecret, OracleInternal.Common.OracleTraceFuncName.GetAuthenticationOptions, exp);
                 }
                 throw;
             }

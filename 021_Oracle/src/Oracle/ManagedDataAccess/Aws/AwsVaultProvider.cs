@@ -6,7 +6,7 @@ namespace Oracle.ManagedDataAccess.Aws
 {
   internal class AwsVaultProvider : CommonVaultProvider
   {
-    public AwsVaultProvider (SecretUrl secretUrl) : base (secretUrl)
+    internal AwsVaultProvider (SecretUrl secretUrl) : base (secretUrl)
     {
     }
 

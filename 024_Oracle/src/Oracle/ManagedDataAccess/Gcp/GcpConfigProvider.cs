@@ -20,6 +20,19 @@ namespace Oracle.ManagedDataAccess.Gcp
 
     #endregion
 
+    #region Protected Methods
+
+    /// <summary>
+    /// Returns no authentication object; the client libraries use the environment's default
+    /// credentials.
+    /// </summary>
+    protected override UrlAuth GetAuthentication()
+    {
+      return null;
+    }
+
+    #endregion Protected Methods
+
     #region Internal Methods
 
     /// <summary>

@@ -35,9 +35,9 @@ namespace Oracle.ManagedDataAccess.Gcp
       }
       catch(Exception ex)
       {
-        throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleTraceClassName.GcpConfigSecret.ToString(), 
+        throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleTraceClassName.GcpSecret.ToString(), 
           OracleTraceFuncName.GetSecret.ToString(),
-          OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, SecretProviderType.Gcp.ToString(), gcpSecretInfo.m_secretName), ex);
+          OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, SecretProviderType.GCP.ToString(), gcpSecretInfo.m_secretName), ex);
       }
       
     }
@@ -64,10 +64,10 @@ namespace Oracle.ManagedDataAccess.Gcp
       }
       catch (Exception ex)
       {
-        throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleTraceClassName.GcpConfigSecret.ToString(), 
+        throw new OracleException(ResourceStringConstants.CONFIG_INVALID_SECRET, OracleTraceClassName.GcpSecret.ToString(), 
           OracleTraceFuncName.GetSecret.ToString(),
           OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CONFIG_INVALID_SECRET, 
-          SecretProviderType.Gcp.ToString(), 
+          SecretProviderType.GCP.ToString(), 
           secretName), ex);
       }
     }
