@@ -10,7 +10,7 @@ namespace Oracle.Management.Omo
     /// Keeps the list and the optional m_hashedObjects index in step: every add, insert, remove and
     /// clear updates both, and with a view set, the underlying collection as well.
     /// </summary>
-    public abstract class CollectionBase : AbstractCollectionBase
+    public abstract partial class CollectionBase : AbstractCollectionBase
     {
         #region Fields
         /// <summary>

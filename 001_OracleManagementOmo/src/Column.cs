@@ -9,7 +9,7 @@ namespace Oracle.Management.Omo
     /// Represents one column of a table or view. It holds the current attributes, plus a snapshot
     /// of the last database values once an edit begins.
     /// </summary>
-    public class Column : CachedOmoObject, IOracleDrop ,IOracleSupportRename
+    public partial class Column : CachedOmoObject, IOracleDrop ,IOracleSupportRename
 	{
 
         #region internal constructors

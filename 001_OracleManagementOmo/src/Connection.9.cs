@@ -3306,6 +3306,11 @@ namespace Oracle.Management.Omo
 							break;
 						}
 					#endregion AWR Snapshots
+					case OracleDDEXObjectTypes.OraDDEX_PluggableDB:
+						// The pluggable databases of the container, one row each; the category
+						// filter below applies to them as to every list.
+						dtbl = this.GetPluggableDBs(refresh, null).DataTable;
+						break;
 				}
 				// A category filter is applied after the switch because every list branch has
 				// filled the whole collection; startIndex and endIndex were reset to 0 and -1 for

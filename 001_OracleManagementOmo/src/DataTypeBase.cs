@@ -6,7 +6,7 @@ namespace Oracle.Management.Omo
   /// <summary>Representation of a field, column or cast source/target as 
   /// a data type class.
   /// </summary>
-  public abstract class DataTypeBase
+  public abstract partial class DataTypeBase
   {
 
     #region Constructor

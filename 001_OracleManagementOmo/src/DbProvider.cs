@@ -68,7 +68,7 @@ namespace Oracle.Management.Omo
     /// The data provider OMO works through. Each provider (unmanaged driver, managed driver) has
     /// its implementation in Oracle.Management.Omo.DbProviders; the instances are found by name.
     /// </summary>
-    public abstract class DbProvider
+    public abstract partial class DbProvider
     {
         private const string DbProvidersAssembly = "Oracle.Management.Omo.DbProviders";
         private static DbProvider s_oracleDataAccessDbProvider;

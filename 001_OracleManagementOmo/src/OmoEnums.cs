@@ -585,6 +585,7 @@ namespace Oracle.Management.Omo
         OraDDEX_AWRSnapshot = 51,
         OraDDEX_StoredProcedureColumn = 52,
         OraDDEX_PackageStoredProcedureColumn = 53,
+        OraDDEX_PluggableDB = 54,
     }  // OracleDDEXObjectTypes
 
     /// <summary>
@@ -715,6 +716,8 @@ namespace Oracle.Management.Omo
         SYS_REFCURSOR = 55,
         CUSTOM_TYPE = 56,
         PLSQLRECORD = 57,
+        // A PL/SQL index-by table (associative array) parameter.
+        TABLE = 58,
     }  // PLSQLType
 
     /// <summary>

@@ -10,7 +10,7 @@ namespace Oracle.Management.Omo
 	/// <summary>
 	/// Represents a database synonym.
 	/// </summary>
-	public class Synonym : OmoObject, IOracleDrop, IOracleDropForce, IOracleSupportRename
+	public partial class Synonym : OmoObject, IOracleDrop, IOracleDropForce, IOracleSupportRename
 	{
         #region constructor
         /// <summary>

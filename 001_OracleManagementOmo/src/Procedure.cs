@@ -539,7 +539,7 @@ namespace Oracle.Management.Omo
     }
 
     // Abstract base class for generating Data Type SQL
-    internal abstract class DataTypeSQLGenerator
+    internal abstract partial class DataTypeSQLGenerator
     {
         /// <summary>
         /// %s stands for the fractional-seconds or trailing precision, filled from Scale. %w stands

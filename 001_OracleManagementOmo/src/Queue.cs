@@ -6,7 +6,7 @@ using System.Collections;
 
 namespace Oracle.Management.Omo
 {
-    public class Queue : OmoObject, IOracleDrop
+    public partial class Queue : OmoObject, IOracleDrop
     {
         #region Private Members ---------------------------------------------------------
 

@@ -14,7 +14,7 @@ namespace Oracle.Management.Omo
 	/// <remarks>
 	/// This class allows users to create new queue tables and alter and drop existing queue tables.
 	/// </remarks>
-   	public class QueueTable : OmoObject, IOracleDrop, IOracleDropForce
+   	public partial class QueueTable : OmoObject, IOracleDrop, IOracleDropForce
    	{
 
 		#region Constructors

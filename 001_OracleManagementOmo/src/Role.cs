@@ -9,7 +9,7 @@ namespace Oracle.Management.Omo
     /// Wraps one database role. It tracks the current attributes alongside a snapshot of the
     /// database values, and lazily loads the roles and privileges granted to it.
     /// </summary>
-    public class Role : OmoObject, IOracleDrop
+    public partial class Role : OmoObject, IOracleDrop
     {
         internal RoleAttributes m_currAttributes;
         internal RoleAttributes m_dbAttributes;

@@ -15,7 +15,7 @@ namespace Oracle.Management.Omo
     /// Represents an Oracle Sequence.
     /// </summary>
     /// <remarks>Inherits from <see cref="OmoObject"/></remarks>
-    public class Sequence : OmoObject, IOracleDrop, IOracleSupportRename
+    public partial class Sequence : OmoObject, IOracleDrop, IOracleSupportRename
     {
         /// <value>
         /// <para>

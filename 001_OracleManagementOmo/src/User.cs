@@ -11,7 +11,7 @@ namespace Oracle.Management.Omo
 	/// The User class represents a user in the database.
 	/// Users are managed using this class.
 	/// </summary>
-	public class User : OmoObject, IOracleDrop
+	public partial class User : OmoObject, IOracleDrop
 	{
 		#region Private Variables
         private DateTime         m_created = DateTime.MinValue;

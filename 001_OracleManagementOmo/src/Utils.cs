@@ -16,7 +16,7 @@ namespace Oracle.Management.Omo
     /// duplicate key, so each text or enum value can be a key only once per table, though several
     /// keys may share a value.
     /// </summary>
-    public class Utils
+    public partial class Utils
     {
         /// <summary>
         /// This is applied to every command built by GetExecuteCmd. It affects the Execute

@@ -12,7 +12,7 @@ namespace Oracle.Management.Omo
   /// <summary>
   /// Represents an XML schema in an Oracle database.
   /// </summary>
-  public class XMLSchema : OmoObject, IOracleDrop
+  public partial class XMLSchema : OmoObject, IOracleDrop
   {
     // -----------------
     //  Private Members

@@ -33,7 +33,7 @@ namespace Oracle.Management.Omo
   /// </c> 
   /// </para> 
   /// </remarks>
-  public class XMLTable : TableBase
+  public partial class XMLTable : TableBase
   {
     #region Public Properties
 

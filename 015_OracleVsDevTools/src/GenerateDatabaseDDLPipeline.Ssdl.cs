@@ -9,7 +9,7 @@ using System.Data.Common;
 
 namespace Oracle.VsDevTools
 {
-    public class OracleVSGCsdlToSsdlActivity : OracleVSGCsdlToSsdlAndMslActivity
+    public partial class OracleVSGCsdlToSsdlActivity : OracleVSGCsdlToSsdlAndMslActivity
     {
         public OutArgument<string> SsdlOutput { get; set; }
 

@@ -444,7 +444,7 @@ namespace Oracle.VsDevTools
       {
         switch (cmd)
         {
-          case (uint)PkgCmdIDList.cmdidStopRunScript:
+          case (uint)OracleRESSat.cmdidCancelRun:
             OracleUILGlobal.VSGPkg.DBProjectServices.CancelScriptRun();
             break;
         }
@@ -504,7 +504,7 @@ namespace Oracle.VsDevTools
 
         switch (cmd)
         {
-          case (uint)PkgCmdIDList.cmdidStopRunScript:
+          case (uint)OracleRESSat.cmdidCancelRun:
             result |= bIsRunning ? QueryStatusResult.SUPPORTED | QueryStatusResult.ENABLED : QueryStatusResult.SUPPORTED;
             return VSConstants.S_OK;
           }
@@ -523,7 +523,7 @@ namespace Oracle.VsDevTools
       HierarchyNode pNode = null;
       OracleVsDBProjDBRefs pNodeDBRefs = null;
 
-      pNode = this.ProjectMgr.FindChild(ProjectResource.DATABASEREF_NODE);
+      pNode = this.ProjectMgr.FindChild(OracleVSDBHelper.DatabaseReferences);
       if (pNode == null)
       {
           return VSConstants.E_UNEXPECTED;//Database Reference node is missing... ??
@@ -555,7 +555,7 @@ namespace Oracle.VsDevTools
       HierarchyNode pNodeDBRefs = null;
       OracleVsDBProjDBRefs pProjDBRefs = null;
 
-      pNodeDBRefs = this.ProjectMgr.FindChild(ProjectResource.DATABASEREF_NODE);
+      pNodeDBRefs = this.ProjectMgr.FindChild(OracleVSDBHelper.DatabaseReferences);
       if (pNodeDBRefs == null)
       {
           return VSConstants.E_UNEXPECTED;//Database Reference node is missing... ??

@@ -53,7 +53,7 @@ namespace Oracle.VsDevTools
                 string strBuf = String.Empty;
                 // Only the package-name node shows the spec's type name; section nodes leave type
                 // and value empty.
-                if (m_packSection == PackageComponent.Both)
+                if (m_packSection == PackageComponent.Package)
                 {
                     m_pkgSpec.GetTypeName(out strBuf);
 
@@ -66,7 +66,7 @@ namespace Oracle.VsDevTools
             if (( dwFields & enum_DEBUGPROP_INFO_FLAGS.DEBUGPROP_INFO_VALUE ) != 0)
             {
                 string strBuf = String.Empty;
-                if (m_packSection == PackageComponent.Both)
+                if (m_packSection == PackageComponent.Package)
                 {
                     m_pkgSpec.GetTypeName(out strBuf);
                 }
@@ -100,7 +100,7 @@ namespace Oracle.VsDevTools
 
             bool bValue = false;
 
-            if (m_packSection == PackageComponent.Both)
+            if (m_packSection == PackageComponent.Package)
             {
                 bValue = AddChildProperties(lstProperties);
             }

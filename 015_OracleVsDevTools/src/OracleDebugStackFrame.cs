@@ -159,7 +159,7 @@ namespace Oracle.VsDevTools
 								{
 									// CreateProperty can return null, and such variables are left
 									// out of the list.
-									OracleDebugUDTProperty typeProp = OracleDebugUDTProperty.CreateProperty(variable.Name, variableValue);
+									OracleDebugProperty typeProp = OracleDebugUDTProperty.CreateProperty(variable.Name, variableValue);
 									if (typeProp != null)
 										debugPropsList.Add(typeProp);
 								}

@@ -98,7 +98,7 @@ namespace Oracle.VsDevTools
                 // context in the shared processing context, so the passes must run one after
                 // another.
                 sb.AppendLine(RunSchemaCompareToGenerateSqls(m_processingContext,
-                    ((DataConnectionSupport) dcs).ProviderObject as DbConnection, connCtx, kvpSchema, m_categoryFilters,sqls));
+                    dcs.ProviderObject as DbConnection, connCtx, kvpSchema, m_categoryFilters,sqls));
             }
             strSqlScript = sb.ToString();
             return GenerateScriptResult.Succeeded;

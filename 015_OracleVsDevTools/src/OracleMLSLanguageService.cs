@@ -125,7 +125,7 @@ namespace Oracle.VsDevTools
                                 for (int i = 0; i < iCountAtSpecifiedLine; ++i)
                                 {
                                     LexerToken objToken = VecLexerTokenAtSpecifiedLine[i];
-                                    if (objToken.type != Token.WS && objToken.type != Token.EOF && objToken.type != Token.LINE_COMMENT)
+                                    if (objToken.type != Token.WS && objToken.type != Token.LINE_COMMENT)
                                     {
                                         objStart = objToken;
                                         break;
@@ -186,7 +186,7 @@ namespace Oracle.VsDevTools
                     strF1HelpKeyword = OracleMLSUtils.GetF1Keyword(strLocationToken);
                 }
 
-                if (hint == LanguageContextHint.LCH_GENERAL)
+                if (hint == LanguageContextHint.LCH_DEFAULT)
                 {
                     bool bIsQueryDocument = false;
 
@@ -330,7 +330,7 @@ namespace Oracle.VsDevTools
             if (DragDropHelper.QueryGetData(pDO, ref formatetc) == VSConstants.S_OK)
             {
                 STGMEDIUM medium = DragDropHelper.GetData(pDO, ref formatetc);
-                if (medium.tymed == (uint)__tagTYMED.TYMED_HGLOBAL)
+                if (medium.tymed == (uint)TYMED.TYMED_HGLOBAL)
                 {
                     IntPtr hglobal = medium.unionmember;
                     if (hglobal != IntPtr.Zero)
@@ -352,7 +352,7 @@ namespace Oracle.VsDevTools
             if (DragDropHelper.QueryGetData(pDO, ref Text_formatetc) == VSConstants.S_OK)
             {
                 STGMEDIUM medium = DragDropHelper.GetData(pDO, ref Text_formatetc);
-                if (medium.tymed == (uint)__tagTYMED.TYMED_HGLOBAL)
+                if (medium.tymed == (uint)TYMED.TYMED_HGLOBAL)
                 {
                     IntPtr hglobal = medium.unionmember;
                     if (hglobal != IntPtr.Zero)
@@ -375,7 +375,7 @@ namespace Oracle.VsDevTools
             else if (DragDropHelper.QueryGetData(pDO, ref SeNode_formatetc) == VSConstants.S_OK)
             {
                 STGMEDIUM medium = DragDropHelper.GetData(pDO, ref SeNode_formatetc);
-                if (medium.tymed == (uint)__tagTYMED.TYMED_HGLOBAL)
+                if (medium.tymed == (uint)TYMED.TYMED_HGLOBAL)
                 {
                     IntPtr hglobal = medium.unionmember;
                     if (hglobal != IntPtr.Zero)
@@ -406,7 +406,7 @@ namespace Oracle.VsDevTools
                                     __DSREFTYPE eSESelectionType;
                                     while (objNode != OracleDSRefConstants.DSREFNODEID_NIL)
                                     {
-                                        eSESelectionType = m_objDSRefConsumer.GetType(objNode);
+                                        eSESelectionType = (__DSREFTYPE)m_objDSRefConsumer.GetType(objNode);
                                         if ((eSESelectionType & (__DSREFTYPE.DSREFTYPE_TABLE | __DSREFTYPE.DSREFTYPE_VIEW)) != ((__DSREFTYPE)0))
                                         {
                                             string dataOwnerName = OracleProviderInterfaceObjectIdentifierUtilities.GetQualifiedIdentifierPart(m_objDSRefConsumer.GetOwner(objNode));
@@ -504,7 +504,7 @@ namespace Oracle.VsDevTools
             if (DragDropHelper.QueryGetData(pDO, ref formatetc) == VSConstants.S_OK)
             {
                 STGMEDIUM medium = DragDropHelper.GetData(pDO, ref formatetc);
-                if (medium.tymed == (uint)__tagTYMED.TYMED_HGLOBAL)
+                if (medium.tymed == (uint)TYMED.TYMED_HGLOBAL)
                 {
                     IntPtr hglobal = medium.unionmember;
                     if (hglobal != IntPtr.Zero)
@@ -535,7 +535,7 @@ namespace Oracle.VsDevTools
                                     __DSREFTYPE eSESelectionType;
                                     while (objNode != OracleDSRefConstants.DSREFNODEID_NIL)
                                     {
-                                        eSESelectionType = m_objDSRefConsumer.GetType(objNode);
+                                        eSESelectionType = (__DSREFTYPE)m_objDSRefConsumer.GetType(objNode);
                                         if ((eSESelectionType & (__DSREFTYPE.DSREFTYPE_TABLE | __DSREFTYPE.DSREFTYPE_VIEW)) != ((__DSREFTYPE)0))
                                         {
                                             m_bObjectAllowedToDrop = true;

@@ -2639,7 +2639,7 @@ namespace Oracle.VsDevTools
 
                         } while (synonym != null);
                         break;
-                    case SchemaObjectType.ObjectType:
+                    case SchemaObjectType.CollectionType:
                         break;
                 }
             }

@@ -782,7 +782,7 @@ namespace Oracle.VsDevTools
         private string GetPLSQLDataTypeStatement(object dataType, object plsType, object typeName, object typeSubName, object dataTypeOwner, object dataTypePrecision, object dataTypeScale)
         {
             Management.Omo.PLSQLDataType pd = new Management.Omo.PLSQLDataType(true);
-            pd.SetParameterDataType(this.m_typeUtilsBase, dataType, plsType, typeName, typeSubName, dataTypeOwner, true);
+            pd.SetParameterDataType(this.m_typeUtilsBase, dataType, plsType, typeName, typeSubName, dataTypeOwner);
 
             if (!(dataTypePrecision is DBNull))
             {

@@ -320,7 +320,7 @@ namespace Oracle.VsDevTools
 
                 // The field is replaced before Create, so after a failure it holds a snapshot that
                 // was never created or never refreshed.
-                this.m_beginSnapshot = new Oracle.Management.Omo.AWRSnapshot(this.ConnCtx.UILConn.OmoConn, false);
+                this.m_beginSnapshot = new Oracle.Management.Omo.AWRSnapshot(this.ConnCtx.UILConn.OmoConn);
 
                 // Create the AWR snapshot
                 this.m_beginSnapshot.Create();
@@ -384,7 +384,7 @@ namespace Oracle.VsDevTools
 
                 // The field is replaced before Create, so after a failure it holds a snapshot that
                 // was never created or never refreshed.
-                this.m_endSnapshot = new Oracle.Management.Omo.AWRSnapshot(this.ConnCtx.UILConn.OmoConn, false);
+                this.m_endSnapshot = new Oracle.Management.Omo.AWRSnapshot(this.ConnCtx.UILConn.OmoConn);
 
                 // Create the AWR snapshot
                 this.m_endSnapshot.Create();
@@ -442,7 +442,7 @@ namespace Oracle.VsDevTools
                 // create a new ADDM task 
                 // currently (first release Beta), no need to keep a handle to ADDMTaskList object, as we create one ADDM task 
                 // per DEVTOOL request which is hosted in its own DEVTOOL document (and therefore has its own connection id)
-                m_addmTask = new Oracle.Management.Omo.ADDMTask(m_connCtx.OmoSchema, false);
+                m_addmTask = new Oracle.Management.Omo.ADDMTask(m_connCtx.OmoSchema);
 
                 // set the task name
                 this.m_addmTask.Name = OracleUILADDMUtils.GenerateTaskName(OracleUILADDMDocData.ADDMTaskTypeID);

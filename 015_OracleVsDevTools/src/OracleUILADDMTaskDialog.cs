@@ -38,7 +38,7 @@ namespace Oracle.VsDevTools
                 m_defaultAWRSnapshotName = defaultAWRSnapshotName;
                 Connection omoConn = connCtx.UILConn.OmoConn;
                 Schema ownerSchema = omoConn.OwnerSchema;
-                m_ADDMTask = new ADDMTask(ownerSchema, false);
+                m_ADDMTask = new ADDMTask(ownerSchema);
                 // The generated name can be replaced later through ADDMTaskName before the task is
                 // created.
                 m_ADDMTask.Name = OracleUILADDMUtils.GenerateTaskName(ADDMTaskTypeID);

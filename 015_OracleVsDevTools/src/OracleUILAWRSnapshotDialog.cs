@@ -32,7 +32,7 @@ namespace Oracle.VsDevTools
             {
                 m_connCtx = connCtx;
                 Connection conn = connCtx.UILConn.OmoConn;
-                m_AWRSnapshot = new AWRSnapshot(conn, false);
+                m_AWRSnapshot = new AWRSnapshot(conn);
                 m_AWRSnapshot.Level = AWRSnapshotLevel.Typical;
                 m_uivAWRSnapshotDlg = new OracleUIVAWRSnapshotDialog(this);
                 UIVDialog = m_uivAWRSnapshotDlg;

@@ -139,7 +139,7 @@ public sealed class OracleUILCLRAssemblyNode : OracleUILConnChildNodeBase
 		string createdStr = string.Empty;
 		string editedStr = string.Empty;
 
-		Oracle.Management.Omo.OmoObject.EnumOmoObjectState state = m_omoClrAssembly.State;
+		Oracle.Management.Omo.ObjectState state = m_omoClrAssembly.State;
 
 		Properties.AddProperty(new OracleUILProperty(OracleRESStr.PropNameTimeCreated, createdStr, OracleRESStr.PropDescTimeCreated, OracleRESStr.PropCatMisc));
 		Properties.AddProperty(new OracleUILProperty(OracleRESStr.PropNameTimeEdited, editedStr, OracleRESStr.PropDescTimeEdited, OracleRESStr.PropCatMisc));

@@ -634,9 +634,9 @@ namespace Oracle.VsDevTools
         s.Append("    " + method);
       }
 
-      // DPYSEC.Default is emitted as DBMS_CLR.SAFE.
+      // DPYSEC.Safe is emitted as DBMS_CLR.SAFE.
       string security = String.Empty;
-      if (m_methodData.Security == DPYSEC.Default) {
+      if (m_methodData.Security == DPYSEC.Safe) {
         security = "DBMS_CLR.SAFE";
       }
       else if (DPYSEC.External == m_methodData.Security) {

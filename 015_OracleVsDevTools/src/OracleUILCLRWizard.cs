@@ -313,7 +313,7 @@ namespace Oracle.VsDevTools
                         if (packageclts != null)
                         {
                             // Find DBMS_CLR package 
-                            Package pkg = packageclts.GetOmoObjectFromUnfilteredCollection("\"SYS\".\"DBMS_CLR\"") as Package;
+                            Package pkg = packageclts.GetByNameAndOwnerSchema("\"SYS\".\"DBMS_CLR\"") as Package;
 
                             if (pkg != null)
                             {
@@ -465,7 +465,7 @@ namespace Oracle.VsDevTools
             OracleSVCDbg.ThrowIf(m_assemblyLibrary == null);
             OracleSVCDbg.ThrowIf(m_assemblySubdir == null);
 
-            Oracle.Management.Omo.Assembly omoAssembly = new Oracle.Management.Omo.Assembly(m_conn.OmoConn.OwnerSchema, false); // do not init the object to prevent unnecessary connection to the database
+            Oracle.Management.Omo.Assembly omoAssembly = new Oracle.Management.Omo.Assembly(m_conn.OmoConn.OwnerSchema); // do not init the object to prevent unnecessary connection to the database
             omoAssembly.Name = OracleUIVHelper.FormatIdentifier(m_assemblyLibrary);
 
             string assemblyClrPath = GetDeployAssemblyPath();

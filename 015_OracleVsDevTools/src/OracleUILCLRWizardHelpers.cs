@@ -32,6 +32,11 @@ namespace Oracle.VsDevTools
             GC.SuppressFinalize(this);
             Cleanup();
         }
+        // Writes one named value of the traced method to the developer console.
+        public void WriteData(string name, object value)
+        {
+            OracleSVCDbg.WriteLine("{0}: {1} = {2}", methodName, name, value);
+        }
     }
 
     #endregion

@@ -735,7 +735,7 @@ namespace Oracle.VsDevTools
                 "OracleBinary", 
                 "Byte[]"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.DBBool), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.NUMBER), new string[] 
             {
                 "OracleDecimal", 
                 "OracleString", 
@@ -753,7 +753,7 @@ namespace Oracle.VsDevTools
                 "UInt32", 
                 "UInt64"
             });
-            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.RefCursor), new string[] 
+            ht.Add(Management.Omo.Utils.GetDatabaseType(DataBaseType.VARCHAR2), new string[] 
             {
                 "OracleString", 
                 "Char[]", 

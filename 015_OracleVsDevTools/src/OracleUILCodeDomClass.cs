@@ -252,7 +252,9 @@ namespace Oracle.VsDevTools
                         codeProvider = new Microsoft.VisualBasic.VBCodeProvider();
                         break;
                     case OracleVsProjType.VCPROJECT:
-                        codeProvider = new Microsoft.VisualC.CppCodeProvider();
+                        // The C++ provider (Microsoft.VisualC.CppCodeProvider) comes with Visual C++; it is
+                        // reached through its CodeDOM registration rather than a reference.
+                        codeProvider = CodeDomProvider.CreateProvider("cpp");
                         break;
                     default:
                         break;

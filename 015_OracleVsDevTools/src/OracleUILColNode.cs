@@ -291,7 +291,7 @@ namespace Oracle.VsDevTools
             {
                 OracleSVCDbg.WriteLine(e);
             }
-            // Object and Nested columns get only the text drop, not the reference and wizard data.
+            // Object and REF columns get only the text drop, not the reference and wizard data.
             // A column that could not be read still gets them.
             bool colTypeCheck = false;
             if (col != null)
@@ -299,7 +299,7 @@ namespace Oracle.VsDevTools
                 switch (col.DataType.OracleType)
                 {
                     case DataBaseType.USERDEFINEDTYPE:
-                    case DataBaseType.Nested:
+                    case DataBaseType.REF:
                         colTypeCheck = true;
                         break;
                     default:

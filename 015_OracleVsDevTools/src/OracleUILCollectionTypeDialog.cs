@@ -58,7 +58,7 @@ namespace Oracle.VsDevTools
             m_typeOfCollection = collTypeToCreate;
 
 
-            CollectionType objOmoRef = new CollectionType(m_connCtx.OmoSchema, false);
+            CollectionType objOmoRef = new CollectionType(m_connCtx.OmoSchema);
             objOmoRef.CollectionsType = collTypeToCreate;
             // m_omoObjectToOperate and the typed reference start as the same instance.
             // IsTypeStillACollectionType may later point m_omoObjectToOperate at a fetched

@@ -555,7 +555,7 @@ namespace Oracle.VsDevTools
                     // Any collection kind other than NESTED_TABLE is scripted as a VARRAY.
                     OracleUILObjectType objType =
                         (m_omoCollType.CollectionsType == Oracle.Management.Omo.CollType.NestedTable) ?
-                        OracleUILObjectType.NESTED_TABLE :OracleUILObjectType.VARRAY;
+                        OracleUILObjectType.NestedTable :OracleUILObjectType.Varray;
 
                     ICollection scriptContent = dbProject.GenerateCreateScriptAsync(
                         ConnCtx, name, m_dbObjectOwnerSchema, objType);

@@ -76,8 +76,8 @@ namespace Oracle.VsDevTools
 			string proxyid = null;
 			string dbaprivilege = null;
 
-           m_dbProvider.GetConnectionInfoFromConnectionString(strConnStrWithDblQuotes, ref m_userId, ref proxyid,
-               ref m_password, ref dbaprivilege, ref m_tnsAlias);
+           m_dbProvider.GetConnectionInfoFromConnectionString(strConnStrWithDblQuotes, out m_userId, out proxyid,
+               out m_password, out dbaprivilege, out m_tnsAlias);
 
            m_role = DBAPrivilegeToRole(dbaprivilege);
 		}
@@ -106,8 +106,8 @@ namespace Oracle.VsDevTools
             string proxyId = String.Empty;
             string strDBAPrivilege = String.Empty;
 
-            m_dbProvider.GetConnectionInfoFromConnectionString(m_connectionSupportConnectionString, ref strUserId, ref proxyId,
-                ref m_password, ref strDBAPrivilege, ref m_tnsAlias);
+            m_dbProvider.GetConnectionInfoFromConnectionString(m_connectionSupportConnectionString, out strUserId, out proxyId,
+                out m_password, out strDBAPrivilege, out m_tnsAlias);
 
 
             //To handle Users with quoted identifier as UserId in monitoring windows
@@ -139,7 +139,7 @@ namespace Oracle.VsDevTools
             // changes how Open behaves.
             if (meltalinConn.State == System.Data.ConnectionState.Open)
             {
-                m_omoConn = new Management.Omo.Connection(meltalinConn);
+                m_omoConn = new Management.Omo.Connection((Oracle.DataAccess.Client.OracleConnection)meltalinConn);
                 m_omoConn.Open();
             }
             m_vIsAssociatedToConnectionSupport = true;
@@ -994,20 +994,20 @@ namespace Oracle.VsDevTools
 
         internal void CreateOmoConnection(DbConnection meltalinConn)
         {
-            m_omoConn = new Oracle.Management.Omo.Connection(meltalinConn);
+            m_omoConn = new Oracle.Management.Omo.Connection((Oracle.DataAccess.Client.OracleConnection)meltalinConn);
         }
 
         internal void CreateOmoConnection()
         {
-            // The managed provider uses the plain .NET connection type, and every other provider
-            // uses the ODT type.
+            // OMO connects through the unmanaged driver only, so the managed provider and every
+            // other provider get the same connection type.
             if (m_dbProvider == Oracle.Management.Omo.DbProvider.OracleManagedDataAccessDbProvider)
             {
-                m_omoConn = new Oracle.Management.Omo.Connection(Management.Omo.ConnectionType.DOTNET);
+                m_omoConn = new Oracle.Management.Omo.Connection();
             }
             else
             {
-                m_omoConn = new Management.Omo.Connection(ConnectionType.ODTDOTNET);
+                m_omoConn = new Management.Omo.Connection();
             }
             m_omoConn.UserID = m_userId;
             m_omoConn.TnsAlias = m_tnsAlias;
@@ -1192,7 +1192,7 @@ namespace Oracle.VsDevTools
                 OmoConn.GetObjectNames(refresh, ref bCacheNames);
                 bRefreshedInternal = true;
             }
-            if (StatusForObjectNamesList.ReloadAllObjectTypes != OmoConn.ObjectNamesListState)
+            if (StatusForObjectNamesList.NotFetched != OmoConn.ObjectNamesListState)
             {
                 Hashtable objectLst = OmoConn.GetObjectNames(bRefreshedInternal ? false : refresh, ref bCacheNames);
                 if (bCacheNames)

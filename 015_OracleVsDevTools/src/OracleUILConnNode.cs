@@ -210,7 +210,7 @@ namespace Oracle.VsDevTools
             bool supportXMLDB = (Conn.OmoConn.GetDbNativeTypes().IndexOf("XMLTYPE") >= 0
                 && (Conn.OmoConn.DBVersion != Oracle.Management.Omo.DatabaseVersion.Ora9iR1));
             // Assembly folder is shown only when DBVersion is 102 or more.
-            bool CLRAssemblySupported = (Conn.DBVersion >= 102) ? true : false;
+            bool CLRAssemblySupported = ((int)Conn.DBVersion >= 102) ? true : false;
             OracleUILConnCtx uilConnCtx = new OracleUILConnCtx(Conn);
             bool isJavaSupported = Conn.OmoConn.IsJavaSupported;
             // Remembered so later filter and edit commands can update the schema lists of the

@@ -36,11 +36,11 @@ namespace Oracle.VsDevTools
             if (this.IsSynonymChildNode)
             {
                 // Synonym children get a separate context menu.
-                m_ctxMenuId = (int)OracleRESSat.OracleResCmdSet.OracleConnConstCatSynChildCtxMenu;
+                m_ctxMenuId = OracleRESSat.IDM_OEDefCtx;
             }
             else
             {
-                m_ctxMenuId = (int)OracleRESSat.OracleResCmdSet.OracleConnConstCatCtxMenu;
+                m_ctxMenuId = OracleRESSat.IDM_ConstCatCtx;
             }            
 			// Changes under this node also refresh the parent table node.
 			this.RefreshParent = true;
@@ -66,7 +66,7 @@ namespace Oracle.VsDevTools
             {
                 OracleVSGCmd cmd;
 
-                cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.OracleResCmdSet.OracleConnConstCat_Design);
+                cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidDesignTab);
                 cmd.Execed += new OracleVSGCmdExecHandler(this.OnCmdDesignTab);
             }
 		}

@@ -58,7 +58,7 @@ namespace Oracle.VsDevTools {
             TableBase tbl = GetParent();
             if (!OracleUILHelper.IsNestedTableTypeTable(tbl, ConnCtx)) {
                 OracleVSGCmd cmdDesTab = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet,
-                            (uint)OracleRESSatCmds.cmdidOpenConst);
+                            OracleRESSat.cmdidDesignTab);
                 cmdDesTab.Execed += new OracleVSGCmdExecHandler(OnCmdDesignTab);                
             }
         }
@@ -194,7 +194,7 @@ namespace Oracle.VsDevTools {
                 // text, and an unknown value asserts and shows empty.
                 switch(foreignKey.OnDelete) {
                     case OnForeignKeyDelete.NoAction:
-                        onDelete = OracleRESStr.EnumOnForeignKeyDeleteNoAction;
+                        onDelete = OracleSVCRes.GetString(OracleRESStr.EnumOnForeignKeyDeleteNoAction);
                         break;
                     case OnForeignKeyDelete.Cascade:
                         onDelete = "Cascade";

@@ -282,7 +282,7 @@ namespace Oracle.VsDevTools
             objectInConn = connCtx.GetView(objectNames[0], objectOwner);
             if ( InitializeOmoObject(connCtx, objectInConn, objectNames[0], OracleSVCRes.GetString(OracleRESStr.MsgView)) == 0 )
               return null;
-            sqlCol = ((TableViewBase)(ViewBase)objectInConn).GetCreateSQLs(false, OracleUILConn.AppendSchemaName);
+            sqlCol = ((ViewBase)objectInConn).GetCreateSQLs(false, OracleUILConn.AppendSchemaName);
             break;
           case OracleUILObjectType.StoredProcedure:
             doCommentSql = OracleUILHelper.GetGeneratedComment(objectOwner, objectNames[0], objectType);
@@ -1393,7 +1393,7 @@ namespace Oracle.VsDevTools
       if (connInfo != null)
       {
         conCtx = connInfo.GetOracleUILConnectionCtx(objectOwner);
-        OracleConnection con = connInfo.Connection;
+        Oracle.DataAccess.Client.OracleConnection con = connInfo.Connection as Oracle.DataAccess.Client.OracleConnection;
       }
 
       if (conCtx == null)

@@ -54,10 +54,10 @@ namespace Oracle.VsDevTools
 			ConnCtx.UILConn.OmoConn.Initialize();	// This is done to initialize all available objects in the connection object,
 													//which is needed to serve metadata inquiries such as privilege query in function node
 													//creation OnPopContextMenu() for all nodes pertaining to code specific objects'
-			if (ConnCtx.UILConn.DBVersion >= DBVersion.OracleDBV10g)
-				m_ctxMenuId = OracleRESOECtxMenu.Functions;
+			if (ConnCtx.UILConn.DBVersion >= DatabaseVersion.Ora10g)
+				m_ctxMenuId = OracleRESSat.IDM_SFuncCatClrCtx;
 			else
-				m_ctxMenuId = OracleRESOECtxMenu.FunctionsUnsupported;
+				m_ctxMenuId = OracleRESSat.IDM_SFuncCatCtx;
 		}
 
 		//- protected methods
@@ -65,18 +65,18 @@ namespace Oracle.VsDevTools
 		protected override void OnInitCmdTarget()
 		{
 			base.OnInitCmdTarget();
-			OracleVSGCmd objWizCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.CmdId.OracleCatalogCreateFunction);
+			OracleVSGCmd objWizCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreatePlsFunc);
 			objWizCmd.Execed += new OracleVSGCmdExecHandler(this.OnCmdCreatePlsFunc);
 
-				m_cmdTarget.AddCmd(new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.CmdId.OracleCatalogPrivileges, 
+				m_cmdTarget.AddCmd(new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidPrivileges, 
 		 		new OracleVSGCmdExecHandler(OnCmdPrivileges)));
 
 			// The managed-code wizard command is only registered on 10g or later and when the
 			// connection role is RoleSys.
-			if (ConnCtx.UILConn.DBVersion >= DBVersion.OracleDBV10g
+			if (ConnCtx.UILConn.DBVersion >= DatabaseVersion.Ora10g
 				&& ConnCtx.UILConn.Role == DBAPrivilegeType.SysDBA)
 			{
-				OracleVSGCmd objBrowseCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.CmdId.OracleCatalogCreateClrFunction);
+				OracleVSGCmd objBrowseCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreateClrFunc);
 				objBrowseCmd.Execed += new OracleVSGCmdExecHandler(this.OnCmdCreateClrFunc);
 			}
 		}

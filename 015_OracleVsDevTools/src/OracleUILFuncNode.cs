@@ -97,7 +97,7 @@ namespace Oracle.VsDevTools
                 try
                 {
                     DependencyCollection dependencies = ((Function)sFunc).Dependencies;
-                    dependency = dependencies.SearchDependency(null, "PUBLIC", "DBMS_CLR", SchemaObjectType.Library, false);
+                    dependency = dependencies.SearchDependency(null, "PUBLIC", "DBMS_CLR", false);
                     dependencies = null;
                 }
                 catch { }
@@ -185,7 +185,7 @@ namespace Oracle.VsDevTools
                 m_vsgCompileCmd.Enabled = !isDebuggerRunning;
 
                 //Compile Debug is enabled only if DB Version is >= 9.2
-                if (ConnCtx.UILConn.OmoConn.DBVersion >= OmoSystem.OracleDBVersion.Ver92)
+                if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR2)
                 {
                     m_vsgCompileDebugCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, 0x3D);
                     m_vsgCompileDebugCmd.Execed += new OracleVSGCmdExecHandler(this.OnCmdCompileDebug);
@@ -227,7 +227,7 @@ namespace Oracle.VsDevTools
                     m_vsgRunCmd.Enabled = true;
             }
             //CLR debug is enabled only if DB Version is >= 9.2
-            if (ConnCtx.UILConn.OmoConn.DBVersion >= OmoSystem.OracleDBVersion.Ver92)
+            if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR2)
             {
                 m_vsgRunDebugCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, 0x43);
                 m_vsgRunDebugCmd.Execed += new OracleVSGCmdExecHandler(this.OnCmdRunDebug);
@@ -745,7 +745,7 @@ namespace Oracle.VsDevTools
 
                 // The debug flag is shown only from database version 9.0 on, the same condition
                 // the Icon getter uses.
-                if (ConnCtx.UILConn.OmoConn.DBVersion >= OmoSystem.OracleDBVersion.Ver90)
+                if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR1)
                     Properties.AddProperty(new OracleUILProperty(OracleRESStr.PropNameDebug, (m_omoFuncObj as Function).IsCompiledWithDebug, OracleRESStr.PropDescDebug, OracleRESStr.PropCatMisc));
             }
             else if (m_omoFuncObj is PackageMethod)
@@ -896,7 +896,7 @@ namespace Oracle.VsDevTools
                 if (m_omoFuncObj is Function)
                 {
                     Function function = m_omoFuncObj as Function;
-                    if (ConnCtx.UILConn.OmoConn.DBVersion >= OmoSystem.OracleDBVersion.Ver90 && function.IsCompiledWithDebug)
+                    if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR1 && function.IsCompiledWithDebug)
                     {
                         switch (m_icon)
                         {
@@ -909,7 +909,7 @@ namespace Oracle.VsDevTools
                 {
                     PackageMethod method = m_omoFuncObj as PackageMethod;
                     Package package = method.Parent as Package;
-                    if (ConnCtx.UILConn.OmoConn.DBVersion >= OmoSystem.OracleDBVersion.Ver90)
+                    if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR1)
                         dbgComp = (package.Body != null && package.Body.IsCompiledWithDebug);
 
                     if (dbgComp)

@@ -124,8 +124,8 @@ namespace Oracle.VsDevTools
 								switch (tmpTeng.DatabaseObjectType)
 								{
 									case TypeOfDatabaseObject.Table:
-									case TypeOfDatabaseObject.ExternalTable:
-									case TypeOfDatabaseObject.TransactionTable:
+									case TypeOfDatabaseObject.RelationalTable:
+									case TypeOfDatabaseObject.XmlTable:
 										sqlComment = OracleUILHelper.GetGeneratedComment(tmpTeng.OwnerSchemaName, tmpTeng.Name, OracleUILObjectType.Table);
 										// Tables and views return a collection of statements; the
 										// other types are wrapped in a one-element array.
@@ -133,8 +133,8 @@ namespace Oracle.VsDevTools
 										break;
 
 									case TypeOfDatabaseObject.View:
-									case TypeOfDatabaseObject.View:
-									case TypeOfDatabaseObject.ContainerView:
+									case TypeOfDatabaseObject.RelationalView:
+									case TypeOfDatabaseObject.XmlView:
 										sqlComment = OracleUILHelper.GetGeneratedComment(tmpTeng.OwnerSchemaName, tmpTeng.Name, OracleUILObjectType.View);
 										sqlArray = ((ViewBase)tmpTeng).GetCreateSQLs(false);
 										break;

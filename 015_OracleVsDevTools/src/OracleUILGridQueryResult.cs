@@ -50,7 +50,7 @@ namespace Oracle.VsDevTools
                 else
                     dbProvider = DbProvider.OracleManagedDataAccessDbProvider;
 
-                if (queryData.QueryCommandType == OracleUILQueryCommandType.DataSet)
+                if (queryData.QueryCommandType == OracleUILQueryCommandType.Select)
                 {
                     // get the IncludeROWNUnumber setting
                     byte includeROWNUMnumber = 0;

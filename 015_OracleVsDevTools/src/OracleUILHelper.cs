@@ -368,7 +368,7 @@ namespace Oracle.VsDevTools
                                               Package package, 
                                               PackageMethod original)
     {
-      PackageMethod clone = new PackageMethod(package, false);
+      PackageMethod clone = new PackageMethod(package);
       clone.Name = "\"" + original.Name + "\"";
       clone.MethodType = original.MethodType;
       // DBVersion is compared as an integer above 80; only then is Pipelined copied, and older
@@ -679,9 +679,9 @@ namespace Oracle.VsDevTools
         }
         else
         {
-          omoObj.GetBasicProperties(ref dtCreateDate, 
-                                    ref dtModifiedDate, 
-                                    ref omoStatus);
+          omoObj.GetBasicProperties(out dtCreateDate, 
+                                    out dtModifiedDate, 
+                                    out omoStatus);
         }
       }
       catch (OmoException omoEx)

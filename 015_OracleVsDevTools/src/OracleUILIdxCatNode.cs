@@ -35,9 +35,9 @@ public OracleUILIdxCatNode(OracleUILConnCtx connCtx, TableBase parent, bool isSy
 
     m_ctxMenuGuid = OracleRESSat.guidCmdSet;
     if (IsSynonymChildNode)
-        m_ctxMenuId = OracleRESSat.OCAXCtxMenuID.SynonymChild;
+        m_ctxMenuId = OracleRESSat.IDM_OEDefCtx;
     else
-        m_ctxMenuId = OracleRESSat.SATCtxMenuID.ConnChildList;
+        m_ctxMenuId = OracleRESSat.IDM_IdxCatCtx;
 
     RefreshParent = true;
 }
@@ -67,7 +67,7 @@ protected override void OnInitCmdTarget()
     if(!OracleUILHelper.IsNestedTableTypeTable(parent, ConnCtx))
     {
         // The Design command is added only when the parent is not a nested table.
-        OracleVSGCmd cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.SATCmdID.DesignIndex);
+        OracleVSGCmd cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidDesignTab);
         cmd.Execed += new OracleVSGCmdExecHandler(this.OnCmdDesignTab);
     }
 }

@@ -239,7 +239,7 @@ namespace Oracle.VsDevTools
                     foreach (OracleUILImpTblDataRow dataRow in m_columnRows)
                     {
                         // Dont check the column if it is of DOTNET_BINARY as oracle does not support processing of .NET properties
-                        if ((int)dataRow[ImpTblTableDEF.COLUMNDBTYPE] != (int)OracleConnectionDbType.Object)
+                        if ((int)dataRow[ImpTblTableDEF.COLUMNDBTYPE] != (int)Oracle.DataAccess.Client.OracleDbType.Object)
                         {
                             // Writes the cell directly rather than through IsColumnChecked, so the
                             // column setter's roll-up back to the table does not run for each
@@ -264,7 +264,7 @@ namespace Oracle.VsDevTools
             set
             {
                 // Dont check the column if it is of DOTNET_BINARY as oracle does not support processing of .NET properties
-                if ((int)base[ImpTblTableDEF.COLUMNDBTYPE] == (int)OracleConnectionDbType.Object)
+                if ((int)base[ImpTblTableDEF.COLUMNDBTYPE] == (int)Oracle.DataAccess.Client.OracleDbType.Object)
                     return;
                 
                 if (IsColumn)
@@ -367,7 +367,7 @@ namespace Oracle.VsDevTools
                 else
                 {
                     // Dont check the column if it is of Object as oracle does not support processing of .NET properties
-                    if ((int)base[ImpTblTableDEF.COLUMNDBTYPE] == (int)OracleConnectionDbType.Object)
+                    if ((int)base[ImpTblTableDEF.COLUMNDBTYPE] == (int)Oracle.DataAccess.Client.OracleDbType.Object)
                         return (ButtonState.Inactive);
 
                     // Check if the column is selected.

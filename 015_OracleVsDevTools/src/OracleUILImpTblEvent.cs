@@ -576,7 +576,7 @@ namespace Oracle.VsDevTools
             string providerErrorMsg = null;
             foreach (Object errObj in providerErrors)
             {
-              DbProvider.GetInstance(m_meltalinConn).GetDbProviderExceptionErrorInfo(errObj, ref providerErrorNum, ref providerErrorMsg);
+              DbProvider.GetInstance(m_meltalinConn).GetDbProviderExceptionErrorInfo(errObj, out providerErrorNum, out providerErrorMsg);
               if (providerErrorNum != s_arrayBindError) // Array Bind           
               {
                 // decrement the count as a successful array bind operation 

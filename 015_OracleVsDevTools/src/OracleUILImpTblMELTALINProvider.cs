@@ -146,7 +146,7 @@ namespace Oracle.VsDevTools
         internal static OracleUILImpTblMELTALINProvider CreateMELTALINProvider(Guid providerGuid, DbConnection conn)
         {
             OracleUILImpTblMELTALINProvider provider = new OracleUILImpTblMELTALINProvider(providerGuid, conn);
-            Oracle.Management.Omo.Connection omoConn = new Oracle.Management.Omo.Connection(conn);
+            Oracle.Management.Omo.Connection omoConn = new Oracle.Management.Omo.Connection((Oracle.DataAccess.Client.OracleConnection)conn);
             provider.m_schemaName = omoConn.OwnerSchemaName;
             // Only the owner schema name is needed from this connection wrapper.
             omoConn = null;

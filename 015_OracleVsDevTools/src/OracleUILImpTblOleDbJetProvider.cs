@@ -477,7 +477,7 @@ namespace Oracle.VsDevTools
           omoDbType = DataBaseType.NUMBER;
           break;
         case System.Data.OleDb.OleDbType.PropVariant:
-          omoDbType = DataBaseType.AnyData;
+          omoDbType = DataBaseType.USERDEFINEDTYPE;
           break;
         case System.Data.OleDb.OleDbType.Empty:
         case System.Data.OleDb.OleDbType.IDispatch:

@@ -301,7 +301,7 @@ namespace Oracle.VsDevTools
                     break;
 
                 case SqlDbType.Udt:
-                    omoType = DataBaseType.AnyData;
+                    omoType = DataBaseType.USERDEFINEDTYPE;
                     break;
 
                 default:

@@ -33,44 +33,44 @@ namespace Oracle.VsDevTools {
 
 		private static  DataBaseType[] g_suppTypes = { 
 			DataBaseType.VARCHAR, 
-			DataBaseType.Byte, 
-			DataBaseType.Boolean, 
-			DataBaseType.AnsiChar, 
+			DataBaseType.RAW, 
+			DataBaseType.NUMBER, 
+			DataBaseType.CHAR, 
 			DataBaseType.ROWID, 
 			DataBaseType.INTEGER, 
 			DataBaseType.REAL, 
-			DataBaseType.CRecord, 
+			DataBaseType.LONG, 
 			DataBaseType.DECIMAL, 
 			DataBaseType.DOUBLE_PRECISION, 
 			DataBaseType.DATE, 
-			DataBaseType.Bytes, 
+			DataBaseType.LONG_RAW, 
 			DataBaseType.BFILE, 
 			DataBaseType.CHAR, 
 			DataBaseType.BLOB, 
-			DataBaseType.Int64, 
+			DataBaseType.NUMBER, 
 			DataBaseType.CLOB, 
 			DataBaseType.SMALLINT, 
 			DataBaseType.TIMESTAMP, 
 			DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE, 
 			DataBaseType.TIMESTAMP_WITH_TIME_ZONE, 
-			DataBaseType.String, 
+			DataBaseType.VARCHAR2, 
 			DataBaseType.RAW, 
-			DataBaseType.XmlRef, 
-			DataBaseType.ArrayInt16, 
+			DataBaseType.XMLTYPE, 
+			DataBaseType.NCLOB, 
 			DataBaseType.NCHAR, 
 			DataBaseType.NVARCHAR2, 
 			DataBaseType.INTERVAL_YEAR_TO_MONTH, 
 			DataBaseType.INTERVAL_DAY_TO_SECOND, 
-			DataBaseType.ODPNETTypes, 
-			DataBaseType.ODPNETCoreTypes, 
-			DataBaseType.ArrayInt64, 
-			DataBaseType.ArrayString, 
-			DataBaseType.ArrayInt32, 
-			DataBaseType.ArrayUInt64, 
-			DataBaseType.ArrayDateTime, 
-			DataBaseType.ArrayObject, 
-			DataBaseType.System, 
-			DataBaseType.OraXceptions 
+			DataBaseType.BINARY_FLOAT, 
+			DataBaseType.BINARY_DOUBLE, 
+			DataBaseType.FLOAT, 
+			DataBaseType.UROWID, 
+			DataBaseType.NUMERIC, 
+			DataBaseType.INT, 
+			DataBaseType.DATE, 
+			DataBaseType.BLOB, 
+			DataBaseType.NCHAR, 
+			DataBaseType.NVARCHAR2 
 		};
 
 		internal OracleUILImpTblWizard(string connectionName, string schemaName)
@@ -176,10 +176,10 @@ namespace Oracle.VsDevTools {
 				// Skip the following Data Types
 				switch (dbType)
 				{
-					case DataBaseType.Oracle:
-					case DataBaseType.SysDate:
-					case DataBaseType.User:
-					case DataBaseType.ForEach:
+					case DataBaseType.MLSLABEL:
+					case DataBaseType.REF:
+					case DataBaseType.USERDEFINEDTYPE:
+					case DataBaseType.UNDEFINED:
 						// These types are left out of the mapping, so they never reach
 						// m_supportedDbTypes.
 						continue;
@@ -382,7 +382,7 @@ namespace Oracle.VsDevTools {
 					}
 					break;
 
-				case DataBaseType.Int64:
+				case DataBaseType.NUMBER:
 					// Precision
 					lPrecision = tableColumn.Precision;
 					lScale = tableColumn.Scale;
@@ -417,11 +417,11 @@ namespace Oracle.VsDevTools {
 					}
 					break;
 
-				case DataBaseType.String:
+				case DataBaseType.VARCHAR2:
 					omoColumn.DataType.Size = tableColumn.Length;
 					break;
 
-				case DataBaseType.XmlRef:
+				case DataBaseType.XMLTYPE:
 					omoColumn.XMLSchema = tableColumn.XMLSchemaName;
 					omoColumn.XMLRootElement = tableColumn.XMLRootElement;
 					break;

@@ -49,11 +49,11 @@ namespace Oracle.VsDevTools
 			if (IsSynonymChildNode)
 			{
 				// Under a synonym the node uses a different context menu from a plain class node.
-				m_ctxMenuId = (int)OracleVSGCtxMenu.JavaClass_Synonym;
+				m_ctxMenuId = OracleRESSat.IDM_OEDefCtx;
 			}
 			else
 			{
-				m_ctxMenuId = (int) OracleVSGCtxMenu.JavaClass;
+				m_ctxMenuId = OracleRESSat.IDM_JavaClassCtx;
 			}
 
 			// Leaf: a Java class node never has children to expand.

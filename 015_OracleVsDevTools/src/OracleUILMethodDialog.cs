@@ -446,7 +446,7 @@ namespace Oracle.VsDevTools
         internal Omo.PackageMethod CreateNewPackageMethod(Omo.Package pkg)
         {
             //generic v1 constructor
-            Omo.PackageMethod pkgMethod = new Omo.PackageMethod(pkg, false);
+            Omo.PackageMethod pkgMethod = new Omo.PackageMethod(pkg);
 
             //by default the  new package method type is a procedure
             pkgMethod.MethodType = Omo.MethodType.Procedure;

@@ -135,14 +135,14 @@ namespace Oracle.VsDevTools
           // A trigger whose parent is not a known table-like or view-like kind keeps its previous
           // m_omoObjectType.
           if ((TypeOfDatabaseObject.Table == m_omoParentObjectType)
-              || (TypeOfDatabaseObject.MaterializedView == m_omoParentObjectType)
-              || (TypeOfDatabaseObject.MaterializedViewLog == m_omoParentObjectType))
+              || (TypeOfDatabaseObject.RelationalTable == m_omoParentObjectType)
+              || (TypeOfDatabaseObject.XmlTable == m_omoParentObjectType))
           {
             m_omoObjectType = OracleUILObjectType.TableTrigger;
           }
           else if ((TypeOfDatabaseObject.View == m_omoParentObjectType)
-                  || (TypeOfDatabaseObject.ViewLog == m_omoParentObjectType)
-                  || (TypeOfDatabaseObject.AnalyticView == m_omoParentObjectType))
+                  || (TypeOfDatabaseObject.RelationalView == m_omoParentObjectType)
+                  || (TypeOfDatabaseObject.XmlView == m_omoParentObjectType))
           {
             m_omoObjectType = OracleUILObjectType.ViewTrigger;
           }
@@ -249,7 +249,7 @@ namespace Oracle.VsDevTools
           {
             if (bCreateNew)
             {
-              omoObject = new StoredProcedure(m_connCtx.OmoSchema, false);
+              omoObject = new StoredProcedure(m_connCtx.OmoSchema);
               omoObject.OwnerSchemaName = Utils.AddQuotes(m_omoObjectOwnerSchemaName);
               omoObject.Name = Utils.AddQuotes(m_omoObjectName);
             }
@@ -262,7 +262,7 @@ namespace Oracle.VsDevTools
           {
             if (bCreateNew)
             {
-              omoObject = new Function(m_connCtx.OmoSchema, false);
+              omoObject = new Function(m_connCtx.OmoSchema);
               omoObject.OwnerSchemaName = Utils.AddQuotes(m_omoObjectOwnerSchemaName);
               omoObject.Name = Utils.AddQuotes(m_omoObjectName);
             }
@@ -275,7 +275,7 @@ namespace Oracle.VsDevTools
           {
             if (bCreateNew)
             {
-              omoObject = new Package(m_connCtx.OmoSchema, false);
+              omoObject = new Package(m_connCtx.OmoSchema);
               omoObject.OwnerSchemaName = Utils.AddQuotes(m_omoObjectOwnerSchemaName);
               omoObject.Name = Utils.AddQuotes(m_omoObjectName);
             }
@@ -292,7 +292,7 @@ namespace Oracle.VsDevTools
             Package omoPkg = m_connCtx.GetPackage(m_omoObjectName, m_omoObjectOwnerSchemaName);
             if (null != omoPkg)
             {
-              PackageBody omoPkgBody = new PackageBody(omoPkg.Parent as Schema, false);
+              PackageBody omoPkgBody = new PackageBody(omoPkg.Parent as Schema);
               omoPkgBody.OwnerSchemaName = string.Format("\"{0}\"", omoPkg.OwnerSchemaName);
               omoPkgBody.Name = string.Format("\"{0}\"", omoPkg.Name);
               omoPkgBody.SourceText = OracleUILHelper.RemoveCreateFromText(omoPkgBody.GetCreateSQL(omoPkg, OracleUILConn.AppendSchemaName), TypeOfDatabaseObject.PackageBody);
@@ -307,7 +307,7 @@ namespace Oracle.VsDevTools
           {
             if (bCreateNew)
             {
-              omoObject = new ObjectType(m_connCtx.OmoSchema, false);
+              omoObject = new ObjectType(m_connCtx.OmoSchema);
               omoObject.OwnerSchemaName = Utils.AddQuotes(m_omoObjectOwnerSchemaName);
               omoObject.Name = Utils.AddQuotes(m_omoObjectName);
             }
@@ -321,7 +321,7 @@ namespace Oracle.VsDevTools
             ObjectType omoUDT = m_connCtx.GetObjectType(m_omoObjectName, m_omoObjectOwnerSchemaName);
             if (null != omoUDT)
             {
-              ObjectTypeBody omoUDTBody = new ObjectTypeBody(omoUDT.Parent as Schema, false);
+              ObjectTypeBody omoUDTBody = new ObjectTypeBody(omoUDT.Parent as Schema);
               omoUDTBody.OwnerSchemaName = string.Format("\"{0}\"", omoUDT.OwnerSchemaName);
               omoUDTBody.Name = string.Format("\"{0}\"", omoUDT.Name);
               omoUDTBody.SourceText = OracleUILHelper.RemoveCreateFromText(omoUDTBody.GetCreateSQL(omoUDT, OracleUILConn.AppendSchemaName), TypeOfDatabaseObject.ObjectTypeBody);
@@ -337,7 +337,7 @@ namespace Oracle.VsDevTools
           {
             if (bCreateNew)
             {
-              omoObject = new CollectionType(m_connCtx.OmoSchema, false);
+              omoObject = new CollectionType(m_connCtx.OmoSchema);
               omoObject.OwnerSchemaName = Utils.AddQuotes(m_omoObjectOwnerSchemaName);
               omoObject.Name = Utils.AddQuotes(m_omoObjectName);
             }
@@ -355,7 +355,7 @@ namespace Oracle.VsDevTools
               {
                 if (bCreateNew)
                 {
-                  omoObject = new DMLTrigger(omoTV, false);
+                  omoObject = new DMLTrigger(omoTV);
                   omoObject.OwnerSchemaName = Utils.AddQuotes(m_omoObjectOwnerSchemaName);
                   omoObject.Name = Utils.AddQuotes(m_omoObjectName);
                 }
@@ -374,7 +374,7 @@ namespace Oracle.VsDevTools
               {
                 if (bCreateNew)
                 {
-                  omoObject = new DMLTrigger(omoTV, false);
+                  omoObject = new DMLTrigger(omoTV);
                   omoObject.OwnerSchemaName = Utils.AddQuotes(m_omoObjectOwnerSchemaName);
                   omoObject.Name = Utils.AddQuotes(m_omoObjectName);
                 }
@@ -993,7 +993,7 @@ namespace Oracle.VsDevTools
           DateTime dtModify = DateTime.MinValue;
           // This reads the current modification time from the database, without refreshing the
           // cached object, so the two can be compared.
-          omoSrcTypeObj.GetBasicProperties(ref dtCreate, ref dtModify, ref status);
+          omoSrcTypeObj.GetBasicProperties(out dtCreate, out dtModify, out status);
 
           // The debug state is only read for database version values of 90 and above.
           if ((int)m_connCtx.UILConn.OmoConn.DBVersion >= 90)
@@ -1136,8 +1136,8 @@ namespace Oracle.VsDevTools
       if (null != omoParentObj)
       {
         if (omoParentObj.DatabaseObjectType == TypeOfDatabaseObject.Table
-          || omoParentObj.DatabaseObjectType == TypeOfDatabaseObject.MaterializedView
-          || omoParentObj.DatabaseObjectType == TypeOfDatabaseObject.MaterializedViewLog)
+          || omoParentObj.DatabaseObjectType == TypeOfDatabaseObject.RelationalTable
+          || omoParentObj.DatabaseObjectType == TypeOfDatabaseObject.XmlTable)
         {
           TableBase parentTable = m_connCtx.GetTable(omoParentObj.Name, omoParentObj.OwnerSchemaName);
           if (null == parentTable || parentTable.State == ObjectState.NotInDatabase)
@@ -1594,7 +1594,7 @@ namespace Oracle.VsDevTools
                         String.Format(
                                       OracleSVCRes.GetString(
                                             plsqlCompilerFlags.Debug.Value
-                                            ? OracleRESStr.MsgCompilingWithDebug
+                                            ? OracleRESStr.MsgCompilingDebug
                                             : OracleRESStr.MsgCompiling)
                                             , 
                                             omoObject.OwnerSchemaName + "." + omoObject.Name));
@@ -1722,7 +1722,7 @@ namespace Oracle.VsDevTools
             break;
 
           case TypeOfDatabaseObject.CollectionType:
-            omoSrcTypeObj = new CollectionType(m_connCtx.OmoSchema, false);
+            omoSrcTypeObj = new CollectionType(m_connCtx.OmoSchema);
             break;
 
           default:
@@ -2091,39 +2091,39 @@ namespace Oracle.VsDevTools
             switch (omoObject.DatabaseObjectType)
             {
               case TypeOfDatabaseObject.Procedure:
-                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, OracleDdexMethodDocType.DocDataDropOnNode);
+                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, (int)DDEX.OracleProviderTypes.ProcedureType);
                 break;
               case TypeOfDatabaseObject.Function:
-                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, OracleDdexMethodDocType.FuncDocDataDropOnNode);
+                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, (int)DDEX.OracleProviderTypes.FunctionType);
                 break;
               case TypeOfDatabaseObject.Package:
-                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, OracleDdexMethodDocType.PkgDocDataDropOnNode);
+                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, (int)DDEX.OracleProviderTypes.PackageType);
                 break;
               case TypeOfDatabaseObject.PackageBody:
-                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, OracleDdexMethodDocType.PkgBodyDocDataDropOnNode);
+                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, (int)DDEX.OracleProviderTypes.PackageBodyType);
                 break;
               case TypeOfDatabaseObject.PackageMethod:
-                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, OracleDdexMethodDocType.PkgMethodDocDataDropOnNode);
+                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, (int)DDEX.OracleProviderTypes.PackageMethodType);
                 break;
               case TypeOfDatabaseObject.CollectionType:
               case TypeOfDatabaseObject.ObjectType:
-                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, OracleDdexMethodDocType.UDTDocDataDropOnNode);
+                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, (int)DDEX.OracleProviderTypes.UserDataTypeType);
                 break;
               case TypeOfDatabaseObject.ObjectTypeBody:
-                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, OracleDdexMethodDocType.UDTBodyDocDataDropOnNode);
+                (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, (int)DDEX.OracleProviderTypes.UDTTypeBodyType);
                 break;
               case TypeOfDatabaseObject.Trigger:
                 switch (omoObject.Parent.DatabaseObjectType)
                 {
                   case TypeOfDatabaseObject.Table:
-                  case TypeOfDatabaseObject.MaterializedView:
-                  case TypeOfDatabaseObject.MaterializedViewLog:
-                    (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, OracleDdexMethodDocType.TableTrigDocDataDropOnNode);
+                  case TypeOfDatabaseObject.RelationalTable:
+                  case TypeOfDatabaseObject.XmlTable:
+                    (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, (int)DDEX.OracleProviderTypes.TableTriggerType);
                     break;
                   case TypeOfDatabaseObject.View:
-                  case TypeOfDatabaseObject.ViewLog:
-                  case TypeOfDatabaseObject.AnalyticView:
-                    (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, OracleDdexMethodDocType.ViewTrigDocDataDropOnNode);
+                  case TypeOfDatabaseObject.RelationalView:
+                  case TypeOfDatabaseObject.XmlView:
+                    (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(uilMethodDoc, (int)DDEX.OracleProviderTypes.ViewTriggerType);
                     break;
                   default:
                     break;
@@ -2653,7 +2653,7 @@ namespace Oracle.VsDevTools
             DateTime dtCreate = DateTime.MinValue;
             DateTime dtModify = DateTime.MinValue;
             Status status = default(Status);
-            omoObj.GetBasicProperties(ref dtCreate, ref dtModify, ref status);
+            omoObj.GetBasicProperties(out dtCreate, out dtModify, out status);
             // Without an open window, only the cached object is refreshed, and the user is told
             // first.
             if (dtModify != (omoObj as SourceTypeBase).ModifyDateTime)
@@ -2899,7 +2899,7 @@ namespace Oracle.VsDevTools
           Status status = default(Status);
           try
           {
-            omoSrcTypeBase.GetBasicProperties(ref dtCreate, ref dtModify, ref status);
+            omoSrcTypeBase.GetBasicProperties(out dtCreate, out dtModify, out status);
           }
           catch (OmoException ex)
           {
@@ -2981,7 +2981,7 @@ namespace Oracle.VsDevTools
         OracleSVCDbg.WriteLine("Exception while refreshing OMO SourceType object.");
         OracleSVCDbg.WriteLine(exception);//only log message
         this.OnRefreshError(eventArgs, new OracleUILDocDataError(this,
-                                                                 OracleUILDocDataErrorPriority.Fatal,
+                                                                 OracleUILDocDataError.IdUnexpected,
                                                                  exception.Message,
                                                                  null, false, exception, false));
       }
@@ -3110,7 +3110,7 @@ namespace Oracle.VsDevTools
         {
           try
           {
-            o.GetBasicProperties(ref dtCreate, ref dtModify, ref status);
+            o.GetBasicProperties(out dtCreate, out dtModify, out status);
             bSrcObjExists = true;
           }
           catch (OmoException exception)

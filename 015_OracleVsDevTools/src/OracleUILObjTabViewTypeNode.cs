@@ -29,9 +29,9 @@ namespace Oracle.VsDevTools
                 caption = parTable.ObjectType;
                 m_icon = OracleRESOENodeIcon.TabObjType;
                 if (IsSynonymChildNode)
-                    m_ctxMenuId = (int)OracleUILCmdId.CtxMenuSynObjChild;
+                    m_ctxMenuId = OracleRESSat.IDM_OEDefCtx;
                 else
-                    m_ctxMenuId = (int)OracleUILCmdId.CtxMenuTabObjType;
+                    m_ctxMenuId = OracleRESSat.IDM_TabObjTypeCtx;
                 m_typeName = OracleUILObjTabViewTypeNode.g_strTypeNameTabType;
             }
             else
@@ -40,9 +40,9 @@ namespace Oracle.VsDevTools
                 caption = parView.ViewType;
                 m_icon = OracleRESOENodeIcon.ViewObjType;
                 if (IsSynonymChildNode)
-                    m_ctxMenuId = (int)OracleUILCmdId.CtxMenuSynObjChild;
+                    m_ctxMenuId = OracleRESSat.IDM_OEDefCtx;
                 else
-                    m_ctxMenuId = (int)OracleUILCmdId.CtxMenuViewObjType;
+                    m_ctxMenuId = OracleRESSat.IDM_ViewObjTypeCtx;
                 m_typeName = OracleUILObjTabViewTypeNode.g_strTypeNameViewType;
             }
 

@@ -126,7 +126,7 @@ namespace Oracle.VsDevTools
 				m_caption = fullname + g_strObjectTypeBodyModifier;
 			}
 
-            if(objType.Status == Oracle.Management.Omo.Status.Error)
+            if(objType.Status == Oracle.Management.Omo.Status.Invalid)
             {
                 m_icon = OracleRESOENodeIcon.ObjectTypeBodyError;
             }

@@ -175,7 +175,7 @@ namespace Oracle.VsDevTools
             {
                 foreach (DataRow dr in drAttributesCreateLevel)
                 {
-                    ObjectAttribute attribute = new ObjectAttribute(m_omoObjectReference, false);
+                    ObjectAttribute attribute = new ObjectAttribute(m_omoObjectReference);
                     attribute.Name = OracleUILHelper.ConvertSchemaName((string)dr["NAME"], OracleUILHelper.PreserveCase(m_connCtx));
                     FillDataTypeProperties(attribute.DataType, dr);
                     m_omoObjectReference.Attributes.Add(attribute);
@@ -188,7 +188,7 @@ namespace Oracle.VsDevTools
             if (((bool)m_typeDataTable.Rows[0][TypeGenerateTypeBodyCol]))
             {
                 //no methods specified through UI, default method is created with default parameter
-                ObjectMethod method = new ObjectMethod(m_omoObjectReference, false);
+                ObjectMethod method = new ObjectMethod(m_omoObjectReference);
                 
                 //new member methods of a derived type should have a name differences with methods available in super type
                 //update method name here if this object type is a derived one.

@@ -116,11 +116,11 @@ namespace Oracle.VsDevTools
             // under the schema get the full menu.
             if (IsSynonymChildNode || m_isInlineUDT)
             {
-                m_ctxMenuId = (int)OracleRESOEContextMenu.menuxUDTObjTypeItem;
+                m_ctxMenuId = OracleRESSat.IDM_OEDefCtx;
             }
             else //UDT on the PB
             {
-                m_ctxMenuId = (int)OracleRESOEContextMenu.menuCntxUDTObjTypeItem;
+                m_ctxMenuId = OracleRESSat.IDM_ObjTypeSpecCtx;
             }
         }
 
@@ -157,16 +157,16 @@ namespace Oracle.VsDevTools
 
             // CreateCmd will return a cmd that already exist instead of create a new one
             // Compile
-            m_vsgCompileCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)CommandId.CommandCompile);
+            m_vsgCompileCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCompile);
             m_vsgCompileCmd.Execed += OnCmdCompile;
             m_vsgCompileCmd.Enabled = !bDebuggerRunning; // No compile menu while debugger is running.
 
-            cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)CommandId.CommandCreateScript);
+            cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreateScript);
             cmd.Enabled = true;
             cmd.Execed += OnCmdCreateScript;
             hiddenAndDisabledCommands.Add(cmd);
 
-            cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)CommandId.CommandOpenTypeEditor);
+            cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidEditObjSpec);
             cmd.Enabled = true;
             cmd.Execed += OnCmdEditType;
             hiddenAndDisabledCommands.Add(cmd);
@@ -176,26 +176,26 @@ namespace Oracle.VsDevTools
             UpdateContextMenu();
 
             // Generate Script Project
-            cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)CommandId.CommandGenerateScriptProject);
+            cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreateScript2Project);
             cmd.Enabled = true;
             cmd.Execed += OnGenerateScriptProject;
             hiddenAndDisabledCommands.Add(cmd);
 
             // generate custom classes
-            cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)CommandId.CommandGeneratCustomClasses);
+            cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidGenCustomClass);
             cmd.Enabled = true;
             cmd.Execed += OnGenerateCustomClass;
             hiddenAndDisabledCommands.Add(cmd);
 
-            cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)OracleEXTVs.cmdidPrivilegesandGrants);
+            cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidPrivileges);
             cmd.Enabled = true;
             cmd.Execed += OnCmdPrivileges;
             hiddenAndDisabledCommands.Add(cmd);
 
             // CompileDebug
-            if (ConnCtx.UILConn.OmoConn.DBVersion >= Oracle.Management.Omo.DbVersion.DBVERSION_9_2_0)
+            if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR2)
             {
-                m_vsgCompileDebugCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)CommandId.CommandCompileDebug);
+                m_vsgCompileDebugCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCompileDebug);
                 m_vsgCompileDebugCmd.Execed += OnCmdCompileDebug;
                 m_vsgCompileDebugCmd.Enabled = !bDebuggerRunning; // No compile menu while debugger is running.
             }
@@ -619,7 +619,7 @@ namespace Oracle.VsDevTools
             {
                 // Reads m_omoObjType, so the getter expects the type to be set whenever the
                 // version check passes.
-                if (ConnCtx.UILConn.OmoConn.DBVersion >= DbVersion.DBVERSION_9_0_0 &&
+                if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR1 &&
                     m_omoObjType.IsCompiledWithDebug)
                 {
                     switch (m_icon)
@@ -838,20 +838,20 @@ namespace Oracle.VsDevTools
             base.UpdateContextMenu();
 
             // get the CmdTarget for the node
-            OracleVSGCmd cmdBody = CmdTarget.GetCmd(OracleRESSat.guidCmdSet, (uint)CommandId.CommandOpenTypeBodyEditor);
+            OracleVSGCmd cmdBody = CmdTarget.GetCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidEditObjBody);
             if (cmdBody == null)
             {
                 // create one if it doesn't exist
-                cmdBody = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)CommandId.CommandOpenTypeBodyEditor);
+                cmdBody = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidEditObjBody);
                 cmdBody.Execed += OnCmdEditObjTypeBody;
             }
 
             // get the OracleVSCmd for the node
-            OracleVSGCmd cmdCreateBody = m_cmdTarget.GetCmd(OracleRESSat.guidCmdSet, (uint)CommandId.CommandCreateObjectBody);
+            OracleVSGCmd cmdCreateBody = m_cmdTarget.GetCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidAddObjBody);
             if (cmdCreateBody == null)
             {
                 // create one if it doesn't exist
-                cmdCreateBody = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)CommandId.CommandCreateObjectBody);
+                cmdCreateBody = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidAddObjBody);
                 cmdCreateBody.Execed += OnCmdAddObjectTypeBody;
             }
 

@@ -69,11 +69,11 @@ namespace Oracle.VsDevTools
 			// leaves out Drop for them.
 			if (isSynonymChildNode)
 			{
-				m_ctxMenuId = (int)OracleRESSatId.ctxOENonSynChildNone;
+				m_ctxMenuId = OracleRESSat.IDM_OEDefCtx;
 			}
 			else
 			{
-				m_ctxMenuId = (int)OracleRESSatId.ctxOEPkgBodyNode;
+				m_ctxMenuId = OracleRESSat.IDM_PkgBodyCtx;
 			}
 
 			// Update the Type Name.
@@ -122,7 +122,7 @@ namespace Oracle.VsDevTools
 			OracleVSGCmd cmd = null;
 
 			// Edit
-			cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (int)OracleRESSatId.cmdOEEdit);
+			cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidEdit);
 			cmd.Execed += new OracleVSGCmdExecHandler(OnCmdEdit);
 
 			// Drop
@@ -133,7 +133,7 @@ namespace Oracle.VsDevTools
 			}
 
 			//Create the Compile command and recompile with Debug commands
-			m_vsgCompileCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (int)OracleRESSatId.cmdOECompile);
+			m_vsgCompileCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCompile);
 			m_vsgCompileCmd.Execed += new OracleVSGCmdExecHandler(OnCmdCompile);
 			m_vsgCompileCmd.Enabled = !isDebuggerRunning;
 
@@ -141,7 +141,7 @@ namespace Oracle.VsDevTools
 			// stay null and must be checked before use.
 			if (ConnCtx.UILConn.OmoConn.DBVersion.CompareTo(DatabaseVersion.Ora9iR2) >= 0)
 			{
-				m_vsgCompileDebugCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (int)OracleRESSatId.cmdOECompileDebug);
+				m_vsgCompileDebugCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCompileDebug);
 				m_vsgCompileDebugCmd.Execed += new OracleVSGCmdExecHandler(OnCmdCompileDebug);
 				m_vsgCompileDebugCmd.Enabled = !isDebuggerRunning;
 			}
@@ -151,18 +151,18 @@ namespace Oracle.VsDevTools
 			// Add Function and Add Procedure.
 			//
 
-			cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (int)OracleRESSatId.cmdOEAddFunction);
+			cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidAddPkgFunction);
 			cmd.Execed += new OracleVSGCmdExecHandler(OnCmdAddPkgFunction);
 
-			cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (int)OracleRESSatId.cmdOEAddProcedure);
+			cmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidAddPkgProcedure);
 			cmd.Execed += new OracleVSGCmdExecHandler(OnCmdAddPkgProcedure);
 
 			// Create Script.
-			cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, (int)OracleRESSatId.cmdVSCreateScript, new OracleVSGCmdExecHandler(OnCmdCreateScript));
+			cmd = new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreateScript, new OracleVSGCmdExecHandler(OnCmdCreateScript));
 			m_cmdTarget.AddCmd(cmd);
 
 			//Create the Create & Add Script to Project command
-			m_vsgCreateScript2ProjCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (int)OracleRESSatId.cmdGenerateScriptToProj);
+			m_vsgCreateScript2ProjCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreateScript2Project);
 			m_vsgCreateScript2ProjCmd.Execed += new OracleVSGCmdExecHandler(OnCmdCreateScript2Project);
 
 

@@ -209,7 +209,7 @@ namespace Oracle.VsDevTools
         wizard.Conn = ConnCtx.UILConn;
 
         // The connection page is skipped because the wizard is given this node's connection.
-        wizard.UIVDialog.SkipConnectionPage = true;
+        ((OracleUIVCLRWizard)wizard.UIVDialog).SkipConnectionPage = true;
         wizard.Run();
       }
       catch (Exception e)

@@ -171,7 +171,7 @@ namespace Oracle.VsDevTools
                     m_ctxMenuId = 4148;
                 }
                 m_typeName = g_strTypeNamePkgMeth;
-                if (((PackageMethod)m_omoProcObj).Parent.Status == Status.Invalid)
+                if ((((PackageMethod)m_omoProcObj).Parent as Package).Status == Status.Invalid)
                 {
                     m_icon = OracleRESOENodeIcon.PkgProcedureError;
                 }
@@ -224,7 +224,7 @@ namespace Oracle.VsDevTools
                 // Compile-for-debug is created only on 9.2 or later servers, so
                 // m_vsgCompileDebugCmd stays null on older servers. Every later use of it checks
                 // for null.
-                if (ConnCtx.UILConn.OmoConn.DBVersion >= DBVersion.V920)
+                if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR2)
                 {
                     m_vsgCompileDebugCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, 61u);
                     m_vsgCompileDebugCmd.Execed += new OracleVSGCmdExecHandler(OnCmdCompileDebug);
@@ -271,7 +271,7 @@ namespace Oracle.VsDevTools
             //
             //Only for database version>=9.2.0
             //
-            if (ConnCtx.UILConn.OmoConn.DBVersion >= DBVersion.V920)
+            if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR2)
             {
                 m_vsgRunDebugCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, 67u);
                 m_vsgRunDebugCmd.Execed += new OracleVSGCmdExecHandler(OnCmdRunDebug);
@@ -796,7 +796,7 @@ namespace Oracle.VsDevTools
 
                 // The debug-compiled flag is shown only on 9.0 or later servers, matching the
                 // check in the Icon getter.
-                if (ConnCtx.UILConn.OmoConn.DBVersion >= DBVersion.V900)
+                if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR1)
                 {
                     Properties.AddProperty(new OracleUILProperty(OracleRESStr.PropNameDebug, ((m_omoProcObj as StoredProcedure)).IsCompiledWithDebug,
                                                                  OracleRESStr.PropDescDebug, OracleRESStr.PropCatMisc));
@@ -960,7 +960,7 @@ namespace Oracle.VsDevTools
                 // pass through unchanged.
                 if (m_omoProcObj is StoredProcedure)
                 {
-                    if (ConnCtx.UILConn.OmoConn.DBVersion >= DBVersion.V900)
+                    if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR1)
                     {
                         if (((StoredProcedure)m_omoProcObj).IsCompiledWithDebug)
                         {
@@ -981,7 +981,7 @@ namespace Oracle.VsDevTools
                     Package omoParentPackageObj = ((PackageMethod)m_omoProcObj).Parent as Package;
                     bool bIsPackageBodyCompiledWithDebug = false;
                     
-                    if (ConnCtx.UILConn.OmoConn.DBVersion >= DBVersion.V900)
+                    if (ConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR1)
                     {
                         // A package without a body counts as not compiled with debug.
                         bIsPackageBodyCompiledWithDebug = omoParentPackageObj.Body!=null?omoParentPackageObj.Body.IsCompiledWithDebug:false;

@@ -158,7 +158,7 @@ internal class OracleUILQueryData : IOracleDbProviderNotify
                     // If query results are set to "file mode," read the 
                     // output params and ImplicitRefCursors before closing
                     // the connection:
-                    if (uilCmd.QueryMode == OracleUILQueryMode.ToFile)
+                    if (uilCmd.QueryMode == QueryOutputMode.File)
                     {
                         // Read the output parameters:
                         foreach (DbParameter meltalinParam in oracleCmd.Parameters)

@@ -172,7 +172,7 @@ namespace Oracle.VsDevTools {
             m_dtGen.Columns.Add(IsSimple, typeof(bool)).DefaultValue = true;
             m_dtGen.Columns.Add(IsComplex, typeof(bool)).DefaultValue = false;
             m_dtGen.Columns.Add(QType, typeof(Oracle.Management.Omo.QType)).DefaultValue = Oracle.Management.Omo.QType.Normal;
-            m_dtGen.Columns.Add(PayloadType, typeof(QueuePayloadType)).DefaultValue = QueuePayloadType.BUILT_IN;
+            m_dtGen.Columns.Add(PayloadType, typeof(QueuePayloadType)).DefaultValue = QueuePayloadType.RAW;
             m_dtGen.Columns.Add(PayloadUDTTypeOwner, typeof(string)).DefaultValue = String.Empty;
             m_dtGen.Columns.Add(PayloadUDTType, typeof(string)).DefaultValue = String.Empty;
             m_dtGen.Columns.Add(Create, typeof(bool)).DefaultValue = false;
@@ -478,7 +478,7 @@ namespace Oracle.VsDevTools {
                         if (qt.PayloadType == QueuePayloadType.UDT) {
                             m_drGen[IsSimple] = false;
                             m_drGen[IsComplex] = true;
-                            Oracle.Management.Omo.Utils.ExtractOwnerAndName(qt.PayloadUDTType, ref payloadUDTTypeOwner, ref payloadUDTType);
+                            Oracle.Management.Omo.Utils.ExtractOwnerAndName(qt.PayloadUDTType, out payloadUDTTypeOwner, out payloadUDTType);
                         }
                         else {
                             m_drGen[IsSimple] = true;
@@ -665,7 +665,7 @@ namespace Oracle.VsDevTools {
                 if (isNewQTable) {
                     // Payload Type
                     m_drGen[IsSimple] = true;
-                    m_drGen[PayloadType] = QueuePayloadType.BUILT_IN;
+                    m_drGen[PayloadType] = QueuePayloadType.RAW;
                     m_drGen[IsComplex] = false;
                     m_drGen[PayloadUDTTypeOwner] = String.Empty;
                     m_drGen[PayloadUDTType] = String.Empty;
@@ -681,7 +681,7 @@ namespace Oracle.VsDevTools {
                     m_drQTable[SortList] = QTSortList.EnqueueTime;
                     // A database newer than 9.2.0 gets V_8_1 compatibility. Anything at or below
                     // that version gets V_8_0.
-                    if (ConnCtx.UILConn.OmoConn.DBVersion > DBVersion.Ver9_2_0) {
+                    if (ConnCtx.UILConn.OmoConn.DBVersion > DatabaseVersion.Ora9iR2) {
                         m_drQTable[Compatible] = QTCompatible.EightOne;
                     }
                     else {
@@ -721,7 +721,7 @@ namespace Oracle.VsDevTools {
                                 m_drGen[IsSimple] = false;
                                 m_drGen[IsComplex] = true;
                                 Oracle.Management.Omo.Utils.ExtractOwnerAndName(qt.PayloadUDTType,
-                                                          ref schema, ref qtName);
+                                                          out schema, out qtName);
                             }
                             else {
                                 m_drGen[IsSimple] = true;
@@ -738,7 +738,7 @@ namespace Oracle.VsDevTools {
                             m_drQTable[ExistingQTableName] = String.Empty;
                             // Payload Type
                             m_drGen[IsSimple] = true;
-                            m_drGen[PayloadType] = QueuePayloadType.BUILT_IN;
+                            m_drGen[PayloadType] = QueuePayloadType.RAW;
                             m_drGen[IsComplex] = false;
                             m_drGen[PayloadUDTTypeOwner] = String.Empty;
                             m_drGen[PayloadUDTType] = String.Empty;
@@ -750,7 +750,7 @@ namespace Oracle.VsDevTools {
                         m_drQTable[ExistingQTableName] = String.Empty;
                         // Payload Type
                         m_drGen[IsSimple] = true;
-                        m_drGen[PayloadType] = QueuePayloadType.BUILT_IN;
+                        m_drGen[PayloadType] = QueuePayloadType.RAW;
                         m_drGen[IsComplex] = false;
                         m_drGen[PayloadUDTTypeOwner] = String.Empty;
                         m_drGen[PayloadUDTType] = String.Empty;
@@ -759,7 +759,7 @@ namespace Oracle.VsDevTools {
                     // the message grouping, sort list, compatibility and flags. This keeps the row
                     // filled with the library's own defaults instead of leftover values.
                     if (qt == null) {
-                        qt = new Oracle.Management.Omo.QueueTable(m_connCtx.OmoSchema, false);
+                        qt = new Oracle.Management.Omo.QueueTable(m_connCtx.OmoSchema);
                     }
                     m_drQTable[MsgGrouping] = qt.MessageGrouping;
                     m_drQTable[SortList] = qt.SortList;
@@ -845,7 +845,7 @@ namespace Oracle.VsDevTools {
                 }
 
                 if (q == null) {
-                    q = new Oracle.Management.Omo.Queue(m_connCtx.OmoSchema, false);
+                    q = new Oracle.Management.Omo.Queue(m_connCtx.OmoSchema);
                 }
                 else {
                     //Create a copy.
@@ -881,7 +881,7 @@ namespace Oracle.VsDevTools {
                         OracleSVCDbg.WriteLine("Exception while creating altering queue stmt.");
                         OracleSVCDbg.WriteStackTrace();
                         OracleSVCDbg.WriteLine(e);
-                        OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: String.Format("Excpetion while creating alter stmt for queue {0}.{1}", schema, qName));
+                        OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: String.Format("Excpetion while creating alter stmt for queue {0}.{1}", schema, qName));
                         return PrepareQuery(sb.ToString());
                     }
                 }
@@ -902,7 +902,7 @@ namespace Oracle.VsDevTools {
                         qt = qt.Clone();
                     }
                     else {
-                        qt = new Oracle.Management.Omo.QueueTable(m_connCtx.OmoSchema, false);
+                        qt = new Oracle.Management.Omo.QueueTable(m_connCtx.OmoSchema);
                         try {
                             // The new queue table's script comes before the queue's, because the
                             // queue refers to that table by name.
@@ -915,7 +915,7 @@ namespace Oracle.VsDevTools {
                             OracleSVCDbg.WriteLine("Exception while generating Queue Table create statement.");
                             OracleSVCDbg.WriteStackTrace();
                             OracleSVCDbg.WriteLine(e);
-                            OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: String.Format("Exception while generating Queue Table {0}.{1} create statement.", schema, qtName));
+                            OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: String.Format("Exception while generating Queue Table {0}.{1} create statement.", schema, qtName));
                             return PrepareQuery(sb.ToString());
                         }
                     }
@@ -929,7 +929,7 @@ namespace Oracle.VsDevTools {
                         OracleSVCDbg.WriteLine("Exception while generating queue create stmt.");
                         OracleSVCDbg.WriteStackTrace();
                         OracleSVCDbg.WriteLine(e);
-                        OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: String.Format("Excpetion while generating queue {0}.{1} create stmt", schema, qName));
+                        OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: String.Format("Excpetion while generating queue {0}.{1} create stmt", schema, qName));
                         return PrepareQuery(sb.ToString());
                     }
                 }
@@ -945,7 +945,7 @@ namespace Oracle.VsDevTools {
                             case DataRowState.Added:
                                 try {
                                     // Create a new subscriber.
-                                    Oracle.Management.Omo.Subscriber subs = new Oracle.Management.Omo.Subscriber(q, false);
+                                    Oracle.Management.Omo.Subscriber subs = new Oracle.Management.Omo.Subscriber(q);
                                     // Empty strings and DBNull both count as "not given" here, so
                                     // the subscriber property is left at its library default
                                     // instead of being set to an empty value.
@@ -989,7 +989,7 @@ namespace Oracle.VsDevTools {
                                     OracleSVCDbg.WriteLine("Exception while generating queue subscriber create stmt.");
                                     OracleSVCDbg.WriteStackTrace();
                                     OracleSVCDbg.WriteLine(e);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Excpetion while generating queue subscriber create stmt");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Excpetion while generating queue subscriber create stmt");
                                     //ignore and continue.
                                 }
                                 break;
@@ -1036,7 +1036,7 @@ namespace Oracle.VsDevTools {
                                     OracleSVCDbg.WriteLine("Exception while generating queue subscriber alter stmt.");
                                     OracleSVCDbg.WriteStackTrace();
                                     OracleSVCDbg.WriteLine(e);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Excpetion while generating queue subscriber alter stmt");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Excpetion while generating queue subscriber alter stmt");
                                     //ignore and continue.
                                 }
                                 break;
@@ -1057,7 +1057,7 @@ namespace Oracle.VsDevTools {
                                     OracleSVCDbg.WriteLine("Exception while generating queue subscriber drop stmt.");
                                     OracleSVCDbg.WriteStackTrace();
                                     OracleSVCDbg.WriteLine(e);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Excpetion while generating queue subscriber drop stmt");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Excpetion while generating queue subscriber drop stmt");
                                     //ignore and continue.
                                 }
                                 break;
@@ -1077,7 +1077,7 @@ namespace Oracle.VsDevTools {
                             case DataRowState.Added:
                                 try {
                                     // Create a new propagation.
-                                    Oracle.Management.Omo.Propagation prop = new Oracle.Management.Omo.Propagation(q, false);
+                                    Oracle.Management.Omo.Propagation prop = new Oracle.Management.Omo.Propagation(q);
                                     if (dr[OracleUILAQPropagationPropertyNames.DestDB] != System.DBNull.Value &&
                                         ((string)dr[OracleUILAQPropagationPropertyNames.DestDB]).Length > 0) {
                                         prop.DestinationDB = (string)dr[OracleUILAQPropagationPropertyNames.DestDB];
@@ -1112,7 +1112,7 @@ namespace Oracle.VsDevTools {
                                     OracleSVCDbg.WriteLine("Exception while generating queue propagation create stmt.");
                                     OracleSVCDbg.WriteStackTrace();
                                     OracleSVCDbg.WriteLine(e);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Excpetion while generating queue propagation create stmt");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Excpetion while generating queue propagation create stmt");
                                     //ignore and continue.
                                 }
                                 break;
@@ -1162,7 +1162,7 @@ namespace Oracle.VsDevTools {
                                     OracleSVCDbg.WriteLine("Exception while generating queue propagation alter stmt.");
                                     OracleSVCDbg.WriteStackTrace();
                                     OracleSVCDbg.WriteLine(e);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Excpetion while generating queue propagation alter stmt");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Excpetion while generating queue propagation alter stmt");
                                     //ignore and continue.
                                 }
                                 break;
@@ -1183,7 +1183,7 @@ namespace Oracle.VsDevTools {
                                     OracleSVCDbg.WriteLine("Exception while generating queue propagation drop stmt.");
                                     OracleSVCDbg.WriteStackTrace();
                                     OracleSVCDbg.WriteLine(e);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Excpetion while generating queue propagation drop stmt");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Excpetion while generating queue propagation drop stmt");
                                     //ignore and continue.
                                 }
                                 break;
@@ -1312,7 +1312,7 @@ namespace Oracle.VsDevTools {
                 }
 
                 if (q == null) {
-                    q = new Oracle.Management.Omo.Queue(m_connCtx.OmoSchema, false);
+                    q = new Oracle.Management.Omo.Queue(m_connCtx.OmoSchema);
                 }
                 else {
                     //Create a copy.
@@ -1351,7 +1351,7 @@ namespace Oracle.VsDevTools {
                         OracleSVCDbg.WriteLine("Exception while altering queue.");
                         OracleSVCDbg.WriteStackTrace();
                         OracleSVCDbg.WriteLine(e);
-                        OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: String.Format("Excpetion when altering queue {0}.{1}", schema, qName));
+                        OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: String.Format("Excpetion when altering queue {0}.{1}", schema, qName));
                         OnSaveError(eventArgs, new OracleUILQueueDesignerError(this,
                                                                      1,
                                                                      OracleUILQueueDesignerBase.PrepareAQErrorMessages(
@@ -1399,7 +1399,7 @@ namespace Oracle.VsDevTools {
                         qt = qt.Clone();
                     }
                     else {
-                        qt = new QueueTable(m_connCtx.OmoSchema, false);
+                        qt = new QueueTable(m_connCtx.OmoSchema);
                         try {
                             SaveQueueTableProperties(drGen, drQTable, qt, qtName);
                             OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(qt.GetCreateSQL(OracleUILConn.AppendSchemaName, (bool)drQTable[MultiConsumer], (bool)drQTable[Secure]));
@@ -1415,7 +1415,7 @@ namespace Oracle.VsDevTools {
                             OracleSVCDbg.WriteLine("Exception while Creating Queue Table.");
                             OracleSVCDbg.WriteStackTrace();
                             OracleSVCDbg.WriteLine(e);
-                            OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: String.Format("Excpetion when creating Queue Table {0}.{1}", schema, qtName));
+                            OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: String.Format("Excpetion when creating Queue Table {0}.{1}", schema, qtName));
                             OnSaveError(eventArgs, new OracleUILQueueDesignerError(this,
                                                                          1,
                                                                         OracleUILQueueDesignerBase.PrepareAQErrorMessages(
@@ -1442,7 +1442,7 @@ namespace Oracle.VsDevTools {
                                 OracleSVCDbg.WriteLine("Exception while droping the created queue table when queue creation fails.");
                                 OracleSVCDbg.WriteStackTrace();
                                 OracleSVCDbg.WriteLine(e2);
-                                OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e2, message: String.Format("Exception while droping the created queue table when queue {0}.{1} creation fails.", schema, qName));
+                                OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e2, description: String.Format("Exception while droping the created queue table when queue {0}.{1} creation fails.", schema, qName));
                                 OnSaveError(eventArgs, new OracleUILQueueDesignerError(this,
                                                                          1,
                                                                          OracleUILQueueDesignerBase.PrepareAQErrorMessages(
@@ -1453,7 +1453,7 @@ namespace Oracle.VsDevTools {
                         OracleSVCDbg.WriteLine("Exception while Creating Queue.");
                         OracleSVCDbg.WriteStackTrace();
                         OracleSVCDbg.WriteLine(e);
-                        OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: String.Format("Excpetion when creating queue {0}.{1}", schema, qName));
+                        OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: String.Format("Excpetion when creating queue {0}.{1}", schema, qName));
                         OnSaveError(eventArgs, new OracleUILQueueDesignerError(this,
                                                                      1,
                                                                       OracleUILQueueDesignerBase.PrepareAQErrorMessages(
@@ -1499,7 +1499,7 @@ namespace Oracle.VsDevTools {
                             case DataRowState.Added:
                                 // Create a new subscriber.
                                 try {
-                                    Oracle.Management.Omo.Subscriber subs = new Oracle.Management.Omo.Subscriber(q, false);
+                                    Oracle.Management.Omo.Subscriber subs = new Oracle.Management.Omo.Subscriber(q);
                                     if (dr[OracleUILAQSubscriberPropertyNames.ConsumerName] != System.DBNull.Value &&
                                         ((string)dr[OracleUILAQSubscriberPropertyNames.ConsumerName]).Length > 0) {
                                         subs.ConsumerName = (string)dr[OracleUILAQSubscriberPropertyNames.ConsumerName];
@@ -1552,7 +1552,7 @@ namespace Oracle.VsDevTools {
                                                                                 msg));
                                     // Output Pane Information
                                     OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(msg);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Excpetion while creating queue subscriber");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Excpetion while creating queue subscriber");
                                 }
                                 break;
                             case DataRowState.Modified:
@@ -1599,7 +1599,7 @@ namespace Oracle.VsDevTools {
                                                                                 msg));
                                     // Output Pane Information
                                     OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(msg);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Excpetion while altering queue subscriber");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Excpetion while altering queue subscriber");
                                 }
 
                                 break;
@@ -1632,7 +1632,7 @@ namespace Oracle.VsDevTools {
                                                                                 msg));
                                     // Output Pane Information
                                     OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(msg);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Excpetion while droping queue subscriber");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Excpetion while droping queue subscriber");
                                 }
                                 break;
                         }
@@ -1649,7 +1649,7 @@ namespace Oracle.VsDevTools {
                             case DataRowState.Added:
                                 // Create a new propagation.
                                 try {
-                                    Oracle.Management.Omo.Propagation prop = new Oracle.Management.Omo.Propagation(q, false);
+                                    Oracle.Management.Omo.Propagation prop = new Oracle.Management.Omo.Propagation(q);
                                     if (dr[OracleUILAQPropagationPropertyNames.DestDB] != System.DBNull.Value &&
                                         ((string)dr[OracleUILAQPropagationPropertyNames.DestDB]).Length > 0) {
                                         prop.DestinationDB = (string)dr[OracleUILAQPropagationPropertyNames.DestDB];
@@ -1695,7 +1695,7 @@ namespace Oracle.VsDevTools {
                                                                                 msg));
                                     // Output Pane Information
                                     OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(msg);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Excpetion while creating queue propagation");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Excpetion while creating queue propagation");
                                 }
                                 break;
                             case DataRowState.Modified:
@@ -1750,7 +1750,7 @@ namespace Oracle.VsDevTools {
                                                                                 msg));
                                     // Output Pane Information
                                     OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(msg);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Exception while altering queue propagation.");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Exception while altering queue propagation.");
                                 }
                                 break;
                             case DataRowState.Deleted:
@@ -1780,7 +1780,7 @@ namespace Oracle.VsDevTools {
                                                                                 msg));
                                     // Output Pane Information
                                     OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(msg);
-                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, message: "Excpetion while dropping queue propagation");
+                                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, debugHead, e: e, description: "Excpetion while dropping queue propagation");
                                 }
                                 break;
                         }

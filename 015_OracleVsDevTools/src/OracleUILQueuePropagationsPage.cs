@@ -95,7 +95,7 @@ namespace Oracle.VsDevTools {
                             {
                                 string effUDTSchemaOwner = string.Empty;
                                 string effUDTName = string.Empty;
-                                Utils.ExtractOwnerAndName(queueTableFound.PayloadUDTType, ref effUDTSchemaOwner, ref effUDTName);
+                                Utils.ExtractOwnerAndName(queueTableFound.PayloadUDTType, out effUDTSchemaOwner, out effUDTName);
                                 // Both the owner and the name of the UDT must equal the source's
                                 // values. A type with the same name under another owner is not a
                                 // match.

@@ -238,7 +238,7 @@ namespace Oracle.VsDevTools
       // otherwise they get Version800.
       if (create)
       {
-        if (ConnCtx.UILConn.OmoConn.DBVersion > OracleDBVersion.VERSION_9_2)
+        if (ConnCtx.UILConn.OmoConn.DBVersion > DatabaseVersion.Ora9iR2)
         {
           m_drQTable[Compatible] = QTCompatible.EightOne;
         }
@@ -264,7 +264,7 @@ namespace Oracle.VsDevTools
       m_dtQStoTable.Columns.Add(PctInc, typeof(decimal)).DefaultValue = DBNull.Value;
       m_dtQStoTable.Columns.Add(FreeLists, typeof(decimal)).DefaultValue = DBNull.Value;
       m_dtQStoTable.Columns.Add(FreeListGroups, typeof(decimal)).DefaultValue = DBNull.Value;
-      m_dtQStoTable.Columns.Add(BufferPool, typeof(BufferPool)).DefaultValue = BufferPool.Default;
+      m_dtQStoTable.Columns.Add(BufferPool, typeof(BufferPool)).DefaultValue = Oracle.Management.Omo.BufferPool.Default;
       m_dtQStoTable.Columns.Add(Logging, typeof(bool)).DefaultValue = DBNull.Value;
       m_dtQStoTable.Columns.Add(Create, typeof(bool)).DefaultValue = true;
       m_dtQStoTable = DataSet.Tables[QTableStorageOptions];
@@ -509,7 +509,7 @@ namespace Oracle.VsDevTools
           {
             m_drGen[IsSimple] = false;
             m_drGen[IsComplex] = true;
-            Utils.ExtractOwnerAndName(qt.PayloadUDTType, ref payloadUDTTypeOwner, ref payloadUDTTypeName);
+            Utils.ExtractOwnerAndName(qt.PayloadUDTType, out payloadUDTTypeOwner, out payloadUDTTypeName);
           }
           else
           {
@@ -686,7 +686,7 @@ namespace Oracle.VsDevTools
         // or check for IsNew
         if (qt == null)
         {
-          qt = new QueueTable(m_connCtx.OmoSchema, false);
+          qt = new QueueTable(m_connCtx.OmoSchema);
         }
         else
         {
@@ -905,7 +905,7 @@ namespace Oracle.VsDevTools
         // or check for IsNew
         if (qt == null)
         {
-          qt = new QueueTable(m_connCtx.OmoSchema, false);
+          qt = new QueueTable(m_connCtx.OmoSchema);
         }
         else
         {
@@ -1047,10 +1047,10 @@ namespace Oracle.VsDevTools
               continue;
             }
             storageClause.PhysicalAttributes.InitialExtent = (decimal)drGen[InitExt];
-            // An empty unit means blocks, "K" means kilobytes, and any other text, "M" included,
+            // An empty unit means bytes, "K" means kilobytes, and any other text, "M" included,
             // means megabytes. For example, InitExt 64 with unit "K" becomes 64 kilobytes.
             storageClause.PhysicalAttributes.InitialExtentUnit = ((string)drGen[InitExtUnit] == string.Empty) ?
-                                                  MemoryUnit.Blocks : 
+                                                  MemoryUnit.Bytes : 
                                                   ((string)drGen[InitExtUnit] == ExtUnitKilobyte) ?
                                                       MemoryUnit.KiloBytes : MemoryUnit.MegaBytes;
             break;
@@ -1067,7 +1067,7 @@ namespace Oracle.VsDevTools
             // Same unit mapping as the initial extent: empty is blocks, "K" is kilobytes, anything
             // else is megabytes.
             storageClause.PhysicalAttributes.NextExtentUnit = ((string)drGen[NextExtUnit] == string.Empty) ?
-                                                MemoryUnit.Blocks :
+                                                MemoryUnit.Bytes :
                                                 ((string)drGen[NextExtUnit] == ExtUnitKilobyte) ?
                                                     MemoryUnit.KiloBytes : MemoryUnit.MegaBytes;
             break;
@@ -1130,7 +1130,7 @@ namespace Oracle.VsDevTools
           case BufferPool:
             // Default is only passed through as the fresh clause's value while the row is being
             // created; for an existing table, an explicit Default is kept as given.
-            if ((BufferPool)val == BufferPool.Default && (bool)m_drGen[Create])
+            if ((Oracle.Management.Omo.BufferPool)val == Oracle.Management.Omo.BufferPool.Default && (bool)m_drGen[Create])
             {
               storageClause.BufferPool = sc.BufferPool;
               continue;

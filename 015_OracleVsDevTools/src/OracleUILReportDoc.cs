@@ -78,7 +78,7 @@ namespace Oracle.VsDevTools
                 // the doc is still launched.
                 switch (omoObj.DatabaseObjectType)
                 {
-                    case TypeOfDatabaseObject.Task:
+                    case TypeOfDatabaseObject.ADDMTask:
                         strObjectTypeId = OracleUILADDMDocData.ADDMTaskTypeID;
                         strObjectTypeCaption = OracleSVCRes.GetString(OracleRESStr.NodeTypeADDMTask);
                         strReportHelpKeyword = "Oracle.ODT.VSDevTools.Connection_Dialog_Box";

@@ -76,7 +76,7 @@ namespace Oracle.VsDevTools
 			else
 			{
 				// Brand-new Role.
-				role = new ODT_Oracle.Role(m_connCtx.UILConn.OmoConn, false);
+				role = new ODT_Oracle.Role(m_connCtx.UILConn.OmoConn);
 				// The name goes in unquoted here, whereas the existing-role lookup above wraps it
 				// with AddQuotes.
 				role.Name = roleName;// will be properly quoted by the designer UI
@@ -254,7 +254,7 @@ namespace Oracle.VsDevTools
 				//OnSaveError will set the Cancel flag to true.
 				OnSaveError(
 					eventArgs, 
-					new OracleUILDocDataError(this, OracleUILDocDataErrorType.AlreadyOpenClose, openDocCaption, null, false, null, false));
+					new OracleUILDocDataError(this, OracleUILDocDataError.IdGenericError, openDocCaption, null, false, null, false));
 				// No need to log this error since user cancelled operation
 				return;
 			}
@@ -278,7 +278,7 @@ namespace Oracle.VsDevTools
 					0,
 					e);
 
-				OnSaveError(eventArgs, new OracleUILDocDataError(this, OracleUILDocDataErrorType.Generic, string.Format(OracleSVCRes.GetString(OracleRESStr.MsgErrorSaving), OracleSVCRes.GetString(OracleRESStr.MsgConnErrReopenWindow)), null, false, e, false));
+				OnSaveError(eventArgs, new OracleUILDocDataError(this, OracleUILDocDataError.IdGenericError, string.Format(OracleSVCRes.GetString(OracleRESStr.MsgErrorSaving), OracleSVCRes.GetString(OracleRESStr.MsgConnErrReopenWindow)), null, false, e, false));
 				//Log & Display error to user
 				return;
 			}
@@ -302,7 +302,7 @@ namespace Oracle.VsDevTools
 					if (roleObj == null)
 					{
 						// This is a brand-new role.				
-						roleObj = new ODT_Oracle.Role(m_connCtx.UILConn.OmoConn, false);
+						roleObj = new ODT_Oracle.Role(m_connCtx.UILConn.OmoConn);
 					}
 					else
 					{
@@ -453,7 +453,7 @@ namespace Oracle.VsDevTools
 					0,
 					e);
 				// Any refresh failure is reported with the AlreadyOpenClose error type.
-				OracleUILDocDataError oriEx = new OracleUILDocDataError(this, OracleUILDocDataErrorType.AlreadyOpenClose, e.Message, null, false, e, false);
+				OracleUILDocDataError oriEx = new OracleUILDocDataError(this, OracleUILDocDataError.IdGenericError, e.Message, null, false, e, false);
 				OnRefreshError(eventArgs, oriEx);
 			}
 		}
@@ -595,7 +595,7 @@ namespace Oracle.VsDevTools
 				if (roleObj == null)
 				{
 					// This is a brand-new role
-					roleObj = new ODT_Oracle.Role(m_connCtx.UILConn.OmoConn, false);
+					roleObj = new ODT_Oracle.Role(m_connCtx.UILConn.OmoConn);
 				}
 				else
 				{

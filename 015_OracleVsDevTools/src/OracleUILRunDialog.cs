@@ -289,7 +289,7 @@ namespace Oracle.VsDevTools
                             //otherwise we use DEFAULT in the stored procedure/function
 
                             //get the DbParameter
-                            System.Data.Common.DbParameter curDbParameter = Management.Omo.SrcTypeHelper.GetMELTALINParamFromOmoParam(curOmoParameter, conn);
+                            System.Data.Common.DbParameter curDbParameter = dbProvider.GetMELTALINParamFromOmoParam(curOmoParameter);
 
                             //we have to set the value again after creating the DBParameter 
                             //because of the question of whether it's null or empty
@@ -333,7 +333,7 @@ namespace Oracle.VsDevTools
                 // Execute the stored procedure or function
                 DisplayOutputHeader(String.Format(OracleSVCRes.GetString(OracleRESStr.MsgExecuting), isFunction ? OracleSVCRes.GetString(OracleRESStr.NodeTypeFunc) : OracleSVCRes.GetString(OracleRESStr.NodeTypeProc), m_methodName));
 
-                Management.Omo.SrcTypeHelper.EnableDBMSOuts(conn);
+                Management.Omo.SrcTypeHelper.EnableDBMSOuts((Oracle.DataAccess.Client.OracleConnection)conn);
 
                 DbCommand comm = dbProvider.CreateDbProviderCommand();
 
@@ -414,7 +414,7 @@ namespace Oracle.VsDevTools
                             outputString.Append(I);
 
                             // The list is zero-based, so the I-th set is read at I - startI.
-                            DataSet explicitImplicitSet = Oracle.VsDevTools.Xsl.OracleUILParameter.GetDataSetFromOracleRefCursor(implicitResultsets[I-startI], conn);
+                            DataSet explicitImplicitSet = Oracle.VsDevTools.OracleUILParameter.GetDataSetFromOracleRefCursor(implicitResultsets[I-startI], conn);
                             m_implicitRefCursors.Add(outputString.ToString(), new ImplicitRSData((Decimal)(-I), explicitImplicitSet));
                         }
                     }
@@ -423,7 +423,7 @@ namespace Oracle.VsDevTools
                     // Re-walk the parameters, determining DirectionValue, as well as setting out values.  
                     // We are not passing back the parameters out from Execute, because this has been shown by
                     // testing to be wildly inaccurate in scenarios involving the method returning REFCURSORS
-                    for (int i = -1; i < paramCount; i++)
+                    for (int i = -1; i < m_parameters.Length; i++)
                     {
                         OracleUILPLSQLParameter curParameter = null;
                         DbParameter curDbParameter = null;
@@ -505,7 +505,7 @@ namespace Oracle.VsDevTools
                 ArrayList dbmsOutStrings = new ArrayList();
                 // DBMS_OUTPUT lines are collected after the command has been disposed. They were
                 // buffered on the connection by EnableDBMSOuts before the call ran.
-                Management.Omo.SrcTypeHelper.GetDBMSOutPut(dbmsOutStrings, conn);
+                dbProvider.GetDBMSOutPut(dbmsOutStrings, conn);
 
 
                 // m_runCount is bumped before the results window opens, because the document id
@@ -1049,7 +1049,7 @@ namespace Oracle.VsDevTools
                             // The provider inspects the loaded file. It reports whether only the
                             // factory configuration is present, along with the section and version
                             // names to use.
-                            m_uilConn.DbProvider.GetDbProviderMultipleConfigSectionInfo(xmlDocLoaded, ref providerNameNoSectionName, ref providerVersionNameNoSectionName, ref bOnlyFactoryConfigFound);
+                            m_uilConn.DbProvider.GetDbProviderMultipleConfigSectionInfo(xmlDocLoaded, out providerNameNoSectionName, out providerVersionNameNoSectionName, out bOnlyFactoryConfigFound);
                             if (bOnlyFactoryConfigFound)
                             {
                                 if (providerNameNoSectionName != null)
@@ -1533,7 +1533,7 @@ namespace Oracle.VsDevTools
                     processInfoOnlyParameterList.Add(ReturnValue);
                 }
             }
-            foreach (Oracle.VsDevTools.Xsl.OracleUILParameter param in this.m_parameters)
+            foreach (Oracle.VsDevTools.OracleUILParameter param in this.m_parameters)
             {
                 OracleUILPLSQLParameter innerparam = (OracleUILPLSQLParameter)param;
                 key = String.Format("{0}.{1}", innerparam.Name, innerparam.Ordinal);                

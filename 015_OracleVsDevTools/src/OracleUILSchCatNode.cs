@@ -17,7 +17,7 @@ namespace Oracle.VsDevTools
             // Normal.
             ArrayList path = OracleUILConnNode.GetPath(conn);
             // Add schema catetory for exploring owner schema only.
-            if (conn.Role != OracleUILConnRole.Normal)
+            if (conn.Role != Oracle.Management.Omo.DBAPrivilegeType.Default)
                 path.Add(GetId());
             return path;
         }

@@ -76,7 +76,7 @@ namespace Oracle.VsDevTools
         protected override void OnInitCmdTarget()
         {
             base.OnInitCmdTarget();
-            OracleVSGCmd vsgCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)RESSAT.cmdidEdit);
+            OracleVSGCmd vsgCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidEdit);
             vsgCmd.Execed += new OracleVSGCmdExecHandler(OnCmdEdit);
 
             // The Delete command is always created, but it is wired to drop only for nodes not
@@ -87,9 +87,9 @@ namespace Oracle.VsDevTools
                 vsgCmd.Execed += new OracleVSGCmdExecHandler(OnCmdDrop);
             }
       
-            m_cmdTarget.AddCmd(new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)RESSAT.cmdidCreateScript, new OracleVSGCmdExecHandler(OnCmdCreateScript)));
-            m_cmdTarget.AddCmd( new OracleVSGCmd(OracleRESSat.guidCmdSet, (uint)RESSAT.cmdidGrant, new OracleVSGCmdExecHandler(OnCmdPrivileges)));           
-            m_vsgCreateScript2ProjCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, (uint)RESSAT.cmdidGenerateToProject);
+            m_cmdTarget.AddCmd(new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreateScript, new OracleVSGCmdExecHandler(OnCmdCreateScript)));
+            m_cmdTarget.AddCmd( new OracleVSGCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidPrivileges, new OracleVSGCmdExecHandler(OnCmdPrivileges)));           
+            m_vsgCreateScript2ProjCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, OracleRESSat.cmdidCreateScript2Project);
             m_vsgCreateScript2ProjCmd.Execed += new OracleVSGCmdExecHandler(OnCmdCreateScript2Project);
         }
 

@@ -159,7 +159,7 @@ namespace Oracle.VsDevTools
                     }
                     else if(eh!=null)
                     {
-                        (eh as Oracle.VsDevTools.DDEX_Interface.IOracleProviderDocumentDataEventConnector).AttachEventHandler(docDataNew, OracleDDEXDocEvents.OracleDocEvent_ObjectDropped);
+                        (eh as Oracle.VsDevTools.DDEX_Interface.IOracleProviderDocumentDataEventConnector).AttachEventHandler(docDataNew, (int)DDEX.OracleProviderTypes.SequenceType);
                     }
                 }
 
@@ -226,7 +226,7 @@ namespace Oracle.VsDevTools
             else
             {
                 // create an empty sequence object
-                seqObj = new Sequence(this.ConnCtx.OmoSchema, false);
+                seqObj = new Sequence(this.ConnCtx.OmoSchema);
                 seqObj.Name = Utils.AddQuotes(seqName);
                 seqObj.OwnerSchemaName = Utils.AddQuotes(schemaName);
             }
@@ -364,7 +364,7 @@ namespace Oracle.VsDevTools
                    String.Format("Exception when refreshing sequence object: {0}.{1}", partlyOwnerSchemaName, partlySeqName),
                    0, e);
 
-                OnRefreshError(eventArgs, new OracleUILDocDataError(this, (int)OracleUILDocDataError.ErrCodeEnum.ErrDefault, e.Message, null, false, e));
+                OnRefreshError(eventArgs, new OracleUILDocDataError(this, OracleUILDocDataError.IdGenericError, e.Message, null, false, e, false));
             }
         }
 
@@ -395,7 +395,7 @@ namespace Oracle.VsDevTools
                 TypeIDForDoc, ConnCtx.UILConn.Id), out existCapName, this))
             {
                 OnSaveError(new OracleUILDocDataSaveEventArgs(this, args),
-                    new OracleUILDocDataError(this, (int)OracleUILDocDataError.ErrCodeEnum.ErrDefault, existCapName, null, false, null));
+                    new OracleUILDocDataError(this, OracleUILDocDataError.IdGenericError, existCapName, null, false, null, false));
                 return false;
             }
 
@@ -416,9 +416,9 @@ namespace Oracle.VsDevTools
                          thisMethodName, string.Format("Exception Connection Error for sequence designer: {0}", Caption), 0, exc);
 
                     OnSaveError(new OracleUILDocDataSaveEventArgs(this, args),
-                        new OracleUILDocDataError(this, (int)OracleUILDocDataError.ErrCodeEnum.ErrConnection,
+                        new OracleUILDocDataError(this, OracleUILDocDataError.IdConnectionError,
                              String.Format(OracleSVCRes.GetString(OracleRESStr.MsgErrorSaving),
-                                OracleSVCRes.GetString(OracleRESStr.MsgConnErrReopenWindow)), null, false, exc));
+                                OracleSVCRes.GetString(OracleRESStr.MsgConnErrReopenWindow)), null, false, exc, false));
 
                     return false;
                 }
@@ -433,7 +433,7 @@ namespace Oracle.VsDevTools
                     // connection's copy untouched and a later refresh or retry starts from
                     // database values.
                     if (seqObj == null)
-                        seqObj = new Sequence(m_connCtx.OmoSchema, false);
+                        seqObj = new Sequence(m_connCtx.OmoSchema);
                     else
                         seqObj = seqObj.Clone();
 
@@ -623,7 +623,7 @@ namespace Oracle.VsDevTools
 
                 if (sObj == null)
                 {
-                    sObj = new Sequence(m_connCtx.OmoSchema, false);
+                    sObj = new Sequence(m_connCtx.OmoSchema);
                 }
                 else
                 {

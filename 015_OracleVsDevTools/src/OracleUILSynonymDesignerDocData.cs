@@ -118,7 +118,7 @@ namespace   Oracle.VsDevTools
                     {
                         //Attach this doc to the event handler, so that we can get notified when
                         //the doc's data structure changes
-                        (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(synDocData, (uint)OracleProviderDocumentDataEvents.OPDDE_DocData_OracleDocDataSaved);
+                        (eh as IOracleProviderDocumentDataEventConnector).AttachEventHandler(synDocData, (int)DDEX.OracleProviderTypes.SynonymType);
                     }
                 }
 
@@ -197,7 +197,7 @@ namespace   Oracle.VsDevTools
             }
             else
             {
-                synInfo = new Synonym(ConnCtx.OmoSchema, false);
+                synInfo = new Synonym(ConnCtx.OmoSchema);
 
                 // For a new synonym the name and owner are quoted before being copied into the
                 // row.
@@ -636,7 +636,7 @@ namespace   Oracle.VsDevTools
                 OnRefreshError(eventArgs,
                                new OracleUILDocDataError(
                                                  this,
-                                                 (uint)OracleUILDocDataError.ErrorKind.ERRK_NON_FATAL_ERR,
+                                                 OracleUILDocDataError.IdGenericError,
                                                  e.Message,
                                                  null,           /* use default source name */
                                                  false, /* no help */
@@ -673,7 +673,7 @@ namespace   Oracle.VsDevTools
             if (OracleUILHelper.IsDesignerOpen(docID, out viewName, this))
             {
                 OnSaveError(new OracleUILDocDataSaveEventArgs(this, args),
-                            new OracleUILDocDataError(this, (uint)OracleUILDocDataError.ErrorKind.ERRK_NON_FATAL_ERR, viewName));
+                            new OracleUILDocDataError(this, OracleUILDocDataError.IdGenericError, viewName, null, false, null, false));
 
                 return false;
             }
@@ -699,7 +699,7 @@ namespace   Oracle.VsDevTools
                     OnSaveError(new OracleUILDocDataSaveEventArgs(this, args),
                         new OracleUILDocDataError(
                                     this,
-                                    OracleUILDocDataError.ERRK_CANT_OPEN_CONN_TO_SAVE_DOC,
+                                    OracleUILDocDataError.IdConnectionError,
                                     string.Format(OracleSVCRes.GetString(OracleRESStr.MsgErrorSaving), OracleSVCRes.GetString(OracleRESStr.MsgConnErrReopenWindow)),
                                     null,           /* use default source name */
                                     false, /* no help */
@@ -736,7 +736,7 @@ namespace   Oracle.VsDevTools
 
                         if (synObj == null)
                         {
-                            synObj = new Synonym(m_connCtx.OmoSchema, false);
+                            synObj = new Synonym(m_connCtx.OmoSchema);
                         }
                         else
                         {
@@ -912,7 +912,7 @@ namespace   Oracle.VsDevTools
 
                 if (synObj == null)
                 {
-                    synObj = new Synonym(m_connCtx.OmoSchema, false);
+                    synObj = new Synonym(m_connCtx.OmoSchema);
                 }
                 else
                 {

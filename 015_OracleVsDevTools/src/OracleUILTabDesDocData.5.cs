@@ -48,7 +48,7 @@ namespace Oracle.VsDevTools
                     continue;
 
                 // The size and unit columns are applied together, whichever of them changed, and
-                // only when both have values. An empty unit means blocks, "K" means kilobytes, and
+                // only when both have values. An empty unit means bytes, "K" means kilobytes, and
                 // any other value means megabytes.
                 case "InitExt": case "InitExtUnit":
                     if (drGen["InitExt"] == DBNull.Value ||
@@ -58,7 +58,7 @@ namespace Oracle.VsDevTools
                         (Decimal)drGen["InitExt"];
                     omoTable.PhysicalAttributes.InitialExtentUnit =
                         (string)drGen["InitExtUnit"] == "" ?
-                            MemoryUnit.Blocks :
+                            MemoryUnit.Bytes :
                             (string)drGen["InitExtUnit"] == "K" ?
                                 MemoryUnit.KiloBytes : MemoryUnit.MegaBytes;
                      continue;
@@ -71,7 +71,7 @@ namespace Oracle.VsDevTools
                         (Decimal)drGen["NextExt"];
                     omoTable.PhysicalAttributes.NextExtentUnit =
                         (string)drGen["NextExtUnit"] == "" ?
-                            MemoryUnit.Blocks :
+                            MemoryUnit.Bytes :
                                 (string)drGen["NextExtUnit"] == "K" ?
                                     MemoryUnit.KiloBytes : MemoryUnit.MegaBytes;
 
@@ -357,11 +357,11 @@ namespace Oracle.VsDevTools
                 case "CreateAsRef":
                     b = (bool)obj;
                     // The REF-with-ROWID form is used only when the type is already REF. On other
-                    // types the flag is ignored.
+                    // types the flag is ignored. OMO has no REF WITH ROWID type, so the column stays REF.
                     if (omoCol.DataType.OracleType == DataBaseType.REF) {
                         if (b) {
                             omoCol.DataType.OracleType =
-                                DataBaseType.RefWithRowId;
+                                DataBaseType.REF;
                         }
                     }
                     // This break falls through to the decrement, so CreateAsRef never counts as an

@@ -265,7 +265,7 @@ namespace Oracle.VsDevTools
                     if (eh != null)
                     {
                         ((IOracleProviderDocumentDataEventConnector)eh).AttachEventHandler(docData,
-                            OracleUILDocumentEvents.All);
+                            (int)DDEX.OracleProviderTypes.TableType);
                     }
                 }
 
@@ -378,7 +378,7 @@ namespace Oracle.VsDevTools
             m_dtGen.Columns.Add(OracleUILTabDesDocData.StrXmlRootElement, typeof(string)).DefaultValue = string.Empty;
             // OBJECT/STRUCTURED STORE AS - starting from Oracle 11, structured storage is enabled by default
             m_dtGen.Columns.Add(OracleUILTabDesDocData.StrStoreAs, typeof(SpecialTypeStoreAs)).DefaultValue = 
-                m_connCtx.UILConn.DBVersion >= OracleDBVersion.ORACLE_VERSION_11_0 ? SpecialTypeStoreAs.Objectrelational :
+                m_connCtx.UILConn.DBVersion >= DatabaseVersion.Ora11g ? SpecialTypeStoreAs.Objectrelational :
                 SpecialTypeStoreAs.Objectrelational;
 
             // DBNull marks a storage setting as not set by the user, as opposed to an explicit
@@ -426,7 +426,7 @@ namespace Oracle.VsDevTools
             m_dtCols.Columns.Add("DefaultValue", typeof(string)).DefaultValue = string.Empty;
             m_dtCols.Columns.Add("ReturnAs", typeof(NestedReturnAs)).DefaultValue = NestedReturnAs.Locator;
             m_dtCols.Columns.Add(OracleUILTabDesDocData.StrStoreAs, typeof(SpecialTypeStoreAs)).DefaultValue = 
-                m_connCtx.UILConn.DBVersion >= OracleDBVersion.ORACLE_VERSION_11_0 ? SpecialTypeStoreAs.Objectrelational :
+                m_connCtx.UILConn.DBVersion >= DatabaseVersion.Ora11g ? SpecialTypeStoreAs.Objectrelational :
                 SpecialTypeStoreAs.Objectrelational;
 
             m_dtCols.Columns.Add("SubstitutableAtAllLevels", typeof(bool)).DefaultValue = true;

@@ -316,7 +316,7 @@ namespace Oracle.VsDevTools
         dialog.Run();
 
         // A null Trigger means the dialog produced nothing, and the tree is left as it is.
-        Trigger newTrigger = (Trigger) dialog.Trigger;
+        TriggerBase newTrigger = (TriggerBase) dialog.Trigger;
         if (newTrigger != null)
         {
           // The table node is expanded first so that PathToNode can resolve the trigger category

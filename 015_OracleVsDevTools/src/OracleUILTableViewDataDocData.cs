@@ -99,7 +99,7 @@ namespace Oracle.VsDevTools
                 if (sch == null)
                 {
                     string objNameQ = objName + "." + objOwnSchName;
-                    string caption = OracleSVCRes.GetString(objIsTab ? OracleRESStr.TableNode : OracleRESStr.ViewNode) + "@" + connCtx.UILConn.Name;
+                    string caption = OracleSVCRes.GetString(objIsTab ? OracleRESStr.NodeTypeTab : OracleRESStr.NodeTypeView) + "@" + connCtx.UILConn.Name;
                     OracleUILGlobal.VSGPkg.ShowMessageBox(OracleSVCRes.GetString(OracleRESStr.OracleExplorer), string.Format(OracleSVCRes.GetString(OracleRESStr.MsgObjectNoLongerExists), objNameQ, caption), 0, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.Warning);
                     return;
                 }
@@ -451,7 +451,7 @@ namespace Oracle.VsDevTools
                     switch (colDataType)
                     {
                         case DataBaseType.USERDEFINEDTYPE:
-                        case DataBaseType.USERDEFINEDTYPE:
+                        case DataBaseType.REF:
                             colRec["ValueInsertable"] = false;
                             colRec["ValueUpdatable"] = false;
                             colRec["Insertable"] = false;
@@ -816,7 +816,7 @@ namespace Oracle.VsDevTools
         /// </summary>
         public bool CommitRow(DataRow drData, DataRowVersion drVersion, CommitRowOp operation, out OracleUILTabViewDataDocDataError error)
         {
-            OracleSVCDbg.WriteMethodBoundary(OracleSVCDbg.MethodBoundaryType.Start);
+            OracleSVCDbg.EnterFxn();
 
             DbProvider dbProvider = ConnCtx.UILConn.OmoConn.DbProvider;
 
@@ -830,7 +830,7 @@ namespace Oracle.VsDevTools
                 {
                     error = new OracleUILTabViewDataDocDataError(this, 1, OracleSVCRes.GetString(OracleRESStr.MsgUnexpectedError), null, false, null, false);
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleUILTableViewDataDocData.CommitRow", string.Format("Error when saving changes from data window: {0}. Generic error", Caption), 0, null);
-                    OracleSVCDbg.WriteMethodBoundary(OracleSVCDbg.MethodBoundaryType.End);
+                    OracleSVCDbg.ExitFxn();
                     return false;
                 }
                 try
@@ -841,7 +841,7 @@ namespace Oracle.VsDevTools
                 {
                     error = new OracleUILTabViewDataDocDataError(this, 2, OracleSVCRes.GetString(OracleRESStr.MsgConnectionError), null, false, err, true);
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, "OracleUILTableViewDataDocData.CommitRow", string.Format("Exception when saving changes from data window {0}. A connection error occurred.", Caption), 0, err);
-                    OracleSVCDbg.WriteMethodBoundary(OracleSVCDbg.MethodBoundaryType.End);
+                    OracleSVCDbg.ExitFxn();
                     return false;
                 }
                     
@@ -878,7 +878,7 @@ namespace Oracle.VsDevTools
                         // Error code 0 with empty texts marks a non-deletable object.
                         error = new OracleUILTabViewDataDocDataError(this, 0, string.Empty, string.Empty, false, null, true);
                         OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleUILTableViewDataDocData.CommitRow", string.Format("Error saving changes for data window {0}: table is not deletable, so the delete could not be executed.", Caption), 0, null);
-                        OracleSVCDbg.WriteMethodBoundary(OracleSVCDbg.MethodBoundaryType.End);
+                        OracleSVCDbg.ExitFxn();
                         return false;
                     }
                 }
@@ -973,15 +973,15 @@ namespace Oracle.VsDevTools
                                     case DataBaseType.BFILE:
                                     case DataBaseType.SMALLINT:
                                     case DataBaseType.INTEGER:
-                                    case DataBaseType.Int64:
+                                    case DataBaseType.INT:
                                     case DataBaseType.DOUBLE_PRECISION:
                                     case DataBaseType.DECIMAL:
-                                    case DataBaseType.CHAR:
-                                    case DataBaseType.RAW:
-                                    case DataBaseType.LONG:
-                                    case DataBaseType.LONG_RAW:
-                                    case DataBaseType.VarBitMap:
-                                    case DataBaseType.ImageBlob:
+                                    case DataBaseType.CHARACTER:
+                                    case DataBaseType.CHARACTER_VARYING:
+                                    case DataBaseType.CHAR_VARYING:
+                                    case DataBaseType.NUMERIC:
+                                    case DataBaseType.REAL:
+                                    case DataBaseType.ROWID:
                                     case DataBaseType.UROWID:
                                         {
                                             odParam.Size = MaxFetchSize;
@@ -994,11 +994,11 @@ namespace Oracle.VsDevTools
                                     case DataBaseType.NCHAR:
                                     case DataBaseType.NVARCHAR2:
                                     case DataBaseType.NCLOB:
-                                    case DataBaseType.NVARCHAR2:
-                                    case DataBaseType.NCLOB:
+                                    case DataBaseType.NATIONAL_CHARACTER:
+                                    case DataBaseType.NATIONAL_CHAR:
                                     case DataBaseType.XMLTYPE:
-                                    case DataBaseType.ImageClob:
-                                    case DataBaseType.ImageCell:
+                                    case DataBaseType.NATIONAL_CHARACTER_VARYING:
+                                    case DataBaseType.NATIONAL_CHAR_VARYING:
                                         {
                                             odParam.Size = MaxFetchSize;
                                             ConnCtx.UILConn.DbProvider.SetParameterProviderDbType(odParam, "NVarchar2");
@@ -1147,15 +1147,15 @@ namespace Oracle.VsDevTools
                                         case DataBaseType.BFILE:
                                         case DataBaseType.SMALLINT:
                                         case DataBaseType.INTEGER:
-                                        case DataBaseType.Int64:
+                                        case DataBaseType.INT:
                                         case DataBaseType.DOUBLE_PRECISION:
                                         case DataBaseType.DECIMAL:
-                                        case DataBaseType.CHAR:
-                                        case DataBaseType.RAW:
-                                        case DataBaseType.LONG:
-                                        case DataBaseType.LONG_RAW:
-                                        case DataBaseType.VarBitMap:
-                                        case DataBaseType.ImageBlob:
+                                        case DataBaseType.CHARACTER:
+                                        case DataBaseType.CHARACTER_VARYING:
+                                        case DataBaseType.CHAR_VARYING:
+                                        case DataBaseType.NUMERIC:
+                                        case DataBaseType.REAL:
+                                        case DataBaseType.ROWID:
                                         case DataBaseType.UROWID:
                                         {
                                             odParam.Size = MaxFetchSize;
@@ -1168,11 +1168,11 @@ namespace Oracle.VsDevTools
                                         case DataBaseType.NCHAR:
                                         case DataBaseType.NVARCHAR2:
                                         case DataBaseType.NCLOB:
-                                        case DataBaseType.NVARCHAR2:
-                                        case DataBaseType.NCLOB:
+                                        case DataBaseType.NATIONAL_CHARACTER:
+                                        case DataBaseType.NATIONAL_CHAR:
                                         case DataBaseType.XMLTYPE:
-                                        case DataBaseType.ImageClob:
-                                        case DataBaseType.ImageCell:
+                                        case DataBaseType.NATIONAL_CHARACTER_VARYING:
+                                        case DataBaseType.NATIONAL_CHAR_VARYING:
                                         {
                                             odParam.Size = MaxFetchSize;
                                             ConnCtx.UILConn.DbProvider.SetParameterProviderDbType(odParam, "NVarchar2");
@@ -1364,7 +1364,7 @@ namespace Oracle.VsDevTools
                     // error falls back to the generic saving message.
                     foreach (object i in errors)
                     {
-                        ConnCtx.UILConn.DbProvider.GetDbProviderExceptionErrorInfo(i, ref meltalinErrNum, ref meltalinErrMsg);
+                        ConnCtx.UILConn.DbProvider.GetDbProviderExceptionErrorInfo(i, out meltalinErrNum, out meltalinErrMsg);
                         if (meltalinErrNum == 942)
                         {
                             //ORA-00942: table or view does not exist
@@ -1383,7 +1383,7 @@ namespace Oracle.VsDevTools
                         error = new OracleUILTabViewDataDocDataError(this, 1, string.Format(OracleSVCRes.GetString(OracleRESStr.MsgErrorSaving), err.Message), null, false, err, false);
                     }
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, "OracleUILTableViewDataDocData.CommitRow", string.Format("Exception when saving changes from data window: {0}", Caption), 0, err);
-                    OracleSVCDbg.WriteMethodBoundary(OracleSVCDbg.MethodBoundaryType.End);
+                    OracleSVCDbg.ExitFxn();
                     return false;
                 }
                 finally
@@ -1398,7 +1398,7 @@ namespace Oracle.VsDevTools
                 error = null;
                 // IsDirty is cleared only after the block ran without an exception.
                 IsDirty = false;
-                OracleSVCDbg.WriteMethodBoundary(OracleSVCDbg.MethodBoundaryType.End);
+                OracleSVCDbg.ExitFxn();
                 return true;
             }
             catch (Exception err)
@@ -1408,7 +1408,7 @@ namespace Oracle.VsDevTools
                 OracleSVCDbg.WriteLine(err);
                 error = new OracleUILTabViewDataDocDataError(this, 0, OracleSVCRes.GetString(OracleRESStr.MsgUnexpectedError), null, false, err, false);
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, "OracleUILTableViewDataDocData.CommitRow", string.Format("Exception when saving changes from data window {0}. Unexpected error.", Caption), 0, err);
-                OracleSVCDbg.WriteMethodBoundary(OracleSVCDbg.MethodBoundaryType.End);
+                OracleSVCDbg.ExitFxn();
                 return false;
             }
             finally
@@ -1504,23 +1504,23 @@ namespace Oracle.VsDevTools
                             case DataBaseType.BFILE:
                             case DataBaseType.SMALLINT:
                             case DataBaseType.INTEGER:
-                            case DataBaseType.Int64:
-                            case DataBaseType.NVARCHAR2:
-                            case DataBaseType.NCLOB:
+                            case DataBaseType.INT:
+                            case DataBaseType.NATIONAL_CHARACTER:
+                            case DataBaseType.NATIONAL_CHAR:
                             case DataBaseType.XMLTYPE:
-                            case DataBaseType.ImageClob:
-                            case DataBaseType.ImageCell:
+                            case DataBaseType.NATIONAL_CHARACTER_VARYING:
+                            case DataBaseType.NATIONAL_CHAR_VARYING:
                             case DataBaseType.DOUBLE_PRECISION:
                             case DataBaseType.DECIMAL:
-                            case DataBaseType.CHAR:
-                            case DataBaseType.RAW:
-                            case DataBaseType.LONG:
-                            case DataBaseType.LONG_RAW:
-                            case DataBaseType.VarBitMap:
-                            case DataBaseType.ImageBlob:
+                            case DataBaseType.CHARACTER:
+                            case DataBaseType.CHARACTER_VARYING:
+                            case DataBaseType.CHAR_VARYING:
+                            case DataBaseType.NUMERIC:
+                            case DataBaseType.REAL:
+                            case DataBaseType.ROWID:
                             case DataBaseType.UROWID:
                             case DataBaseType.USERDEFINEDTYPE:
-                            case DataBaseType.USERDEFINEDTYPE:
+                            case DataBaseType.REF:
                                 {
                                     sb.AppendFormat("\"{0}\"", colName);
                                     break;

@@ -318,7 +318,7 @@ namespace Oracle.VsDevTools
                 
                 // statLen is passed by ref and holds the fixed width the provider reports for this
                 // type. Fixed-size types are right-aligned.
-                if (m_dbProvider.IsStaticallyDefinedSizeType(m_colProviderTypes[arrayIndex], ref statLen))
+                if (m_dbProvider.IsStaticallyDefinedSizeType(m_colProviderTypes[arrayIndex], out statLen))
                 {
                     colLen = Math.Max(colLen, statLen); //this takes care of Boolean type
                     m_colMaxLengths[arrayIndex] = Math.Max(colLen, this.m_colNames[arrayIndex].Length);

@@ -177,7 +177,7 @@ namespace Oracle.VsDevTools {
       }
 
       // Adds the drop command.
-      cmd = m_cmdTarget.CreateCmd(OracleEXTVs.guidVSStd97, OracleEXTVsCmd.vsStd97CmdidDelete);
+      cmd = m_cmdTarget.CreateCmd(OracleEXTVs.guidVSStd97, OracleEXTVs.cmdidDelete);
       cmd.Execed += new OracleVSGCmdExecHandler(this.OnCmdDrop);
 
       // Listen to the DBG state.
@@ -231,13 +231,13 @@ namespace Oracle.VsDevTools {
 
     protected override void OnUIVNodeDoubleClicked(object source, OracleUIVNodeEventArgs args) {
       m_omoTriggerObj.Initialize();
-      this.LaunchDocWindow(m_omoTriggerObj, ConnCtx, this);
+      OracleUILTrigNode.LaunchDocWindow(m_omoTriggerObj, ConnCtx, this);
     }
 
     private void OnCmdEdit(object source,
       OracleVSGCmdExecArgs args) {
       this.m_omoTriggerObj.Initialize();
-      this.LaunchDocWindow(m_omoTriggerObj, ConnCtx, this);
+      OracleUILTrigNode.LaunchDocWindow(m_omoTriggerObj, ConnCtx, this);
       // Cancel stops the command from being handled again after the editor window opens.
       args.Cancel = true;
     }

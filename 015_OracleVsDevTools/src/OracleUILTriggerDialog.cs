@@ -176,11 +176,11 @@ namespace Oracle.VsDevTools
       }
       if (m_bIsTable)
       {
-        newTrigger.Type = TriggerType.Table;
+        newTrigger.Type = TriggerType.Before;
       }
       else
       {
-        newTrigger.Type = TriggerType.View;
+        newTrigger.Type = TriggerType.InsteadOf;
       }
       // Defaults are a statement-level INSERT trigger with no columns and no WHEN clause.
       newTrigger.IsRowLevel = false;
@@ -430,7 +430,7 @@ namespace Oracle.VsDevTools
         // LF.
         builder.Append(GetCreateSQL().Replace("\n", "\r\n"));
         OracleUILObjectType objectType = (IsTable) ? OracleUILObjectType.
-                            DMLTableTrigger : OracleUILObjectType.DMLViewTrigger;
+                            TableTrigger : OracleUILObjectType.ViewTrigger;
         // Display preview sql dialog.
         OracleUILPreviewSqlDialog previewSqlDialog =
               new OracleUILPreviewSqlDialog(builder, this.Trigger.Name,

@@ -177,7 +177,7 @@ namespace Oracle.VsDevTools
             // FullName gets popped in the derived class
 
             // type
-            if( DataBaseType.TABLE_TYPE == dataType.OracleType )
+            if( DataBaseType.REF == dataType.OracleType )
             {
                 bBaseType = true;
                 strDataType = Connection.DatabaseTypeEnumValue( dataType.OracleType );
@@ -190,7 +190,7 @@ namespace Oracle.VsDevTools
                 }
                 strBaseType += dataType.UserDefinedType;
             }
-            else if( DataBaseType.SUB_TYPE == dataType.OracleType )
+            else if( DataBaseType.USERDEFINEDTYPE == dataType.OracleType )
             {
                 // A subtype shows its qualified user-defined name as the data type and has no
                 // length, precision or scale properties.
@@ -206,17 +206,12 @@ namespace Oracle.VsDevTools
                 strDataType = Connection.DatabaseTypeEnumValue( dataType.OracleType );
                 switch( dataType.OracleType )
                 {
-                    // These large-object, XML and ANY types show only their type name.
+                    // These large-object and XML types show only their type name.
                     case DataBaseType.BFILE:
                     case DataBaseType.BLOB:
                     case DataBaseType.CLOB:
                     case DataBaseType.NCLOB:
                     case DataBaseType.XMLTYPE:
-                    case DataBaseType.XMLTYPETABLE:
-                    case DataBaseType.XMLTYPEVIEW:
-                    case DataBaseType.ANYTYPE:
-                    case DataBaseType.ANYDATASET:
-                    case DataBaseType.ANYDATA:
                         break;
                     case DataBaseType.CHAR:
                     case DataBaseType.VARCHAR2:

@@ -111,7 +111,7 @@ namespace Oracle.VsDevTools {
                 // existing user would not find the cached object.
                 omoUser = m_connCtx.GetUsers(false)[Utils.AddQuotes(userName)] ;
             } else {
-                omoUser = new Oracle.Management.Omo.User ( connCtx.UILConn.OmoConn, false ) ;
+                omoUser = new Oracle.Management.Omo.User ( connCtx.UILConn.OmoConn) ;
                 omoUser.Name = userName;
             }
             // This fills BasicProps and clears and rebuilds the tablespace rows, so the
@@ -434,8 +434,8 @@ namespace Oracle.VsDevTools {
                                                   this ) ) {
                 OnSaveError ( eventArgs,
                               new OracleUILDocDataError ( this,
-                                                          OracleUILDocDataError.ErrorLevel.CHECK_DOCDATA_FOR_DUPLICATE,  // duplicate window
-                                                          hwndRetval ) ) ;
+                                                          OracleUILDocDataError.IdGenericError,  // duplicate window
+                                                          hwndRetval, null, false, null, false ) ) ;
                 return ;                                               // Duplicated window.
             }
 
@@ -456,8 +456,7 @@ namespace Oracle.VsDevTools {
                 OnSaveError (
                     eventArgs,
                     new OracleUILDocDataError ( this,
-                                                OracleUILDocDataError.ErrorLevel
-                                                    .CHECK_DOCDATA_FOR_CONNECTION_FATAL_ERROR,
+                                                OracleUILDocDataError.IdConnectionError,
                                                 string.Format (
                                                     OracleSVCRes.GetString (
                                                         OracleRESStr.MsgErrorSaving ),
@@ -489,7 +488,7 @@ namespace Oracle.VsDevTools {
                         userObj = m_connCtx.GetUsers(false)[Utils.AddQuotes(userName)];
                     }
                     if (userObj == null) {
-                        userObj = new User(this.ConnCtx.UILConn.OmoConn, false);
+                        userObj = new User(this.ConnCtx.UILConn.OmoConn);
                     } else {
                         // Changes go onto a clone, so a failed Create or Alter leaves the cached
                         // collection object untouched.
@@ -643,7 +642,7 @@ namespace Oracle.VsDevTools {
 
                 // Every refresh failure is reported as a missing object, whatever the actual cause
                 // was.
-                OnRefreshError(eventArgs, new OracleUILDocDataError(this, OracleUILDocDataError.ErrorLevel.CHECK_DOCDATA_FOR_OBJECT_NULL, x.Message, null, false, x, false)) ;
+                OnRefreshError(eventArgs, new OracleUILDocDataError(this, OracleUILDocDataError.IdGenericError, x.Message, null, false, x, false)) ;
             }
         }
 
@@ -676,7 +675,7 @@ namespace Oracle.VsDevTools {
                     userObj = m_connCtx.GetUsers(false)[username];
                 }
                 if (userObj == null) {
-                    userObj = new User(this.ConnCtx.UILConn.OmoConn, false);
+                    userObj = new User(this.ConnCtx.UILConn.OmoConn);
                 } else {
                     // This builds on a clone so that previewing SQL never changes the cached user
                     // object.

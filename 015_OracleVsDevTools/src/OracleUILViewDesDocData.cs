@@ -957,8 +957,8 @@ namespace Oracle.VsDevTools
 					}
 					else
 					{
-						WriteToOutputWindow(((TableViewBase)view).GetCreateSQLs(false, OracleUILConn.AppendSchemaName));
-						((TableViewBase)view).Create(false, OracleUILConn.AppendSchemaName);
+						WriteToOutputWindow(((ViewBase)view).GetCreateSQLs(false, OracleUILConn.AppendSchemaName));
+						((ViewBase)view).Create(false, OracleUILConn.AppendSchemaName);
 					}
 				}
 				catch (Exception ex)

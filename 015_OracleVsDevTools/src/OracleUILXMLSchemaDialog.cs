@@ -30,7 +30,7 @@ namespace Oracle.VsDevTools
                 m_bIsRegisterBinary = false;
                 // Built before the unique URL is computed so the XMLSchema property never has to
                 // lazily create it on first use.
-                m_XMLSchema = new XMLSchema(m_connCtx.OmoSchema, false);
+                m_XMLSchema = new XMLSchema(m_connCtx.OmoSchema);
                 
                 // Must run before the view is built so the view can show a default URL that no
                 // registered schema already uses.
@@ -56,7 +56,7 @@ namespace Oracle.VsDevTools
                 // Recreates the schema if it was cleared, so callers never get null.
                 if (m_XMLSchema == null)
                 {
-                    m_XMLSchema = new XMLSchema(m_connCtx.OmoSchema, false);
+                    m_XMLSchema = new XMLSchema(m_connCtx.OmoSchema);
                 }
                 return (m_XMLSchema);
             }
@@ -253,7 +253,7 @@ namespace Oracle.VsDevTools
                 sb = new StringBuilder(1024);
                 // Line feeds become CR LF so the Windows text box shows the generated SQL on
                 // separate lines.
-                sb.Append(((string)m_XMLSchema.GetCreateSQL(m_fileName, OracleUILConn.AppendSchemaName)).Replace("\n", "\r\n"));
+                sb.Append(((string)m_XMLSchema.GetRegisterSQL(OracleUILConn.AppendSchemaName)).Replace("\n", "\r\n"));
                 OracleUILPreviewSqlDialog dlg = new OracleUILPreviewSqlDialog(sb);
                 dlg.Run();
             }

@@ -60,7 +60,7 @@ namespace Oracle.VsDevTools
         base.OnInitCmdTarget();
 
       OracleVSGCmd cmd;
-       cmd = m_cmdTarget.CreateCmd(OracleEXTVs.guidVSStd97, (uint)OracleEXT97.cmdidDelete);
+       cmd = m_cmdTarget.CreateCmd(OracleEXTVs.guidVSStd97, (uint)OracleEXTVs.cmdidDelete);
        cmd.Execed += new OracleVSGCmdExecHandler(this.OnCmdDrop);
     }
 

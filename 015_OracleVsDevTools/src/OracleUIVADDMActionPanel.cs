@@ -460,9 +460,9 @@ namespace Oracle.VsDevTools
                 m_tbSQLText.Text = OracleUILHelper.ReplaceCntlChar(m_taskAction.SQLStatement.SqlText);
             }
 
-            // Only TuneSQL actions show the tune button and look up an existing tuning task. A
+            // Only RunSQLTuningAdvisor actions show the tune button and look up an existing tuning task. A
             // failed lookup is logged and the button is still shown.
-            if (m_taskAction.ActionCode == ActionCode.TuneSQL)
+            if (m_taskAction.ActionCode == ActionCode.RunSQLTuningAdvisor)
             {
                 try
                 {

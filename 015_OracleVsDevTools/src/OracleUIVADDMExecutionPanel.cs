@@ -257,7 +257,7 @@ namespace Oracle.VsDevTools
             {
                 // On version 110 and later the report is refused when the task owner differs from
                 // the logged-on schema, before any report is fetched.
-                if (connCtx.UILConn.DBVersion >= 110 && !m_taskExecution.IsOwnerSchemaSameAsLogOnSchema)
+                if (connCtx.UILConn.DBVersion >= DatabaseVersion.Ora11g && !m_taskExecution.IsOwnerSchemaSameAsLogOnSchema)
                 {
                     OracleUILGlobal.VSGPkg.ShowMessageBox(OracleSVCRes.GetString(OracleRESStr.CaptionDBPerfTool),
                         OracleSVCRes.GetString(OracleRESStr.MsgCannotSaveADDMReportSchema), System.Windows.Forms.MessageBoxIcon.Hand,

@@ -72,7 +72,7 @@ namespace Oracle.VsDevTools
     /// </summary>
     protected override void OnInitCmdTarget()
     {
-       OracleUILPackageSvc uilPkgSvc = OracleUILGlobal.VSGPkg;
+       OracleVSGPkg uilPkgSvc = OracleUILGlobal.VSGPkg;
       OracleVSGCmd vsgCmd;
       
       // standard commands

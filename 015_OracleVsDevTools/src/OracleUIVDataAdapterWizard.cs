@@ -2445,7 +2445,7 @@ namespace Oracle.VsDevTools
         // The packages are initialised in one batch before their Methods are read, instead of one
         // package at a time.
         if (arrayList5.Count > 0)
-          oracleUilConnCtx.OmoSchema.BatchInitialize(Oracle.Management.Omo.SchemaObjectType.Package, (IList)arrayList5);
+          oracleUilConnCtx.OmoSchema.BatchInitialize(Oracle.Management.Omo.SchemaObjectType.Package, arrayList5);
         foreach (Oracle.Management.Omo.Package package in arrayList5)
           arrayList4.Add((object)package.Methods);
         foreach (Oracle.Management.Omo.CollectionBase collectionBase in arrayList4)
@@ -2506,7 +2506,7 @@ namespace Oracle.VsDevTools
           foreach (OracleUIVConComboBox oracleUiConComboBox in oracleUiConComboBoxArray)
           {
             oracleUiConComboBox.AddSortedItem(display, name, row);
-            oracleUiConComboBox.AutoCompleteImpl.Items.Add((object)new OracleUIVAutoCompleteItem(name, quoted, true));
+            oracleUiConComboBox.AutoCompleteImpl.Items.Add(new OracleUIVAutoCompleteItem(name, quoted, true));
           }
         }
         this.m_populateSpsConnId = conn.Id;

@@ -137,7 +137,7 @@ namespace Oracle.VsDevTools
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleUIVGrantDbgPrivilegesDialog.ValidateIPAddress",
                         String.Format("Exception when validating IPAddress.  \"{0}\" is not a valid value for IP Address.", strToValidate),
-                        insertLdm: 0, ex: null);
+                        hr: 0, e: null);
                     OracleUILGlobal.VSGPkg.ShowMessageBox(Title, String.Format(OracleSVCRes.GetString(OracleRESStr.MsgInvalidIPAddress), strToValidate), 0, OracleVSGMsgBoxBtns.Ok,
                                                      OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.Warning);
                     return false;
@@ -151,7 +151,7 @@ namespace Oracle.VsDevTools
 
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleUIVGrantDbgPrivilegesDialog.ValidateIPAddress",
                         String.Format("Exception when validating IPAddress.  \"{0}\" is not a valid value for IP Address.", strToValidate),
-                        insertLdm: 0, ex: null);
+                        hr: 0, e: null);
                     OracleUILGlobal.VSGPkg.ShowMessageBox(Title, String.Format(OracleSVCRes.GetString(OracleRESStr.MsgInvalidIPAddress), strToValidate), 0, OracleVSGMsgBoxBtns.Ok,
                                                      OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.Warning);
                     return false;
@@ -171,7 +171,7 @@ namespace Oracle.VsDevTools
                 OracleSVCDbg.WriteLine(ex);
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, "OracleUIVGrantDbgPrivilegesDialog.ValidateIPAddress",
                         String.Format("Exception when validating IPAddress.  \"{0}\" is not a valid value for IP Address.", strToValidate),
-                        insertLdm: 0, ex: ex);
+                        hr: 0, e: ex);
                 OracleUILGlobal.VSGPkg.ShowMessageBox(Title, String.Format(OracleSVCRes.GetString(OracleRESStr.MsgInvalidIPAddress), strToValidate), 0, OracleVSGMsgBoxBtns.Ok,
                                                  OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.Warning);
                 return false;
@@ -196,7 +196,7 @@ namespace Oracle.VsDevTools
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleUIVGrantDbgPrivilegesDialog.ValidatePortNumber",
                         String.Format("Exception when validating port number. \"{0}\" is not a valid value for port number.", strToValidate),
-                        insertLdm: 0, ex: null);
+                        hr: 0, e: null);
                     OracleUILGlobal.VSGPkg.ShowMessageBox(Title, string.Format(OracleSVCRes.GetString(OracleRESStr.MsgInvalidPortNumber), strToValidate),
                         0, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.Warning);
 
@@ -209,7 +209,7 @@ namespace Oracle.VsDevTools
                 {
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, "OracleUIVGrantDbgPrivilegesDialog.ValidatePortNumber",
                         String.Format("Exception when validating port number. \"{0}\" is not a valid value for port number.", strToValidate),
-                        insertLdm: 0, ex: null);
+                        hr: 0, e: null);
                     OracleUILGlobal.VSGPkg.ShowMessageBox(Title, string.Format(OracleSVCRes.GetString(OracleRESStr.MsgInvalidPortNumber), strToValidate),
                         0, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.Warning);
 
@@ -231,7 +231,7 @@ namespace Oracle.VsDevTools
                 OracleSVCDbg.WriteLine(ex);
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, "OracleUIVGrantDbgPrivilegesDialog.ValidatePortNumber",
                     String.Format("Exception when validating port number. \"{0}\" is not a valid value for port number.", strToValidate),
-                    insertLdm: 0, ex: ex);
+                    hr: 0, e: ex);
                 OracleUILGlobal.VSGPkg.ShowMessageBox(Title, string.Format(OracleSVCRes.GetString(OracleRESStr.MsgInvalidPortNumber), strToValidate),
                    0, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.Warning);
 

@@ -946,10 +946,10 @@ namespace Oracle.VsDevTools
             Rectangle bounds, Rectangle paddedBounds, bool readOnly, 
             string instantText, bool cellIsVisible)
         {
-            // The cell value is shown as text, using ConvertErrors handling for values that fail
+            // The cell value is shown as text, using the edit formatting for values that fail
             // to convert.
             m_tbEditControl.Text = (string)ConvertValue(
-                EditValue, typeof(string), RefreshOptions.ConvertErrors, 
+                EditValue, typeof(string), EventTypeFormatEdit, 
                 EditDataSource, EditRowNum);
             m_tbEditControl.SelectAll();
         }
@@ -980,7 +980,7 @@ namespace Oracle.VsDevTools
             if (e.Handled) return;
 
             // Plain Enter moves to the same column in the next row instead of inserting a newline.
-            if (e.KeyChar == '\r' && (ModifierKeys & Keys.Shift) == 0) {
+            if (e.KeyChar == '\r' && (Control.ModifierKeys & Keys.Shift) == 0) {
                 DataGridCell currentCell = DataGrid.CurrentCell;
                 currentCell.RowNumber += 1;
                 DataGrid.CurrentCell = currentCell;

@@ -938,7 +938,6 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
             }
             case DataBaseType.LONG:
             case DataBaseType.LONG_RAW:
-            case DataBaseType.LONG:
             case DataBaseType.RAW:
             case DataBaseType.BLOB:
             case DataBaseType.CLOB:
@@ -1201,7 +1200,6 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
             }
             case DataBaseType.LONG:              
             case DataBaseType.LONG_RAW:               
-            case DataBaseType.LONG:          
             case DataBaseType.RAW:                   
             case DataBaseType.BLOB:                  
             case DataBaseType.CLOB:                  

@@ -621,7 +621,7 @@ namespace Oracle.VsDevTools {
     private Boolean IsUDTType(int viewRowIndex) {
       OracleUILImpTblDataRow impTblDataRow = GetImpTblDataRow(viewRowIndex);
       Oracle.Management.Omo.DataBaseType dbType = (Oracle.Management.Omo.DataBaseType)(impTblDataRow.ColumnDbType);
-      if (dbType != Oracle.Management.Omo.DataBaseType.Complex ) {
+      if (dbType != Oracle.Management.Omo.DataBaseType.USERDEFINEDTYPE ) {
         return false;
       }
       return true;

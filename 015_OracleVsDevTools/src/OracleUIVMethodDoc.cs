@@ -148,7 +148,7 @@ namespace Oracle.VsDevTools
 
                 // Compile Debug, Step Into and Run Debug exist only when the server version is at
                 // least Ora920.
-                if (uilConnCtx.UILConn.OmoConn.DBVersion >= OmoVersion.Ora920)
+                if (uilConnCtx.UILConn.OmoConn.DBVersion >= DatabaseVersion.Ora9iR2)
                 {
                     m_cmdOracleCompileDebug = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, 61u);
                     m_cmdOracleCompileDebug.Execed += 

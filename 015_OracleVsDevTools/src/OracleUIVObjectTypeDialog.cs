@@ -113,7 +113,7 @@ namespace Oracle.VsDevTools
         {
             // The authentication identifier combo box is enabled only for database versions newer
             // than Oracle80. On Oracle80 or older it stays disabled.
-            if (m_uilDialog.DBVersionEnum > DataBaseVersion.Oracle80)
+            if (m_uilDialog.DBVersionEnum > DatabaseVersion.Ora8i)
             {
                 args.Enabled = true;
             }
@@ -250,7 +250,7 @@ namespace Oracle.VsDevTools
             // The display text comes from the stored name and owner, not from a list item, so a
             // super type not shown in the list still displays.
             eventArgs.Text = GetDisplayNameForType
-                (DataBaseType.Type, typeName, typeOwner);
+                (DataBaseType.USERDEFINEDTYPE, typeName, typeOwner);
         }
 
         private void OnSuperTypeCommitting 

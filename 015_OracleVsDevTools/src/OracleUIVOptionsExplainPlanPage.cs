@@ -25,7 +25,9 @@ namespace Oracle.VsDevTools
       IOCost          = 128,
       AccessPredicate = 256,
       FilterPredicate = 512,
-      Time            = 1024
+      Time            = 1024,
+      // the default when nothing is stored: every column of the plan table
+      PLAN_TABLE      = Optimizer | Cost | Cardinality | Bytes | PartitionStart | PartitionStop | CPUCost | IOCost | AccessPredicate | FilterPredicate | Time
     }
 
     private class ExplainPlanItem

@@ -717,7 +717,7 @@ namespace Oracle.VsDevTools
                 // Any failure during display is only logged, so a click that throws leaves the
                 // panels as they were.
                 OracleVSGActivityLog.LogErrorEntry("OracleUIVOutputDoc.DisplayParamDetails",
-                    String.Format(CultureInfo.CurrentCulture, "Encountered an exception while displaying or hiding the grids:: {0}", e.Message));
+                    String.Format(CultureInfo.CurrentCulture, "Encountered an exception while displaying or hiding the grids:: {0}", e.Message), 0);
             }
         }// function
 
@@ -947,7 +947,7 @@ namespace Oracle.VsDevTools
             }
             else
             {
-                return VSConstants.OLECMDERR_E_NOTSUPPORTED;
+                return OracleEXTCom.OLECMDERR_E_NOTSUPPORTED;
             }
         }
 
@@ -962,7 +962,7 @@ namespace Oracle.VsDevTools
             }
             else
             {
-                return VSConstants.OLECMDERR_E_NOTSUPPORTED;
+                return OracleEXTCom.OLECMDERR_E_NOTSUPPORTED;
             }
 
         }

@@ -46,7 +46,7 @@ namespace Oracle.VsDevTools
             m_add2ProjButton.Text = OracleSVCRes.GetString(OracleRESStr.ButtonCaptionAdd2Proj);
             // Adding to the project needs a known object type, non-empty SQL and an open database
             // project. All three are checked only once, when the dialog is built.
-            m_add2ProjButton.Enabled = ((m_uilPreviewSqlDialog.ObjectType != DatabaseObjectType.None) &&
+            m_add2ProjButton.Enabled = ((m_uilPreviewSqlDialog.ObjectType != OracleUILObjectType.Unknown) &&
                                         (m_uilPreviewSqlDialog.SQLStatements.Length > 0) &&
                                         (OracleUILGlobal.VSGPkg.DBProjectServices.IsDBProjectOpen()) );
 

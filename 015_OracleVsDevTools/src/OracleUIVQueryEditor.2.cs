@@ -120,7 +120,7 @@ namespace Oracle.VsDevTools
         TextSpan[] pChangedTextSpanInfo = null;
         int iRetVal =
           m_vTextLines.ReloadLines(0, 0, iLastLineNo, iLastLineLastColNo, p, value.Length, pChangedTextSpanInfo);
-        OracleSVCDbg.ThrowIf(!(iRetVal == (int) OracleEXTDefs.S_OK));
+        OracleSVCDbg.ThrowIf(!(iRetVal == (int) OracleEXTCom.S_OK));
         Marshal.FreeCoTaskMem(p);
       }
     }
@@ -165,7 +165,7 @@ namespace Oracle.VsDevTools
       TextSpan[] pChangedTextSpanInfo = null;
       int iRetVal =
         m_vTextLines.ReloadLines(startLine, startIndex, endLine, endIndex, p, newTxt.Length, pChangedTextSpanInfo);
-      OracleSVCDbg.ThrowIf(!(iRetVal == (int) OracleEXTDefs.S_OK));
+      OracleSVCDbg.ThrowIf(!(iRetVal == (int) OracleEXTCom.S_OK));
       Marshal.FreeCoTaskMem(p);
     }
 
@@ -278,7 +278,7 @@ namespace Oracle.VsDevTools
                                           null, 9347u, // view initialization flags
                                           initView);
 
-        if (hr != (int)OracleEXTDefs.S_OK)
+        if (hr != (int)OracleEXTCom.S_OK)
         {
             Marshal.ThrowExceptionForHR(hr);
         }
@@ -298,7 +298,7 @@ namespace Oracle.VsDevTools
         // The buffer must be attached before the pane window is created, so the primary view opens
         // on it.
         hr = codeWindow.SetBuffer(m_vTextLines);
-        if (hr != (int)OracleEXTDefs.S_OK)
+        if (hr != (int)OracleEXTCom.S_OK)
         {
             Marshal.ThrowExceptionForHR(hr);
         }
@@ -336,7 +336,7 @@ namespace Oracle.VsDevTools
                                          out m_codeWinPaneHwnd);
         // The pane starts at 200x200. The Area setter later moves and resizes it to the host's
         // layout.
-        if (hr != (int)OracleEXTDefs.S_OK)
+        if (hr != (int)OracleEXTCom.S_OK)
         {
             Marshal.ThrowExceptionForHR(hr);
         }
@@ -365,7 +365,7 @@ namespace Oracle.VsDevTools
         int hr = 0;
         object objUserContext = null;
         hr = m_queryDoc.VSGDocView.VsWinFrame.GetProperty((int)(__VSFPROPID.VSFPROPID_UserContext), out objUserContext);
-        OracleSVCDbg.Assert((hr == (int)OracleEXTDefs.S_OK));
+        OracleSVCDbg.Assert((hr == (int)OracleEXTCom.S_OK));
 
         m_winFrameUserContext = (IVsUserContext)objUserContext;
 
@@ -384,7 +384,7 @@ namespace Oracle.VsDevTools
                                             ref iid,
                                             (uint)CLSCTX.CLSCTX_INPROC_SERVER,
                                             out ppunk);
-      if (hr != (int)OracleEXTDefs.S_OK)
+      if (hr != (int)OracleEXTCom.S_OK)
       {
         Marshal.ThrowExceptionForHR(hr);
       }
@@ -428,7 +428,7 @@ namespace Oracle.VsDevTools
 
         // get the main text view
         int hr = m_codeWindow.GetPrimaryView(out m_vTextView);
-        if (hr != (int)OracleEXTDefs.S_OK)
+        if (hr != (int)OracleEXTCom.S_OK)
         {
             Marshal.ThrowExceptionForHR(hr);
         }
@@ -473,7 +473,7 @@ namespace Oracle.VsDevTools
       InterfaceType service = default(InterfaceType);
       // The service pointer is wrapped and then released below, the same way as in CreateObject.
       int hr = m_serviceProvider.QueryService(ref guidService, ref guidType, out ppvObject);
-      if (hr != (int)OracleEXTDefs.S_OK)
+      if (hr != (int)OracleEXTCom.S_OK)
       {
         Marshal.ThrowExceptionForHR(hr);
       }
@@ -571,7 +571,7 @@ namespace Oracle.VsDevTools
         }
         // Get Current Line
         int iCursorLine;
-        int hr = (int)OracleEXTDefs.S_OK;
+        int hr = (int)OracleEXTCom.S_OK;
         int iCursorIndex = 0;
         TextSpan[] ts = new TextSpan[1];
         string strCurrentLineText = string.Empty;

@@ -123,12 +123,12 @@ namespace Oracle.VsDevTools
       {
         switch(msg.Msg)
         {
-          case (int)Microsoft.VisualStudio.NativeMethods.WM_LBUTTONUP:
+          case (int)OracleEXTWin32.Messages.WM_LBUTTONUP:
             // Any click or keystroke marks the window frame dirty.
             m_codeEditorNativeWindow.m_winFrameUserContext.SetDirty(Convert.ToInt32(true));
             break;
 
-          case (int)Microsoft.VisualStudio.NativeMethods.WM_KEYDOWN:
+          case (int)OracleEXTWin32.Messages.WM_KEYDOWN:
             {
               m_codeEditorNativeWindow.m_winFrameUserContext.SetDirty(Convert.ToInt32(true));
 
@@ -282,7 +282,7 @@ namespace Oracle.VsDevTools
             }
             break;
 
-          case (int)Microsoft.VisualStudio.NativeMethods.WM_CHAR:
+          case (int)OracleEXTWin32.Messages.WM_CHAR:
             bCallParentPreProcessMsg = false;
             // Characters go to normal dispatch so typed text reaches the editor and is not handled
             // as a command.

@@ -96,18 +96,18 @@ namespace Oracle.VsDevTools
             if (paramDir == System.Data.ParameterDirection.Input ||
                 paramDir == System.Data.ParameterDirection.InputOutput)
             {
-                enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeArrayLong));
-                enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeIndexTableLong));
+                enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.TABLE));
+                enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.TABLE));
                 enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.REF_CURSOR));
-                enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeArrayVarchar));
+                enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.TABLE));
             }
 
             // These LOB and Unicode types are removed for every direction. Remove is a no-op if an
             // entry is absent.
             enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.CLOB));
             enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.BLOB));
-            enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeUTFString));
-            enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.PLSQLTypeUTFSClob));
+            enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.NVARCHAR2));
+            enums.Remove(OracleUILPLSQLParameter.GetParamTypeForDisplay(PLSQLType.NCLOB));
             return enums;
         }
 

@@ -82,8 +82,8 @@ namespace Oracle.VsDevTools
 
         private int[] m_queueTypesEnums =
         {
-            (int)OracleQueueType.Normal,
-            (int)OracleQueueType.Exception
+            (int)QType.Normal,
+            (int)QType.Exception
         };
 
         private int[] m_simplePayloadTypesEnums =

@@ -115,7 +115,7 @@ namespace Oracle.VsDevTools
                         if (m_propagationsGrid.CurrentCell.ColumnIndex == 1)
                         {
                             combo.DropDownWidth = 150;
-                            string[] ret = m_uilQPropagationPage.GetDestinationQueues();
+                            System.Collections.ArrayList ret = m_uilQPropagationPage.GetDestinationQueues();
                             foreach (string item in ret)
                             {
                                 combo.Items.Add(item);
@@ -124,7 +124,7 @@ namespace Oracle.VsDevTools
                         else if (m_propagationsGrid.CurrentCell.ColumnIndex == 2)
                         {
                             combo.DropDownWidth = 300;
-                            OracleRefreshableCollectionBase links = m_uilQPropagationPage.Doc.ConnCtx.GetDatabaseLinks();
+                            DatabaseLinkCollection links = m_uilQPropagationPage.Doc.ConnCtx.GetDatabaseLinks();
                             foreach (DatabaseLink link in links)
                             {
                                 combo.Items.Add(link.Name);

@@ -67,7 +67,7 @@ namespace Oracle.VsDevTools
             m_subscribersGrid.Columns[0].Visible = false; // not showing the PK row id column
             // Delivery mode is hidden on servers older than 10.2; the other column widths are
             // widened to fill the space.
-            if (m_uilQSubscriberPage.Doc.ConnCtx.UILConn.DBVersion < OracleVersion.ORAVER_10_2)
+            if (m_uilQSubscriberPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.Ora10gR2)
             {
                 m_subscribersGrid.Columns[4].Visible = false;
             }
@@ -136,7 +136,7 @@ namespace Oracle.VsDevTools
             {
                 // Servers up to 9.2 may store the name quoted, so both the raw and the quoted
                 // forms count as taken.
-                if (m_uilQSubscriberPage.Doc.ConnCtx.UILConn.DBVersion <= OracleVersion.ORAVER_9_2)
+                if (m_uilQSubscriberPage.Doc.ConnCtx.UILConn.DBVersion <= DatabaseVersion.Ora9iR2)
                 {
                     expr = String.Format(@"{0} {1} '{2}' OR {0} {1} '{3}'",
                         OracleUILAQSubscriberPropertyNames.ConsumerName,
@@ -288,7 +288,7 @@ namespace Oracle.VsDevTools
             col.DataPropertyName = OracleUILAQSubscriberPropertyNames.Transformation;
             col.HeaderText = OracleSVCRes.GetString(OracleRESStr.CaptionTransformation);
 
-            if (m_uilQSubscriberPage.Doc.ConnCtx.UILConn.DBVersion < OracleVersion.ORAVER_10_2)
+            if (m_uilQSubscriberPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.Ora10gR2)
             {
                 col.Width = 187;
             }
@@ -307,7 +307,7 @@ namespace Oracle.VsDevTools
             DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
             col.DataPropertyName = OracleUILAQSubscriberPropertyNames.Rule;
             col.HeaderText = OracleSVCRes.GetString(OracleRESStr.CaptionRule);
-            if (m_uilQSubscriberPage.Doc.ConnCtx.UILConn.DBVersion < OracleVersion.ORAVER_10_2)
+            if (m_uilQSubscriberPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.Ora10gR2)
             {
                 col.Width = 215;
             }
@@ -335,7 +335,7 @@ namespace Oracle.VsDevTools
             DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
             col.DataPropertyName = OracleUILAQSubscriberPropertyNames.ConsumerName;
             col.HeaderText = OracleSVCRes.GetString(OracleRESStr.CaptionConsumerName);
-            if (m_uilQSubscriberPage.Doc.ConnCtx.UILConn.DBVersion < OracleVersion.ORAVER_10_2)
+            if (m_uilQSubscriberPage.Doc.ConnCtx.UILConn.DBVersion < DatabaseVersion.Ora10gR2)
             {
                 col.Width = 213;
             }

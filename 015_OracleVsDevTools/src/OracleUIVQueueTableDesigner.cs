@@ -452,7 +452,7 @@ namespace Oracle.VsDevTools
 			if (edArgs.SelectedIndex != -1)
 				return;
 			string txt = string.Empty;
-			if ((QueuePayloadType)args.Value[0] != QueuePayloadType.Undefined)
+			if ((QueuePayloadType)args.Value[0] != QueuePayloadType.UDT)
 				txt = m_simplePayloadTypeDisplayStrings[(int)args.Value[0]];
 			// Adds the Variant entry at most once, checked by its display text, so an existing
 			// Variant table can show its type.

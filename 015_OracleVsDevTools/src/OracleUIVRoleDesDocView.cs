@@ -227,7 +227,7 @@ namespace Oracle.VsDevTools
         {
             // set the title
             this.Text =
-                OracleSVCRes.GetString(m_uilRoleDesDocData.IsNew ? OracleRESStr.CaptionCreateRole : OracleRESStr.CaptionEditRole);
+                OracleSVCRes.GetString(m_uilRoleDesDocData.IsNew ? OracleRESStr.CaptionCreateRoleDialog : OracleRESStr.CaptionEditRoleDialog);
             // 
             //lblRoleName
             // 

@@ -136,7 +136,7 @@ namespace Oracle.VsDevTools
 
         private void LoadProjectList()
         {
-            List<string> projNames = m_uilSelectDBProjDlg.ProjectNames;
+            System.Collections.Specialized.StringCollection projNames = m_uilSelectDBProjDlg.ProjectNames;
             foreach (string s in projNames)
             {
                 listBoxDBProjects.Items.Add(s);

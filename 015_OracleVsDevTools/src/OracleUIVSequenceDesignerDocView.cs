@@ -675,7 +675,7 @@ using Microsoft.VisualStudio.PlatformUI;
         {
             RadioButton ascendingRadioButton	= (RadioButton) o;
             bool ascending						= ascendingRadioButton.Checked;
-            Sequence sqnDef						= new Sequence(m_uilSeqDesDocData.ConnCtx.OmoSchema, false);
+            Sequence sqnDef						= new Sequence(m_uilSeqDesDocData.ConnCtx.OmoSchema);
 
             if (ascending)
             {

@@ -1374,8 +1374,8 @@ namespace Oracle.VsDevTools
          // Else, user defined type
          switch (dataType)
          {
-            case DataBaseType.Structured:
-            case DataBaseType.AnyData:
+            case DataBaseType.USERDEFINEDTYPE:
+            case DataBaseType.REF:
                // Structured and AnyData types get a schema-qualified name. FormatIdentifier is
                // passed the current schema, presumably so the prefix can be dropped when it
                // matches.
@@ -1386,9 +1386,9 @@ namespace Oracle.VsDevTools
 
                switch (dataType)
                {
-                  case DataBaseType.Structured:
+                  case DataBaseType.USERDEFINEDTYPE:
                      break;
-                  case DataBaseType.AnyData:
+                  case DataBaseType.REF:
                      break;
                }
                return sTypeName;

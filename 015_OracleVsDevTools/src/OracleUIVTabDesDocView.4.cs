@@ -556,12 +556,12 @@ namespace Oracle.VsDevTools
             m_cbcColXmlStoreAs = new OracleUIVConComboBox(m_cbColXmlStoreAs,
                                       OracleUILTabDesDocData.StoreAsColumn);
             m_cbcColXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsCLOB), SpecialTypeStoreAs.CLOB);
-            m_cbcColXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsObjectRelational), SpecialTypeStoreAs.XMLType);
+            m_cbcColXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsObjectRelational), SpecialTypeStoreAs.Objectrelational);
             // Binary XML storage is offered only when the connection reports a database version of
             // 11.0 or later. On older servers only CLOB and object-relational storage can be
             // chosen.
             if ((m_tdDocData != null) &&
-                (m_tdDocData.ConnCtx.UILConn.DBVersion >= OMOHelper.DBVers.VER_11_0))
+                (m_tdDocData.ConnCtx.UILConn.DBVersion >= DatabaseVersion.Ora11g))
             {
                 m_cbcColXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsBinary), SpecialTypeStoreAs.Binary);
             }
@@ -1280,9 +1280,9 @@ namespace Oracle.VsDevTools
             m_cbcXmlStoreAs = new OracleUIVConComboBox(m_cbXmlStoreAs,
                                       OracleUILTabDesDocData.StoreAsColumn);
             m_cbcXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsCLOB), SpecialTypeStoreAs.CLOB);
-            m_cbcXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsObjectRelational), SpecialTypeStoreAs.XMLType);
+            m_cbcXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsObjectRelational), SpecialTypeStoreAs.Objectrelational);
             if ((m_tdDocData != null) &&
-                (m_tdDocData.ConnCtx.UILConn.DBVersion >= OMOHelper.DBVers.VER_11_0))
+                (m_tdDocData.ConnCtx.UILConn.DBVersion >= DatabaseVersion.Ora11g))
             {
                 m_cbcXmlStoreAs.AddItem(OracleSVCRes.GetString(OracleRESStr.EnumSpecialTypeStoreAsBinary), SpecialTypeStoreAs.Binary);
             }

@@ -792,7 +792,7 @@ namespace Oracle.VsDevTools
 
         OracleSVCDbg.WriteLine("Populating column types");
 
-        ConnectionContext context = m_tdDocData.ConnCtx;
+        OracleUILConnCtx context = m_tdDocData.ConnCtx;
         dbnames = context.GetColumnDbTypes();
       }
       catch (System.Exception x)
@@ -952,7 +952,7 @@ namespace Oracle.VsDevTools
       // populate  items for UDT and OTABLE
       String defaultOwner = m_tdDocData.ConnCtx.UILConn.DefaultSchemaName;
 
-      TypeCollection types = m_tdDocData.ConnCtx.GetUserDefinedTypes();
+      UserDefinedTypeCollection types = m_tdDocData.ConnCtx.GetUserDefinedTypes();
       foreach (DataRowView dr in types.GetDataRows(null))
       {
         // filter the type codes

@@ -214,13 +214,12 @@ namespace Oracle.VsDevTools
             //reset when needed.
             Int32 newPrecision;
             // Int32.MinValue marks "not specified"; the scale and precision handlers treat it as
-            // absent, so Boolean, Int32, Int64 and IntervalDayToSecond start with no precision,
-            // the two TimeSpan intervals with 2, and every other type with 0.
+            // absent, so SMALLINT, INTEGER and INT start with no precision, the two interval
+            // types with 2, and every other type with 0.
             switch (type) {
-            case DataBaseType.Boolean:
+            case DataBaseType.SMALLINT:
             case DataBaseType.INTEGER:
-            case DataBaseType.Int64:
-            case DataBaseType.INTERVAL_DAY_TO_SECOND:
+            case DataBaseType.INT:
                 newPrecision = Int32.MinValue;
                 break;
             case DataBaseType.INTERVAL_YEAR_TO_MONTH:
@@ -233,13 +232,12 @@ namespace Oracle.VsDevTools
             }
             args2.Row["Precision"] = newPrecision;
             Int32 newScale;
-            // Timestamp types and TimeSpanDsInterval default to a scale of 6, the no-precision
+            // Timestamp types and INTERVAL DAY TO SECOND default to a scale of 6, the no-precision
             // types to MinValue, and all others to 0.
             switch (type) {
-            case DataBaseType.Boolean:
+            case DataBaseType.SMALLINT:
             case DataBaseType.INTEGER:
-            case DataBaseType.Int64:
-            case DataBaseType.INTERVAL_DAY_TO_SECOND:
+            case DataBaseType.INT:
                 newScale = Int32.MinValue;
                 break;
             case DataBaseType.TIMESTAMP:
@@ -257,23 +255,23 @@ namespace Oracle.VsDevTools
             //reset to LengthTypeSemantics.Byte .
             args2.Row["LengthSemantics"] = LengthSemantics.Byte;
             Int32 newLength;
-            // Character-like types and Byte and Decimal start at length 20; every other type gets
+            // Character-like types and RAW and DECIMAL start at length 20; every other type gets
             // 0.
             switch (type) {
-            case DataBaseType.AnsiChar:
-            case DataBaseType.AnsiString:
-            case DataBaseType.AnsiStringFixedLength:
-            case DataBaseType.AnsiText:
-            case DataBaseType.Byte:
+            case DataBaseType.CHARACTER:
+            case DataBaseType.VARCHAR2:
+            case DataBaseType.CHARACTER_VARYING:
+            case DataBaseType.VARCHAR:
+            case DataBaseType.RAW:
             case DataBaseType.CHAR:
             case DataBaseType.DECIMAL:
             case DataBaseType.NCHAR:
-            case DataBaseType.NString:
-            case DataBaseType.NStringFixedLength:
-            case DataBaseType.String:
-            case DataBaseType.StringFixedLength:
-            case DataBaseType.Text:
-            case DataBaseType.VaringString:
+            case DataBaseType.NVARCHAR2:
+            case DataBaseType.NATIONAL_CHARACTER:
+            case DataBaseType.CHAR_VARYING:
+            case DataBaseType.NATIONAL_CHAR:
+            case DataBaseType.NATIONAL_CHARACTER_VARYING:
+            case DataBaseType.NATIONAL_CHAR_VARYING:
                 newLength = 20;
                 break;
             default:
@@ -867,10 +865,10 @@ namespace Oracle.VsDevTools
                   || type.Equals(DataBaseType.BLOB)
                   || type.Equals(DataBaseType.CLOB)
                   || type.Equals(DataBaseType.XMLTYPE)
-                  || type.Equals(DataBaseType.NText)
+                  || type.Equals(DataBaseType.LONG)
                   || type.Equals(DataBaseType.LONG_RAW)
-                  || type.Equals(DataBaseType.Cursor)
-                  || type.Equals(DataBaseType.ExternalFile)
+                  || type.Equals(DataBaseType.UNDEFINED)
+                  || type.Equals(DataBaseType.BFILE)
                   || type.Equals(DataBaseType.REF)
                   || type.Equals(DataBaseType.USERDEFINEDTYPE)
                   || type.Equals(DataBaseType.TIMESTAMP_WITH_TIME_ZONE)
@@ -899,10 +897,10 @@ namespace Oracle.VsDevTools
                       || attr.DataType.OracleType.Equals(DataBaseType.BLOB)
                       || attr.DataType.OracleType.Equals(DataBaseType.CLOB)
                       || attr.DataType.OracleType.Equals(DataBaseType.XMLTYPE)
-                      || attr.DataType.OracleType.Equals(DataBaseType.NText)
+                      || attr.DataType.OracleType.Equals(DataBaseType.LONG)
                       || attr.DataType.OracleType.Equals(DataBaseType.LONG_RAW)
-                      || attr.DataType.OracleType.Equals(DataBaseType.Cursor)
-                      || attr.DataType.OracleType.Equals(DataBaseType.ExternalFile)
+                      || attr.DataType.OracleType.Equals(DataBaseType.UNDEFINED)
+                      || attr.DataType.OracleType.Equals(DataBaseType.BFILE)
                       || attr.DataType.OracleType.Equals(DataBaseType.REF)
                       || attr.DataType.OracleType.Equals(DataBaseType.USERDEFINEDTYPE)
                       || attr.DataType.OracleType.Equals(DataBaseType.TIMESTAMP_WITH_TIME_ZONE)

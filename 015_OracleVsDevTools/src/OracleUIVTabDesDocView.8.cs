@@ -295,7 +295,7 @@ namespace Oracle.VsDevTools
 					DataRow constraintRow = row.Row;
 					OracleUILTabDesDocData.OracleUILConstraintType
 						type = (OracleUILTabDesDocData.OracleUILConstraintType)constraintRow["Type"];
-					if (type != OracleUILTabDesDocData.OracleUILConstraintType.Primary &&
+					if (type != OracleUILTabDesDocData.OracleUILConstraintType.PrimaryKey &&
 						type != OracleUILTabDesDocData.OracleUILConstraintType.Unique)
 						continue;
 
@@ -718,7 +718,7 @@ namespace Oracle.VsDevTools
 						// Only columns of the same type as the referenced column are offered.
 						// Composite columns are always let through.
 						DataBaseType subjectTarget = (DataBaseType)colRow["DataType"];
-						if (subjectTarget != DataBaseType.Composite &&
+						if (subjectTarget != DataBaseType.USERDEFINEDTYPE &&
 							subjectTarget != refColDataType)
 							continue;
 					}
@@ -772,7 +772,7 @@ namespace Oracle.VsDevTools
 						if (refColDataType == DataBaseType.UNDEFINED ||
 							dt == refColDataType)
 						{
-							if (dt != DataBaseType.XMLTYPE && dt != DataBaseType.Composite)
+							if (dt != DataBaseType.XMLTYPE && dt != DataBaseType.USERDEFINEDTYPE)
 							{
 								if (!isSelfRef || refColName == null ||
 									refColName != attr.Name)
@@ -1054,7 +1054,7 @@ namespace Oracle.VsDevTools
 							case DataBaseType.LONG_RAW: continue;
 							case DataBaseType.NCLOB:   continue;
 							case DataBaseType.BFILE:   continue;
-							case DataBaseType.Composite: continue;
+							case DataBaseType.USERDEFINEDTYPE: continue;
 							case DataBaseType.XMLTYPE: continue;
 							case DataBaseType.UNDEFINED: continue;
 						}
@@ -1107,7 +1107,7 @@ namespace Oracle.VsDevTools
 							case DataBaseType.LONG_RAW:  continue;
 							case DataBaseType.NCLOB:    continue;
 							case DataBaseType.BFILE:    continue;
-							case DataBaseType.Composite: continue;
+							case DataBaseType.USERDEFINEDTYPE: continue;
 							case DataBaseType.XMLTYPE:  continue;
 							case DataBaseType.UNDEFINED: continue;
 						}

@@ -24,9 +24,9 @@ namespace Oracle.VsDevTools
     /// </summary>
     private static Omo.DataBaseType[] g_suppTypes    = { Omo.DataBaseType.BINARY_DOUBLE,
                                                          Omo.DataBaseType.BINARY_FLOAT,
-                                                         Omo.DataBaseType.Byte,
-                                                         Omo.DataBaseType.Date_LTZ,    
-                                                         Omo.DataBaseType.Date_TZ,     
+                                                         Omo.DataBaseType.RAW,
+                                                         Omo.DataBaseType.DATE,    
+                                                         Omo.DataBaseType.TIMESTAMP_WITH_TIME_ZONE,     
                                                          Omo.DataBaseType.INTEGER,     
                                                          Omo.DataBaseType.INTERVAL_DAY_TO_SECOND, 
                                                          Omo.DataBaseType.INTERVAL_YEAR_TO_MONTH, 
@@ -34,29 +34,29 @@ namespace Oracle.VsDevTools
                                                          Omo.DataBaseType.FLOAT,
                                                          Omo.DataBaseType.NVARCHAR2,   
                                                          Omo.DataBaseType.RAW,         
-                                                         Omo.DataBaseType.SByte,       
+                                                         Omo.DataBaseType.SMALLINT,       
                                                          Omo.DataBaseType.SMALLINT,    
-                                                         Omo.DataBaseType.Special,     
-                                                         Omo.DataBaseType.Time,
-                                                         Omo.DataBaseType.Time_LTZ,  
-                                                         Omo.DataBaseType.Time_TZ,   
+                                                         Omo.DataBaseType.NUMERIC,     
+                                                         Omo.DataBaseType.TIMESTAMP,
+                                                         Omo.DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE,  
+                                                         Omo.DataBaseType.TIMESTAMP_WITH_TIME_ZONE,   
                                                          Omo.DataBaseType.TIMESTAMP, 
                                                          Omo.DataBaseType.TIMESTAMP_WITH_LOCAL_TIME_ZONE,
                                                          Omo.DataBaseType.TIMESTAMP_WITH_TIME_ZONE,
-                                                         Omo.DataBaseType.UInteger,  
+                                                         Omo.DataBaseType.INT,  
                                                          Omo.DataBaseType.UNDEFINED, 
                                                          Omo.DataBaseType.XMLTYPE, 
                                                          Omo.DataBaseType.VARCHAR,  
                                                          Omo.DataBaseType.VARCHAR2, 
-                                                         Omo.DataBaseType.Year_Date, 
-                                                         Omo.DataBaseType.Year_Number,
+                                                         Omo.DataBaseType.INTERVAL_YEAR_TO_MONTH, 
+                                                         Omo.DataBaseType.NUMERIC,
                                                          Omo.DataBaseType.DECIMAL,
                                                          Omo.DataBaseType.DOUBLE_PRECISION,
                                                          Omo.DataBaseType.FLOAT,
                                                          Omo.DataBaseType.CHAR,
                                                          Omo.DataBaseType.NCHAR,
                                                          Omo.DataBaseType.NCLOB,
-                                                         Omo.DataBaseType.Bit
+                                                         Omo.DataBaseType.SMALLINT
                                                        };
 
     /// <summary>
@@ -452,9 +452,9 @@ namespace Oracle.VsDevTools
       {
         case Omo.DataBaseType.FLOAT:
         case Omo.DataBaseType.INTEGER:
-        case Omo.DataBaseType.Special:
+        case Omo.DataBaseType.INT:
         case Omo.DataBaseType.NUMBER:      
-        case Omo.DataBaseType.FLOAT:
+        case Omo.DataBaseType.NUMERIC:
         case Omo.DataBaseType.SMALLINT:
         case Omo.DataBaseType.BINARY_DOUBLE:
         case Omo.DataBaseType.BINARY_FLOAT:

@@ -82,9 +82,9 @@ namespace Oracle.VsDevTools
 		/// </summary>
 		protected override void OnInitCmdTarget()
 		{
-			OracleVSGCmd cmd = CmdTarget.CreateCmd(OracleEXTVs.guidVSStd97, OracleEXTVs.OracleVSConstants.vsStd97CmdIDCopy);
+			OracleVSGCmd cmd = CmdTarget.CreateCmd(OracleEXTVs.guidVSStd97, OracleEXTVs.cmdidCopy);
 			cmd.Execed += new OracleVSGCmdExecHandler(OnCmdCopy);
-			cmd = CmdTarget.CreateCmd(OracleEXTVs.guidVSStd97, OracleEXTVs.OracleVSConstants.vsStd97CmdIDSelectAll);
+			cmd = CmdTarget.CreateCmd(OracleEXTVs.guidVSStd97, OracleEXTVs.cmdidSelectAll);
 			cmd.Execed += new OracleVSGCmdExecHandler(OnCmdSelectAll);
 		}
 

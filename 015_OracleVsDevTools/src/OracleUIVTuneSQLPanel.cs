@@ -698,7 +698,7 @@ namespace Oracle.VsDevTools
              * We have restriction for seaving STA report in version before 11g, that is to say, A can save A's report(A can generate SQL report),
              * but A can't save B's report(A can't generate report of someone else)
             */
-            if ((int)m_connCtx.UILConn.DBVersion < (int)OracleDBVersion.eVERSION_11_1_0_0 &&
+            if ((int)m_connCtx.UILConn.DBVersion < (int)DatabaseVersion.Ora11g &&
                 !m_staTaskExec.IsOwnerSchemaSameAsLogOnSchema)
             {
                 OracleUILGlobal.VSGPkg.ShowMessageBox(OracleSVCRes.GetString(OracleRESStr.TuneSQL), OracleSVCRes.GetString(OracleRESStr.MsgCannotSaveSTAReportSchema),

@@ -2384,7 +2384,7 @@ namespace Oracle.VsDevTools
 			switch(dataType)
 			{
 				case DataBaseType.USERDEFINEDTYPE:
-				case DataBaseType.USERDEFINEDTYPE:
+				case DataBaseType.REF:
 				{
 					string defaultOwner = m_uilDialog.GetDefaultOwnerSchemaName();
 					// The owner is passed with the default schema so the display can leave out the

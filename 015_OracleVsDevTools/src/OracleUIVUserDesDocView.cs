@@ -316,7 +316,7 @@ namespace Oracle.VsDevTools
 
     internal void InitializeFromResourceFile()
     {
-      this.Text = OracleSVCRes.GetString(m_uilUserDesDocData.IsNew ? OracleRESStr.StrCaptionCreateUserDesDoc : OracleRESStr.StrCaptionAlterUserDesDoc);
+      this.Text = OracleSVCRes.GetString(m_uilUserDesDocData.IsNew ? OracleRESStr.CaptionCreateUserDialog : OracleRESStr.CaptionEditUserDialog);
 
       m_lblUserName.Text = OracleSVCRes.GetString(OracleRESStr.LblCaptionUserName);
       m_lblProfile.Text = OracleSVCRes.GetString(OracleRESStr.LblCaptionProfile);

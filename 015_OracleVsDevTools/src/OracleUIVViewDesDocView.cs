@@ -1554,7 +1554,7 @@ namespace Oracle.VsDevTools
         foreach (ViewBase view in viewColl)
         {
           //  Object views only.
-          if (view.Type == Oracle.Management.Omo.Type.ObjectView)
+          if (view.Type == Oracle.Management.Omo.Type.ObjectType)
           {
             string value = OracleUIVHelper.FormatIdentifier(view.OwnerSchemaName, view.Name, null,
               null, dfltSchemaName);

@@ -517,7 +517,7 @@ namespace Oracle.VsDevTools
             // Drop-down bars and the splitter are disabled so the pane shows a single plain view.
             // The 512 bit in the view flags is added only when read-only.
             iRc = ((IVsCodeWindowEx)m_vCodeWindow).Initialize
-                            ((uint)((_codewindowbehaviorflags.CWB_DISABLEDROPDOWNBARS) |
+                            ((uint)((_codewindowbehaviorflags.CWB_DISABLEDROPDOWNBAR) |
                                 (_codewindowbehaviorflags.CWB_DISABLESPLITTER)),
                             VSUSERCONTEXTATTRIBUTEUSAGE.VSUC_Usage_Filter, null, null,
                             (uint)(5251 | (m_vReadOnly ? 512 : 0) | 16384),

@@ -126,7 +126,7 @@ namespace Oracle.VsDevTools
       {
         if (m_runtimePath == null)
         {
-          uint hLib = 0;
+          IntPtr hLib = IntPtr.Zero;
           int hr;
           char[] fileName = new char[1024];
           try
@@ -165,10 +165,10 @@ namespace Oracle.VsDevTools
           {
             // The library loaded through the shell is always freed, even when the path could not
             // be resolved.
-            if (hLib != 0)
+            if (hLib != IntPtr.Zero)
             {
               OracleEXTWin32.FreeLibrary(hLib);
-              hLib = 0;
+              hLib = IntPtr.Zero;
             }
           }
 

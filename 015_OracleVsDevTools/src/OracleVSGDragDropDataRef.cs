@@ -260,7 +260,7 @@ namespace Oracle.VsDevTools
 			}
 			// Write out the tree recursively to IDSRef.
 			Guid CLSID_DSRef = OracleEXTVs.CLSID_DSRef;
-			IDSRefProvider dsRef = (IDSRefProvider) vsgPkg.CreateInstance(ref CLSID_DSRef, typeof(IDSRefProvider));
+			Microsoft.VisualStudio.Data.Interop.IDSRefProvider dsRef = (Microsoft.VisualStudio.Data.Interop.IDSRefProvider) vsgPkg.CreateInstance(ref CLSID_DSRef, typeof(Microsoft.VisualStudio.Data.Interop.IDSRefProvider));
 
 			// To prevent recursion, resulting in potential stack overflow on pathological nesting, use our own stack/queue.
 			// Gives us a breadth first walk instead of a depth first walk - unordered for DSRefs - fixed w/ in-place sort.
@@ -320,7 +320,7 @@ namespace Oracle.VsDevTools
 					vsgObj.Type |= __DSREFTYPE.DSREFTYPE_HASPROP;
 					// SetType must come after every HAS* and EXTENDED flag is set, including
 					// HASFIRSTCHILD from the child pass above.
-					dsRef.SetType(nodeId, vsgObj.Type);
+					dsRef.SetType(nodeId, (Microsoft.VisualStudio.Data.Services.SupportEntities.Interop.__DSREFTYPE)vsgObj.Type);
 					IDictionaryEnumerator props = vsgObj.Properties.GetEnumerator();
 					while (props.MoveNext())
 					{

@@ -12,6 +12,14 @@ namespace Oracle.VsDevTools
     {
         public readonly OracleUILProperty UILProperty;
 
+        // The descriptor's name is the wrapped property's display name (a member name may not be
+        // empty, so an unnamed property gets its type's name).
+        public OracleVSGProperty(OracleUILProperty uilProperty)
+            : base(String.IsNullOrEmpty(uilProperty.DisplayName) ? typeof(OracleUILProperty).Name : uilProperty.DisplayName, null)
+        {
+            UILProperty = uilProperty;
+        }
+
         public override bool CanResetValue(object component)
         {
             try

@@ -26,16 +26,14 @@ namespace Oracle.VsDevTools
             t.BeginUpdate();
             try
             {
-                m_cmdCtxMenu = t.CreateCmd(OracleEXTVs.CLSID_CTextViewCommandGroup, (uint)OracleEXTVs.VSConstants.VSStd97CmdID.Code);
+                m_cmdCtxMenu = t.CreateCmd(OracleEXTVs.CLSID_CTextViewCommandGroup, (uint)Microsoft.VisualStudio.VSConstants.VSStd97CmdID.Code);
                 m_cmdCtxMenu.Execed += OnCmdCtxMenu;      
 
                 OracleVSGCmd cmd;
-                cmd = t.CreateCmd(OracleEXTVs.CMDSETID_StandardCommandSet2K, (uint)OracleEXTVs.VSConstants.VSStd2KCmdID.NAVIGATETO);
+                cmd = t.CreateCmd(Microsoft.VisualStudio.VSConstants.VsStd12, (uint)Microsoft.VisualStudio.VSConstants.VSStd12CmdID.NavigateTo);
                 cmd.Hidden = true;
-                cmd = t.CreateCmd(OracleRESSat.guidCmdSet, (uint)OracleRESSat.cmdidNavigateTo);
-                cmd.Hidden = true;		
 
-                cmd = t.CreateCmd(OracleEXTVs.guidVSStd97, (uint)OracleEXTVs.VSConstants.VSStd97CmdID.NextView);
+                cmd = t.CreateCmd(OracleEXTVs.guidVSStd97, (uint)Microsoft.VisualStudio.VSConstants.VSStd97CmdID.NextDocument);
                 cmd.Hidden = true;
             }
             finally

@@ -149,8 +149,8 @@ namespace Oracle.VsDevTools
 
       // Only delete-from-storage and remove-from-project are acted on; other flags succeed with
       // nothing removed.
-      if (delItemOp != (uint)DELITEMOP.DELITEMOP_DeleteFromStorage &&
-         delItemOp != (uint)DELITEMOP.DELITEMOP_RemoveFromProject)
+      if (delItemOp != (uint)__VSDELETEITEMOPERATION.DELITEMOP_DeleteFromStorage &&
+         delItemOp != (uint)__VSDELETEITEMOPERATION.DELITEMOP_RemoveFromProject)
         return VSConstants.S_OK;
 
       HierarchyNode node = ProjectMgr.NodeFromItemId(itemId);
@@ -158,7 +158,7 @@ namespace Oracle.VsDevTools
       {
         // Files are deleted from disk only when the delete-from-storage bit is set; plain removal
         // keeps them.
-        node.Remove(((DELITEMOP)delItemOp & DELITEMOP.DELITEMOP_DeleteFromStorage) != 0);
+        node.Remove(((__VSDELETEITEMOPERATION)delItemOp & __VSDELETEITEMOPERATION.DELITEMOP_DeleteFromStorage) != 0);
       }
       else
         return VSConstants.E_FAIL;
@@ -542,7 +542,7 @@ namespace Oracle.VsDevTools
                 if (dlgresult != DialogResult.Yes)
                 {
                   result[0] = VSADDRESULT.ADDRESULT_Cancel;
-                  return Microsoft.VisualStudio.VSConstants.OLECMDERR_E_CANCELED;
+                  return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_CANCELED;
                 }
               }
 
@@ -935,7 +935,7 @@ namespace Oracle.VsDevTools
     protected override int DisplayContextMenu(IList<HierarchyNode> selectedNodes, IntPtr pointerToVariant)
     {
       if (selectedNodes == null || selectedNodes.Count == 0 || pointerToVariant == IntPtr.Zero)
-        return VSConstants.OLECMDERR_E_NOTSUPPORTED;
+        return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
 
       // Zero means no node has been seen yet; the first node sets the menu and any later node with
       // a different menu switches to a mixed-selection menu.
@@ -1115,7 +1115,7 @@ namespace Oracle.VsDevTools
       InitProjectSpecificEditorMap();
       switch (propid)
       {
-        case (int)__VSPPROPID2.VSPPROPID_UseGlobalEditorByDefault:
+        case (int)__VSPSEPROPID.VSPSEPROPID_UseGlobalEditorByDefault:
           if (ms_vbSqlUseGlobalEditorByDefault)
           {
             result = (int)1;
@@ -1241,7 +1241,7 @@ namespace Oracle.VsDevTools
 
       switch (propid)
       {
-        case (int)__VSPPROPID2.VSPPROPID_UseGlobalEditorByDefault:
+        case (int)__VSPSEPROPID.VSPSEPROPID_UseGlobalEditorByDefault:
           hr = GetProjectEditorsKeyString(out pUseGlobalEditorByDefaultKey);
           if (hr == VSConstants.E_FAIL)
           {
@@ -2182,13 +2182,13 @@ namespace Oracle.VsDevTools
       {
         if (this.ProjectMgr == null || this.ProjectMgr.IsClosed)
         {
-          return VSConstants.OLECMDERR_E_NOTSUPPORTED;
+          return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
         }
 
         // An empty command group guid is refused, not passed to a file node.
         if (cmdGroup == Guid.Empty)
         {
-          return VSConstants.OLECMDERR_E_NOTSUPPORTED;
+          return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
         }
 
         IList<Microsoft.VisualStudio.Project.HierarchyNode> selectedNodes = this.ProjectMgr.GetSelectedNodes();
@@ -2320,7 +2320,7 @@ namespace Oracle.VsDevTools
           HierarchyNode newChild = this.CreateFileNode(newItem);
           folderNode.AddChild(newChild, true);
           addedFileNode = newChild;
-          this.Tracker.OnItemAdded(strFileWithFullPath, VSADDFILEFLAGS.VSADDFILE_NoFlags);
+          this.Tracker.OnItemAdded(strFileWithFullPath, VSADDFILEFLAGS.VSADDFILEFLAGS_NoFlags);
           retVal = true;
         }
       }

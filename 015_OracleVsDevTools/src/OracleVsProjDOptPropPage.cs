@@ -317,12 +317,12 @@ namespace Oracle.VsDevTools
             // Any other show command is ignored.
             switch (nCmdShow)
             {
-                case (uint)Constants.SW_HIDE:
+                case (uint)Microsoft.VisualStudio.Project.NativeMethods.SW_HIDE:
                     m_dOptGridCtrl.Hide();
                     break;
 
-                case (uint)Constants.SW_SHOW:
-                case (uint)Constants.SW_SHOWNORMAL:
+                case (uint)Microsoft.VisualStudio.Project.NativeMethods.SW_SHOW:
+                case (uint)Microsoft.VisualStudio.Project.NativeMethods.SW_SHOWNORMAL:
                     m_dOptGridCtrl.Show();
                     break;
             }

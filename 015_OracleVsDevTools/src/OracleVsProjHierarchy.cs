@@ -925,7 +925,7 @@ public int OpenItem(uint itemid, ref Guid rguidLogicalView, IntPtr punkDocDataEx
     Microsoft.VisualStudio.Shell.Interop.IVsShell pIVsShell = OracleUILGlobal.VSGPkg.ServiceProvider.GetIVsShell();
     if (pIVsShell != null)
     {
-      pIVsShell.GetProperty((int)Microsoft.VisualStudio.Shell.Interop.__VSSPROPID2.VSSPROPID_IsInCommandLineMode, out object variant);
+      pIVsShell.GetProperty((int)Microsoft.VisualStudio.Shell.Interop.__VSSPROPID.VSSPROPID_IsInCommandLineMode, out object variant);
 
       if ((bool)variant == true)
       {

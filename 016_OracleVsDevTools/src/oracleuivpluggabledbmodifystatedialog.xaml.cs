@@ -157,11 +157,11 @@ using Oracle.Management.Omo;
         // Any index other than 0, including -1 for no selection, is saved as read only.
         if (m_modeComboBox.SelectedIndex == 0)
         {
-          m_uilPluggableDBModifyStateDialog.OpenMode = PluggableDBOpenMode.PluggableDBOpenModeReadWrite;
+          m_uilPluggableDBModifyStateDialog.OpenMode = PluggableDBOpenMode.PLUGGABLE_DB_OPEN_MODE_READ_WRITE;
         }
         else
         {
-          m_uilPluggableDBModifyStateDialog.OpenMode = PluggableDBOpenMode.PluggableDBOpenModeReadOnly;
+          m_uilPluggableDBModifyStateDialog.OpenMode = PluggableDBOpenMode.PLUGGABLE_DB_OPEN_MODE_READ_ONLY;
         }
 
         // Save the restricted state
@@ -181,11 +181,11 @@ using Oracle.Management.Omo;
         // Any index other than 0, including -1 for no selection, is saved as normal.
         if (m_modeComboBox.SelectedIndex == 0)
         {
-          m_uilPluggableDBModifyStateDialog.CloseMode = PluggableDBCloseMode.PluggableDBCloseModeImmediate;
+          m_uilPluggableDBModifyStateDialog.CloseMode = PluggableDBCloseMode.PLUGGABLE_DB_CLOSE_MODE_IMMEDIATE;
         }
         else
         {
-          m_uilPluggableDBModifyStateDialog.CloseMode = PluggableDBCloseMode.PluggableDBCloseModeNormal;
+          m_uilPluggableDBModifyStateDialog.CloseMode = PluggableDBCloseMode.PLUGGABLE_DB_CLOSE_MODE_NORMAL;
         }
       }
 

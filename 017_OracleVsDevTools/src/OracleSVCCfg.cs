@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Oracle.VsDevTools.DDEX_Interface;
 using Oracle.VsDevTools.SchemaCompare.UserInterface;
-using Oracle.VsDevTools.SchemaCompare.DbObjectDefinition;
 
 namespace Oracle.VsDevTools
 {
@@ -250,17 +249,17 @@ namespace Oracle.VsDevTools
                 }
                 // Roles are matched case-insensitively against the enum names. Anything else,
                 // including an absent value, becomes None.
-                if ((string)oRole == DBAPrivilegeType.SYSDBA.ToString().ToLower().Trim())
+                if ((string)oRole == DBAPrivilegeType.SysDBA.ToString().ToLower().Trim())
                 {
-                    conn.Role = DBAPrivilegeType.SYSDBA;
+                    conn.Role = DBAPrivilegeType.SysDBA;
                 }
-                else if ((string)oRole == DBAPrivilegeType.SYSOPER.ToString().ToLower().Trim())
+                else if ((string)oRole == DBAPrivilegeType.SysOPER.ToString().ToLower().Trim())
                 {
-                    conn.Role = DBAPrivilegeType.SYSOPER;
+                    conn.Role = DBAPrivilegeType.SysOPER;
                 }
                 else
                 {
-                    conn.Role = DBAPrivilegeType.None;
+                    conn.Role = DBAPrivilegeType.Default;
                 }
 
                 // Public synonyms are shown unless PUBLIC, quoted or unquoted, is among the

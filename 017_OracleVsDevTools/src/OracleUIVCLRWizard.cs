@@ -316,8 +316,8 @@ namespace Oracle.VsDevTools
             // LoadState copies a saved project configuration into the wizard controls. Action None
             // turns on both copy and generate, so a configuration that never chose an action opens
             // with the combined option.
-            bool copyAssembly = ( configData.DeployData.Action == DPYACT.None || configData.DeployData.Action == DPYACT.DPYACT_COPYASSEMBLY );
-            bool generateSql = ( configData.DeployData.Action == DPYACT.None || configData.DeployData.Action == DPYACT.DPYACT_GENERATESQL );
+            bool copyAssembly = ( configData.DeployData.Action == DPYACT.DPYACT_BOTH || configData.DeployData.Action == DPYACT.DPYACT_COPYASSEMBLY );
+            bool generateSql = ( configData.DeployData.Action == DPYACT.DPYACT_BOTH || configData.DeployData.Action == DPYACT.DPYACT_GENERATESQL );
 
             if ( copyAssembly == true && generateSql == true )
             {
@@ -3325,7 +3325,7 @@ namespace Oracle.VsDevTools
             try
             {
                 // Run only on Database version 10.2 or above
-                bool bSupported = ( conn.DBVersion >= OracleUILConn.OracleDBM_1020 );
+                bool bSupported = ( conn.DBVersion >= Oracle.Management.Omo.DatabaseVersion.Ora10gR2 );
                 if ( bSupported == false )
                 {
                     OracleUILGlobal.VSGPkg.ShowMessageBox( OracleUILGlobal.UILContext.MessageBoxTitle,

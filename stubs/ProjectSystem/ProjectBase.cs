@@ -92,7 +92,7 @@ namespace Microsoft.VisualStudio.Project
     /// One item of the project file (an element of the MSBuild project) or a virtual item of a
     /// node that has none; it holds the item's metadata by name.
     /// </summary>
-    public class ProjectElement
+    public partial class ProjectElement
     {
         private readonly ProjectNode itemProject;
         private readonly Dictionary<string, string> metadata = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -160,7 +160,7 @@ namespace Microsoft.VisualStudio.Project
     /// A node of the project hierarchy: its item ID, its place among its siblings, its project
     /// element and the properties the shell asks for.
     /// </summary>
-    public abstract class HierarchyNode : IDisposable
+    public abstract partial class HierarchyNode : IDisposable
     {
         public static readonly Guid SolutionExplorer = new Guid(EnvDTE.Constants.vsWindowKindSolutionExplorer);
         public const int NoImage = -1;
@@ -265,7 +265,7 @@ namespace Microsoft.VisualStudio.Project
 
         public virtual int MenuCommandId
         {
-            get { return VsMenus.IDM_VS_CTXT_NOCOMMANDS; }
+            get { return Microsoft.VisualStudio.Shell.VsMenus.IDM_VS_CTXT_NOCOMMANDS; }
         }
 
         public virtual int ImageIndex
@@ -335,11 +335,24 @@ namespace Microsoft.VisualStudio.Project
             }
         }
 
+        /// <summary>
+        /// The node (searched depth first) with the given virtual name (virtual folders such as a
+        /// project's "Database References"), or, for files and folders, with the given path.
+        /// </summary>
         public HierarchyNode FindChild(string name)
         {
+            if (String.IsNullOrEmpty(name))
+            {
+                return null;
+            }
             for (HierarchyNode child = this.firstChild; child != null; child = child.nextSibling)
             {
-                if (String.Equals(child.Url, name, StringComparison.OrdinalIgnoreCase))
+                if (!String.IsNullOrEmpty(child.VirtualNodeName) && String.Equals(child.VirtualNodeName, name, StringComparison.OrdinalIgnoreCase))
+                {
+                    return child;
+                }
+                if ((String.IsNullOrEmpty(child.VirtualNodeName) || child is FolderNode)
+                    && (String.Equals(child.Url, name, StringComparison.OrdinalIgnoreCase) || NativeMethods.IsSamePath(child.GetMkDocument(), name)))
                 {
                     return child;
                 }
@@ -423,9 +436,9 @@ namespace Microsoft.VisualStudio.Project
             return null;
         }
 
-        public virtual int GetSite(out OleServiceProvider site)
+        public virtual int GetSite(out Microsoft.VisualStudio.OLE.Interop.IServiceProvider site)
         {
-            site = this.projectMgr != null ? this.projectMgr.Site.GetService(typeof(OleServiceProvider)) as OleServiceProvider : null;
+            site = this.projectMgr != null ? this.projectMgr.Site.GetService(typeof(Microsoft.VisualStudio.OLE.Interop.IServiceProvider)) as Microsoft.VisualStudio.OLE.Interop.IServiceProvider : null;
             return site != null ? VSConstants.S_OK : VSConstants.E_FAIL;
         }
 
@@ -504,7 +517,7 @@ namespace Microsoft.VisualStudio.Project
     }
 
     /// <summary>A file of the project.</summary>
-    public class FileNode : HierarchyNode
+    public partial class FileNode : HierarchyNode
     {
         public FileNode(ProjectNode root, ProjectElement element)
             : base(root, element)
@@ -548,7 +561,7 @@ namespace Microsoft.VisualStudio.Project
     }
 
     /// <summary>A folder of the project.</summary>
-    public class FolderNode : HierarchyNode
+    public partial class FolderNode : HierarchyNode
     {
         public FolderNode(ProjectNode root, string relativePath, ProjectElement element)
             : base(root, element)
@@ -568,7 +581,7 @@ namespace Microsoft.VisualStudio.Project
     }
 
     /// <summary>A reference of the project.</summary>
-    public abstract class ReferenceNode : HierarchyNode
+    public abstract partial class ReferenceNode : HierarchyNode
     {
         protected ReferenceNode(ProjectNode root, ProjectElement element)
             : base(root, element)
@@ -605,7 +618,7 @@ namespace Microsoft.VisualStudio.Project
     /// The project (the root node): its file, folder and GUIDs, the map from item IDs to nodes, the
     /// site of the package, and the item operations the shell asks it for.
     /// </summary>
-    public abstract class ProjectNode : HierarchyNode
+    public abstract partial class ProjectNode : HierarchyNode
     {
         private readonly Dictionary<uint, HierarchyNode> itemIdMap = new Dictionary<uint, HierarchyNode>();
         private IServiceProvider site;
@@ -679,17 +692,20 @@ namespace Microsoft.VisualStudio.Project
             get { return this.isClosed; }
         }
 
-        public bool IsDirty
+        public bool IsProjectFileDirty
         {
             get { return this.isDirty; }
         }
 
+        private bool canProjectDeleteItems = true;
+
         public virtual bool CanProjectDeleteItems
         {
-            get { return true; }
+            get { return this.canProjectDeleteItems; }
+            set { this.canProjectDeleteItems = value; }
         }
 
-        public int SetSite(OleServiceProvider site)
+        public int SetSite(Microsoft.VisualStudio.OLE.Interop.IServiceProvider site)
         {
             this.site = new Microsoft.VisualStudio.Shell.ServiceProvider(site);
             return VSConstants.S_OK;
@@ -841,8 +857,10 @@ namespace Microsoft.VisualStudio.Project
             return nodeToAddFile is FolderNode ? nodeToAddFile.Url : this.ProjectFolder;
         }
 
-        public virtual void ReEvaluateProjectFileTargetName()
+        /// <summary>The target run when the project file is evaluated again after a change.</summary>
+        public string ReEvaluateProjectFileTargetName
         {
+            get { return "AddNewItem"; }
         }
 
         public virtual void Close()
@@ -855,7 +873,7 @@ namespace Microsoft.VisualStudio.Project
     /// Asks the shell's track-documents service (SVsTrackProjectDocuments) whether items may be
     /// added or removed and tells it when they were.
     /// </summary>
-    public class TrackDocumentsHelper
+    public partial class TrackDocumentsHelper
     {
         private readonly ProjectNode projectMgr;
 
@@ -913,7 +931,7 @@ namespace Microsoft.VisualStudio.Project
     }
 
     /// <summary>The browse object of a node (what the Properties window shows).</summary>
-    public class NodeProperties
+    public partial class NodeProperties
     {
         private readonly HierarchyNode node;
 
@@ -967,24 +985,13 @@ namespace Microsoft.VisualStudio.Project
     }
 
     /// <summary>Interface IDs the framework compares against.</summary>
-    internal static class NativeMethods
+    internal static partial class NativeMethods
     {
         public static readonly Guid IID_IUnknown = new Guid("{00000000-0000-0000-C000-000000000046}");
     }
 
-    /// <summary>The shell's context menu IDs (VSConstants, group guidSHLMainMenu) a node names.</summary>
-    internal static class VsMenus
-    {
-        public static readonly Guid guidSHLMainMenu = new Guid(0xd309f791, 0x903f, 0x11d0, 0x9e, 0xfc, 0x00, 0xa0, 0xc9, 0x11, 0x00, 0x4f);
-        public const int IDM_VS_CTXT_PROJNODE = 0x0402;
-        public const int IDM_VS_CTXT_FOLDERNODE = 0x0431;
-        public const int IDM_VS_CTXT_ITEMNODE = 0x0430;
-        public const int IDM_VS_CTXT_REFERENCE = 0x0451;
-        public const int IDM_VS_CTXT_NOCOMMANDS = 0x041A;
-    }
-
     /// <summary>Opens the document of a node in an editor.</summary>
-    public abstract class DocumentManager
+    public abstract partial class DocumentManager
     {
         private readonly HierarchyNode node;
 
@@ -1102,7 +1109,7 @@ namespace Microsoft.VisualStudio.Project
     /// Creates projects of the package's project type: the shell hands it the project file, it
     /// makes the project node, sites it and loads the file.
     /// </summary>
-    public abstract class ProjectFactory
+    public abstract partial class ProjectFactory
     {
         private readonly Microsoft.VisualStudio.Shell.Package package;
 
@@ -1121,7 +1128,7 @@ namespace Microsoft.VisualStudio.Project
         protected virtual void CreateProject(string fileName, string location, string name, uint flags, ref Guid projectGuid, out IntPtr project, out int canceled)
         {
             ProjectNode node = this.CreateProject();
-            node.SetSite((OleServiceProvider)((System.IServiceProvider)this.package).GetService(typeof(OleServiceProvider)));
+            node.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)((System.IServiceProvider)this.package).GetService(typeof(Microsoft.VisualStudio.OLE.Interop.IServiceProvider)));
             Guid iid = typeof(IVsHierarchy).GUID;
             node.InitializeForOuter(fileName, location, name, flags, ref iid, out project, out canceled);
         }
@@ -1131,6 +1138,19 @@ namespace Microsoft.VisualStudio.Project
     public abstract class ProjectPackage : Microsoft.VisualStudio.Shell.Package
     {
         private readonly List<ProjectFactory> factories = new List<ProjectFactory>();
+        private readonly List<SolutionListener> solutionListeners = new List<SolutionListener>();
+
+        /// <summary>The solution listeners the package keeps; Initialize adds the project-reference one.</summary>
+        protected internal IList<SolutionListener> SolutionListeners
+        {
+            get { return this.solutionListeners; }
+        }
+
+        protected override void Initialize()
+        {
+            base.Initialize();
+            this.solutionListeners.Add(new SolutionListenerForProjectReferenceUpdate(this));
+        }
 
         public virtual string ProductUserContext
         {
@@ -1149,7 +1169,7 @@ namespace Microsoft.VisualStudio.Project.Automation
 {
     /// <summary>The automation object (EnvDTE.Project) of a project.</summary>
     [ComVisible(true)]
-    public class OAProject
+    public partial class OAProject
     {
         private readonly ProjectNode project;
 

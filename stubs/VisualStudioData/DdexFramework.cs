@@ -2,6 +2,7 @@
 // .Framework.AdoDotNet, DDEX 2.0): the base classes the data provider of the tools assembly
 // (015 src/DDEX2) derives from. Called and overridden members only.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Data;
@@ -45,6 +46,27 @@ namespace Microsoft.VisualStudio.Data.Framework
             return SelectObjects(typeName, restrictions, properties, parameters);
         }
         protected abstract IVsDataReader SelectObjects(string typeName, object[] restrictions, string[] properties, object[] parameters);
+
+        /// <summary>The mapped name to native name pairs of a NameMapping parameter (entries or two-item arrays).</summary>
+        protected static IDictionary<string, object> GetMappings(object[] parameters)
+        {
+            if (parameters == null)
+                return null;
+            Dictionary<string, object> mappings = new Dictionary<string, object>();
+            foreach (object parameter in parameters)
+            {
+                if (parameter is System.Collections.DictionaryEntry)
+                {
+                    System.Collections.DictionaryEntry entry = (System.Collections.DictionaryEntry)parameter;
+                    mappings[(string)entry.Key] = entry.Value;
+                }
+                else if (parameter is object[] pair && pair.Length == 2)
+                {
+                    mappings[(string)pair[0]] = pair[1];
+                }
+            }
+            return mappings;
+        }
     }
 
     public abstract class DataProviderObjectFactory

@@ -461,11 +461,11 @@ namespace Microsoft.VisualStudio.Data.AdoDotNet
         public override void Close() { }
     }
 
-    /// <summary>Reads a provider DbDataReader through the first data designer reader.</summary>
+    /// <summary>Reads a provider data reader through the first data designer reader.</summary>
     public class AdoDotNetDataReader : DataReader
     {
-        private readonly DbDataReader m_reader;
-        public AdoDotNetDataReader(DbDataReader reader) { m_reader = reader; }
+        private readonly System.Data.IDataReader m_reader;
+        public AdoDotNetDataReader(System.Data.IDataReader reader) { m_reader = reader; }
         public override bool Read() { return m_reader.Read(); }
         public override object GetItem(int index) { return m_reader.GetValue(index); }
         public override void Close() { m_reader.Close(); }

@@ -78,9 +78,11 @@ namespace Microsoft.VisualStudio.Data.Services
         string EncryptedConnectionString { get; set; }
         string DisplayName { get; set; }
         Guid Provider { get; }
+        Guid Source { get; }
         IVsDataExplorerNode ConnectionNode { get; }
         IVsDataExplorerNodeSelection SelectedNodes { get; }
         IVsDataExplorerNode FindNode(int itemId);
+        IVsDataExplorerNode FindNode(string nodeFullName);
         event EventHandler<DataExplorerNodeEventArgs> NodeChanged;
         event EventHandler<DataExplorerNodeEventArgs> NodeExpandedOrRefreshed;
         event EventHandler<DataExplorerNodeEventArgs> NodeInserted;
@@ -103,6 +105,7 @@ namespace Microsoft.VisualStudio.Data.Services
         bool IsPlaced { get; }
         bool IsRefreshing { get; }
         bool HasBeenExpanded { get; }
+        bool IsDiscarded { get; }
         void Refresh();
         void Refresh(bool refreshChildren);
         void Select();
@@ -123,13 +126,12 @@ namespace Microsoft.VisualStudio.Data.Services
         void SelectConnection(IVsDataExplorerConnection explorerConnection);
     }
 
-    public interface IVsDataConnectionDialog : IDisposable
+    public partial interface IVsDataConnectionDialog : IDisposable
     {
         string Title { get; set; }
         Guid SelectedSource { get; set; }
         Guid SelectedProvider { get; set; }
         string EncryptedConnectionString { get; set; }
-        void AddSources(Func<Guid, Guid, bool> filterCallback);
         IVsDataConnection ShowDialog(bool connect);
     }
 
@@ -182,6 +184,7 @@ namespace Microsoft.VisualStudio.Data.Services.SupportEntities
     public interface IVsDataConnectionSupport
     {
         string ConnectionString { get; set; }
+        object ProviderObject { get; }
     }
     public interface IVsDataConnectionProperties { }
     public interface IVsDataConnectionUIProperties : IVsDataConnectionProperties { }
@@ -233,26 +236,37 @@ namespace Microsoft.VisualStudio.Data.Services.SupportEntities
 namespace Microsoft.VisualStudio.Data.Services.SupportEntities.Interop
 {
     [Flags]
-    public enum __DSREFTYPE
+    public enum __DSREFTYPE : uint
     {
         DSREFTYPE_NULL = 0x0,
-        DSREFTYPE_MULTIPLE = 0x1,
-        DSREFTYPE_MIXED = 0x2,
-        DSREFTYPE_COLLECTION = 0x4,
-        DSREFTYPE_HASFIRSTCHILD = 0x10,
-        DSREFTYPE_HASNEXTSIBLING = 0x20,
-        DSREFTYPE_HASNAME = 0x40,
-        DSREFTYPE_HASMONIKER = 0x80,
-        DSREFTYPE_HASOWNER = 0x100,
-        DSREFTYPE_DATASOURCEROOT = 0x200,
-        DSREFTYPE_DATABASE = 0x400,
-        DSREFTYPE_TABLE = 0x800,
-        DSREFTYPE_VIEW = 0x1000,
+        DSREFTYPE_COLLECTION = 0x1,
+        DSREFTYPE_MULTIPLE = 0x2,
+        DSREFTYPE_MIXED = 0x4,
+        DSREFTYPE_DATASOURCEROOT = 0x10,
+        DSREFTYPE_FIELD = 0x100,
+        DSREFTYPE_TABLE = 0x200,
+        DSREFTYPE_QUERY = 0x400,
+        DSREFTYPE_DATABASE = 0x800,
+        DSREFTYPE_TRIGGER = 0x1000,
         DSREFTYPE_STOREDPROCEDURE = 0x2000,
-        DSREFTYPE_FUNCTION = 0x4000,
-        DSREFTYPE_SYNONYM = 0x8000,
-        DSREFTYPE_PACKAGE = 0x10000,
-        DSREFTYPE_EXTENDED = 0x20000
+        DSREFTYPE_EXTENDED = 0x4000,
+        DSREFTYPE_SCHEMADIAGRAM = 0x8000,
+        DSREFTYPE_HASFIRSTCHILD = 0x10000,
+        DSREFTYPE_HASNEXTSIBLING = 0x20000,
+        DSREFTYPE_HASNAME = 0x40000,
+        DSREFTYPE_HASMONIKER = 0x80000,
+        DSREFTYPE_VIEW = 0x100000,
+        DSREFTYPE_HASOWNER = 0x200000,
+        DSREFTYPE_HASPROP = 0x400000,
+        DSREFTYPE_SYNONYM = 0x800000,
+        DSREFTYPE_FUNCTION = 0x1000000,
+        DSREFTYPE_PACKAGE = 0x2000000,
+        DSREFTYPE_PACKAGEBODY = 0x4000000,
+        DSREFTYPE_RELATIONSHIP = 0x8000000,
+        DSREFTYPE_INDEX = 0x10000000,
+        DSREFTYPE_USERDEFINEDTYPE = 0x20000000,
+        DSREFTYPE_VIEWTRIGGER = 0x40000000,
+        DSREFTYPE_VIEWINDEX = 0x80000000
     }
 
     /// <summary>Reads a DSRef (the description of dragged data objects).</summary>

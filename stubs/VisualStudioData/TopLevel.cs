@@ -8,3 +8,13 @@ namespace Microsoft.VisualStudio.Data.Tools.DataWizard { internal static class T
 namespace Microsoft.VisualStudio.Data.Tools.DataWizard.DataSourceTree { internal static class TopNamespaceMarker { } }
 namespace Microsoft.VisualStudio.Data.Tools.DataWizard.Connection { internal static class TopNamespaceMarker { } }
 namespace Microsoft.VisualStudio.Data.Tools.DataWizard.Actions { internal static class TopNamespaceMarker { } }
+
+namespace Microsoft.VisualStudio.Data
+{
+    /// <summary>Thrown when the user cancels the prompt that opens a data connection.</summary>
+    public class DataConnectionOpenCanceledException : System.Exception
+    {
+        public DataConnectionOpenCanceledException() { }
+        public DataConnectionOpenCanceledException(string message) : base(message) { }
+    }
+}

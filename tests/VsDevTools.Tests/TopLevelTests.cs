@@ -1,4 +1,3 @@
-#if WITH_TOP
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -10,7 +9,7 @@ using Xunit;
 
 namespace VsDevTools.Tests
 {
-    // The top level of the tools assembly (built with -p:WithTop=true, which also defines WITH_TOP).
+    // The top level of the tools assembly.
     public class TopLevelTests
     {
         private static byte[] ReadExactly(NetworkStream stream, int count)
@@ -87,4 +86,3 @@ namespace VsDevTools.Tests
         }
     }
 }
-#endif

@@ -7,7 +7,7 @@ using System.Text;
 namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
 {
     /// <summary>
-    /// One token of the source: its text, kind, offsets (end exclusive) and 0-based line.
+    /// One token of the source: its text, kind, offsets (end exclusive), 0-based line and column.
     /// </summary>
     public class LexerToken
     {
@@ -19,6 +19,8 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
         public int begin;
         public int end;
         public int line;
+        // 0-based column of begin within its line (the editor's text span index).
+        public int linePos;
 
         public LexerToken(string content, int begin, int end, Token type, int line)
         {
@@ -92,6 +94,7 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
                 return ret;
             int pos = 0;
             int line = 0;
+            int lineStart = 0;
             int len = input.Length;
             while (pos < len)
             {
@@ -172,11 +175,18 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
                     : (type == Token.COMMENT || type == Token.LINE_COMMENT) ? keepComments
                     : true;
                 if (keep)
-                    ret.Add(new LexerToken(text, start, pos, type, line));
+                {
+                    LexerToken token = new LexerToken(text, start, pos, type, line);
+                    token.linePos = start - lineStart;
+                    ret.Add(token);
+                }
                 for (int i = start; i < pos; i++)
                 {
                     if (input[i] == '\n' || (input[i] == '\r' && (i + 1 >= len || input[i + 1] != '\n')))
+                    {
                         line++;
+                        lineStart = i + 1;
+                    }
                 }
             }
             return ret;

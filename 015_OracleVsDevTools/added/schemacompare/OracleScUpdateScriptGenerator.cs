@@ -46,14 +46,22 @@ namespace Oracle.VsDevTools.SchemaCompare
             if (!createsOnly)
             {
                 foreach (OracleScBaseDifference diff in drops)
-                    sb.Append(GenerateObjectDDL(diff, diffDirection, excludeObjects, appendSchemaName));
+                    AppendStatements(sb, GenerateObjectDDL(diff, diffDirection, excludeObjects, appendSchemaName));
             }
             if (!dropsOnly)
             {
                 foreach (OracleScBaseDifference diff in others)
-                    sb.Append(GenerateObjectDDL(diff, diffDirection, excludeObjects, appendSchemaName));
+                    AppendStatements(sb, GenerateObjectDDL(diff, diffDirection, excludeObjects, appendSchemaName));
             }
             return sb.ToString();
+        }
+
+        // The DROP generator gives one statement with no line end, the others end each line.
+        private static void AppendStatements(StringBuilder sb, string ddl)
+        {
+            sb.Append(ddl);
+            if (ddl.Length > 0 && !ddl.EndsWith("\n"))
+                sb.AppendLine();
         }
 
         /// <summary>
@@ -118,7 +126,18 @@ namespace Oracle.VsDevTools.SchemaCompare
             OracleScSXMLObject sxml = (diffType == OracleScDifferenceType.LeftOperandMissing)
                 ? new OracleScDropSXMLObject(objType, m_srcSchemaName, m_tgtSchemaName)
                 : BuildSXMLObject(objType);
-            if (!sxml.LoadFromDiff(diff, diffDirection, excludeObjects, appendSchemaName))
+            if (diffType != OracleScDifferenceType.Different)
+            {
+                // An object the target lacks is created whole from the source object, one only
+                // the target has is dropped; both in the target schema.
+                IOracleScObject obj = (diffType == OracleScDifferenceType.RightOperandMissing)
+                    ? OracleScSqlGeneratorUtils.GetSource(diff, diffDirection)
+                    : OracleScSqlGeneratorUtils.GetTarget(diff, diffDirection);
+                string schemaName = String.IsNullOrEmpty(m_tgtSchemaName) ? OracleScSqlGeneratorUtils.GetSchemaName(obj) : m_tgtSchemaName;
+                if (!sxml.LoadFromObj(obj, schemaName, excludeObjects, appendSchemaName))
+                    return string.Empty;
+            }
+            else if (!sxml.LoadFromDiff(diff, diffDirection, excludeObjects, appendSchemaName))
                 return string.Empty;
             return generator.GenerateDDL(sxml);
         }

@@ -341,5 +341,10 @@ namespace Oracle.VsDevTools
           : base(virtualMachine, JDWPEventKind.CLASS_UNLOAD, JDWPSuspendPolicy.ALL)
         {
         }
+
+        internal void AddClassFilter(string strPattern)
+        {
+            AddClassFilterInternal(strPattern);
+        }
     }
 }

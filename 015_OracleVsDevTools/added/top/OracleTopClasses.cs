@@ -275,3 +275,16 @@ namespace Oracle.VsDevTools
     internal delegate void ImpTblImportingDataEventHandler(object sender, ImpTblImportingDataEventArgs e);
     internal delegate void ImpTblImportedDataEventHandler(object sender, ImpTblImportedDataEventArgs e);
 }
+
+namespace Oracle.VsDevTools
+{
+    /// <summary>
+    /// Separators of the qualified names and captions the dialogs build ("SCHEMA.NAME",
+    /// "Package@Connection").
+    /// </summary>
+    internal static class OracleUIConstants
+    {
+        internal const string AT = "@";
+        internal const string DOT = ".";
+    }
+}

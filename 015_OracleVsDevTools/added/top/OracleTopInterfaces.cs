@@ -126,4 +126,14 @@ namespace Oracle.VsDevTools
         int PopulateTableColumns(OracleUILImpTblDataTable impTblDataTable, OracleUILImpTblDataRow tableRow, Hashtable oracleSupportedDataTypes, DatabaseVersion targetDBVersion);
         IDataReader GetDataReader(string tableName, DataView columnsView);
     }
+
+    /// <summary>
+    /// The COM aggregation wrapper the package creates by class id (CreateInstance) around a
+    /// managed object (the explorer, a drag data object); SetInner hands it the object it
+    /// forwards to, and null releases it.
+    /// </summary>
+    public interface IOracleVSGComWrapper
+    {
+        void SetInner(object inner);
+    }
 }

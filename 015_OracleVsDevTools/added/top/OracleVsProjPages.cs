@@ -154,6 +154,17 @@ namespace Oracle.VsDevTools
     {
         private ComboBox m_cbMethods;
         private object[] m_objects;
+        private OracleVsProjDMapPropPage m_dMapPropPage;
+
+        /// <summary>
+        /// The control of the given page: an edit in the grid marks that page dirty.
+        /// </summary>
+        public OracleVsProjDMapGridCtrl(OracleVsProjDMapPropPage dMapPropPage)
+            : this()
+        {
+            m_dMapPropPage = dMapPropPage;
+            m_propertyGrid.PropertyValueChanged += delegate(object sender, PropertyValueChangedEventArgs e) { m_dMapPropPage.SetPageDirty(); };
+        }
 
         public OracleVsProjDMapGridCtrl()
         {

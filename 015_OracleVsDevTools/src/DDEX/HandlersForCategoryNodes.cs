@@ -526,10 +526,10 @@ namespace Oracle.VsDevTools.DDEX
                             if (oUILMethodDDD != null)
                             {
                                 OracleSaveObjectEventCommandHandler oSaveObjectCommand = new OracleSaveObjectEventCommandHandler(oDataViewHierarchy, udtChildNodePath, udtBodyChildNodePath);
-                                oSaveObjectCommand.AttachEventHandler(oUILMethodDDD, (uint)OracleCmdIds.cmdidSaveChanges);
+                                oSaveObjectCommand.AttachEventHandler(oUILMethodDDD, (int)OracleProviderTypes.UDTTypeBodyType);
 
                                 OracleCompileObjectEventCommandHandler oCompileObjectCommand = new OracleCompileObjectEventCommandHandler(oDataViewHierarchy, udtChildNodePath, udtBodyChildNodePath);
-                                oCompileObjectCommand.AttachEventHandler(oUILMethodDDD, (uint)OracleCmdIds.cmdidSaveChanges);
+                                oCompileObjectCommand.AttachEventHandler(oUILMethodDDD, (int)OracleProviderTypes.UDTTypeBodyType);
                             }
                         }
                         else
@@ -543,10 +543,10 @@ namespace Oracle.VsDevTools.DDEX
                             if (oUILMethodDDD != null)
                             {
                                 OracleSaveObjectEventCommandHandler oSaveObjectCommand = new OracleSaveObjectEventCommandHandler(oDataViewHierarchy, udtChildItemIdStr, udtChildNodePath);
-                                oSaveObjectCommand.AttachEventHandler(oUILMethodDDD, (uint)OracleCmdIds.cmdidSaveChangesOptions);
+                                oSaveObjectCommand.AttachEventHandler(oUILMethodDDD, (int)OracleProviderTypes.UserDataTypeType);
 
                                 OracleCompileObjectEventCommandHandler oCompileObjectCommand = new OracleCompileObjectEventCommandHandler(oDataViewHierarchy, udtChildItemIdStr, udtChildNodePath);
-                                oCompileObjectCommand.AttachEventHandler(oUILMethodDDD, (uint)OracleCmdIds.cmdidSaveChangesOptions);
+                                oCompileObjectCommand.AttachEventHandler(oUILMethodDDD, (int)OracleProviderTypes.UserDataTypeType);
                             }
                         }
                     }
@@ -649,10 +649,10 @@ namespace Oracle.VsDevTools.DDEX
                             // Save and compile hooks are bound to cmdidSaveChangesOptions and
                             // carry the child item id and path, so later saves refresh this node.
                             OracleSaveObjectEventCommandHandler oSaveObjectCommand = new OracleSaveObjectEventCommandHandler(oDataViewHierarchy, childItemId, childNodePath);
-                            oSaveObjectCommand.AttachEventHandler(oUILMethodDDD, (uint)OracleCmdIds.cmdidSaveChangesOptions);
+                            oSaveObjectCommand.AttachEventHandler(oUILMethodDDD, (int)OracleProviderTypes.UserDataTypeType);
 
                             OracleCompileObjectEventCommandHandler oCompileObjectCommand = new OracleCompileObjectEventCommandHandler(oDataViewHierarchy, childItemId, childNodePath);
-                            oCompileObjectCommand.AttachEventHandler(oUILMethodDDD, (uint)OracleCmdIds.cmdidSaveChangesOptions);
+                            oCompileObjectCommand.AttachEventHandler(oUILMethodDDD, (int)OracleProviderTypes.UserDataTypeType);
                         }
                     }
                 }

@@ -77,7 +77,7 @@ namespace Oracle.VsDevTools.DDEX
                 string schema = OracleEventCommandHandler.GetOwnerSchemaName(hierarchy, itemID);
                 OracleUILConnCtx uilConnCtx = conn.GetOracleUILConnectionCtx(schema);
                 // ADDM tasks can only be created in DBA connection
-                if (uilConnCtx.UILConn.OmoConn.DBVersion < EnhancementRequirements.ADDMRequiredDBVer)
+                if (uilConnCtx.UILConn.OmoConn.DBVersion < DatabaseVersion.Ora10g)
                 {
                     OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle,
                         OracleSVCRes.GetString(OracleRESStr.MsgFeatureRequires10gR1), 0u, OracleVSGMsgBoxBtns.Ok, 

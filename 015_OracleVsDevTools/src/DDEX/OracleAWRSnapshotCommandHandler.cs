@@ -177,7 +177,7 @@ namespace Oracle.VsDevTools.DDEX
         OracleProviderUtilities.DisplayStatementTracing(cs.UILConnection.Name);
 
         // --- this feature is available only in OracleDB version 10gR1
-        if (connCtx.UILConn.OmoConn.DBVersion < DBVersionNumber.DBVERSION_10R1)
+        if (connCtx.UILConn.OmoConn.DBVersion < DatabaseVersion.Ora10g)
         {
           OracleProviderUtilities.VSGPkg.ShowMessageBox
             (OracleUILGlobal.UILContext.MessageBoxTitle,

@@ -78,7 +78,7 @@ namespace Oracle.VsDevTools.DDEX
                 OracleProviderUtilities.DisplayStatementTracing(conn.UILConnection.Name);
                 
                 // AWR snapshots can only be created in DBA connection
-                if (uilConnCtx.UILConn.OmoConn.DBVersion < EnhancementRequirements.AWRRequiredDBVer)
+                if (uilConnCtx.UILConn.OmoConn.DBVersion < DatabaseVersion.Ora10g)
                 {
                     OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle,
                         OracleSVCRes.GetString(OracleRESStr.MsgFeatureRequires10gR1), 0u, OracleVSGMsgBoxBtns.Ok,

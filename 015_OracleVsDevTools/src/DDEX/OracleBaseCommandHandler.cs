@@ -1834,7 +1834,7 @@ namespace Oracle.VsDevTools.DDEX
             return false;
           }
 
-          schema_id = OracleEventCommandHandler.FindChild(dva, nSchemasCollId, objOwnerSchemaName);
+          schema_id = OracleEventCommandHandler.FindChild(dva, nSchemasCollId, new object[] { objOwnerSchemaName });
           if (schema_id == -1)
           {
             return false;
@@ -1884,7 +1884,7 @@ namespace Oracle.VsDevTools.DDEX
           OracleProviderTypeName.Equals("AWRSnapshot"))
       {
         strNewNodePath.Append(OracleEventCommandHandler.NameBuildObjectId(
-                              OracleProviderTypeName, objName));
+                              OracleProviderTypeName, new object[] { objName }));
       }
       else
       {

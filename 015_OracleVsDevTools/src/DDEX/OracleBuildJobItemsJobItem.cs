@@ -210,7 +210,7 @@ namespace Oracle.VsDevTools.DDEX
             // from a folder rather than from a node of their own.
             intItemId = -itemId;// We don't expect compile of the "category" node on assemblies but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleAssembly subNode in selected_Connection.GetAssemblies())
+            foreach (Assembly subNode in selected_Connection.GetAssemblies())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.AssemblyType:
@@ -220,7 +220,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.FunctionsType:
             intItemId = -itemId;// We don't expect compile of the "category" node on functions but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleFunction subNode in selected_Connection.GetFunctions())
+            foreach (Function subNode in selected_Connection.GetFunctions())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.FunctionType:
@@ -230,7 +230,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.Java_ClassesType:
             intItemId = -itemId;// We don't expect compile of the "category" node on java_classes but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleJavaClass subNode in selected_Connection.GetJavaClasses())
+            foreach (JavaClass subNode in selected_Connection.GetJavaClasses())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.JavaClassType:
@@ -240,7 +240,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.PackagesType:
             intItemId = -itemId;// We don't expect compile of the "category" node on packages but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OraclePackage subNode in selected_Connection.GetPackages())
+            foreach (Package subNode in selected_Connection.GetPackages())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.PackageType:
@@ -254,7 +254,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.ProceduresType:
             intItemId = -itemId;// We don't expect compile of the "category" node on stored procedures but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleStoredProcedure subNode in selected_Connection.GetStoredProcedures())
+            foreach (StoredProcedure subNode in selected_Connection.GetStoredProcedures())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.ProcedureType:
@@ -264,7 +264,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.SequencesType:
             intItemId = -itemId;// We don't expect compile of the "category" node on sequences but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleSequence subNode in selected_Connection.GetSequences())
+            foreach (Sequence subNode in selected_Connection.GetSequences())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.SequenceType:
@@ -274,7 +274,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.SynonymsType:
             intItemId = -itemId;// We don't expect compile of the "category" node on synonyms but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleSynonym subNode in selected_Connection.GetSynonyms())
+            foreach (Synonym subNode in selected_Connection.GetSynonyms())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.SynonymType:
@@ -284,7 +284,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.TablesType:
             intItemId = -itemId;// We don't expect compile of the "category" node on tables but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleTable subNode in selected_Connection.GetTables())
+            foreach (TableBase subNode in selected_Connection.GetTables())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.TableType:
@@ -297,7 +297,7 @@ namespace Oracle.VsDevTools.DDEX
             TableBase pTTT = selected_Connection.GetTable(identifiers[3] as String, identifiers[2] as String);
             intItemId = -itemId;// We don't expect compile of the "category" node on table triggers but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleTrigger subNode in pTTT.Triggers)
+            foreach (DMLTrigger subNode in pTTT.Triggers)
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.TableTriggerType:
@@ -308,7 +308,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.UserDataTypesType:
             intItemId = -itemId;// We don't expect compile of the "category" node on user defined types but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleUserDefinedType subNode in selected_Connection.GetUserDefinedTypes())
+            foreach (UserDefinedTypeBase subNode in selected_Connection.GetUserDefinedTypes())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.UserDataTypeType:
@@ -325,7 +325,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.ViewsType:
             intItemId = -itemId;// We don't expect compile of the "category" node on views but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleView subNode in selected_Connection.GetViews())
+            foreach (ViewBase subNode in selected_Connection.GetViews())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.ViewType:
@@ -336,7 +336,7 @@ namespace Oracle.VsDevTools.DDEX
             ViewBase pVVT = selected_Connection.GetView(identifiers[3] as String, identifiers[2] as String);
             intItemId = -itemId;// We don't expect compile of the "category" node on view triggers but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleTrigger subNode in pVVT.Triggers)
+            foreach (DMLTrigger subNode in pVVT.Triggers)
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.ViewTriggerType:
@@ -346,7 +346,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.XML_SchemasType:
             intItemId = -itemId;// We don't expect compile of the "category" node on xml schemas but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleXMLSchema subNode in selected_Connection.GetXMLSchemas())
+            foreach (XMLSchema subNode in selected_Connection.GetXMLSchemas())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.XMLSchemaType:
@@ -361,14 +361,14 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.RolesType:
             intItemId = -itemId;// We don't expect compile of the "category" node on roles but on  the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleBaseRole subNode in selected_Connection.GetRoles(false))
+            foreach (Role subNode in selected_Connection.GetRoles(false))
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.SchemasType:
           case OracleProviderTypes.UsersType:
             intItemId = -itemId;// We don't expect compile of the "category" node on schemas (users) but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleUser subNode in selected_Connection.GetUsers(false))
+            foreach (User subNode in selected_Connection.GetUsers(false))
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.SchemaType:
@@ -378,7 +378,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.ADDMTasksType:
             intItemId = -itemId;// We don't expect compile of the "category" node on addm but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleADDMTask subNode in selected_Connection.GetADDMTasks())
+            foreach (ADDMTask subNode in selected_Connection.GetADDMTasks())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.ADDMTaskType:
@@ -388,7 +388,7 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.AWRSnapshotsType:
             intItemId = -itemId;// We don't expect compile of the "category" node on awr but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleAWRSnapshot subNode in selected_Connection.GetAWRSnapshots())
+            foreach (AWRSnapshot subNode in selected_Connection.GetAWRSnapshots())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.AWRSnapshotType:
@@ -398,13 +398,13 @@ namespace Oracle.VsDevTools.DDEX
           case OracleProviderTypes.QueuesType:
             intItemId = -itemId;// We don't expect compile of the "category" node on queues but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleQueue subNode in selected_Connection.GetQueues())
+            foreach (Oracle.Management.Omo.Queue subNode in selected_Connection.GetQueues())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.QueueTablesType:
             intItemId = -itemId;// We don't expect compile of the "category" node on queue tables but on the "Categories" Node
             addSubNodeFlag = false;
-            foreach (OracleQueueTable subNode in selected_Connection.GetQueueTables())
+            foreach (QueueTable subNode in selected_Connection.GetQueueTables())
               omoList.Add(new OracleSEOmoObjectNode(subNode, intItemId));
             break;
           case OracleProviderTypes.QueueType:

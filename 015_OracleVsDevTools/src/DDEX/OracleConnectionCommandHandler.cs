@@ -100,7 +100,7 @@ namespace Oracle.VsDevTools.DDEX
                 if (command.CommandId == 59)
                 {
                     // Open Connection (id 59) is turned off while the connection is already open.
-                    if (base.DataViewHierarchyAccessor.Connection.State == DataConnectionState.Open)
+                    if (base.DataViewHierarchyAccessor.Connection.State == Microsoft.VisualStudio.Data.Services.DataConnectionState.Open)
                         status.Enabled = false;
                 }
             }
@@ -185,7 +185,7 @@ namespace Oracle.VsDevTools.DDEX
             {
                 OracleSVCDbg.WriteLine(exc);
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, "OracleConnectionCommandHandler.OnImportTables", "Exception when Launching Import Tables Wizard", 0, exc);
-                OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, exc.Message);
+                OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, exc.Message, 0u, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
             }
             finally
             {
@@ -270,7 +270,7 @@ namespace Oracle.VsDevTools.DDEX
             {
                 OracleSVCDbg.WriteLine(exc);
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, "OracleTablesCommandHandler.OnLaunchADDMDesigner", "Exception when Launching ADDM Designer", 0, exc);
-                OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, exc.Message);
+                OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, exc.Message, 0u, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
             }
             finally
             {

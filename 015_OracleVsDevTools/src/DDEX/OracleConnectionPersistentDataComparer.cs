@@ -236,7 +236,7 @@ namespace Oracle.VsDevTools.DDEX
             Array enumArray = Enum.GetValues(typeof(OracleFilterCategoryType));
             foreach (OracleFilterCategoryType categoryType in enumArray)
             {
-                if (categoryType != OracleFilterCategoryType.Undefined && categoryType != OracleFilterCategoryType.Undefined)
+                if (categoryType != OracleFilterCategoryType.Undefined && categoryType != OracleFilterCategoryType.Connection)
                 {
                     // The flag bit for a category is 1 shifted left by the category's enum value.
                     // For example, a category whose value is 1 maps to 0x2, which is

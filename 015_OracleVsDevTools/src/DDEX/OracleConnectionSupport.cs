@@ -705,7 +705,7 @@ namespace Oracle.VsDevTools.DDEX
                 if (m_vUILConn.OmoConn == null)
                     m_vUILConn.CreateOmoConnection(base.Connection as DbConnection);
 
-                if (m_vUILConn.State == OracleUILConnState.Closed)
+                if (m_vUILConn.State == OracleUILConnState.None)
                     m_vUILConn.Open(false, false);
 
                 // The default schema list is computed only when none is saved. A non-Normal role
@@ -719,7 +719,7 @@ namespace Oracle.VsDevTools.DDEX
 
                     string currentDatabaseSchema = m_vUILConn.OmoConn.OwnerSchemaName;
 
-                    if (m_vUILConn.Role != ConnectionRole.Normal)
+                    if (m_vUILConn.Role != Oracle.Management.Omo.DBAPrivilegeType.Default)
                     {
                         bShowSchemas = true;
                     }

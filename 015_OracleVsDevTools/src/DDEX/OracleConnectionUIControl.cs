@@ -239,7 +239,7 @@ namespace Oracle.VsDevTools.DDEX
 
                         OracleProviderUtilities.DisplayStatementTracing(vConnectionProperties.ConnectionName);
 
-                        Omo.Connection  omoConnection = new Omo.Connection(netConnection);
+                        Omo.Connection  omoConnection = new Omo.Connection((Oracle.DataAccess.Client.OracleConnection)netConnection);
 
                         omoConnection.Initialize();
 
@@ -781,7 +781,7 @@ namespace Oracle.VsDevTools.DDEX
 
                     OracleProviderUtilities.DisplayStatementTracing(vConnectionProperties.ConnectionName);
 
-                    Omo.Connection  omoConnection = new Omo.Connection(vDbConnection);
+                    Omo.Connection  omoConnection = new Omo.Connection((Oracle.DataAccess.Client.OracleConnection)vDbConnection);
 
                     omoConnection.Initialize();
 
@@ -789,7 +789,7 @@ namespace Oracle.VsDevTools.DDEX
 
                     string          vOwner = omoConnection.OwnerSchemaName;
 
-                    if (omoConnection.Role != OraRole.rNoRole)
+                    if (omoConnection.Role != Omo.DBAPrivilegeType.Default)
                     {
                         vSystemSchemaConnection = true;
                     }
@@ -944,8 +944,8 @@ namespace Oracle.VsDevTools.DDEX
 
                                         if (vDifferencesMask != 0)
                                         {
-                                            if ((vDifferencesMask & (uint)OraclePersistentDataDifference.IconOnlyTopNodeOrSchemaListDifference) != 0 ||
-                                                (vDifferencesMask & (uint)OraclePersistentDataDifference.ExplorerTreeStructureChange) != 0)
+                                            if ((vDifferencesMask & (uint)OracleConnectionPersistentDataComparer.DataToCompare.Schemas) != 0 ||
+                                                (vDifferencesMask & unchecked((uint)OracleConnectionPersistentDataComparer.DataToCompare.VisibleCollections)) != 0)
                                             {
                                                 vConnectionSupport.InvalidateConnectionInfo(true);
                                             }

@@ -1581,7 +1581,7 @@ namespace Oracle.VsDevTools.DDEX
 			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 
 			//'Type' restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Type, restrictions[2]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ConstraintType, restrictions[2]));
 
 			//'ParentName' restriction
 			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[3]));
@@ -1657,7 +1657,7 @@ namespace Oracle.VsDevTools.DDEX
             vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
 
             //'Type' restriction
-            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Type, restrictions[2]));
+            vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ConstraintType, restrictions[2]));
 
             //'ParentName' restriction
             vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[3]));
@@ -3183,7 +3183,7 @@ namespace Oracle.VsDevTools.DDEX
 			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[2]));
 
 			//'Type'(Function or Procedure) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Type, restrictions[3]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ConstraintType, restrictions[3]));
 
 			//'Name'(parameter name) restriction
 			if (restrictions[4] != null)
@@ -3246,7 +3246,7 @@ namespace Oracle.VsDevTools.DDEX
 			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[2]));
 
 			//'Type'(Function or Procedure) restriction
-			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.Type, restrictions[3]));
+			vRestrictionsList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ConstraintType, restrictions[3]));
 
 			OracleDDEXRestriction[] vRestrictions = new OracleDDEXRestriction[vRestrictionsList.Count];
 			vRestrictionsList.CopyTo(vRestrictions);

@@ -480,7 +480,7 @@ namespace Oracle.VsDevTools.DDEX
 
 					// The confirmation defaults to No, so the batch drop only starts after an
 					// explicit Yes.
-					string sResult = OracleUILGlobal.VSGPkg.ShowMessageBox(
+					OracleVSGMsgBoxBtn sResult = OracleUILGlobal.VSGPkg.ShowMessageBox(
 						OracleSVCRes.GetString(OracleRESStr.ExplorerWindow),
 						string.Format(OracleSVCRes.GetString(
 						OracleRESStr.MsgDropSchemaObject),
@@ -803,7 +803,7 @@ namespace Oracle.VsDevTools.DDEX
 			OracleConnectionSupport vConnSupport = dva.Connection.ConnectionSupport as OracleConnectionSupport;
 			this.m_vUILConn = vConnSupport.UILConnection;
 			this.m_vItemIds = itemIds;
-			OracleUIFVHWindow vHW = OracleProviderInterfaceUtilities.UIHierarchyWindow;
+			IVsUIHierarchyWindow vHW = OracleProviderInterfaceUtilities.UIHierarchyWindow;
 
 			// job name
 			this.m_vJobName = String.Format(OracleSVCRes.GetString(

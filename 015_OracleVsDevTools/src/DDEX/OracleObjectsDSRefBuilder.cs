@@ -63,7 +63,7 @@ namespace Oracle.VsDevTools.DDEX
                 // An item is kept when it has no parent or when its parent is not among the
                 // selected ids. For example, with ids {5, 9} where 9's parent is 5, only 5
                 // survives.
-                if (pid == (int)__VSITEMID.VSITEMID_NIL || (Array.BinarySearch<int>(temp, pid) < 0))
+                if (pid == unchecked((int)Microsoft.VisualStudio.VSConstants.VSITEMID_NIL) || (Array.BinarySearch<int>(temp, pid) < 0))
                 {
                     items.Add(id);
                 }
@@ -330,7 +330,7 @@ namespace Oracle.VsDevTools.DDEX
                 }
                 vProvider.SetName(vCurr, Connection.DisplayConnectionString);
                 vProvider.SetOwner(vCurr, "oracle");
-                vProvider.SetType(vCurr, __DSREFTYPE.DSREFTYPE_DATASOURCEROOT | __DSREFTYPE.DSREFTYPE_DATABASE | __DSREFTYPE.DSREFTYPE_EXTENDED);
+                vProvider.SetType(vCurr, (Microsoft.VisualStudio.Data.Services.SupportEntities.Interop.__DSREFTYPE)(__DSREFTYPE.DSREFTYPE_DATASOURCEROOT | __DSREFTYPE.DSREFTYPE_DATABASE | __DSREFTYPE.DSREFTYPE_EXTENDED));
                 vProvider.SetExtendedType(vCurr, ref OracleDSRefConstants.GUID_Empty);
                 vProvider.SetProperty(vCurr, ref OracleDSRefConstants.GUID_DSRefProperty_Provider, OracleProviderUtilities.s_vFilterProvider.ToString());
                 vProvider.SetProperty(vCurr, ref OracleDSRefConstants.GUID_daVinciDSRefProperty_PreciseType, (int)DBOBJECT_PreciseTypes.DBOBJECT_DB);
@@ -602,7 +602,7 @@ namespace Oracle.VsDevTools.DDEX
                 }
                 vProvider.SetName(childNode, name);
                 vProvider.SetOwner(childNode, owner);
-                vProvider.SetType(childNode, type);
+                vProvider.SetType(childNode, (Microsoft.VisualStudio.Data.Services.SupportEntities.Interop.__DSREFTYPE)type);
             }
             return true;
         }

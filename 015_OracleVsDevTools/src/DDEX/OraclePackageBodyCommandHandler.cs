@@ -208,7 +208,7 @@ namespace Oracle.VsDevTools.DDEX
 
                 // The tree is refreshed only when the compile reports success, so a failed compile
                 // leaves the node and selection unchanged.
-                if (OracleUILMethodDoc.CompileNode(uilConnCtx, oPackageBody, compileType))
+                if (OracleUILMethodDoc.CompileNode(uilConnCtx, oPackageBody, compileType, null))
                 {
                     // The refresh starts from the parent because the body node itself may be
                     // rebuilt; the parent id is passed by ref and comes back as -1 if it cannot be

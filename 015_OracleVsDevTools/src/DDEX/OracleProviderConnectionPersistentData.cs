@@ -142,9 +142,7 @@ namespace Oracle.VsDevTools.DDEX
       // Synchronize before saving.
       SynchronizeData();
 
-      // The prebuilt serializer for this representation is used here rather than building one from
-      // the type at run time.
-      XmlSerializer serializeableRepresentationSerializer = new Microsoft.Xml.Serialization.GeneratedAssembly.SerializeableRepresentationSerializer();
+      XmlSerializer serializeableRepresentationSerializer = new XmlSerializer(typeof(SerializeableRepresentation));
       using (TextWriter sw = new StreamWriter(fileName))
       {
         // Entries whose connection no longer exists have already been dropped by SynchronizeData
@@ -167,7 +165,7 @@ namespace Oracle.VsDevTools.DDEX
         // migration also writes the file, so this branch runs only once.
         if (File.Exists(fileName))
         {
-          XmlSerializer serializeableRepresentationSerializer = new Microsoft.Xml.Serialization.GeneratedAssembly.SerializeableRepresentationSerializer();
+          XmlSerializer serializeableRepresentationSerializer = new XmlSerializer(typeof(SerializeableRepresentation));
           // To be safe
           serializeableRepresentationSerializer.UnknownNode += new XmlNodeEventHandler(LoadFiltersUnknownNode);
           // Unknown nodes and attributes are only logged, so a hand-edited file still loads

@@ -279,7 +279,7 @@ namespace Oracle.VsDevTools.DDEX
                     OracleSaveObjectEventCommandHandler handler = new OracleSaveObjectEventCommandHandler(hva, OracleEventCommandHandler.GetNodePath(hva, (int)hva.GetProperty(itemId, (int)__VSHPROPID.VSHPROPID_Parent)), OracleEventCommandHandler.GetNodePath(hva, itemId));
                     // The apply event is hooked up so that saving in the designer refreshes this
                     // node in the tree.
-                    handler.AttachEventHandler(queueDesigner, OracleUILTaskPropertyId.OracleUILTPIapply);                    
+                    handler.AttachEventHandler(queueDesigner, (int)OracleUILObjectType.Queue);                    
                 }                
             }
             catch (OmoException oException)
@@ -334,7 +334,7 @@ namespace Oracle.VsDevTools.DDEX
                 if (queueDesigner != null)
                 {
                     OracleSaveObjectEventCommandHandler handler = new OracleSaveObjectEventCommandHandler(hva, OracleEventCommandHandler.GetNodePath(hva, (int)hva.GetProperty(itemId, (int)__VSHPROPID.VSHPROPID_Parent)), OracleEventCommandHandler.GetNodePath(hva, itemId));
-                    handler.AttachEventHandler(queueDesigner, OracleUILTaskPropertyId.OracleUILTPIapply);
+                    handler.AttachEventHandler(queueDesigner, (int)OracleUILObjectType.Queue);
                 }   
             }
             catch (OmoException oException)
@@ -451,9 +451,9 @@ namespace Oracle.VsDevTools.DDEX
                     // it is dropped. A failure to stop is only logged and the drop is still
                     // attempted, so a queue that is already stopped can still be dropped.
                     queue.Stop(OracleUILConn.AppendSchemaName, 
-                               enqueueFlag: true, 
-                               dequeueFlag: true, 
-                               waitForDrain: true);
+                               enqueue: true, 
+                               dequeue: true, 
+                               wait: true);
                 }
                 catch (Exception exStop)
                 {

@@ -352,7 +352,7 @@ namespace Oracle.VsDevTools.DDEX {
                                                                         (uint) propagationNodeId,
                                                                         Microsoft.VisualStudio.Shell.Interop.EXPANDFLAGS.EXPF_ExpandFolder );
         HierarchyRefreshNode ( DataViewHierarchyAccessor,
-                               propagationNodeId );
+                               propagationNodeId, true );
       }
       catch ( Exception e ) {
         OracleSVCDbg.WriteLine ( e );
@@ -459,7 +459,7 @@ namespace Oracle.VsDevTools.DDEX {
                                                                         (uint) propagationNodeId,
                                                                         Microsoft.VisualStudio.Shell.Interop.EXPANDFLAGS.EXPF_ExpandFolder );
         HierarchyRefreshNode ( DataViewHierarchyAccessor,
-                               propagationNodeId );
+                               propagationNodeId, true );
       }
       catch ( M.OmoException e ) {
         OracleSVCDbg.WriteLine ( e );

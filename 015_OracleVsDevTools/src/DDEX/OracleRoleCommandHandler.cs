@@ -91,7 +91,7 @@ internal class OracleRoleCommandHandler : OracleBaseCommandHandler
 			// Roles are looked up through the context of the connection's default schema, since a
 			// role does not belong to a schema.
 			OracleUILConnCtx connCtx = osup.GetOracleUILConnectionCtx(osup.UILConnection.DefaultSchemaName);
-			OmoCollectionByName<Role> roles  = connCtx.GetRoles(false);
+			RoleCollection roles  = connCtx.GetRoles(false);
 			// The node shows the display form of the name, so it is turned into the database form
 			// before the collection lookup.
 			Role omo = roles[OracleProviderInterfaceObjectIdentifierUtilities.IdentifierPartSEToDbRepresentation(strObjName)];
@@ -205,7 +205,7 @@ internal class OracleRoleCommandHandler : OracleBaseCommandHandler
 			OracleProviderUtilities.DisplayStatementTracing(osup.UILConnection.Name);
 			string strObjName = identifiersModel.GetObjectProperty(nodeId, "Name") as string;
 			OracleUILConnCtx connCtx = osup.GetOracleUILConnectionCtx(osup.UILConnection.DefaultSchemaName);
-			OmoCollectionByName<Role> roles  = connCtx.GetRoles(false);
+			RoleCollection roles  = connCtx.GetRoles(false);
 			Role omo = roles[OracleProviderInterfaceObjectIdentifierUtilities.IdentifierPartSEToDbRepresentation(strObjName)];
 			if(null == omo || omo.State == ObjectState.NotInDatabase)  // VS deleted the object if not found
 			{

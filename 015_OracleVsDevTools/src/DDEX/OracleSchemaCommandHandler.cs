@@ -161,12 +161,12 @@ namespace Oracle.VsDevTools.DDEX
                     // We need to set-up an event handler that handles any save operation performed through the docData
                     OracleSaveObjectEventCommandHandler saveDataEventCmdHandler = new OracleSaveObjectEventCommandHandler(viewHierarchyAccessor,
                                                                                         OracleEventCommandHandler.GetNodePath(viewHierarchyAccessor,
-                                                                                               (int)viewHierarchyAccessor.GetProperty(itemId, (int)OracleHierarchyPropID.ParentNodeId)),
+                                                                                               (int)viewHierarchyAccessor.GetProperty(itemId, (int)__VSHPROPID.VSHPROPID_Parent)),
                                                                                         OracleEventCommandHandler.GetNodePath(viewHierarchyAccessor, itemId));
                     // The save handler gets both the parent path and the node path, so after a
                     // save it can find and refresh the node even if the node's item ID has
                     // changed.
-                    saveDataEventCmdHandler.AttachEventHandler(docData, (int)OracleCommandID.CommandID.Save);
+                    saveDataEventCmdHandler.AttachEventHandler(docData, (int)OracleUILObjectType.User);
                 }
             }
             catch (Oracle.Management.Omo.OmoException e)
@@ -281,12 +281,12 @@ namespace Oracle.VsDevTools.DDEX
 
             // The parent ID is read before the base drop, since the base drop may remove the node,
             // and after that its properties can no longer be read.
-            int nParentId = (int)DataViewHierarchyAccessor.GetProperty(itemId, (int)OracleHierarchyPropID.ParentNodeId);
+            int nParentId = (int)DataViewHierarchyAccessor.GetProperty(itemId, (int)__VSHPROPID.VSHPROPID_Parent);
             // The base class is given the original omoObject; clearing the local user variable has
             // no effect on it.
             base.OnDropData(omoObject, connCtx, itemId, justDoTheCleanUp);
             // Refresh the 'Schemas' node, default no updates flag is false implies UpdateFlag = AllSiblings
-            HierarchyRefreshNode(DataViewHierarchyAccessor, (int)Oracle.VsDevTools.DDEX_Interface.OracleHierarchyRefreshType.HierarchyRefreshParent, false);
+            HierarchyRefreshNode(DataViewHierarchyAccessor, nParentId, false);
             // So post drop we can see the other schema user in the Server Explorer
             OracleProviderInterfaceUtilities.UIHierarchyWindow.ExpandItem(DataViewHierarchyAccessor.Hierarchy, (uint)nParentId, EXPANDFLAGS.EXPF_ExpandFolder);
         }

@@ -444,7 +444,7 @@ namespace Oracle.VsDevTools.DDEX
                                                                      "Synonym",
                                                                      connCtx.UILConn.Id);
                         string nameOfDesigner = string.Empty;
-                        if (OracleUILHelper.IsDesignerOpen(docId, out nameOfDesigner))
+                        if (OracleUILHelper.IsDesignerOpen(docId, out nameOfDesigner, null))
                         {
                             OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleSVCRes.GetString(OracleRESStr.ExplorerWindow),
                                                                           nameOfDesigner,

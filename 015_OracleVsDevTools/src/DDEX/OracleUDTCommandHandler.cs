@@ -220,13 +220,13 @@ namespace Oracle.VsDevTools.DDEX
                                         case UDTObjectTypeCode.UDT_CollectionTC:     // varray/nested table
                                                 switch (command.CommandId)
                                                 {/*{{*/
-                                                        // cmdidCreate is hidden here even though
+                                                        // cmdidAddObjBody is hidden here even though
                                                         // InitializeCommands does not register it on this
                                                         // handler.
                                                         case (int)OracleRESSat.cmdidCompileDebug:
                                                         case (int)OracleRESSat.cmdidEditObjBody:
                                                         case (int)OracleRESSat.cmdidEditObjSpec:
-                                                        case (int)PkgCmdIDList.cmdidCreate:
+                                                        case (int)OracleRESSat.cmdidAddObjBody:
                                                                 {/*{{*/
                                                                         status.Supported = false;
                                                                         status.Visible = false;
@@ -322,10 +322,10 @@ namespace Oracle.VsDevTools.DDEX
                                 if (objDoc != null)
                                 {/*{{*/
                                         OracleSaveObjectEventCommandHandler saveEventHndl = new OracleSaveObjectEventCommandHandler(hvAccessor, nodePath, thisPath);
-                                        saveEventHndl.AttachEventHandler(objDoc, OracleUILDocDataSaveType.Save);
+                                        saveEventHndl.AttachEventHandler(objDoc, (int)OracleProviderTypes.UserDataTypeType);
 
                                         OracleCompileObjectEventCommandHandler compileEventHndl = new OracleCompileObjectEventCommandHandler(hvAccessor, nodePath, thisPath);
-                                        compileEventHndl.AttachEventHandler(objDoc, OracleUILDocDataSaveType.Save);
+                                        compileEventHndl.AttachEventHandler(objDoc, (int)OracleProviderTypes.UserDataTypeType);
                                 }/*}}*/
                         }/*}}*/
                         catch (OmoException omoExp)
@@ -403,10 +403,10 @@ namespace Oracle.VsDevTools.DDEX
                                 if (objDoc != null)
                                 {/*{{*/
                                         OracleSaveObjectEventCommandHandler saveEventHndl = new OracleSaveObjectEventCommandHandler(hvAccessor, nodePath, thisPath);
-                                        saveEventHndl.AttachEventHandler(objDoc, OracleUILDocDataSaveType.Save);
+                                        saveEventHndl.AttachEventHandler(objDoc, (int)OracleProviderTypes.UserDataTypeType);
 
                                         OracleCompileObjectEventCommandHandler compileEventHndl = new OracleCompileObjectEventCommandHandler(hvAccessor, nodePath, thisPath);
-                                        compileEventHndl.AttachEventHandler(objDoc, OracleUILDocDataSaveType.Save);
+                                        compileEventHndl.AttachEventHandler(objDoc, (int)OracleProviderTypes.UserDataTypeType);
                                 }/*}}*/
                         }/*}}*/
                         catch (OmoException omoExp)
@@ -528,8 +528,8 @@ namespace Oracle.VsDevTools.DDEX
                                                 objBody.SourceText = OracleUILHelper.RemoveCreateFromText(objBody.GetCreateSQL(objType, OracleUILConn.AppendSchemaName), TypeOfDatabaseObject.ObjectTypeBody);
 
                                                 // No thisPath is passed because the body node does
-                                                // not exist yet. The handlers are attached with save
-                                                // type New.
+                                                // not exist yet. The handlers are attached for the
+                                                // type body.
                                                 OracleRefreshObjectEventCommandHandler refreshEventHndl = new OracleRefreshObjectEventCommandHandler(hvAccessor, nodePath, null);
 
                                                 OracleUILMethodDoc objDoc = OracleUILMethodDoc.LaunchDocWindow(objBody, connCtx, null, false, true, refreshEventHndl);
@@ -537,10 +537,10 @@ namespace Oracle.VsDevTools.DDEX
                                                 if (objDoc != null)
                                                 {/*{{*/
                                                         OracleSaveObjectEventCommandHandler saveEventHndl = new OracleSaveObjectEventCommandHandler(hvAccessor, nodePath, null);
-                                                        saveEventHndl.AttachEventHandler(objDoc, OracleUILDocDataSaveType.New);
+                                                        saveEventHndl.AttachEventHandler(objDoc, (int)OracleProviderTypes.UDTTypeBodyType);
 
                                                         OracleCompileObjectEventCommandHandler compileEventHndl = new OracleCompileObjectEventCommandHandler(hvAccessor, nodePath, null);
-                                                        compileEventHndl.AttachEventHandler(objDoc, OracleUILDocDataSaveType.New);
+                                                        compileEventHndl.AttachEventHandler(objDoc, (int)OracleProviderTypes.UDTTypeBodyType);
                                                 }/*}}*/
                                         }/*}}*/
                                 }/*}}*/
@@ -558,13 +558,12 @@ namespace Oracle.VsDevTools.DDEX
                                         if (objDoc != null)
                                         {/*{{*/
                                                 OracleSaveObjectEventCommandHandler saveEventHndl = new OracleSaveObjectEventCommandHandler(hvAccessor, nodePath, typeBodyThisPath);
-                                                // An existing body is also hooked with save type
-                                                // New, unlike the specification editors, which use
-                                                // Save.
-                                                saveEventHndl.AttachEventHandler(objDoc, OracleUILDocDataSaveType.New);
+                                                // An existing body is also hooked as a type body,
+                                                // unlike the specification editors.
+                                                saveEventHndl.AttachEventHandler(objDoc, (int)OracleProviderTypes.UDTTypeBodyType);
 
                                                 OracleCompileObjectEventCommandHandler compileEventHndl = new OracleCompileObjectEventCommandHandler(hvAccessor, nodePath, typeBodyThisPath);
-                                                compileEventHndl.AttachEventHandler(objDoc, OracleUILDocDataSaveType.New);
+                                                compileEventHndl.AttachEventHandler(objDoc, (int)OracleProviderTypes.UDTTypeBodyType);
                                         }/*}}*/
                                 }/*}}*/
                         }/*}}*/

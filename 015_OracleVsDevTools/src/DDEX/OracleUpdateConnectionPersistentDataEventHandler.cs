@@ -126,7 +126,7 @@ namespace Oracle.VsDevTools.DDEX
 
           // A change to node visibility needs a full refresh from the root, but without refetching
           // server data.
-          if ((m_vUpdatedData & OracleConnectionPersistentData.VisibilityNodeTypes) != 0)
+          if ((m_vUpdatedData & unchecked((uint)OracleConnectionPersistentDataComparer.DataToCompare.VisibleCollections)) != 0)
           {
             vOCS.ServerExplorerNodesVisibilityChanged = true;
             bnRuefreshed = true;
@@ -136,17 +136,17 @@ namespace Oracle.VsDevTools.DDEX
           bool bnGlobalRefresh = false;
 
           int schemas = 0;
-          // Grouping differences refetch server data; filtering-only differences refresh the tree
-          // without refetching. Grouping is tested first, so it wins when both bits are set.
-          if ((m_vUpdatedData & OracleConnectionPersistentData.DisplaySchemasGroups) != 0)
+          // Added schemas refetch server data; removed-only schemas refresh the tree without
+          // refetching. Added is tested first, so it wins when both bits are set.
+          if ((m_vUpdatedData & (uint)OracleConnectionPersistentDataComparer.DataToCompare.Schemas) != 0)
           {
             schemas = OracleConnectionPersistentDataComparer.s_vConnectionPersistentDataComparer.SchemasDifferences;
-            if ((schemas & OracleConnectionPersistentDataComparer.GROUPINGVALUE) != 0) 
+            if ((schemas & (int)OracleConnectionPersistentDataComparer.SchemasDifferencesType.SchemasAdded) != 0) 
             {
               bnGlobalRefresh = true;
               OracleConnectionSupport.GlobalServerDataRefresh = true;
             }
-            else if ((schemas & OracleConnectionPersistentDataComparer.FILTERINGVALUE) != 0) 
+            else if ((schemas & (int)OracleConnectionPersistentDataComparer.SchemasDifferencesType.SchemasRemoved) != 0) 
             {
               bnGlobalRefresh = true;
               OracleConnectionSupport.GlobalServerDataRefresh = false;
@@ -167,11 +167,11 @@ namespace Oracle.VsDevTools.DDEX
                 // Public synonyms are refetched only when they are now shown and the synonym
                 // collection was already retrieved or has no properties yet. A collection that was
                 // never retrieved has nothing stale to reload.
-                if ((m_vUpdatedData & OracleConnectionPersistentData.DisplayPublicSynonyms) != 0)
+                if ((m_vUpdatedData & (uint)OracleConnectionPersistentDataComparer.DataToCompare.DisplayPublicSynonyms) != 0)
                 {
                   m_vUpdatedData |= 64u;
                   if ((OracleConnectionPersistentDataComparer.s_vConnectionPersistentDataComparer.DisplayPublicSynonymsDifferences &
-                    OracleConnectionPersistentDataComparer.SHOWPUBLICELEMENTSVALUE) != 0)
+                    (int)OracleConnectionPersistentDataComparer.DisplayPublicSynonymsDifferencesType.Enabled) != 0)
                   {
                     vOCNP = vOCS.CollectionsProperties.GetCollectionTypeProperties("Synonyms");
                     if (vOCNP == null)

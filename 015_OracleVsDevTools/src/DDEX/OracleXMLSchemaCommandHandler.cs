@@ -82,7 +82,7 @@ namespace Oracle.VsDevTools.DDEX
                 //Display the drop statement in the output window
                 OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(xmlSchema.GetDropSQL(OracleUILConn.AppendSchemaName));
 
-                xmlSchema.Delete(XMLSchemaDeleteOption.DeleteAny);
+                xmlSchema.Delete(XMLSchemaDeleteOption.DeleteCascade);
             }
 
             xmlSchema = null;

@@ -52,7 +52,7 @@ namespace Oracle.VsDevTools.DDEX2
                 OracleProviderConnectionSupport;
             String sFriendlyName = oConnSupport.ConnectionPersistentData.
                 ConnectionDataProperties.ConnectionName;
-            OracleUILConnection oUILConn = oConnSupport.UILConnection;
+            OracleUILConn oUILConn = oConnSupport.UILConnection;
             String sCurrConnSchema = null;
             OracleUILConnCtx oConnCtx = null;
             // The capacity is only a starting size. A folder can add many children, so the list

@@ -679,10 +679,10 @@ namespace Oracle.VsDevTools.DDEX2
             // bits that differ, so zero means equal and any nonzero value is not an ordering.
             foreach (OracleFilterCategoryType l_categoryType in l_explorerCategoryTypeValues)
             {
-                // Undefined and TablesCount are not real categories and have no entry in
+                // Undefined and Connection are not filter categories and have no entry in
                 // CategoryFiltersDictionary. Indexing the dictionary with either of them would
                 // throw KeyNotFoundException.
-                if (l_categoryType != OracleFilterCategoryType.Undefined && l_categoryType != OracleFilterCategoryType.TablesCount)
+                if (l_categoryType != OracleFilterCategoryType.Undefined && l_categoryType != OracleFilterCategoryType.Connection)
                 {
                     l_dc = 1 << (int)l_categoryType;
                     if ((dc & ((DataToCompare)l_dc)) != 0)

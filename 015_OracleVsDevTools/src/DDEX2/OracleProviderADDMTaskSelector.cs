@@ -35,7 +35,7 @@ namespace Oracle.VsDevTools.DDEX2
       // Now that we've displayed any statement tracing that we need to, throw
       // away any cached connections so that new queries will be run on the
       // server.
-      OracleConnectionContext octx =
+      OracleUILConnCtx octx =
         ConnectionSupport.GetOracleUILConnectionCtx(
           restrictions[0] as string);
 
@@ -62,14 +62,14 @@ namespace Oracle.VsDevTools.DDEX2
         // Include filter can be null, but getting/setting connection
         // properties with NULL, returns "", so that is why the
         // string.IsNullOrEmpty method is used.
-        if ( !string.IsNullOrEmpty(ConnectionSupport.UILConnection.IncludeSchemaNames) )
+        if ( ConnectionSupport.UILConnection.IncludeSchemaNames != null && ConnectionSupport.UILConnection.IncludeSchemaNames.Length > 0 )
           listRestrictions.Add(new OracleDDEXRestriction(
             OracleDDEXRestrictionType.OraDDEXRestriction_IncludeSchemas,
             ConnectionSupport.UILConnection.IncludeSchemaNames));
 
         // Similarly, exclude filter can be null-- check using the
         // string.IsNullOrEmpty method.
-        if ( !string.IsNullOrEmpty(ConnectionSupport.UILConnection.ExcludeSchemaNames) )
+        if ( ConnectionSupport.UILConnection.ExcludeSchemaNames != null && ConnectionSupport.UILConnection.ExcludeSchemaNames.Length > 0 )
           listRestrictions.Add(new OracleDDEXRestriction(
             OracleDDEXRestrictionType.OraDDEXRestriction_ExcludeSchemas,
             ConnectionSupport.UILConnection.ExcludeSchemaNames));

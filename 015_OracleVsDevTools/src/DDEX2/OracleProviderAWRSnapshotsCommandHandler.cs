@@ -73,7 +73,7 @@ namespace Oracle.VsDevTools.DDEX2
                 OracleUILConnCtx uilConnCtx = connSupp.GetOracleUILConnectionCtx(null);
                 // The version is checked again when the command runs, not only when the menu is
                 // built; below 10.1 a message is shown and nothing is created.
-                if (uilConnCtx.UILConn.OmoConn.DBVersion < OmoDBVer.ORA_10_1)
+                if (uilConnCtx.UILConn.OmoConn.DBVersion < DatabaseVersion.Ora10g)
                 {
                     OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, OracleSVCRes.GetString(OracleRESStr.MsgFeatureRequires10gR1)
                                                                 , 0, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);

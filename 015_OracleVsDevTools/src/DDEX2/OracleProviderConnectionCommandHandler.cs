@@ -261,7 +261,7 @@ namespace Oracle.VsDevTools.DDEX2
                 {
                     OracleProviderSaveObjectEventCommandHandler saveOnCloseEventHandler =
                             new OracleProviderSaveObjectEventCommandHandler(explorerConn, explorerConn.FindNode(nADDMTasksNodeChildType).FullName, null);
-                    saveOnCloseEventHandler.AttachEventHandler(doc, OracleObjectManagementEvent.Save);
+                    saveOnCloseEventHandler.AttachEventHandler(doc, 70);
                 }
             }
             catch (Exception ex)

@@ -71,7 +71,7 @@ namespace Oracle.VsDevTools.DDEX2
             OracleProviderConnectionProperties oOledbProperties;
 
             oOledbProperties = new OracleProviderConnectionProperties(
-                ConnectionSupport.OracleDbProvider, ((DataConnectionSupport)ConnectionSupport).ConnectionString);
+                ConnectionSupport.OracleDbProvider, ConnectionSupport.ConnectionString);
 
             DbConnection conn = ConnectionSupport.OracleConnection;
 

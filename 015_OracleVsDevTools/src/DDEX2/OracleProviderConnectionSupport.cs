@@ -641,7 +641,7 @@ namespace Oracle.VsDevTools.DDEX2
                     m_vUILConn.CreateOmoConnection(this.OracleConnection);
                 }
 
-                if (m_vUILConn.State == OracleUILConnState.Closed)
+                if (m_vUILConn.State == OracleUILConnState.None)
                 {
                     m_vUILConn.Open(false, false);
                 }
@@ -654,7 +654,7 @@ namespace Oracle.VsDevTools.DDEX2
                     bool bOrclScheme = false;
                     string userName = m_vUILConn.OmoConn.OwnerSchemaName;
 
-                    if(m_vUILConn.Role != OracleUILConnRole.Normal)
+                    if(m_vUILConn.Role != DBAPrivilegeType.Default)
                     {
                         bOrclScheme = true;
                     }

@@ -238,7 +238,7 @@ namespace Oracle.VsDevTools.DDEX2
 
             OracleProviderUtilities.DisplayStatementTracing(m_vConnectionProperties.ConnectionPropertiesAccessor.ToDisplayString());
 
-            Oracle.Management.Omo.Connection omoCon = new Oracle.Management.Omo.Connection(dbCon);
+            Oracle.Management.Omo.Connection omoCon = new Oracle.Management.Omo.Connection((Oracle.DataAccess.Client.OracleConnection)dbCon);
             omoCon.Initialize();
             ArrayList auvals = omoCon.GetUserNames(true);
 
@@ -1575,14 +1575,14 @@ namespace Oracle.VsDevTools.DDEX2
           dbCon.Open();
           OracleProviderUtilities.DisplayStatementTracing(m_vConnectionProperties.ConnectionPropertiesAccessor.ToDisplayString());
 
-          Oracle.Management.Omo.Connection omoCon = new Oracle.Management.Omo.Connection(dbCon);
+          Oracle.Management.Omo.Connection omoCon = new Oracle.Management.Omo.Connection((Oracle.DataAccess.Client.OracleConnection)dbCon);
           omoCon.Initialize();
 
           bool hasUserRole = false;
           string connectionUser = omoCon.OwnerSchemaName;
           // A user with an administrative role, or a name in the system user lists, sees every
           // schema. Any other user sees only their own schema.
-          if (omoCon.Role != UserRole.Undefined)
+          if (omoCon.Role != Oracle.Management.Omo.DBAPrivilegeType.Default)
           {
             hasUserRole = true;
           }

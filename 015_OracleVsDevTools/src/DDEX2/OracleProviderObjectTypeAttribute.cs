@@ -7,7 +7,7 @@ namespace Oracle.VsDevTools.DDEX2
   {
     #region Fields
     private string m_vProviderObjectTypeName;
-    private OracleProviderObjectTypes m_vProviderObjectType = OracleProviderObjectTypes.Unknown;
+    private OracleProviderObjectTypes m_vProviderObjectType = OracleProviderObjectTypes.UnknownType;
     #endregion Fields
 
     #region Constructors
@@ -32,7 +32,7 @@ namespace Oracle.VsDevTools.DDEX2
       {
         // Unknown doubles as "not yet resolved", so a name that maps to Unknown is looked up again
         // on every read.
-        if (m_vProviderObjectType == OracleProviderObjectTypes.Unknown)
+        if (m_vProviderObjectType == OracleProviderObjectTypes.UnknownType)
           m_vProviderObjectType = OracleProviderObjectTypeNames.GetProviderObjectType(m_vProviderObjectTypeName);
         return m_vProviderObjectType;
       }

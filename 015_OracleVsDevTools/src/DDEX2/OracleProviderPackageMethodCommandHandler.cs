@@ -874,13 +874,13 @@ namespace Oracle.VsDevTools.DDEX2
                     // id is used when the body node was missing.
                     if (editBody)
                     {
-                        saveObjHandler.AttachEventHandler(editMethod, OracleVSGCmdIDNo.PLSQLEditorSaveAsPackageBody);
-                        compileObjHandler.AttachEventHandler(editMethod, OracleVSGCmdIDNo.PLSQLEditorSaveAsPackageBody);
+                        saveObjHandler.AttachEventHandler(editMethod, (int)OracleProviderObjectTypes.PackageBodyType);
+                        compileObjHandler.AttachEventHandler(editMethod, (int)OracleProviderObjectTypes.PackageBodyType);
                     }
                     else
                     {
-                        saveObjHandler.AttachEventHandler(editMethod, OracleVSGCmdIDNo.PLSQLEditorSaveAsPackageHeader);
-                        compileObjHandler.AttachEventHandler(editMethod, OracleVSGCmdIDNo.PLSQLEditorSaveAsPackageHeader);
+                        saveObjHandler.AttachEventHandler(editMethod, (int)OracleProviderObjectTypes.PackageType);
+                        compileObjHandler.AttachEventHandler(editMethod, (int)OracleProviderObjectTypes.PackageType);
                     }
                 }
             }

@@ -63,10 +63,10 @@ namespace Oracle.VsDevTools.DDEX2
             restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
             restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[1]));
             restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[2]));
-            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OracleDDEXRestrictionOwner2, restrictions[3]));
+            restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ConstraintType, restrictions[3]));
             if (restrictions[5] != null)
             {
-                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OracleDDEXRestrictionDataType1, restrictions[5]));  // datatype
+                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ConstraintType, restrictions[5]));  // datatype
             }
 
             OracleDDEXRestriction[] restrictionsInput = new OracleDDEXRestriction[restrictionList.Count];

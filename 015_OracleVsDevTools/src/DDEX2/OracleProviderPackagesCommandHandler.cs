@@ -214,11 +214,11 @@ namespace Oracle.VsDevTools.DDEX2
                                 new OracleProviderSaveObjectEventCommandHandler(conn, ownerNodeFullName, pkgBodyFullName);
                             // The body editor's handlers attach to PackageBodySource. The
                             // specification editor below uses PackageSource instead.
-                            saveHandler.AttachEventHandler(doc, (int) SQLEditorExtensions.CommandExecDisplay.PackageBodySource);
+                            saveHandler.AttachEventHandler(doc, (int)OracleProviderObjectTypes.PackageBodyType);
 
                             OracleProviderCompileObjectEventCommandHandler compileDBObjHandler =
                                 new OracleProviderCompileObjectEventCommandHandler(conn, ownerNodeFullName, pkgBodyFullName);
-                            compileDBObjHandler.AttachEventHandler(doc, (int) SQLEditorExtensions.CommandExecDisplay.PackageBodySource);
+                            compileDBObjHandler.AttachEventHandler(doc, (int)OracleProviderObjectTypes.PackageBodyType);
                         }
                     }
                     else
@@ -248,11 +248,11 @@ namespace Oracle.VsDevTools.DDEX2
                         {
                             OracleProviderSaveObjectEventCommandHandler saveHandler =
                                 new OracleProviderSaveObjectEventCommandHandler(conn, ownerNodeFullName, pkgFullName);
-                            saveHandler.AttachEventHandler(doc, (int) SQLEditorExtensions.CommandExecDisplay.PackageSource);
+                            saveHandler.AttachEventHandler(doc, (int)OracleProviderObjectTypes.PackageType);
 
                             OracleProviderCompileObjectEventCommandHandler compileDBObjHandler =
                                 new OracleProviderCompileObjectEventCommandHandler(conn, ownerNodeFullName, pkgFullName);
-                            compileDBObjHandler.AttachEventHandler(doc, (int) SQLEditorExtensions.CommandExecDisplay.PackageSource);
+                            compileDBObjHandler.AttachEventHandler(doc, (int)OracleProviderObjectTypes.PackageType);
                         }
                     }
                 }

@@ -60,7 +60,7 @@ namespace Oracle.VsDevTools.DDEX2
             if (restrictions[0] != null)
             {
                 // we need this to identify for which connection we want to get pluggable databases for
-                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.UILConnName, restrictions[0]));
+                restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
             }
 
             // Process pluggable database filter
@@ -93,7 +93,7 @@ namespace Oracle.VsDevTools.DDEX2
             {
                 // QueryResult is set only if GetObjects returns; an aborted thread leaves the
                 // previous result in place and the abort still rethrows at the end of the catch.
-                this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.PluggableDB, restrictionArr, "", RefreshFromDB, ref dddbQueryRes, ref res);
+                this.ConnectionSupport.UILConnection.OmoConn.GetObjects(OracleDDEXObjectTypes.OraDDEX_PluggableDB, restrictionArr, "", RefreshFromDB, ref dddbQueryRes, ref res);
                 this.QueryResult = dddbQueryRes;
             }
             catch (ThreadAbortException)

@@ -104,7 +104,7 @@ namespace Oracle.VsDevTools.DDEX2
         // Retrieve and message if Statement TraceInfoSetting had been set
         OracleProviderUtilities.DisplayStatementTracing(connectionSupport.UILConnection.Name);
         // Construct an OracleUILConnCtx using defaults and based on Current Connection
-        OracleUILConnCtx ctx = connectionSupport.GetOracleUILConnectionCtx();
+        OracleUILConnCtx ctx = connectionSupport.GetOracleUILConnectionCtx(null);
         
         // Construct an OracleUILPluggableDBDialog to handle creating a new pluggable database object
         bool isThinProvider = false;
@@ -181,7 +181,7 @@ namespace Oracle.VsDevTools.DDEX2
             "Exception when launching New Pluggable Database dialog to create a new pluggable database object", 0, ex);
           OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle,
                                                         ex.Message,
-                                                        (uint)OracleVSGImageStates.None,
+                                                        0,
                                                         OracleVSGMsgBoxBtns.Ok,
                                                         OracleVSGMsgBoxBtn.Ok,
                                                         OracleVSGMsgBoxIcon.NoIcon);
@@ -212,7 +212,7 @@ namespace Oracle.VsDevTools.DDEX2
         // Retrieve and message if Statement TraceInfoSetting had been set
         OracleProviderUtilities.DisplayStatementTracing(connectionSupport.UILConnection.Name);
         // Construct an OracleUILConnCtx using defaults and based on Current Connection
-        OracleUILConnCtx ctx = connectionSupport.GetOracleUILConnectionCtx();
+        OracleUILConnCtx ctx = connectionSupport.GetOracleUILConnectionCtx(null);
         
         // Construct an OracleUILPluggableDBPlugDialog to plug a pluggable database object
         OracleUILPluggableDBPlugDialog createPDBDialog = new OracleUILPluggableDBPlugDialog(ctx);
@@ -278,7 +278,7 @@ namespace Oracle.VsDevTools.DDEX2
             0, ex);
           OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle,
                                                         ex.Message,
-                                                        (uint)OracleVSGImageStates.None,
+                                                        0,
                                                         OracleVSGMsgBoxBtns.Ok,
                                                         OracleVSGMsgBoxBtn.Ok,
                                                         OracleVSGMsgBoxIcon.NoIcon);

@@ -169,7 +169,7 @@ namespace Oracle.VsDevTools.DDEX2
 				// Stops at the first table or view; one such child is enough to accept the drop.
 				while (childNode != OracleDSRefConstants.DSREFNODEID_NIL)
 				{
-					__DSREFTYPE eType = this.m_vDSRefConsumer.GetType(childNode);
+					__DSREFTYPE eType = (__DSREFTYPE)this.m_vDSRefConsumer.GetType(childNode);
 
 					if (0 != (eType & (
 						__DSREFTYPE.DSREFTYPE_TABLE |
@@ -244,7 +244,7 @@ namespace Oracle.VsDevTools.DDEX2
 
 				while (childNode != OracleDSRefConstants.DSREFNODEID_NIL)
 				{
-					__DSREFTYPE eType = this.m_vDSRefConsumer.GetType(childNode);
+					__DSREFTYPE eType = (__DSREFTYPE)this.m_vDSRefConsumer.GetType(childNode);
 
 					if (0 != (eType & (
 						__DSREFTYPE.DSREFTYPE_TABLE |

@@ -191,7 +191,7 @@ namespace Oracle.VsDevTools.DDEX2
                 {
                     OracleProviderSaveObjectEventCommandHandler eventHandler =
                         new OracleProviderSaveObjectEventCommandHandler(explorerConn, node.Parent.FullName, node.FullName);
-                    eventHandler.AttachEventHandler(designer, (int)OracleProviderOraDesignerCloseParam.SaveAction);
+                    eventHandler.AttachEventHandler(designer, (int)OracleProviderObjectTypes.QueueType);
                 }
             }
             catch (OmoException ex)
@@ -264,7 +264,7 @@ namespace Oracle.VsDevTools.DDEX2
                 {
                     OracleProviderSaveObjectEventCommandHandler eventHandler =
                         new OracleProviderSaveObjectEventCommandHandler(explorerConn, node.Parent.FullName, node.FullName);
-                    eventHandler.AttachEventHandler(designer, (int)OracleProviderOraDesignerCloseParam.SaveAction);
+                    eventHandler.AttachEventHandler(designer, (int)OracleProviderObjectTypes.QueueType);
                 }
             }
             catch (OmoException ex)

@@ -140,7 +140,7 @@ namespace Oracle.VsDevTools.DDEX2
 			{
 				OracleSVCDbg.WriteLine(ex);
 				OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, location, "Exception while processing Design Queue command", ex);
-				OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, ex.Message);
+				OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, ex.Message, 0u, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
 			}
 			finally
 			{
@@ -235,7 +235,7 @@ namespace Oracle.VsDevTools.DDEX2
 					OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, location, "Exception when processing enable command for propagation " + param + " on queue " + username + "." + qName, ex);
 
 					string errMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages(ex.Message, ex);
-					OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, errMsg);
+					OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, errMsg, 0u, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
 
 					OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(
 									String.Format(OracleSVCRes.GetString(OracleRESStr.MsgFailed), 1, 0));
@@ -326,7 +326,7 @@ namespace Oracle.VsDevTools.DDEX2
 					OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, location, "Exception when processing disable command for propagation " + param + " on " + username + "." + qName, ex);
 
 					string errMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages(ex.Message, ex);
-					OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, errMsg);
+					OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, errMsg, 0u, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
 
 					OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(
 									String.Format(OracleSVCRes.GetString(OracleRESStr.MsgFailed), 1, 0));

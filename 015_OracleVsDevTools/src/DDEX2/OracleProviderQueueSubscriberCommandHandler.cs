@@ -101,7 +101,7 @@ namespace Oracle.VsDevTools.DDEX2
 			{
 				OracleSVCDbg.WriteLine(ex);
 				OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, location, "Exception while processing Design Queue command", ex);
-				OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, ex.Message);
+				OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, ex.Message, 0u, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
 			}
 			finally
 			{

@@ -111,7 +111,7 @@ namespace Oracle.VsDevTools.DDEX2
                                 OracleSEMultipleSelectionBatchJobType.GenerateScriptJob,
                                 command.ViewHierarchy, aSelectedNodes);
 
-                            bool bRes = vBatchProcessingDlg.RunBatchJob(vScriptWriter);
+                            bool bRes = vBatchProcessingDlg.RunBatchJob(new object[] { vScriptWriter });
                             vScriptWriter.Flush();
                             vScriptWriter.Close();
                             if (bRes) {
@@ -185,7 +185,7 @@ namespace Oracle.VsDevTools.DDEX2
                             vBatchProcessingDlg.BatchJob = new OracleSEMultipleSelectionBatchJob(
                                 OracleSEMultipleSelectionBatchJobType.GenerateScriptToProjectJob,
                                 command.ViewHierarchy, aSelectedNodes);
-                            bResult = vBatchProcessingDlg.RunBatchJob(vScriptWriter);
+                            bResult = vBatchProcessingDlg.RunBatchJob(new object[] { vScriptWriter });
                             vScriptWriter.Flush();
                             vScriptWriter.Close();
                         }
@@ -266,13 +266,13 @@ namespace Oracle.VsDevTools.DDEX2
                     //[Oracle - Visual Studio 11 Support] QC3569645
                     //In VS 2012(VSDE 11), if we cancel the Yes / No message box, VS (DEVENV) will closed without any reason.
                     //Purpose: to fix VS crash, we mask the message box cancel (don't handle IOleComponent.FRemoveComponent).
-                    throw Marshal.GetExceptionForHR(OracleConst.E_OPERATION_CANCELED);
+                    throw Marshal.GetExceptionForHR(VSConstants.OLE_E_PROMPTSAVECANCELLED);
                 }
             } catch (Exception vError) {
                 var vError2 = vError as COMException;
                 // The cancel HRESULT is rethrown so it reaches the shell; every other error is
                 // only logged.
-                if (vError2 != null && vError2.ErrorCode == OracleConst.E_OPERATION_CANCELED) {
+                if (vError2 != null && vError2.ErrorCode == VSConstants.OLE_E_PROMPTSAVECANCELLED) {
                     throw;
                 }
                 OracleSVCDbg.WriteLine(vError);
@@ -384,7 +384,7 @@ namespace Oracle.VsDevTools.DDEX2
                 IVsDataExplorerNode vT = vIt.Parent;
                 while (vT != null)
                 {
-                    if (vT.Object.Type.Name == OracleProviderObjectTypeNames.Synonym)
+                    if (vT.Object.Type.Name == OracleProviderObjectTypeNames.SynonymTypeName)
                     {
                         bFound = true;
                         break;

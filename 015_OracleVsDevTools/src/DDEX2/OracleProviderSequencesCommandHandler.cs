@@ -72,7 +72,7 @@ namespace Oracle.VsDevTools.DDEX2
                     OracleProviderRefreshObjectEventCommandHandler refreshEventHandler =
                         new OracleProviderRefreshObjectEventCommandHandler(vsDataExplorerConnection, vsDataExplorerNode.FullName, null);
                     refreshEventHandler.AttachEventHandler(data, 
-                        OracleSVCDocDataEventMask.DOC_AFTERRELOAD_DATA | OracleSVCDocDataEventMask.DOC_AFTERSAVE_DATA);
+                        (int)OracleProviderObjectTypes.SequenceType);
 
                     OracleUIVSequenceDesignerDocView vsequenceDesignerDocView = new OracleUIVSequenceDesignerDocView(data);
                     vsequenceDesignerDocView.VSGDocView.SetVisible(true, true);

@@ -183,12 +183,12 @@ namespace Oracle.VsDevTools.DDEX2
             dataExplorerConn, parentNodeFullName, selectedNodeFullName);
           // The save handler is attached under the CompileCommand id, the same id the compile
           // handler uses below.
-          saveEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.cmdidCompile);
+          saveEventCommandHandler.AttachEventHandler(omoMethodDoc, (int)OracleRESSat.cmdidCompile);
 
           // Attach to onCompileObject
           OracleProviderCompileObjectEventCommandHandler compileEventCommandHandler = new OracleProviderCompileObjectEventCommandHandler(
             dataExplorerConn, parentNodeFullName, selectedNodeFullName);
-          compileEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.cmdidCompile);
+          compileEventCommandHandler.AttachEventHandler(omoMethodDoc, (int)OracleRESSat.cmdidCompile);
         }
       }
       catch (OmoException omoex)

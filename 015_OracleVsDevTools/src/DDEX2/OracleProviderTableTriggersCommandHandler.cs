@@ -187,12 +187,12 @@ namespace Oracle.VsDevTools.DDEX2
             // Attach to OnSaveObject
             OracleProviderSaveObjectEventCommandHandler saveEventCommandHandler = new OracleProviderSaveObjectEventCommandHandler(
               dataExplorerConn, parentNodeFullName, selectedTriggerNodeFullName);
-            saveEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.cmdidCompile);
+            saveEventCommandHandler.AttachEventHandler(omoMethodDoc, (int)OracleRESSat.cmdidCompile);
 
             // Attach to OnCompileObject
             OracleProviderCompileObjectEventCommandHandler compileEventCommandHandler = new OracleProviderCompileObjectEventCommandHandler(
               dataExplorerConn, parentNodeFullName, selectedTriggerNodeFullName);
-            compileEventCommandHandler.AttachEventHandler(omoMethodDoc, (uint)OracleRESSat.cmdidCompile);
+            compileEventCommandHandler.AttachEventHandler(omoMethodDoc, (int)OracleRESSat.cmdidCompile);
           }
         }
       }

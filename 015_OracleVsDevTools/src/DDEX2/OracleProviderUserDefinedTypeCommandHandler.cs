@@ -152,10 +152,10 @@ namespace Oracle.VsDevTools.DDEX2
           OracleProviderSaveObjectEventCommandHandler oSaveObjectEventCommandHandler = new OracleProviderSaveObjectEventCommandHandler(oVsDataExplorerConnection, sOwnerNodeFullName, sNodeFullName);
           // Save and compile handlers both fire after a save, so the explorer node reflects both
           // the new text and its compile status.
-          oSaveObjectEventCommandHandler.AttachEventHandler(oDoc, ActivitySourceType.DocActivity_PostSave);
+          oSaveObjectEventCommandHandler.AttachEventHandler(oDoc, (int)OracleProviderObjectTypes.UserDefinedTypeType);
 
           OracleProviderCompileObjectEventCommandHandler oCompileObjectEventCommandHandler = new OracleProviderCompileObjectEventCommandHandler(oVsDataExplorerConnection, sOwnerNodeFullName, sNodeFullName);
-          oCompileObjectEventCommandHandler.AttachEventHandler(oDoc, ActivitySourceType.DocActivity_PostSave);
+          oCompileObjectEventCommandHandler.AttachEventHandler(oDoc, (int)OracleProviderObjectTypes.UserDefinedTypeType);
         }
       }
       catch (OmoException oOmoExc)
@@ -223,10 +223,10 @@ namespace Oracle.VsDevTools.DDEX2
         if (null != oDoc)
         {
           OracleProviderSaveObjectEventCommandHandler oSaveObjectEventCommandHandler = new OracleProviderSaveObjectEventCommandHandler(oVsDataExplorerConnection, sOwnerNodeFullName, sNodeFullName);
-          oSaveObjectEventCommandHandler.AttachEventHandler(oDoc, ActivitySourceType.DocActivity_PostSave);
+          oSaveObjectEventCommandHandler.AttachEventHandler(oDoc, (int)OracleProviderObjectTypes.UserDefinedTypeType);
 
           OracleProviderCompileObjectEventCommandHandler oCompileObjectEventCommandHandler = new OracleProviderCompileObjectEventCommandHandler(oVsDataExplorerConnection, sOwnerNodeFullName, sNodeFullName);
-          oCompileObjectEventCommandHandler.AttachEventHandler(oDoc, ActivitySourceType.DocActivity_PostSave);
+          oCompileObjectEventCommandHandler.AttachEventHandler(oDoc, (int)OracleProviderObjectTypes.UserDefinedTypeType);
         }
       }
       catch (OmoException oOmoExc)
@@ -352,10 +352,10 @@ namespace Oracle.VsDevTools.DDEX2
           if (null != oDoc)
           {
             OracleProviderSaveObjectEventCommandHandler oSaveObjectEventCommandHandler = new OracleProviderSaveObjectEventCommandHandler(oVsDataExplorerConnection, sNodeFullName, null);
-            oSaveObjectEventCommandHandler.AttachEventHandler(oDoc, ActivitySourceType.DocActivity_PostCreate);
+            oSaveObjectEventCommandHandler.AttachEventHandler(oDoc, (int)OracleProviderObjectTypes.UserDefinedTypeBodyType);
 
             OracleProviderCompileObjectEventCommandHandler oCompileObjectEventCommandHandler = new OracleProviderCompileObjectEventCommandHandler(oVsDataExplorerConnection, sNodeFullName, null);
-            oCompileObjectEventCommandHandler.AttachEventHandler(oDoc, ActivitySourceType.DocActivity_PostCreate);
+            oCompileObjectEventCommandHandler.AttachEventHandler(oDoc, (int)OracleProviderObjectTypes.UserDefinedTypeBodyType);
           }
         }
         else
@@ -386,10 +386,10 @@ namespace Oracle.VsDevTools.DDEX2
           if (null != oDoc)
           {
             OracleProviderSaveObjectEventCommandHandler oSaveObjectEventCommandHandler = new OracleProviderSaveObjectEventCommandHandler(oVsDataExplorerConnection, sOwnerNodeFullName, sNodeFullName);
-            oSaveObjectEventCommandHandler.AttachEventHandler(oDoc, ActivitySourceType.DocActivity_PostSave);
+            oSaveObjectEventCommandHandler.AttachEventHandler(oDoc, (int)OracleProviderObjectTypes.UserDefinedTypeBodyType);
 
             OracleProviderCompileObjectEventCommandHandler oCompileObjectEventCommandHandler = new OracleProviderCompileObjectEventCommandHandler(oVsDataExplorerConnection, sOwnerNodeFullName, sNodeFullName);
-            oCompileObjectEventCommandHandler.AttachEventHandler(oDoc, ActivitySourceType.DocActivity_PostSave);
+            oCompileObjectEventCommandHandler.AttachEventHandler(oDoc, (int)OracleProviderObjectTypes.UserDefinedTypeBodyType);
           }
         }
       }

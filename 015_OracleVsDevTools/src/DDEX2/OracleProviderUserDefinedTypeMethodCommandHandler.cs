@@ -270,7 +270,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 // FindChild returns -1 when no child node matching the type's owner and name is
                 // found under the method node's parent.
-                int nChildItemId = OracleProviderDataExplorerConnectionUtilities.FindChild(vDataConnection, vMethodCurrentNode.Parent.ItemId, strOwner, strName);
+                int nChildItemId = OracleProviderDataExplorerConnectionUtilities.FindChild(vDataConnection, vMethodCurrentNode.Parent.ItemId, new object[] { strOwner, strName });
                 if (nChildItemId != -1)
                 {
                     // The refresh, save and compile handlers below target the body node and its
@@ -313,10 +313,10 @@ namespace Oracle.VsDevTools.DDEX2
             if (vDocWnd != null)
             {
                 OracleProviderSaveObjectEventCommandHandler vSaveHandler = new OracleProviderSaveObjectEventCommandHandler(vDataConnection, strItemParentConnectionId, strItemConnectionId);
-                vSaveHandler.AttachEventHandler(vDocWnd, OracleUILStatusBar.OracleUILStatusBarID.StatusBarMode);
+                vSaveHandler.AttachEventHandler(vDocWnd, editBody ? (int)OracleProviderObjectTypes.UserDefinedTypeBodyType : (int)OracleProviderObjectTypes.UserDefinedTypeType);
 
                 OracleProviderCompileObjectEventCommandHandler vCompileHandler = new OracleProviderCompileObjectEventCommandHandler(vDataConnection, strItemParentConnectionId, strItemConnectionId);
-                vCompileHandler.AttachEventHandler(vDocWnd, OracleUILStatusBar.OracleUILStatusBarID.StatusBarMode);
+                vCompileHandler.AttachEventHandler(vDocWnd, editBody ? (int)OracleProviderObjectTypes.UserDefinedTypeBodyType : (int)OracleProviderObjectTypes.UserDefinedTypeType);
             }
         }
 

@@ -21,7 +21,7 @@ namespace Oracle.VsDevTools.DDEX2
       List<OracleDDEXRestriction> ddexRestrictions = new List<OracleDDEXRestriction>();
 
       ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
-      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.PackageName, restrictions[1]));
+      ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ConstraintType, restrictions[1]));
       ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_ParentObjectName, restrictions[2]));
       ddexRestrictions.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[3]));
 

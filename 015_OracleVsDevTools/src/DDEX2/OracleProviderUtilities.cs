@@ -1665,6 +1665,19 @@ namespace Oracle.VsDevTools.DDEX2
       }
     }
 
+    /// <summary>
+    /// Gives the statement tracing text of a connection; false when tracing is off.
+    /// </summary>
+    public static bool GetStatementTraceInfo(string connName, ref string tracing)
+    {
+      if (OracleUILGlobal.VSGPkg.TraceLevel < 1 || String.IsNullOrEmpty(connName))
+      {
+        return false;
+      }
+      tracing = connName;
+      return true;
+    }
+
     #region DirDbg support codes - ported from 3.3.7
     
     internal static void StartDebuggerForDirDbg(OracleProviderConnectionSupport ocs, OracleUILConnCtx connCtx,
@@ -1891,7 +1904,7 @@ namespace Oracle.VsDevTools.DDEX2
       if (string.IsNullOrEmpty(tnsNamesSearchPath))
       {
         bool useDefaultDirectory = false;
-        ArrayList dirList = dbProvider.GetTnsNamesSearchPath(ref useDefaultDirectory);
+        ArrayList dirList = dbProvider.GetTnsNamesSearchPath(out useDefaultDirectory);
         if (dirList != null && dirList.Count > 0)
         {
           tnsNamesSearchPath = dirList[0] as string;

@@ -55,11 +55,11 @@ namespace Oracle.VsDevTools.DDEX2
 
             // add owner
             ddexRestrictions.Add(new OracleDDEXRestriction(
-                OracleDDEXRestrictionType.Equals, restrictions[0]));
+                OracleDDEXRestrictionType.OraDDEXRestriction_OwnerName, restrictions[0]));
 
             // add view name
             ddexRestrictions.Add(new OracleDDEXRestriction(
-                OracleDDEXRestrictionType.Equals, restrictions[1]));
+                OracleDDEXRestrictionType.OraDDEXRestriction_DefinerObjectName, restrictions[1]));
 
             // add column name, if specified
             if (restrictions[2] != null)

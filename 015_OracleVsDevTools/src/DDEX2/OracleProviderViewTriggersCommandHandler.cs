@@ -163,12 +163,12 @@ namespace Oracle.VsDevTools.DDEX2
                         // Both handlers attach to the same Save display command. A save in the
                         // editor therefore triggers both the save handling and the compile
                         // handling.
-                        saveHandler.AttachEventHandler(doc, (int) SQLEditorExtensions.CommandExecDisplay.Save);
+                        saveHandler.AttachEventHandler(doc, (int)OracleProviderObjectTypes.ViewTriggerType);
 
                         OracleProviderCompileObjectEventCommandHandler compileDBObjHandler =
                             new OracleProviderCompileObjectEventCommandHandler(conn, ownerNodeFullName,
                                                                                triggerFullName);
-                        compileDBObjHandler.AttachEventHandler(doc, (int) SQLEditorExtensions.CommandExecDisplay.Save);
+                        compileDBObjHandler.AttachEventHandler(doc, (int)OracleProviderObjectTypes.ViewTriggerType);
                     }
                 }
             }

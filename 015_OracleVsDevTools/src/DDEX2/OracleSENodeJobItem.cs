@@ -215,7 +215,7 @@ namespace Oracle.VsDevTools.DDEX2
 				{
 					// The header message depends on the Debug flag. The compile SQL is echoed
 					// before it runs, so it stays visible if compilation fails.
-					OracleUILGlobal.VSGOutputWindowPane.DisplayHeader(String.Format(OracleSVCRes.GetString((pLSQLCompilerFlags.Debug.Value) ? OracleRESStr.MsgCompiling1 : OracleRESStr.MsgCompiling), (sourceTypeBase.OwnerSchemaName + "." + sourceTypeBase.Name)));
+					OracleUILGlobal.VSGOutputWindowPane.DisplayHeader(String.Format(OracleSVCRes.GetString((pLSQLCompilerFlags.Debug.Value) ? OracleRESStr.MsgCompilingDebug : OracleRESStr.MsgCompiling), (sourceTypeBase.OwnerSchemaName + "." + sourceTypeBase.Name)));
 					OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(sourceTypeBase.GetCompileSQL(pLSQLCompilerFlags, OracleUILConn.AppendSchemaName));
 					bSuccess = sourceTypeBase.Compile(pLSQLCompilerFlags, OracleUILConn.AppendSchemaName);
 
@@ -462,12 +462,12 @@ namespace Oracle.VsDevTools.DDEX2
                 {
                     case TypeOfDatabaseObject.Table:
                         generatedComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.Table);
-                        sqlCollection = ((TableBase)m_vOmoObjectNode.m_vOmoObject).GetCreateSQLsNoTriggers(OracleUILConn.AppendSchemaName, false);
+                        sqlCollection = ((TableBase)m_vOmoObjectNode.m_vOmoObject).GetCreateSQLsNoTriggers(OracleUILConn.AppendSchemaName);
                         break;
 
                     case TypeOfDatabaseObject.View:
                         generatedComment = OracleUILHelper.GetGeneratedComment(m_vOmoObjectNode.m_vOmoObject.OwnerSchemaName, m_vOmoObjectNode.m_vOmoObject.Name, OracleUILObjectType.View);
-                        sqlCollection = ((ViewBase)m_vOmoObjectNode.m_vOmoObject).GetCreateSQLsNoTriggers(false, false);
+                        sqlCollection = ((ViewBase)m_vOmoObjectNode.m_vOmoObject).GetCreateSQLsNoTriggers(false);
                         break;
 
                     case TypeOfDatabaseObject.Trigger:

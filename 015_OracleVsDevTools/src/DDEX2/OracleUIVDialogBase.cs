@@ -466,7 +466,7 @@ namespace Oracle.VsDevTools.DDEX2
             // The background processing routine has not terminated in the given time - abort it - since this is the only way to free the DDEX dlls and let the main VS tread continue.
             m_vWorkingThread.Abort();
             
-            OracleUILGlobal.WriteToVsActivityLog(Logger.OracleVSTraceMsgType.INFO, "OracleBatchProcessingDialog.DoCancelProcessing", "The worker thread did not terminate in due time and was aborted!", 0, null);           
+            OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.INFO, "OracleBatchProcessingDialog.DoCancelProcessing", "The worker thread did not terminate in due time and was aborted!", 0, null);           
 
           }
 

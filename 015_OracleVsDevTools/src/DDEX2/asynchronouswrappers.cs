@@ -111,7 +111,7 @@ namespace Oracle.VsDevTools.DDEX2
             OracleProviderUtilities.DisplayStatementTracing(ConnectionSupport.UILConnection.Name); 
             // Uses the connection for the schema being browsed and drops its cached synonyms so
             // the list is read again.
-            OracleUILConnection uilconn = ConnectionSupport.GetOracleUILConnectionCtx(restrictions[0] as string);
+            OracleUILConnCtx uilconn = ConnectionSupport.GetOracleUILConnectionCtx(restrictions[0] as string);
             uilconn.ThrowAwayCachedCollections(OracleUILConnCollectionType.Synonym);
             
             List<OracleDDEXRestriction> restrictionList = new List<OracleDDEXRestriction>();

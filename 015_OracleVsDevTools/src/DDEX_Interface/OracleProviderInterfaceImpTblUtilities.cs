@@ -28,7 +28,7 @@ namespace Oracle.VsDevTools.DDEX_Interface
             connName = null;
             connDisplayString = null;
 
-            Microsoft.VisualStudio.Data.Services.IVsDataConnectionDialog dlgConn = OracleProviderUtilities.DataConnectionDialogFactory.CreateConnectionDialog();
+            Microsoft.VisualStudio.Data.Services.IVsDataConnectionDialog dlgConn = Oracle.VsDevTools.DDEX2.OracleProviderUtilities.DataConnectionDialogFactory.CreateConnectionDialog();
             IVsDataConnection connResult = null;
             DataConnectionDialogFilterCallback filterCallback = new DataConnectionDialogFilterCallback(ImportTablesDataSourceFilter);
             Microsoft.VisualStudio.Data.Services.IVsDataExplorerConnectionManager vConnectionManager = Oracle.VsDevTools.DDEX2.OracleProviderUtilities.DataExplorerConnectionManager;

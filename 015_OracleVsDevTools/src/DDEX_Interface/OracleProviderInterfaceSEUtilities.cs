@@ -65,7 +65,7 @@ namespace Oracle.VsDevTools.DDEX_Interface
                     noFind = OracleProviderDataExplorerConnectionUtilities.FindChildType(expConn, noFind, "Schemas");
                     if (noFind == noNode)
                         return;
-                    noFind = OracleProviderDataExplorerConnectionUtilities.FindChild(expConn, noFind, omoAssembly.OwnerSchemaName);
+                    noFind = OracleProviderDataExplorerConnectionUtilities.FindChild(expConn, noFind, new object[] { omoAssembly.OwnerSchemaName });
                 }
                 // This check also catches a missing owner schema under Schemas.
                 if (noFind == noNode)
@@ -124,7 +124,7 @@ namespace Oracle.VsDevTools.DDEX_Interface
                     noFind = OracleEventCommandHandler.FindChildType(accessor, noFind, "Schemas");
                     if (noFind == noNode)
                         return;
-                    noFind = OracleEventCommandHandler.FindChild(accessor, noFind, omoAssembly.OwnerSchemaName);
+                    noFind = OracleEventCommandHandler.FindChild(accessor, noFind, new object[] { omoAssembly.OwnerSchemaName });
                 }
                 if (noFind == noNode)
                     return;
@@ -189,7 +189,7 @@ namespace Oracle.VsDevTools.DDEX_Interface
                     noFind = OracleProviderDataExplorerConnectionUtilities.FindChildType(expConn, noFind, "Schemas");
                     if (noFind == noNode)
                         return;
-                    noFind = OracleProviderDataExplorerConnectionUtilities.FindChild(expConn, noFind, omoObj.OwnerSchemaName);
+                    noFind = OracleProviderDataExplorerConnectionUtilities.FindChild(expConn, noFind, new object[] { omoObj.OwnerSchemaName });
                 }
                 if (noFind == noNode)
                     return;
@@ -251,7 +251,7 @@ namespace Oracle.VsDevTools.DDEX_Interface
                     noFind = OracleEventCommandHandler.FindChildType(accessor, noFind, "Schemas");
                     if (noFind == noNode)
                         return;
-                    noFind = OracleEventCommandHandler.FindChild(accessor, noFind, omoObj.OwnerSchemaName);
+                    noFind = OracleEventCommandHandler.FindChild(accessor, noFind, new object[] { omoObj.OwnerSchemaName });
                 }
                 if (noFind == noNode)
                     return;

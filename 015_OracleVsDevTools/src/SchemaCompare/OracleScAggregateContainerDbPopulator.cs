@@ -6,10 +6,10 @@ namespace Oracle.VsDevTools.SchemaCompare
 {
     /// <summary>
     /// This is the database-backed aggregate populator. Derived classes supply the query, and the
-    /// results are read from m_vDataReader.
+    /// results are read from m_vDataReader; used as it is for the containers without a query of their own.
     /// </summary>
     [SuppressMessage( "Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling" )]
-    abstract class OracleScAggregateContainerDbPopulator : OracleScAggregateContainerPopulator
+    class OracleScAggregateContainerDbPopulator : OracleScAggregateContainerPopulator
     {
 #region Protected Member Variables
 
@@ -35,6 +35,16 @@ namespace Oracle.VsDevTools.SchemaCompare
           /// Implementations must return an open reader whose column layout matches their
           /// PopulateObjectData.
           /// </summary>
-          public abstract DbDataReader RetrieveObjectsData( IEnumerable<IOracleScObject> setOfParentObjects, OracleScPopulationAlgorithmRequestType requestType );
+          public virtual DbDataReader RetrieveObjectsData( IEnumerable<IOracleScObject> setOfParentObjects, OracleScPopulationAlgorithmRequestType requestType )
+          {
+              // The generic container (tables, views) reads nothing itself: its members are
+              // populated through the child populators.
+              return null;
+          }
+
+          public override IEnumerable<IOracleScObject> PopulateObjects( IEnumerable<IOracleScObject> setOfParentObjects, OracleScPopulationAlgorithmRequestType requestType )
+          {
+              return setOfParentObjects;
+          }
     } // OracleScAggregateContainerDbPopulator
 }

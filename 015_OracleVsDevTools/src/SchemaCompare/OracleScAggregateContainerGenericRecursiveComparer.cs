@@ -105,7 +105,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			}
 			else
 			{
-				difference.Type = (childrenHaveCompleteDifferences ? OracleScDifferenceType.ChildHasCompleteDifferences : OracleScDifferenceType.ObjectHasChildrenWithDifferences);
+				difference.Type = (childrenHaveCompleteDifferences ? OracleScDifferenceType.Different : OracleScDifferenceType.Identical);
 			}
 			return difference;
 		}

@@ -151,7 +151,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentOwner,
                 (x) => (x as OracleScCodeObjectArgument).Owner,
                 (x, s) => (x as OracleScCodeObjectArgument).Owner = s, string.Empty,
-                0u, (uint)OracleScCompareFlags.None,
+                0u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 11000);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -162,7 +162,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentObjectName,
                 (x) => (x as OracleScCodeObjectArgument).ObjectName,
                 (x, s) => (x as OracleScCodeObjectArgument).ObjectName = s, string.Empty,
-                16u, (uint)OracleScCompareFlags.None,
+                16u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10900);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -173,7 +173,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentName,
                 (x) => (x as OracleScCodeObjectArgument).Name,
                 (x, s) => (x as OracleScCodeObjectArgument).Name = s, "RETURN VALUE",
-                3u, (uint)OracleScCompareFlags.None,
+                3u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10800);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -186,7 +186,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 (x) => (x as OracleScCodeObjectArgument).Position,
                 (x, d) => (x as OracleScCodeObjectArgument).Position = d,
                 new decimal(0),
-                13u, (uint)OracleScCompareFlags.None,
+                13u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultDecimalComparer, 10700);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -198,7 +198,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentDataType,
                 (x) => (x as OracleScCodeObjectArgument).DataType,
                 (x, s) => (x as OracleScCodeObjectArgument).DataType = s, string.Empty,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10600);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -207,7 +207,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentDefaulted,
                 (x) => (x as OracleScCodeObjectArgument).Defaulted,
                 (x, s) => (x as OracleScCodeObjectArgument).Defaulted = s, string.Empty,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10500);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -216,7 +216,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentDefaultValue,
                 (x) => (x as OracleScCodeObjectArgument).DefaultValue,
                 (x, s) => (x as OracleScCodeObjectArgument).DefaultValue = s, string.Empty,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10400);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -228,7 +228,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentDefaultLength,
                 (x) => (x as OracleScCodeObjectArgument).DefaultLength,
                 (x, d) => (x as OracleScCodeObjectArgument).DefaultLength = d, null,
-                1u, (uint)OracleScCompareFlags.None,
+                1u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultDecimalNullComparer, 10300);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -237,7 +237,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentInOut,
                 (x) => (x as OracleScCodeObjectArgument).InOut,
                 (x, s) => (x as OracleScCodeObjectArgument).InOut = s, string.Empty,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10200);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -246,7 +246,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentDataLength,
                 (x) => (x as OracleScCodeObjectArgument).DataLength,
                 (x, d) => (x as OracleScCodeObjectArgument).DataLength = d, null,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultDecimalNullComparer, 10100);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -255,7 +255,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentDataPrecision,
                 (x) => (x as OracleScCodeObjectArgument).DataPrecision,
                 (x, d) => (x as OracleScCodeObjectArgument).DataPrecision = d, null,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultDecimalNullComparer, 10000);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -264,7 +264,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentDataScale,
                 (x) => (x as OracleScCodeObjectArgument).DataScale,
                 (x, d) => (x as OracleScCodeObjectArgument).DataScale = d, null,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultDecimalNullComparer, 9900);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -273,7 +273,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentRadix,
                 (x) => (x as OracleScCodeObjectArgument).Radix,
                 (x, d) => (x as OracleScCodeObjectArgument).Radix = d, null,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultDecimalNullComparer, 9800);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -282,7 +282,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentCharacterSetName,
                 (x) => (x as OracleScCodeObjectArgument).CharacterSetName,
                 (x, s) => (x as OracleScCodeObjectArgument).CharacterSetName = s, string.Empty,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 9700);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -294,7 +294,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentTypeOwner,
                 (x) => (x as OracleScCodeObjectArgument).TypeOwner,
                 (x, s) => (x as OracleScCodeObjectArgument).TypeOwner = s, string.Empty,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 9600);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -303,7 +303,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentTypeName,
                 (x) => (x as OracleScCodeObjectArgument).TypeName,
                 (x, s) => (x as OracleScCodeObjectArgument).TypeName = s, string.Empty,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 9500);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -312,7 +312,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentTypeSubname,
                 (x) => (x as OracleScCodeObjectArgument).TypeSubname,
                 (x, s) => (x as OracleScCodeObjectArgument).TypeSubname = s, string.Empty,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 9400);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -321,7 +321,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentTypeLink,
                 (x) => (x as OracleScCodeObjectArgument).TypeLink,
                 (x, s) => (x as OracleScCodeObjectArgument).TypeLink = s, string.Empty,
-                5u, (uint)OracleScCompareFlags.None,
+                5u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 9300);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -330,7 +330,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentPLSType,
                 (x) => (x as OracleScCodeObjectArgument).PlsType,
                 (x, s) => (x as OracleScCodeObjectArgument).PlsType = s, string.Empty,
-                1u, (uint)OracleScCompareFlags.None,
+                1u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 9200);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -342,7 +342,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentCharacterLength,
                 (x) => (x as OracleScCodeObjectArgument).CharacterLength,
                 (x, d) => (x as OracleScCodeObjectArgument).CharacterLength = d, null,
-                1u, (uint)OracleScCompareFlags.None,
+                1u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultDecimalNullComparer, 9100);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);
@@ -351,7 +351,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.CodeObjectArgumentCharUsed,
                 (x) => (x as OracleScCodeObjectArgument).CharUsed,
                 (x, s) => (x as OracleScCodeObjectArgument).CharUsed = s, string.Empty,
-                1u, (uint)OracleScCompareFlags.None,
+                1u, (uint)OracleScPropertyDescriptorStateFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 9000);
             objDescriptor.Category = objBasicCategory;
             vAllDescriptors.Add(objDescriptor);

@@ -26,7 +26,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 
             OracleScPropertyDescriptorCategory vBasicCategory = new OracleScPropertyDescriptorCategory(
                 "Basic", OracleScPropertyDescriptorCategoryKind.TableConstraintsAggregateContainerBasic);
-            vBasicCategory.StateFlags = (UInt32)OracleScPropertyDescriptorCategoryStateFlags.ScAggregateContainer;
+            vBasicCategory.StateFlags = (UInt32)OracleScPropertyDescriptorFlags.DefaultComparable;
 
             List<IOracleScObjectGenericPropertyDescriptor> lstPropertyDescriptors =
                 new List<IOracleScObjectGenericPropertyDescriptor>();

@@ -72,23 +72,23 @@ namespace Oracle.VsDevTools.SchemaCompare{
 			s_vPropertyDescriptorCollections = new OracleScObject.OracleScPropertyDescriptorCollections();
 			#region Category - Basic
 			OracleScPropertyDescriptorCategory vCategory = new OracleScPropertyDescriptorCategory("Basic", OracleScPropertyDescriptorCategoryKind.DbLinkBasic );
-			vCategory.StateFlags = (uint)OracleScPropertyDescriptorCategoryStateFlags.Hidden;
+			vCategory.StateFlags = (uint)OracleScPropertyDescriptorFlags.DefaultComparable;
 
 			List<IOracleScObjectGenericPropertyDescriptor> vPropList = new List<IOracleScObjectGenericPropertyDescriptor>();
 			// Owner is NotChangable, the same as for sequences.
-			IOracleScObjectGenericPropertyDescriptor vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("Owner", OracleScPropertyDescriptorKind.DbLinkOwner, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x) { return (x as OracleScDbLink).Owner; }), new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s) { (x as OracleScDbLink).Owner = s; }), string.Empty, (uint)OracleScPropertyDescriptorStateFlags.NotChangable, 0,OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 11000);
+			IOracleScObjectGenericPropertyDescriptor vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("Owner", OracleScPropertyDescriptorKind.DbLinkOwner, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x) { return (x as OracleScDbLink).Owner; }), new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s) { (x as OracleScDbLink).Owner = s; }), string.Empty, (uint)OracleScPropertyDescriptorFlags.ParentIdentifier, 0,OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 11000);
 			vPropertyDescriptor.Category = vCategory;
 			vPropList.Add( vPropertyDescriptor );
 
-			vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("Name", OracleScPropertyDescriptorKind.DbLinkName, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x) { return (x as OracleScDbLink).Name; }), new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s) { (x as OracleScDbLink).Name = s; }), string.Empty, (uint)OracleScPropertyDescriptorStateFlags.BrowsableOnly | (uint)OracleScPropertyDescriptorStateFlags.ReadOnly | (uint)OracleScPropertyDescriptorStateFlags.VeryImportant, 0, OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10900);
+			vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("Name", OracleScPropertyDescriptorKind.DbLinkName, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x) { return (x as OracleScDbLink).Name; }), new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s) { (x as OracleScDbLink).Name = s; }), string.Empty, (uint)OracleScPropertyDescriptorFlags.Comparable | (uint)OracleScPropertyDescriptorFlags.AlwaysComparable | (uint)OracleScPropertyDescriptorFlags.Identifier, 0, OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10900);
 			vPropertyDescriptor.Category = vCategory;
 			vPropList.Add( vPropertyDescriptor );
 
-			vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("Username", OracleScPropertyDescriptorKind.DbLinkUsername, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x) { return (x as OracleScDbLink).Username; }), new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s) { (x as OracleScDbLink).Username = s; }), string.Empty, (uint)OracleScPropertyDescriptorStateFlags.BrowsableOnly|(uint)OracleScPropertyDescriptorStateFlags.NonNullable, 0, OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10800);
+			vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("Username", OracleScPropertyDescriptorKind.DbLinkUsername, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x) { return (x as OracleScDbLink).Username; }), new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s) { (x as OracleScDbLink).Username = s; }), string.Empty, (uint)OracleScPropertyDescriptorFlags.Comparable|(uint)OracleScPropertyDescriptorFlags.DefaultComparable, 0, OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10800);
 			vPropertyDescriptor.Category = vCategory;
 			vPropList.Add( vPropertyDescriptor );
 
-			vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("Host", OracleScPropertyDescriptorKind.DbLinkHost, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x) { return (x as OracleScDbLink).Host; }), new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s) { (x as OracleScDbLink).Host = s; }), string.Empty, (uint)OracleScPropertyDescriptorStateFlags.BrowsableOnly|(uint)OracleScPropertyDescriptorStateFlags.NonNullable, 0, OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10700);
+			vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("Host", OracleScPropertyDescriptorKind.DbLinkHost, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x) { return (x as OracleScDbLink).Host; }), new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s) { (x as OracleScDbLink).Host = s; }), string.Empty, (uint)OracleScPropertyDescriptorFlags.Comparable|(uint)OracleScPropertyDescriptorFlags.DefaultComparable, 0, OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10700);
 			vPropertyDescriptor.Category = vCategory;
 			vPropList.Add( vPropertyDescriptor );
 

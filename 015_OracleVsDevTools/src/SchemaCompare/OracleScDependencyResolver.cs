@@ -49,7 +49,7 @@ namespace Oracle.VsDevTools.SchemaCompare
         private string GetDefaultSchemaName(OracleUILConn conn)
         {
             string dataSource = null, username = null, password = null, server = null;
-            conn.DbProvider.GetConnectionInfoFromConnectionString(conn.GetMeltalinConnectionString(false), ref dataSource, ref username, ref password, ref server);
+            conn.DbProvider.GetConnectionInfoFromConnectionString(conn.GetMeltalinConnectionString(false), out dataSource, out username, out password, out server, out string connDataSource);
             if (dataSource == "/" || !string.IsNullOrEmpty(username))
             {
                 DbCommand cmd = conn.DbProvider.CreateDbProviderCommand("SELECT USER FROM DUAL", conn.MeltalinConn);
@@ -76,7 +76,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 return "PUBLIC";
             }
             // Reached when the query returns no rows, or when none of the connection cases match.
-            return username;
+            return dataSource;
         }
 
         private DataView GetDependentsFromDB(string parentName)

@@ -33,7 +33,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                         OracleScPopulationNotificationData populationNotificationData = e.UserInfo as OracleScPopulationNotificationData;
                         // Inverse of the base filter: only items other than PopulateCollection are
                         // timed here.
-                        if ((populationNotificationData != null) && (populationNotificationData.ProcessingItem != OracleScProcessingItem.PopulateCollection))
+                        if ((populationNotificationData != null) && (populationNotificationData.ProcessingItem != OracleScProcessingItem.None))
                         {
                             if (populationNotificationData.NotificationType == OracleScProcessingNotificationType.StartProcessing)
                             {

@@ -23,7 +23,33 @@ namespace Oracle.VsDevTools.SchemaCompare
         [OracleDisplayName( "Indexes" )]
         Indexes = 4,
         [OracleDisplayName( "Table Constraints" )]
-        TableConstraints = 5
+        TableConstraints = 5,
+        [OracleDisplayName( "All Aggregate Containers" )]
+        AllAggregateContainers = 6,
+        [OracleDisplayName( "View Constraints" )]
+        ViewConstraints = 7,
+        [OracleDisplayName( "Log Groups" )]
+        LogGroups = 8,
+        [OracleDisplayName( "Type Attributes" )]
+        TypeAttributes = 9,
+        [OracleDisplayName( "Referred Type Attributes" )]
+        ReferredTypeAttributes = 10,
+        [OracleDisplayName( "Dependencies" )]
+        Dependencies = 11,
+        [OracleDisplayName( "Core Grants" )]
+        CoreGrants = 12,
+        [OracleDisplayName( "Extension Grants" )]
+        ExtensionGrants = 13,
+        [OracleDisplayName( "Dependent Grants" )]
+        DependentGrants = 14,
+        [OracleDisplayName( "View Read" )]
+        ViewRead = 15,
+        [OracleDisplayName( "Table Comments" )]
+        TableComments = 16,
+        [OracleDisplayName( "Column Comments" )]
+        ColumnComments = 17,
+        [OracleDisplayName( "View Comments" )]
+        ViewComments = 18
     }
 
     public static class OracleScAggregateContainerStrings

@@ -30,7 +30,7 @@ namespace Oracle.VsDevTools.SchemaCompare
         {
             s_vPropertyDescriptorCollections = new OracleScObject.OracleScPropertyDescriptorCollections();
             OracleScPropertyDescriptorCategory vBasicCategory = new OracleScPropertyDescriptorCategory("Basic", OracleScPropertyDescriptorCategoryKind.FunctionBasic);
-            vBasicCategory.StateFlags = (uint)(OracleScPropertyDescriptorStateFlags.Expanded);
+            vBasicCategory.StateFlags = (uint)(OracleScPropertyDescriptorFlags.DefaultComparable);
             List<IOracleScObjectGenericPropertyDescriptor> vAllProperties = new List<IOracleScObjectGenericPropertyDescriptor>();
 
             IOracleScObjectGenericPropertyDescriptor pd;

@@ -37,7 +37,7 @@ namespace Oracle.VsDevTools.SchemaCompare
             if (parentObject == null)
                 return false;
 
-            return ((m_vParent != null) && (m_vParent.Parent == parentObject));
+            return ((m_vParent != null) && ((m_vParent as IOracleScChildEntity)?.Parent == parentObject));
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Oracle.VsDevTools.SchemaCompare
             get
             {
                 // Returns null until one of the setters has run at least once.
-                return m_vObjectList;
+                return (IEnumerable<IOracleScObject>)m_vObjectList;
             }
 
             set

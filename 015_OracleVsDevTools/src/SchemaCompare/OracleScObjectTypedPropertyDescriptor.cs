@@ -63,7 +63,7 @@ namespace Oracle.VsDevTools.SchemaCompare
             // the kind's type converter supplies the text.
             if(m_vDisplayName == null)
             {
-               if(m_vKind == OracleScPropertyDescriptorKind.NotSpecified)
+               if(m_vKind == OracleScPropertyDescriptorKind.None)
                {
                   m_vDisplayName = m_vName;
                }

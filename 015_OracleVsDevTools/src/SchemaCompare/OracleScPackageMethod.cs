@@ -64,7 +64,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                                                                                                         OracleScPropertyDescriptorCategoryKind.PackageMethodBasic                  
                                                                                                         );
 
-            generalCategory.StateFlags = (uint)OracleScObjectEntityStateFlags.Compare_YES;
+            generalCategory.StateFlags = (uint)OracleScPropertyDescriptorFlags.DefaultComparable;
 
             List<IOracleScObjectGenericPropertyDescriptor> allPropertyDescriptors = new List<IOracleScObjectGenericPropertyDescriptor>();
 

@@ -47,7 +47,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 case OracleScProcessingOperation.PopulateRightModel:
                     {
                         OracleScPopulationNotificationData populationNotificationData = e.UserInfo as OracleScPopulationNotificationData;
-                        if ((populationNotificationData != null) && (populationNotificationData.ProcessingItem == OracleScProcessingItem.PopulateCollection))
+                        if ((populationNotificationData != null) && (populationNotificationData.ProcessingItem == OracleScProcessingItem.None))
                         {
                             // Any notification other than start is treated as a stop.
                             if (populationNotificationData.NotificationType == OracleScProcessingNotificationType.StartProcessing)
@@ -92,7 +92,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                                 {
                                     // Skips the report before the first group, when no type has
                                     // been recorded yet.
-                                    if (m_vLastObjectType != OracleScObjectType.SortableObject)
+                                    if (m_vLastObjectType != OracleScObjectType.None)
                                     {
                                         long msec = m_vStopWatch.ElapsedMilliseconds;
 

@@ -9,6 +9,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 	[Flags]
 	public enum OracleScPropertyDescriptorFlags : uint
 	{
+		None = 0x00000000,
 		Comparable = 0x00000001,
 		AlwaysComparable = 0x00000002,
 		DefaultComparable = 0x00000004,

@@ -9,6 +9,7 @@ namespace Oracle.VsDevTools.SchemaCompare
     [Flags]
     public enum OracleScPropertyDescriptorStateFlags : uint
     {
+        None = 0,
         /// <summary>
         /// Bit 0, value 1; a descriptor with this bit cleared reads as not taking part in the
         /// active comparison.

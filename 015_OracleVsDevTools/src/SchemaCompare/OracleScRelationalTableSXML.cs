@@ -232,7 +232,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 // and recreate.
                 if (child.ObjectDifferenceType == OracleScObjectDifferenceType.Field && (child.PropertyDescriptor as OracleScFieldPropertyDescriptor).FieldObjectType == OracleScObjectType.RelIOTMappingTable)
                 {
-                    foreach (OracleScBaseDifference tabGenChild in child.Children)
+                    foreach (OracleScBaseDifference tabGenChild in child.Children ?? new List<IOracleScBaseDifference>())
                     {
                         if (tabGenChild.Type == OracleScDifferenceType.Different)
                         {

@@ -74,7 +74,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                        },
                        string.Empty,
                        16u,
-                       (uint)OracleScObjectStateFlags.None,
+                       (uint)OracleScPropertyDescriptorStateFlags.None,
                        OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
                        11000);
             descriptor.Category = basicCategory;
@@ -93,7 +93,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                        },
                        string.Empty,
                        11u,
-                       (uint)OracleScObjectStateFlags.None,
+                       (uint)OracleScPropertyDescriptorStateFlags.None,
                        OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
                        10900);
             descriptor.Category = basicCategory;
@@ -112,7 +112,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                        },
                        string.Empty,
                        5u,
-                       (uint)OracleScObjectStateFlags.None,
+                       (uint)OracleScPropertyDescriptorStateFlags.None,
                        OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
                        10800);
             descriptor.Category = basicCategory;
@@ -131,7 +131,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                        },
                        string.Empty,
                        5u,
-                       (uint)OracleScObjectStateFlags.None,
+                       (uint)OracleScPropertyDescriptorStateFlags.None,
                        OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
                        10700);
             descriptor.Category = basicCategory;
@@ -148,7 +148,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                            return ((o as OracleScRelationalView).Columns);
                        },
                        3u,
-                       (uint)OracleScObjectStateFlags.None,
+                       (uint)OracleScPropertyDescriptorStateFlags.None,
                        7000);
             descriptor.Category = basicCategory;
             basicDescriptors.Add(descriptor);

@@ -68,14 +68,14 @@ namespace Oracle.VsDevTools.SchemaCompare{
 			#region Category - Basic
 			OracleScPropertyDescriptorCategory vCategory = new OracleScPropertyDescriptorCategory("Basic", OracleScPropertyDescriptorCategoryKind.RoleBasic );
 			// The category is hidden, so the properties are grouped without a header.
-			vCategory.StateFlags = (uint)OracleScPropertyDescriptorCategoryStateFlags.Hidden;
+			vCategory.StateFlags = (uint)OracleScPropertyDescriptorFlags.DefaultComparable;
 			List<IOracleScObjectGenericPropertyDescriptor> vPropList = new List<IOracleScObjectGenericPropertyDescriptor>();
 
 			IOracleScObjectGenericPropertyDescriptor vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("Name", OracleScPropertyDescriptorKind.RoleName, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x)
 			{ return (x as OracleScRole).Name; }),
 				new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s)
 				{ (x as OracleScRole).Name = s; }),
-				string.Empty, (uint)OracleScPropertyDescriptorStateFlags.BrowsableOnly | (uint)OracleScPropertyDescriptorStateFlags.ReadOnly | (uint)OracleScPropertyDescriptorStateFlags.VeryImportant, 0,
+				string.Empty, (uint)OracleScPropertyDescriptorFlags.Comparable | (uint)OracleScPropertyDescriptorFlags.AlwaysComparable | (uint)OracleScPropertyDescriptorFlags.Identifier, 0,
 				OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 11000);
 			vPropertyDescriptor.Category = vCategory;
 			vPropList.Add( vPropertyDescriptor );
@@ -83,7 +83,7 @@ namespace Oracle.VsDevTools.SchemaCompare{
 			vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("Admin Option", OracleScPropertyDescriptorKind.RoleAdminOption, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x)
 			{ return (x as OracleScRole).AdminOption; }), new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s)
 			{ (x as OracleScRole).AdminOption = s; }),
-				string.Empty, (uint)OracleScPropertyDescriptorStateFlags.BrowsableOnly | (uint)OracleScPropertyDescriptorStateFlags.NonNullable, 0,
+				string.Empty, (uint)OracleScPropertyDescriptorFlags.Comparable | (uint)OracleScPropertyDescriptorFlags.DefaultComparable, 0,
 				OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10900);
 			vPropertyDescriptor.Category = vCategory;
 			vPropList.Add( vPropertyDescriptor );
@@ -91,7 +91,7 @@ namespace Oracle.VsDevTools.SchemaCompare{
 			vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("Default Role", OracleScPropertyDescriptorKind.RoleDefaultRole, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x)
 			{ return (x as OracleScRole).DefaultRole; }), new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s)
 			{ (x as OracleScRole).DefaultRole = s; }),
-				string.Empty, (uint)OracleScPropertyDescriptorStateFlags.BrowsableOnly | (uint)OracleScPropertyDescriptorStateFlags.NonNullable, 0,
+				string.Empty, (uint)OracleScPropertyDescriptorFlags.Comparable | (uint)OracleScPropertyDescriptorFlags.DefaultComparable, 0,
 				OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10800);
 			vPropertyDescriptor.Category = vCategory;
 			vPropList.Add( vPropertyDescriptor );
@@ -99,7 +99,7 @@ namespace Oracle.VsDevTools.SchemaCompare{
 			vPropertyDescriptor = new OracleScObjectValuePropertyDescriptor<string>("OS Granted", OracleScPropertyDescriptorKind.RoleOSGranted, new GetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x)
 			{ return (x as OracleScRole).OsGranted; }), new SetTypedPropertyValueDelegate<string>(delegate(IOracleScObject x, string s)
 			{ (x as OracleScRole).OsGranted = s; }),
-				string.Empty, (uint)OracleScPropertyDescriptorStateFlags.BrowsableOnly | (uint)OracleScPropertyDescriptorStateFlags.NonNullable, 0,
+				string.Empty, (uint)OracleScPropertyDescriptorFlags.Comparable | (uint)OracleScPropertyDescriptorFlags.DefaultComparable, 0,
 				OracleScPropertyDescriptorComparers.s_vDefaultStringComparer, 10700);
 			vPropertyDescriptor.Category = vCategory;
 			vPropList.Add( vPropertyDescriptor );

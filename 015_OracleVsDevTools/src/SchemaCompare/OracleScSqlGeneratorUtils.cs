@@ -98,7 +98,7 @@ namespace Oracle.VsDevTools.SchemaCompare
       IOracleScParentEntity curEntity = scObj.Parent;
       while (curEntity != null && (!(curEntity is OracleScSchema)))
       {
-        curEntity = curEntity.Parent;
+        curEntity = (curEntity as IOracleScChildEntity)?.Parent;
       }
       if (curEntity != null)
       {

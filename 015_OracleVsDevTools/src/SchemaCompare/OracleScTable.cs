@@ -351,7 +351,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 // again on the next call.
                 if (string.IsNullOrEmpty(objectDisplayType))
                 {
-                    objectDisplayType = SchemaCompare.Core.OracleSVCRes.GetString(SchemaCompare.Enums.OracleRESStr.MsgTable);
+                    objectDisplayType = OracleSVCRes.GetString(OracleRESStr.MsgTable);
 
                 }
                 return objectDisplayType;

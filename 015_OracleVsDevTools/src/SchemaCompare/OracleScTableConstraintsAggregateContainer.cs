@@ -84,7 +84,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 
             OracleScPropertyDescriptorCategory pCategory = new OracleScPropertyDescriptorCategory("Basic", OracleScPropertyDescriptorCategoryKind.TableConstraintsAggregateContainerBasic);
             // Every descriptor in this container belongs to the single Basic category.
-            pCategory.StateFlags = (uint)OracleScPropertyDescriptorStateFlags.Basic;
+            pCategory.StateFlags = (uint)OracleScPropertyDescriptorFlags.DefaultComparable;
 
             List<IOracleScObjectGenericPropertyDescriptor> propertyDescriptorsBasic = new List<IOracleScObjectGenericPropertyDescriptor>();
             
@@ -102,9 +102,9 @@ namespace Oracle.VsDevTools.SchemaCompare
                                                         {
                                                             (pObj as OracleScTable).Constraints.PrimaryKey.Data = pFieldData;
                                                         },
-                                                        (uint)(OracleScPropertyDescriptorFlags.OracleScAggregateSubItem |
-                                                               OracleScPropertyDescriptorFlags.CanListen |
-                                                               OracleScPropertyDescriptorFlags.NamedObjectDiffersByDataOnly),
+                                                        (uint)(OracleScPropertyDescriptorFlags.Comparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable),
                                                         0,
                                                         (int)OracleScPropertyDescriptorPriority.EntityNumberOfItems
                                                         );
@@ -121,9 +121,9 @@ namespace Oracle.VsDevTools.SchemaCompare
                                                         {
                                                             return (pObj as OracleScTable).Constraints.CheckConstraints;
                                                         },
-                                                        (uint)(OracleScPropertyDescriptorFlags.OracleScAggregateSubItem |
-                                                               OracleScPropertyDescriptorFlags.CanListen |
-                                                               OracleScPropertyDescriptorFlags.NamedObjectDiffersByDataOnly),
+                                                        (uint)(OracleScPropertyDescriptorFlags.Comparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable),
                                                         0,
                                                         (int) OracleScPropertyDescriptorPriority.CollectionOfPlsqlUnits
                                                         );
@@ -140,9 +140,9 @@ namespace Oracle.VsDevTools.SchemaCompare
                                                         {
                                                             return (pObj as OracleScTable).Constraints.UniqueKeys;
                                                         },
-                                                        (uint)(OracleScPropertyDescriptorFlags.OracleScAggregateSubItem |
-                                                               OracleScPropertyDescriptorFlags.CanListen |
-                                                               OracleScPropertyDescriptorFlags.NamedObjectDiffersByDataOnly),
+                                                        (uint)(OracleScPropertyDescriptorFlags.Comparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable),
                                                         0,
                                                         (int)OracleScPropertyDescriptorPriority.CollectionOfOtherObjects
                                                         );
@@ -159,9 +159,9 @@ namespace Oracle.VsDevTools.SchemaCompare
                                                         {
                                                             return (pObj as OracleScTable).Constraints.ForeignKeys;
                                                         },
-                                                        (uint)(OracleScPropertyDescriptorFlags.OracleScAggregateSubItem |
-                                                               OracleScPropertyDescriptorFlags.CanListen |
-                                                               OracleScPropertyDescriptorFlags.NamedObjectDiffersByDataOnly),
+                                                        (uint)(OracleScPropertyDescriptorFlags.Comparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable),
                                                         4800
                                                         );
 
@@ -177,9 +177,9 @@ namespace Oracle.VsDevTools.SchemaCompare
                                                         {
                                                             return (pObj as OracleScTable).Constraints.REFColumnConstraints;
                                                         },
-                                                        (uint)(OracleScPropertyDescriptorFlags.OracleScAggregateSubItem |
-                                                               OracleScPropertyDescriptorFlags.CanListen |
-                                                               OracleScPropertyDescriptorFlags.NamedObjectDiffersByDataOnly),
+                                                        (uint)(OracleScPropertyDescriptorFlags.Comparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable),
                                                         4700
                                                         );
 
@@ -195,9 +195,9 @@ namespace Oracle.VsDevTools.SchemaCompare
                                                         {
                                                             return (pObj as OracleScTable).Constraints.WithCheckOptionConstraints;
                                                         },
-                                                        (uint)(OracleScPropertyDescriptorFlags.OracleScAggregateSubItem |
-                                                               OracleScPropertyDescriptorFlags.CanListen |
-                                                               OracleScPropertyDescriptorFlags.NamedObjectDiffersByDataOnly),
+                                                        (uint)(OracleScPropertyDescriptorFlags.Comparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable),
                                                         4600
                                                         );
 
@@ -213,9 +213,9 @@ namespace Oracle.VsDevTools.SchemaCompare
                                                         {
                                                             return (pObj as OracleScTable).Constraints.WithReadOnlyConstraints;
                                                         },
-                                                        (uint)(OracleScPropertyDescriptorFlags.OracleScAggregateSubItem |
-                                                               OracleScPropertyDescriptorFlags.CanListen |
-                                                               OracleScPropertyDescriptorFlags.NamedObjectDiffersByDataOnly),
+                                                        (uint)(OracleScPropertyDescriptorFlags.Comparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable |
+                                                               OracleScPropertyDescriptorFlags.DefaultComparable),
                                                         4500
                                                         );
 

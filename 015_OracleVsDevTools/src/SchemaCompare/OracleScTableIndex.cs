@@ -136,7 +136,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 delegate (IOracleScObject x) { return ((OracleScIndex)x).Name; },
                 delegate (IOracleScObject x, string s) { ((OracleScIndex)x).Name = s; },
                 String.Empty,
-                (uint)(OracleScPropertyDescriptorFlags.ChangeRequireRecreation | OracleScPropertyDescriptorFlags.ChangeRequireRename | OracleScPropertyDescriptorFlags.ChangeInhibit),
+                (uint)(OracleScPropertyDescriptorFlags.AlwaysComparable | OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.Identifier),
                 (uint)OracleScPropertyDescriptorFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
                 10900);
@@ -150,7 +150,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 delegate (IOracleScObject x) { return ((OracleScIndex)x).TableName; },
                 delegate (IOracleScObject x, string s) { ((OracleScIndex)x).TableName = s; },
                 String.Empty,
-                (uint)(OracleScPropertyDescriptorFlags.Display | OracleScPropertyDescriptorFlags.ChangeInhibit),
+                (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.Identifier),
                 (uint)OracleScPropertyDescriptorFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
                 10800);
@@ -163,7 +163,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 delegate (IOracleScObject x) { return ((OracleScIndex)x).Type; },
                 delegate (IOracleScObject x, string s) { ((OracleScIndex)x).Type = s; },
                 String.Empty,
-                (uint)(OracleScPropertyDescriptorFlags.Display | OracleScPropertyDescriptorFlags.ChangeRequireRecreation),
+                (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.AlwaysComparable),
                 (uint)OracleScPropertyDescriptorFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
                 10700);
@@ -176,7 +176,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 delegate (IOracleScObject x) { return ((OracleScIndex)x).IndexedObject; },
                 delegate (IOracleScObject x, string s) { ((OracleScIndex)x).IndexedObject = s; },
                 String.Empty,
-                (uint)(OracleScPropertyDescriptorFlags.Display | OracleScPropertyDescriptorFlags.ChangeRequireRecreation),
+                (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.AlwaysComparable),
                 (uint)OracleScPropertyDescriptorFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
                 10600);
@@ -191,7 +191,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 delegate (IOracleScObject x) { return ((OracleScIndex)x).Uniqueness; },
                 delegate (IOracleScObject x, string s) { ((OracleScIndex)x).Uniqueness = s; },
                 String.Empty,
-                (uint)(OracleScPropertyDescriptorFlags.Display | OracleScPropertyDescriptorFlags.Comparable),
+                (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.Comparable),
                 (uint)OracleScPropertyDescriptorFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
                 10500);
@@ -206,7 +206,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 delegate (IOracleScObject x) { return ((OracleScIndex)x).Visibility; },
                 delegate (IOracleScObject x, string s) { ((OracleScIndex)x).Visibility = s; },
                 String.Empty,
-                (uint)OracleScPropertyDescriptorFlags.Display,
+                (uint)OracleScPropertyDescriptorFlags.Comparable,
                 (uint)OracleScPropertyDescriptorFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
                 10400);
@@ -221,7 +221,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 delegate (IOracleScObject x) { return ((OracleScIndex)x).Generated; },
                 delegate (IOracleScObject x, string s) { ((OracleScIndex)x).Generated = s; },
                 String.Empty,
-                (uint)OracleScPropertyDescriptorFlags.Display,
+                (uint)OracleScPropertyDescriptorFlags.Comparable,
                 (uint)OracleScPropertyDescriptorFlags.None,
                 OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
                 10300);
@@ -235,7 +235,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.TableIndexColumns,
                 OracleScObjectType.IndexColumn,
                 delegate (IOracleScObject x) { return ((OracleScIndex)x).Columns; },
-                (uint)(OracleScPropertyDescriptorFlags.Display | OracleScPropertyDescriptorFlags.ChangeRequireRecreation),
+                (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.AlwaysComparable),
                 (uint)OracleScPropertyDescriptorFlags.None,
                 7000);
             vPD.Category = vCatBasic;
@@ -246,7 +246,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.TableIndexExpressions,
                 OracleScObjectType.IndexExpression,
                 delegate (IOracleScObject x) { return ((OracleScIndex)x).Expressions; },
-                (uint)(OracleScPropertyDescriptorFlags.Display | OracleScPropertyDescriptorFlags.ChangeRequireRecreation),
+                (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.AlwaysComparable),
                 (uint)OracleScPropertyDescriptorFlags.None,
                 6900);
             vPD.Category = vCatBasic;
@@ -261,7 +261,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScObjectType.TableIndexStorageProperties,
                 delegate (IOracleScObject x) { return ((OracleScTableIndex)x).StorageProperties.Data; },
                 delegate (IOracleScObject x, IOracleScObject f) { ((OracleScTableIndex)x).StorageProperties.Data = f; },
-                (uint)(OracleScPropertyDescriptorFlags.Display | OracleScPropertyDescriptorFlags.Comparable),
+                (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.Comparable),
                 (uint)OracleScPropertyDescriptorFlags.None,
                 6800);
             vPD.Category = vCatBasic;
@@ -274,7 +274,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 OracleScPropertyDescriptorKind.BitMapJoinConditions,
                 OracleScObjectType.BitMapJoinIdxColumn,
                 delegate (IOracleScObject x) { return ((OracleScIndex)x).BMapJoinConditions; },
-                (uint)(OracleScPropertyDescriptorFlags.Display | OracleScPropertyDescriptorFlags.ChangeRequireRecreation),
+                (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.AlwaysComparable),
                 (uint)OracleScPropertyDescriptorFlags.None,
                 6800);
             vPD.Category = vCatBasic;

@@ -82,7 +82,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                            return ((o as OracleScSchema).Triggers.TableTriggers);
                        },
                        5u,
-                       (uint)OracleScObjectStateFlags.None,
+                       (uint)OracleScPropertyDescriptorStateFlags.None,
                        5000);
             descriptor.Category = basicCategory;
             basicDescriptors.Add(descriptor);
@@ -96,7 +96,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                            return ((o as OracleScSchema).Triggers.ViewTriggers);
                        },
                        5u,
-                       (uint)OracleScObjectStateFlags.None,
+                       (uint)OracleScPropertyDescriptorStateFlags.None,
                        4900);
             descriptor.Category = basicCategory;
             basicDescriptors.Add(descriptor);
@@ -110,7 +110,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                            return ((o as OracleScSchema).Triggers.SchemaTriggers);
                        },
                        5u,
-                       (uint)OracleScObjectStateFlags.None,
+                       (uint)OracleScPropertyDescriptorStateFlags.None,
                        4800);
             descriptor.Category = basicCategory;
             basicDescriptors.Add(descriptor);
@@ -124,7 +124,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                            return ((o as OracleScSchema).Triggers.DatabaseTriggers);
                        },
                        5u,
-                       (uint)OracleScObjectStateFlags.None,
+                       (uint)OracleScPropertyDescriptorStateFlags.None,
                        4700);
             descriptor.Category = basicCategory;
             basicDescriptors.Add(descriptor);

@@ -129,7 +129,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 2u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 11000);
       vDescriptor.Category = vCatBasic;
@@ -150,7 +150,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 3u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 10900);
       vDescriptor.Category = vCatBasic;
@@ -168,7 +168,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
       , string.Empty
         , 11u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 10800);
       vDescriptor.Category = vCatBasic;
@@ -186,7 +186,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 3u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 10700); 
       vDescriptor.Category = vCatBasic;
@@ -204,7 +204,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 5u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 10600);
       vDescriptor.Category = vCatBasic;
@@ -223,7 +223,7 @@ namespace Oracle.VsDevTools.SchemaCompare
        }
        , string.Empty
        , 1u
-       , (uint)OracleScPropertyDescriptorFlags.aeNone
+       , (uint)OracleScPropertyDescriptorFlags.None
        , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
        , 10500);
       vDescriptor.Category = vCatBasic;
@@ -241,7 +241,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 1u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 10400);
       vDescriptor.Category = vCatBasic;
@@ -259,7 +259,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 5u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 10300);
       vDescriptor.Category = vCatBasic;
@@ -280,7 +280,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 33u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultTextComparer
         , 10200);
       vDescriptor.Category = vCatComments;
@@ -298,7 +298,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 5u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 10100);
       vDescriptor.Category = vCatBasic;
@@ -316,7 +316,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 1u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 10000);
       vDescriptor.Category = vCatBasic;
@@ -334,7 +334,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 5u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 9900);
       vDescriptor.Category = vCatBasic;
@@ -352,7 +352,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 5u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 9800);
       vDescriptor.Category = vCatBasic;
@@ -370,7 +370,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 5u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 9700);
       vDescriptor.Category = vCatBasic;
@@ -388,7 +388,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 5u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 9600);
       vDescriptor.Category = vCatBasic;
@@ -406,7 +406,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 5u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 9500);
       vDescriptor.Category = vCatBasic;
@@ -426,7 +426,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 1u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 9400);
       vDescriptor.Category = vCatStreams;
@@ -444,7 +444,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 1u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultStringComparer
         , 9300);
       vDescriptor.Category = vCatStreams;
@@ -462,7 +462,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           }
         , string.Empty
         , 5u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , OracleScPropertyDescriptorComparers.s_vDefaultTextComparer
         , 9200);
       vDescriptor.Category = vCatBasic;
@@ -483,7 +483,7 @@ namespace Oracle.VsDevTools.SchemaCompare
             (x as OracleScTrigger).PlSqlSettings.Data = f;
           }
         , 5u
-        , (uint)OracleScPropertyDescriptorFlags.aeNone
+        , (uint)OracleScPropertyDescriptorFlags.None
         , 5000);
       vDescriptor.Category = vCatBasic;
       vDescriptors.Add(vDescriptor);

@@ -217,7 +217,7 @@ namespace Oracle.VsDevTools.SchemaCompare
                 if (child.ObjectDifferenceType == OracleScObjectDifferenceType.Field &&
                     ((OracleScFieldPropertyDescriptor)child.PropertyDescriptor).FieldObjectType == OracleScObjectType.XMLIOTMappingTable)
                 {
-                    foreach (OracleScBaseDifference iotMappingTableChild in child.Children)
+                    foreach (OracleScBaseDifference iotMappingTableChild in child.Children ?? new List<IOracleScBaseDifference>())
                     {
                         if (iotMappingTableChild.Type == OracleScDifferenceType.Different)
                         {

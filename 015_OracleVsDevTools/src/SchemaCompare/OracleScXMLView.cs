@@ -59,7 +59,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			// The category enables diff tracking for the group as a whole. Each descriptor still
 			// declares its own flags, and Owner declares none.
 			OracleScPropertyDescriptorCategory basicCategory = new OracleScPropertyDescriptorCategory("Basic", OracleScPropertyDescriptorCategoryKind.XMLViewColumnBasic);
-			basicCategory.StateFlags = (uint)(OracleScPropertyDescriptorStateFlags.DiffTracking);
+			basicCategory.StateFlags = (uint)(OracleScPropertyDescriptorFlags.DefaultComparable);
 
 			List<IOracleScObjectGenericPropertyDescriptor> objPropertyDescriptors = new List<IOracleScObjectGenericPropertyDescriptor>();
 
@@ -88,7 +88,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			                                                   delegate(IOracleScObject c) { return (c as OracleScXMLViewColumn).ViewName; },
 			                                                   delegate(IOracleScObject c, String v) { (c as OracleScXMLViewColumn).ViewName = v; },
 			                                                   String.Empty,
-			                                                   (uint)(OracleScPropertyDescriptorStateFlags.Joinoperand),
+			                                                   (uint)(OracleScPropertyDescriptorFlags.ParentIdentifier),
 			                                                   (uint)(OracleScPropertyDescriptorFlags.None),
 			                                                   OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
 			                                                   10900);
@@ -103,7 +103,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			                                                   delegate(IOracleScObject c) { return (c as OracleScXMLViewColumn).Name; },
 			                                                   delegate(IOracleScObject c, String v) { (c as OracleScXMLViewColumn).Name = v; },
 			                                                   String.Empty,
-			                                                   (uint)(OracleScPropertyDescriptorStateFlags.Visible | OracleScPropertyDescriptorStateFlags.ReadOnly | OracleScPropertyDescriptorStateFlags.Scomparekey),
+			                                                   (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.AlwaysComparable | OracleScPropertyDescriptorFlags.Identifier),
 			                                                   (uint)(OracleScPropertyDescriptorFlags.None),
 			                                                   OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
 			                                                   10800);
@@ -117,7 +117,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			                                                   delegate(IOracleScObject c) { return (c as OracleScXMLViewColumn).XMLSchema; },
 			                                                   delegate(IOracleScObject c, String v) { (c as OracleScXMLViewColumn).XMLSchema = v; },
 			                                                   String.Empty,
-			                                                   (uint)(OracleScPropertyDescriptorStateFlags.Visible | OracleScPropertyDescriptorStateFlags.ReadOnly),
+			                                                   (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.AlwaysComparable),
 			                                                   (uint)(OracleScPropertyDescriptorFlags.None),
 			                                                   OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
 			                                                   10700);
@@ -132,7 +132,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			                                                   delegate(IOracleScObject c) { return (c as OracleScXMLViewColumn).SchemaOwner; },
 			                                                   delegate(IOracleScObject c, String v) { (c as OracleScXMLViewColumn).SchemaOwner = v; },
 			                                                   String.Empty,
-			                                                   (uint)(OracleScPropertyDescriptorStateFlags.Visible | OracleScPropertyDescriptorStateFlags.ReadOnly),
+			                                                   (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.AlwaysComparable),
 			                                                   (uint)(OracleScPropertyDescriptorFlags.None),
 			                                                   OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
 			                                                   10600);
@@ -146,7 +146,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			                                                   delegate(IOracleScObject c) { return (c as OracleScXMLViewColumn).ElementName; },
 			                                                   delegate(IOracleScObject c, String v) { (c as OracleScXMLViewColumn).ElementName = v; },
 			                                                   String.Empty,
-			                                                   (uint)(OracleScPropertyDescriptorStateFlags.Visible | OracleScPropertyDescriptorStateFlags.DiffTracking),
+			                                                   (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.DefaultComparable),
 			                                                   (uint)(OracleScPropertyDescriptorFlags.None),
 			                                                   OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
 			                                                   10500);
@@ -306,7 +306,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			s_vPropertyDescriptorCollections = new OracleScPropertyDescriptorCollections();
 			
 			OracleScPropertyDescriptorCategory basicCategory = new OracleScPropertyDescriptorCategory("Basic", OracleScPropertyDescriptorCategoryKind.XMLViewBasic);
-			basicCategory.StateFlags = (uint)(OracleScPropertyDescriptorStateFlags.DiffTracking);
+			basicCategory.StateFlags = (uint)(OracleScPropertyDescriptorFlags.DefaultComparable);
 
 			List<IOracleScObjectGenericPropertyDescriptor> objPropertyDescriptors = new List<IOracleScObjectGenericPropertyDescriptor>();
 
@@ -333,7 +333,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			                                                   delegate(IOracleScObject c) { return (c as OracleScXMLView).Name; },
 			                                                   delegate(IOracleScObject c, String v) { (c as OracleScXMLView).Name = v; },
 			                                                   String.Empty,
-			                                                   (uint)(OracleScPropertyDescriptorStateFlags.Visible | OracleScPropertyDescriptorStateFlags.ReadOnly | OracleScPropertyDescriptorStateFlags.Scomparekey),
+			                                                   (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.AlwaysComparable | OracleScPropertyDescriptorFlags.Identifier),
 			                                                   (uint)(OracleScPropertyDescriptorFlags.None),
 			                                                   OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
 			                                                   10900);
@@ -346,7 +346,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			                                                   delegate(IOracleScObject c) { return (c as OracleScXMLView).XMLSchema; },
 			                                                   delegate(IOracleScObject c, String v) { (c as OracleScXMLView).XMLSchema = v; },
 			                                                   String.Empty,
-			                                                   (uint)(OracleScPropertyDescriptorStateFlags.Visible | OracleScPropertyDescriptorStateFlags.ReadOnly),
+			                                                   (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.AlwaysComparable),
 			                                                   (uint)(OracleScPropertyDescriptorFlags.None),
 			                                                   OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
 			                                                   10800);
@@ -372,7 +372,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			                                                   delegate(IOracleScObject c) { return (c as OracleScXMLView).ElementName; },
 			                                                   delegate(IOracleScObject c, String v) { (c as OracleScXMLView).ElementName = v; },
 			                                                   String.Empty,
-			                                                   (uint)(OracleScPropertyDescriptorStateFlags.Visible | OracleScPropertyDescriptorStateFlags.DiffTracking),
+			                                                   (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.DefaultComparable),
 			                                                   (uint)(OracleScPropertyDescriptorFlags.None),
 			                                                   OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
 			                                                   10600);
@@ -386,7 +386,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			                                                   delegate(IOracleScObject c) { return (c as OracleScXMLView).Text; },
 			                                                   delegate(IOracleScObject c, String v) { (c as OracleScXMLView).Text = v; },
 			                                                   String.Empty,
-			                                                   (uint)(OracleScPropertyDescriptorStateFlags.Visible | OracleScPropertyDescriptorStateFlags.DiffTracking),
+			                                                   (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.DefaultComparable),
 			                                                   (uint)(OracleScPropertyDescriptorFlags.None),
 			                                                   OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
 			                                                   10500);
@@ -400,7 +400,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			                                                   delegate(IOracleScObject c) { return (c as OracleScXMLView).ObjIdentifier; },
 			                                                   delegate(IOracleScObject c, String v) { (c as OracleScXMLView).ObjIdentifier = v; },
 			                                                   String.Empty,
-			                                                   (uint)(OracleScPropertyDescriptorStateFlags.Visible | OracleScPropertyDescriptorStateFlags.DiffTracking),
+			                                                   (uint)(OracleScPropertyDescriptorFlags.Comparable | OracleScPropertyDescriptorFlags.DefaultComparable),
 			                                                   (uint)(OracleScPropertyDescriptorFlags.None),
 			                                                   OracleScPropertyDescriptorComparers.s_vDefaultStringComparer,
 			                                                   10400);

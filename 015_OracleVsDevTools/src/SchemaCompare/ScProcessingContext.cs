@@ -198,7 +198,7 @@ namespace Oracle.VsDevTools.SchemaCompare {
 					string vDataSource = null;
 	
 					this.m_vDbProvider.GetConnectionInfoFromConnectionString(this.m_vConnection.ConnectionString,
-																		ref vUserId, ref vProxyUserId, ref vDBA, ref vDataSource);
+																		out vUserId, out vProxyUserId, out string vPassword, out vDBA, out vDataSource);
 	
 					// With OS authentication ("/") or a proxy user, the connection string does not
 					// name the schema, so it is asked from the server.

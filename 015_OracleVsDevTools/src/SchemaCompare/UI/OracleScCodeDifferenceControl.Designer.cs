@@ -111,8 +111,8 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
     private Label label1;
     private PictureBox pictureBox1;
     private PictureBox pictureBox2;
-    internal OracleScEditorControl m_vSourceCodeEditorControl;
-    internal OracleScEditorControl m_vTargetCodeEditorControl;
+    internal OracleScCodeEditorControl m_vSourceCodeEditorControl;
+    internal OracleScCodeEditorControl m_vTargetCodeEditorControl;
 
     /// <summary>
     /// Clean up any resources being used.
@@ -140,8 +140,8 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
       this.pictureBox1 = new PictureBox();
       this.label2 = new Label();
       this.label1 = new Label();
-      this.m_vSourceCodeEditorControl = new OracleScEditorControl();
-      this.m_vTargetCodeEditorControl = new OracleScEditorControl();
+      this.m_vSourceCodeEditorControl = new OracleScCodeEditorControl();
+      this.m_vTargetCodeEditorControl = new OracleScCodeEditorControl();
       this.tableLayoutPanel1.SuspendLayout();
       this.splitContainer1.Panel1.SuspendLayout();
       this.splitContainer1.Panel2.SuspendLayout();

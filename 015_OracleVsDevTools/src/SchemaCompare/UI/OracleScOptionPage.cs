@@ -383,7 +383,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
             // sent it.
             OracleEXTWin32.NMHDR nmhdr = (OracleEXTWin32.NMHDR)Marshal.PtrToStructure(m.LParam, typeof(OracleEXTWin32.NMHDR));
 
-            IntPtr hwnd = new IntPtr(nmhdr.hwndFrom);
+            IntPtr hwnd = nmhdr.hwndFrom;
 
             switch (nmhdr.code)
             {
@@ -391,7 +391,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
                     {
                         //This message is received for every tab's separately
                         OracleEXTWin32.SetWindowLong(hwnd, 0, 0);
-                        VSGPkg.StopKeepAlive(this);
+                        OracleUILGlobal.VSGPkg.StopKeepAlive(this);
                         break;
                     }
                 case PSN_SETACTIVE:
@@ -434,7 +434,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
                             OracleEXTWin32.SetWindowLong(hwnd, GWL_WNDPROC, m_vOldWndProc);
                             m_vOldWndProc = IntPtr.Zero;
                         }
-                        VSGPkg.StopKeepAlive(this);
+                        OracleUILGlobal.VSGPkg.StopKeepAlive(this);
                         break;
                     }
                 default:
@@ -473,7 +473,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
         {
             try
             {
-                Microsoft.VisualStudio.VSHelp.Help vsHelper = VSGPkg.ServiceProvider.GetHelp();
+                Microsoft.VisualStudio.VSHelp.Help vsHelper = OracleUILGlobal.VSGPkg.ServiceProvider.GetHelp();
                 if (vsHelper != null)
                 {
                     vsHelper.DisplayTopicFromF1Keyword("Add something here");

@@ -664,7 +664,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
             else if (t == this.m_vCodeDiffDetails)
                 return this.m_vCodeDifference.Exec(ref pguidCmdGroup, nCmdID,
                     nCmdexecopt, pvaIn, pvaOut);
-            else return VSConstants.OLECMDERR_E_NOTSUPPORTED;
+            else return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
         }
 
         /// <summary>
@@ -680,7 +680,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
             else if (t == this.m_vCodeDiffDetails)
                 return this.m_vCodeDifference.QueryStatus(ref pguidCmdGroup, cCmds,
                     prgCmds, pCmdText);
-            else return VSConstants.OLECMDERR_E_NOTSUPPORTED;
+            else return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
         }
         #endregion
         #endregion Methods

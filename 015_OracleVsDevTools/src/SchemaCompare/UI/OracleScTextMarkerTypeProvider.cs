@@ -63,7 +63,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
         {
             // Inherit background lets the colour from GetColorData be used in place of the default
             // colours.
-            pdwFlags = (uint)MARKERBEHAVIORFLAGS.MB_INHERIT_BACKGROUND;
+            pdwFlags = (uint)MARKERBEHAVIORFLAGS2.MB_INHERIT_BACKGROUND;
             return VSConstants.S_OK;
         }
 
@@ -129,7 +129,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
         {
             // Always coloured, and its background cannot be changed by other markers over the same
             // text.
-            pdwVisualFlags = (uint)(MARKERVISUAL.MV_COLOR_ALWAYS | MARKERVISUAL.MV_DISALLOWBGCHANGE);
+            pdwVisualFlags = (uint)((uint)MARKERVISUAL.MV_COLOR_ALWAYS | (uint)MARKERVISUAL2.MV_DISALLOWBGCHANGE);
             return VSConstants.S_OK;
         }
 

@@ -531,7 +531,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
 				dictTypes[scObj.ObjectTypeName] = lstNames;
 			}
 
-			lstNames.Add(scObj.Name);
+			lstNames.Add(((IOracleScNamedEntity)scObj).Name);
 		}
 
 		/// <summary>

@@ -654,11 +654,11 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             bool result = false;
-            if (msg.Msg == OracleUIVPkgConstants.WM_KEYDOWN)
+            if (msg.Msg == (int)OracleEXTWin32.Messages.WM_KEYDOWN)
             {
                 // Shortcuts only work once the comparison has finished, except Ctrl+Q, which
                 // cancels while it is still running.
-                if (State == OracleSchemaCompareState.Executed)
+                if (State == OracleSchemaCompareState.Ready)
                 {
                     switch (keyData)
                     {
@@ -905,13 +905,13 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
                                 {
                                     //changes for 2/3 node objects 14470396
                                     //Left Node DDL (The text after "=" is removed as it is programatically added)
-                                    srcSelectName = CurSrcIsNull ? string.Empty : (CurSrc.Parent.Parent as OracleScCodeObject).Name + m_strEqualReturn;
+                                    srcSelectName = CurSrcIsNull ? string.Empty : (((IOracleScChildEntity)CurSrc.Parent).Parent as OracleScCodeObject).Name + m_strEqualReturn;
                                 }
                                 // if Return Value is not present
                                 else
                                 {
                                     //Left Node DDL (The text after "=" is removed as it is programatically added)
-                                    srcSelectName = CurSrcIsNull ? string.Empty : (CurSrc.Parent.Parent as OracleScCodeObject).Name + m_strEqual + curTreeNodeName;
+                                    srcSelectName = CurSrcIsNull ? string.Empty : (((IOracleScChildEntity)CurSrc.Parent).Parent as OracleScCodeObject).Name + m_strEqual + curTreeNodeName;
                                 }
 
                                 //Changes for 2/3 node objects 14470396
@@ -919,13 +919,13 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
                                 if (CurTreeNodeNameEqualsReturnValueInPkgMethodArg)
                                 {
                                     //Right Node DDL (The text after "=" is removed as it is programatically added).
-                                    tgtSelectName = CurTgtIsNull ? string.Empty : (CurTgt.Parent.Parent as OracleScCodeObject).Name + m_strEqualReturn;
+                                    tgtSelectName = CurTgtIsNull ? string.Empty : (((IOracleScChildEntity)CurTgt.Parent).Parent as OracleScCodeObject).Name + m_strEqualReturn;
                                 }
                                 // if Return Value is not present
                                 else
                                 {
                                     //Right Node DDL (The text after "=" is removed as it is programatically added).
-                                    tgtSelectName = CurTgtIsNull ? string.Empty : (CurTgt.Parent.Parent as OracleScCodeObject).Name + m_strEqual + curTreeNodeName;
+                                    tgtSelectName = CurTgtIsNull ? string.Empty : (((IOracleScChildEntity)CurTgt.Parent).Parent as OracleScCodeObject).Name + m_strEqual + curTreeNodeName;
                                 }
                             break;
                             // else case for function argument
@@ -1528,7 +1528,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
                 return m_tabControl.ActiveCodeWindowInCodeDetailsTab.Exec(ref pguidCmdGroup, nCmdID, nCmdexecopt, pvaIn, pvaOut);
             }
 
-            return (int)Constants.OLECMDERR_E_NOTSUPPORTED;
+            return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
         }
 
         /// <summary>
@@ -1546,7 +1546,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
                 return m_tabControl.ActiveCodeWindowInCodeDetailsTab.QueryStatus(ref pguidCmdGroup, cCmds, prgCmds, pCmdText);
             }
 
-            return (int)Constants.OLECMDERR_E_NOTSUPPORTED;
+            return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
         }
 
         #endregion   

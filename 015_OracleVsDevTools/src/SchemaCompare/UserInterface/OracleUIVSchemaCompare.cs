@@ -487,8 +487,8 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
     /// </summary>
     internal static string GetDefaultSchemaName(OracleUILConn conn)
     {
-      string user, password, dataSource, connServiceName;
-      conn.DbProvider.GetConnectionInfoFromConnectionString(conn.GetMeltalinConnectionString(false), out user, out password, out dataSource, out connServiceName);
+      string user, proxyUser, password, dataSource, connServiceName;
+      conn.DbProvider.GetConnectionInfoFromConnectionString(conn.GetMeltalinConnectionString(false), out user, out proxyUser, out password, out connServiceName, out dataSource);
 
       // Expect [user]
       // [user]/[pass]

@@ -1,0 +1,92 @@
+using System;
+using System.ComponentModel;
+using Oracle.VsDevTools.DDEX2;
+using Xunit;
+using Ddex1 = Oracle.VsDevTools.DDEX;
+
+namespace VsDevTools.Tests
+{
+    // The data designer providers of the tools assembly.
+    public class DdexTests
+    {
+        // The connection properties of the first provider read a connection string through the
+        // driver's builder and write it back: user names upper-cased, the password only in the
+        // full form; two strings for the same user and data source are the same connection.
+        [Fact]
+        public void Connection_properties_parse_and_build_a_connection_string()
+        {
+            Ddex1.OracleConnectionProperties props = new Ddex1.OracleConnectionProperties("User Id=scott;Password=tiger;Data Source=orcl");
+
+            string full = props.ToFullString();
+            Assert.Contains("USER ID=SCOTT", full.ToUpperInvariant());
+            Assert.Contains("tiger", full);
+            Assert.DoesNotContain("tiger", props.ToDisplayString());
+
+            Assert.True(props.EquivalentTo(new Ddex1.OracleConnectionProperties(full)));
+            Assert.True(props.EquivalentTo(new Ddex1.OracleConnectionProperties("User Id=SCOTT;Password=other;Data Source=orcl")));
+            Assert.False(props.EquivalentTo(new Ddex1.OracleConnectionProperties("User Id=scott;Password=tiger;Data Source=other")));
+        }
+
+        // The comparer of the saved connection data reports the schema list as changed and tells
+        // added schemas from removed ones (it walks every filter category on the way).
+        [Fact]
+        public void Connection_data_comparer_reports_added_and_removed_schemas()
+        {
+            Ddex1.OracleConnectionPersistentDataComparer comparer = Ddex1.OracleConnectionPersistentDataComparer.s_vConnectionPersistentDataComparer;
+            Ddex1.OracleConnectionPersistentData before = new Ddex1.OracleConnectionPersistentData();
+            before.ConnectionDataProperties.Schemas = new string[] { "HR", "SCOTT" };
+            Ddex1.OracleConnectionPersistentData after = new Ddex1.OracleConnectionPersistentData();
+            after.ConnectionDataProperties.Schemas = new string[] { "HR", "SCOTT", "SYS" };
+
+            Assert.Equal((int)Ddex1.OracleConnectionPersistentDataComparer.DataToCompare.Schemas, comparer.Compare(before, after));
+            Assert.Equal((int)Ddex1.OracleConnectionPersistentDataComparer.SchemasDifferencesType.SchemasAdded, comparer.SchemasDifferences);
+
+            Assert.Equal((int)Ddex1.OracleConnectionPersistentDataComparer.DataToCompare.Schemas, comparer.Compare(after, before));
+            Assert.Equal((int)Ddex1.OracleConnectionPersistentDataComparer.SchemasDifferencesType.SchemasRemoved, comparer.SchemasDifferences);
+
+            after.ConnectionDataProperties.Schemas = new string[] { "HR", "SCOTT" };
+            Assert.Equal(0, comparer.Compare(before, after));
+        }
+
+        // The connection data conditions: a string array condition takes only string arrays and
+        // lists its schemas; the property data conditions read and write the connection's own
+        // settings.
+        [Fact]
+        public void String_array_and_property_data_conditions_hold_the_connection_settings()
+        {
+            PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(typeof(OracleConnectionDataProperties));
+            OracleCategoryFilterStringArrayCondition schemas = new OracleCategoryFilterStringArrayCondition(properties["Schemas"], 0, new string[] { "HR", "SCOTT" });
+            Assert.Equal("HR,SCOTT", schemas.GetConditionValueAsString());
+            Assert.Throws<ArgumentException>(() => new OracleCategoryFilterStringArrayCondition(properties["Schemas"], 0, "HR"));
+
+            OracleConnectionDataProperties settings = new OracleConnectionDataProperties();
+            settings.Schemas = new string[] { "HR" };
+            OracleConnectionData data = new OracleConnectionData(settings);
+            OracleCategoryFilterCondition schemasCondition = data.FilterConditionsCollection.Find(c => c.Property.Name == "Schemas");
+            Assert.Equal(new string[] { "HR" }, (string[])schemasCondition.Value);
+
+            settings.Schemas = new string[] { "HR", "SCOTT" };
+            Assert.Equal(new string[] { "HR", "SCOTT" }, (string[])schemasCondition.Value);
+
+            OracleCategoryFilterCondition synonymsCondition = data.FilterConditionsCollection.Find(c => c.Property.Name == "DisplayPublicSynonyms");
+            synonymsCondition.Value = !settings.DisplayPublicSynonyms;
+            Assert.Equal(synonymsCondition.Value, settings.DisplayPublicSynonyms);
+        }
+
+        // The first provider's view support gives each view type the data views with its own
+        // default view put in before the marker line.
+        [Fact]
+        public void View_support_gives_each_view_type_its_default_view()
+        {
+            const string resource = "Oracle.VsDevTools.src.OracleVsObjects.ddex_provider.OracleViewSupport";
+            foreach (string view in new string[] { "ObjectsView", "SchemasView" })
+            {
+                Ddex1.OracleViewSupport support = new Ddex1.OracleViewSupport(resource, view == "ObjectsView" ? Ddex1.OracleViewType.ObjectsView : Ddex1.OracleViewType.SchemasView);
+                System.Xml.XmlDocument views = new System.Xml.XmlDocument();
+                views.Load(support.GetDataViews());
+                Assert.Equal("Default", views.DocumentElement.FirstChild.LocalName);
+                Assert.Equal(view, views.DocumentElement.FirstChild.Attributes["name"].Value);
+            }
+        }
+    }
+}

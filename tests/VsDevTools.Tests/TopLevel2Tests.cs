@@ -1,0 +1,108 @@
+using System;
+using System.Activities;
+using System.Activities.Hosting;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Net;
+using Microsoft.Data.Entity.Design.DatabaseGeneration;
+using Oracle.VsDevTools;
+using Xunit;
+
+namespace VsDevTools.Tests
+{
+    // The generate-database step, the CLR procedure wizard's SQL and the settings store of the top
+    // level of the tools assembly.
+    public class TopLevel2Tests
+    {
+        private const string Ssdl =
+            "<Schema Namespace=\"ModelStore\" Alias=\"Self\" Provider=\"Oracle.ManagedDataAccess.Client\" ProviderManifestToken=\"11.2\" xmlns=\"http://schemas.microsoft.com/ado/2009/11/edm/ssdl\">" +
+            "<EntityContainer Name=\"ModelStoreContainer\">" +
+            "<EntitySet Name=\"CUSTOMERS\" EntityType=\"Self.CUSTOMERS\" Schema=\"HR\" />" +
+            "</EntityContainer>" +
+            "<EntityType Name=\"CUSTOMERS\">" +
+            "<Key><PropertyRef Name=\"ID\" /></Key>" +
+            "<Property Name=\"ID\" Type=\"number\" Precision=\"10\" Nullable=\"false\" />" +
+            "<Property Name=\"NAME\" Type=\"varchar2\" MaxLength=\"50\" Nullable=\"true\" />" +
+            "</EntityType>" +
+            "</Schema>";
+
+        // Runs the SSDL-to-DDL step as the Entity Designer's workflow host does: the parameter
+        // bag comes through the SymbolResolver extension, the SSDL through the step's arguments.
+        private static string GenerateDdl(string existingSsdl)
+        {
+            OracleVSGSsdlToDdlActivity activity = new OracleVSGSsdlToDdlActivity();
+            WorkflowInvoker invoker = new WorkflowInvoker(activity);
+            SymbolResolver resolver = new SymbolResolver();
+            resolver[typeof(EdmParameterBag).Name] = new EdmParameterBag(new Version(3, 0),
+                "Oracle.ManagedDataAccess.Client", "11.2", "User Id=hr", "HR", "SSDLToOracle.tt", "Model.edmx");
+            invoker.Extensions.Add(resolver);
+            IDictionary<string, object> outputs = invoker.Invoke(new Dictionary<string, object>
+            {
+                { "SsdlInput", Ssdl },
+                { "ExistingSsdlInput", existingSsdl },
+            });
+            return (string)outputs["DdlOutput"];
+        }
+
+        [Fact]
+        public void Ssdl_to_ddl_writes_the_tables_and_their_primary_keys()
+        {
+            string ddl = GenerateDdl(Ssdl);
+
+            Assert.Contains("CREATE TABLE \"HR\".\"CUSTOMERS\" (", ddl);
+            Assert.Contains("\"ID\" NUMBER(10) NOT NULL,", ddl);
+            Assert.Contains("\"NAME\" VARCHAR2 (50 CHAR)", ddl);
+            Assert.Contains("ADD CONSTRAINT \"PK_CUSTOMERS\"", ddl);
+            // the tables of the existing model are dropped first, as comments
+            Assert.True(ddl.IndexOf("-- DROP TABLE \"HR\".\"CUSTOMERS\";") < ddl.IndexOf("CREATE TABLE"));
+        }
+
+        [Fact]
+        public void Ssdl_to_ddl_warns_and_drops_nothing_when_the_existing_model_has_no_container()
+        {
+            string ddl = GenerateDdl("<Schema Namespace=\"Old\" Alias=\"Self\" Provider=\"Oracle.DataAccess.Client\" />");
+
+            Assert.StartsWith("-- Warning: There were errors validating the existing SSDL.", ddl);
+            Assert.DoesNotContain("DROP TABLE", ddl);
+            Assert.Contains("CREATE TABLE \"HR\".\"CUSTOMERS\" (", ddl);
+        }
+
+        // The CLR wizard's wrapper for a .NET method: the return slot makes it a function, the
+        // by-reference parameter becomes IN OUT, and the .NET types map to PL/SQL types.
+        [Fact]
+        public void Clr_wizard_method_generates_its_plsql_wrapper_header()
+        {
+            OracleUILCLRMethod method = new OracleUILCLRMethod();
+            method.AddParam("RET", "System.Int32", ParameterDirection.ReturnValue);
+            method.AddParam("NAME", "System.String", ParameterDirection.Input);
+            method.AddParam("TOTAL", "System.Int64&", ParameterDirection.InputOutput);
+            method.SchemaName = "HR";
+            method.OracleMethodName = "ADD_ORDER";
+
+            Assert.True(method.IsFunction);
+            Assert.Equal("CREATE OR REPLACE FUNCTION HR.ADD_ORDER(NAME VARCHAR2, TOTAL IN OUT NUMBER) RETURN BINARY_INTEGER;\n",
+                method.GenerateSQL("CLRLIB", false, true));
+        }
+
+        // The settings store keeps the debugger's tools options under the user's registry key.
+        [Fact]
+        public void Settings_store_reads_back_the_debugger_options_it_wrote()
+        {
+            OracleSVCCfg.SetVisualStudioVersion("TopLevel2Tests");
+            OracleSVCCfg.WriteToolsOptionsPLSQLDebuggingValues(65100, 65200, null, IPAddress.Loopback);
+            OracleSVCCfg.WriteToolsOptionsExplainPlanValues(10);
+
+            ushort startPort, endPort;
+            IPAddress hostIP;
+            OracleSVCCfg.ReadPLSQLDebuggingToolsOptionsIPAddrNPortNumbers(out startPort, out endPort, out hostIP);
+            uint explainPlan;
+            OracleSVCCfg.ReadToolsOptionsExplainPlanValue(out explainPlan);
+
+            Assert.Equal(65100, startPort);
+            Assert.Equal(65200, endPort);
+            Assert.Equal(IPAddress.Loopback, hostIP);
+            Assert.Equal(10u, explainPlan);
+        }
+    }
+}
