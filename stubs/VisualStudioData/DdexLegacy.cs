@@ -361,7 +361,7 @@ namespace Microsoft.VisualStudio.Data
         public string EncryptedConnectionString { get { return DataProtection.EncryptString(ConnectionString); } }
     }
 
-    public class DataExplorerConnectionManager : IEnumerable<DataExplorerConnection>
+    public partial class DataExplorerConnectionManager : IEnumerable<DataExplorerConnection>
     {
         public IEnumerator<DataExplorerConnection> GetEnumerator() { return Connections.Values.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }

@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Data;
+using System.Reflection;
 using Oracle.VsDevTools.DDEX2;
 using Xunit;
 using Ddex1 = Oracle.VsDevTools.DDEX;
@@ -87,6 +89,73 @@ namespace VsDevTools.Tests
                 Assert.Equal("Default", views.DocumentElement.FirstChild.LocalName);
                 Assert.Equal(view, views.DocumentElement.FirstChild.Attributes["name"].Value);
             }
+        }
+
+        // A table filter with an enum condition (relational tables) and a string condition (names
+        // starting with EMP) keeps just those rows of the table list OMO fills for the selector
+        // (OMO's own column template: OWNER, TABLE_NAME, TABLE_KIND).
+        [Fact]
+        public void Category_filter_enum_and_string_conditions_select_their_tables()
+        {
+            PackageTests.SitedPackage();
+            OracleCategoryFilter filter = new OracleCategoryFilter(OracleFilterCategoryType.Tables);
+            PropertyDescriptorCollection properties = filter.CategoryFilterPropertyDescriptors;
+            filter.AddCondition(new OracleCategoryFilterCondition(properties["Kind"], (int)OracleCategoryFilterConditionEnumOperators.Is, OracleConditionValueTableKind.Relational));
+            filter.AddCondition(new OracleCategoryFilterCondition(properties["Name"], (int)OracleCategoryFilterConditionStringOperators.StartsWith, "EMP"));
+
+            Oracle.Management.Omo.Connection omo = PackageTests.OpenConnCtx().UILConn.OmoConn;
+            DataTable tables = (DataTable)typeof(Oracle.Management.Omo.Connection).GetMethod("GetDataTableTemplate", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(omo, new object[] { Oracle.Management.Omo.OracleDDEXObjectTypes.OraDDEX_Table });
+            foreach (string[] t in new string[][] { new[] { "EMP", "RELATIONAL" }, new[] { "EMP_XML", "XML" }, new[] { "DEPT", "RELATIONAL" } })
+            {
+                DataRow row = tables.NewRow();
+                row["OWNER"] = "SCOTT"; row["TABLE_NAME"] = t[0]; row["TABLE_KIND"] = t[1];
+                tables.Rows.Add(row);
+            }
+
+            DataRow[] selected = tables.Select(filter.FilterString);
+            Assert.Equal("EMP", Assert.Single(selected)["TABLE_NAME"]);
+        }
+
+        // The first provider's object enumerator lists a schema's tables through OMO: OMO sends
+        // the Oracle dictionary query, which the database stand-in (no ALL_* views) answers with
+        // its error.
+        [Fact]
+        public void Object_enumerator_lists_tables_through_omo()
+        {
+            PackageTests.SitedPackage();
+            Ddex1.OracleConnectionSupport support = new Ddex1.OracleConnectionSupport();
+            support.Initialize(new Oracle.DataAccess.Client.OracleConnection(PackageTests.ConnectionString + ";Persist Security Info=false"));
+            Ddex1.OracleDataTypeObjectEnumerator enumerator = new Ddex1.OracleDataTypeObjectEnumerator();
+            enumerator.Site = new Microsoft.VisualStudio.Data.DataConnection(support);
+
+            Oracle.Management.Omo.OmoException error = Assert.Throws<Oracle.Management.Omo.OmoException>(() => enumerator.EnumerateObjects("Table", null, new object[] { "SCOTT", null }, null, null));
+            Assert.Contains("ORA-00942", error.Message);
+        }
+
+        // The first provider's connection dialog page opens in a window with its fields bound to
+        // the connection properties: user name and password from the connection string.
+        [Fact]
+        public void Connection_dialog_opens_with_its_fields()
+        {
+            PackageTests.SitedPackage();
+            using (System.Windows.Forms.Form window = new System.Windows.Forms.Form())
+            using (Ddex1.OracleConnectionUIControl page = new Ddex1.OracleConnectionUIControl())
+            {
+                page.Initialize(new Ddex1.OracleConnectionProperties("User Id=scott;Password=tiger;Data Source=orcl"));
+                page.LoadProperties();
+                window.Controls.Add(page);
+                window.Show();
+
+                Assert.True(page.Visible);
+                Assert.Equal("scott", Field(page, "m_userNameTextBox").Text, StringComparer.OrdinalIgnoreCase);
+                Assert.Equal("tiger", Field(page, "m_passwordTextBox").Text);
+            }
+        }
+
+        static System.Windows.Forms.Control Field(object page, string name)
+        {
+            return (System.Windows.Forms.Control)page.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
         }
     }
 }

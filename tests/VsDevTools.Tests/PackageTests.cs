@@ -13,6 +13,7 @@ namespace VsDevTools.Tests
 {
     // The package's designers and query window over OMO and the unmanaged driver on the database
     // stand-in (stubs/OracleServer; ORACLE_STANDIN_* settings as tests/Omo.Tests reads them).
+    [Collection("package")]
     public class PackageTests
     {
         static string Env(string name, string def)
@@ -21,11 +22,13 @@ namespace VsDevTools.Tests
             return String.IsNullOrEmpty(v) ? def : v;
         }
 
-        static OracleUILConnCtx OpenConnCtx()
+        internal static readonly string ConnectionString =
+            "User Id=" + Env("ORACLE_STANDIN_USER", "scott") + ";Password=" + Env("ORACLE_STANDIN_PASSWORD", "tiger") +
+            ";Data Source=" + Env("ORACLE_STANDIN_HOST", "localhost") + ":" + Env("ORACLE_STANDIN_PORT", "5432") + "/" + Env("ORACLE_STANDIN_DATABASE", "orcl");
+
+        internal static OracleUILConnCtx OpenConnCtx()
         {
-            OracleConnection driverConn = new OracleConnection(
-                "User Id=" + Env("ORACLE_STANDIN_USER", "scott") + ";Password=" + Env("ORACLE_STANDIN_PASSWORD", "tiger") +
-                ";Data Source=" + Env("ORACLE_STANDIN_HOST", "localhost") + ":" + Env("ORACLE_STANDIN_PORT", "5432") + "/" + Env("ORACLE_STANDIN_DATABASE", "orcl"));
+            OracleConnection driverConn = new OracleConnection(ConnectionString);
             driverConn.Open();
             OracleSVCRes.Initialize(1033);
             if (OracleUILGlobal.VSGPkg == null)
@@ -73,15 +76,22 @@ namespace VsDevTools.Tests
         }
         // The host's proffer service and component manager (the shell's part); QueryService hands
         // out the object itself, which the package turns back into it.
-        class Host : Microsoft.VisualStudio.OLE.Interop.IServiceProvider, IProfferService, IOleComponentManager
+        internal class Host : Microsoft.VisualStudio.OLE.Interop.IServiceProvider, IProfferService, IOleComponentManager, IUIHostLocale2, IVsShell
         {
             internal readonly Dictionary<Guid, Microsoft.VisualStudio.OLE.Interop.IServiceProvider> Proffered = new Dictionary<Guid, Microsoft.VisualStudio.OLE.Interop.IServiceProvider>();
             internal readonly List<IOleComponent> Components = new List<IOleComponent>();
+            // The data designer's shell services: the Server Explorer's connections.
+            internal readonly Dictionary<Guid, object> Services = new Dictionary<Guid, object> { { typeof(Microsoft.VisualStudio.Data.DataExplorerConnectionManager).GUID, new Microsoft.VisualStudio.Data.DataExplorerConnectionManager() } };
 
             public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
             {
                 ppvObject = IntPtr.Zero;
-                if (guidService != typeof(SProfferService).GUID && guidService != typeof(SOleComponentManager).GUID)
+                if (Services.ContainsKey(guidService))
+                {
+                    ppvObject = Marshal.GetIUnknownForObject(Services[guidService]);
+                    return 0;
+                }
+                if (guidService != typeof(SProfferService).GUID && guidService != typeof(SOleComponentManager).GUID && guidService != typeof(SUIHostLocale).GUID && guidService != typeof(SVsShell).GUID)
                     return unchecked((int)0x80004002);
                 ppvObject = Marshal.GetIUnknownForObject(this);
                 return 0;
@@ -103,6 +113,48 @@ namespace VsDevTools.Tests
             public int FCreateSubComponentManager(object piunkOuter, object piunkServProv, ref Guid riid, out IntPtr ppvObj) { ppvObj = IntPtr.Zero; return 0; }
             public int FGetParentComponentManager(out IOleComponentManager ppicm) { ppicm = null; return 0; }
             public int FGetActiveComponent(uint dwgac, out IOleComponent ppic, OLECRINFO[] pcrinfo, uint dwReserved) { ppic = null; return 0; }
+            // The shell's UI language: US English.
+            public int GetUILocale(out uint plcid) { plcid = 1033; return 0; }
+            public int GetDialogFont(UIDLGLOGFONT[] pLOGFONT) { return unchecked((int)0x80004001); }
+            public int GetUILibraryFileName(string lpstrPath, string lpstrDllName, out string pbstrOut) { pbstrOut = null; return unchecked((int)0x80004001); }
+            public int LoadUILibrary(string lpstrPath, string lpstrDllName, uint dwExFlags, out IntPtr phinstOut) { phinstOut = IntPtr.Zero; return unchecked((int)0x80004001); }
+            public int LoadDialog(IntPtr hMod, uint dwDlgResId, out IntPtr ppDlgTemplate) { ppDlgTemplate = IntPtr.Zero; return unchecked((int)0x80004001); }
+            public int MungeDialogFont(uint dwDlgSize, byte[] prgbDlgTemplate, out IntPtr prgbMungedDlgTemplate) { prgbMungedDlgTemplate = IntPtr.Zero; return unchecked((int)0x80004001); }
+
+            // The shell's properties: its registry root and application data folder (a temporary
+            // folder here).
+            public int GetProperty(int propid, out object pvar)
+            {
+                pvar = propid == (int)__VSSPROPID.VSSPROPID_VirtualRegistryRoot ? @"Software\Microsoft\VisualStudio\17.0" : propid == (int)__VSSPROPID.VSSPROPID_AppDataDir ? System.IO.Path.GetTempPath() : null;
+                return pvar == null ? unchecked((int)0x80004001) : 0;
+            }
+            public int SetProperty(int propid, object var) { return unchecked((int)0x80004001); }
+            public int GetPackageEnum(out IEnumPackages ppenum) { ppenum = null; return unchecked((int)0x80004001); }
+            public int IsPackageInstalled(ref Guid guidPackage, out int pfInstalled) { pfInstalled = 0; return 0; }
+            public int IsPackageLoaded(ref Guid guidPackage, out IVsPackage ppPackage) { ppPackage = null; return 0; }
+            public int LoadPackage(ref Guid guidPackage, out IVsPackage ppPackage) { ppPackage = null; return unchecked((int)0x80004001); }
+            public int LoadPackageString(ref Guid guidPackage, uint resid, out string pbstrOut) { pbstrOut = null; return unchecked((int)0x80004001); }
+            public int LoadUILibrary(ref Guid guidPackage, uint dwExFlags, out IntPtr phinstOut) { phinstOut = IntPtr.Zero; return unchecked((int)0x80004001); }
+            public int AdviseBroadcastMessages(IVsBroadcastMessageEvents pSink, out uint pdwCookie) { pdwCookie = 0; return 0; }
+            public int UnadviseBroadcastMessages(uint dwCookie) { return 0; }
+            public int AdviseShellPropertyChanges(IVsShellPropertyEvents pSink, out uint pdwCookie) { pdwCookie = 0; return 0; }
+            public int UnadviseShellPropertyChanges(uint dwCookie) { return 0; }
+        }
+
+        // Microsoft.VisualStudio.Shell's part of IVsPackage.SetSite needs WPF (not in Mono); it
+        // leads to the package's own site step, which is called here.
+        static int SiteOn(Host host, OracleVSGPkg package)
+        {
+            return (int)typeof(OracleVSGPkg).GetMethod("IVsPackageSetSite", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(package, new object[] { host });
+        }
+
+        // The package sited on the host (once), for the jobs that reach the shell's services.
+        internal static OracleVSGPkg SitedPackage()
+        {
+            if (OracleUILGlobal.VSGPkg == null || OracleUILGlobal.VSGPkg.ServiceProvider == null)
+                SiteOn(new Host(), new OracleVSGPkg());
+            return OracleUILGlobal.VSGPkg;
         }
 
         // Sited on the host, the package proffers its services (the package service and its SQL
@@ -113,12 +165,7 @@ namespace VsDevTools.Tests
         {
             Host host = new Host();
             OracleVSGPkg package = new OracleVSGPkg();
-            // Microsoft.VisualStudio.Shell's part of IVsPackage.SetSite needs WPF (not in Mono); it
-            // leads to the package's own site step, which is called here.
-            object hr = typeof(OracleVSGPkg).GetMethod("IVsPackageSetSite", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(package, new object[] { host });
-
-            Assert.Equal(0, (int)hr);
+            Assert.Equal(0, SiteOn(host, package));
             Assert.Same(package, OracleUILGlobal.VSGPkg);
             Assert.Same(package, host.Proffered[OracleRESSat.guidOracleDevToolsSvc]);
             Assert.Same(package, host.Proffered[OracleRESSat.guidPLSQLLanguageService]);

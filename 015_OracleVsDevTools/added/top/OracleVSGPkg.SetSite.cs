@@ -8,8 +8,8 @@ namespace Oracle.VsDevTools
     public partial class OracleVSGPkg
     {
         /// <summary>
-        /// Sites the package on the shell's service provider and registers what IVsPackageClose
-        /// releases: the global UI objects and command target, the proffered services (the
+        /// Sites the package on the shell's service provider (also the activity log's) and
+        /// registers what IVsPackageClose releases: the global UI objects and command target, the proffered services (the
         /// package service, the SQL and PL/SQL language services, the CLR, database project,
         /// input/output, message box and text marker type services), the idle component, the task
         /// provider, the debugger events and the data designer providers. Each step that can fail
@@ -23,6 +23,7 @@ namespace Oracle.VsDevTools
             {
                 OracleSVCDbg.ThrowIf(psp == null);
                 this.m_serviceProvider = new OracleVSGServiceProvider(psp);
+                OracleVSGActivityLog.ServiceProvider = this.m_serviceProvider;
                 this.m_uiThread = Thread.CurrentThread;
                 OracleSVCRes.Initialize(Thread.CurrentThread.CurrentUICulture.LCID);
                 OracleUILGlobal.Initialize(this);

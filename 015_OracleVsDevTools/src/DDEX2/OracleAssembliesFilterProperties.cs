@@ -14,12 +14,12 @@ namespace Oracle.VsDevTools.DDEX2
         #region Properties
         
         /// <summary>
-        /// Owner has a filter context of 1 and is matched against Schema; the other properties use
+        /// Owner has a filter context of 1 and is matched against OWNER; the other properties use
         /// the default context.
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_Owner_DisplayName")]
         [OracleFilterPropertyAttribute(Context = 1u)]
-        [OracleFilterPropertyInternalNameAttribute("Schema")]        
+        [OracleFilterPropertyInternalNameAttribute("OWNER")]        
         public string Owner
         {
             get
@@ -34,7 +34,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         [OracleDisplayNameAttribute("StrProperty_Name_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("Name")]        
+        [OracleFilterPropertyInternalNameAttribute("ASSEMBLY_NAME")]        
         public string Name
         {
             get
@@ -52,7 +52,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_AssemblyFileSpecification_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("FileSpecification")]        
+        [OracleFilterPropertyInternalNameAttribute("FILE_SPEC")]        
         public string FileSpecification
         {
             get

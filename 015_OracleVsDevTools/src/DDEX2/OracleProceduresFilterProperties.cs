@@ -15,12 +15,12 @@ namespace Oracle.VsDevTools.DDEX2
         #region Properties
 
         /// <summary>
-        /// Owner has a filter context of 1 and is matched against Schema; the other properties use
+        /// Owner has a filter context of 1 and is matched against OWNER; the other properties use
         /// the default context.
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_Owner_DisplayName")]
         [OracleFilterPropertyAttribute(Context = 1u)]
-        [OracleFilterPropertyInternalNameAttribute("Schema")]        
+        [OracleFilterPropertyInternalNameAttribute("OWNER")]        
         public string Owner
         {
             get
@@ -35,7 +35,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         [OracleDisplayNameAttribute("StrProperty_Name_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("Name")]        
+        [OracleFilterPropertyInternalNameAttribute("OBJECT_NAME")]        
         public string Name
         {
             get
@@ -54,7 +54,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_IsCompiledWithDebug_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("IsCompiledWithDebug")]        
+        [OracleFilterPropertyInternalNameAttribute("PLSQL_DEBUG")]        
         public bool CompiledWithDebugInformation
         {
             get

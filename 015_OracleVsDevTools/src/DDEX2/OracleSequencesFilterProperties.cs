@@ -13,12 +13,12 @@ namespace Oracle.VsDevTools.DDEX2
         #region Properties
         
         /// <summary>
-        /// Owner has a filter context of 1 and is matched against Schema; Name uses the default
+        /// Owner has a filter context of 1 and is matched against OWNER; Name uses the default
         /// context.
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_Owner_DisplayName")]
         [OracleFilterPropertyAttribute(Context = 1u)]
-        [OracleFilterPropertyInternalNameAttribute("Schema")]        
+        [OracleFilterPropertyInternalNameAttribute("OWNER")]        
         public string Owner
         {
             get
@@ -33,7 +33,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         [OracleDisplayNameAttribute("StrProperty_Name_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("Name")]        
+        [OracleFilterPropertyInternalNameAttribute("SEQUENCE_NAME")]        
         public string Name
         {
             get

@@ -21,7 +21,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_Owner_DisplayName")]
         [OracleFilterPropertyAttribute(Context = 1u)]
-        [OracleFilterPropertyInternalNameAttribute("Schema")]        
+        [OracleFilterPropertyInternalNameAttribute("OWNER")]        
         public string Owner
         {
             get
@@ -36,7 +36,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         [OracleDisplayNameAttribute("StrProperty_Name_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("Name")]        
+        [OracleFilterPropertyInternalNameAttribute("SYNONYM_NAME")]        
         public string Name
         {
             get
@@ -55,7 +55,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_SynonymReferencedName_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("ReferencedName")]        
+        [OracleFilterPropertyInternalNameAttribute("REFERENCED_NAME")]        
         public string ReferencedObjectName
         {
             get
@@ -74,7 +74,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_SynonymReferencedOwner_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("ReferencedOwner")]        
+        [OracleFilterPropertyInternalNameAttribute("REFERENCED_OWNER")]        
         public string ReferencedObjectOwner
         {
             get

@@ -24,7 +24,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_Owner_DisplayName")]
         [OracleFilterPropertyAttribute(Context = 1u)]
-        [OracleFilterPropertyInternalNameAttribute("Schema")]        
+        [OracleFilterPropertyInternalNameAttribute("OWNER")]        
         public string Owner
         {
             get
@@ -40,7 +40,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         [OracleDisplayNameAttribute("StrProperty_Name_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("Name")]        
+        [OracleFilterPropertyInternalNameAttribute("TABLE_NAME")]        
         public string Name
         {
             get
@@ -55,7 +55,7 @@ namespace Oracle.VsDevTools.DDEX2
         
         [OracleDisplayNameAttribute("StrProperty_TableKind_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("Kind")]        
+        [OracleFilterPropertyInternalNameAttribute("TABLE_KIND")]        
         public OracleConditionValueTableKind Kind
         {
             get

@@ -21,12 +21,12 @@ namespace Oracle.VsDevTools.DDEX2
         #region Properties
         
         /// <summary>
-        /// Owner has a filter context of 1 and is matched against Schema; the other properties use
+        /// Owner has a filter context of 1 and is matched against OWNER; the other properties use
         /// the default context.
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_Owner_DisplayName")]
         [OracleFilterPropertyAttribute(Context = 1u)]
-        [OracleFilterPropertyInternalNameAttribute("Schema")]        
+        [OracleFilterPropertyInternalNameAttribute("OWNER")]        
         public string Owner
         {
             get
@@ -41,7 +41,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         [OracleDisplayNameAttribute("StrProperty_Name_DisplayName")]        
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("Name")]        
+        [OracleFilterPropertyInternalNameAttribute("TYPE_NAME")]        
         public string Name
         {
             get
@@ -60,7 +60,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_UDTTypeCode_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("TypeCode")]        
+        [OracleFilterPropertyInternalNameAttribute("TYPECODE")]        
         public OracleConditionValueUDTType Kind
         {
             get
@@ -75,7 +75,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         [OracleDisplayNameAttribute("StrProperty_IsCompiledWithDebug_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("IsCompiledWithDebug")]        
+        [OracleFilterPropertyInternalNameAttribute("PLSQL_DEBUG")]        
         public bool CompiledWithDebugInformation
         {
             get

@@ -13,7 +13,7 @@ namespace Oracle.VsDevTools.DDEX2
         
         [OracleDisplayNameAttribute("StrProperty_UserName_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("Name")]        
+        [OracleFilterPropertyInternalNameAttribute("USER_NAME")]        
         public string Name
         {
             get

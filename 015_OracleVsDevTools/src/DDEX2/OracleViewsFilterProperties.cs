@@ -18,12 +18,12 @@ namespace Oracle.VsDevTools.DDEX2
         #region Properties
 
         /// <summary>
-        /// Owner has a filter context of 1 and is matched against Schema; the other properties use
+        /// Owner has a filter context of 1 and is matched against OWNER; the other properties use
         /// the default context.
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_Owner_DisplayName")]
         [OracleFilterPropertyAttribute(Context = 1u)]
-        [OracleFilterPropertyInternalNameAttribute("Schema")]        
+        [OracleFilterPropertyInternalNameAttribute("OWNER")]        
         public string Owner
         {
             get
@@ -38,7 +38,7 @@ namespace Oracle.VsDevTools.DDEX2
 
         [OracleDisplayNameAttribute("StrProperty_Name_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("Name")]        
+        [OracleFilterPropertyInternalNameAttribute("VIEW_NAME")]        
         public string Name
         {
             get
@@ -53,7 +53,7 @@ namespace Oracle.VsDevTools.DDEX2
         
         [OracleDisplayNameAttribute("StrProperty_ViewKind_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("Kind")]        
+        [OracleFilterPropertyInternalNameAttribute("VIEW_KIND")]        
         public OracleConditionValueViewKind Kind
         {
             get

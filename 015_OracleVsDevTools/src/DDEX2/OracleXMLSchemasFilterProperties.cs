@@ -21,12 +21,12 @@ namespace Oracle.VsDevTools.DDEX2
         #region Properties
         
         /// <summary>
-        /// Owner has a filter context of 1 and is matched against Schema; the other properties use
+        /// Owner has a filter context of 1 and is matched against OWNER; the other properties use
         /// the default context.
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_Owner_DisplayName")]
         [OracleFilterPropertyAttribute(Context = 1u)]
-        [OracleFilterPropertyInternalNameAttribute("Schema")]        
+        [OracleFilterPropertyInternalNameAttribute("OWNER")]        
         public string Owner
         {
             get
@@ -56,7 +56,7 @@ namespace Oracle.VsDevTools.DDEX2
         
         [OracleDisplayNameAttribute("StrProperty_XMLSchemaURL_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("SchemaURL")]        
+        [OracleFilterPropertyInternalNameAttribute("SCHEMA_URL")]        
         public string SchemaURL
         {
             get
@@ -75,7 +75,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// </summary>
         [OracleDisplayNameAttribute("StrProperty_XMLQualifiedSchemaURL_DisplayName")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("QualifiedSchemaURL")]        
+        [OracleFilterPropertyInternalNameAttribute("QUAL_SCHEMA_URL")]        
         public string QualifiedSchemaURL
         {
             get
@@ -94,7 +94,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// </summary>
         [OracleDisplayNameAttribute("StrPropNameScope")]
         [OracleFilterPropertyAttribute]
-        [OracleFilterPropertyInternalNameAttribute("Local")]        
+        [OracleFilterPropertyInternalNameAttribute("LOCAL")]        
         public OracleConditionValueXMLSchemaLocal Local
         {
             get

@@ -69,7 +69,10 @@ namespace Oracle.DataAccess.Client
             sb.Host = host;
             sb.Port = port;
             sb.Database = database;
-            sb.Username = refCtx.userID;
+            // Oracle takes an unquoted user name in any case (SCOTT is scott); PostgreSQL's role
+            // names fold to lower case.
+            string user = refCtx.userID;
+            sb.Username = user != null && user.Length > 1 && user[0] == '"' && user[user.Length - 1] == '"' ? user.Substring(1, user.Length - 2) : user?.ToLowerInvariant();
             sb.Password = refCtx.password;
             sb.Pooling = false;   // the driver pools
             if (pValCtx->ConnectionTimeout > 0)

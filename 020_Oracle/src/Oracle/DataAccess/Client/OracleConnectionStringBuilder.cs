@@ -27,6 +27,18 @@ namespace Oracle.DataAccess.Client {
             return TryGetValue(key, out v) ? Convert.ToInt32(v) : def;
         }
 
+        // A keyword the driver knows reads as its typed value, or its default when not set.
+        public override object this[string keyword] {
+            get {
+                foreach (System.Reflection.PropertyInfo p in typeof(OracleConnectionStringBuilder).GetProperties())
+                    foreach (DisplayNameAttribute a in p.GetCustomAttributes(typeof(DisplayNameAttribute), false))
+                        if (String.Equals(a.DisplayName, keyword, StringComparison.OrdinalIgnoreCase))
+                            return p.GetValue(this, null);
+                return base[keyword];
+            }
+            set { base[keyword] = value; }
+        }
+
         [DisplayName("User Id")]
         public string UserID { get { return GetString("User Id"); } set { this["User Id"] = value; } }
 

@@ -1,0 +1,12 @@
+// Stand-in for the first Visual Studio data designer API: the service id under which the shell
+// hands out the Server Explorer's connection manager (a service type needs a fixed GUID; Mono
+// gives classes without one an empty GUID).
+using System.Runtime.InteropServices;
+
+namespace Microsoft.VisualStudio.Data
+{
+    [Guid("29d73c07-4466-4d6a-84f2-12648094e44b")]
+    public partial class DataExplorerConnectionManager
+    {
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Data;
+using System.Reflection;
+using System.Threading;
+using Microsoft.VisualStudio.Data.Services;
+using Oracle.DataAccess.Client;
+using Oracle.VsDevTools;
+using Xunit;
+
+namespace VsDevTools.Tests
+{
+    // The query window on a connection the user named in Server Explorer (the data host stand-in of
+    // stubs/VisualStudioData), over the unmanaged driver on the database stand-in.
+    [Collection("package")]
+    public class QueryWindowTests
+    {
+        static string Env(string name, string def)
+        {
+            string v = Environment.GetEnvironmentVariable(name);
+            return String.IsNullOrEmpty(v) ? def : v;
+        }
+
+        // Execute hands the editor text to the query page's asynchronous command: the parser splits
+        // it, the last statement runs on the connection found by its Server Explorer name, and the
+        // rows come back as the DataSet the page's grid binds.
+        [Fact]
+        public void Query_window_runs_the_last_statement_and_its_grid_shows_the_rows()
+        {
+            string connStr = "User Id=" + Env("ORACLE_STANDIN_USER", "scott") + ";Password=" + Env("ORACLE_STANDIN_PASSWORD", "tiger") +
+                ";Data Source=" + Env("ORACLE_STANDIN_HOST", "localhost") + ":" + Env("ORACLE_STANDIN_PORT", "5432") + "/" + Env("ORACLE_STANDIN_DATABASE", "orcl");
+            // Server Explorer (the shell's data host service) holds the connection under the name the
+            // user gave it. The package looks the service up once per process and keeps it; the tests
+            // share one process with several hosts, so the service is put where the package keeps it.
+            HostExplorerConnectionManager explorer = new HostExplorerConnectionManager();
+            explorer.AddConnection("standin.qw", new Guid("068377A0-9A77-45eb-9C83-D6DE15067E0E"), connStr, false);
+            Type utilities = typeof(Oracle.VsDevTools.DDEX2.OracleProviderUtilities);
+            utilities.GetField("s_vDataHostService", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new HostDataService(explorer));
+            utilities.GetField("s_vDataExplorerConnectionManager", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            OracleSVCRes.Initialize(1033);
+            PackageTests.SitedPackage();
+            OracleConnection driverConn = new OracleConnection(connStr);
+            driverConn.Open();
+
+            OracleUILAsyncQueryCommand cmd = new OracleUILAsyncQueryCommand();
+            OracleUIVGridQueryOutput grid = new OracleUIVGridQueryOutput();
+            ManualResetEvent done = new ManualResetEvent(false);
+            string error = null;
+            cmd.UILQueryResultEventHandler += (s, e) =>
+            {
+                error = error ?? e.Error;
+                if (e.DataSet != null)
+                    grid.GridQueryResult(e.DataSet);
+            };
+            cmd.QueryExecutionCompleted += () => done.Set();
+            cmd.Initialize(new OracleUILConn(driverConn, "standin.qw"));
+            cmd.SetQueryOutput(QueryOutputMode.Grid);
+
+            cmd.ExecuteQuery("SELECT 1 FROM DUAL;\nSELECT USER FROM DUAL;", true);
+
+            Assert.True(done.WaitOne(30000));
+            Assert.Null(error);
+            Assert.Equal(1, grid.GetDataGridRowCount());
+            DataTable shown = ((DataSet)((System.Windows.Forms.DataGrid)grid.Control()).DataSource).Tables["TableData"];
+            Assert.Equal(Env("ORACLE_STANDIN_USER", "scott").ToUpperInvariant(), shown.Rows[0][shown.Columns.Count - 1].ToString().ToUpperInvariant());
+        }
+    }
+}
