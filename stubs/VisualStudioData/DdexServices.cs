@@ -147,7 +147,7 @@ namespace Microsoft.VisualStudio.Data.Services
 
     public interface IVsDataProviderManager { }
 
-    public interface IVsDataHostService : IServiceProvider
+    public partial interface IVsDataHostService : IServiceProvider
     {
         T GetService<T>();
     }

@@ -125,12 +125,37 @@ namespace VsDevTools.Tests
         {
             PackageTests.SitedPackage();
             Ddex1.OracleConnectionSupport support = new Ddex1.OracleConnectionSupport();
-            support.Initialize(new Oracle.DataAccess.Client.OracleConnection(PackageTests.ConnectionString + ";Persist Security Info=false"));
+            support.Initialize(new Oracle.DataAccess.Client.OracleConnection(PackageTests.ConnectionString));
             Ddex1.OracleDataTypeObjectEnumerator enumerator = new Ddex1.OracleDataTypeObjectEnumerator();
             enumerator.Site = new Microsoft.VisualStudio.Data.DataConnection(support);
 
             Oracle.Management.Omo.OmoException error = Assert.Throws<Oracle.Management.Omo.OmoException>(() => enumerator.EnumerateObjects("Table", null, new object[] { "SCOTT", null }, null, null));
             Assert.Contains("ORA-00942", error.Message);
+        }
+
+        // The drop command on a sequence node of the first provider looks the sequence up through
+        // OMO before it asks: OMO's Oracle dictionary query reaches the database stand-in, whose
+        // answer (no ALL_* views: ORA-00942) the handler logs (its message box has no text: the
+        // string table is empty) and the command ends cancelled.
+        [Fact]
+        public void Drop_command_on_a_sequence_node_runs_through_omo()
+        {
+            PackageTests.SitedPackage();
+            Ddex1.OracleConnectionSupport support = new Ddex1.OracleConnectionSupport();
+            support.Initialize(new Oracle.DataAccess.Client.OracleConnection(PackageTests.ConnectionString));
+            Microsoft.VisualStudio.Data.DataViewHierarchyAccessor tree = new Microsoft.VisualStudio.Data.DataViewHierarchyAccessor(null);
+            tree.Connection = new Microsoft.VisualStudio.Data.DataConnection(support);
+            int node = tree.CreateObjectNode();
+            tree.Nodes[node].ObjectType = "Sequence";
+            tree.Nodes[node].Identifier = new object[] { null, "SCOTT", "ORDERS_SEQ" };
+            tree.Nodes[node].Properties["Name"] = "ORDERS_SEQ";
+            tree.Nodes[node].Properties["Owner"] = "SCOTT";
+            Ddex1.OracleSequenceCommandHandler handler = new Ddex1.OracleSequenceCommandHandler();
+            handler.DataViewHierarchyAccessor = tree;
+
+            Assert.Throws<System.Runtime.InteropServices.COMException>(() => handler.ExecuteCommand(node, new Microsoft.VisualStudio.Data.OleCommand(Oracle.VsDevTools.OracleEXTVs.guidVSStd97, 17), Microsoft.VisualStudio.Data.OleCommandExecutionOption.DoDefault, null));
+            lock (PackageTests.Host.Log)
+                Assert.Contains(PackageTests.Host.Log, e => e.Contains("OracleBaseCommandHandler.OnDrop - Exception when processing delete command for Sequence SCOTT.ORDERS_SEQ") && e.Contains("Omo.Connection.GetSequences") && e.Contains("ORA-00942"));
         }
 
         // The first provider's connection dialog page opens in a window with its fields bound to

@@ -14,7 +14,7 @@ namespace VsDevTools.Tests
     // The package's designers and query window over OMO and the unmanaged driver on the database
     // stand-in (stubs/OracleServer; ORACLE_STANDIN_* settings as tests/Omo.Tests reads them).
     [Collection("package")]
-    public class PackageTests
+    public partial class PackageTests
     {
         static string Env(string name, string def)
         {
@@ -76,12 +76,14 @@ namespace VsDevTools.Tests
         }
         // The host's proffer service and component manager (the shell's part); QueryService hands
         // out the object itself, which the package turns back into it.
-        internal class Host : Microsoft.VisualStudio.OLE.Interop.IServiceProvider, IProfferService, IOleComponentManager, IUIHostLocale2, IVsShell
+        internal partial class Host : Microsoft.VisualStudio.OLE.Interop.IServiceProvider, IProfferService, IOleComponentManager, IUIHostLocale2, IVsShell
         {
             internal readonly Dictionary<Guid, Microsoft.VisualStudio.OLE.Interop.IServiceProvider> Proffered = new Dictionary<Guid, Microsoft.VisualStudio.OLE.Interop.IServiceProvider>();
             internal readonly List<IOleComponent> Components = new List<IOleComponent>();
-            // The data designer's shell services: the Server Explorer's connections.
-            internal readonly Dictionary<Guid, object> Services = new Dictionary<Guid, object> { { typeof(Microsoft.VisualStudio.Data.DataExplorerConnectionManager).GUID, new Microsoft.VisualStudio.Data.DataExplorerConnectionManager() } };
+            // The data designer's shell services: the Server Explorer's connections (of both
+            // provider APIs).
+            internal readonly Dictionary<Guid, object> Services = new Dictionary<Guid, object> { { typeof(Microsoft.VisualStudio.Data.DataExplorerConnectionManager).GUID, new Microsoft.VisualStudio.Data.DataExplorerConnectionManager() },
+                { typeof(Microsoft.VisualStudio.Data.Services.IVsDataHostService).GUID, new Microsoft.VisualStudio.Data.Services.HostDataService(new Microsoft.VisualStudio.Data.Services.HostExplorerConnectionManager()) } };
 
             public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
             {
@@ -91,7 +93,7 @@ namespace VsDevTools.Tests
                     ppvObject = Marshal.GetIUnknownForObject(Services[guidService]);
                     return 0;
                 }
-                if (guidService != typeof(SProfferService).GUID && guidService != typeof(SOleComponentManager).GUID && guidService != typeof(SUIHostLocale).GUID && guidService != typeof(SVsShell).GUID)
+                if (guidService != typeof(SProfferService).GUID && guidService != typeof(SOleComponentManager).GUID && guidService != typeof(SUIHostLocale).GUID && guidService != typeof(SVsShell).GUID && guidService != typeof(SVsUIShell).GUID && guidService != typeof(SVsActivityLog).GUID)
                     return unchecked((int)0x80004002);
                 ppvObject = Marshal.GetIUnknownForObject(this);
                 return 0;

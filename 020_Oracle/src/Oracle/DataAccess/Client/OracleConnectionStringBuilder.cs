@@ -39,6 +39,15 @@ namespace Oracle.DataAccess.Client {
             set { base[keyword] = value; }
         }
 
+        // A keyword the driver knows is always there (read as its default when not set).
+        public override bool ContainsKey(string keyword) {
+            foreach (System.Reflection.PropertyInfo p in typeof(OracleConnectionStringBuilder).GetProperties())
+                foreach (DisplayNameAttribute a in p.GetCustomAttributes(typeof(DisplayNameAttribute), false))
+                    if (String.Equals(a.DisplayName, keyword, StringComparison.OrdinalIgnoreCase))
+                        return true;
+            return base.ContainsKey(keyword);
+        }
+
         [DisplayName("User Id")]
         public string UserID { get { return GetString("User Id"); } set { this["User Id"] = value; } }
 
