@@ -18,16 +18,7 @@ namespace OracleInternal.Network
 
     internal bool IsConnected { get { return m_session != null; } }
 
-    internal string ServerVersion { get { return m_session == null ? null : m_session.ServerVersion; } }
-
     internal bool InTransaction { get { return m_session != null && m_session.InTransaction; } }
-
-    internal void Connect(ConnectionOption co, string userId, OracleOpaqueString passw, int timeoutSeconds)
-    {
-      m_connectionOption = co;
-      m_session = Call(() => ServerSession.Logon(co.Host, co.Port, co.ServiceName, userId,
-        passw == null ? null : passw.GetString(), timeoutSeconds));
-    }
 
     internal ServerResult Execute(string sql, IList<ServerBind> binds, int timeoutSeconds)
     {
