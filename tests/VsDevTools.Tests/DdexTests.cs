@@ -8,7 +8,9 @@ using Ddex1 = Oracle.VsDevTools.DDEX;
 
 namespace VsDevTools.Tests
 {
-    // The data designer providers of the tools assembly.
+    // The data designer providers of the tools assembly. They share the sited package and its statics
+    // with the package and query window tests, so they don't run beside them.
+    [Collection("package")]
     public class DdexTests
     {
         // The connection properties of the first provider read a connection string through the
