@@ -81,6 +81,20 @@ namespace DriverPlugins.Tests
     }
 
     [Fact]
+    public void ConnectionWithVaultSecretUrlOpensOnTheDatabase()
+    {
+      Put("secrets/" + Ocid, OpenTelemetryTests.ConnStr);
+      Put("secrets/" + Ocid + "@PREVIOUS", OpenTelemetryTests.ConnStr.Replace("Password=", "Password=x"));
+
+      using var conn = new OracleConnection("config-ocivault://" + Ocid);
+      conn.Open();
+      using var cmd = new OracleCommand("select user from dual", conn);
+
+      Assert.Equal(Environment.GetEnvironmentVariable("ORACLE_STANDIN_USER") ?? "scott", cmd.ExecuteScalar()?.ToString(), ignoreCase: true);
+      Assert.Equal(1017, Assert.Throws<OracleException>(() => new OracleConnection("config-ocivault://" + Ocid + "?STAGE=PREVIOUS").Open()).Number);
+    }
+
+    [Fact]
     public void UnknownAuthenticationIsRefused()
     {
       ConfigUrl url = OciConfigUrl.Parse("config-ociobject://objectstorage.us-ashburn-1.oraclecloud.com/n/myns/b/cfg/o/db.json?AUTHENTICATION=OCI_INTERACTIVE",

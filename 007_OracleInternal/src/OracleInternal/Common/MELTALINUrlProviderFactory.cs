@@ -5,7 +5,7 @@ namespace OracleInternal.Common
 {
   /// <summary>
   /// Makes the provider of a URL connection string (config-file://, config-azure://, ...): parses
-  /// the URL and creates the plug-in's config provider for it.
+  /// the URL and creates the plug-in's config provider for it (its vault provider for a secret URL).
   /// </summary>
   internal static class MELTALINUrlProviderFactory
   {
@@ -35,7 +35,8 @@ namespace OracleInternal.Common
             "Oracle.ManagedDataAccess.Gcp.GcpConfigProvider").Invoke(new object[] {
               GcpConfigUrl.Parse(connStr, requestType, bRemoteConfigurationFiltering) });
         default:
-          return null;
+          return ProviderUrl.IsSecretType(providerType) ? AbstractUrlProvider.CreateVaultProvider(
+            AbstractUrlProvider.ParseSecretUrl(connStr, requestType, bRemoteConfigurationFiltering)) : null;
       }
     }
   }

@@ -179,8 +179,8 @@ namespace OracleInternal.ConnectionPool
     }
 
     /// <summary>
-    /// The provider a connection string names: a configuration URL (config-file://, config-azure://,
-    /// ...), given alone or as the Data Source; Standard for a keyword string.
+    /// The provider a connection string names: a configuration or secret URL (config-file://,
+    /// config-ocivault://, ...), given alone or as the Data Source; Standard for a keyword string.
     /// </summary>
     internal static UrlProviderType GetUrlProviderType(string connStr)
     {
@@ -210,15 +210,10 @@ namespace OracleInternal.ConnectionPool
       return null;
     }
 
-    /// <summary>True for a connection string a configuration provider resolves (not a secret URL).</summary>
+    /// <summary>True for a connection string a configuration or vault provider resolves.</summary>
     internal static bool IsUrlConnStrType(UrlProviderType providerType)
     {
-      return providerType != UrlProviderType.Standard && !IsUrlSecretType(providerType);
-    }
-
-    internal static bool IsUrlSecretType(UrlProviderType providerType)
-    {
-      return ProviderUrl.IsSecretType(providerType);
+      return providerType != UrlProviderType.Standard;
     }
 
     /// <summary>The connection attributes and passwords the provider of the URL gives.</summary>
