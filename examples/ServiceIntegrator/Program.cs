@@ -1,6 +1,7 @@
 // Does the host framework's part: signs in, builds a task, finds the module whose exported type
-// is named after the task type in the PatientAccess assembly beside it (as 019's test does) and
-// runs it. Arguments: [task type] [Etc json]; the default downloads the sample document.
+// is named after the task type in the module assemblies beside it (019's PatientAccess, 009's
+// EnterpriseDataWarehouse, 011's NordeRia; as 019's test does) and runs it.
+// Arguments: [task type] [Etc json]; the default downloads the sample document.
 using System;
 using System.IO;
 using System.Linq;
@@ -25,10 +26,14 @@ class Program
 
         Aws.SetCognitoToken(taskData.ClientName, Environment.GetEnvironmentVariable("MSI_COGNITO_PASSWORD")).Wait();
 
-        var dll = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GalraNo.ManagedServiceIntegrator.PatientAccess.dll");
-        var module = Assembly.LoadFile(dll).GetExportedTypes().First(t => t.Name == taskData.TaskType);
+        var modules = new[] { "GalraNo.ManagedServiceIntegrator.PatientAccess", "ManagedServiceIntegrator.EnterpriseDataWarehouse", "ManagedServiceIntegrator.NordeRia" };
+        var module = modules.SelectMany(m => Assembly.LoadFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, m + ".dll")).GetExportedTypes())
+            .First(t => t.Name == taskData.TaskType);
+        // 009 and 011 take the task message of the framework's older namespace.
+        object task = module.GetMethod("Run").GetParameters()[0].ParameterType == typeof(TaskData) ? (object)taskData
+            : new ManagedServiceIntegrator.Framework.Messages.TaskData(null) { TaskType = taskData.TaskType, Etc = taskData.Etc };
         module.InvokeMember("Run", BindingFlags.InvokeMethod, null, Activator.CreateInstance(module),
-            new object[] { taskData, Environment.GetEnvironmentVariable("MSI_CONNECTION_STRING"), true });
+            new object[] { task, Environment.GetEnvironmentVariable("MSI_CONNECTION_STRING"), true });
 
         Console.WriteLine("Ran " + taskData.TaskType + " with " + taskData.Etc);
         if (args.Length == 0)
