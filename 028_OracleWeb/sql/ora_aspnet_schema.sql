@@ -273,8 +273,8 @@ BEGIN
      WHERE p.applicationid = appid AND (Path_ IS NULL OR p.loweredpath LIKE lower(Path_));
     OPEN Results FOR
       SELECT p.pathid, p.path, s.lastupdateddate, length(s.pagesettings),
-             (SELECT count(*) FROM ora_aspnet_persnperuser u WHERE u.pathid = p.pathid),
-             (SELECT coalesce(sum(length(u.pagesettings)), 0) FROM ora_aspnet_persnperuser u WHERE u.pathid = p.pathid)
+             (SELECT coalesce(sum(length(u.pagesettings)), 0) FROM ora_aspnet_persnperuser u WHERE u.pathid = p.pathid),
+             (SELECT count(*) FROM ora_aspnet_persnperuser u WHERE u.pathid = p.pathid)
         FROM ora_aspnet_paths p JOIN ora_aspnet_persnallusers s ON s.pathid = p.pathid
        WHERE p.applicationid = appid AND (Path_ IS NULL OR p.loweredpath LIKE lower(Path_))
        ORDER BY p.path OFFSET PageIndex * PageSize LIMIT PageSize;

@@ -560,8 +560,8 @@ namespace Oracle.Web.Personalization
        {
         while (_DataReader.Read())
         {
-         // Columns 1 to 5: path, last updated date, size, and two counts passed on to
-         // SharedPersonalizationStateInfo. Null numbers become 0.
+         // Columns 1 to 5: path, last updated date, size, and the size and count of the per-user
+         // personalizations, passed on to SharedPersonalizationStateInfo. Null numbers become 0.
          resColl.Add(new SharedPersonalizationStateInfo(
           _DataReader.GetString(1), // column is not allowed to contain null
           _DataReader.IsDBNull(2) ? DateTime.MinValue : _DataReader.GetDateTime(2),
