@@ -92,6 +92,13 @@ namespace Oracle.DataAccess.Client
                 return err;
             }
 
+            // orafce's VARCHAR2/NVARCHAR2 (the types of columns made from Oracle DDL) read as text
+            foreach (string type in new[] { "oracle.varchar2", "oracle.nvarchar2" })
+            {
+                try { con.TypeMapper.AddMapping(new Npgsql.TypeMapping.NpgsqlTypeMappingBuilder { PgTypeName = type, TypeHandlerFactory = new Npgsql.TypeHandlers.TextHandlerFactory() }.Build()); }
+                catch (ArgumentException) { }   // a database without orafce has no such type
+            }
+
             OpsSession session = new OpsSession { Connection = con, ErrCtx = opsErrCtx };
             con.Notice += (sender, e) => { lock (session.Notices) session.Notices.Add(OpsErr.ToError(e.Notice)); };
             opsConCtx = OpsHandles.Alloc(session);

@@ -1,9 +1,13 @@
 // Stand-in of the native client layer: statement execution (OpsSql) and fetch (OpsDac). The SQL
 // text goes to the database stand-in as given; only Oracle's bind placeholders (:name, :1) are
-// tied to Npgsql parameters here, by name or by position as the driver asks.
+// tied to Npgsql parameters here, by name or by position as the driver asks. A PL/SQL block that
+// is exactly one procedure call ("Begin [:ret :=] name(args); End;", what a StoredProcedure command
+// sends) runs as "CALL name([:ret, ]args)": the procedure's INOUT values come back as one row and
+// go to the output binds in the order of the call's placeholders.
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Text.RegularExpressions;
 using Npgsql;
 
 namespace Oracle.DataAccess.Client
@@ -94,7 +98,13 @@ namespace Oracle.DataAccess.Client
                     prms.Add(p);
                 }
 
-                if (query)
+                string call = query ? null : ProcedureCall(sql);
+                if (call != null)
+                {
+                    cmd.CommandText = call;
+                    ExecuteCall(cmd, binds, prms);
+                }
+                else if (query)
                 {
                     OpsStatement st = new OpsStatement();
                     using (NpgsqlDataReader rdr = cmd.ExecuteReader(behavior & (CommandBehavior.KeyInfo | CommandBehavior.SchemaOnly)))
@@ -131,6 +141,63 @@ namespace Oracle.DataAccess.Client
             {
                 if (cmd != null)
                     cmd.Dispose();
+            }
+        }
+
+        static readonly Regex s_callBlock = new Regex(
+            @"^\s*begin\s+(?:(?<ret>:[A-Za-z_]\w*)\s*:=\s*)?(?<name>[A-Za-z_][\w$#]*(\s*\.\s*[A-Za-z_][\w$#]*)*)\s*(?<args>\((?<list>.*)\))?\s*;\s*end\s*;?\s*$",
+            RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+        /// <summary>"CALL name(args)" for a block that is one procedure call, else null; a return value is the first argument.</summary>
+        static string ProcedureCall(string block)
+        {
+            Match m = s_callBlock.Match(block);
+            if (!m.Success)
+                return null;
+            string list = m.Groups["list"].Value;
+            // the argument list is one parenthesis closed at its end, with no statement end in it
+            int depth = 1;
+            for (int i = 0; i < list.Length; i++)
+            {
+                char c = list[i];
+                if (c == '\'' || c == '"')
+                {
+                    int j = list.IndexOf(c, i + 1);
+                    if (j < 0) return null;
+                    i = j;
+                }
+                else if (c == '(') depth++;
+                else if ((c == ')' && --depth == 0) || c == ';') return null;
+            }
+            if (m.Groups["ret"].Success)
+                list = list.Trim().Length == 0 ? m.Groups["ret"].Value : m.Groups["ret"].Value + ", " + list;
+            return "CALL " + m.Groups["name"].Value + "(" + list + ")";
+        }
+
+        /// <summary>Runs a procedure call: every bind goes in (an out-only one as null); the INOUT row comes back into the output binds.</summary>
+        static void ExecuteCall(NpgsqlCommand cmd, OpsBind[] binds, List<NpgsqlParameter> prms)
+        {
+            foreach (NpgsqlParameter p in prms)
+            {
+                if (p.Direction == ParameterDirection.Output || p.Direction == ParameterDirection.ReturnValue)
+                    p.Value = DBNull.Value;
+                p.Direction = ParameterDirection.Input;
+            }
+            object[] row = null;
+            using (NpgsqlDataReader rdr = cmd.ExecuteReader())
+            {
+                if (rdr.FieldCount > 0 && rdr.Read())
+                {
+                    row = new object[rdr.FieldCount];
+                    rdr.GetValues(row);
+                }
+            }
+            int column = 0;
+            foreach (string name in Placeholders(cmd.CommandText))
+            {
+                int j = prms.FindIndex(p => String.Equals(p.ParameterName, name, StringComparison.OrdinalIgnoreCase));
+                if (j >= 0 && binds[j].Direction != ParameterDirection.Input && row != null && column < row.Length)
+                    binds[j].Value = row[column++];
             }
         }
 
