@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Transactions;
 using Oracle.DataAccess.Client;
+using OracleInternal.MTS;
 
 namespace OracleInternal.ConnectionPool {
     internal enum DeletionRequestor {
@@ -58,6 +60,8 @@ namespace OracleInternal.ConnectionPool {
         internal bool m_bCheckIfAlterSessionReqd;
         internal bool m_bDynamicallyEnlisted;
         internal bool m_bTAFFailoverInProgress;
+        /// <summary>Released unpooled while still in a System.Transactions transaction: destroyed at its end.</summary>
+        internal bool m_bDestroyAfterTxn;
         internal DeletionRequestor m_deletionRequestor = DeletionRequestor.None;
         internal FetchArrayPooler m_fetchArrayPooler;
         internal DescriptorArrayPooler m_descArrayPooler;
@@ -149,13 +153,18 @@ namespace OracleInternal.ConnectionPool {
             m_cs = cs;
         }
 
-        /// <summary>An idle session opened with the same password, else a new one.</summary>
+        /// <summary>
+        /// An idle session opened with the same password, else a new one. A session still in a
+        /// System.Transactions transaction goes only to a connection that enlists in the same one.
+        /// </summary>
         internal OracleConnectionImpl Get(ConnectionString cs, OracleOpaqueString passw, OracleConnection con) {
             if (cs.m_pooling) {
+                string txnID = cs.m_enlist == Enlist.True && Transaction.Current != null ? Transaction.Current.TransactionInformation.LocalIdentifier : null;
                 lock (m_pool.m_idle) {
                     for (int i = m_pool.m_idle.Count - 1; i >= 0; i--) {
                         OracleConnectionImpl idle = m_pool.m_idle[i];
-                        if (OracleOpaqueString.Equals(idle.m_passw, passw)) {
+                        if (OracleOpaqueString.Equals(idle.m_passw, passw) &&
+                            (idle.m_mtsTxnCtx.m_txnType == MTSTxnType.None || idle.m_mtsTxnCtx.m_txnLocalID == txnID)) {
                             m_pool.m_idle.RemoveAt(i);
                             return idle;
                         }
@@ -173,6 +182,9 @@ namespace OracleInternal.ConnectionPool {
                 lock (m_pool.m_idle) {
                     m_pool.m_idle.Add(impl);
                 }
+            }
+            else if (impl.m_mtsTxnCtx.m_txnType != MTSTxnType.None && impl.m_deletionRequestor == DeletionRequestor.None) {
+                impl.m_bDestroyAfterTxn = true;
             }
             else {
                 impl.Destroy();
