@@ -5,8 +5,8 @@ using Xunit;
 
 namespace OracleDataAccess.Tests
 {
-    /// <summary>Connections in a System.Transactions transaction; a table of their own, emptied for each test.</summary>
-    public class EnlistmentTests
+    /// <summary>Connections in a System.Transactions transaction; a table of their own for each test.</summary>
+    public class EnlistmentTests : IDisposable
     {
         public EnlistmentTests()
         {
@@ -15,6 +15,12 @@ namespace OracleDataAccess.Tests
                 ItemsTable.Run(con, "CREATE TABLE IF NOT EXISTS odp14_txn (id numeric)");
                 ItemsTable.Run(con, "DELETE FROM odp14_txn");
             }
+        }
+
+        public void Dispose()
+        {
+            using (OracleConnection con = Open())
+                ItemsTable.Run(con, "DROP TABLE odp14_txn");
         }
 
         static OracleConnection Open()
