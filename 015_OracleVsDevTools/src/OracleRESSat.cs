@@ -403,11 +403,15 @@ namespace Oracle.VsDevTools
         public const uint cmdidUnplugPDB = 0x00000092;
         #endregion
         
-        /// <summary>
-        /// The next free command ID after this block is 0x95.
-        /// </summary>
         public const uint cmdidToolsMenuRefCursorWizard = 0x00000093;
         public const uint cmdidGrantDbgPrivilege = 0x00000094;
+        /// <summary>
+        /// Server Explorer (DDEX 2.0) commands on an object type's method nodes: the method's body,
+        /// its spec, and the type body. The next free command ID after this block is 0x98.
+        /// </summary>
+        public const uint cmdidOMExplorerViewUdtMetBody = 0x00000095;
+        public const uint cmdidOMExplorerViewUdtMetSpec = 0x00000096;
+        public const uint cmdidOMExplorerViewUdtBody = 0x00000097;
         #endregion
     }
 }

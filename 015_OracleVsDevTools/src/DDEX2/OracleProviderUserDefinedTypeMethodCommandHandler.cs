@@ -38,15 +38,15 @@ namespace Oracle.VsDevTools.DDEX2
             // registered before.
             m_vCommandBuilderDictionary = new Dictionary<CommandID, OracleProviderViewMenuCommandBuilderDelegate>();
             //UDT methods commands
-            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidEditObjBody),
+            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidOMExplorerViewUdtMetBody),
                 new OracleProviderViewMenuCommandBuilderDelegate((itemId, viewHierarchy, command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnUpdateCommandStatus, OnEdit); }));
 
             // The spec command has no status handler, so its visibility and enabled state come
             // from the default command status.
-            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidEditObjSpec),
+            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidOMExplorerViewUdtMetSpec),
                 new OracleProviderViewMenuCommandBuilderDelegate((itemId, viewHierarchy, command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnEditObjectSpec); }));
 
-            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidEditObjBody),
+            m_vCommandBuilderDictionary.Add(new CommandID(OracleRESSat.guidCmdSet, (int)OracleRESSat.cmdidOMExplorerViewUdtBody),
                 new OracleProviderViewMenuCommandBuilderDelegate((itemId, viewHierarchy, command) => { return new OracleProviderViewMenuCommand(itemId, viewHierarchy, command, OnEditObjectBody); }));
         }
 
@@ -325,7 +325,7 @@ namespace Oracle.VsDevTools.DDEX2
             uint iId = (uint)command.CommandID.ID;
             // The method-body command is always hidden; every other command keeps its current
             // visibility.
-            if (iId == OracleRESSat.cmdidEditObjBody)
+            if (iId == OracleRESSat.cmdidOMExplorerViewUdtMetBody)
             {
                 command.Visible = false;
             }
