@@ -1,0 +1,66 @@
+using System;
+using System.ComponentModel.Design;
+using System.Reflection;
+using System.Windows.Forms;
+using Oracle.VsDevTools;
+using Oracle.VsDevTools.DDEX2;
+using Xunit;
+
+namespace VsDevTools.Tests
+{
+    // The package's screens built with their resources (images, icons, form values) on the host
+    // stand-in.
+    [Collection("package")]
+    public class ScreenTests
+    {
+        // The sequence and table designers' views build their forms: the document view's save
+        // button takes its image from the view's resources.
+        [Fact]
+        public void Designer_views_build_their_forms_with_their_resources()
+        {
+            Assert.NotNull(Field<Button>(new OracleUIVSequenceDesignerDocView(), "m_bSave").Image);
+            Assert.NotNull(Field<Button>(new OracleUIVTabDesDocView(), "m_bSave").Image);
+        }
+
+        // The SQL*Plus script dialog and the CLR wizard take their icon and page images from the
+        // package's images.
+        [Fact]
+        public void Sqlplus_dialog_and_clr_wizard_open_with_their_images()
+        {
+            PackageTests.SitedPackage();
+
+            OracleUILRunSqlplusDialog sqlplus = new OracleUILRunSqlplusDialog();
+            OracleUILCLRWizard wizard = new OracleUILCLRWizard();
+
+            Assert.NotNull(sqlplus.UIVDialog.Icon);
+            Assert.NotNull(Field<Label>(wizard.UIVDialog, "m_titlePageImageLabel").Image);
+        }
+
+        // A Server Explorer command of the DDEX 2.0 provider (the query window on the Tables node)
+        // is created through the provider's command table.
+        [Fact]
+        public void Ddex2_command_provider_creates_the_query_window_command()
+        {
+            PackageTests.SitedPackage();
+            OracleProviderViewCommandProvider provider = new OracleProviderViewCommandProvider();
+            CommandID query = new CommandID(OracleRESSat.guidCmdSet, 54);
+
+            MenuCommand command = (MenuCommand)typeof(OracleProviderViewCommandProvider).GetMethod("CreateCommand", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(provider, new object[] { 1, query, new object[] { "Tables" } });
+
+            Assert.IsType<OracleProviderViewMenuCommand>(command);
+            Assert.Equal(query, command.CommandID);
+        }
+
+        static T Field<T>(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (f != null)
+                    return (T)f.GetValue(o);
+            }
+            return default(T);
+        }
+    }
+}
