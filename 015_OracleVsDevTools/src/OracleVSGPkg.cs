@@ -376,6 +376,13 @@ namespace Oracle.VsDevTools
                         this.m_sqlLangSvc.Dispose();
                         this.m_sqlLangSvc = null;
                     }
+                    if (this.m_sqlEdtrFactoryCookie > 0)
+                    {
+                        OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.INFO, functionName, "Unregistering Oracle Developer Tools SQL Editor Factory");
+                        hr = ((IVsRegisterEditors)this.m_serviceProvider.GetService(typeof(SVsRegisterEditors), typeof(IVsRegisterEditors))).UnregisterEditor(this.m_sqlEdtrFactoryCookie);
+                        OracleSVCDbg.ThrowIf(OracleEXTCom.FAILED(hr));
+                        this.m_sqlEdtrFactoryCookie = 0;
+                    }
                     // Every proffered service with a nonzero cookie is revoked. A failed revoke
                     // throws into the outer catch, which skips every revoke after it as well as
                     // the cleanup at the end.

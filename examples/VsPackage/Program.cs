@@ -1,113 +1,163 @@
 // Start of the tools package: Visual Studio can't be had, so this host does the shell's part and
-// no more. A plain stand-in service provider answers the services the package asks for while it
-// sites itself (the proffer service and the component manager); the package then shows one of
-// its WinForms windows, which closes itself after a moment.
+// no more (its services are the stand-ins of Shell*.cs). It sites the package; given a command id
+// of the package's command set it runs that command as the shell would: on the package's command
+// target, or with a Server Explorer node on the node's command handler through the data view's
+// hierarchy (a connection to the database stand-in, by default of the ORACLE_STANDIN_* settings).
+// It then pumps the windows the command opened, closing each after a moment, and closes the
+// package.
+//   VsPackage.exe                    site the package, list what it registered
+//   VsPackage.exe <id>               a command of the package (139 Schema Compare, 71 SQL*Plus ...)
+//   VsPackage.exe OracleDataAdapter drop a data adapter on a form's design surface
+//   VsPackage.exe <id> <node> [connection string]
+//                                    a command on a node: connection, a category (Tables,
+//                                    Sequences ...) or an object (Tables/EMP)
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
+using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Windows.Forms;
+using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 using Oracle.VsDevTools;
 
 namespace VsPackage
 {
-    /// <summary>Stand-in for the shell's service provider, proffer service and component manager.</summary>
-    public class HostServices : Microsoft.VisualStudio.OLE.Interop.IServiceProvider, IProfferService, IOleComponentManager
-    {
-        public readonly Dictionary<Guid, Microsoft.VisualStudio.OLE.Interop.IServiceProvider> Proffered = new Dictionary<Guid, Microsoft.VisualStudio.OLE.Interop.IServiceProvider>();
-        public readonly List<IOleComponent> Components = new List<IOleComponent>();
-        private readonly List<Guid> m_cookies = new List<Guid>();
-
-        public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
-        {
-            ppvObject = IntPtr.Zero;
-            object service = null;
-            if (guidService == typeof(SProfferService).GUID)
-                service = this;
-            else if (guidService == typeof(SOleComponentManager).GUID)
-                service = this;
-            else if (guidService == typeof(Microsoft.VisualStudio.OLE.Interop.IServiceProvider).GUID)
-                service = this;
-            else if (Proffered.ContainsKey(guidService))
-                return Proffered[guidService].QueryService(ref guidService, ref riid, out ppvObject);
-            if (service == null)
-                return unchecked((int)0x80004002); // E_NOINTERFACE
-            // The caller turns the pointer back into the object (Marshal.GetObjectForIUnknown), so
-            // the object's IUnknown serves every interface it implements.
-            ppvObject = Marshal.GetIUnknownForObject(service);
-            return 0;
-        }
-
-        public int ProfferService(ref Guid rguidService, Microsoft.VisualStudio.OLE.Interop.IServiceProvider psp, out uint pdwCookie)
-        {
-            Proffered[rguidService] = psp;
-            m_cookies.Add(rguidService);
-            pdwCookie = (uint)m_cookies.Count;
-            return 0;
-        }
-
-        public int RevokeService(uint dwCookie)
-        {
-            Proffered.Remove(m_cookies[(int)dwCookie - 1]);
-            return 0;
-        }
-
-        void IOleComponentManager.QueryService(ref Guid guidService, ref Guid iid, out IntPtr ppvObj)
-        {
-            Marshal.ThrowExceptionForHR(QueryService(ref guidService, ref iid, out ppvObj));
-        }
-
-        public int FRegisterComponent(IOleComponent piComponent, OLECRINFO[] pcrinfo, out uint pdwComponentID)
-        {
-            Components.Add(piComponent);
-            pdwComponentID = (uint)Components.Count;
-            return 1;
-        }
-
-        public int FRevokeComponent(uint dwComponentID) { return 1; }
-        public int FReserved1(uint dwReserved, uint message, IntPtr wParam, IntPtr lParam) { return 0; }
-        public int FUpdateComponentRegistration(uint dwComponentID, OLECRINFO[] pcrinfo) { return 1; }
-        public int FOnComponentActivate(uint dwComponentID) { return 1; }
-        public int FSetTrackingComponent(uint dwComponentID, int fTrack) { return 1; }
-        public void OnComponentEnterState(uint dwComponentID, uint uStateID, uint uContext, uint cpicmExclude, IOleComponentManager[] rgpicmExclude, uint dwReserved) { }
-        public int FOnComponentExitState(uint dwComponentID, uint uStateID, uint uContext, uint cpicmExclude, IOleComponentManager[] rgpicmExclude) { return 0; }
-        public int FInState(uint uStateID, IntPtr pvoid) { return 0; }
-        public int FContinueIdle() { return 1; }
-        public int FPushMessageLoop(uint dwComponentID, uint uReason, IntPtr pvLoopData) { return 0; }
-        public int FCreateSubComponentManager(object piunkOuter, object piunkServProv, ref Guid riid, out IntPtr ppvObj) { ppvObj = IntPtr.Zero; return 0; }
-        public int FGetParentComponentManager(out IOleComponentManager ppicm) { ppicm = null; return 0; }
-        public int FGetActiveComponent(uint dwgac, out IOleComponent ppic, OLECRINFO[] pcrinfo, uint dwReserved) { ppic = null; return 0; }
-    }
-
     public static class Program
     {
+        static string Env(string name, string def)
+        {
+            string v = Environment.GetEnvironmentVariable(name);
+            return String.IsNullOrEmpty(v) ? def : v;
+        }
+
         [STAThread]
         public static int Main(string[] args)
         {
-            HostServices host = new HostServices();
+            Shell.Echo = true;
+            string connectionString = args.Length > 2 ? args[2] : "User Id=" + Env("ORACLE_STANDIN_USER", "scott") + ";Password=" + Env("ORACLE_STANDIN_PASSWORD", "tiger") +
+                ";Data Source=" + Env("ORACLE_STANDIN_HOST", "localhost") + ":" + Env("ORACLE_STANDIN_PORT", "5432") + "/" + Env("ORACLE_STANDIN_DATABASE", "orcl");
+            Shell shell = new Shell();
             OracleVSGPkg package = new OracleVSGPkg();
-
-            // The shell sites a package through IVsPackage.SetSite; Microsoft.VisualStudio.Shell's
-            // part of that call needs WPF, which Mono lacks, so the host hands the stand-in to the
-            // package's own site step, which that call leads to.
-            object hr = typeof(OracleVSGPkg).GetMethod("IVsPackageSetSite", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(package, new object[] { host });
+            int hr = shell.Load(package);
             Console.WriteLine("SetSite: {0}", hr);
-            foreach (Guid service in host.Proffered.Keys)
-                Console.WriteLine("proffered service {0}", service);
-            Console.WriteLine("idle components: {0}", host.Components.Count);
-
-            // One of the package's WinForms windows, closed again after two seconds.
-            using (OracleUIVMsgBox window = new OracleUIVMsgBox())
+            foreach (KeyValuePair<Guid, IVsEditorFactory> editor in shell.Editors.Values)
+                Console.WriteLine("registered editor {0}: {1}", editor.Key, editor.Value.GetType().Name);
+            foreach (KeyValuePair<Guid, IVsProjectFactory> projectType in shell.ProjectTypes.Values)
+                Console.WriteLine("registered project type {0}: {1}", projectType.Key, projectType.Value.GetType().Name);
+            if (args.Length == 0)
             {
-                Timer timer = new Timer();
-                timer.Interval = 2000;
-                timer.Tick += (sender, e) => { timer.Stop(); window.Close(); };
-                window.Shown += (sender, e) => { Console.WriteLine("shown: {0}", window.GetType().Name); timer.Start(); };
-                Application.Run(window);
+                foreach (Guid service in shell.Proffered.Keys)
+                    Console.WriteLine("proffered service {0}", service);
             }
-            return (int)hr == 0 && host.Proffered.Count > 0 ? 0 : 1;
+            else if (args[0] == "OracleDataAdapter")
+                hr = Drop(shell, typeof(Oracle.DataAccess.Client.OracleDataAdapter));
+            else
+            {
+                Guid cmdSet = OracleRESSat.guidCmdSet;
+                uint cmdId = uint.Parse(args[0]);
+                Timer pump = Pump(shell);
+                try
+                {
+                    hr = args.Length == 1 ? Run((IOleCommandTarget)package, cmdSet, cmdId) : Run(shell.ExplorerNode(args[1], connectionString), cmdSet, cmdId);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("command {0} ended in {1}: {2}\n    {3}", cmdId, e.GetType().Name, e.Message, e.StackTrace.Split('\n')[0].Trim());
+                    hr = System.Runtime.InteropServices.Marshal.GetHRForException(e);
+                }
+                while (Application.OpenForms.Count > 0)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                pump.Dispose();
+            }
+            Console.WriteLine("Close: {0} (editors left registered: {1}, project types: {2})", ((IVsPackage)package).Close(), shell.Editors.Count, shell.ProjectTypes.Count);
+            return hr;
+        }
+
+        // The shell's part for a command of the package: its status, then the command if it is
+        // enabled.
+        static int Run(IOleCommandTarget target, Guid cmdSet, uint cmdId)
+        {
+            OLECMD[] cmd = { new OLECMD { cmdID = cmdId } };
+            target.QueryStatus(ref cmdSet, 1, cmd, IntPtr.Zero);
+            if (!Enabled(cmd[0]))
+                return 1;
+            int hr = target.Exec(ref cmdSet, cmdId, 0, IntPtr.Zero, IntPtr.Zero);
+            Console.WriteLine("command {0} ran: {1}", cmdId, hr);
+            return hr;
+        }
+
+        // Server Explorer's part for a command on a node: the node's status, then the command if
+        // it is enabled, on the hierarchy of the connection's tree, which hands both to the node's
+        // command handler.
+        static int Run(KeyValuePair<DataViewHierarchyAccessor, int> node, Guid cmdSet, uint cmdId)
+        {
+            IVsUIHierarchy hierarchy = node.Key.Hierarchy;
+            uint itemId = (uint)node.Value;
+            Console.WriteLine("node {0} ({1}), handler {2}", node.Key.GetNodeName(node.Value), node.Key.GetObjectType(node.Value), node.Key.Nodes[node.Value].CommandHandler.GetType().Name);
+            OLECMD[] cmd = { new OLECMD { cmdID = cmdId } };
+            hierarchy.QueryStatusCommand(itemId, ref cmdSet, 1, cmd, IntPtr.Zero);
+            if (!Enabled(cmd[0]))
+                return 1;
+            int hr = hierarchy.ExecCommand(itemId, ref cmdSet, cmdId, 0, IntPtr.Zero, IntPtr.Zero);
+            Console.WriteLine("command {0} ran: {1}", cmdId, hr);
+            return hr;
+        }
+
+        static bool Enabled(OLECMD cmd)
+        {
+            Console.WriteLine("command {0}: {1}", cmd.cmdID, (OLECMDF)cmd.cmdf);
+            if ((cmd.cmdf & (uint)OLECMDF.OLECMDF_ENABLED) != 0)
+                return true;
+            Console.WriteLine("command {0} is not enabled: not run", cmd.cmdID);
+            return false;
+        }
+
+        // The forms designer's part: a form on a design surface whose services fall back on the
+        // shell's, and a component dropped on it, which starts the designer the component names.
+        static int Drop(Shell shell, Type type)
+        {
+            using (DesignSurface surface = new DesignSurface(new Microsoft.VisualStudio.Shell.ServiceProvider(shell)))
+            {
+                surface.BeginLoad(typeof(Form));
+                IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                IComponent component = host.CreateComponent(type);
+                IDesigner designer = host.GetDesigner(component);
+                List<string> verbs = new List<string>();
+                foreach (DesignerVerb verb in designer.Verbs)
+                    verbs.Add(verb.Text);
+                Console.WriteLine("dropped {0} on a {1}: designer {2}, verbs: {3}", type.Name, host.RootComponent.GetType().Name, designer.GetType().Name, verbs.Count == 0 ? "none" : string.Join(", ", verbs));
+                return 0;
+            }
+        }
+
+        // What the command opened: each form (a dialog, a message box, a frame's window) is
+        // written out when it appears and closed two seconds later; modal ones are pumped by
+        // their own loop, which the timer ticks in.
+        static Timer Pump(Shell shell)
+        {
+            Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
+            Timer timer = new Timer();
+            timer.Interval = 200;
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                {
+                    if (!seen.ContainsKey(form))
+                    {
+                        seen[form] = DateTime.Now;
+                        if (!shell.Frames.Exists(f => f.Form == form))
+                            Console.WriteLine("opened: {0} \"{1}\"", form.GetType().Name, form.Text);
+                    }
+                    else if (DateTime.Now - seen[form] > TimeSpan.FromSeconds(2))
+                        form.Close();
+                }
+            };
+            timer.Start();
+            return timer;
         }
     }
 }

@@ -1107,9 +1107,10 @@ namespace Microsoft.VisualStudio.Project
 
     /// <summary>
     /// Creates projects of the package's project type: the shell hands it the project file, it
-    /// makes the project node, sites it and loads the file.
+    /// makes the project node, sites it and loads the file. A project factory of the shell
+    /// (IVsProjectFactory), which the package registers with it.
     /// </summary>
-    public abstract partial class ProjectFactory
+    public abstract partial class ProjectFactory : Microsoft.VisualStudio.Shell.Flavor.FlavoredProjectFactoryBase
     {
         private readonly Microsoft.VisualStudio.Shell.Package package;
 
@@ -1125,19 +1126,25 @@ namespace Microsoft.VisualStudio.Project
 
         protected abstract ProjectNode CreateProject();
 
-        protected virtual void CreateProject(string fileName, string location, string name, uint flags, ref Guid projectGuid, out IntPtr project, out int canceled)
+        protected override void CreateProject(string fileName, string location, string name, uint flags, ref Guid projectGuid, out IntPtr project, out int canceled)
+        {
+            ProjectNode node = (ProjectNode)this.PreCreateForOuter(IntPtr.Zero);
+            Guid iid = typeof(IVsHierarchy).GUID;
+            node.InitializeForOuter(fileName, location, name, flags, ref iid, out project, out canceled);
+        }
+
+        // The project node, sited on the package's site.
+        protected override object PreCreateForOuter(IntPtr outerProjectIUnknown)
         {
             ProjectNode node = this.CreateProject();
             node.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)((System.IServiceProvider)this.package).GetService(typeof(Microsoft.VisualStudio.OLE.Interop.IServiceProvider)));
-            Guid iid = typeof(IVsHierarchy).GUID;
-            node.InitializeForOuter(fileName, location, name, flags, ref iid, out project, out canceled);
+            return node;
         }
     }
 
     /// <summary>A package that offers project types.</summary>
     public abstract class ProjectPackage : Microsoft.VisualStudio.Shell.Package
     {
-        private readonly List<ProjectFactory> factories = new List<ProjectFactory>();
         private readonly List<SolutionListener> solutionListeners = new List<SolutionListener>();
 
         /// <summary>The solution listeners the package keeps; Initialize adds the project-reference one.</summary>
@@ -1155,11 +1162,6 @@ namespace Microsoft.VisualStudio.Project
         public virtual string ProductUserContext
         {
             get { return String.Empty; }
-        }
-
-        protected void RegisterProjectFactory(ProjectFactory factory)
-        {
-            this.factories.Add(factory);
         }
     }
 

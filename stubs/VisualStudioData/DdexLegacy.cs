@@ -147,14 +147,17 @@ namespace Microsoft.VisualStudio.Data
         protected virtual object RetrieveValue(string propertyName) { return null; }
     }
 
-    /// <summary>The nodes of one connection's tree in the data view, by item id.</summary>
+    /// <summary>The nodes of one connection's tree in the data view, by item id: a view on the
+    /// tree's hierarchy (DataViewHierarchy), whose nodes it shares with every accessor of the same
+    /// hierarchy.</summary>
     public class DataViewHierarchyAccessor
     {
-        public DataViewHierarchyAccessor(IVsUIHierarchy hierarchy) { Hierarchy = hierarchy; }
+        private readonly DataViewHierarchy m_tree;
+        public DataViewHierarchyAccessor(IVsUIHierarchy hierarchy) { m_tree = hierarchy as DataViewHierarchy ?? new DataViewHierarchy(); Hierarchy = hierarchy ?? m_tree; }
         public IVsUIHierarchy Hierarchy { get; private set; }
-        public DataConnection Connection { get; set; }
-        public IServiceProvider ServiceProvider { get; set; }
-        public IDictionary<int, DataViewNode> Nodes { get; } = new Dictionary<int, DataViewNode>();
+        public DataConnection Connection { get { return m_tree.Connection; } set { m_tree.Connection = value; } }
+        public IServiceProvider ServiceProvider { get { return m_tree.ServiceProvider; } set { m_tree.ServiceProvider = value; } }
+        public IDictionary<int, DataViewNode> Nodes { get { return m_tree.Nodes; } }
         public class DataViewNode
         {
             public int ParentId = -1;
@@ -162,6 +165,8 @@ namespace Microsoft.VisualStudio.Data
             public string ObjectType;
             public object[] Identifier;
             public IDictionary<string, object> Properties = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            // The command handler the provider's view support binds to the node's type.
+            public DataViewCommandHandler CommandHandler;
         }
         private DataViewNode Node(int itemId) { DataViewNode n; return Nodes.TryGetValue(itemId, out n) ? n : null; }
         public string GetObjectType(int itemId) { DataViewNode n = Node(itemId); return n == null ? null : n.ObjectType; }
@@ -174,7 +179,7 @@ namespace Microsoft.VisualStudio.Data
         public object GetProperty(int itemId, int propertyId)
         {
             object value;
-            return Hierarchy != null && Hierarchy.GetProperty((uint)itemId, propertyId, out value) == 0 ? value : null;
+            return Hierarchy.GetProperty((uint)itemId, propertyId, out value) == 0 ? value : null;
         }
         public int GetItemIdFromNodePath(string nodePath)
         {
@@ -182,18 +187,19 @@ namespace Microsoft.VisualStudio.Data
             return -1;
         }
         public void DropObjectNode(int itemId) { Nodes.Remove(itemId); }
-        private int m_nextItemId = 1;
-        public int CreateObjectNode() { int id = m_nextItemId++; Nodes[id] = new DataViewNode(); return id; }
+        public int CreateObjectNode() { return m_tree.CreateNode(); }
         public void SetNodePath(int itemId, string nodePath) { DataViewNode n = Node(itemId); if (n != null) n.Path = nodePath; }
         public string GetNodeName(int itemId) { object name = GetObjectProperty(itemId, "Name"); return name as string; }
-        public int[] SelectedItems { get; set; } = new int[0];
+        public int[] SelectedItems { get { return m_tree.SelectedItems; } set { m_tree.SelectedItems = value; } }
         public int[] GetSelectedItems() { return SelectedItems; }
-        public DataViewCommandHandler CommandHandler { get; set; }
+        // The handler of nodes that have none of their own.
+        public DataViewCommandHandler CommandHandler { get { return m_tree.CommandHandler; } set { m_tree.CommandHandler = value; } }
         public object ExecuteCommand(int itemId, OleCommand command)
         {
-            return CommandHandler == null ? null : CommandHandler.ExecuteCommand(itemId, command, OleCommandExecutionOption.DoDefault, null);
+            DataViewCommandHandler handler = m_tree.HandlerOf(itemId);
+            return handler == null ? null : handler.ExecuteCommand(itemId, command, OleCommandExecutionOption.DoDefault, null);
         }
-        public string SelectedDataView { get; set; }
+        public string SelectedDataView { get { return m_tree.SelectedDataView; } set { m_tree.SelectedDataView = value; } }
     }
 
     public abstract class DataViewCommandHandler
@@ -369,8 +375,10 @@ namespace Microsoft.VisualStudio.Data
         public IDictionary<string, DataExplorerConnection> Connections { get; } = new Dictionary<string, DataExplorerConnection>();
         public DataExplorerConnection FindConnection(Guid provider, string connectionString, bool encryptedString)
         {
+            if (encryptedString) connectionString = DataProtection.DecryptString(connectionString);
+            // The string it was added with, or the one its open connection has now.
             foreach (DataExplorerConnection c in Connections.Values)
-                if (c.Provider == provider && c.ConnectionString == connectionString) return c;
+                if (c.Provider == provider && (c.ConnectionString == connectionString || (c.Connection != null && c.Connection.ConnectionSupport.ConnectionString == connectionString))) return c;
             return null;
         }
         public DataExplorerConnection AddConnection(string displayName, Guid provider, string connectionString, bool encryptedString)
@@ -399,9 +407,20 @@ namespace Microsoft.VisualStudio.Data
         public virtual void AppendToDSRef(object dsRef, string typeName, object[] identifier, object[] parameters) { }
     }
 
-    public abstract class DataConnectionManager
+    public abstract partial class DataConnectionManager
     {
         public abstract DataConnection GetDataConnection(Guid provider, string connectionString, bool encryptedString);
+    }
+    /// <summary>The shell's data connections: those of the connections Server Explorer holds.</summary>
+    public class ExplorerDataConnectionManager : DataConnectionManager
+    {
+        private readonly DataExplorerConnectionManager m_explorer;
+        public ExplorerDataConnectionManager(DataExplorerConnectionManager explorer) { m_explorer = explorer; }
+        public override DataConnection GetDataConnection(Guid provider, string connectionString, bool encryptedString)
+        {
+            DataExplorerConnection c = m_explorer.FindConnection(provider, connectionString, encryptedString);
+            return c == null ? null : c.Connection;
+        }
     }
     public class DataProviderManager { }
     public abstract class DataConnectionDialogFactory

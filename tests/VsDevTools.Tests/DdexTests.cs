@@ -156,8 +156,8 @@ namespace VsDevTools.Tests
             handler.DataViewHierarchyAccessor = tree;
 
             Assert.Throws<System.Runtime.InteropServices.COMException>(() => handler.ExecuteCommand(node, new Microsoft.VisualStudio.Data.OleCommand(Oracle.VsDevTools.OracleEXTVs.guidVSStd97, 17), Microsoft.VisualStudio.Data.OleCommandExecutionOption.DoDefault, null));
-            lock (PackageTests.Host.Log)
-                Assert.Contains(PackageTests.Host.Log, e => e.Contains("OracleBaseCommandHandler.OnDrop - Exception when processing delete command for Sequence SCOTT.ORDERS_SEQ") && e.Contains("Omo.Connection.GetSequences") && e.Contains("ORA-00942"));
+            lock (VsPackage.Shell.Log)
+                Assert.Contains(VsPackage.Shell.Log, e => e.Contains("OracleBaseCommandHandler.OnDrop - Exception when processing delete command for Sequence SCOTT.ORDERS_SEQ") && e.Contains("Omo.Connection.GetSequences") && e.Contains("ORA-00942"));
         }
 
         // The first provider's connection dialog page opens in a window with its fields bound to

@@ -11,7 +11,8 @@ namespace Oracle.VsDevTools
         /// Sites the package on the shell's service provider (also the activity log's) and
         /// registers what IVsPackageClose releases: the global UI objects and command target, the proffered services (the
         /// package service, the SQL and PL/SQL language services, the CLR, database project,
-        /// input/output, message box and text marker type services), the idle component, the task
+        /// input/output, message box and text marker type services), the SQL editor factory (the
+        /// project factories the base package releases), the idle component, the task
         /// provider, the debugger events and the data designer providers. Each step that can fail
         /// on its own is wrapped, as in close, so that one failure does not skip the rest.
         /// </summary>
@@ -50,6 +51,14 @@ namespace Oracle.VsDevTools
                     this.m_messageBoxSvcCookie = this.ProfferService(proffer, OracleRESSat.guidMessageBoxService, "Oracle Message Box Service");
                     this.m_oraInOutSvcCookie = this.ProfferService(proffer, OracleRESSat.guidOracleInputOutputSvc, "Oracle Input Output Service");
                     this.m_vTextMarkerTypeSvcCookie = this.ProfferService(proffer, new Guid(Oracle.VsDevTools.SchemaCompare.UI.OracleScTextMarkerTypeProvider.s_cTypeGuidString), "Oracle Text Marker Type Provider Service");
+
+                    // The SQL script editor and the project factories (database project, project flavor).
+                    OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.INFO, functionName, "Registering Oracle Developer Tools SQL Editor and Project Factories");
+                    Guid sqlEdtrFactory = OracleRESSat.guidSqlEdtrFactory;
+                    hr = ((IVsRegisterEditors)this.m_serviceProvider.GetService(typeof(SVsRegisterEditors), typeof(IVsRegisterEditors))).RegisterEditor(ref sqlEdtrFactory, new OracleVSGSQLEdtrFactory(this), out this.m_sqlEdtrFactoryCookie);
+                    OracleSVCDbg.ThrowIf(OracleEXTCom.FAILED(hr));
+                    this.RegisterProjectFactory(new OracleVsDBProjFactory(this));
+                    this.RegisterProjectFactory(new OracleVsProjFactory(this));
 
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.INFO, functionName, "Registering Oracle Developer Tools with IOleComponentManager");
                     IOleComponentManager manager = (IOleComponentManager)this.m_serviceProvider.GetService(typeof(SOleComponentManager), typeof(IOleComponentManager));

@@ -4,7 +4,10 @@ using System.Data.Common;
 using Oracle.DataAccess.Types;
 
 namespace Oracle.DataAccess.Client {
-    /// <summary>Fills DataSets and DataTables from commands and writes their changes back.</summary>
+    /// <summary>Fills DataSets and DataTables from commands and writes their changes back. At design
+    /// time its designer is the tools package's data adapter wizard, named by type name (this
+    /// assembly does not reference the tools).</summary>
+    [System.ComponentModel.Designer("Oracle.VsDevTools.OracleVSGDataAdapterWizardImpl, Oracle.VsDevTools")]
     public sealed class OracleDataAdapter : DbDataAdapter, IDbDataAdapter, ICloneable {
         public event OracleRowUpdatedEventHandler RowUpdated;
         public event OracleRowUpdatingEventHandler RowUpdating;

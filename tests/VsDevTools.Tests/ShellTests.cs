@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Linq;
+using Microsoft.VisualStudio.Data;
+using Microsoft.VisualStudio.Shell.Interop;
+using Oracle.DataAccess.Client;
+using Oracle.VsDevTools;
+using Xunit;
+
+namespace VsDevTools.Tests
+{
+    // The package's jobs as the shell starts them, on the shell's stand-in (examples/VsPackage):
+    // its services, Server Explorer's connections and nodes, the forms designer's design surface.
+    [Collection("package")]
+    public class ShellTests
+    {
+        static int Exec(KeyValuePair<DataViewHierarchyAccessor, int> node, uint cmdId)
+        {
+            Guid cmdSet = OracleRESSat.guidCmdSet;
+            return node.Key.Hierarchy.ExecCommand((uint)node.Value, ref cmdSet, cmdId, 0, IntPtr.Zero, IntPtr.Zero);
+        }
+
+        // The query window command (54) on a connection the user added in Server Explorer: the
+        // node's handler finds the connection among Server Explorer's and opens a query document
+        // on it.
+        [Fact]
+        public void Query_window_on_a_server_explorer_connection_opens_its_query_document()
+        {
+            PackageTests.SitedPackage();
+            Assert.Equal(0, Exec(PackageTests.Shell.ExplorerNode("connection", PackageTests.ConnectionString), 54));
+            Assert.Contains(OracleUILGlobal.GetAllDocs().Cast<object>(), d => d is OracleUILQueryDoc);
+        }
+
+        // Sited on the shell, the package registers its task provider with the task list and its
+        // debugger events with the shell's debugger.
+        [Fact]
+        public void Package_registers_its_task_provider_and_debugger_events_with_the_shell()
+        {
+            OracleVSGPkg package = PackageTests.SitedPackage();
+            Assert.Contains(package.TaskProvider, PackageTests.Shell.TaskProviders.Values);
+            Assert.Contains(package, PackageTests.Shell.DebuggerEvents.Values);
+        }
+
+        // New Sequence (20) on a connection's Sequences node: the handler finds the owner schema
+        // through the node's parents in the hierarchy and opens a new sequence's designer document.
+        [Fact]
+        public void New_sequence_on_the_sequences_node_opens_a_sequence_designer_document()
+        {
+            PackageTests.SitedPackage();
+            int before = OracleUILGlobal.GetAllDocs().OfType<OracleUILSequenceDesignerDocData>().Count();
+            Assert.Equal(0, Exec(PackageTests.Shell.ExplorerNode("Sequences", PackageTests.ConnectionString), 20));
+            Assert.Equal(before + 1, OracleUILGlobal.GetAllDocs().OfType<OracleUILSequenceDesignerDocData>().Count());
+        }
+
+        // At site time the package registers its SQL editor factory under the SQL editor's id and
+        // its database project and project flavor factories; closing it releases all three.
+        [Fact]
+        public void Package_registers_its_editor_and_project_factories_and_releases_them_at_close()
+        {
+            VsPackage.Shell shell = PackageTests.Shell;
+            List<uint> registered = shell.Editors.Keys.Concat(shell.ProjectTypes.Keys).ToList();
+            OracleVSGPkg package = new OracleVSGPkg();
+            Assert.Equal(0, shell.Load(package));
+            Assert.Single(shell.Editors.Where(e => !registered.Contains(e.Key) && e.Value.Key == OracleRESSat.guidSqlEdtrFactory && e.Value.Value is OracleVSGSQLEdtrFactory));
+            Assert.Single(shell.ProjectTypes.Where(p => !registered.Contains(p.Key) && p.Value.Value is OracleVsDBProjFactory));
+            Assert.Single(shell.ProjectTypes.Where(p => !registered.Contains(p.Key) && p.Value.Value is OracleVsProjFactory));
+
+            Assert.Equal(0, ((IVsPackage)package).Close());
+            Assert.Equal(registered.OrderBy(c => c), shell.Editors.Keys.Concat(shell.ProjectTypes.Keys).OrderBy(c => c));
+        }
+
+        // An Oracle data adapter dropped on a form's design surface gets the data adapter wizard
+        // as its designer, which loads the package through the shell.
+        [Fact]
+        public void Data_adapter_dropped_on_a_form_gets_the_data_adapter_wizard_as_its_designer()
+        {
+            OracleVSGPkg package = PackageTests.SitedPackage();
+            using (DesignSurface surface = new DesignSurface(new Microsoft.VisualStudio.Shell.ServiceProvider(PackageTests.Shell)))
+            {
+                surface.BeginLoad(typeof(System.Windows.Forms.Form));
+                IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                IComponent adapter = host.CreateComponent(typeof(OracleDataAdapter));
+                Assert.Same(package, Assert.IsType<OracleVSGDataAdapterWizardImpl>(host.GetDesigner(adapter)).VSGPkg);
+            }
+        }
+    }
+}
