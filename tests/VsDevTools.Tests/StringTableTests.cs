@@ -7,7 +7,9 @@ using Xunit;
 namespace VsDevTools.Tests
 {
     // The string table (added/ddex/OraVsObjStr.resx) as OracleSVCRes.GetString reads it: "Str" + the
-    // OracleRESStr member name.
+    // OracleRESStr member name. It shares OracleSVCRes and WinForms with the package tests, so it
+    // runs in their collection, not beside them.
+    [Collection("package")]
     public class StringTableTests
     {
         [Fact]
