@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.Reflection;
 using System.Windows.Forms;
 using Oracle.VsDevTools;
 using Oracle.VsDevTools.DDEX2;
+using Oracle.VsDevTools.SchemaCompare.UserInterface;
 using Xunit;
 
 namespace VsDevTools.Tests
@@ -50,6 +52,26 @@ namespace VsDevTools.Tests
 
             Assert.IsType<OracleProviderViewMenuCommand>(command);
             Assert.Equal(query, command.CommandID);
+        }
+
+        // Schema Compare's filter list (its navigation and options pages) shows the filters saved
+        // through the settings store, under the Visual Studio version of the sited package.
+        [Fact]
+        public void Schema_compare_filter_list_shows_the_filters_saved_in_the_settings()
+        {
+            PackageTests.SitedPackage();
+            Dictionary<SchemaCompareFilters, byte> saved = OracleSVCCfg.ReadSCToolsOptionsFiltersValues();
+            Dictionary<SchemaCompareFilters, byte> filters = new Dictionary<SchemaCompareFilters, byte>(saved);
+            filters[SchemaCompareFilters.IdenticalObject] ^= 1;
+            OracleSVCCfg.WriteSCToolsOptionsFiltersValues(filters);
+            try
+            {
+                Assert.Equal(filters, new OracleUIVScFiltersCheckedListBox().GetValuesFromCheckedListBox());
+            }
+            finally
+            {
+                OracleSVCCfg.WriteSCToolsOptionsFiltersValues(saved);
+            }
         }
 
         static T Field<T>(object o, string name)

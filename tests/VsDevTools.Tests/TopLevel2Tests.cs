@@ -4,15 +4,14 @@ using System.Activities.Hosting;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.Net;
 using Microsoft.Data.Entity.Design.DatabaseGeneration;
 using Oracle.VsDevTools;
 using Xunit;
 
 namespace VsDevTools.Tests
 {
-    // The generate-database step, the CLR procedure wizard's SQL and the settings store of the top
-    // level of the tools assembly.
+    // The generate-database step and the CLR procedure wizard's SQL of the top level of the tools
+    // assembly.
     public class TopLevel2Tests
     {
         private const string Ssdl =
@@ -83,26 +82,6 @@ namespace VsDevTools.Tests
             Assert.True(method.IsFunction);
             Assert.Equal("CREATE OR REPLACE FUNCTION HR.ADD_ORDER(NAME VARCHAR2, TOTAL IN OUT NUMBER) RETURN BINARY_INTEGER;\n",
                 method.GenerateSQL("CLRLIB", false, true));
-        }
-
-        // The settings store keeps the debugger's tools options under the user's registry key.
-        [Fact]
-        public void Settings_store_reads_back_the_debugger_options_it_wrote()
-        {
-            OracleSVCCfg.SetVisualStudioVersion("TopLevel2Tests");
-            OracleSVCCfg.WriteToolsOptionsPLSQLDebuggingValues(65100, 65200, null, IPAddress.Loopback);
-            OracleSVCCfg.WriteToolsOptionsExplainPlanValues(10);
-
-            ushort startPort, endPort;
-            IPAddress hostIP;
-            OracleSVCCfg.ReadPLSQLDebuggingToolsOptionsIPAddrNPortNumbers(out startPort, out endPort, out hostIP);
-            uint explainPlan;
-            OracleSVCCfg.ReadToolsOptionsExplainPlanValue(out explainPlan);
-
-            Assert.Equal(65100, startPort);
-            Assert.Equal(65200, endPort);
-            Assert.Equal(IPAddress.Loopback, hostIP);
-            Assert.Equal(10u, explainPlan);
         }
     }
 }

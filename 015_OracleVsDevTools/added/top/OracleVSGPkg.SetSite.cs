@@ -27,6 +27,8 @@ namespace Oracle.VsDevTools
                 OracleVSGActivityLog.ServiceProvider = this.m_serviceProvider;
                 this.m_uiThread = Thread.CurrentThread;
                 OracleSVCRes.Initialize(Thread.CurrentThread.CurrentUICulture.LCID);
+                // The settings store builds every key under the running Visual Studio version.
+                OracleSVCCfg.SetVisualStudioVersion(this.VisualStudioVersion);
                 OracleUILGlobal.Initialize(this);
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.METHOD_ENTRY, functionName, "Begin Oracle Developer Tools VS Package SetSite");
                 if (!this.m_setupMode)
