@@ -838,8 +838,12 @@ namespace Microsoft.VisualStudio.Project
 
     internal static class UnsafeNativeMethods
     {
-        [DllImport("user32.dll", EntryPoint = "RegisterClipboardFormatW", SetLastError = true, CharSet = CharSet.Unicode)]
-        public static extern ushort RegisterClipboardFormat(string format);
+        // The clipboard format's id through Windows Forms, which registers it with the system's
+        // clipboard (user32's RegisterClipboardFormat on Windows; Mono has no user32).
+        public static ushort RegisterClipboardFormat(string format)
+        {
+            return (ushort)System.Windows.Forms.DataFormats.GetFormat(format).Id;
+        }
     }
 
     /// <summary>The names of the project file's items and metadata.</summary>

@@ -731,13 +731,24 @@ namespace Microsoft.VisualStudio.Project
         {
         }
 
+        /// <summary>
+        /// Loads the project file and its nodes. A new project (CPF_CLONEFILE) is the template
+        /// written into the location under the project's name, with the template's extension.
+        /// </summary>
         public virtual void Load(string fileName, string location, string name, uint flags, ref Guid iidProject, out int canceled)
         {
             this.filename = fileName;
             canceled = 0;
-            if (File.Exists(fileName))
+            if ((flags & (uint)__VSCREATEPROJFLAGS.CPF_CLONEFILE) != 0)
             {
-                this.buildProject = new Microsoft.Build.Evaluation.Project(fileName);
+                this.filename = Path.Combine(location, name + Path.GetExtension(fileName));
+                Directory.CreateDirectory(location);
+                File.Copy(fileName, this.filename);
+            }
+            if (File.Exists(this.filename))
+            {
+                this.buildProject = new Microsoft.Build.Evaluation.Project(Microsoft.Build.Construction.ProjectRootElement.Open(this.filename));
+                this.Reload();
             }
         }
 
@@ -821,8 +832,19 @@ namespace Microsoft.VisualStudio.Project
             return MSBuildResult.Successful;
         }
 
+        /// <summary>
+        /// The project's folders: a folder node for each Folder item, under its parent folder's
+        /// (taken by path, so parents come first).
+        /// </summary>
         protected virtual void Reload()
         {
+            foreach (Microsoft.Build.Evaluation.ProjectItem item in System.Linq.Enumerable.OrderBy(this.buildProject.GetItems("Folder"), i => i.EvaluatedInclude, StringComparer.Ordinal))
+            {
+                string path = item.EvaluatedInclude.TrimEnd('\\', '/');
+                int slash = path.LastIndexOfAny(new char[] { '\\', '/' });
+                HierarchyNode parent = slash < 0 ? this : this.FindChild(path.Substring(0, slash)) ?? this;
+                parent.AddChild(this.CreateFolderNode(path, new ProjectElement(this, item, false)));
+            }
         }
 
         public virtual int DragEnter(IDataObject pDataObject, uint grfKeyState, uint itemid, ref uint pdwEffect)
