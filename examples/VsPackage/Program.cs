@@ -8,6 +8,8 @@
 //   VsPackage.exe                    site the package, list what it registered
 //   VsPackage.exe <id>               a command of the package (139 Schema Compare, 71 SQL*Plus ...)
 //   VsPackage.exe OracleDataAdapter drop a data adapter on a form's design surface
+//   VsPackage.exe NewProject <folder> <name>
+//                                    a new database project from the package's template
 //   VsPackage.exe <id> <node> [connection string]
 //                                    a command on a node: connection, a category (Tables,
 //                                    Sequences ...) or an object (Tables/EMP)
@@ -15,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
+using System.Linq;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.OLE.Interop;
@@ -52,6 +55,8 @@ namespace VsPackage
             }
             else if (args[0] == "OracleDataAdapter")
                 hr = Drop(shell, typeof(Oracle.DataAccess.Client.OracleDataAdapter));
+            else if (args[0] == "NewProject")
+                hr = NewProject(shell, args[1], args[2]);
             else
             {
                 Guid cmdSet = OracleRESSat.guidCmdSet;
@@ -132,6 +137,34 @@ namespace VsPackage
                 Console.WriteLine("dropped {0} on a {1}: designer {2}, verbs: {3}", type.Name, host.RootComponent.GetType().Name, designer.GetType().Name, verbs.Count == 0 ? "none" : string.Join(", ", verbs));
                 return 0;
             }
+        }
+
+        // The New Project dialog's part: the solution creates a database project from the
+        // package's template (shipped beside its assembly) in the folder under the name. It
+        // prints how the creation ended (the package's frames an exception went through) and what
+        // the folder holds.
+        static int NewProject(Shell shell, string location, string name)
+        {
+            Guid projectType = OracleRESSat.guidDBProjectType, iid = typeof(IVsHierarchy).GUID;
+            string template = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProjectTemplates", "DatabaseProject.dbp");
+            IntPtr project;
+            int hr;
+            Timer pump = Pump(shell);
+            try
+            {
+                hr = ((IVsSolution)shell).CreateProject(ref projectType, template, location, name, (uint)__VSCREATEPROJFLAGS.CPF_CLONEFILE, ref iid, out project);
+                Console.WriteLine("CreateProject: 0x{0:X8}", hr);
+            }
+            catch (Exception e)
+            {
+                hr = System.Runtime.InteropServices.Marshal.GetHRForException(e);
+                Console.WriteLine("CreateProject ended in {0} 0x{1:X8} {2}\n    at {3}", e.GetType().Name, hr, e.Message, string.Join(" <- ",
+                    e.StackTrace.Split('\n').Where(f => f.Contains(" Oracle.VsDevTools.")).Select(f => f.Trim().Split(' ', '(')[1].Substring("Oracle.VsDevTools.".Length))));
+            }
+            pump.Dispose();
+            if (System.IO.Directory.Exists(location))
+                Console.WriteLine("{0} holds: {1}", location, string.Join(", ", System.IO.Directory.GetFileSystemEntries(location).Select(System.IO.Path.GetFileName).OrderBy(n => n)));
+            return hr;
         }
 
         // What the command opened: each form (a dialog, a message box, a frame's window) is

@@ -1,6 +1,7 @@
 // Stand-in for the Visual Studio shell (see Shell.cs): the task list and error list (the task
 // providers registered with them), the debugger (its event sinks; Design mode, nothing launched),
-// and an empty solution.
+// and an empty solution, which creates projects through the project factories registered with
+// the shell.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -62,7 +63,28 @@ namespace VsPackage
             public int Reset() { return 0; }
             public int Clone(out IEnumHierarchies ppenum) { ppenum = new NoHierarchies(); return 0; }
         }
-        public int CreateProject(ref Guid rguidProjectType, string lpszMoniker, string lpszLocation, string lpszName, uint grfCreateFlags, ref Guid iidProject, out IntPtr ppProject) { ppProject = default(IntPtr); return unchecked((int)0x80004001); }
+        // A new or opened project: the factory registered for the project type is asked whether it
+        // can create the project from the moniker (a template, or the project file), then creates it
+        // in the location under the name; the project comes back as the interface asked for. The
+        // moniker goes in the shell's (Windows) form: the SDK's CanCreateProject reads a file name
+        // by its backslashes (and throws on a Unix path's slashes); MONO_IOMAP=all maps it back.
+        public int CreateProject(ref Guid rguidProjectType, string lpszMoniker, string lpszLocation, string lpszName, uint grfCreateFlags, ref Guid iidProject, out IntPtr ppProject)
+        {
+            ppProject = IntPtr.Zero;
+            lpszMoniker = lpszMoniker.Replace('/', '\\');
+            foreach (KeyValuePair<Guid, IVsProjectFactory> projectType in ProjectTypes.Values)
+            {
+                if (projectType.Key != rguidProjectType)
+                    continue;
+                int canCreate, canceled;
+                int hr = projectType.Value.CanCreateProject(lpszMoniker, grfCreateFlags, out canCreate);
+                if (hr != 0 || canCreate == 0)
+                    return hr != 0 ? hr : unchecked((int)0x80004005); // E_FAIL
+                hr = projectType.Value.CreateProject(lpszMoniker, lpszLocation, lpszName, grfCreateFlags, ref iidProject, out ppProject, out canceled);
+                return hr != 0 || canceled == 0 ? hr : unchecked((int)0x80004004); // E_ABORT
+            }
+            return unchecked((int)0x80040154); // REGDB_E_CLASSNOTREG
+        }
         public int GenerateUniqueProjectName(string lpszRoot, out string pbstrProjectName) { pbstrProjectName = default(string); return unchecked((int)0x80004001); }
         public int GetProjectOfGuid(ref Guid rguidProjectID, out IVsHierarchy ppHierarchy) { ppHierarchy = default(IVsHierarchy); return unchecked((int)0x80004001); }
         public int GetGuidOfProject(IVsHierarchy pHierarchy, out Guid pguidProjectID) { pguidProjectID = default(Guid); return unchecked((int)0x80004001); }

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
+using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Shell.Interop;
 using Oracle.DataAccess.Client;
@@ -69,6 +71,44 @@ namespace VsDevTools.Tests
 
             Assert.Equal(0, ((IVsPackage)package).Close());
             Assert.Equal(registered.OrderBy(c => c), shell.Editors.Keys.Concat(shell.ProjectTypes.Keys).OrderBy(c => c));
+        }
+
+        // New database project, as the New Project dialog asks the solution: the database project
+        // factory the package registered creates it from the package's template. Into a missing
+        // folder the project file is written and the project's folders made, up to the project's
+        // prompt for its first database reference, which needs the package's explorer (host limit).
+        // Into a folder that holds files the factory refuses with its message and writes nothing.
+        [Fact]
+        public void New_database_project_is_created_in_a_missing_folder_and_refused_in_one_that_holds_files()
+        {
+            PackageTests.SitedPackage();
+            IVsSolution solution = PackageTests.Shell;
+            Guid type = OracleRESSat.guidDBProjectType, iid = typeof(IVsHierarchy).GUID;
+            string template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProjectTemplates", "DatabaseProject.dbp");
+            string folder = Path.Combine(Path.GetTempPath(), "dbproj" + Guid.NewGuid().ToString("N"));
+            IntPtr project = IntPtr.Zero;
+            COMException e = Assert.Throws<COMException>(() => solution.CreateProject(ref type, template, folder, "Sales", (uint)__VSCREATEPROJFLAGS.CPF_CLONEFILE, ref iid, out project));
+            Assert.Contains("OracleUILGlobal.CreateOE", e.StackTrace);
+            Assert.True(File.Exists(Path.Combine(folder, "Sales.dbp")));
+            Assert.True(Directory.Exists(Path.Combine(folder, "Tables", "Triggers")));
+
+            string message = null;
+            using (System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                ok.Tick += (sender, args) =>
+                {
+                    foreach (OracleUIVMsgBox box in System.Windows.Forms.Application.OpenForms.OfType<OracleUIVMsgBox>().ToList())
+                    {
+                        message = box.Controls.Find("messageText", true)[0].Text;
+                        box.Close();
+                    }
+                };
+                ok.Start();
+                Assert.Equal(unchecked((int)0x80004004), solution.CreateProject(ref type, template, folder, "Other", (uint)__VSCREATEPROJFLAGS.CPF_CLONEFILE, ref iid, out project));
+            }
+            Assert.Equal(OracleSVCRes.GetString(OracleRESStr.DbProjNewProjFolderErr), message);
+            Assert.False(File.Exists(Path.Combine(folder, "Other.dbp")));
+            Directory.Delete(folder, true);
         }
 
         // An Oracle data adapter dropped on a form's design surface gets the data adapter wizard
