@@ -8,6 +8,9 @@
 //   VsPackage.exe                    site the package, list what it registered
 //   VsPackage.exe <id>               a command of the package (139 Schema Compare, 71 SQL*Plus ...)
 //   VsPackage.exe OracleDataAdapter drop a data adapter on a form's design surface
+//   VsPackage.exe Open <file.sql>    open a SQL script with the package's SQL editor
+//   VsPackage.exe OpenProject <file.csproj|file.vbproj>
+//                                    open a project of the package's flavor
 //   VsPackage.exe <id> <node> [connection string]
 //                                    a command on a node: connection, a category (Tables,
 //                                    Sequences ...) or an object (Tables/EMP)
@@ -52,6 +55,10 @@ namespace VsPackage
             }
             else if (args[0] == "OracleDataAdapter")
                 hr = Drop(shell, typeof(Oracle.DataAccess.Client.OracleDataAdapter));
+            else if (args[0] == "Open")
+                hr = Open(shell, System.IO.Path.GetFullPath(args[1]));
+            else if (args[0] == "OpenProject")
+                hr = OpenProject(shell, System.IO.Path.GetFullPath(args[1]));
             else
             {
                 Guid cmdSet = OracleRESSat.guidCmdSet;
@@ -114,6 +121,51 @@ namespace VsPackage
                 return true;
             Console.WriteLine("command {0} is not enabled: not run", cmd.cmdID);
             return false;
+        }
+
+        // The shell's "Open With" the package's SQL editor for a script.
+        static int Open(Shell shell, string file)
+        {
+            IVsWindowFrame frame;
+            return Ended(shell, "Open", () => shell.OpenDocument(OracleRESSat.guidSqlEdtrFactory, file, out frame));
+        }
+
+        // The solution's part for a project: opened with the factory of the project type the
+        // solution names for it; here the owner the project file names (<OwnerKey>, the
+        // package's flavor for the flavor's projects).
+        static int OpenProject(Shell shell, string file)
+        {
+            Guid type = new Guid(System.Linq.Enumerable.First(System.Xml.Linq.XDocument.Load(file).Descendants(), e => e.Name.LocalName == "OwnerKey").Value);
+            IntPtr project = IntPtr.Zero;
+            int hr = Ended(shell, "OpenProject", () => shell.OpenProject(type, file, out project));
+            Console.WriteLine("project {0}", project == IntPtr.Zero ? "not opened" : "opened");
+            return hr;
+        }
+
+        // What a job of the shell returned, or the exception it ended in (where it was thrown);
+        // the dialogs it opened are pumped meanwhile.
+        static int Ended(Shell shell, string job, Func<int> run)
+        {
+            Timer pump = Pump(shell);
+            try
+            {
+                int hr = run();
+                Console.WriteLine("{0}: {1}", job, hr);
+                return hr;
+            }
+            catch (Exception e)
+            {
+                // where it was thrown (past the runtime's and the SDK's throw helpers), and the
+                // package's code it was in
+                string[] frames = Array.ConvertAll(Array.FindAll(e.StackTrace.Split('\n'), l => !l.Trim().StartsWith("at System.") && !l.Contains("ThrowOnFailure")), l => l.Split(new[] { " [0x" }, StringSplitOptions.None)[0].Trim());
+                int hr = System.Runtime.InteropServices.Marshal.GetHRForException(e);
+                Console.WriteLine("{0} ended in {1} (0x{2:X8}) {3}\n    {4}\n    {5}", job, e.GetType().Name, hr, e.Message, frames[0], Array.Find(frames, l => l.StartsWith("at Oracle.")));
+                return hr;
+            }
+            finally
+            {
+                pump.Dispose();
+            }
         }
 
         // The forms designer's part: a form on a design surface whose services fall back on the

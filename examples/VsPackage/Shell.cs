@@ -5,7 +5,8 @@
 // shell's properties and loaded packages, the local registry and the editor and project type
 // registrations. Shell.UI.cs: the UI shell, its window frames and the activity log.
 // Shell.Lists.cs: the task list, error list, debugger and solution. Shell.Explorer.cs: Server
-// Explorer's connections and nodes (its window is a tool window of the shell).
+// Explorer's connections and nodes (its window is a tool window of the shell). Shell.Documents.cs:
+// opening documents and projects, flavored projects' aggregation and the edit query.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -27,7 +28,8 @@ namespace VsPackage
         // The services this object serves itself.
         static readonly Guid[] s_own = { typeof(SProfferService).GUID, typeof(SOleComponentManager).GUID, typeof(SUIHostLocale).GUID, typeof(SVsShell).GUID,
             typeof(SVsUIShell).GUID, typeof(SVsActivityLog).GUID, typeof(SLocalRegistry).GUID, typeof(SVsRegisterEditors).GUID, typeof(SVsRegisterProjectTypes).GUID,
-            typeof(SVsTaskList).GUID, typeof(SVsErrorList).GUID, typeof(SVsShellDebugger).GUID, typeof(SVsSolution).GUID };
+            typeof(SVsTaskList).GUID, typeof(SVsErrorList).GUID, typeof(SVsShellDebugger).GUID, typeof(SVsSolution).GUID,
+            typeof(SVsCreateAggregateProject).GUID, typeof(SVsQueryEditQuerySave).GUID };
         uint m_lastCookie;
 
         public Shell()
