@@ -10,6 +10,9 @@
 //   VsPackage.exe OracleDataAdapter drop a data adapter on a form's design surface
 //   VsPackage.exe NewProject <folder> <name>
 //                                    a new database project from the package's template
+//   VsPackage.exe Open <file.sql>    open a SQL script with the package's SQL editor
+//   VsPackage.exe OpenProject <file.csproj|file.vbproj>
+//                                    open a project of the package's flavor
 //   VsPackage.exe <id> <node> [connection string]
 //                                    a command on a node: connection, a category (Tables,
 //                                    Sequences ...) or an object (Tables/EMP)
@@ -57,6 +60,10 @@ namespace VsPackage
                 hr = Drop(shell, typeof(Oracle.DataAccess.Client.OracleDataAdapter));
             else if (args[0] == "NewProject")
                 hr = NewProject(shell, args[1], args[2]);
+            else if (args[0] == "Open")
+                hr = Open(shell, System.IO.Path.GetFullPath(args[1]));
+            else if (args[0] == "OpenProject")
+                hr = OpenProject(shell, System.IO.Path.GetFullPath(args[1]));
             else
             {
                 Guid cmdSet = OracleRESSat.guidCmdSet;
@@ -121,6 +128,52 @@ namespace VsPackage
             return false;
         }
 
+        // The shell's "Open With" the package's SQL editor for a script.
+        static int Open(Shell shell, string file)
+        {
+            IVsWindowFrame frame;
+            return Ended(shell, "Open", () => shell.OpenDocument(OracleRESSat.guidSqlEdtrFactory, file, out frame));
+        }
+
+        // The solution's part for a project: opened with the factory of the project type the
+        // solution names for it; here the owner the project file names (<OwnerKey>, the
+        // package's flavor for the flavor's projects).
+        static int OpenProject(Shell shell, string file)
+        {
+            Guid type = new Guid(System.Linq.Enumerable.First(System.Xml.Linq.XDocument.Load(file).Descendants(), e => e.Name.LocalName == "OwnerKey").Value);
+            IntPtr project = IntPtr.Zero;
+            int hr = Ended(shell, "OpenProject", () => shell.OpenProject(type, file, out project));
+            Console.WriteLine("project {0}", project == IntPtr.Zero ? "not opened" : "opened");
+            return hr;
+        }
+
+        // What a job of the shell returned, or the exception it ended in (where it was thrown);
+        // the dialogs it opened are pumped meanwhile.
+        static int Ended(Shell shell, string job, Func<int> run)
+        {
+            Timer pump = Pump(shell);
+            try
+            {
+                int hr = run();
+                Console.WriteLine("{0}: 0x{1:X8}", job, hr);
+                return hr;
+            }
+            catch (Exception e)
+            {
+                // where it was thrown (past the runtime's and the SDK's throw helpers), and the
+                // package's methods it went through
+                string[] frames = Array.ConvertAll(Array.FindAll(e.StackTrace.Split('\n'), l => !l.Trim().StartsWith("at System.") && !l.Contains("ThrowOnFailure")), l => l.Split(new[] { " [0x" }, StringSplitOptions.None)[0].Trim());
+                int hr = System.Runtime.InteropServices.Marshal.GetHRForException(e);
+                Console.WriteLine("{0} ended in {1} (0x{2:X8}) {3}\n    {4}\n    at {5}", job, e.GetType().Name, hr, e.Message, frames[0], string.Join(" <- ",
+                    frames.Where(l => l.StartsWith("at Oracle.VsDevTools.")).Select(l => l.Split(' ', '(')[1].Substring("Oracle.VsDevTools.".Length))));
+                return hr;
+            }
+            finally
+            {
+                pump.Dispose();
+            }
+        }
+
         // The forms designer's part: a form on a design surface whose services fall back on the
         // shell's, and a component dropped on it, which starts the designer the component names.
         static int Drop(Shell shell, Type type)
@@ -148,20 +201,7 @@ namespace VsPackage
             Guid projectType = OracleRESSat.guidDBProjectType, iid = typeof(IVsHierarchy).GUID;
             string template = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProjectTemplates", "DatabaseProject.dbp");
             IntPtr project;
-            int hr;
-            Timer pump = Pump(shell);
-            try
-            {
-                hr = ((IVsSolution)shell).CreateProject(ref projectType, template, location, name, (uint)__VSCREATEPROJFLAGS.CPF_CLONEFILE, ref iid, out project);
-                Console.WriteLine("CreateProject: 0x{0:X8}", hr);
-            }
-            catch (Exception e)
-            {
-                hr = System.Runtime.InteropServices.Marshal.GetHRForException(e);
-                Console.WriteLine("CreateProject ended in {0} 0x{1:X8} {2}\n    at {3}", e.GetType().Name, hr, e.Message, string.Join(" <- ",
-                    e.StackTrace.Split('\n').Where(f => f.Contains(" Oracle.VsDevTools.")).Select(f => f.Trim().Split(' ', '(')[1].Substring("Oracle.VsDevTools.".Length))));
-            }
-            pump.Dispose();
+            int hr = Ended(shell, "CreateProject", () => ((IVsSolution)shell).CreateProject(ref projectType, template, location, name, (uint)__VSCREATEPROJFLAGS.CPF_CLONEFILE, ref iid, out project));
             if (System.IO.Directory.Exists(location))
                 Console.WriteLine("{0} holds: {1}", location, string.Join(", ", System.IO.Directory.GetFileSystemEntries(location).Select(System.IO.Path.GetFileName).OrderBy(n => n)));
             return hr;
