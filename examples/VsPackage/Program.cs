@@ -68,22 +68,7 @@ namespace VsPackage
             {
                 Guid cmdSet = OracleRESSat.guidCmdSet;
                 uint cmdId = uint.Parse(args[0]);
-                Timer pump = Pump(shell);
-                try
-                {
-                    hr = args.Length == 1 ? Run((IOleCommandTarget)package, cmdSet, cmdId) : Run(shell.ExplorerNode(args[1], connectionString), cmdSet, cmdId);
-                }
-                catch (Exception e)
-                {
-                    Console.WriteLine("command {0} ended in {1}: {2}\n    {3}", cmdId, e.GetType().Name, e.Message, e.StackTrace.Split('\n')[0].Trim());
-                    hr = System.Runtime.InteropServices.Marshal.GetHRForException(e);
-                }
-                while (Application.OpenForms.Count > 0)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(20);
-                }
-                pump.Dispose();
+                hr = Ended(shell, "command " + cmdId, () => args.Length == 1 ? Run((IOleCommandTarget)package, cmdSet, cmdId) : Run(shell.ExplorerNode(args[1], connectionString), cmdSet, cmdId));
             }
             Console.WriteLine("Close: {0} (editors left registered: {1}, project types: {2})", ((IVsPackage)package).Close(), shell.Editors.Count, shell.ProjectTypes.Count);
             return hr;
@@ -97,9 +82,7 @@ namespace VsPackage
             target.QueryStatus(ref cmdSet, 1, cmd, IntPtr.Zero);
             if (!Enabled(cmd[0]))
                 return 1;
-            int hr = target.Exec(ref cmdSet, cmdId, 0, IntPtr.Zero, IntPtr.Zero);
-            Console.WriteLine("command {0} ran: {1}", cmdId, hr);
-            return hr;
+            return target.Exec(ref cmdSet, cmdId, 0, IntPtr.Zero, IntPtr.Zero);
         }
 
         // Server Explorer's part for a command on a node: the node's status, then the command if
@@ -114,9 +97,7 @@ namespace VsPackage
             hierarchy.QueryStatusCommand(itemId, ref cmdSet, 1, cmd, IntPtr.Zero);
             if (!Enabled(cmd[0]))
                 return 1;
-            int hr = hierarchy.ExecCommand(itemId, ref cmdSet, cmdId, 0, IntPtr.Zero, IntPtr.Zero);
-            Console.WriteLine("command {0} ran: {1}", cmdId, hr);
-            return hr;
+            return hierarchy.ExecCommand(itemId, ref cmdSet, cmdId, 0, IntPtr.Zero, IntPtr.Zero);
         }
 
         static bool Enabled(OLECMD cmd)
@@ -140,15 +121,15 @@ namespace VsPackage
         // package's flavor for the flavor's projects).
         static int OpenProject(Shell shell, string file)
         {
-            Guid type = new Guid(System.Linq.Enumerable.First(System.Xml.Linq.XDocument.Load(file).Descendants(), e => e.Name.LocalName == "OwnerKey").Value);
+            Guid type = new Guid(System.Linq.Enumerable.First(System.Xml.Linq.XDocument.Load(file).Descendants(), e => e.Name.LocalName == "OwnerKey").Value), iid = Microsoft.VisualStudio.VSConstants.IID_IUnknown;
             IntPtr project = IntPtr.Zero;
-            int hr = Ended(shell, "OpenProject", () => shell.OpenProject(type, file, out project));
+            int hr = Ended(shell, "OpenProject", () => ((IVsSolution)shell).CreateProject(ref type, file, System.IO.Path.GetDirectoryName(file), System.IO.Path.GetFileNameWithoutExtension(file), (uint)__VSCREATEPROJFLAGS.CPF_OPENFILE, ref iid, out project));
             Console.WriteLine("project {0}", project == IntPtr.Zero ? "not opened" : "opened");
             return hr;
         }
 
         // What a job of the shell returned, or the exception it ended in (where it was thrown);
-        // the dialogs it opened are pumped meanwhile.
+        // the windows it opened are pumped meanwhile and until they are closed.
         static int Ended(Shell shell, string job, Func<int> run)
         {
             Timer pump = Pump(shell);
@@ -170,6 +151,11 @@ namespace VsPackage
             }
             finally
             {
+                while (Application.OpenForms.Count > 0)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
                 pump.Dispose();
             }
         }

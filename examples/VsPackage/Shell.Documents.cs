@@ -1,8 +1,8 @@
 // Stand-in for the Visual Studio shell (see Shell.cs): opening a file with an editor registered
 // for it (in the Miscellaneous Files project: the factory's document and view, the document
-// loaded, a document window showing the view) and a project file with the factory registered for
-// its type, the aggregation of a flavored project (IVsCreateAggregateProject), and the edit query
-// of a file (IVsQueryEditQuerySave2: no source control, a file that is not read-only can be edited).
+// loaded, a document window showing the view), the aggregation of a flavored project
+// (IVsCreateAggregateProject), and the edit query of a file (IVsQueryEditQuerySave2: no source
+// control, a file that is not read-only can be edited).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,16 +37,6 @@ namespace VsPackage
             return frame.Show();
         }
 
-        // Opens a project file as the solution does a project of the given type: that type's
-        // factory creates the project from the file.
-        public int OpenProject(Guid projectType, string file, out IntPtr project)
-        {
-            IVsProjectFactory factory = ProjectTypes.Values.First(p => p.Key == projectType).Value;
-            Guid iid = VSConstants.IID_IUnknown;
-            int canceled;
-            return factory.CreateProject(file, Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file), (uint)__VSCREATEPROJFLAGS.CPF_OPENFILE, ref iid, out project, out canceled);
-        }
-
         // A flavored project: the factory of each of its project types, outermost first, creates
         // its object for the outermost one; the last type is the base project (a language's
         // project system, which is the shell's own: none is registered here).
@@ -56,7 +46,7 @@ namespace VsPackage
             IntPtr outer = IntPtr.Zero, inner;
             foreach (string type in pszProjectTypeGuids.Split(';'))
             {
-                IVsProjectFactory factory = ProjectTypes.Values.FirstOrDefault(p => p.Key == new Guid(type)).Value;
+                IVsProjectFactory factory = ProjectFactory(new Guid(type));
                 if (factory == null)
                     return unchecked((int)0x80040154); // REGDB_E_CLASSNOTREG: no factory of that project type
                 int hr = ((IVsAggregatableProjectFactoryCorrected)factory).PreCreateForOuter(outer, out inner);

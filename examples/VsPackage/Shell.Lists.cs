@@ -72,18 +72,15 @@ namespace VsPackage
         {
             ppProject = IntPtr.Zero;
             lpszMoniker = lpszMoniker.Replace('/', '\\');
-            foreach (KeyValuePair<Guid, IVsProjectFactory> projectType in ProjectTypes.Values)
-            {
-                if (projectType.Key != rguidProjectType)
-                    continue;
-                int canCreate, canceled;
-                int hr = projectType.Value.CanCreateProject(lpszMoniker, grfCreateFlags, out canCreate);
-                if (hr != 0 || canCreate == 0)
-                    return hr != 0 ? hr : unchecked((int)0x80004005); // E_FAIL
-                hr = projectType.Value.CreateProject(lpszMoniker, lpszLocation, lpszName, grfCreateFlags, ref iidProject, out ppProject, out canceled);
-                return hr != 0 || canceled == 0 ? hr : unchecked((int)0x80004004); // E_ABORT
-            }
-            return unchecked((int)0x80040154); // REGDB_E_CLASSNOTREG
+            IVsProjectFactory factory = ProjectFactory(rguidProjectType);
+            if (factory == null)
+                return unchecked((int)0x80040154); // REGDB_E_CLASSNOTREG
+            int canCreate, canceled;
+            int hr = factory.CanCreateProject(lpszMoniker, grfCreateFlags, out canCreate);
+            if (hr != 0 || canCreate == 0)
+                return hr != 0 ? hr : unchecked((int)0x80004005); // E_FAIL
+            hr = factory.CreateProject(lpszMoniker, lpszLocation, lpszName, grfCreateFlags, ref iidProject, out ppProject, out canceled);
+            return hr != 0 || canceled == 0 ? hr : unchecked((int)0x80004004); // E_ABORT
         }
         public int GenerateUniqueProjectName(string lpszRoot, out string pbstrProjectName) { pbstrProjectName = default(string); return unchecked((int)0x80004001); }
         public int GetProjectOfGuid(ref Guid rguidProjectID, out IVsHierarchy ppHierarchy) { ppHierarchy = default(IVsHierarchy); return unchecked((int)0x80004001); }

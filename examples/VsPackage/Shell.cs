@@ -6,7 +6,7 @@
 // registrations. Shell.UI.cs: the UI shell, its window frames and the activity log.
 // Shell.Lists.cs: the task list, error list, debugger and solution. Shell.Explorer.cs: Server
 // Explorer's connections and nodes (its window is a tool window of the shell). Shell.Documents.cs:
-// opening documents and projects, flavored projects' aggregation and the edit query.
+// opening documents, flavored projects' aggregation and the edit query.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -155,5 +155,13 @@ namespace VsPackage
             return 0;
         }
         public int UnregisterProjectType(uint dwCookie) { return ProjectTypes.Remove(dwCookie) ? 0 : unchecked((int)0x80070057); }
+        // The factory registered for a project type, or null.
+        public IVsProjectFactory ProjectFactory(Guid projectType)
+        {
+            foreach (KeyValuePair<Guid, IVsProjectFactory> registered in ProjectTypes.Values)
+                if (registered.Key == projectType)
+                    return registered.Value;
+            return null;
+        }
     }
 }
