@@ -27,25 +27,27 @@ namespace Oracle.DataAccess.Client {
             return TryGetValue(key, out v) ? Convert.ToInt32(v) : def;
         }
 
+        // The property of a keyword the driver knows (its display name), or null.
+        static System.Reflection.PropertyInfo KnownKeyword(string keyword) {
+            foreach (System.Reflection.PropertyInfo p in typeof(OracleConnectionStringBuilder).GetProperties())
+                foreach (DisplayNameAttribute a in p.GetCustomAttributes(typeof(DisplayNameAttribute), false))
+                    if (String.Equals(a.DisplayName, keyword, StringComparison.OrdinalIgnoreCase))
+                        return p;
+            return null;
+        }
+
         // A keyword the driver knows reads as its typed value, or its default when not set.
         public override object this[string keyword] {
             get {
-                foreach (System.Reflection.PropertyInfo p in typeof(OracleConnectionStringBuilder).GetProperties())
-                    foreach (DisplayNameAttribute a in p.GetCustomAttributes(typeof(DisplayNameAttribute), false))
-                        if (String.Equals(a.DisplayName, keyword, StringComparison.OrdinalIgnoreCase))
-                            return p.GetValue(this, null);
-                return base[keyword];
+                System.Reflection.PropertyInfo p = KnownKeyword(keyword);
+                return p != null ? p.GetValue(this, null) : base[keyword];
             }
             set { base[keyword] = value; }
         }
 
         // A keyword the driver knows is always there (read as its default when not set).
         public override bool ContainsKey(string keyword) {
-            foreach (System.Reflection.PropertyInfo p in typeof(OracleConnectionStringBuilder).GetProperties())
-                foreach (DisplayNameAttribute a in p.GetCustomAttributes(typeof(DisplayNameAttribute), false))
-                    if (String.Equals(a.DisplayName, keyword, StringComparison.OrdinalIgnoreCase))
-                        return true;
-            return base.ContainsKey(keyword);
+            return KnownKeyword(keyword) != null || base.ContainsKey(keyword);
         }
 
         [DisplayName("User Id")]
