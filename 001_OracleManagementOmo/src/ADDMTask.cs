@@ -127,7 +127,7 @@ namespace Oracle.Management.Omo
 				m_name = (string)param.Value;
 				((Schema)m_parent).NameChanged(this, oldName, SchemaObjectType.ADDMTask);
 				((Schema)m_parent).AddOrReplaceDBObject(this, SchemaObjectType.ADDMTask);
-				m_conn.ModifyObjectNameList(ObjectNamesListOperation.Drop, 
+				m_conn.ModifyObjectNameList(ObjectNamesListOperation.Add, 
 					OwnerSchemaName, SchemaObjectType.ADDMTask, Name, null);
 				// The state flags are set only after the SQL and all bookkeeping succeed. If the
 				// call throws, the object stays out of the database and Analyze can be called
