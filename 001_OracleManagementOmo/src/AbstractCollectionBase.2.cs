@@ -51,7 +51,9 @@ namespace Oracle.Management.Omo
             {
                 OmoObject omoObj = (OmoObject)value;
                 CheckObject(omoObj);
+                OmoObject oldObj = base[index] as OmoObject;
                 base[index] = value;
+                RemoveFromHash(oldObj);
                 // A key already hashed makes AddInHash take the value back out of the list and
                 // throw.
                 AddInHash(omoObj, true);
@@ -241,6 +243,8 @@ namespace Oracle.Management.Omo
         protected internal virtual void NameChanged(string oldValueOfNameProperty, OmoObject objWithNewName)
         {
             CheckObject(objWithNewName);
+            if (m_hashedObjects == null)
+                return;
             // This lookup has to come before the old key is removed. When the name has not
             // changed, both keys are the same and the lookup finds the object itself.
             OmoObject existingObj = m_hashedObjects[PrepareKey(objWithNewName.OwnerSchemaName, objWithNewName.Name)] as OmoObject;
@@ -551,7 +555,7 @@ namespace Oracle.Management.Omo
                     if (obj != null)
                     {
                         int xixation = m_vViewUnderlyingCollection.IndexOf(obj);
-                        if (xixation > 0)
+                        if (xixation >= 0)
                             index = xixation + 1;
                     }
                 }
