@@ -60,7 +60,7 @@ namespace Oracle.Management.Omo
 			      
 			//Identify XML Column
 			row["COLUMN_KIND"] = 
-				col.XMLSchema.Equals(string.Empty) ? "DATA" : 
+				string.IsNullOrEmpty(col.XMLSchema) ? "DATA" : 
 				col.Parent is TableBase ? "XML_TABLE" : "XML_VIEW";
 
 			// REF and user-defined types are named by their type name and owner; built-in types
