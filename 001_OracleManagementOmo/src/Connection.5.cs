@@ -777,7 +777,7 @@ namespace Oracle.Management.Omo
                         // The owner column is named by JavaClassSupport.OWNERINDICATOR rather than
                         // the OWNER literal used by the other types.
                         string currOwner = dataReaderObjects[Support.JavaClassSupport.OWNERINDICATOR] as string;
-                        m_conn.ModifyObjectNameList(ObjectNamesListOperation.Add, currOwner, SchemaObjectType.JavaClass, currOwner, null); //do this always to make sure that schema always contains an entry in the cache
+                        m_conn.ModifyObjectNameList(ObjectNamesListOperation.Add, currOwner, SchemaObjectType.JavaClass, currName, null); //do this always to make sure that schema always contains an entry in the cache
                         basicSource = FindDBObject(currOwner, currName, SchemaObjectType.JavaClass);
                         if (basicSource == null)
                         {
