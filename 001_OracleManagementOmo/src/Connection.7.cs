@@ -833,7 +833,7 @@ FROM    ALL_OBJECTS SELTAB""<WHERECLAUSE>""""<AND>""SUBOBJECT_NAME IS NULL
 						ParameterDirection.Input));
 				}
 			}
-			else
+			else if (objType != SchemaObjectType.ObjectType && objType != SchemaObjectType.CollectionType)
 			{
 				builder.Append(comparison);
 				cmd.Parameters.Add(new OracleParameter(String.Empty,
