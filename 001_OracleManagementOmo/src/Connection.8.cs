@@ -96,6 +96,9 @@ namespace Oracle.Management.Omo
                 else
                 {
                     hash2.Add(item, types);
+                    types = new Hashtable();
+                    types.Add(Connection.GENERIC, new Hashtable());
+                    types.Add(Connection.PACKAGE_TYPE_BODY, new Hashtable());
                 }
             }
 
