@@ -350,7 +350,13 @@ namespace Oracle.Management.Omo
 						  {
 							  // Set this flag only if the all the columns for all the
 							  // tables are to be fetched
-							  if (refresh == false)
+							  if (refresh == true)
+							  {
+								  tbl_.Refresh();
+								  cols = tbl_.Columns;
+								  cols.DataTableCache.Invalidate();
+							  }
+							  else if (haveAllTblColumnsFetched == false)
 								  refresh = tbl_.FetchedChildElemFlags.Columns;
 							  if (refresh == false)
 								  refresh = markAsRefreshedFromDB;
@@ -1058,6 +1064,7 @@ namespace Oracle.Management.Omo
 							  {
 								  endIndex = spColl.Count;
 							  }
+							  collCount = spColl.Count;
 							  if (refresh == false)
 								  refresh = markAsRefreshedFromDB;
 
@@ -1072,8 +1079,7 @@ namespace Oracle.Management.Omo
 								  if (dtbl == null)
 									  dtbl = this.GetDataTableTemplate(type);
 
-								  // In these two branches collCount is set only when the cache is
-								  // rebuilt. On a cache hit it stays -1.
+								  // collCount is the unpaged size of the collection.
 								  collCount = spColl.Count;
 								  for (int i = startIndex; i < endIndex; i++)
 								  {
@@ -1101,6 +1107,7 @@ namespace Oracle.Management.Omo
 							  {
 								  endIndex = fnColl.Count;
 							  }
+							  collCount = fnColl.Count;
 							  if (refresh == false)
 								  refresh = markAsRefreshedFromDB;
 
