@@ -797,6 +797,10 @@ namespace Oracle.Management.Omo
                     sql = sql.Replace("<WHERECLAUSE>", CurrentUserRoleRolesWhereSQL);
                 }
             }
+            else
+            {
+                sql = sql.Replace("<WHERECLAUSE>", String.Empty);
+            }
             return sql;
         }
 
