@@ -433,7 +433,7 @@ namespace Oracle.Management.Omo
                 paramArray.Add(new OracleParameter("tableName", OracleDbType.Varchar2, m_parent.m_name, ParameterDirection.Input));
 
                 // Maps the constraint type to the catalog's one-letter CONSTRAINT_TYPE code. Only
-                // these four types bind a consType value.
+                // these five types bind a consType value.
                 switch (m_type)
                 {
                     case ConstraintType.Check:
@@ -447,6 +447,9 @@ namespace Oracle.Management.Omo
                         break;
                     case ConstraintType.ForeignKey:
                         paramArray.Add(new OracleParameter("consType", OracleDbType.Varchar2, "R", ParameterDirection.Input));
+                        break;
+                    case ConstraintType.Ref:
+                        paramArray.Add(new OracleParameter("consType", OracleDbType.Varchar2, "F", ParameterDirection.Input));
                         break;
                 }
 
