@@ -470,9 +470,8 @@ namespace Oracle.Management.Omo
                 return stmtArray;
             }
 
-            // State clauses are added only when both the type slot and the name slot hold arrays.
-            // An unnamed constraint, or a generated one in clause-only mode, gets none of them.
-            if (m_constraintTypeClause.ValuseAsArray != null && m_constraintClause.ValuseAsArray != null)
+            // State clauses are added only when the type slot holds an array.
+            if (m_constraintTypeClause.ValuseAsArray != null)
             {
                 if (con.Deferrable)
                 {
@@ -678,10 +677,10 @@ namespace Oracle.Management.Omo
             // --- using index
             if (((obj is UniqueConstraint ) || (obj is PrimaryKeyConstraint)) )
             {
-                    // USING INDEX is written only when both the index owner and the index name
-                    // differ from the original, and the constraint is not being disabled.
-                    if (baseOrigAttrs.m_indexOwner != baseCurAttrs.m_indexOwner
-                     && baseOrigAttrs.m_indexName != baseCurAttrs.m_indexName
+                    // USING INDEX is written only when the index owner or the index name
+                    // differs from the original, and the constraint is not being disabled.
+                    if ((baseOrigAttrs.m_indexOwner != baseCurAttrs.m_indexOwner
+                     || baseOrigAttrs.m_indexName != baseCurAttrs.m_indexName)
                      && !usingIndexWrong)
                 {
                     m_usingIndexClauseSpec[2].Value = Utils.GetQualifiedName(con.m_conn, baseCurAttrs.m_indexOwner, baseCurAttrs.m_indexName, false, appendSchemaName);
