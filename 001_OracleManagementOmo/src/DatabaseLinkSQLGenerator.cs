@@ -39,9 +39,9 @@ namespace Oracle.Management.Omo
 
       sbSql.Append("DATABASE LINK " + dblink.InternalName + " ");
 
-      // The real password is written only when the link is InDatabase and checkRequired is true.
+      // The real password is written only when the link is not yet InDatabase and checkRequired is true.
       // Otherwise seven asterisks are written.
-      string dblinkPwd = (dblink.m_state != ObjectState.InDatabase || checkRequired != true) ? "*******" : dblink.InternalPassword;
+      string dblinkPwd = (dblink.m_state == ObjectState.InDatabase || checkRequired != true) ? "*******" : dblink.InternalPassword;
       if (dblink.ConnectAs == ConnectAs.CurrentUser) 
       {
         sbSql.Append("CONNECT TO CURRENT_USER ");
