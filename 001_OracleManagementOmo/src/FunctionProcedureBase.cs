@@ -97,7 +97,7 @@ namespace Oracle.Management.Omo
             OracleDataReader reader = null;
 			try 
 			{
-                reader = SrcTypeHelper.ExecuteQueryForSrcTypes(SrcTypeSQLContainer.GetParameterDetailsSQL(m_conn.DBVersion, false), m_name, m_ownerSchema, SchemaObjectType.Function, m_conn, false, false);
+                reader = SrcTypeHelper.ExecuteQueryForSrcTypes(SrcTypeSQLContainer.GetParameterDetailsSQL(m_conn.DBVersion, false), m_name, m_ownerSchema, m_typeOfObject, m_conn, false, false);
 
                 // This call must come first because it creates m_paramColl when it is null. Every
                 // existing parameter is then marked Dropped. Rows read below bring back the ones
