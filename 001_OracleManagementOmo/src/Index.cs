@@ -988,6 +988,7 @@ public class Index: OmoObject, IOracleDrop, IOracleSupportRename
         index.m_isPartitioned = this.m_isPartitioned;
         index.m_indexType = this.m_indexType;
         index.m_isUnique = this.m_isUnique;
+        index.m_isBitmap = this.m_isBitmap;
         index.m_tablespace = this.m_tablespace;
         index.m_dbisReverse = this.m_dbisReverse;
         index.m_currisReverse = this.m_currisReverse;
@@ -1013,6 +1014,7 @@ public class Index: OmoObject, IOracleDrop, IOracleSupportRename
         {
             // The source's column objects themselves are moved into this collection, not copies.
             // Their collection reference is cleared first so they can be added here.
+            this.m_indexedColumns.Clear();
             foreach (IndexedColumn col in src.m_indexedColumns)
             {
                 col.m_collectionReference = null;
@@ -1061,6 +1063,7 @@ public class Index: OmoObject, IOracleDrop, IOracleSupportRename
         this.m_isPartitioned = src.m_isPartitioned;
         this.m_indexType = src.m_indexType;
         this.m_isUnique = src.m_isUnique;
+        this.m_isBitmap = src.m_isBitmap;
         this.m_tablespace = src.m_tablespace;
         this.m_dbisReverse = src.m_dbisReverse;
         this.m_currisReverse = src.m_currisReverse;
