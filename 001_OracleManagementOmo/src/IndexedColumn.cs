@@ -172,12 +172,13 @@ namespace Oracle.Management.Omo
         #region internal methods
 		/// <summary>
 		/// The clone goes through the constructor, so it takes connection and schemas from the same
-		/// parent index. Only the four fields below are copied over.
+		/// parent index. Only the five fields below are copied over.
 		/// </summary>
 		internal IndexedColumn Clone()
 		{
             IndexedColumn clonedObj = new IndexedColumn(m_parent as Index);
 			clonedObj.m_ascending = m_ascending;
+			clonedObj.m_name = m_name;
 			clonedObj.m_expression = m_expression;
 			clonedObj.m_ordinal = m_ordinal;
 			clonedObj.m_key = m_key;
