@@ -138,8 +138,15 @@ using Oracle.DataAccess.Client;
 			// state is put back.
 			InternalObjectState tmpState= obj.m_internalState;
 			obj.m_internalState=InternalObjectState.Dropped;
-			System.Collections.ArrayList tmpArray= GetAlterSQLs  (obj, pThrowException, appendSchema);
-			obj.m_internalState=tmpState;
+			System.Collections.ArrayList tmpArray;
+			try
+			{
+				tmpArray= GetAlterSQLs  (obj, pThrowException, appendSchema);
+			}
+			finally
+			{
+				obj.m_internalState=tmpState;
+			}
 			
 			return tmpArray;
 		}
@@ -150,8 +157,15 @@ using Oracle.DataAccess.Client;
 			// is put back.
 			InternalObjectState tmpState= obj.m_internalState;
 			obj.m_internalState=InternalObjectState.New;
-			System.Collections.ArrayList tmpArray= GetAlterSQLs  (obj, pThrowException, appendSchemaName);
-			obj.m_internalState=tmpState;
+			System.Collections.ArrayList tmpArray;
+			try
+			{
+				tmpArray= GetAlterSQLs  (obj, pThrowException, appendSchemaName);
+			}
+			finally
+			{
+				obj.m_internalState=tmpState;
+			}
 			
 			return tmpArray;
 		}
