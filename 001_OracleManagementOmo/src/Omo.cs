@@ -242,7 +242,7 @@ namespace Oracle.Management.Omo
                             switch (LimitUnit)
                             {
                                 case MemoryUnit.Bytes:
-                                    strLimit = strLimit + "B";
+                                    strLimit = strLimit.TrimEnd();
                                     break;
 
                                 case MemoryUnit.KiloBytes:
@@ -311,10 +311,24 @@ namespace Oracle.Management.Omo
                 // add object only if it was not in any collection
                 if (obj.CollectionReference == null)
                 {
+                    Dependency old = (Dependency)base[index];
+                    if (old != null)
+                        RemoveFromHash(old);
+                    //update the hashtable too
+                    try
+                    {
+                        AddDependencyTextInHash(value);
+                    }
+                    catch
+                    {
+                        if (old != null)
+                            AddDependencyTextInHash(old);
+                        throw;
+                    }
                     obj.CollectionReference = this;
                     base[index] = value;
-                    //update the hashtable too
-                    AddDependencyTextInHash(value);
+                    if (old != null)
+                        old.CollectionReference = null;
 
 
                 }
@@ -337,10 +351,10 @@ namespace Oracle.Management.Omo
             // Same ownership rule as Add: an object already in a collection is rejected.
             if (obj.CollectionReference == null)
             {
-                obj.CollectionReference = this;
-                base.Insert(index, value);
                 //update the hashtable too
                 AddDependencyTextInHash(value);
+                obj.CollectionReference = this;
+                base.Insert(index, value);
             }
             else
             {
@@ -410,10 +424,10 @@ namespace Oracle.Management.Omo
             // add object only if it was not in any collection
             if (obj.CollectionReference == null)
             {
-                obj.CollectionReference = this;
-                int ret = base.Add(value);
                 //update the hashtable too
                 AddDependencyTextInHash(value);
+                obj.CollectionReference = this;
+                int ret = base.Add(value);
 
                 return ret;
             }
