@@ -79,7 +79,10 @@ namespace  Oracle.Management.Omo
                 // Loaded on first access and cached until Refresh clears it.
                 if (m_objectDependencies == null)
                 {
-                    m_objectDependencies = FetchObjectDependencies();
+                    DependencyCollection fetched = FetchObjectDependencies();
+                    if (fetched == DependencyCollection.EmptyDependencyCollection)
+                        return fetched;
+                    m_objectDependencies = fetched;
                 }
                 return m_objectDependencies;
             }
@@ -392,8 +395,9 @@ namespace  Oracle.Management.Omo
                     throw new ArgumentException();
 
                 string newOwnerSchema = DBFormattedString(value, m_conn.PreserveCase);
+                bool ownerChanged = m_ownerSchema != newOwnerSchema;
                 m_ownerSchema = newOwnerSchema;
-                if (m_ownerSchema != newOwnerSchema)
+                if (ownerChanged)
                     SignalOwnerSchemaChange();
             }
         }
