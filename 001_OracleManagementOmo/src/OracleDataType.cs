@@ -76,7 +76,9 @@ namespace Oracle.Management.Omo
 		/// </summary>
 		public override bool Equals(System.Object obj)
 		{
-			OracleDataType inType = (OracleDataType)obj;
+			OracleDataType inType = obj as OracleDataType;
+			if((object)inType == null)
+				return false;
 
 			if(m_oracleType != inType.OracleType)
 				return false;
