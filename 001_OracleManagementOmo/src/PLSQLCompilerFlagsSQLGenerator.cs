@@ -266,9 +266,9 @@ namespace Oracle.Management.Omo
                 {
                     if (compilerFlags.Debug.Value)
                     {
-                        // With Debug true and a Default level, nothing is emitted: no PLSQL_DEBUG
-                        // clause and no level clause.
-                        if (compilerFlags.OptimizationLevel != PLSQLOptimizationLevelEnum.Default)
+                        // With Debug true the level becomes One, so a level clause is emitted and
+                        // no PLSQL_DEBUG clause.
+                        if (compilerFlags.OptimizationLevel != PLSQLOptimizationLevelEnum.One)
                         {
                             compilerFlags.OptimizationLevel = PLSQLOptimizationLevelEnum.One;
                         }
