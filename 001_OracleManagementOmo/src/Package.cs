@@ -584,6 +584,11 @@ namespace Oracle.Management.Omo
                     }
                     // Get the source of the package Body if it exists
                     if(reader != null) {reader.Dispose(); reader = null;}
+                    foreach(Package pkg3 in hPackages.Values)
+                    {
+                        if(pkg3.m_pkgBody != null && !hptmp.ContainsValue(pkg3.m_pkgBody))
+                            pkg3.m_pkgBody = null;
+                    }
                     // bindVaraibleList_3 already ends with the Package TYPE bind, so a fresh
                     // clause and list are built before the PackageBody TYPE bind is appended.
                     whereClause_3 = new StringBuilder(256);
