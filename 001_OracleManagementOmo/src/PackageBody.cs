@@ -134,8 +134,12 @@ namespace Oracle.Management.Omo
                         SourceText = strSQL.Substring(7, strSQL.Length - 7);
 
                 //Set the PackageBody properties of the associated Package to this and also set the flag
-                Package.m_pkgBody = this;
-                Package.m_bPkgBodyFetched = true;
+                Package parentPkg = this.Package;
+                if (parentPkg != null)
+                {
+                    parentPkg.m_pkgBody = this;
+                    parentPkg.m_bPkgBodyFetched = true;
+                }
                 //Set the status
                 if (!m_gotWarnings)
                     m_status = Omo.Status.Valid;
