@@ -147,6 +147,7 @@ namespace Oracle.Management.Omo
 			// The data type is cloned, not shared, so edits to the copy leave the source's type
 			// unchanged.
 			retParam.m_dataType = (PLSQLDataType)m_dataType.Clone();
+			retParam.m_dataType.RegisterDelegate(new ObjectAltered(retParam.ContainedObjectAltered));
 			retParam.m_direction = m_direction;
 			retParam.m_value = m_value;
 			retParam.m_defaultValue = m_defaultValue;
