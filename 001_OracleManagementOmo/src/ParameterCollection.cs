@@ -54,8 +54,11 @@ namespace Oracle.Management.Omo
 				Parameter param = value;
 				if (param.CollectionReference == null)
 				{
+					Parameter oldParam = (Parameter)base[index];
 					param.CollectionReference = this;
 					base[index] = value;
+					if (oldParam != null)
+						oldParam.CollectionReference = null;
 				}
 				else
 				{
