@@ -1359,7 +1359,7 @@ namespace Oracle.Management.Omo
 					// The key has the form name@address@protocol, for example C1@HOST@0, with -1
 					// in the protocol position when PROTOCOL is null.
 					keyName = String.Format("{0}@{1}@{2}", name, address, protocol.ToString());
-					candidate = (Subscriber)m_subscribers[keyName];
+					candidate = (Subscriber)m_subscribers[Utils.AddQuotes(keyName)];
 
 					// Rules are attached only to subscribers already in the collection, and other
 					// rows are skipped. The subscribers must therefore be loaded first.
