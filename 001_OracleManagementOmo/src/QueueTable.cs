@@ -205,9 +205,10 @@ namespace Oracle.Management.Omo
 					throw new InvalidOperationException();
 				}
 
-				if ( value == null )
+				if ( value == null || value.Length == 0 )
 				{
-					value = string.Empty;
+					m_tableSpaceName = string.Empty;
+					return;
 				}
 
 
