@@ -46,7 +46,7 @@ namespace Oracle.Management.Omo
 				{
 					expression.Append(", ALL_QUEUE_TABLES QT WHERE").
 						Append(WhereClsMarker).
-						Append(" AND QT.QUEUE_TABLE = AAT.TABLE_NAME");
+						Append(" AND QT.QUEUE_TABLE = AAT.TABLE_NAME AND QT.OWNER = AAT.OWNER");
 				}
 				else
 				{
