@@ -74,6 +74,8 @@ namespace Oracle.Management.Omo
                         }
                     }
                     Utils.ExecuteNonQuery(this.m_conn, sql, null, false);
+                    this.CloneAttributes();
+                    this.m_internalState = InternalObjectState.Database;
                 }
             }
             catch (OracleException exc)
