@@ -247,7 +247,7 @@ namespace Oracle.Management.Omo
 				Utils.ExecuteNonQuery(m_conn, sqlCreate,paramArray, true);
 
 				((Schema)m_parent).AddOrReplaceDBObject(this, SchemaObjectType.SQLTuningAdvisorTask);
-				m_conn.ModifyObjectNameList(ObjectNamesListOperation.Drop,
+				m_conn.ModifyObjectNameList(ObjectNamesListOperation.Add,
 					OwnerSchemaName,
 					SchemaObjectType.SQLTuningAdvisorTask,
 					Name,
