@@ -596,9 +596,9 @@ namespace Oracle.Management.Omo
 
     private void CollWarningHandler(object src, OracleInfoMessageEventArgs args)
     {
-      // Only messages whose source is this attribute's command set the flag. Other traffic on the
-      // shared connection is ignored.
-      if (m_command != null && src.Equals(m_command) == true)
+      // The connection raises the message, so its sender is the connection of this attribute's
+      // command.
+      if (m_command != null && src.Equals(m_command.Connection) == true)
         m_compileError = true;
     }
 

@@ -732,9 +732,9 @@ namespace Oracle.Management.Omo
 
 		private void CollWarningHandler (object src, OracleInfoMessageEventArgs args)
 		{
-			// The InfoMessage event is raised for the whole connection, so only messages from this
-			// object's command set the flag.
-			if (m_command != null && src.Equals (m_command))
+			// The InfoMessage event is raised by the connection, so its sender is the connection of
+			// this object's command.
+			if (m_command != null && src.Equals (m_command.Connection))
 			{
 				m_compileError = true;
 			}

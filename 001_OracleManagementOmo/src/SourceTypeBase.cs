@@ -75,10 +75,9 @@ namespace Oracle.Management.Omo
         /// <param name="args"></param>
         private void WarningHandler(object src, OracleInfoMessageEventArgs args)
         {
-            // The warning flag is raised only when the sender is this object's own command.
-            // Messages from other commands on the shared connection must not mark this object as
-            // warned.
-            if (m_command != null && src.Equals(m_command))
+            // The warning flag is raised only when the sender is the connection that this
+            // object's own command uses.
+            if (m_command != null && src.Equals(m_command.Connection))
             {
                 m_gotWarnings = true;
             }
