@@ -452,9 +452,9 @@ namespace Oracle.Management.Omo {
     /// </summary>
     protected internal const string WITHOBJECTIDENTIFIER = "WITH OBJECT IDENTIFIER";
     /// <summary>
-    ///WITH CHECK OTPION
+    ///WITH CHECK OPTION
     /// </summary>
-    protected internal const string WITHCHECKOPTION = "WITH CHECK OTPION";
+    protected internal const string WITHCHECKOPTION = "WITH CHECK OPTION";
     /// <summary>
     /// WITH READ ONLY
     /// </summary>
