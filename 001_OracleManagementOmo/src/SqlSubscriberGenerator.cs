@@ -335,8 +335,8 @@ namespace Oracle.Management.Omo
 
         /// <summary>
         /// Trims the rule and doubles lone single quotes while keeping existing pairs. For example,
-        /// a'b becomes a''b and a''b stays a''b. A run of three quotes is also left as is, since
-        /// each quote has a quote neighbour.
+        /// a'b becomes a''b and a''b stays a''b. A run of three quotes becomes four, since pairs
+        /// are kept and the quote left over is doubled.
         /// </summary>
         private string PrepareRuleParameter(string rule)
         {
@@ -364,12 +364,12 @@ namespace Oracle.Management.Omo
                 {
                     //Append escaped quote.
                     //Don't escape already escaped quotes.
-                    stb.Append(ruleChars[index].ToString());
+                    stb.Append(ruleChars[index].ToString()).Append(ruleChars[++index].ToString());
                 }
                 else if (index > 0 && ruleChars[index - 1].Equals(quote))
                 {
-                    //Append trailing part of escaped quote.
-                    stb.Append(ruleChars[index].ToString());
+                    //Append escaping quote for a quote left over after the pairs of its run.
+                    stb.Append("'").Append(ruleChars[index].ToString());
                 }
                 else
                 {
