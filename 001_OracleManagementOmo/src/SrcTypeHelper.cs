@@ -231,8 +231,11 @@ namespace Oracle.Management.Omo
 						if (obj != null)
 							obj.ObjectExists();
 						obj = (SourceTypeBase) hashedObjs[(newOwner + "." + newName)];
-						oldNameXQuote = obj.m_name;
-						oldOwnerXQuote = obj.m_ownerSchema;
+						if (obj != null)
+						{
+							oldNameXQuote = obj.m_name;
+							oldOwnerXQuote = obj.m_ownerSchema;
+						}
 					}
 					else 
 					{
