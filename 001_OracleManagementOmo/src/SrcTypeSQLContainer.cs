@@ -364,7 +364,7 @@ namespace Oracle.Management.Omo
                                                          "WHERE   <WHERECLSMARKER>\r\n" +
                                                          "AND     SO.OWNER = AT.OWNER\r\n" +
                                                          "AND     SO.NAME = AT.TRIGGER_NAME\r\n" +
-                                                         "AND     SO.TYPE = AO.OBJECT_TYPE\r\n" +
+                                                         "AND     SO.TYPE = 'TRIGGER'\r\n" +
                                                          "AND     AO.OWNER = AT.TABLE_OWNER\r\n" +
                                                          "AND     AO.OBJECT_NAME = AT.TABLE_NAME\r\n" +
                                                          "AND     AO.OBJECT_TYPE = :TYPE\r\n" +
@@ -1679,7 +1679,7 @@ namespace Oracle.Management.Omo
                                                          "WHERE   <WHERECLSMARKER>\r\n" +
                                                          "AND     SO.OWNER = AT.OWNER\r\n" +
                                                          "AND     SO.NAME = AT.TRIGGER_NAME\r\n" +
-                                                         "AND     SO.TYPE = AO.OBJECT_TYPE\r\n" +
+                                                         "AND     SO.TYPE = 'TRIGGER'\r\n" +
                                                          "AND     AO.OWNER = AT.TABLE_OWNER\r\n" +
                                                          "AND     AO.OBJECT_NAME = AT.TABLE_NAME\r\n" +
                                                          "AND     AO.OBJECT_TYPE = :TYPE\r\n" +
