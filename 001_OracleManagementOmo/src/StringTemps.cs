@@ -54,7 +54,7 @@ namespace Oracle.Management.Omo
 			}
 			set 
 			{
-				m_string=value;
+				m_string=(value!=null) ? value : string.Empty;
 				// Setting a string switches the fragment back to string mode. Any array it held is
 				// kept but ignored.
 				m_valIsArray=false;
