@@ -123,8 +123,8 @@ WHERE   QUEUE = '<QUEUENAMEMARKER>'";
 
                 stb.Append(
                     SubsriberQueryFor10gR1Batch.
-                        Replace("<OWNERNAMEMARKER>", names[0]).
-                        Replace("<QUEUENAMEMARKER>", names[1]).
+                        Replace("<OWNERNAMEMARKER>", names[0].Replace("'", "''")).
+                        Replace("<QUEUENAMEMARKER>", names[1].Replace("'", "''")).
                         Replace("<TABLENAMEMARKER>", string.Format("\"{0}\".\"AQ${1}_S\"", names[0], names[2])));
             }
 
@@ -146,8 +146,8 @@ WHERE   QUEUE = '<QUEUENAMEMARKER>'";
 
                 stb.Append(
                     SubscriberRuleQueryBatch.
-                        Replace("<OWNERNAMEMARKER>", names[0]).
-                        Replace("<QUEUENAMEMARKER>", names[1]).
+                        Replace("<OWNERNAMEMARKER>", names[0].Replace("'", "''")).
+                        Replace("<QUEUENAMEMARKER>", names[1].Replace("'", "''")).
                         Replace("<TABLENAMEMARKER>", string.Format("\"{0}\".\"AQ${1}_R\"", names[0], names[2])));
             }
 
