@@ -5192,7 +5192,7 @@ ORDER BY CONSTRAINT_OWNER, TABLE_NAME, CONSTRAINT_NAME, POSITION";
         {            
             // ALL_ALL_TABLES also lists object tables, so every table kind is checked.
             string whereClauseDataString = forTable?@"SELECT BATCH.OWNER AS OWNER, BATCH.TABLE_NAME AS TABLE_NAME FROM ALL_ALL_TABLES BATCH
-      WHERE <WHERECLAUSE>":@"SELECT BATCH.OWNER AS OWNER, BATCH.VIEW_NAME AS VIEW_NAME FROM ALL_VIEWS BATCH
+      WHERE <WHERECLAUSE>":@"SELECT BATCH.OWNER AS OWNER, BATCH.VIEW_NAME AS TABLE_NAME FROM ALL_VIEWS BATCH
       WHERE <WHERECLAUSE>";
             
             Hashtable tableNames = new Hashtable();
