@@ -354,11 +354,11 @@ namespace Oracle.Management.Omo
           // elsewhere is treated as deleted, and OBJECT_DELETED is thrown.
           if (m_ownerSchema.Equals(m_conn.m_ownerSchema))
           {
-            StringBuilder strWhereClause = new StringBuilder();
-            strWhereClause.Append("NAME").Append(" ").Append("=").Append(" ").Append("'").Append(m_name).Append("'");
+            ArrayList arlParam = new ArrayList();
+            arlParam.Add(new OracleParameter("NAME", OracleDbType.Varchar2, m_name, ParameterDirection.Input));
             string sqlToExec = TransformationSqlList.GetTransformationRefreshQuery(m_bUseDBATable, false);
 
-            transformationReader = Utils.Execute(m_conn, sqlToExec, null, true, false, null);
+            transformationReader = Utils.Execute(m_conn, sqlToExec, arlParam, true, false, null);
           }
           else
           {
