@@ -262,7 +262,10 @@ AND     AT.OWNER = :SCHEMA";
 
 				if (forBatch)
 				{
-					retVal += this.SchemaTriggerRefBatOrderClausePROP;
+					if (TriggType == TriggerBasedOn.DML)
+						retVal += "ORDER BY BATCH.OWNER, BATCH.TRIGGER_NAME";
+					else
+						retVal += this.SchemaTriggerRefBatOrderClausePROP;
 				}
 				else
 				{
