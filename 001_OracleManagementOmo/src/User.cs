@@ -527,11 +527,18 @@ namespace Oracle.Management.Omo
             OracleDataReader reader = null;
             reader = Utils.Execute(m_conn, strSql, arrParams, true, false, null); //May throw an OmoException
 
-            // This only checks that the user still exists. No field of this object is changed.
-            if( !reader.Read() )
+            try
             {
-                string[] toks = {Name};
-                throw new OmoException(ErrRes.OBJECT_DELETED, toks);
+                // This only checks that the user still exists. No field of this object is changed.
+                if( !reader.Read() )
+                {
+                    string[] toks = {Name};
+                    throw new OmoException(ErrRes.OBJECT_DELETED, toks);
+                }
+            }
+            finally
+            {
+                reader.Dispose();
             }
         }
 		/// <summary>
