@@ -202,6 +202,17 @@ namespace Oracle.Management.Omo
 							break;
 						}
 					}
+					if (!modified)
+					{
+						foreach(TableSpaceQuotaDetails removedQuota in user.TableSpaceQuotaDetailsColl.RemovedElements)
+						{
+							if (removedQuota.m_internalState != InternalObjectState.New)
+							{
+								modified = true;
+								break;
+							}
+						}
+					}
 				}
 				if (modified)
 				{
