@@ -1311,6 +1311,8 @@ namespace Oracle.Management.Omo
                     }
                     break;
                 }
+                if (index >= sourceLen)
+                    break;
                 if (index + 1 < sourceLen && str[index] == '*' && str[index + 1] == '/')
                 {
                     mlcomment = false;
