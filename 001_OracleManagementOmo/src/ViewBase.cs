@@ -647,8 +647,8 @@ namespace Oracle.Management.Omo
 		private void WarningHandler(object src, OracleInfoMessageEventArgs args)
 		{
 			// The handler is attached to the shared connection, so it counts a message only when
-			// the message's source is this view's compile command.
-			if (this.m_commandForCompile != null && src.Equals(this.m_commandForCompile))
+			// the message's source is the connection of this view's compile command.
+			if (this.m_commandForCompile != null && src != null && src.Equals(this.m_commandForCompile.Connection))
 			{
 				/* this gets set when any dependent compilation leads to
 				 * an error event. */
