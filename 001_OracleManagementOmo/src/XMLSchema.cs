@@ -290,6 +290,11 @@ namespace Oracle.Management.Omo
 
         for (int nStmt = 0; enumerator.MoveNext(); nStmt++)
         {
+          if (tmpDataReader != null)
+          {
+            tmpDataReader.Dispose();
+            tmpDataReader = null;
+          }
           tmpDataReader = Utils.Execute(pConn, (String)enumerator.Current, null);
 
           while (tmpDataReader.Read())
