@@ -517,10 +517,9 @@ namespace AlnoDex
                     }
                     DDTypes.OracleIntervalYM intervalYM =
                                    new DDTypes.OracleIntervalYM(oracleParam.intervalymParam);
-                    // The byte is parsed from the interval's text form, not from Value. Text that
-                    // is not a plain number in the 0..255 range throws FormatException or
-                    // OverflowException.
-                    convertedValue = Convert.ToByte(intervalYM.ToString());
+                    // Value is the interval expressed as a count of months. A count outside the
+                    // 0..255 range makes Convert.ToByte throw OverflowException.
+                    convertedValue = Convert.ToByte(intervalYM.Value);
                 }
             }
 
@@ -531,7 +530,7 @@ namespace AlnoDex
                 {
                     DDTypes.OracleIntervalYM intervalYM =
                                    new DDTypes.OracleIntervalYM(oracleParam.intervalymParam);
-                    convertedValue = Convert.ToByte(intervalYM.ToString());
+                    convertedValue = Convert.ToByte(intervalYM.Value);
                 }
             }
 
