@@ -515,10 +515,13 @@ namespace AlnoDex
       {
         if (paramDir == OracleMethodParamDirection.IN)
         {
-          OracleBFile bfileParam = (new OracleBFile(oracleParam.bfileParam));
-          methodParam = bfileParam.Value;
-          bfileParam.Dispose();
-          bfileParam = null;
+          if (oracleParam.paramNull == (int)OracleKeywords.FALSE)
+          {
+            OracleBFile bfileParam = (new OracleBFile(oracleParam.bfileParam));
+            methodParam = bfileParam.Value;
+            bfileParam.Dispose();
+            bfileParam = null;
+          }
         }
         else
           throw new InvalidCastException(methodParamType.FullName);
