@@ -841,6 +841,7 @@ namespace Oracle.ManagedDataAccess.Client
             byte[] roleBytes = Encoding.UTF8.GetBytes(role);
             byte[] lengthBytes = Encoding.ASCII.GetBytes(roleBytes.Length.ToString(CultureInfo.InvariantCulture));
             sha256.TransformBlock(lengthBytes, 0, lengthBytes.Length, null, 0);
+            sha256.TransformBlock(new byte[] { (byte)':' }, 0, 1, null, 0);
             sha256.TransformBlock(roleBytes, 0, roleBytes.Length, null, 0);
           }
         }
