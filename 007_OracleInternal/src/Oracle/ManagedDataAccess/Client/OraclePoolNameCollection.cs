@@ -60,8 +60,16 @@ namespace Oracle.ManagedDataAccess.Client
     {
       lock (s_syncObj)
       {
-        // Removing a key that is not present changes nothing. A null argument throws.
-        ConfigBaseClass.m_connectionPoolNameMapping.Remove(poolName.Trim());
+        // Every entry mapped to this pool name is removed; if none matches, nothing changes. A null argument throws.
+        string trimmedPoolName = poolName.Trim();
+        List<string> keysToRemove = new List<string>();
+        foreach (var key in ConfigBaseClass.m_connectionPoolNameMapping.Keys)
+        {
+          if (trimmedPoolName.Equals(ConfigBaseClass.m_connectionPoolNameMapping[key]))
+            keysToRemove.Add(key.ToString());
+        }
+        foreach (string key in keysToRemove)
+          ConfigBaseClass.m_connectionPoolNameMapping.Remove(key);
       }
       if (ProviderConfig.m_bTraceLevelPublic)
       {
