@@ -797,9 +797,13 @@ namespace Oracle.ManagedDataAccess.Types
         // Dense gives a plain OracleVector and Sparse gives OracleSparseVector. The result is a
         // new instance that the caller must dispose separately.
         case OracleVectorType.Dense:
-          return new OracleVector(oracleImageReader);
+          OracleVector denseVector = new OracleVector(oracleImageReader);
+          oracleImageReader.ReleaseResource();
+          return denseVector;
         case OracleVectorType.Sparse:
-          return new OracleSparseVector(oracleImageReader);
+          OracleSparseVector sparseVector = new OracleSparseVector(oracleImageReader);
+          oracleImageReader.ReleaseResource();
+          return sparseVector;
         default:
           throw new ArgumentException("Invalid OracleVectorType.", "oracleVectorType");
       }
@@ -813,9 +817,13 @@ namespace Oracle.ManagedDataAccess.Types
       switch (oracleVectorType)
       {
         case OracleVectorType.Dense:
-          return new OracleVector(oracleImageReader);
+          OracleVector denseVector = new OracleVector(oracleImageReader);
+          oracleImageReader.ReleaseResource();
+          return denseVector;
         case OracleVectorType.Sparse:
-          return new OracleSparseVector(oracleImageReader);
+          OracleSparseVector sparseVector = new OracleSparseVector(oracleImageReader);
+          oracleImageReader.ReleaseResource();
+          return sparseVector;
         default:
           throw new ArgumentException("Invalid OracleVectorType.", "oracleVectorType");
       }
