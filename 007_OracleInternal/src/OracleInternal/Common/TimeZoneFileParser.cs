@@ -58,30 +58,32 @@ namespace OracleInternal.Common
         /// </summary>
         internal OracleTimeZone ReadBinaryFile(string inputFileName, int latestTZVersion)
         {
-            // The reader and its file stream are not disposed on any path, including the exception
+            // The reader and its file stream are disposed on every path, including the exception
             // thrown below.
-            BinaryReader binaryReader = new BinaryReader(File.Open(inputFileName, FileMode.Open, FileAccess.Read));
-            LTZHead head = new LTZHead();
-            int tempErrcode = -1;
-            // A nonzero code means the meta table was never read, so the offsets in the head
-            // cannot be trusted for the sections that follow.
-            head = PopulateHead(binaryReader, out tempErrcode);
-            if (tempErrcode != 0)
+            using (BinaryReader binaryReader = new BinaryReader(File.Open(inputFileName, FileMode.Open, FileAccess.Read)))
             {
-                throw new Exception("Errorcode not present, Error in populating the head");
-            }
-            LdiDateTime[] dttab = ReadTransitionsOfAllZones(head, binaryReader);
-            LTZtag[] tagtab = PopulateTagArray(head, binaryReader);
-            short[] tagmap = PopulateTagMapArray(head, binaryReader);
-            byte[] dstflag = PopulateDSTFlagArray(head, binaryReader);
-            Dictionary<int,string> zoneIdMapHashTable = PopulateZoneIdMapHashtable(head, binaryReader);
-            Hashtable zoneIdtoOffsetMapHashTable = PopulateZoneOffsetMapHashtable(head, dttab, tagmap, tagtab, dstflag);
-            OracleTimeZone oracleTimeZone = new OracleTimeZone();
-            oracleTimeZone.SetZoneIdMap(zoneIdMapHashTable);
-            oracleTimeZone.SetZoneIdtoOffsetMap(zoneIdtoOffsetMapHashTable);
-            oracleTimeZone.SetLatestTZVersion(latestTZVersion);
+                LTZHead head = new LTZHead();
+                int tempErrcode = -1;
+                // A nonzero code means the meta table was never read, so the offsets in the head
+                // cannot be trusted for the sections that follow.
+                head = PopulateHead(binaryReader, out tempErrcode);
+                if (tempErrcode != 0)
+                {
+                    throw new Exception("Errorcode not present, Error in populating the head");
+                }
+                LdiDateTime[] dttab = ReadTransitionsOfAllZones(head, binaryReader);
+                LTZtag[] tagtab = PopulateTagArray(head, binaryReader);
+                short[] tagmap = PopulateTagMapArray(head, binaryReader);
+                byte[] dstflag = PopulateDSTFlagArray(head, binaryReader);
+                Dictionary<int,string> zoneIdMapHashTable = PopulateZoneIdMapHashtable(head, binaryReader);
+                Hashtable zoneIdtoOffsetMapHashTable = PopulateZoneOffsetMapHashtable(head, dttab, tagmap, tagtab, dstflag);
+                OracleTimeZone oracleTimeZone = new OracleTimeZone();
+                oracleTimeZone.SetZoneIdMap(zoneIdMapHashTable);
+                oracleTimeZone.SetZoneIdtoOffsetMap(zoneIdtoOffsetMapHashTable);
+                oracleTimeZone.SetLatestTZVersion(latestTZVersion);
 
-            return oracleTimeZone;
+                return oracleTimeZone;
+            }
         }
 
         internal class LTZHead
