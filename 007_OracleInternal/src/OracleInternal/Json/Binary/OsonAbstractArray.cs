@@ -52,7 +52,7 @@ namespace OracleInternal.Json.Binary
         {
             int pos = GetOffsetWithError(i);
             bool result = GetBooleanInternal(pos);
-            if (result == false)
+            if (result == false && m_ctx.m_osonBuffer.GetUB1(pos) != OsonConstants.JZNVT_FALSE)
             {
                 throw new InvalidCastException();
             }
@@ -67,7 +67,7 @@ namespace OracleInternal.Json.Binary
                 return d;
             }
             bool result = GetBooleanInternal(pos);
-            if (result == false)
+            if (result == false && m_ctx.m_osonBuffer.GetUB1(pos) != OsonConstants.JZNVT_FALSE)
             {
                 return d;
             }

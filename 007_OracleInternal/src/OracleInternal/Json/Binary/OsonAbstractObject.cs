@@ -94,7 +94,7 @@ namespace OracleInternal.Json.Binary
         return d;
       }
       bool value = GetBooleanInternal(offset);
-      if (!value)
+      if (!value && m_ctx.m_osonBuffer.GetUB1(offset) != OsonConstants.JZNVT_FALSE)
       {
         return d;
       }
