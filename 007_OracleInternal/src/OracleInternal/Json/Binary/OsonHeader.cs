@@ -598,7 +598,8 @@ namespace OracleInternal.Json.Binary
             }
             if (enc_bytes <= OsonConstants.MAX_BIG_KEY_LENGTH && uniqueFields2 > 0)
             {
-                return uniqueFields + GetFieldId(key, hashIdArray2, fieldNames2);
+                int id = GetFieldId(key, hashIdArray2, fieldNames2);
+                return id < 0 ? -1 : uniqueFields + id;
             }
             return -1;
         }
@@ -656,14 +657,10 @@ namespace OracleInternal.Json.Binary
                 }
                 else
                 {
-                    int num = key[pos];
-                    if (num.ToString().Length == 2)
-                    {//increment i
-                        pos++;
-                    }
-                    string letter = num.ToString();
-                    byte[] utf8chunk = Encoding.UTF8.GetBytes(letter);
-                    utf8bytes += utf8chunk.Length - 1;
+                    int count = (char.IsHighSurrogate(c) && pos + 1 < strlength && char.IsLowSurrogate(key[pos + 1])) ? 2 : 1;
+                    byte[] utf8chunk = Encoding.UTF8.GetBytes(key.Substring(pos, count));
+                    pos += count - 1;
+                    utf8bytes += utf8chunk.Length - count;
                     hash = HashUtf8(hash, utf8chunk);
                 }
             }
@@ -739,13 +736,9 @@ namespace OracleInternal.Json.Binary
                 }
                 else
                 {
-                    int num = key[pos];
-                    if (num.ToString().Length == 2)
-                    {//increment i
-                        pos++;
-                    }
-                    string letter = num.ToString();
-                    byte[] utf8chunk = Encoding.UTF8.GetBytes(letter);
+                    int count = (char.IsHighSurrogate(c) && pos + 1 < key.Length && char.IsLowSurrogate(key[pos + 1])) ? 2 : 1;
+                    byte[] utf8chunk = Encoding.UTF8.GetBytes(key.Substring(pos, count));
+                    pos += count - 1;
                     for (int i = 0; i < utf8chunk.Length; i++)
                     {
                         hash = ((hash ^ utf8chunk[i]) * 16777619L);
