@@ -764,7 +764,7 @@ namespace OracleInternal.ServiceObjects
                     walletPassw = connRefForCriteria.m_delegate.WalletPasswordInternal;
                   }
                   OraclePoolManager.FetchSEPSCredentails(ocfg, m_cs.m_dataSource, out sepsCred, out sepsOpaqueCred,
-                              out sepsWalletLoc, out sepsWalletPw, walletLocation, walletPassw, connRefForCriteria.m_delegate.m_certsAndCreds);
+                              out sepsWalletLoc, out sepsWalletPw, walletLocation, walletPassw, connRefForCriteria != null ? connRefForCriteria.m_delegate.m_certsAndCreds : m_pm.m_cs.m_certsAndCreds);
                   string sepsProxyUid, sepsUid;
                   if (!string.IsNullOrEmpty(sepsCred) && ConnectionString.TryGetEmbeddedProxyUserId(sepsCred, out sepsProxyUid, out sepsUid))
                   {
