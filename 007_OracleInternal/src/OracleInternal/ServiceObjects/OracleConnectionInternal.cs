@@ -357,7 +357,7 @@ namespace OracleInternal.ServiceObjects
         }
 
         /// <summary>
-        /// Unlike the parameterless constructor, this one does not copy the configured transaction
+        /// Like the parameterless constructor, this one copies the configured transaction
         /// priority.
         /// </summary>
         public OracleConnectionInternal(String connectionString)
@@ -368,6 +368,11 @@ namespace OracleInternal.ServiceObjects
 
             m_appEdition = ConfigBaseClass.m_appEdition;
             m_drcpConnectionClass = ConfigBaseClass.m_connectionClass;
+            if (ConfigBaseClass.m_bApptxnPriority)
+            {
+                m_bSessionTxnPrioritySet = true;
+                m_sessionTxnPriority = ConfigBaseClass.m_transactionPriority;
+            }
                 m_criteriaIds[0] = 0; // cpic
                 m_criteriaIds[1] = 0; // pics
                 m_criteriaIds[2] = 0; // apic
