@@ -497,7 +497,7 @@ namespace OracleInternal.Vector
 
             // Binary can only come from Binary, because bit-packed data has no numeric mapping to
             // or from other formats.
-            if (reqVectorNumFormat == VectorNumFormat.Binary && vectorNumFormat != VectorNumFormat.Binary)
+            if ((reqVectorNumFormat == VectorNumFormat.Binary) != (vectorNumFormat == VectorNumFormat.Binary))
             {
                 throw new InvalidCastException("Vector of BINARY format cannot have any operation performed with vector of any other type.");
             }
@@ -513,6 +513,12 @@ namespace OracleInternal.Vector
                     imageReader.Reset();
                     countOfNums = imageReader.ReadUShort(isLittleEndian, null);
                     payloadOffset += (countOfNums * 4);                    
+                }
+
+                if (!isSparse && vectorNumFormat == VectorNumFormat.Binary)
+                {
+                    // The dense Binary dimension is in bits, and the payload holds one byte per 8 bits.
+                    countOfNums = countOfNums / 8;
                 }
 
                 WriteBytes(writer, imageReader.VectorImage, payloadOffset);
