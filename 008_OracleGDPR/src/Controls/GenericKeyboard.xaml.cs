@@ -27,7 +27,7 @@ namespace Oracle.GDPR.Controls
 
         /// <summary>
         /// The callback runs only when the value changes. Leaving the default None never builds a
-        /// layout, and Hidden in StateChanged relies on _kbLayout having been assigned.
+        /// layout, so _kbLayout may stay unassigned until the layout is changed.
         /// </summary>
         public static readonly DependencyProperty KeyboardCountryLayoutProperty = DependencyProperty.Register(
             "KeyboardCountryLayout", typeof(KeyboardLayout), typeof(GenericKeyboard),
@@ -249,7 +249,8 @@ namespace Oracle.GDPR.Controls
             else if ((KeyboardState) e.NewValue == KeyboardState.Hidden)
             {
                 // Toggles caps lock on the current layout before hiding.
-                control._kbLayout.ToggleCapsLock();
+                if (control._kbLayout != null)
+                    control._kbLayout.ToggleCapsLock();
                 control.HideKeyboard();
             }
         }
