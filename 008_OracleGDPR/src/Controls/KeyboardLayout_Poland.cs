@@ -223,6 +223,17 @@ namespace Oracle.GDPR.Controls
                                 }
                                 e.Handled = true;
                                 break;
+                            case "E":
+                                if (Shifted)
+                                {
+                                    SendUnicodeInput(@"Ę"); //E Ogonkiem
+                                }
+                                else
+                                {
+                                    SendUnicodeInput(@"ę"); //e Ogonkiem
+                                }
+                                e.Handled = true;
+                                break;
                             case "C":
                                 if (Shifted)
                                 {
