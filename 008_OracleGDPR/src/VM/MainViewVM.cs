@@ -478,6 +478,7 @@ namespace Oracle.GDPR.VM
         public void InitGridViewCustomers(DataTable data)
         {
             // Row numbers restart at 0 for every result set, so they match row positions in data.
+            SelectedIndex = null;
             RowsData.Clear();
             DataTable schema = Controller.GetSchema();
             int i = 0;
