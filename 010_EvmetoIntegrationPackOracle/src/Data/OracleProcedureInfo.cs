@@ -91,8 +91,8 @@ namespace Evmeto.IntegrationPack.Oracle.Data
             { "PLS_INTEGER", OracleDbType.Decimal },
             { "RAW", OracleDbType.Raw },
             { "TIMESTAMP", OracleDbType.TimeStamp },
-            { "TIMESTAMP WITH LOCAL TIME ZONE", OracleDbType.TimeStampTZ },
-            { "TIMESTAMP WITH TIME ZONE", OracleDbType.TimeStampLTZ },
+            { "TIMESTAMP WITH LOCAL TIME ZONE", OracleDbType.TimeStampLTZ },
+            { "TIMESTAMP WITH TIME ZONE", OracleDbType.TimeStampTZ },
             { "VARCHAR2", OracleDbType.Varchar2 },
             { "XMLType", OracleDbType.XmlType }
         };
