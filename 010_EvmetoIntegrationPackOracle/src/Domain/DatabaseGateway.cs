@@ -238,19 +238,24 @@ namespace Evmeto.IntegrationPack.Oracle.Domain
                     command.CommandType = CommandType.StoredProcedure;
                     command.CommandText = procedure.Name;
 
+                    var outputParameters = new List<DbParameter>();
+
                     // Input and in/out parameters receive input values here. In/out parameters are
-                    // also registered again as outputs below, because that filter excludes only
-                    // pure inputs.
+                    // added once, switched to in/out direction and also collected as outputs.
                     foreach (ParameterInfo parameter in procedure.Parameters
                         .Where(x => x.Direction != ParameterDirection.Output)) 
                     {
                         DbParameter parameterInCommand = command.AddInputParameter(parameter);
                         parameterInCommand.Value = inputs.GetParameterValue(parameter);
+                        if (parameter.Direction == ParameterDirection.InputOutput)
+                        {
+                            parameterInCommand.Direction = ParameterDirection.InputOutput;
+                            outputParameters.Add(parameterInCommand);
+                        }
                     }
 
-                    var outputParameters = new List<DbParameter>();
                     outputParameters.AddRange(procedure.Parameters
-                        .Where(x => x.Direction != ParameterDirection.Input)
+                        .Where(x => x.Direction == ParameterDirection.Output)
                         .Select(parameter => command.AddOutputParameter(parameter)));
 
                     var resultSet = new List<string>();
