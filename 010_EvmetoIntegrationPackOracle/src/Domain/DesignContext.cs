@@ -171,13 +171,13 @@ namespace Evmeto.IntegrationPack.Oracle.Domain
         }
 
         /// <summary>
-        /// The input is shown under the name without its leading '@' characters, but its default is
-        /// looked up under the full parameter name. The two match only when the name has no '@'.
+        /// The input is shown under the name without its leading '@' characters, and its default is
+        /// looked up under that same name.
         /// </summary>
         public IActivityInput AddInput(ParameterInfo parameter)
         {
             var input = _designer.AddInput(Strings.RemoveLeadingAmpersand(parameter.Name));
-            input.WithDefaultValue(GetValue(parameter.Name));
+            input.WithDefaultValue(GetValue(Strings.RemoveLeadingAmpersand(parameter.Name)));
             input.WithTypeBrowser(parameter.ProviderType);
             return input;
         }
