@@ -54,8 +54,7 @@ namespace Evmeto.IntegrationPack.Oracle.Domain
         }
 
         /// <summary>
-        /// DBNull becomes null. Oracle DATE values lose their time part, so only the calendar date
-        /// is published.
+        /// DBNull becomes null. Oracle DATE values keep their time part.
         /// </summary>
         private static object FormatValue(ColumnInfo columnInfo, object value)
         {
@@ -64,7 +63,7 @@ namespace Evmeto.IntegrationPack.Oracle.Domain
 
             // The Oracle types must be handled explicitly.
             if (columnInfo.OracleDbType == OracleDbType.Date)
-                return ((DateTime) value).Date;
+                return (DateTime) value;
 
             return value;
         }
