@@ -193,7 +193,7 @@ namespace Evmeto.IntegrationPack.Oracle.Domain
 
             // The Oracle types must be handled explicitly.
             if (columnInfo.OracleDbType == OracleDbType.Date)
-                return ((DateTime)value).Date;
+                return (DateTime)value;
 
             return value;
         }
