@@ -15,7 +15,7 @@ namespace Evmeto.IntegrationPack.Oracle.Extensions
             // Seconds 0 to 28 round down, for example 10:15:28.900 becomes 10:15:00.
             if (value.Second < 29)
             {
-                return value.Subtract(TimeSpan.FromMilliseconds(value.Millisecond))
+                return value.Subtract(TimeSpan.FromTicks(value.Ticks % TimeSpan.TicksPerSecond))
                               .Subtract(TimeSpan.FromSeconds(value.Second));
             }
 
@@ -23,13 +23,13 @@ namespace Evmeto.IntegrationPack.Oracle.Extensions
             // from second 30 on, values round up.
             if ((value.Second == 29) && (value.Millisecond <= 998))
             {
-                return value.Subtract(TimeSpan.FromMilliseconds(value.Millisecond))
+                return value.Subtract(TimeSpan.FromTicks(value.Ticks % TimeSpan.TicksPerSecond))
                               .Subtract(TimeSpan.FromSeconds(value.Second));
             }
 
             // Rounds up, for example 10:15:45.300 becomes 10:16:00; a value near DateTime.MaxValue
             // can overflow.
-            return value.Subtract(TimeSpan.FromMilliseconds(value.Millisecond))
+            return value.Subtract(TimeSpan.FromTicks(value.Ticks % TimeSpan.TicksPerSecond))
                           .AddSeconds(60 - (double)value.Second);
         }
     }
