@@ -152,9 +152,8 @@ namespace Evmeto.IntegrationPack.Oracle.Extensions
         private static OracleTimeStampTZ ToOracleTimeStampWithTimeZone(IRuntimeValue value)
         {
             var target = value.AsDateTimeOffset();
-            // The offset is passed as TimeSpan text, for example 02:00:00 or -05:00:00, without a
-            // leading plus sign.
-            return new OracleTimeStampTZ(target.DateTime, target.Offset.ToString());
+            // The offset is passed as signed time zone text, for example +02:00 or -05:00.
+            return new OracleTimeStampTZ(target.DateTime, (target.Offset < TimeSpan.Zero ? "-" : "+") + target.Offset.ToString(@"hh\:mm", CultureInfo.InvariantCulture));
         }
         /// <summary>
         /// Converts a ISCO value to an OracleTimeStampLTZ
