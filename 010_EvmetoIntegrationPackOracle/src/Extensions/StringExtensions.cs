@@ -130,8 +130,8 @@ namespace Evmeto.IntegrationPack.Oracle.Extensions
             yield return new OracleDataTypeToken(DbType.StringFixedLength, x => x.StartsWith("NATIONAL CHAR"));
             yield return new OracleDataTypeToken(DbType.StringFixedLength, x => x.StartsWith("NCHAR"));
             yield return new OracleDataTypeToken(DbType.StringFixedLength, x => x.StartsWith("CHAR"));
-            yield return new OracleDataTypeToken(DbType.Time, x => x.StartsWith("INTERVAL YEAR"));
-            yield return new OracleDataTypeToken(DbType.Int64, x => x.StartsWith("INTERVAL DAY"));
+            yield return new OracleDataTypeToken(DbType.Int64, x => x.StartsWith("INTERVAL YEAR"));
+            yield return new OracleDataTypeToken(DbType.Time, x => x.StartsWith("INTERVAL DAY"));
             yield return new OracleDataTypeToken(DbType.Decimal, x => x.StartsWith("DOUBLE PRECISION"));
             yield return new OracleDataTypeToken(DbType.Decimal, x => x.StartsWith("REAL"));
             yield return new OracleDataTypeToken(DbType.Decimal, x => x.StartsWith("DECIMAL"));
