@@ -2654,6 +2654,7 @@ END; ";
           {
             if (xn.Name == "settings")
             {
+              providerCfg = xn;
               findNewSection = false;
               break;
             }
