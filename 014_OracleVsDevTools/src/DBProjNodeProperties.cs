@@ -76,7 +76,7 @@ namespace Oracle.VsDevTools
         {
             get
             {
-                string fullPath = this.Node.GetMkDocument();
+                string fullPath = Path.GetDirectoryName(this.Node.GetMkDocument());
                 // The result always ends in exactly one separator: "C:\Proj" becomes "C:\Proj\",
                 // and "C:\Proj\" is returned unchanged.
                 return fullPath.EndsWith(Path.DirectorySeparatorChar.ToString(), StringComparison.Ordinal) ? fullPath : fullPath + Path.DirectorySeparatorChar;

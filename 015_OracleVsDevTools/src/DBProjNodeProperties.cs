@@ -75,8 +75,8 @@ namespace Oracle.VsDevTools
         {
             get
             {
-                // For example, C:\Proj becomes C:\Proj\, and C:\Proj\ is returned unchanged.
-                string fullPath = this.Node.GetMkDocument();
+                // The project file's folder: for example, C:\Proj\db.dbp gives C:\Proj\.
+                string fullPath = Path.GetDirectoryName(this.Node.GetMkDocument());
                 // Make sure that we end with a "\"
                 if (!fullPath.EndsWith(Path.DirectorySeparatorChar.ToString(), StringComparison.Ordinal))
                 {
