@@ -339,9 +339,9 @@ namespace Oracle.VsDevTools.DDEX
                     OracleProviderConnectionPersistentData vProviderConnectionPersistentData = OracleProviderPersistentData.ProviderConnectionPersistentData;
                     try
                     {
-                        // The cached data is looked up by the full connection string. A missing
+                        // The cached data is looked up by the display form of the connection string. A missing
                         // key throws, and the catch creates defaults instead.
-                        m_vConnectionPersistentData = vProviderConnectionPersistentData.ConnectionPersistentDataDictionary[this.ConnectionString];
+                        m_vConnectionPersistentData = vProviderConnectionPersistentData.ConnectionPersistentDataDictionary[new OracleConnectionProperties(this.ConnectionString).ToDisplayString()];
                     }
                     catch
                     {
