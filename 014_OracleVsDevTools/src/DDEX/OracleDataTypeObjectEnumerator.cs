@@ -4054,8 +4054,13 @@ namespace Oracle.VsDevTools.DDEX
 				          oUIDataTableReader = oUIDataTable.CreateDataReader();
 				     }
                     }
-				// The rows needed from the server table have been copied into the filtered table
-				// before this point.
+                    else
+                    {
+                         // With no include or exclude list, every returned row is kept as is.
+                         oUIDataTableReader = oDataTable.CreateDataReader();
+                    }
+				// The rows needed from the server table have been copied into the filtered table,
+				// or the reader over that table has been created, before this point.
 				oDataTable.Dispose();
 			}
 			else
