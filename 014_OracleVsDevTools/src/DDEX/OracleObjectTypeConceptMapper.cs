@@ -59,7 +59,7 @@ namespace Oracle.VsDevTools.DDEX
       s_vTypeConceptInformationDictionary.Add("DEC", new OracleTypeConceptInformation("DEC", OracleDbType.Decimal, typeof(Decimal).ToString(), new String[] { "DEC" }, DbType.Decimal));
       s_vTypeConceptInformationDictionary.Add("DECIMAL", new OracleTypeConceptInformation("DECIMAL", OracleDbType.Decimal, typeof(Decimal).ToString(), new String[] { "DECIMAL" }, DbType.Decimal));
       s_vTypeConceptInformationDictionary.Add("DOUBLE PRECISION", new OracleTypeConceptInformation("DOUBLE PRECISION", OracleDbType.Decimal, typeof(Decimal).ToString(), new String[] { "DOUBLE PRECISION" }, DbType.Decimal));
-      s_vTypeConceptInformationDictionary.Add("FLOAT", new OracleTypeConceptInformation("FLOAT", OracleDbType.Single, typeof(Decimal).ToString(), new String[] { "FLOAT" }, DbType.Decimal));
+      s_vTypeConceptInformationDictionary.Add("FLOAT", new OracleTypeConceptInformation("FLOAT", OracleDbType.Decimal, typeof(Decimal).ToString(), new String[] { "FLOAT" }, DbType.Decimal));
       s_vTypeConceptInformationDictionary.Add("INT", new OracleTypeConceptInformation("INT", OracleDbType.Decimal, typeof(Decimal).ToString(), new String[] { "INT" }, DbType.Decimal));
       s_vTypeConceptInformationDictionary.Add("INTEGER", new OracleTypeConceptInformation("INTEGER", OracleDbType.Decimal, typeof(Decimal).ToString(), new String[] { "INTEGER" }, DbType.Decimal));
       // In the format strings, {0} and {1} stand for precision values. NUMBER({0},{1}) takes
@@ -100,7 +100,7 @@ namespace Oracle.VsDevTools.DDEX
       // name.
       s_vUDTTypeConceptInformationDictionary.Add("NESTEDTABLE", new OracleTypeConceptInformation("TABLE", OracleDbType.Array, typeof(Object).ToString(), new String[] { "{0}", "{0}.{1}" }, DbType.Object));
       s_vUDTTypeConceptInformationDictionary.Add("OBJECT", new OracleTypeConceptInformation("OBJECT", OracleDbType.Object, typeof(Object).ToString(), new String[] { "{0}", "{0}.{1}" }, DbType.Object));
-      s_vUDTTypeConceptInformationDictionary.Add("REF", new OracleTypeConceptInformation("REF", OracleDbType.Ref, typeof(Object).ToString(), new String[] { "REF" }, DbType.Object));
+      s_vUDTTypeConceptInformationDictionary.Add("REF", new OracleTypeConceptInformation("REF", OracleDbType.Ref, typeof(Object).ToString(), new String[] { "REF", "REF" }, DbType.Object));
       s_vUDTTypeConceptInformationDictionary.Add("VARRAY", new OracleTypeConceptInformation("VARRAY", OracleDbType.Array, typeof(Object).ToString(), new String[] { "{0}", "{0}.{1}" }, DbType.Object));
 
       // These sizes are used only when a column reports a length of 0.

@@ -472,7 +472,7 @@ namespace Oracle.VsDevTools.DDEX
         typeof(object).ToString(), new string[] { "{0}", "{0}.{1}" }, DbType.Object));
 
       s_vUDTTypeConceptInformationDictionary.Add("REF", new OracleTypeConceptInformation("REF",
-        typeof(object).ToString(), new string[] { "REF" }, DbType.Object));
+        typeof(object).ToString(), new string[] { "REF", "REF" }, DbType.Object));
 
       s_vUDTTypeConceptInformationDictionary.Add("VARRAY", new OracleTypeConceptInformation("VARRAY",
         typeof(object).ToString(), new string[] { "{0}", "{0}.{1}" }, DbType.Object));

@@ -138,7 +138,7 @@ namespace Oracle.VsDevTools.DDEX2
             // owner and name.
             s_vUDTTypeConceptInformationDictionary.Add("NESTEDTABLE", new OracleProviderTypeConceptInformation("NESTEDTABLE", typeof(object).ToString(), new string[] { "{0}", "{0}.{1}" }, System.Data.DbType.Object));
             s_vUDTTypeConceptInformationDictionary.Add("OBJECT", new OracleProviderTypeConceptInformation("OBJECT", typeof(object).ToString(), new string[] { "{0}", "{0}.{1}" }, System.Data.DbType.Object));
-            s_vUDTTypeConceptInformationDictionary.Add("REF", new OracleProviderTypeConceptInformation("REF", typeof(object).ToString(), new string[] { "REF" }, System.Data.DbType.Object));
+            s_vUDTTypeConceptInformationDictionary.Add("REF", new OracleProviderTypeConceptInformation("REF", typeof(object).ToString(), new string[] { "REF", "REF" }, System.Data.DbType.Object));
             s_vUDTTypeConceptInformationDictionary.Add("VARRAY", new OracleProviderTypeConceptInformation("VARRAY", typeof(object).ToString(), new string[] { "{0}", "{0}.{1}" }, System.Data.DbType.Object));
 
             // Only these types get a substitute when the reported length is 0. Keys are matched
