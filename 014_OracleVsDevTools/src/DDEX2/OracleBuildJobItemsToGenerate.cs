@@ -452,7 +452,11 @@ namespace Oracle.VsDevTools.DDEX2
                                 // a collection type. Collection types are looked up only when no
                                 // object type of that name is found, and they have no body.
                                 omoObject = currentUILConnCtx.GetCollectionType(vData[1] as String, vData[0] as String);
-                                if (omoObject.State == ObjectState.ExistsNot)
+                                if (omoObject == null)
+                                {
+                                    omoObjectInList = false;
+                                }
+                                else if (omoObject.State == ObjectState.ExistsNot)
                                 {
                                     ReportObjectNotExistsError(vConnectionSupport.ConnectionPersistentData.ConnectionDataProperties.ConnectionName,
                                         identifierTypeName, vData);
@@ -1306,7 +1310,7 @@ namespace Oracle.VsDevTools.DDEX2
                 if (vOrderedFunctionList != null && vOrderedFunctionList.Count > 0)
                 {
                     Connection.DummyBatchInitialize(vOrderedFunctionList);
-                    SourceTypeBase.BatchRefreshAllSource(vOrderedFunctionList, false, SchemaObjectType.PROCEDURE, omoConn);
+                    SourceTypeBase.BatchRefreshAllSource(vOrderedFunctionList, false, SchemaObjectType.FUNCTION, omoConn);
                     Connection.FetchDependenciesInBatch(vOrderedFunctionList, SchemaObjectType.FUNCTION, omoConn, true, false);
                 }
                 #endregion Center Step 2.3.8.9.

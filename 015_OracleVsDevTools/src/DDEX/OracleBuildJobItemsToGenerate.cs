@@ -439,9 +439,14 @@ namespace Oracle.VsDevTools.DDEX
                             }
                             else
                             {
-                                // The collection lookup result is used without a null check.
+                                // A name that is neither an object type nor a collection type
+                                // is left out of the list.
                                 omoObject = oUILConnCtx.GetCollectionType(oIdentifier[1] as string, oIdentifier[0] as string);
-                                if (omoObject.State == ObjectState.NotInDatabase)
+                                if (omoObject == null)
+                                {
+                                    getObj = false;
+                                }
+                                else if (omoObject.State == ObjectState.NotInDatabase)
                                 {
                                     ReportObjectNotExistsError(oConnection.ConnectionPersistentData.ConnectionDataProperties.ConnectionName, oType, oIdentifier);
                                 }
@@ -1403,7 +1408,7 @@ namespace Oracle.VsDevTools.DDEX
                 if (functions != null && functions.Count > 0)
                 {
                     Connection.DummyBatchInitialize(functions);
-                    SourceTypeBase.BatchRefreshAllSource(functions, false, SchemaObjectType.StoredProcedure, omoConn);
+                    SourceTypeBase.BatchRefreshAllSource(functions, false, SchemaObjectType.Function, omoConn);
                     Connection.FetchDependenciesInBatch(functions, SchemaObjectType.Function, oConnection.UILConnection.OmoConn, true, false);
                 }
                 if (packages != null && packages.Count > 0)

@@ -1246,9 +1246,7 @@ namespace Oracle.VsDevTools.DDEX2
                 if (null != oFunctions && oFunctions.Count > 0)
                 {
                     Oracle.Management.Omo.Connection.DummyBatchInitialize(oFunctions);
-                    // Functions go through the source refresh with the Procedure schema-object
-                    // type, and then through the dependency fetch with the Function type.
-                    SourceTypeBase.BatchRefreshAllSource(oFunctions, false, SchemaObjectType.StoredProcedure, oOmoConn);
+                    SourceTypeBase.BatchRefreshAllSource(oFunctions, false, SchemaObjectType.Function, oOmoConn);
                     Oracle.Management.Omo.Connection.FetchDependenciesInBatch(oFunctions, SchemaObjectType.Function, oOmoConn, true, false);
                 }
 
