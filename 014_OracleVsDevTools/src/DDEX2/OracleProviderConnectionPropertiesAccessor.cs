@@ -648,7 +648,7 @@ namespace Oracle.VsDevTools.DDEX2
 
 		public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
 		{
-			var propertyDescriptors = OracleProviderConnectionProperties.s_vConnectionPropertyDescriptors;
+			var propertyDescriptors = ConnectionPropertyDescriptors;
 			// With no filter, returns this instance's descriptors, including read-only changes
 			// made by IntegratedSecurity.
 			if (attributes == null || attributes.Length == 0)

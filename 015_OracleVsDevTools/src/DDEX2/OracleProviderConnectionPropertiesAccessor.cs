@@ -711,7 +711,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// </summary>
         public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
         {
-            OracleConnectionPropertyDescriptor[] pDesc = OracleProviderConnectionProperties.s_vConnectionPropertyDescriptors;
+            OracleConnectionPropertyDescriptor[] pDesc = ConnectionPropertyDescriptors;
             if (attributes == null || attributes.Length == 0)
             {
                 return GetProperties();
