@@ -76,7 +76,7 @@ namespace Oracle.VsDevTools.DDEX2
 
                 try
                 {
-                    m_vConnectionPersistentData = providerConnectionPersistentData.ConnectionPersistentDataDictionary[ConnectionString];
+                    m_vConnectionPersistentData = providerConnectionPersistentData.ConnectionPersistentDataDictionary[new OracleProviderConnectionProperties(ConnectionString).ConnectionPropertiesAccessor.ToDisplayString()];
                 }
                 catch
                 {
@@ -742,7 +742,7 @@ namespace Oracle.VsDevTools.DDEX2
             get { return m_vConnection.ConnectionTimeout; }
             set 
             { // connection timeout is NOT in the connection string of the connection, so we need to handle it explicitly inside 
-                OracleProviderConnectionProperties props = new OracleProviderConnectionProperties(m_vConnection.ConnectionString);
+                OracleProviderConnectionProperties props = new OracleProviderConnectionProperties(ConnectionString);
                 props.ConnectionTimeout = value;
                 ConnectionString = props.ToString();
             }
