@@ -168,7 +168,7 @@ namespace Oracle.VsDevTools.DDEX2
 			{
 				"DOUBLE PRECISION"
 			}, DbType.Decimal));
-			s_vTypeConceptInformationDictionary.Add("FLOAT", new OracleProviderTypeConceptInformation("FLOAT", OracleDbType.Single, typeof(decimal).ToString(), new string[1]
+			s_vTypeConceptInformationDictionary.Add("FLOAT", new OracleProviderTypeConceptInformation("FLOAT", OracleDbType.Decimal, typeof(decimal).ToString(), new string[1]
 			{
 				"FLOAT"
 			}, DbType.Decimal));
