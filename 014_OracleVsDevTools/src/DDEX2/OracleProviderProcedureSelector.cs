@@ -83,7 +83,7 @@ namespace Oracle.VsDevTools.DDEX2
             return;
           }
 
-          restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.DDEXDataObjectType,
+          restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.DDEXObjectName,
             restrictions[1]));
         }
       }
