@@ -113,7 +113,7 @@ namespace Oracle.VsDevTools.DDEX2
       // Passes false where the plain selectors pass RefreshFromDB.
       ConnectionSupport.UILConnection.OmoConn.GetObjects(
         OracleDDEXObjectTypes.DDEXStoredProcedureReturnParam, restrs,
-        "", false, ref objData, ref cancelled);
+        "", false, out objData, out cancelled);
 
       // setup data table
       ObjectDataTable = objData;
