@@ -683,6 +683,11 @@ namespace Oracle.VsDevTools.DDEX_Interface
         throw new System.FormatException(String.Format("The passed hexadecimal string representation for byte array is wrong at {0} character position", index));
       }
 
+      if (nibbleCount == 1)
+      {
+        encodedByteArray[encodedByteArrayIndex++] = currentByte;
+      }
+
       // Trimmed to the bytes actually written, since whitespace makes the buffer larger than
       // needed.
       byte[] encodedByte = new byte[encodedByteArrayIndex];
