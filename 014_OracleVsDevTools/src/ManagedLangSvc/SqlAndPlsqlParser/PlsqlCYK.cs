@@ -347,16 +347,23 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
         {
             if (skipRanges != null)
             {
+                List<int> movedKeys = new List<int>();
                 foreach (int key in skipRanges.keySet())
                 {
                     if (posY < key)
-                    {
-                        int cell = skipRanges.get(key);
-                        skipRanges.remove(key);
-                        // Both key and value move by the same offset. Example: posX 5, posY 8
-                        // turns entry 12 -> 9 into 9 -> 6.
-                        skipRanges.put(key - posY + posX, cell - posY + posX);
-                    }
+                        movedKeys.Add(key);
+                }
+                List<int> movedCells = new List<int>();
+                foreach (int key in movedKeys)
+                {
+                    movedCells.Add(skipRanges.get(key));
+                    skipRanges.remove(key);
+                }
+                for (int j = 0; j < movedKeys.Count; ++j)
+                {
+                    // Both key and value move by the same offset. Example: posX 5, posY 8
+                    // turns entry 12 -> 9 into 9 -> 6.
+                    skipRanges.put(movedKeys[j] - posY + posX, movedCells[j] - posY + posX);
                 }
             }
 

@@ -342,15 +342,21 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
     public void recalculateRectangle(Matrix matrix, Map<int, int> skipRanges,
                                               int len, int posX, int posY) {
       if (skipRanges != null) {
-        // Keys are removed and reinserted while keySet() is being enumerated, so this relies on
-        // keySet() returning a snapshot of the keys.
-        int cnt = skipRanges.keySet().Count;
+        // keySet() is the live key view, so the keys to move are collected first, all removed,
+        // and then put back shifted; a shifted key may equal one not yet moved.
+        List<int> keys = new List<int>();
         foreach (int key in skipRanges.keySet()) {
           if (posY < key) {
-            int val = skipRanges.get(key);
-            skipRanges.remove(key);
-            skipRanges.put(key - posY + posX, val - posY + posX);
+            keys.Add(key);
           } 
+        }
+        List<int> vals = new List<int>();
+        foreach (int key in keys) {
+          vals.Add(skipRanges.get(key));
+          skipRanges.remove(key);
+        }
+        for (int k = 0; k < keys.Count; ++k) {
+          skipRanges.put(keys[k] - posY + posX, vals[k] - posY + posX);
         }
       }
       for (int j = posY; j < len; ++j) {
