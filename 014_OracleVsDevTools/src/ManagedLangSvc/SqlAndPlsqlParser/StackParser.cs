@@ -440,7 +440,7 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
             s.Equals("begin")
             )
         {
-          if (i > 0 && !tokens[i - 1].content.ToLower().Equals("drop"))
+          if (i == 0 || !tokens[i - 1].content.ToLower().Equals("drop"))
           {
             blockStatement = true;
           }
