@@ -411,7 +411,7 @@ namespace Oracle.VsDevTools
                             // skip
                         }
                         // if we reached the end-of-parameter list
-                        else if (strItem1.Equals(")") || strItem1.Equals("return") || strItem1.Equals("is"))
+                        else if (strItem1.Equals(")") || strItem1.Equals("return") || strItem1.Equals("is") || strItem1.Equals("as"))
                         {
                             break;
                         }

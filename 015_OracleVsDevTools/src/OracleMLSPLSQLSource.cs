@@ -449,10 +449,11 @@ namespace Oracle.VsDevTools
                         if (!strCurrentToken.Equals(StackParser.m_strOpenBrace))
                         {
                             // Cases 1 & 2 - Stop processing tokens and skip to the next range when encountering, 
-                            // 1.) return2.) is or 3.) Close brace.
+                            // 1.) return2.) is or as or 3.) Close brace.
                             if (strCurrentToken.Equals(StackParser.m_strCloseBrace)
                              || strCurrentToken.Equals("return")
-                             || strCurrentToken.Equals(LazyNode.m_strIs))
+                             || strCurrentToken.Equals(LazyNode.m_strIs)
+                             || strCurrentToken.Equals(StackParser.m_strAs))
                             {
                                 break;
                             }
