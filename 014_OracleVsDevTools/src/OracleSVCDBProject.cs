@@ -312,8 +312,8 @@ namespace Oracle.VsDevTools
                     conn.ExcludeSchemaNames = (string[])excludeSchemaNameList.ToArray(typeof(string));
 
                     // Just check native schema name (i.E "PUBLIC")
-                    conn.IsDisplayPublicSynonym = Array.BinarySearch(conn.ExcludeSchemaNames, "\"PUBLIC\"")<0? 
-                                                  Array.BinarySearch(conn.ExcludeSchemaNames, "PUBLIC")<0:false;
+                    conn.IsDisplayPublicSynonym = Array.IndexOf(conn.ExcludeSchemaNames, "\"PUBLIC\"")<0? 
+                                                  Array.IndexOf(conn.ExcludeSchemaNames, "PUBLIC")<0:false;
                 }
                 else
                 {
@@ -427,6 +427,7 @@ namespace Oracle.VsDevTools
                     }
                     catch (System.Exception e)
                     {
+                        connValues.Remove(ConnPwName);
                         Debug.WriteLine(e.Message);
                     }
                 }
@@ -477,6 +478,18 @@ namespace Oracle.VsDevTools
                 schemaKeyPath =
                     schemaBaseKeyPath + "\\" + seqId++;
                 WriteValues(schemaKeyPath, schemaValues);
+            }
+            if (null != conn.ExcludeSchemaNames)
+            {
+                schemaBaseKeyPath = GetConnExcludeBaseKeyPath(conn);
+                seqId = 0;
+                foreach (string schemaName in conn.ExcludeSchemaNames)
+                {
+                    schemaValues[ConnSchemaNameKey] = schemaName;
+                    schemaKeyPath =
+                        schemaBaseKeyPath + "\\" + seqId++;
+                    WriteValues(schemaKeyPath, schemaValues);
+                }
             }
         }
 

@@ -268,8 +268,8 @@ namespace Oracle.VsDevTools
                 if ((exclSchemaNamesList is object))
                 {
                     conn.ExcludeSchemaNames = (string[])exclSchemaNamesList.ToArray(typeof(string));
-                    conn.IsDisplayPublicSynonym = Array.BinarySearch(conn.ExcludeSchemaNames, "\"PUBLIC\"") < 0 &&
-                        Array.BinarySearch(conn.ExcludeSchemaNames, "PUBLIC") < 0;
+                    conn.IsDisplayPublicSynonym = Array.IndexOf(conn.ExcludeSchemaNames, "\"PUBLIC\"") < 0 &&
+                        Array.IndexOf(conn.ExcludeSchemaNames, "PUBLIC") < 0;
                 }
                 else if (exclSchemaNamesList is null && inclSchemaNamesList is null)
                 {
@@ -368,6 +368,7 @@ namespace Oracle.VsDevTools
                     }
                     catch (Exception ex)
                     {
+                        values.Remove(ConnPwName);
                         string exMsg = ex.Message;
                     }
                 }
