@@ -584,6 +584,7 @@ namespace Oracle.VsDevTools
             string sql)
         {
             // A null task ends the job without executing it; the completion callback still runs.
+            m_sqlTuningTaskExec = null;
             m_sqlTuningTask = OracleUILADDMUtils.CreateSTATaskWithSQLId(uiv, this.ConnCtxSQLTune, beginSnapshot, endSnapshot, addmTask, sql);
             if (m_sqlTuningTask == null)
             {

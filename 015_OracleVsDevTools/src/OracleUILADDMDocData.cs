@@ -834,7 +834,8 @@ namespace Oracle.VsDevTools
         internal void ExecuteSQLTuningTaskMethod(OracleUIVDocViewBase uiv, OracleUILConnCtx connCtx, decimal beginSnapshot, decimal endSnapshot,  Oracle.Management.Omo.ADDMTask addmTask, string sql)
         {
             // This uses the ConnCtxSQLTune property and not the connCtx parameter; a null task
-            // means creation failed and the run stops here.
+            // means creation failed and the run stops here, with no execution from an earlier run.
+            this.m_sqlTuningTaskExec = null;
             this.m_sqlTuningTask = OracleUILADDMUtils.CreateSTATaskWithSQLId(uiv, ConnCtxSQLTune, beginSnapshot, endSnapshot, addmTask, sql);
             if (this.m_sqlTuningTask == null)
             {
