@@ -413,7 +413,7 @@ namespace Oracle.VsDevTools
                         }
 
                         attrDetails.PropertyAccess  = OracleUILAccessModifier.Public;
-                        attrDetails.TypeSchema      = ((OmoObject)objAttrib).OwnerSchemaName;
+                        attrDetails.TypeSchema      = objAttrib.DataType.TypeSchema;
                         attrDetails.IsSelected      = true;
                         attrDetails.UserDefinedType = objAttrib.DataType.UserDefinedType;
                         attrDetails.IsCollectionType = false;
@@ -421,7 +421,7 @@ namespace Oracle.VsDevTools
                         // Flags the attribute as a collection only when its database type text
                         // equals the user-defined label from the resources and a collection type
                         // of that name exists. This lookup uses TypeSchema as set above, which is
-                        // the attribute's owner schema.
+                        // the schema of the attribute's type.
                         if (attrDetails.DbType.Equals(OracleSVCRes.GetString(OracleRESStr.UserDefinedType)))
                         {                            
                             CollectionType colType = ConnCtx.GetCollectionType(attrDetails.UserDefinedType, attrDetails.TypeSchema);

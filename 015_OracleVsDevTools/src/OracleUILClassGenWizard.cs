@@ -306,7 +306,7 @@ namespace Oracle.VsDevTools
                 }
               }
               uilAttrib.PropertyAccess = OracleUILAccessModifier.Public;
-              uilAttrib.TypeSchema = ((OmoObject)objAttrib).OwnerSchemaName;
+              uilAttrib.TypeSchema = objAttrib.DataType.TypeSchema;
               uilAttrib.IsSelected = true;
               uilAttrib.UserDefinedType = objAttrib.DataType.UserDefinedType;
               uilAttrib.IsCollectionType = false;
