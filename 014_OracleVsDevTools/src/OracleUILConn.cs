@@ -466,6 +466,7 @@ namespace Oracle.VsDevTools
 				return;
 			}
 			m_beginUpdates--;
+			OnPropertiesUpdated();
 		}// EndUpdate
 
 
@@ -1312,7 +1313,7 @@ namespace Oracle.VsDevTools
 		{
 			get
 			{
-				return (OracleUILConnState)(~((int)OldState & (int)Conn.State));
+				return (OracleUILConnState)((int)OldState ^ (int)Conn.State);
 			}
 		}// ChangedState
 

@@ -33,11 +33,8 @@ namespace Oracle.VsDevTools
         /// </summary>
         public OracleUILConnState ChangedState
         {
-            // Computed as the complement of (OldState AND current State), so every flag that is
-            // not set in both the old and the current value comes back set, including flags that
-            // were never set in either. A bit is clear only when it was set before and is still
-            // set.
-            get { return ~(OldState & Conn.State); }
+            // The flags that differ between OldState and the current State.
+            get { return OldState ^ Conn.State; }
         }
     }
 
