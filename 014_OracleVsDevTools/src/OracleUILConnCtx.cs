@@ -184,8 +184,9 @@ namespace Oracle.VsDevTools {
 				// Admin connections use only the connection's list, copied on every call. The
 				// extra include names are ignored.
 				if(m_vData.m_vUILConn.IsAdminConn) {
-					foreach(string s in m_vData.m_vUILConn.IncludeSchemaNames)
-						schemaNames.Add(s);
+					if(m_vData.m_vUILConn.IncludeSchemaNames != null)
+						foreach(string s in m_vData.m_vUILConn.IncludeSchemaNames)
+							schemaNames.Add(s);
 				}
 				else {
 					// The merged list is rebuilt only after a setter or event marks it stale.

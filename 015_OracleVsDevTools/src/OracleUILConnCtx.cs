@@ -266,9 +266,12 @@ namespace Oracle.VsDevTools
                 //For UILConn is AdminConn, ignore filter nodes.
                 if (m_vData.m_vUILConn.IsAdminConn)
                 {
-                    foreach (string s in m_vData.m_vUILConn.IncludeSchemaNames)
+                    if (m_vData.m_vUILConn.IncludeSchemaNames != null)
                     {
-                        includeSchemaArrayList.Add(s);
+                        foreach (string s in m_vData.m_vUILConn.IncludeSchemaNames)
+                        {
+                            includeSchemaArrayList.Add(s);
+                        }
                     }
                 }
                 else
