@@ -280,7 +280,10 @@ namespace Oracle.VsDevTools
             }
 
             // Remove connection from integral list.
-            m_uilConns.Remove(conn.Id);
+            if (conn.Id != null)
+            {
+                m_uilConns.Remove(conn.Id);
+            }
             // Cleared after removal so the connection satisfies AddConn's null-Id precondition if
             // it is added again.
             conn.Id = null;

@@ -185,7 +185,10 @@ namespace Oracle.VsDevTools
 
             // ConnRemoved handlers run while the connection is still listed and still carries its
             // id.
-            m_uilConns.Remove(conn.Id);
+            if (conn.Id != null)
+            {
+                m_uilConns.Remove(conn.Id);
+            }
             conn.Id = null;
         }
 
