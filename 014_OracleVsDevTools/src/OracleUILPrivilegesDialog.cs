@@ -391,7 +391,7 @@ namespace Oracle.VsDevTools
         /// <summary>
         /// Resolves the object a synonym points to by matching the synonym's target type string
         /// exactly against the constants below. A synonym pointing at another synonym is followed
-        /// recursively until a non-synonym is reached. An unmatched type, a failed lookup or any
+        /// until a non-synonym is reached, and a chain that loops back returns null. An unmatched type, a failed lookup or any
         /// exception returns null, and a null synonym argument ends in the catch. The caller treats
         /// null as a deleted base object.
         /// </summary>
@@ -451,15 +451,33 @@ namespace Oracle.VsDevTools
 
                     case SYNONYM:
                         // Each synonym in a chain is initialized before its own target properties
-                        // are read by the recursive call. A missing intermediate synonym leaves
-                        // null.
-                        lOracleBaseObject = pConnCtx.GetSynonym(lSynName, lSynBaseOwnerName);
+                        // are read. A missing intermediate synonym or a chain that loops back
+                        // leaves null.
+                        Hashtable lVisited = new Hashtable();
+                        Synonym lSyn = null;
 
-                        if (null != lOracleBaseObject)
+                        while (SYNONYM == lSynBaseTypeName)
                         {
-                            lOracleBaseObject.Initialize();
-                            lOracleBaseObject = GetSynonymBaseObject(pConnCtx, lOracleBaseObject as Synonym);
+                            string lKey = lSynBaseOwnerName + "." + lSynName;
+                            if (lVisited.ContainsKey(lKey))
+                            {
+                                return null;
+                            }
+                            lVisited.Add(lKey, null);
+
+                            lSyn = pConnCtx.GetSynonym(lSynName, lSynBaseOwnerName);
+                            if (null == lSyn)
+                            {
+                                return null;
+                            }
+
+                            lSyn.Initialize();
+                            lSynName = lSyn.ObjectName;
+                            lSynBaseTypeName = lSyn.ObjectType;
+                            lSynBaseOwnerName = lSyn.ObjectOwner;
                         }
+
+                        lOracleBaseObject = GetSynonymBaseObject(pConnCtx, lSyn);
                         
                         break;
 

@@ -454,9 +454,9 @@ namespace Oracle.VsDevTools
         }
 
         /// <summary>
-        /// Resolves the object a synonym points to, following synonym chains recursively. It
-        /// returns null for unmatched type strings, for lookups that find nothing, or when any
-        /// exception occurs. A circular synonym chain has no depth limit.
+        /// Resolves the object a synonym points to, following synonym chains. It returns null for
+        /// unmatched type strings, for lookups that find nothing, for a chain that loops back, or
+        /// when any exception occurs.
         /// </summary>
         internal static OmoObject GetSynonymBaseObject(OracleUILConnCtx pConnCtx, Synonym pSynOmoObject)
         {
@@ -504,16 +504,33 @@ namespace Oracle.VsDevTools
                         break;
 
                     case OracleUILPrivilegesDialog.SYNONYM:
-                        retOmoObject = pConnCtx.GetSynonym(synBaseObjName, synBaseObjOwner);
-                        if (null == retOmoObject)
+                        // The chain is followed to its first non-synonym target; a synonym met
+                        // twice means the chain loops back.
+                        Hashtable visited = new Hashtable();
+                        Synonym synonym = null;
+                        while (OracleUILPrivilegesDialog.SYNONYM == synBaseObjType)
                         {
-                            break;
-                        }
+                            string key = synBaseObjOwner + "." + synBaseObjName;
+                            if (visited.ContainsKey(key))
+                            {
+                                return null;
+                            }
+                            visited.Add(key, null);
 
-                        // The next synonym is initialized before recursing so its ObjectName,
-                        // ObjectType and ObjectOwner can be read.
-                        retOmoObject.Initialize();
-                        retOmoObject = OracleUILPrivilegesDialog.GetSynonymBaseObject(pConnCtx, retOmoObject as Synonym);
+                            synonym = pConnCtx.GetSynonym(synBaseObjName, synBaseObjOwner);
+                            if (null == synonym)
+                            {
+                                return null;
+                            }
+
+                            // The next synonym is initialized so its ObjectName, ObjectType and
+                            // ObjectOwner can be read.
+                            synonym.Initialize();
+                            synBaseObjName = synonym.ObjectName;
+                            synBaseObjType = synonym.ObjectType;
+                            synBaseObjOwner = synonym.ObjectOwner;
+                        }
+                        retOmoObject = OracleUILPrivilegesDialog.GetSynonymBaseObject(pConnCtx, synonym);
                         break;
 
                     case OracleUILPrivilegesDialog.QUEUE:
