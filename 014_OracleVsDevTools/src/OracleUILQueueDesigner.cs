@@ -2157,10 +2157,10 @@ namespace Oracle.VsDevTools
                                         prop.Duration = -1;
                                     if (proRow[OracleUILAQPropagationPropertyNames.NextTime] != DBNull.Value && proRow[OracleUILAQPropagationPropertyNames.NextTime].ToString().Length > 0)
                                         prop.NextTime = (string)proRow[OracleUILAQPropagationPropertyNames.NextTime];
-                                    // Latency is set only when it differs from 60, the column
-                                    // default; otherwise the Propagation keeps the value it was
-                                    // initialized with.
-                                    if ((Int32)proRow[OracleUILAQPropagationPropertyNames.Latency] != 60)
+                                    // Latency is set only when present and different from 60, the
+                                    // column default; otherwise the Propagation keeps the value it
+                                    // was initialized with.
+                                    if (proRow[OracleUILAQPropagationPropertyNames.Latency] != DBNull.Value && (Int32)proRow[OracleUILAQPropagationPropertyNames.Latency] != 60)
                                         prop.Latency = (Int32)proRow[OracleUILAQPropagationPropertyNames.Latency];
                                     if (proRow[OracleUILAQPropagationPropertyNames.DestQueue] != DBNull.Value && proRow[OracleUILAQPropagationPropertyNames.DestQueue].ToString().Length > 0)
                                         prop.DestinationQueue = (string)proRow[OracleUILAQPropagationPropertyNames.DestQueue];

@@ -1669,9 +1669,10 @@ namespace Oracle.VsDevTools {
                                         ((string)dr[OracleUILAQPropagationPropertyNames.NextTime]).Length > 0) {
                                         prop.NextTime = (string)dr[OracleUILAQPropagationPropertyNames.NextTime];
                                     }
-                                    // Latency is only copied to the new propagation when it
-                                    // differs from 60, the default of the column.
-                                    if ((int)dr[OracleUILAQPropagationPropertyNames.Latency] != 60) {
+                                    // Latency is only copied to the new propagation when it is
+                                    // set and differs from 60, the default of the column.
+                                    if (dr[OracleUILAQPropagationPropertyNames.Latency] != System.DBNull.Value &&
+                                        (int)dr[OracleUILAQPropagationPropertyNames.Latency] != 60) {
                                         prop.Latency = (int)dr[OracleUILAQPropagationPropertyNames.Latency];
                                     }
                                     if (dr[OracleUILAQPropagationPropertyNames.DestQueue] != System.DBNull.Value &&
