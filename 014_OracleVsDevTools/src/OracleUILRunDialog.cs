@@ -407,10 +407,8 @@ namespace Oracle.VsDevTools
                             if (udtValue == null)
                             {
                                 value = DBNull.Value;
-                                break;
                             }
-
-                            if (udtValue is OracleUdtWrapper)
+                            else if (udtValue is OracleUdtWrapper)
                             {
                                 String udtString = udtValue.ToString();
                                 // An empty string from the wrapper is shown as NULL rather than as
