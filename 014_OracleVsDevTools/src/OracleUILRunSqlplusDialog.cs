@@ -21,6 +21,10 @@ namespace Oracle.VsDevTools
     //
     private IntPtr m_sqlPlusCtx = IntPtr.Zero;
     //
+    // Guards m_sqlPlusCtx between the worker and CancelScriptExecution
+    //
+    private readonly object m_ctxLock = new object();
+    //
     // The async result object that we'll use to keep track
     // of any async calls made to sqlplus sycleep 
     //
@@ -254,6 +258,7 @@ namespace Oracle.VsDevTools
     )
     {
       int status = 0;
+      IntPtr ctx = IntPtr.Zero;
       try
       {
         // Get a pointer to the package as the strongly-typed Oracle
@@ -269,19 +274,23 @@ namespace Oracle.VsDevTools
         System.Runtime.InteropServices.Marshal.Release(iptrUnk);
 
         // create the sqlplus context
-        m_sqlPlusCtx = IntPtr.Zero;
+        ctx = IntPtr.Zero;
          
-        OracleSVCSqlplus.CreateCtx(ioPtr, out m_sqlPlusCtx);
+        OracleSVCSqlplus.CreateCtx(ioPtr, out ctx);
         // With no context, the method returns early; finally still calls ReleaseCtx, with a zero
         // handle.
-        if(m_sqlPlusCtx == IntPtr.Zero)
+        if(ctx == IntPtr.Zero)
         {
           return;
+        }
+        lock(m_ctxLock)
+        {
+          m_sqlPlusCtx = ctx;
         }
 
         // execute the script
         status = OracleSVCSqlplus.ExecuteScript(
-          m_sqlPlusCtx,
+          ctx,
           userName,
           password,
           tnsAlias,
@@ -311,8 +320,14 @@ namespace Oracle.VsDevTools
       finally
       {
         // Released and cleared on every path, so a later CancelScriptExecution skips CancelScript.
-        OracleSVCSqlplus.ReleaseCtx(m_sqlPlusCtx);
-        m_sqlPlusCtx = IntPtr.Zero;
+        lock(m_ctxLock)
+        {
+          if(m_sqlPlusCtx == ctx)
+          {
+            m_sqlPlusCtx = IntPtr.Zero;
+          }
+          OracleSVCSqlplus.ReleaseCtx(ctx);
+        }
       }
     }
 
@@ -325,9 +340,12 @@ namespace Oracle.VsDevTools
       // Clearing m_ar first makes AsyncCmdCompleted read true at once, while the worker keeps
       // running until sqlplus returns.
       m_ar = null;
-      if(m_sqlPlusCtx != IntPtr.Zero)
+      lock(m_ctxLock)
       {
-        OracleSVCSqlplus.CancelScript(m_sqlPlusCtx);
+        if(m_sqlPlusCtx != IntPtr.Zero)
+        {
+          OracleSVCSqlplus.CancelScript(m_sqlPlusCtx);
+        }
       }
     }
 

@@ -17,6 +17,8 @@ namespace Oracle.VsDevTools
         private IAsyncResult m_ar;
         private int m_executeError;
         private IntPtr m_sqlPlusCtx = IntPtr.Zero;
+        // Guards m_sqlPlusCtx between the worker and CancelScriptExecution.
+        private readonly object m_ctxLock = new object();
         private string m_strMsgExecuting = string.Empty;
 
         internal OracleUILRunSqlplusDialog()
@@ -241,12 +243,17 @@ namespace Oracle.VsDevTools
             finally
             {
                 // The local copy is released, not the field, because CancelScriptExecution may
-                // already have zeroed the field.
+                // already have zeroed the field. The field is cleared only while it still holds
+                // this run's context, so a newer run started after a cancel keeps its own.
                 if (localSqlplusCtx != IntPtr.Zero)
                 {
-                    OracleSVCSqlplus.ReleaseCtx(localSqlplusCtx);
-                    localSqlplusCtx = IntPtr.Zero;
-                    m_sqlPlusCtx = IntPtr.Zero;
+                    lock (m_ctxLock)
+                    {
+                        OracleSVCSqlplus.ReleaseCtx(localSqlplusCtx);
+                        if (m_sqlPlusCtx == localSqlplusCtx)
+                            m_sqlPlusCtx = IntPtr.Zero;
+                        localSqlplusCtx = IntPtr.Zero;
+                    }
                 }
             }
         }
@@ -257,10 +264,13 @@ namespace Oracle.VsDevTools
             // progress.
             m_ar = null;
 
-            if (m_sqlPlusCtx != IntPtr.Zero)
+            lock (m_ctxLock)
             {
-                OracleSVCSqlplus.CancelScript(m_sqlPlusCtx);
-                m_sqlPlusCtx = IntPtr.Zero;
+                if (m_sqlPlusCtx != IntPtr.Zero)
+                {
+                    OracleSVCSqlplus.CancelScript(m_sqlPlusCtx);
+                    m_sqlPlusCtx = IntPtr.Zero;
+                }
             }
         }
 
