@@ -100,8 +100,26 @@ namespace Oracle.VsDevTools
           {
             // Also reached after a write error, so a file that was opened is still flushed and
             // closed.
-            sw.Flush();
-            sw.Close();
+            try
+            {
+              sw.Flush();
+            }
+            catch(Exception ex)
+            {
+              OracleSVCDbg.WriteLine(ex);
+              OracleUILGlobal.VSGPkg.ShowMessageBox(
+                OracleSVCRes.GetString(OracleRESStr.LblCaptionExportToFile),
+                string.Format(OracleSVCRes.GetString(OracleRESStr.MsgErrorWritingToFile), ex.Message),
+                0,
+                OracleVSGMsgBoxBtns.Ok,
+                OracleVSGMsgBoxBtn.Ok,
+                OracleVSGMsgBoxIcon.NoIcon
+                );
+            }
+            finally
+            {
+              sw.Close();
+            }
           }
         }
         catch{}

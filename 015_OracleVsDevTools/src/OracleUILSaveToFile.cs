@@ -85,8 +85,23 @@ namespace Oracle.VsDevTools
                     // above has already reported the error.
                     if (streamWriter != null)
                     {
-                        streamWriter.Flush();
-                        streamWriter.Close();
+                        // A failed flush (a full disk, say) is reported like a failed write, and
+                        // the writer is closed either way.
+                        try
+                        {
+                            streamWriter.Flush();
+                        }
+                        catch (Exception e)
+                        {
+                            OracleSVCDbg.WriteLine(e);
+                            OracleUILGlobal.VSGPkg.ShowMessageBox(OracleSVCRes.GetString(OracleRESStr.LblCaptionExportToFile),
+                                                                      String.Format(OracleSVCRes.GetString(OracleRESStr.MsgErrorWritingToFile), e.Message),
+                                                                      0, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
+                        }
+                        finally
+                        {
+                            streamWriter.Close();
+                        }
                     }
                 }
                 catch
