@@ -394,6 +394,8 @@ namespace Oracle.VsDevTools
                         OracleUILGlobal.VSGPkg.ShowMessageBox (OracleUILGlobal.UILContext.MessageBoxTitle,
                                 String.Format(e.Message), 0, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok,
                                 OracleVSGMsgBoxIcon.Warning);
+                    OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter();
+                    return false;
                 }
             }
             catch (OracleIntEx e)
