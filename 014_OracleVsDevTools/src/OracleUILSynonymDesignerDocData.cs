@@ -635,9 +635,8 @@ namespace Oracle.VsDevTools
     {
       get
       {
-        // Each read recopies IsPublic from the synonym object, replacing any value set through the
-        // setter since.
-        m_isPublicSynonym = m_omoSynObj.IsPublic;
+        // Returns the value set through the setter, or the one loaded from the synonym object on
+        // refresh.
         return m_isPublicSynonym;
       }
 
@@ -821,10 +820,16 @@ namespace Oracle.VsDevTools
           else if (NameChanged && !IsNew)
           {
             // This branch runs only for a synonym already in the database. The new name is quoted
-            // unless the user typed the quotes, and only the rename statement is issued.
+            // unless the user typed the quotes. Other edits are applied by create-or-replace on the
+            // stored name before the rename statement is issued.
             OracleUILGlobal.VSGOutputWindowPane.DisplayHeader(
               string.Format(OracleSVCRes.GetString(OracleRESStr.MsgAltering),
               OracleSVCRes.GetString(OracleRESStr.NodeTypeSyn), m_omoSynObj.OwnerSchemaName + "." + m_omoSynObj.Name));
+            if (!OnlyNameChanged)
+            {
+              OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(m_omoSynObj.GetCreateOrReplaceSQL(this.OracleUILConn.AppendSchemaName));
+              m_omoSynObj.CreateOrReplace(OracleUILConn.AppendSchemaName);
+            }
             OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(m_omoSynObj.GetRenameSQL(AddQuotesToVar(m_synonymName), this.OracleUILConn.AppendSchemaName));
             m_omoSynObj.Rename(AddQuotesToVar(m_synonymName), this.OracleUILConn.AppendSchemaName);
             OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(string.Format(OracleSVCRes.GetString(OracleRESStr.MsgSuccess), 0, 0));
