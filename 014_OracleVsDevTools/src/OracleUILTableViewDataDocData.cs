@@ -754,6 +754,7 @@ namespace Oracle.VsDevTools
         if (m_bShowRowNum)
         {
           UpdateRowNumber();
+          m_ds.AcceptChanges();
         }
 
         dataLoaded = true;
@@ -1020,8 +1021,16 @@ namespace Oracle.VsDevTools
           // For example, with A bound (Order 1), B set to DEFAULT and C set to NULL, the text
           // becomes: INSERT INTO "S"."T" ("A", "B", "C") VALUES (:0, DEFAULT, NULL) RETURNING
           // ROWID INTO :3. It runs with USING :VALUE_1 , OUT ROWID_TEMP.
-          sbIntoSql.AppendFormat(") VALUES ({0}) RETURNING ROWID INTO :{1}", sbValues.ToString(), nParam.ToString());
-          sbSql.AppendFormat("{0}' USING {1} {2} OUT ROWID_TEMP;\n", OracleUILHelper.EscapeSpecialStringLiteralCharacters(sbIntoSql.ToString()), sbParams.ToString(), tmpstr);
+          if (m_fetchRowid)
+          {
+            sbIntoSql.AppendFormat(") VALUES ({0}) RETURNING ROWID INTO :{1}", sbValues.ToString(), nParam.ToString());
+            sbSql.AppendFormat("{0}' USING {1} {2} OUT ROWID_TEMP;\n", OracleUILHelper.EscapeSpecialStringLiteralCharacters(sbIntoSql.ToString()), sbParams.ToString(), tmpstr);
+          }
+          else
+          {
+            sbIntoSql.AppendFormat(") VALUES ({0})", sbValues.ToString());
+            sbSql.AppendFormat("{0}'{1}", OracleUILHelper.EscapeSpecialStringLiteralCharacters(sbIntoSql.ToString()), (sbParams.Length > 0) ? " USING " + sbParams.ToString() : string.Empty);
+          }
         }
         else
         {//update

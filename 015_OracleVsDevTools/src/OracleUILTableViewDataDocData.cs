@@ -790,8 +790,12 @@ namespace Oracle.VsDevTools
                 // AcceptChanges makes the fetched rows Unchanged. UpdateRowNumber and CommitRow's
                 // Original-version comparison depend on that.
                 m_ds.AcceptChanges();
+                // The row numbers are accepted too, so they do not leave every row Modified.
                 if (m_bShowRowNum)
+                {
                     UpdateRowNumber();
+                    m_ds.AcceptChanges();
+                }
                 status = true;
             }
   finally
@@ -1073,11 +1077,21 @@ namespace Oracle.VsDevTools
                         }
                         // The RETURNING placeholder number equals the count of listed columns,
                         // which places it right after the last VALUES position.
-                        sbDbCmd2.AppendFormat(") VALUES ({0}) RETURNING ROWID INTO :{1}", sbDbCmdValuesPart.ToString(), nNumInsCols.ToString());
                         // The INSERT is embedded in a quoted PL/SQL string literal, so its special
                         // characters are escaped first. A column name or default containing a
                         // quote would otherwise end the literal.
-                        sbDbCmd.AppendFormat("{0}' USING {1} {2} OUT ROWID_TEMP;\n", OracleUILHelper.EscapeSpecialStringLiteralCharacters(sbDbCmd2.ToString()), sbDbCmdBindVarsPart.ToString(), strRetIntoRowIdOutParam);
+                        // Without ROWIDs there is no ROWID_TEMP, so no RETURNING clause is written;
+                        // the statement is ended after the loop.
+                        if (m_fetchRowid)
+                        {
+                            sbDbCmd2.AppendFormat(") VALUES ({0}) RETURNING ROWID INTO :{1}", sbDbCmdValuesPart.ToString(), nNumInsCols.ToString());
+                            sbDbCmd.AppendFormat("{0}' USING {1} {2} OUT ROWID_TEMP;\n", OracleUILHelper.EscapeSpecialStringLiteralCharacters(sbDbCmd2.ToString()), sbDbCmdBindVarsPart.ToString(), strRetIntoRowIdOutParam);
+                        }
+                        else
+                        {
+                            sbDbCmd2.AppendFormat(") VALUES ({0})", sbDbCmdValuesPart.ToString());
+                            sbDbCmd.AppendFormat("{0}'{1}", OracleUILHelper.EscapeSpecialStringLiteralCharacters(sbDbCmd2.ToString()), (sbDbCmdBindVarsPart.Length > 0) ? " USING " + sbDbCmdBindVarsPart.ToString() : string.Empty);
+                        }
                     }
                     else
                     {
