@@ -413,10 +413,10 @@ namespace Oracle.VsDevTools
 					}
 					else if (m_clickState == 2) 
 					{
-						// For example, a release at tick 1000 and a press at tick 1100 gives 100 <
-						// 150, which counts as a double click. A press at tick 1200 gives 200 and
-						// starts over as a first click.
-						if (Environment.TickCount - m_clickTime < 150)
+						// The gap since the last release is compared with the system double-click
+						// time. A shorter gap counts as a double click; a longer one starts over
+						// as a first click.
+						if (Environment.TickCount - m_clickTime <= SystemInformation.DoubleClickTime)
 						{
 							//	Second click has ended - this was a double click
 							m_clickState = 3;

@@ -410,11 +410,10 @@ namespace Oracle.VsDevTools
                         m_clickState = 1;
                     }
                     else if (m_clickState == 2) {
-                        // A second press counts as a double click only if it comes under 150 ms
-                        // after the first release. For example, a release at tick 1000 and a press
-                        // at tick 1120 gives 120 and moves to state 3, while a press at tick 1200
-                        // gives 200 and starts over at state 1.
-                        if (Environment.TickCount - m_clickTime < 150) {
+                        // A second press counts as a double click only if it comes within the
+                        // system double-click time after the first release; a later press starts
+                        // over at state 1.
+                        if (Environment.TickCount - m_clickTime <= SystemInformation.DoubleClickTime) {
                             m_clickState = 3;
                         }
                         else {
