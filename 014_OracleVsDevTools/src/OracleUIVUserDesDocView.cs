@@ -235,6 +235,7 @@ namespace Oracle.VsDevTools
           if (quota != null)
           {
             dr[m_nQuotaColIndex] = quota.Unlimited ? m_strUnlimited : quota.MaxBytes.ToString();
+            dr[m_nUnitColIndex] = (quota.MemoryUnit == MemoryUnit.MB) ? m_strMBytes : m_strKBytes;
           }
         }
         m_dtData.Rows.Add(dr);
@@ -512,6 +513,7 @@ namespace Oracle.VsDevTools
           }
           else
           {
+            quota.Unlimited = false;
             quota.MaxBytes = new OracleDecimal(strQuota);
             strUnit = dr[m_nUnitColIndex] as string;
             quota.MemoryUnit = strUnit.Equals(m_strKBytes) ? MemoryUnit.KB : MemoryUnit.MB;
