@@ -262,8 +262,8 @@ namespace Oracle.VsDevTools
       string file = uilGlobal.GetOpenFileNameViaDlg(this.Handle, OracleSVCRes.GetString(OracleRESStr.MsgSelectXMLSchema),
         string.Format("{0} (*.xsd)\0*.xsd\0{1} (*.*)\0*.*\0",
         OracleSVCRes.GetString(OracleRESStr.MsgXmlSchema), OracleSVCRes.GetString(OracleRESStr.MsgAllFiles)), 0);
-      // On null, the text box and the model keep their earlier value. The file name reaches the
-      // model only here, not from text typed into the box.
+      // On null, the text box and the model keep their earlier value. On OK, the closing handler
+      // also copies the text box, including typed text, into the model.
       if (file != null)
       {
         m_fileTextBox.Text = file;
@@ -282,6 +282,7 @@ namespace Oracle.VsDevTools
       if (DialogResult == DialogResult.OK)
       {
         m_uilXmlSchemaDialog.SchemaURL = m_schemaUrlTextBox.Text;
+        m_uilXmlSchemaDialog.FileName = m_fileTextBox.Text;
         m_uilXmlSchemaDialog.IsLocalXmlSchema = m_localRadioButton.Checked;
         // If creation fails, the close is cancelled, so the dialog stays open with the user's
         // input.
