@@ -95,7 +95,7 @@ namespace Oracle.VsDevTools
       Guid editorType = Guid.Empty;
       if (openWith == true)
       {
-         base.Open(newFile, openWith, ref logicalView, docDataExisting, out windowFrame, windowFrameAction);       
+         hr = base.Open(newFile, openWith, ref logicalView, docDataExisting, out windowFrame, windowFrameAction);       
       }
       else
       {  // Check if the project specific editor is requested

@@ -135,7 +135,7 @@ namespace Oracle.VsDevTools
 
             if (openWith == true)//for 'open with' command
             {
-                base.Open(newFile, openWith, ref logicalView, docDataExisting, out windowFrame, windowFrameAction);
+                returnValue = base.Open(newFile, openWith, ref logicalView, docDataExisting, out windowFrame, windowFrameAction);
             }
             else if (openWith == false)
             {
