@@ -689,6 +689,14 @@ namespace Oracle.VsDevTools
             type = OracleVSGDebugType.BlockType;
             break;
         
+          case "Object Type Body":
+            type = OracleVSGDebugType.TypeBodyType;
+            break;
+        
+          case "Object Type":
+            type = OracleVSGDebugType.TypeType;
+            break;
+        
           default:
             return OracleEXTCom.E_INVALIDARG;
         }

@@ -553,9 +553,7 @@ namespace Oracle.VsDevTools
     }
 
     /// <summary>
-    /// This is the inverse of GetMonikerName for the "oracle:" prefix. Object type and object type
-    /// body names are not accepted here and give E_INVALIDARG, even though GetMonikerName can
-    /// produce them.
+    /// This is the inverse of GetMonikerName for the "oracle:" prefix.
     /// </summary>
     public int ParseMonikerName(String monikerName, out String connID, out int programType, out String schemaName, out String programName)
     {
@@ -608,6 +606,12 @@ namespace Oracle.VsDevTools
             break;
           case ("Block"):
             type = OracleVSGDebugType.BlockType;
+            break;
+          case ("Object Type Body"):
+            type = OracleVSGDebugType.TypeBodyType;
+            break;
+          case ("Object Type"):
+            type = OracleVSGDebugType.TypeType;
             break;
           default:
             return VSConstants.E_INVALIDARG;
