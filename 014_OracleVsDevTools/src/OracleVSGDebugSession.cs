@@ -111,6 +111,7 @@ namespace Oracle.VsDevTools
 				}
 
 				if (null != asyncResult) {
+					asyncResult.AsyncWaitHandle.WaitOne ();
 					OracleSVCDbg.Assert (true == asyncResult.IsCompleted);
 				}
 			}
@@ -216,6 +217,7 @@ namespace Oracle.VsDevTools
 		{
 			IAsyncResult asyncResult = null;
 			WorkerOpenConnectionArgs workerArgs = new WorkerOpenConnectionArgs ();
+			bool uilConnSet = false;
 
 			try {
 				OracleSVCDbg.ThrowIf (null == connectionId);
@@ -225,6 +227,7 @@ namespace Oracle.VsDevTools
 					OracleSVCDbg.ThrowIf (null == m_host || null != m_uilConn);
 
 					m_uilConn = OracleProviderInterfaceUtilities.FindPackageConnection (connectionId);
+					uilConnSet = true;
 					OracleSVCDbg.ThrowIf (null == m_uilConn);
 
 					object[] argsT = new object[OpenUILConnUIThreadArgsCount];
@@ -259,6 +262,7 @@ namespace Oracle.VsDevTools
 					else {
 						pExecResult = (int)argsT[OpenUILConnUIThreadExecResultArgIdx];
 						pErrorText = (string)argsT[OpenUILConnUIThreadErrorTextArgIdx];
+						m_uilConn = null;
 						return (retVal);
 					}
 				}
@@ -272,6 +276,11 @@ namespace Oracle.VsDevTools
 				// waiting while holding it would block both threads for good.
 				asyncResult.AsyncWaitHandle.WaitOne ();
 				OracleSVCDbg.ThrowIf (false == asyncResult.IsCompleted);
+				if (OracleEXTCom.FAILED (workerArgs.RetVal)) {
+					lock (m_lock) {
+						m_uilConn = null;
+					}
+				}
 
 				// Show error dialog if open connection for debugging failed, but not a regular error.
 				// Regular errors are shown in script.
@@ -297,6 +306,11 @@ namespace Oracle.VsDevTools
 				OracleUILGlobal.WriteToVsActivityLog (OracleVSTraceMsgType.EXCEPTION,
 					"OracleVSGDebugSession.OpenConnection",
 					"Exception while opening a connection for debugging", 0, e);
+				if (uilConnSet) {
+					lock (m_lock) {
+						m_uilConn = null;
+					}
+				}
 				OracleVSGMsgBoxBtn[] asyncRetVal = new OracleVSGMsgBoxBtn[1];
 				ShowMessageBox (true, OracleSVCRes.GetString (OracleRESStr.ExplorerWindow),
 					OracleSVCRes.GetString (OracleRESStr.MsgUnexpectedError), 0, OracleVSGMsgBoxBtns.Ok,
@@ -383,6 +397,7 @@ namespace Oracle.VsDevTools
 				try {
 					System.Threading.Monitor.Enter (m_lock, ref lockTaken);
 					OracleSVCDbg.ThrowIf (null == m_workerThread);
+					m_uilConn = null;
 
 					asyncResult = m_workerThread.EnqueueWorkItem (new AsyncCallback (WorkerCloseConnection),
 						workerArgs);
