@@ -1409,7 +1409,7 @@ namespace Oracle.VsDevTools
             dataArray[0].lStructSize = (uint)Marshal.SizeOf(dataArray[0]);
             dataArray[0].hwndOwner = hwndOwner;
             // The file name buffer is unmanaged and is freed below after the result is read.
-            dataArray[0].pwzFileName = Marshal.AllocCoTaskMem(1024);
+            dataArray[0].pwzFileName = Marshal.AllocCoTaskMem(1024 * sizeof(char));
             dataArray[0].nMaxFileName = 1024;
             if (dataArray[0].pwzFileName != IntPtr.Zero)
             {

@@ -921,9 +921,9 @@ namespace Oracle.VsDevTools
             VSOPENFILENAMEW[] lpOpenFileName = new VSOPENFILENAMEW[1];
             lpOpenFileName[0].lStructSize = (uint)Marshal.SizeOf(lpOpenFileName[0]);
             lpOpenFileName[0].hwndOwner = hwndOwner;
-            // The buffer is 0x400 (1024) bytes, and nMaxFileName is given as the same number. Both
+            // The buffer holds 0x400 (1024) wide characters, the number given as nMaxFileName. Both
             // must stay in step if the size changes.
-            lpOpenFileName[0].pwzFileName = Marshal.AllocCoTaskMem(0x400);
+            lpOpenFileName[0].pwzFileName = Marshal.AllocCoTaskMem(0x400 * sizeof(char));
             lpOpenFileName[0].nMaxFileName = 0x400;
 
             int index;
