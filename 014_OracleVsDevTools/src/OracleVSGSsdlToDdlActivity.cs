@@ -225,7 +225,8 @@ namespace Oracle.VsDevTools
 
         // This call also fills m_existingStore, which both drop sections read, so it must run
         // before them. Any warning goes above the script header.
-        if (!InitializeAndValidateExistingStore())
+        bool existingStoreValid = InitializeAndValidateExistingStore();
+        if (!existingStoreValid)
         {
             m_ddlStrBldr.AppendLine("-- Warning: There were errors validating the existing SSDL. Drop statements");
             m_ddlStrBldr.AppendLine("-- will not be generated.");
@@ -258,6 +259,7 @@ namespace Oracle.VsDevTools
         // Foreign keys are dropped before tables because a table still referenced by a constraint
         // cannot be dropped. Every drop line starts with "--", so the script runs without dropping
         // anything.
+        if (existingStoreValid)
         foreach( AssociationSet association in m_existingStore.GetAllAssociationSets() )
         {
             // Only the first referential constraint of each association is used. The name comes
@@ -294,6 +296,7 @@ namespace Oracle.VsDevTools
         m_ddlStrBldr.AppendLine("-- Dropping existing tables");
         m_ddlStrBldr.AppendLine( m_headerLine );
 
+        if (existingStoreValid)
         foreach( EntitySet entitySet in m_existingStore.GetAllEntitySets() )
         {
             string schemaName = entitySet.GetSchemaName();
@@ -410,9 +413,10 @@ namespace Oracle.VsDevTools
                 }
             }
 
-            // Both the altered table and the REFERENCES table are qualified with the dependent
-            // end's schema.
+            // The altered table is qualified with the dependent end's schema, the REFERENCES
+            // table with the principal end's schema.
             string schemaName = toEnd.EntitySet.GetSchemaName();
+            string fromSchemaName = fromEnd.EntitySet.GetSchemaName();
             string toTableName = toEnd.EntitySet.GetTableName();
             string fromTableName = fromEnd.EntitySet.GetTableName();
 
@@ -432,7 +436,7 @@ namespace Oracle.VsDevTools
             m_ddlStrBldr.Append(WriteColumns(rc.ToProperties, ','));
             m_ddlStrBldr.AppendLine(")");
             m_ddlStrBldr.Append("   REFERENCES ");
-            m_ddlStrBldr.AppendLine(PrependSchema(schemaName, fromTableName));
+            m_ddlStrBldr.AppendLine(PrependSchema(fromSchemaName, fromTableName));
             m_ddlStrBldr.Append("       (");
             m_ddlStrBldr.Append(WriteColumns(rc.FromProperties, ','));
             m_ddlStrBldr.AppendLine(")");

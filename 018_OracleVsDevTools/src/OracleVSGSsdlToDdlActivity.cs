@@ -489,9 +489,10 @@ namespace Oracle.VsDevTools
                         assocSetEndFrom = assocSetEnd;
                 }
 
-                // The referenced table is qualified with the dependent table's schema, so both
-                // ends are assumed to live in the same schema.
+                // The altered table is qualified with the dependent table's schema, the
+                // referenced table with the principal table's.
                 string schemaName = assocSetEndTo.EntitySet.GetSchemaName();
+                string schemaNameFrom = assocSetEndFrom.EntitySet.GetSchemaName();
                 string tableNameTo = assocSetEndTo.EntitySet.GetTableName();
                 string tableNameFrom = assocSetEndFrom.EntitySet.GetTableName();
 
@@ -511,7 +512,7 @@ namespace Oracle.VsDevTools
                 m_ddlStrBldr.Append(WriteColumns(constraint.ToProperties, ','));
                 m_ddlStrBldr.AppendLine(")");
                 m_ddlStrBldr.Append("   REFERENCES ");
-                m_ddlStrBldr.AppendLine(PrependSchema(schemaName, tableNameFrom));
+                m_ddlStrBldr.AppendLine(PrependSchema(schemaNameFrom, tableNameFrom));
                 m_ddlStrBldr.Append("       (");
                 m_ddlStrBldr.Append(WriteColumns(constraint.FromProperties, ','));
                 m_ddlStrBldr.AppendLine(")");
