@@ -1006,7 +1006,9 @@ namespace Oracle.VsDevTools.DDEX
         {
             get
             {
-                // Once built, the string is cached. Nothing in this class clears m_vFilterString.
+                // The string is rebuilt on every read so that it reflects the current conditions,
+                // category and combine mode.
+                m_vFilterString = null;
                 if (m_vFilterString == null)
                 {
                     int lvCount = 0;
