@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Oracle.VsDevTools.DDEX
 {
@@ -26,8 +27,9 @@ namespace Oracle.VsDevTools.DDEX
             if (!Object.ReferenceEquals(x.Property, y.Property) || x.Condition != y.Condition)
                 return 1;
 
-            // Throws if x.Value is null while y is a different object.
-            if (!x.Value.Equals(y.Value))
+            // Values are compared null-safely; string arrays are compared element by element.
+            string[] xa = x.Value as string[], ya = y.Value as string[];
+            if (xa != null && ya != null ? !xa.SequenceEqual(ya) : !Object.Equals(x.Value, y.Value))
                 return 1;
 
             return 0;
