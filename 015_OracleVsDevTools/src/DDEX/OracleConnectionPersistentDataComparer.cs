@@ -344,10 +344,12 @@ namespace Oracle.VsDevTools.DDEX
                     }
                     else if (xSchemas == null)
                     {
+                        areEqual = false;
                         m_vSchemasDifferences |= (int)SchemasDifferencesType.SchemasAdded;
                     }
                     else
                     {
+                        areEqual = false;
                         m_vSchemasDifferences |= (int)SchemasDifferencesType.SchemasRemoved;
                     }
                 }
