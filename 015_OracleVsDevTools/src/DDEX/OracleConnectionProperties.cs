@@ -404,7 +404,7 @@ namespace Oracle.VsDevTools.DDEX
         {            
             // A default-constructed instance starts empty and is marked new until Parse is called.
             m_vIsNew = true;
-            m_vStringBuilder = new System.Data.Common.DbConnectionStringBuilder();            
+            m_vStringBuilder = OracleDataAccessDbProvider.CreateDbProviderConnectionStringBuilder(String.Empty);            
         }
 
         public OracleConnectionProperties(String connectionString) : this(connectionString, false)
