@@ -396,7 +396,7 @@ namespace Oracle.VsDevTools.DDEX
                 }
                 else
                 {
-                    m_vNewConnection = true;        // for this UI control, you can only view/edit new connections
+                    m_vNewConnection = m_vInitialConnectionString == null;        // keep the new/existing state from the first load
 
                     InitializeConnectionDetailsPageDataBinding();   // binding updated on each change of tab page
 

@@ -417,16 +417,15 @@ namespace Oracle.VsDevTools.DDEX2
 
       try
       {
-        // A New Connection doesnt have the the connection entity id's
-        // hence we need to check if there are any in the string.
-        // otherwise it cleans up all the filter information
-        m_vNewConnection = m_vConnectionProperties.ConnectionPropertiesAccessor.IsNew;
-
         // First load only: cache the starting properties, the persistent data and the initial
-        // string. Later calls reuse them and mark the control as new-connection mode.
+        // string. Later calls reuse them and keep the new/existing state of the first load.
         if (!m_vPropertiesLoaded)
         {
           m_vPropertiesLoaded = true;
+          // A New Connection doesnt have the the connection entity id's
+          // hence we need to check if there are any in the string.
+          // otherwise it cleans up all the filter information
+          m_vNewConnection = m_vConnectionProperties.ConnectionPropertiesAccessor.IsNew;
           String str = m_vConnectionProperties.ConnectionPropertiesAccessor.ToDisplayString();
 
           // Create a cache of the initial properties.
@@ -506,10 +505,6 @@ namespace Oracle.VsDevTools.DDEX2
       // We dont refresh everytime the tabpage is selected.
         else
         {
-          // After the first load, later loads take the new-connection path, so the default naming
-          // and saving treat the entry as new.
-          m_vNewConnection = true;
-
           // The selectingtabPage for filters already refreshes the schema lists
           // there is no point in doing it here.
           // check if the schemalists have changed if so refresh the schemalists
