@@ -93,12 +93,11 @@ namespace Oracle.VsDevTools.DDEX
 			m_vDbProvider.SetParameterProviderDbType(Parameter as DbParameter, newType);
 		}
 		/// <summary>
-		/// Passes the new value, cast to string, to the provider's type setter; a value that is not
-		/// a string arrives there as null.
+		/// Stores the new value on the underlying parameter as given.
 		/// </summary>
 		protected override void SetValueImpl(object newValue)
 		{
-			m_vDbProvider.SetParameterProviderDbType(Parameter as DbParameter, newValue as string);
+			(Parameter as DbParameter).Value = newValue;
 		}
 	}
 }  // namespace
