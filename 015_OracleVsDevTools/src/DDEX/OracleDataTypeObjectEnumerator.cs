@@ -2748,8 +2748,8 @@ namespace Oracle.VsDevTools.DDEX
 				string[] excludeSchemaNames = enumerator.m_vConnectionSupport.UILConnection.ExcludeSchemaNames;
 				string[] includeSchemaNames = enumerator.m_vConnectionSupport.UILConnection.IncludeSchemaNames;
 
-                // When both lists are null or empty, tableReader stays null and the method returns
-                // null rather than a reader.
+                // When both lists are null or empty, no copy is made and the reader is taken
+                // from the server table itself.
                 if ((excludeSchemaNames != null && excludeSchemaNames.Length != 0) || (includeSchemaNames != null && includeSchemaNames.Length != 0))
 				{
 					string schemaName;
@@ -2802,9 +2802,16 @@ namespace Oracle.VsDevTools.DDEX
 						tableReader = newDataTable.CreateDataReader();
 					}
 				}
-				// The server table is released on this path because only the copy's reader is
-				// returned; when an owner is given, the table itself backs the reader and is kept.
-				dataTable.Dispose();
+				// The server table is released when only the copy's reader is returned; when no
+				// copy is made or an owner is given, the table itself backs the reader and is kept.
+				if (tableReader == null)
+				{
+					tableReader = dataTable.CreateDataReader();
+				}
+				else
+				{
+					dataTable.Dispose();
+				}
 			}
 			else
 			{
