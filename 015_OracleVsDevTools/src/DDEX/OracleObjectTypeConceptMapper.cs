@@ -199,9 +199,9 @@ namespace Oracle.VsDevTools.DDEX
     {
       if (String.Compare(s_vUDTTypeName, values[0] as string, StringComparison.InvariantCultureIgnoreCase) == 0)
       {
-        // Unlike the three branches above, values[1] is not replaced with the typecode here. It
-        // must already hold a UDT table key; any other value falls back to the provider's default
-        // type.
+        // As in the three branches above, values[1] is replaced with the typecode here, so the
+        // lookup uses a UDT table key.
+        values[1] = GetUDTTypeInfo(values[2] as string, values[3] as string)[0];
         return UDTConceptMapping_FrameworkDataType(typeName, values);
       }
       else

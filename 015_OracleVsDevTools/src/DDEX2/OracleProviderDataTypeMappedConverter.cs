@@ -302,6 +302,8 @@ namespace Oracle.VsDevTools.DDEX2
         {
             if (IsUDT(underlyingValues))
             {
+                underlyingValues[0] = GetUDTTypeInfo(underlyingValues[1] as string, underlyingValues[2] as string)[0];
+
                 return UDTConceptMapping_NativeDataType(typeName, underlyingValues, parameters);
             }
 
@@ -345,6 +347,8 @@ namespace Oracle.VsDevTools.DDEX2
         {
             if (IsUDT(underlyingValues))
             {
+                underlyingValues[0] = GetUDTTypeInfo(underlyingValues[1] as string, underlyingValues[2] as string)[0];
+
                 return UDTConceptMapping_FrameworkDataType(typeName, underlyingValues, parameters);
             }
 
@@ -421,8 +425,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// <summary />
         protected virtual object UDTConceptMapping_NativeDataType(string typeName, object[] underlyingValues, object[] parameters)
         {
-            // Looks up with [0] exactly as received; unlike the user data type, provider type and
-            // DbType mappings, this path queries no TYPECODE first.
+            // [0] holds the TYPECODE, as in the user data type, provider type and DbType mappings.
             OracleProviderTypeConceptInformation typeInfo = this.GetUDTOracleProviderTypeConceptInformation(underlyingValues[0] as string);
 
             // "owner"."typeName"
@@ -464,8 +467,7 @@ namespace Oracle.VsDevTools.DDEX2
         /// <summary />
         protected virtual object UDTConceptMapping_FrameworkDataType(string typeName, object[] underlyingValues, object[] parameters)
         {
-            // Uses [0] as received, with no TYPECODE lookup. A name that is not a UDT kind falls
-            // back to the default provider type.
+            // [0] holds the TYPECODE, so the UDT kind table gives the framework type.
             return GetUDTOracleProviderTypeConceptInformation(underlyingValues[0] as string).m_vFrameworkDataType;
         }
 
