@@ -1181,7 +1181,10 @@ namespace Oracle.VsDevTools.DDEX
                     dataConn.Open();
                 }
 
-                ouilConn = (dataConn.ConnectionSupport as OracleConnectionSupport).UILConnection;
+                if (dataConn != null)
+                {
+                    ouilConn = (dataConn.ConnectionSupport as OracleConnectionSupport).UILConnection;
+                }
             }
 
             return ouilConn;
