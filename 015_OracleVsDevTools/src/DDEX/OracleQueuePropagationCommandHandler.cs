@@ -317,11 +317,25 @@ namespace Oracle.VsDevTools.DDEX {
                                                  e );
 
           // In the enable action, errors from the database library are caught by this inner
-          // handler, so no error box is shown for them. Other errors are shown to the user and
+          // handler, and those other than a missing object are shown in an error box. Other errors are shown to the user and
           // still followed by the tree refresh below.
           if ( ( OracleOmoErrors.OBJECT_DELETED == e.ErrorCode )
                || OracleDatabaseErrors.IsObjectNotExistsError ( e.ErrorCode ) ) {
             HandleObjectNotFound ( propagationNodeId );
+          }
+          else {
+            string strErrMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages ( e.Message, e );
+
+            OracleProviderUtilities.VSGPkg.ShowMessageBox ( OracleUILGlobal.UILContext.MessageBoxTitle,
+                                                            strErrMsg,
+                                                            0,
+                                                            OracleVSGMsgBoxBtns.Ok,
+                                                            OracleVSGMsgBoxBtn.Ok,
+                                                            OracleVSGMsgBoxIcon.NoIcon );
+
+            OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( string.Format ( OracleSVCRes.GetString ( RESStr.MsgFailed ), 1, 0 ) );
+            OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( strErrMsg );
+            OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter ();
           }
         }
         catch ( Exception e ) {
