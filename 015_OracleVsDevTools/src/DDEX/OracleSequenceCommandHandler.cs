@@ -547,6 +547,13 @@ namespace Oracle.VsDevTools.DDEX
               {
                 HandleObjectNotFound(itemId);
               }
+              else
+              {
+                OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(String.Format(
+                                                    OracleSVCRes.GetString(OracleRESStr.MsgFailed),
+                                                    1, 0));
+                OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(exc.Message);
+              }
               // When the sequence has vanished, the node is handled without a message box. The
               // pane footer is still written by finally.
               return; // No message box
