@@ -511,7 +511,14 @@ namespace Oracle.VsDevTools.DDEX
 
       // The provider is resolved once per mapper, here, and every later provider-type lookup uses
       // this instance.
-      m_vDbProvider = DbProvider.GetInstance(Connection.GetLockedProviderObject() as System.Data.Common.DbConnection);
+      try
+      {
+        m_vDbProvider = DbProvider.GetInstance(Connection.GetLockedProviderObject() as System.Data.Common.DbConnection);
+      }
+      finally
+      {
+        Connection.UnlockProviderObject();
+      }
     }
 
     protected virtual object[] GetUDTTypeInfo(string owner, string typeName)

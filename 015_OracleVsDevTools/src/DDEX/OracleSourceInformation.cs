@@ -118,10 +118,19 @@ internal class OracleSourceInformation : AdoDotNetDataSourceInformation
 		AddProperty("IndexSupported", true);				
 
 		// This is the Default Schema.
-		DbProvider oracleDbProvider = DbProvider.GetInstance(connection.GetLockedProviderObject() as System.Data.Common.DbConnection);
-		// The displayed connection string is parsed with the provider's own builder so that the
-		// DBAPrivilege and UserID keys are read in its format.
-		DbConnectionStringBuilder builder = oracleDbProvider.CreateDbProviderConnectionStringBuilder(connection.DisplayConnectionString);
+		DbProvider oracleDbProvider;
+		DbConnectionStringBuilder builder;
+		try
+		{
+			oracleDbProvider = DbProvider.GetInstance(connection.GetLockedProviderObject() as System.Data.Common.DbConnection);
+			// The displayed connection string is parsed with the provider's own builder so that the
+			// DBAPrivilege and UserID keys are read in its format.
+			builder = oracleDbProvider.CreateDbProviderConnectionStringBuilder(connection.DisplayConnectionString);
+		}
+		finally
+		{
+			connection.UnlockProviderObject();
+		}
 		string strDBAPrivilege = String.Empty;
 		object objDBAPrivilege = null;
 		if (builder.TryGetValue("DBAPrivilege", out objDBAPrivilege))
