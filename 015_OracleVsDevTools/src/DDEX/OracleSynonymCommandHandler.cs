@@ -518,6 +518,11 @@ namespace Oracle.VsDevTools.DDEX
                             {
                                 HandleObjectNotFound(itemID);
                             }
+                            else
+                            {
+                                OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(string.Format(OracleSVCRes.GetString(OracleRESStr.MsgFailed), 1, 0));
+                                OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(omoException.Message);
+                            }
                             return;
                         }
                         catch (Exception ex)
