@@ -144,6 +144,7 @@ namespace Oracle.VsDevTools.DDEX {
                 // be used for the TypeBody node also, since the body node is a sibling of this specific
                 // object node.
                 int vParentItemId = (int)vDVA.GetProperty(vIID, (int)__VSHPROPID.VSHPROPID_Parent);
+                vParentItemId = (int)vDVA.GetProperty(vParentItemId, (int)__VSHPROPID.VSHPROPID_Parent);
                 string vParentNodePath = OracleEventCommandHandler.GetNodePath(vDVA, vParentItemId);
 
                 OracleUILConnCtx vUcc = vSupport.GetOracleUILConnectionCtx(vSchemaName);
