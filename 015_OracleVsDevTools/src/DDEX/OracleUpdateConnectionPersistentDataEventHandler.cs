@@ -529,7 +529,7 @@ namespace Oracle.VsDevTools.DDEX
                 if (activeNodeState != 0)
                 {
                   OracleProviderInterfaceUtilities.UIHierarchyWindow.ExpandItem(
-                    m_vDVA.Hierarchy, (uint)activeNode, EXPANDFLAGS.EXPF_CollapseFolder);
+                    m_vDVA.Hierarchy, (uint)activeNode, EXPANDFLAGS.EXPF_ExpandFolder);
                 }
 
                 OracleProviderInterfaceUtilities.UIHierarchyWindow.ExpandItem(
