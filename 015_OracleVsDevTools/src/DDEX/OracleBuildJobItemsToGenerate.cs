@@ -603,8 +603,15 @@ namespace Oracle.VsDevTools.DDEX
                         // quotes.
                         case OracleProviderTypes.ViewTriggerType:
                             ViewBase viewBase3 = oUILConnCtx.GetView(oIdentifier[1] as string, oIdentifier[0] as string);
-                            omoObject = viewBase3.Triggers[
-                                        String.Format("\"{0}\"", oIdentifier[2])];
+                            if (viewBase3 != null)
+                            {
+                                omoObject = viewBase3.Triggers[
+                                            String.Format("\"{0}\"", oIdentifier[2])];
+                            }
+                            else
+                            {
+                                getObj = false;
+                            }
                             break;
 
                         case OracleProviderTypes.XMLSchemaType:

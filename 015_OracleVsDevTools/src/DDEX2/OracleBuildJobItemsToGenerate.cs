@@ -425,7 +425,10 @@ namespace Oracle.VsDevTools.DDEX2
                             ViewBase view2 = oConnCtx.GetView(vIdentifier[1] as String,
                                 vIdentifier[0] as String);
                             // Lookup by the quoted trigger name, the same as for table triggers.
-                            oObj = view2.Triggers[string.Format("\"{0}\"", vIdentifier[2])];
+                            if (view2 != null)
+                                oObj = view2.Triggers[string.Format("\"{0}\"", vIdentifier[2])];
+                            else
+                                bSortDependents = false;
                             break;
                         case OracleProviderObjectTypes.XMLSchemasType:
                             iStamp = -iId;
