@@ -28,8 +28,8 @@ namespace Oracle.VsDevTools.DDEX2
 		protected OracleCategoryFilterConditionsMatchMode m_vCombineConditionsMode;
 
 		/// <summary>
-		/// Cached text built by FilterString; nothing here resets it to null, so later changes to
-		/// the conditions or the combine mode do not show up in it.
+		/// Last text built by FilterString; it is rebuilt on every read, so changes to the
+		/// conditions or the combine mode show up in it.
 		/// </summary>
 		protected String m_vFilterString;
 
@@ -189,8 +189,8 @@ namespace Oracle.VsDevTools.DDEX2
 		{
 			get
 			{
-				// Built only once; later calls return the cached text even if conditions were
-				// added or removed since.
+				// Rebuilt on every call so the text matches the current conditions and combine mode.
+				m_vFilterString = null;
 				if (m_vFilterString == null)
 				{
 					int filterConditionsPresentCounter = 0;
