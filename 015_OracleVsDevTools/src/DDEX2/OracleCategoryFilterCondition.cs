@@ -773,6 +773,10 @@ namespace Oracle.VsDevTools.DDEX2
                 // another culture may parse differently.
                 sr.m_vConditionValue = ((DateTime)m_vValue).ToString("G");
             }
+            else if (m_vProperty.PropertyType == typeof(string[]))
+            {
+                sr.m_vConditionValue = GetConditionValueAsString();
+            }
             else
             {
                 TypeConverter converter = TypeDescriptor.GetConverter(m_vProperty.PropertyType);
@@ -832,6 +836,10 @@ namespace Oracle.VsDevTools.DDEX2
                 else if (propertyType == typeof(uint))
                 {
                     m_vValue = Convert.ToUInt32(sr.m_vConditionValue);
+                }
+                else if (propertyType == typeof(string[]))
+                {
+                    m_vValue = String.IsNullOrEmpty(sr.m_vConditionValue) ? new string[0] : sr.m_vConditionValue.Split(',');
                 }
             }
         }
