@@ -125,14 +125,14 @@ newADDMTask.Name), 0, null);
                             // If a node with the same owner and name already exists, it is
                             // refreshed and selected instead of inserted twice.
                             childId = OracleProviderDataExplorerConnectionUtilities.FindChild(explorerConnection,
-                                command.ItemId, nodeIdentifier);
+                                groupId, nodeIdentifier);
                             IVsDataExplorerNode newADDMTaskNode;
                             if (childId == -1)
                             {
                                 childId = command.ViewHierarchy.CreateNewItem();
                                 try
                                 {
-                                    if (command.ViewHierarchy.InsertItem(childId,
+                                    if (command.ViewHierarchy.InsertItem(groupId,
                                         "ADDMTask", childId, nodeIdentifier))
                                     {
                                         newADDMTaskNode = explorerConnection.FindNode(childId);
