@@ -77,7 +77,14 @@ namespace Oracle.VsDevTools.DDEX2
             : base(connection)
         {
             // Cache the Oracle Connection object.
-            m_vOracleConnection = Site.GetLockedProviderObject() as System.Data.Common.DbConnection;
+            try
+            {
+                m_vOracleConnection = Site.GetLockedProviderObject() as System.Data.Common.DbConnection;
+            }
+            finally
+            {
+                Site.UnlockProviderObject();
+            }
         }
 
         /// <summary>
