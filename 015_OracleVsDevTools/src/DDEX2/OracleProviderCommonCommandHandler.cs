@@ -687,6 +687,7 @@ namespace Oracle.VsDevTools.DDEX2
             // makes no sense.
             bool okToForce = false;
             bool isQueueOrRelated = false;
+            bool contextPushed = false;
 
             string strOmoErrMsgText = string.Empty;
             String omoType = string.Empty;
@@ -756,8 +757,9 @@ namespace Oracle.VsDevTools.DDEX2
                     connCtx = connectionSupport.GetOracleUILConnectionCtx(schema);
                 }
                 // Pushes a UI context so prompting can be switched on for this operation. Every
-                // early return below pops it before leaving, and the finally pops once more.
+                // pop below clears contextPushed, so the finally pops only if none ran.
                 OracleUILGlobal.PushUILContext();
+                contextPushed = true;
                 OracleUILGlobal.UILContext.CanPrompt = true;   // by default we prompt for the user confirmation
 
                 bool dropUser = false; //set to true if the for drop case and  object is user
@@ -892,6 +894,7 @@ namespace Oracle.VsDevTools.DDEX2
                 {
                     DoNodeCleanup(command.ViewHierarchy, command.ItemId);
                     OracleUILGlobal.PopUILContext();
+                    contextPushed = false;
                     return;
                 }
                 IOracleDrop opDrop = omoobj as IOracleDrop;
@@ -900,6 +903,7 @@ namespace Oracle.VsDevTools.DDEX2
                 if (!bIsPropagation && !bIsSubscriber && (opDrop == null))
                 {
                     OracleUILGlobal.PopUILContext();
+                    contextPushed = false;
                     return;
                 }
                 if (!omoobj.IsInitialized)
@@ -910,6 +914,7 @@ namespace Oracle.VsDevTools.DDEX2
                 // Pops the context pushed above. From here on, message boxes use the outer
                 // context's settings.
                 OracleUILGlobal.PopUILContext();  // for the initialize diagnostic msg
+                contextPushed = false;
 
                 String _objFQN = null;
 
@@ -1306,7 +1311,10 @@ namespace Oracle.VsDevTools.DDEX2
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.METHOD_EXIT,
                     "OracleProviderCommonCommandHandler.OnDelete",
                     "End processing delete command", 0, null);
-                OracleUILGlobal.PopUILContext();
+                if (contextPushed)
+                {
+                    OracleUILGlobal.PopUILContext();
+                }
             }
         }
         /// <summary>
