@@ -125,7 +125,8 @@ namespace Oracle.VsDevTools.DDEX2
             this.m_tnsNamesDotOraDirectory = tnsNamesDotOraDirectory;
             // Doubled backslashes are collapsed so the path compares equal to the registry paths
             // built during search, which are normalised the same way.
-            this.m_tnsNamesDotOraFile = tnsNamesDotOraDirectory.Replace("\\\\", "\\");
+            // The caller may pass the file itself (the provider's default) or a search directory.
+            this.m_tnsNamesDotOraFile = String.IsNullOrEmpty(tnsNamesDotOraDirectory) ? String.Empty : (tnsNamesDotOraDirectory.EndsWith("tnsnames.ora", StringComparison.OrdinalIgnoreCase) ? tnsNamesDotOraDirectory : Path.Combine(tnsNamesDotOraDirectory, "tnsnames.ora")).Replace("\\\\", "\\");
             this.InitializeComponent();
             this.InitializeFromResourceFile();
             this.PopulateTnsDataSourceList();
