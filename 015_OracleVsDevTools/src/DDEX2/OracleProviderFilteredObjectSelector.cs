@@ -44,9 +44,9 @@ namespace Oracle.VsDevTools.DDEX2
 
                 RetrieveObjects(typeName, restrictions, properties, parameters);
 
-                // The reader wraps the shared table itself, so the next SelectObjects call clears
-                // the rows this reader is reading.
-                return new AdoDotNetTableReader(this.ObjectDataTable);
+                // The reader wraps a copy of the shared table, so the next SelectObjects call does
+                // not clear the rows this reader is reading.
+                return new AdoDotNetTableReader(this.ObjectDataTable.Copy());
             }
             finally
             {
