@@ -174,7 +174,7 @@ namespace Oracle.VsDevTools.DDEX2
           builder.Append('.');
         }
 
-        if (builder.Length > 0)
+        if (iPartsLength > 0)
         {
           // Drops the trailing dot; with no parts at all, the builder stays empty.
           builder.Length--;
