@@ -91,9 +91,12 @@ namespace Oracle.VsDevTools.DDEX2
             : this(false)
         {
             // This runs after this(false), so the parameter-only constructor sees a null provider
-            // and m_vParameter stays null. The Core accessors below then throw
-            // NullReferenceException on m_vParameter.
+            // and the underlying parameter is created here once the provider is stored.
             m_vDbProvider = dbProvider;
+            if (m_vDbProvider != null)
+            {
+                m_vParameter = m_vDbProvider.CreateDbProviderParameter();
+            }
         }
 
         ///<summary>
