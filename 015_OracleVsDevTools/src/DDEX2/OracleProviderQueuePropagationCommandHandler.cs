@@ -229,6 +229,16 @@ namespace Oracle.VsDevTools.DDEX2
 
 					if(OracleOmoErrors.OBJECT_DELETED == ex.ErrorCode || OracleDatabaseErrors.IsObjectNotExistsError(ex.ErrorCode))
 						HandleObjectNotFound(command.ViewHierarchy, command.ItemId);
+					else
+					{
+						string omoErrMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages(ex.Message, ex);
+						OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, omoErrMsg, 0u, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
+
+						OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(
+										String.Format(OracleSVCRes.GetString(OracleRESStr.MsgFailed), 1, 0));
+						OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(omoErrMsg);
+						OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter();
+					}
 				}
 				catch(Exception ex)
 				{
