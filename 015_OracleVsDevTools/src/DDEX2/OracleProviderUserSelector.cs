@@ -89,7 +89,7 @@ namespace Oracle.VsDevTools.DDEX2
                         Boolean bKeep = false;
                         if (excludedSchemas == null || Array.BinarySearch(excludedSchemas, strUserName) < 0)
                         {
-                            if (includedSchemas == null || Array.BinarySearch(includedSchemas, strUserName) >= 0)
+                            if (includedSchemas == null || includedSchemas.Length == 0 || Array.BinarySearch(includedSchemas, strUserName) >= 0)
                             {
                                 bKeep = true;
                             }
