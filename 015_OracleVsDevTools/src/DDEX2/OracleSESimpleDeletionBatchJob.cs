@@ -299,6 +299,7 @@ namespace Oracle.VsDevTools.DDEX2
                   // The refresh handler is attached only when the grandparent of the queue table
                   // node has at least one non-null child. The loop looks at the first child and
                   // then stops.
+                  qCatNodeId = newNode.ItemId;
                   ProcessJobItem += new BatchJobProcessingDelegate(this.DoDeletionDone);
                 }
                 break;
@@ -327,8 +328,8 @@ namespace Oracle.VsDevTools.DDEX2
     {
       try
       {
-        // qCatNodeId keeps its initial -1 in this class, so the refresh branch is taken only if
-        // that field is set to another value. The static flag is cleared only after a successful
+        // qCatNodeId stays -1 unless the constructor found the queue table's grandparent node, so
+        // the refresh branch is taken only then. The static flag is cleared only after a successful
         // refresh, so it stays set when the node is not found.
         if (m_qtDeletedFlag && qCatNodeId != -1
               && m_vDataViewHierarchy.ExplorerConnection != null)
