@@ -667,6 +667,12 @@ namespace Oracle.VsDevTools.DDEX
             }
             finally
             {
+                // Report a requested cancellation to the completion handler.
+                if (m_vBackgroundWorker.CancellationPending)
+                {
+                    e.Cancel = true;
+                }
+
                 // Cleared on every exit, including cancellation, errors and abort, so the cancel
                 // wait loop in DoCancelProcessing ends.
                 this.m_vWorkInProgress = false;

@@ -716,6 +716,7 @@ namespace Oracle.VsDevTools.DDEX2
               if (!jobItem.DoSetupJobItem(args)) {
 
                 // Don't do any more work.
+                e.Cancel = true;
                 return;
               }
 
@@ -731,6 +732,7 @@ namespace Oracle.VsDevTools.DDEX2
               if (!jobItem.DoProcessJobItem(args)) {
 
                 // don't do anymore Canceled work
+                e.Cancel = true;
                 return;
 
               }
@@ -825,6 +827,11 @@ namespace Oracle.VsDevTools.DDEX2
         } // end if jobItems != null
 
       } finally {
+
+        // Report a requested cancellation to the completion handler.
+        if (m_vBackgroundWorker.CancellationPending) {
+          e.Cancel = true;
+        }
 
         m_vWorkInProgress = false;
 
