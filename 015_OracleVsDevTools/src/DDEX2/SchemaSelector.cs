@@ -172,7 +172,7 @@ namespace Oracle.VsDevTools.DDEX2
                             // Exclusion wins over inclusion, and a null include list keeps
                             // everything not excluded. For example, include {HR, SCOTT} with
                             // exclude {SCOTT} keeps only HR.
-                            if ((includedSchemaNames == null) || (Array.BinarySearch(includedSchemaNames, schemaName) >= 0))
+                            if ((includedSchemaNames == null) || (includedSchemaNames.Length == 0) || (Array.BinarySearch(includedSchemaNames, schemaName) >= 0))
                             {
                                 keep = true;
                             }
