@@ -208,10 +208,9 @@ namespace Oracle.VsDevTools.DDEX_Interface
                         throw new Exception(string.Format("Could not insert the {0} procedure into the hierarchy!", omoObj.Name));
                     }
                     node = expConn.FindNode(cookie);
-                    if (node != null)
-                    {
-                        node.Select();
-                    }
+                    if (node == null)
+                        return;
+                    node.Select();
                 }
                 else
                 {
