@@ -23,6 +23,7 @@ namespace Oracle.VsDevTools
 			internal JDWPRefType PkgSpec;
 			internal JDWPRefType PkgBdy;
 			internal JDWPValue Value;
+			internal string Remainder;
 		}
 
 		private string m_strName;
@@ -130,6 +131,17 @@ namespace Oracle.VsDevTools
 						!IsPackage(strFirstIdent, strVar, ref plsVar))
 					{
 						break;
+					}
+
+					if (null != plsVar.Remainder)
+					{
+						strVar = plsVar.Remainder;
+						plsVar.Remainder = null;
+
+						if (string.IsNullOrEmpty(strVar))
+						{
+							break;
+						}
 					}
 				}
 				else
@@ -334,9 +346,9 @@ namespace Oracle.VsDevTools
 							plsVar.PkgBdy = refType;
 						}
 
-						// In the schema-qualified case the package name is still left in the
-						// remaining text, so the next pass looks it up again as a package
-						// variable.
+						// In the schema-qualified case the package name is consumed here, so the
+						// next pass starts at the part after it.
+						plsVar.Remainder = (arrPartExpr.Length > 1) ? arrPartExpr[1] : string.Empty;
 						bResult = true;
 					}
 				}
@@ -351,11 +363,10 @@ namespace Oracle.VsDevTools
 
 			if (EXPR_TYPE.EXPR_PACK == plsVar.Type)
 			{
-				// Look in the spec first and then in the body. A body lookup runs even when PkgBdy
-				// was never set, so it depends on the spec having matched first or on the body
-				// being present.
+				// Look in the spec first and then in the body. The body lookup runs only when a
+				// body is present.
 				if (DoesPackageFieldExist(strVar, plsVar.PkgSpec, ref plsVar) ||
-					DoesPackageFieldExist(strVar, plsVar.PkgBdy, ref plsVar))
+					((null != plsVar.PkgBdy) && DoesPackageFieldExist(strVar, plsVar.PkgBdy, ref plsVar)))
 				{
 					bResult = true;
 				}
