@@ -1220,7 +1220,7 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
             }
 
             // output the errors between min and max
-            System.Console.WriteLine(axioms.Substring(min, max - min + 1));
+            System.Console.WriteLine(axioms.Substring(min, Math.Min(max - min + 1, axioms.Length - min)));
         }
 
         /// <summary>
