@@ -26,6 +26,23 @@ namespace Omo.Tests
         }
 
         [Fact]
+        public void DebugCompileOn11gR2AsksForOptimizeLevelOne()
+        {
+            // From 11.1.0.7 debugging is asked for through the optimization level.
+            Connection conn = StandIn.OpenAsVersion("11.2.0.4.0");
+            try
+            {
+                PLSQLCompilerFlags flags = new PLSQLCompilerFlags();
+                flags.Debug = true;
+                Assert.Contains("PLSQL_OPTIMIZE_LEVEL = 1", flags.GetParameterClause(conn));
+            }
+            finally
+            {
+                conn.Close();
+            }
+        }
+
+        [Fact]
         public void MetadataLoadingSendsItsQueryToTheServer()
         {
             // GetTables sends the Oracle dictionary query; the stand-in has no ALL_* views and

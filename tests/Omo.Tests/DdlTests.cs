@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Oracle.DataAccess.Client;
 using Oracle.Management.Omo;
 using Xunit;
 
@@ -81,6 +82,43 @@ namespace Omo.Tests
             OmoException ex = Assert.Throws<OmoException>(() => idx.Add(true));
             Assert.Equal(-1456, ex.ErrorCode);
             Assert.Equal("Parent object \"SCOTT\".\"T1\" is not initialized.", ex.Message);
+        }
+
+        [Fact]
+        public void UnnamedDisabledConstraintScriptKeepsItsState()
+        {
+            PrimaryKeyConstraint pk = new PrimaryKeyConstraint(NewTable());
+            pk.ColumnNames.Add("1", "\"ID\"");
+            pk.Enabled = false;
+            Assert.Contains("DISABLE", pk.GetCreateSQL(true));
+        }
+
+        [Fact]
+        public void PrivateSgaInBytesHasNoUnitSuffix()
+        {
+            Profile profile = new Profile(m_conn);
+            profile.Name = "P1";
+            profile.KernelLimit.PrivateSGA.ValueType = ResourceLimitValueType.Value;
+            profile.KernelLimit.PrivateSGA.LimitValue = 65536;
+            string sql = profile.GetCreateSQL();
+            Assert.Contains("PRIVATE_SGA 65536", sql);
+            Assert.DoesNotContain("65536 B", sql);
+        }
+
+        [Fact]
+        public void DependenciesFilledForOneNewObjectStayWithIt()
+        {
+            Sequence seq = new Sequence(m_conn.OwnerSchema);
+            seq.Name = "S1";
+            Assert.Empty(seq.ObjectDependencies);
+            using (OracleConnection driverConn = StandIn.OpenDriver(""))
+            using (OracleCommand cmd = new OracleCommand("SELECT 'SCOTT', 'S1', 'SCOTT', 'T1', 'TABLE', 'L1', 'HARD' FROM DUAL", driverConn))
+            using (OracleDataReader reader = cmd.ExecuteReader())
+                OmoObject.FillObjectCollectionDependencies(new OmoObject[] { seq }, reader);
+
+            Sequence other = new Sequence(m_conn.OwnerSchema);
+            other.Name = "S2";
+            Assert.Empty(other.ObjectDependencies);
         }
 
         [Fact]

@@ -24,11 +24,17 @@ namespace Omo.Tests
 
         static Connection Open(string extra)
         {
+            return new Connection(OpenDriver(extra));
+        }
+
+        /// <summary>Opens a driver connection on the stand-in, as the one an OMO Connection is built on.</summary>
+        internal static OracleConnection OpenDriver(string extra)
+        {
             OracleConnection driverConn = new OracleConnection(
                 "User Id=" + Env("ORACLE_STANDIN_USER", "scott") + ";Password=" + Env("ORACLE_STANDIN_PASSWORD", "tiger") +
                 ";Data Source=" + Env("ORACLE_STANDIN_HOST", "localhost") + ":" + Env("ORACLE_STANDIN_PORT", "5432") + "/" + Env("ORACLE_STANDIN_DATABASE", "orcl") + extra);
             driverConn.Open();
-            return new Connection(driverConn);
+            return driverConn;
         }
 
         /// <summary>Opens a Connection while the stand-in reports the given server version.</summary>
