@@ -22,6 +22,10 @@ namespace AlnoDex.Tests
         }
 
         public static int Fail(int value) { throw new InvalidOperationException("bad " + value); }
+
+        public static string Months(byte months) { return "months " + months; }
+
+        public static string Length(byte[] data) { return data == null ? "none" : "bytes " + data.Length; }
     }
 
     public class OracleAssemblyTests
@@ -91,6 +95,28 @@ namespace AlnoDex.Tests
 
             Assert.StartsWith("System.InvalidOperationException\nbad 3\n", message);
             Assert.Equal(Marshal.GetHRForException(new InvalidOperationException()), number);
+        }
+
+        [Fact]
+        public void YearMonthIntervalGoesToAByteAsItsMonthCount()
+        {
+            string message; int number;
+            OracleMethodParameter arg = Param(OracleMethodParamType.INTERVALYM, OracleMethodParamDirection.IN);
+            arg.intervalymParam = new OracleIntervalYM(14).AllocValCtxFromCtx();
+
+            Assert.Equal("months 14", Exec("Months", Param(OracleMethodParamType.VARCHAR, OracleMethodParamDirection.RETURNVALUE),
+                                           new[] { arg }, out message, out number).varcharParam);
+        }
+
+        [Fact]
+        public void NullBFileGoesToAByteArrayAsNull()
+        {
+            string message; int number;
+            OracleMethodParameter arg = Param(OracleMethodParamType.BFILE, OracleMethodParamDirection.IN);
+            arg.paramNull = 1;
+
+            Assert.Equal("none", Exec("Length", Param(OracleMethodParamType.VARCHAR, OracleMethodParamDirection.RETURNVALUE),
+                                      new[] { arg }, out message, out number).varcharParam);
         }
 
         [Fact]

@@ -1,13 +1,17 @@
+using System;
+using System.Linq;
 using Evmeto.IntegrationPack.Oracle.Activities;
+using Evmeto.IntegrationPack.Oracle.Data;
 using Evmeto.IntegrationPack.Oracle.Domain;
 using Evmeto.IntegrationPack.Oracle.Exceptions;
 using Evmeto.Management;
 using Microsoft.SystemCenter.Orchestrator.Integration;
+using Oracle.ManagedDataAccess.Client;
 using Xunit;
 
 namespace Evmeto.Tests
 {
-    public class ExecuteTests
+    public class ExecuteTests : IClassFixture<StandIn>
     {
         [Fact]
         public void Execute_is_refused_by_the_licence_check_before_anything_runs()
@@ -41,6 +45,16 @@ namespace Evmeto.Tests
             var e = Assert.Throws<ActivityInputException>(() => activity.ValidateWith(new ActivityRequest()));
             Assert.Contains(Names.TableOrViewName, e.Message);
             activity.ValidateWith(given);
+        }
+
+        [Fact]
+        public void Select_rows_publishes_a_date_column_with_its_time()
+        {
+            var table = new SchemaTable(StandIn.Dates);
+            table.Add(new ColumnInfo("AT") { Ordinal = 0, OracleDbType = OracleDbType.Date });
+            var command = new FluentSelectCommand(table, new ConnectionFactory(StandIn.Options()), NullLogger.Instance);
+
+            Assert.Equal(new DateTime(2024, 3, 5, 10, 30, 0), command.Execute().Single()["AT"]);
         }
     }
 }

@@ -10,6 +10,7 @@ namespace Evmeto.Tests
     {
         public const string Table = "evmeto_items";
         public const string View = "evmeto_items_view";
+        public const string Dates = "evmeto_dates";
 
         static string Setting(string name, string fallback)
         {
@@ -34,7 +35,9 @@ namespace Evmeto.Tests
                 {
                     command.CommandText =
                         "CREATE TABLE IF NOT EXISTS " + Table + " (id integer PRIMARY KEY, name varchar(50) NOT NULL, note varchar(100));" +
-                        "CREATE OR REPLACE VIEW " + View + " AS SELECT id, name FROM " + Table + ";";
+                        "CREATE OR REPLACE VIEW " + View + " AS SELECT id, name FROM " + Table + ";" +
+                        "CREATE TABLE IF NOT EXISTS " + Dates + " (\"AT\" timestamp); DELETE FROM " + Dates + ";" +
+                        "INSERT INTO " + Dates + " VALUES ('2024-03-05 10:30:00');";
                     command.ExecuteNonQuery();
                 }
             }

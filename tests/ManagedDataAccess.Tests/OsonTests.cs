@@ -135,6 +135,13 @@ namespace ManagedDataAccess.Tests
     }
 
     [Fact]
+    public void KeyHashIsTheHashOfItsUtf8Bytes()
+    {
+      // The field-name hash stored in an OSON image is taken over the key's UTF-8 bytes.
+      Assert.Equal(OsonHeader.Ohash(Encoding.UTF8.GetBytes("名前")), OsonHeader.Ohash("名前", null));
+    }
+
+    [Fact]
     public void CorruptImagesAreRejected()
     {
       byte[] oson = Encode(gen => { gen.WriteStartArray(); gen.Write("x"); gen.WriteEnd(); });

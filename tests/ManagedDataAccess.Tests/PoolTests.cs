@@ -62,5 +62,14 @@ namespace ManagedDataAccess.Tests
       conn.Close();
       Assert.False(impl.IsConnectionAlive());
     }
+
+    [Fact]
+    public void PoolNameIsRemovedByItsName()
+    {
+      OraclePoolNameCollection names = new OraclePoolNameCollection();
+      names.Add("SalesPool", "Data Source=sales");
+      names.Remove("SalesPool");
+      Assert.False(OracleInternal.Common.ConfigBaseClass.m_connectionPoolNameMapping.ContainsKey("Data Source=sales"));
+    }
   }
 }

@@ -52,6 +52,13 @@ namespace ManagedDataAccess.Tests
     }
 
     [Fact]
+    public void DenseBinaryVectorConvertsToDenseBinary()
+    {
+      OracleVector bits = new OracleVector(new byte[] { 0x80, 0x40 });
+      Assert.Equal(new byte[] { 0x80, 0x40 }, bits.Convert(OracleDbType.Vector_Binary, OracleVectorType.Dense).ToByteArray());
+    }
+
+    [Fact]
     public void InvalidVectorTextIsRejected()
     {
       Assert.Throws<ArgumentException>(() => new OracleVector("[1, \"x\"]"));

@@ -91,6 +91,16 @@ namespace Omo.DbProviders.Tests
             Assert.Equal(OracleDbProviderConfigSectionName.Unknown, m_provider.GetDbProviderConfigSectionName("connectionStrings"));
         }
 
+        [Fact]
+        public void OldFormatSectionIsTheSettingsOfTheNewSectionWhenThereIsOne()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<oracle.unmanageddataaccess.client><settings/></oracle.unmanageddataaccess.client>");
+            XmlNode providerCfg;
+            m_provider.GetDbProviderConfigSection(doc, "oracle.dataaccess.client", out providerCfg);
+            Assert.Same(doc.DocumentElement.FirstChild, providerCfg);
+        }
+
         static DataTable SchemaTable()
         {
             DataTable table = new DataTable();
