@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using Oracle.VsDevTools.DDEX2;
 using Xunit;
@@ -178,6 +179,18 @@ namespace VsDevTools.Tests
                 Assert.Equal("scott", Field(page, "m_userNameTextBox").Text, StringComparer.OrdinalIgnoreCase);
                 Assert.Equal("tiger", Field(page, "m_passwordTextBox").Text);
             }
+        }
+
+        // With integrated security on, the sign-in fields are read-only, also for a designer that
+        // asks for the properties through an attribute filter.
+        [Fact]
+        public void Integrated_security_makes_the_sign_in_fields_read_only_through_a_filter()
+        {
+            OracleProviderConnectionPropertiesAccessor accessor = new OracleProviderConnectionProperties(Oracle.Management.Omo.DbProvider.OracleDataAccessDbProvider, "User Id=scott;Password=tiger;Data Source=orcl").ConnectionPropertiesAccessor;
+            accessor.IntegratedSecurity = true;
+
+            PropertyDescriptorCollection readOnly = accessor.GetProperties(new Attribute[] { ReadOnlyAttribute.Yes });
+            Assert.Contains(readOnly.Cast<PropertyDescriptor>(), p => p.Name == "PASSWORD" && p.IsReadOnly);
         }
 
         static System.Windows.Forms.Control Field(object page, string name)

@@ -56,6 +56,46 @@ namespace VsDevTools.Tests
             Assert.Equal(before + 1, OracleUILGlobal.GetAllDocs().OfType<OracleUILSequenceDesignerDocData>().Count());
         }
 
+        // Saving a connection whose password is to be saved: when the password can't be
+        // encrypted (no encryption library here), the connection is still saved, without it.
+        [Fact]
+        public void Connection_saved_with_its_password_keeps_its_settings()
+        {
+            PackageTests.SitedPackage();
+            OracleUILConn conn = PackageTests.OpenConnCtx().UILConn;
+            conn.Id = "tests-saved-password";
+            conn.Name = "saved";
+            conn.SavePw = true;
+            conn.Password = "tiger";
+            conn.IncludeSchemaNames = new string[] { "SCOTT" };
+            try
+            {
+                OracleSVCCfg.WriteConnCfg(conn);
+                Assert.Equal("saved", OracleSVCCfg.ReadConnName(conn.Id));
+            }
+            finally
+            {
+                OracleSVCCfg.RemConnCfg(conn);
+            }
+        }
+
+        // The debugger's moniker of an object type body, in the form the debug host's
+        // GetMonikerName writes, reads back. (The host is made without its constructor: the
+        // shell's stand-in has no debuggable protocol service, which parsing doesn't use.)
+        [Fact]
+        public void Debug_host_reads_back_the_moniker_of_an_object_type_body()
+        {
+            OracleVSGDebugHost host = (OracleVSGDebugHost)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(OracleVSGDebugHost));
+            GC.SuppressFinalize(host);
+            string moniker = "oracle:" + OracleUILDocDataBase.GetDocId("ADDR_T", "HR", "Object Type Body", "7");
+
+            string connId, schema, name;
+            int type;
+            Assert.Equal(0, host.ParseMonikerName(moniker, out connId, out type, out schema, out name));
+            Assert.Equal((int)OracleVSGDebugType.TypeBodyType, type);
+            Assert.Equal("ADDR_T", name);
+        }
+
         // At site time the package registers its SQL editor factory under the SQL editor's id and
         // its database project and project flavor factories; closing it releases all three.
         [Fact]

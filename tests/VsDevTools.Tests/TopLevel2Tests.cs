@@ -30,6 +30,11 @@ namespace VsDevTools.Tests
         // bag comes through the SymbolResolver extension, the SSDL through the step's arguments.
         private static string GenerateDdl(string existingSsdl)
         {
+            return GenerateDdl(Ssdl, existingSsdl);
+        }
+
+        private static string GenerateDdl(string ssdl, string existingSsdl)
+        {
             OracleVSGSsdlToDdlActivity activity = new OracleVSGSsdlToDdlActivity();
             WorkflowInvoker invoker = new WorkflowInvoker(activity);
             SymbolResolver resolver = new SymbolResolver();
@@ -38,7 +43,7 @@ namespace VsDevTools.Tests
             invoker.Extensions.Add(resolver);
             IDictionary<string, object> outputs = invoker.Invoke(new Dictionary<string, object>
             {
-                { "SsdlInput", Ssdl },
+                { "SsdlInput", ssdl },
                 { "ExistingSsdlInput", existingSsdl },
             });
             return (string)outputs["DdlOutput"];
@@ -65,6 +70,34 @@ namespace VsDevTools.Tests
             Assert.StartsWith("-- Warning: There were errors validating the existing SSDL.", ddl);
             Assert.DoesNotContain("DROP TABLE", ddl);
             Assert.Contains("CREATE TABLE \"HR\".\"CUSTOMERS\" (", ddl);
+        }
+
+        // A foreign key to a table of another schema: REFERENCES names the principal table under
+        // its own schema.
+        [Fact]
+        public void Ssdl_to_ddl_references_the_principal_table_in_its_own_schema()
+        {
+            const string ssdl =
+                "<Schema Namespace=\"ModelStore\" Alias=\"Self\" Provider=\"Oracle.ManagedDataAccess.Client\" ProviderManifestToken=\"11.2\" xmlns=\"http://schemas.microsoft.com/ado/2009/11/edm/ssdl\">" +
+                "<EntityContainer Name=\"ModelStoreContainer\">" +
+                "<EntitySet Name=\"DEPTS\" EntityType=\"Self.DEPTS\" Schema=\"HR\" />" +
+                "<EntitySet Name=\"EMPS\" EntityType=\"Self.EMPS\" Schema=\"SALES\" />" +
+                "<AssociationSet Name=\"FK_EMP_DEPT\" Association=\"Self.FK_EMP_DEPT\">" +
+                "<End Role=\"DEPTS\" EntitySet=\"DEPTS\" /><End Role=\"EMPS\" EntitySet=\"EMPS\" /></AssociationSet>" +
+                "</EntityContainer>" +
+                "<EntityType Name=\"DEPTS\"><Key><PropertyRef Name=\"ID\" /></Key>" +
+                "<Property Name=\"ID\" Type=\"number\" Precision=\"10\" Nullable=\"false\" /></EntityType>" +
+                "<EntityType Name=\"EMPS\"><Key><PropertyRef Name=\"ID\" /></Key>" +
+                "<Property Name=\"ID\" Type=\"number\" Precision=\"10\" Nullable=\"false\" />" +
+                "<Property Name=\"DEPT_ID\" Type=\"number\" Precision=\"10\" Nullable=\"false\" /></EntityType>" +
+                "<Association Name=\"FK_EMP_DEPT\">" +
+                "<End Role=\"DEPTS\" Type=\"Self.DEPTS\" Multiplicity=\"1\" /><End Role=\"EMPS\" Type=\"Self.EMPS\" Multiplicity=\"*\" />" +
+                "<ReferentialConstraint><Principal Role=\"DEPTS\"><PropertyRef Name=\"ID\" /></Principal>" +
+                "<Dependent Role=\"EMPS\"><PropertyRef Name=\"DEPT_ID\" /></Dependent></ReferentialConstraint></Association>" +
+                "</Schema>";
+            string ddl = GenerateDdl(ssdl, ssdl);
+
+            Assert.Contains("REFERENCES \"HR\".\"DEPTS\"", ddl);
         }
 
         // The CLR wizard's wrapper for a .NET method: the return slot makes it a function, the

@@ -84,5 +84,14 @@ namespace VsDevTools.Tests
             }
             listener.StopListening();
         }
+
+        // A connection going from Opening to None reports Opening as its only changed flag, so a
+        // node listening for Opened leaves its children alone.
+        [Fact]
+        public void Connection_state_change_reports_only_the_flags_that_changed()
+        {
+            OracleUILConnStateChangedEventArgs args = new OracleUILConnStateChangedEventArgs(new OracleUILConn(), OracleUILConnState.Opening);
+            Assert.Equal(OracleUILConnState.Opening, args.ChangedState);
+        }
     }
 }
