@@ -53,6 +53,51 @@ namespace VsDevTools.Tests
             Assert.Equal(0, comparer.Compare(before, after));
         }
 
+        // A connection without a schema list and one with a list differ in their schemas.
+        [Fact]
+        public void Connection_data_comparer_reports_a_schema_list_set_where_there_was_none()
+        {
+            Ddex1.OracleConnectionPersistentData before = new Ddex1.OracleConnectionPersistentData();
+            before.ConnectionDataProperties.Schemas = null;
+            Ddex1.OracleConnectionPersistentData after = new Ddex1.OracleConnectionPersistentData();
+            after.ConnectionDataProperties.Schemas = new string[] { "HR" };
+
+            Assert.Equal((int)Ddex1.OracleConnectionPersistentDataComparer.DataToCompare.Schemas, Ddex1.OracleConnectionPersistentDataComparer.s_vConnectionPersistentDataComparer.Compare(before, after));
+        }
+
+        // The filter comparer of the first provider tells a condition with no value yet from one
+        // with a value.
+        [Fact]
+        public void Filter_comparer_tells_a_condition_without_value_from_one_with_value()
+        {
+            Ddex1.OracleCategoryFilter x = new Ddex1.OracleCategoryFilter(Ddex1.OracleFilterCategoryType.Tables);
+            Ddex1.OracleCategoryFilter y = new Ddex1.OracleCategoryFilter(Ddex1.OracleFilterCategoryType.Tables);
+            PropertyDescriptor name = x.m_vCategoryFilterProperties.CategoryFilterProperties["Name"];
+            x.AddCondition(new Ddex1.OracleCategoryFilterCondition(name, 0, null));
+            y.AddCondition(new Ddex1.OracleCategoryFilterCondition(name, 0, "EMP"));
+
+            Assert.Equal(1, Ddex1.OracleCategoryFilterComparer.s_vCategoryFilterComparer.Compare(x, y));
+        }
+
+        // The filter text of both providers follows a condition added after it was read.
+        [Fact]
+        public void Category_filter_string_follows_a_condition_added_after_a_read()
+        {
+            PackageTests.SitedPackage();
+            OracleCategoryFilter filter = new OracleCategoryFilter(OracleFilterCategoryType.Tables);
+            filter.AddCondition(new OracleCategoryFilterCondition(filter.CategoryFilterPropertyDescriptors["Name"], (int)OracleCategoryFilterConditionStringOperators.StartsWith, "EMP"));
+            string first = filter.FilterString;
+            filter.AddCondition(new OracleCategoryFilterCondition(filter.CategoryFilterPropertyDescriptors["Owner"], (int)OracleCategoryFilterConditionStringOperators.StartsWith, "SC"));
+            Assert.NotEqual(first, filter.FilterString);
+
+            Ddex1.OracleCategoryFilter filter1 = new Ddex1.OracleCategoryFilter(Ddex1.OracleFilterCategoryType.Tables);
+            PropertyDescriptorCollection properties1 = filter1.m_vCategoryFilterProperties.CategoryFilterProperties;
+            filter1.AddCondition(new Ddex1.OracleCategoryFilterCondition(properties1["Name"], (int)Ddex1.OracleCategoryFilterConditionStringOperators.StartsWith, "EMP"));
+            first = filter1.FilterString;
+            filter1.AddCondition(new Ddex1.OracleCategoryFilterCondition(properties1["Owner"], (int)Ddex1.OracleCategoryFilterConditionStringOperators.StartsWith, "SC"));
+            Assert.NotEqual(first, filter1.FilterString);
+        }
+
         // The connection data conditions: a string array condition takes only string arrays and
         // lists its schemas; the property data conditions read and write the connection's own
         // settings.
@@ -191,6 +236,37 @@ namespace VsDevTools.Tests
 
             PropertyDescriptorCollection readOnly = accessor.GetProperties(new Attribute[] { ReadOnlyAttribute.Yes });
             Assert.Contains(readOnly.Cast<PropertyDescriptor>(), p => p.Name == "PASSWORD" && p.IsReadOnly);
+        }
+
+        // A value given to a parameter of the first provider reaches the driver's parameter.
+        [Fact]
+        public void Parameter_value_reaches_the_driver_parameter()
+        {
+            Oracle.DataAccess.Client.OracleParameter parameter = new Oracle.DataAccess.Client.OracleParameter();
+            Ddex1.OracleDataParameter dataParameter = new Ddex1.OracleDataParameter(new Oracle.DataAccess.Client.OracleConnection(PackageTests.ConnectionString), parameter);
+            dataParameter.Value = 42;
+            Assert.Equal(42, parameter.Value);
+        }
+
+        // An existing connection stays existing when the page loads its properties again: a new
+        // user name doesn't rename it as it would a new connection.
+        [Fact]
+        public void Connection_dialog_keeps_an_existing_connection_on_a_second_load()
+        {
+            PackageTests.SitedPackage();
+            using (System.Windows.Forms.Form window = new System.Windows.Forms.Form())
+            using (Ddex1.OracleConnectionUIControl page = new Ddex1.OracleConnectionUIControl())
+            {
+                page.Initialize(new Ddex1.OracleConnectionProperties("User Id=scott;Password=tiger;Data Source=orcl"));
+                page.LoadProperties();
+                window.Controls.Add(page);
+                window.Show();
+                page.LoadProperties();
+                string name = Field(page, "m_connectionNameTextBox").Text;
+
+                Field(page, "m_userNameTextBox").Text = "hr";
+                Assert.Equal(name, Field(page, "m_connectionNameTextBox").Text);
+            }
         }
 
         static System.Windows.Forms.Control Field(object page, string name)
