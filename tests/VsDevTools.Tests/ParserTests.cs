@@ -55,6 +55,22 @@ namespace VsDevTools.Tests
             finally { Console.SetOut(saved); }
             Assert.Contains("where sal", sw.ToString());
         }
+
+        // A lone word that is no statement leaves the forest without parse trees: the error report
+        // then covers the whole text.
+        [Fact]
+        public void PlsqlCYK_reports_a_lone_word_as_the_syntax_error()
+        {
+            PlsqlCYK cyk = PlsqlCYK.getInstance();
+            List<LexerToken> tokens;
+            ParseNode root = cyk.forest(1, Chart(cyk, "select", out tokens));
+            TextWriter saved = Console.Out;
+            StringWriter sw = new StringWriter();
+            Console.SetOut(sw);
+            try { CYK.printErrors("select", tokens, root); }
+            finally { Console.SetOut(saved); }
+            Assert.Equal("select", sw.ToString().Trim());
+        }
     
         [Fact]
         public void StackParser_splits_the_query_window_text_into_its_commands()
