@@ -1064,6 +1064,7 @@ namespace Oracle.Management.Omo
 							  {
 								  endIndex = spColl.Count;
 							  }
+							  // collCount is the unpaged size of the collection.
 							  collCount = spColl.Count;
 							  if (refresh == false)
 								  refresh = markAsRefreshedFromDB;
@@ -1079,8 +1080,6 @@ namespace Oracle.Management.Omo
 								  if (dtbl == null)
 									  dtbl = this.GetDataTableTemplate(type);
 
-								  // collCount is the unpaged size of the collection.
-								  collCount = spColl.Count;
 								  for (int i = startIndex; i < endIndex; i++)
 								  {
 									  StoredProcedure tmpSP = spColl[i];
@@ -1122,7 +1121,6 @@ namespace Oracle.Management.Omo
 								  if (dtbl == null)
 									  dtbl = this.GetDataTableTemplate(type);
 
-								  collCount = fnColl.Count;
 								  for (int i = startIndex; i < endIndex; i++)
 								  {
 									  Function tmpFn = fnColl[i];
