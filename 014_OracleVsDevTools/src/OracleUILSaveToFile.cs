@@ -81,6 +81,8 @@ namespace Oracle.VsDevTools
             // confirmed by OverwritePrompt.
             sw = new StreamWriter(m_filePath, false);
             sw.Write(m_sb.ToString());
+            // A failed flush is reported like a failed write.
+            sw.Flush();
           }
           catch(Exception ex)
           {
@@ -98,28 +100,8 @@ namespace Oracle.VsDevTools
           // flush and dispose file writter object
           if(sw != null)
           {
-            // Also reached after a write error, so a file that was opened is still flushed and
-            // closed.
-            try
-            {
-              sw.Flush();
-            }
-            catch(Exception ex)
-            {
-              OracleSVCDbg.WriteLine(ex);
-              OracleUILGlobal.VSGPkg.ShowMessageBox(
-                OracleSVCRes.GetString(OracleRESStr.LblCaptionExportToFile),
-                string.Format(OracleSVCRes.GetString(OracleRESStr.MsgErrorWritingToFile), ex.Message),
-                0,
-                OracleVSGMsgBoxBtns.Ok,
-                OracleVSGMsgBoxBtn.Ok,
-                OracleVSGMsgBoxIcon.NoIcon
-                );
-            }
-            finally
-            {
-              sw.Close();
-            }
+            // Also reached after a write error, so a file that was opened is still closed.
+            sw.Close();
           }
         }
         catch{}

@@ -72,6 +72,8 @@ namespace Oracle.VsDevTools
                         // false means an existing file is replaced.
                         streamWriter = new StreamWriter(m_filePath, false);
                         streamWriter.Write(m_sb.ToString());
+                        // A failed flush (a full disk, say) is reported like a failed write.
+                        streamWriter.Flush();
                     }
                     catch (Exception e)
                     {
@@ -82,26 +84,11 @@ namespace Oracle.VsDevTools
                     }
 
                     // If opening the file failed, streamWriter is still null and the message box
-                    // above has already reported the error.
+                    // above has already reported the error. Otherwise the writer is closed, also
+                    // after a failed write or flush.
                     if (streamWriter != null)
                     {
-                        // A failed flush (a full disk, say) is reported like a failed write, and
-                        // the writer is closed either way.
-                        try
-                        {
-                            streamWriter.Flush();
-                        }
-                        catch (Exception e)
-                        {
-                            OracleSVCDbg.WriteLine(e);
-                            OracleUILGlobal.VSGPkg.ShowMessageBox(OracleSVCRes.GetString(OracleRESStr.LblCaptionExportToFile),
-                                                                      String.Format(OracleSVCRes.GetString(OracleRESStr.MsgErrorWritingToFile), e.Message),
-                                                                      0, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
-                        }
-                        finally
-                        {
-                            streamWriter.Close();
-                        }
+                        streamWriter.Close();
                     }
                 }
                 catch
