@@ -102,9 +102,8 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
             {                
                 bnfString = Parser.serializedPlsqlBNF;           
             }
-            // Encoding.Default is the machine's ANSI code page, so the bytes only match the stored
-            // grammar string when every character fits that code page.
-            byte[] bnfBytes = System.Text.Encoding.Default.GetBytes(bnfString);
+            // The grammar string is encoded as UTF-8, matching the StreamReader's default decoding.
+            byte[] bnfBytes = System.Text.Encoding.UTF8.GetBytes(bnfString);
             MemoryStream lParserSer = new MemoryStream(bnfBytes);
             StreamReader lStreamReader = new StreamReader(lParserSer);
             InputStream is1 = new InputStream(lStreamReader);
