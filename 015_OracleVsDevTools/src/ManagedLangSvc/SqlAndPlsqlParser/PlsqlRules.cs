@@ -614,6 +614,10 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
                         start1 = src.Length;
                     }
                     sb.Append(src.Substring(start2, start1 - start2));
+                    if (start1 == src.Length)
+                    {
+                        break;
+                    }
                     // Skips past the first closer after the opener. If there is no closer, IndexOf
                     // gives -1, so start2 becomes len2 - 1. That is below len2, and the rest of
                     // the text from the opener on is kept as it is.
