@@ -217,17 +217,24 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
         }
 
         /// <summary>
-        /// Recurses into every rhs symbol with a deeper indent; a rule that reaches its own head
-        /// recurses without end.
+        /// Recurses into every rhs symbol with a deeper indent; a head already on the current path
+        /// is not expanded again.
         /// </summary>
         private static void printRule(String name,List<RuleTuple>  subset,int offset) {
+            printRule(name,subset,offset,new HashSet<string>());
+        }
+
+        private static void printRule(String name,List<RuleTuple> subset,int offset,HashSet<string> path) {
+            if(!path.Add(name))
+                return;
             foreach(RuleTuple o in subset) {
                 if(o.head.Equals(name)) {
                     Service.identln(offset,o.toString());
                     for(int i=0;i<o.rhs.Length;i++)
-                        printRule(o.rhs[i],subset,offset+1);
+                        printRule(o.rhs[i],subset,offset+1,path);
                 }
             }
+            path.Remove(name);
         }
 
         public static void print(StreamableSet<RuleTuple> rules) {
