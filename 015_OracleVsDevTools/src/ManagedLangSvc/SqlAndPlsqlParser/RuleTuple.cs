@@ -148,7 +148,7 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser {
             // Expects the line toString writes, "head: a b": div + 2 skips the colon and the space
             // before the first symbol, so "expr: a b" gives head "expr" and rhs ["a", "b"]. A line
             // without a colon makes Substring throw.
-            rhs = s.Substring(div + 2).Split(' ');
+            rhs = div + 2 > s.Length ? new string[0] : s.Substring(div + 2).Split(' ');
             return 0;
         } 
     }
