@@ -59,7 +59,7 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
 			try
 			{
 				// get source file
-				System.String srcFile = url.AbsolutePath;
+				System.String srcFile = url.LocalPath;
 				// Only the file name of the URL path is kept; it is written under dstdir, and
 				// FileMode.Create overwrites an existing file of that name.
 				System.IO.FileInfo fi = new System.IO.FileInfo(srcFile);
