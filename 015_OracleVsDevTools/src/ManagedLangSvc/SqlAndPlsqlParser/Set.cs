@@ -88,8 +88,8 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
 
     public int ReadFromStream(InputStream istrm)
     {
-      // Skips the set's type-name line; the element type line written by WriteToStream is not
-      // skipped, so int.Parse reads that line.
+      // The caller's readObject has read the set's type-name line; this skips the element type
+      // line written by WriteToStream, so int.Parse reads the count line.
       istrm.ReadLine();
       int count = int.Parse(istrm.ReadLine());
       for (int i = 0; i < count; i++)
