@@ -179,12 +179,15 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
             Console.WriteLine("-------------------------------------");
         }
 
+        private HashSet<String> printPath = new HashSet<String>();
+
         /// <summary>
         /// Prints each rule headed by name, then recurses into its right-hand symbols one indent
-        /// level deeper.
+        /// level deeper; a head already on the current path is not expanded again.
         /// </summary>
         private void printRule(String name, List<ChomskiTuple> subset, int offset)
         {
+            if (!printPath.Add(name)) return;
             foreach (ChomskiTuple tuple in subset)
             {
                 if (allSymbols[tuple.head].Equals(name))
@@ -197,6 +200,7 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
                     }
                 }
             }
+            printPath.Remove(name);
         }
 
         /// <summary>
