@@ -457,7 +457,10 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
                     }
                     // Bold angle brackets are kept as the literal characters "<" and ">" rather
                     // than being read as markup.
-                    if (child.contains(cyk.symbolIndexes.get("lt")) || child.contains(cyk.symbolIndexes.get("gt")))
+                    if (child.contains(cyk.symbolIndexes.get("lt")) || child.contains(cyk.symbolIndexes.get("gt"))
+                        || child.contains(cyk.symbolIndexes.get("'['")) || child.contains(cyk.symbolIndexes.get("']'"))
+                        || child.contains(cyk.symbolIndexes.get("'{'")) || child.contains(cyk.symbolIndexes.get("'}'"))
+                        || child.contains(cyk.symbolIndexes.get("'|'")))
                     {
                         terms.Add("'" + src[child.from].content + "'");
                     }
