@@ -27,19 +27,19 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
         /// Returns the system-wide committed bytes, not the memory of this process. A new counter
         /// is created on each call.
         /// </summary>
-        public int totalMemory()
+        public long totalMemory()
         {
             PerformanceCounter vPerfCounter = new PerformanceCounter("Memory", "Committed Bytes");
-            return (int)vPerfCounter.NextValue();
+            return (long)vPerfCounter.NextValue();
         }
 
         /// <summary>
         /// Returns the machine's available physical bytes, read from the counter on each call.
         /// </summary>
-        public int freeMemory()
+        public long freeMemory()
         {
             PerformanceCounter vPerfCounter = new PerformanceCounter("Memory", "Available Bytes");
-            return (int)vPerfCounter.NextValue();
+            return (long)vPerfCounter.NextValue();
         }
     }
 }
