@@ -14,7 +14,7 @@ namespace Microsoft.VisualStudio.Project.Automation
 		/// <summary>
 		/// nested project
 		/// </summary>
-        private Project nestedProject;
+        private EnvDTE.Project nestedProject;
 
 		/// <summary>
 		/// Constructor
@@ -31,7 +31,7 @@ namespace Microsoft.VisualStudio.Project.Automation
 			// the call fails or the object is not a Project, nestedProject stays null.
 			if (ErrorHandler.Succeeded(node.NestedHierarchy.GetProperty(VSConstants.VSITEMID_ROOT, (int)__VSHPROPID.VSHPROPID_ExtObject, out unknown)))
 			{
-				nestedProject = unknown as Project;
+				nestedProject = unknown as EnvDTE.Project;
 			}
 		}
 
@@ -54,7 +54,7 @@ namespace Microsoft.VisualStudio.Project.Automation
 		/// <summary>
 		/// Return inner project
 		/// </summary>
-        public override Project SubProject
+        public override EnvDTE.Project SubProject
 		{
 			get
 			{
