@@ -281,9 +281,9 @@ namespace Oracle.VsDevTools
         {
             if (m_bpState != enum_BP_STATE.BPS_DELETED)
             {
-                // Iterates the list without the lock while each Delete is expected to call
+                // Iterates a copy of the list because each Delete is expected to call
                 // OnBoundBreakpointDeleted, which removes from this same list.
-                foreach (OracleDebugBoundBreakpoint boundBP in m_boundBreakpoints)
+                foreach (OracleDebugBoundBreakpoint boundBP in m_boundBreakpoints.ToArray())
                 {
                     ((IDebugBoundBreakpoint2)boundBP).Delete();
                 }
