@@ -304,7 +304,7 @@ namespace Oracle.VsDevTools
                                     if (bUseAdmin)
                                     {
                                         foreach(OracleScObjectType type in objTypes)
-                                            objTypeDictionaryForSchema.Add(type, null);
+                                            objTypeDictionaryForSchema[type] = null;
                                     }
                                 }
                             }
@@ -314,7 +314,7 @@ namespace Oracle.VsDevTools
                                 {
                                     Dictionary<OracleScObjectType, List<string>> objTypeDictionaryForSchema = GetObjectTypesListForSchema(supportedItems, strDefaultSchema);
                                     foreach (OracleScObjectType type in objTypes)
-                                        objTypeDictionaryForSchema.Add(type, null);
+                                        objTypeDictionaryForSchema[type] = null;
                                 }
                             }
                         }
@@ -322,7 +322,7 @@ namespace Oracle.VsDevTools
                         {
                             Dictionary<OracleScObjectType, List<string>> objTypeDictionaryForSchema = GetObjectTypesListForSchema(supportedItems, schemaName);
                             foreach (OracleScObjectType type in objTypes)
-                                objTypeDictionaryForSchema.Add(type, null);
+                                objTypeDictionaryForSchema[type] = null;
                         }
 
                         string strPrevSchema = String.Empty;
