@@ -155,8 +155,8 @@ namespace Oracle.VsDevTools
                
                 if (eResult != GenerateScriptResult.Cancelled)
                 {
-                    // The deploy script is opened only when an error was reported and a deploy
-                    // node was set.
+                    // The deploy script is opened only when a script was generated (strError
+                    // holds it) and a deploy node was set.
                     if (!string.IsNullOrWhiteSpace(strError)
                         && DeployFileNode != null)
                     {
