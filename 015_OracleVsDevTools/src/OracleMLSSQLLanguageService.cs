@@ -82,9 +82,8 @@ namespace Oracle.VsDevTools
         /// <returns>Autorhing Scope object</returns>
         public override AuthoringScope ParseSource(ParseRequest req)
         {
-            // The source comes from the last active view, not from req.View, so a request for a
-            // different view is parsed against the active window's source.
-            OracleMLSSQLSource src = (OracleMLSSQLSource)GetSource(LastActiveTextView);
+            // The source comes from the view that made the request.
+            OracleMLSSQLSource src = (OracleMLSSQLSource)GetSource(req.View);
             // The scope is created before the empty-text and null checks, so the caller always
             // receives a non-null scope.
             AuthoringScope scope = new OracleMLSAuthoringScope(src);
