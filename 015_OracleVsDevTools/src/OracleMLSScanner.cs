@@ -666,10 +666,12 @@ namespace Oracle.VsDevTools
             if (state == (int)MLState.MultilineComment)  //continue to find end of multiLine-comment
             {
                 //check whether is the end of multiline-comment
-                if (m_nCurTokenIndex >= 2 && m_lstTokens[m_nCurTokenIndex - 2].content.Equals("*")
+                if ((m_nCurTokenIndex >= 2 && m_lstTokens[m_nCurTokenIndex - 2].content.Equals("*")
                     && m_lstTokens[m_nCurTokenIndex - 1].content.Equals("/"))
+                    || curToken.content.Contains("*/"))
                 {
-                    // The comment closes once the two tokens just consumed are "*" and "/". Those
+                    // The comment closes once the two tokens just consumed are "*" and "/", or once
+                    // the current token holds "*/" (the lexer may take it into a quote). Those
                     // tokens are still coloured as comment below, so the closing marker gets
                     // comment colour too, and scanning returns to normal colouring from the next
                     // token. Because index is already past the current token, the check looks at
