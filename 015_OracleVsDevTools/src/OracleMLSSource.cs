@@ -21,6 +21,7 @@ namespace Oracle.VsDevTools
         /// </summary>
         private int m_nChangeCountTokens = -1;        // at creation, assume the token list is dirty
         private int m_nChangeCountParse  = -1;        // at creation, assume the source has not been parsed
+        private bool m_bTokensForQWin;                // lexer mode that produced m_lstTokens
 
         public OracleMLSSource(OracleMLSLanguageService lservice, IVsTextLines textLines, Colorizer colorizer)
         : base(lservice, textLines, colorizer)
@@ -36,7 +37,7 @@ namespace Oracle.VsDevTools
 
         /// <summary>
         /// Retokenizes lazily with the standard lexer when the text has changed since the last
-        /// tokenize. The tokenize cache does not record which lexer mode produced the cached list.
+        /// tokenize. The tokenize cache records which lexer mode produced the cached list.
         /// </summary>
         public IList<LexerToken> Tokens
         {
@@ -77,7 +78,7 @@ namespace Oracle.VsDevTools
         /// </summary>
         public void TokenizeSource(bool tokenizeForQWin)
         {
-            if(HasSourceChangedAfterTokenize())
+            if(HasSourceChangedAfterTokenize() || m_bTokensForQWin != tokenizeForQWin)
             {
                 string strSource = GetText();
                 if (tokenizeForQWin)
@@ -89,6 +90,7 @@ namespace Oracle.VsDevTools
                     m_lstTokens = LexerToken.parse(strSource);
                 }
                 m_nChangeCountTokens = ChangeCount;
+                m_bTokensForQWin = tokenizeForQWin;
             }
         }
 
