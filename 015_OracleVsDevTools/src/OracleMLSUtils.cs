@@ -1192,18 +1192,18 @@ namespace Oracle.VsDevTools
 
         /// <summary>
         /// Tells whether a line/column position falls in the span. Any line strictly between the
-        /// start and end lines counts as inside, whatever the column. On the start line only the
-        /// start column is checked. On the end line only the end column is checked, and that check
-        /// includes the column at iEndIndex.
+        /// start and end lines counts as inside, whatever the column. On the start line the start
+        /// column is checked, and the end column too when the span ends on that line. On a later end
+        /// line only the end column is checked, and that check includes the column at iEndIndex.
         /// </summary>
         public static bool IsInsideTextSpan(TextSpan ts, int line, int col)
         {
             // Lines strictly between the start and end lines are inside, whatever the column.
             if (line > ts.iStartLine && line < ts.iEndLine)
                 return true;
-            else if (line == ts.iStartLine && col >= ts.iStartIndex)
+            else if (line == ts.iStartLine && col >= ts.iStartIndex && (line != ts.iEndLine || col <= ts.iEndIndex))
                 return true;
-            else if (line == ts.iEndLine && col <= ts.iEndIndex)
+            else if (line == ts.iEndLine && line != ts.iStartLine && col <= ts.iEndIndex)
                 return true;
 
             return false;
@@ -1945,12 +1945,16 @@ namespace Oracle.VsDevTools
             else if (pomoObj is ObjectMethod)
             {
                 ObjectMethod objMeth = pomoObj as ObjectMethod;
-                // An object method's parameter count includes the implicit SELF parameter. That is
-                // why one is subtracted below.
+                // A member method's parameter count includes the implicit SELF parameter. That is
+                // why one is subtracted below when SELF is present.
                 nParamNum = objMeth.ParameterNumber;
                 pmtrCol = objMeth.Parameters;
                 strSchemaOwner = objMeth.OwnerSchemaName;
-                bObjectType = true;
+                for (int i = 0; i < nParamNum; ++i)
+                {
+                    if (pmtrCol[i].Name.CompareTo("SELF") == 0)
+                        bObjectType = true;
+                }
                 if (objMeth.MethodType == MethodType.Function)
                 {
                     method.Type = "FUNCTION";
