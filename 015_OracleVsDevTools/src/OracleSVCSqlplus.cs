@@ -50,10 +50,10 @@ namespace Oracle.VsDevTools
         public static extern int Terminate();
 
         /// <summary>
-        /// Unlike the other entry points, this one names no calling convention, so the platform
-        /// default applies.
+        /// Like the other entry points, this one names the cdecl calling convention that the
+        /// native library uses.
         /// </summary>
-        [DllImport(OracleVSCommon.ORAVS_DLL, EntryPoint = "ExecuteSqlplusDesc", CharSet = CharSet.Unicode)]
+        [DllImport(OracleVSCommon.ORAVS_DLL, EntryPoint = "ExecuteSqlplusDesc", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
         public static extern int ExecuteDesc(
                 IntPtr provider,	// IVsDataProvider pointer as an IntPtr
                 string uname,
