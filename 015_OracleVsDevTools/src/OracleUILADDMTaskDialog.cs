@@ -235,7 +235,7 @@ namespace Oracle.VsDevTools
                 string displayName = ((decimal)dataView[DataColumnMapping.AwrSnapshotID]).ToString() + " (" + timeEnd.ToString() + ")";
                 m_AWRSnapshotDisplayNames.Add(displayName);
                 if (m_defaultAWRSnapshotName != null &&
-                    (dataView[DataColumnMapping.AwrSnapshotNAME] as string).Equals(m_defaultAWRSnapshotName))
+                    m_defaultAWRSnapshotName.Equals(dataView[DataColumnMapping.AwrSnapshotNAME] as string))
                 {
                     // If several snapshots share the default name, the last one in sort order
                     // wins.
