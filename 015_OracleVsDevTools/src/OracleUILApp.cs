@@ -72,9 +72,8 @@ namespace Oracle.VsDevTools
                 else if (element is System.Windows.Controls.DataGrid)
                 {
                     System.Windows.Controls.DataGrid dataGrid = element as System.Windows.Controls.DataGrid;
-                    // Each column's cell TextBlock gets its own tooltip style. The cast assumes
-                    // every column is a DataGridBoundColumn; a template column causes a null
-                    // dereference.
+                    // Each column's cell TextBlock gets its own tooltip style. Only columns that
+                    // are a DataGridBoundColumn get the style; a template column is skipped.
                     foreach (System.Windows.Controls.DataGridColumn column in dataGrid.Columns)
                     {
                         Style textStyle = new Style(typeof(TextBlock));
@@ -83,7 +82,9 @@ namespace Oracle.VsDevTools
                         binding.Converter = new OracleUIVWPFToolTipConverter();
                         Setter setter = new Setter(TextBlock.ToolTipProperty, binding);
                         textStyle.Setters.Add(setter);
-                        (column as DataGridBoundColumn).ElementStyle = textStyle;
+                        DataGridBoundColumn boundColumn = column as DataGridBoundColumn;
+                        if (boundColumn != null)
+                            boundColumn.ElementStyle = textStyle;
                     }
                 }
 
