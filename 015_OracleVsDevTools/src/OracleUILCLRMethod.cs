@@ -594,7 +594,7 @@ namespace Oracle.VsDevTools
 
         string paramSetMethod = "DBMS_CLR.Set" + methodName + "Param";
 
-        paramName = param.OracleName;
+        paramName = OracleUIVHelper.FormatIdentifier(param.OracleName);
 
         dotnetParamDirection = param.DotNetDirection;
         // The stored .NET type has already had any trailing "&" stripped. The non-ref keys are
@@ -655,7 +655,7 @@ namespace Oracle.VsDevTools
         string VSVERLibValue = "'VSVER=2005;'";
         // Example: ODE "11.2.0.2.0" with framework "4.0" gives 'VSVER=4.0;'. ODE "11.1.0.6.0", or
         // framework "2.0", keeps 'VSVER=2005;'.
-        if (OracleUILHelper.CompareVersions(m_odeVersion, "11.2.0.1.1") >= 0 && !m_dotnetFrameworkVersion.Equals("2.0")) {
+        if (OracleUILHelper.CompareVersions(m_odeVersion, "11.2.0.1.1") >= 0 && m_dotnetFrameworkVersion != null && !m_dotnetFrameworkVersion.Equals("2.0")) {
           VSVERLibValue = "'VSVER=" + m_dotnetFrameworkVersion + ";'";
         }
           
