@@ -127,8 +127,10 @@ namespace Oracle.VsDevTools
 
         private Column GetColumn()
         {
-            // GetParent may return null, and this line then throws a NullReferenceException.
-            ColumnCollection cols = GetParent().Columns;
+            // GetParent may return null; a dropped parent raises ObjNoLongerExists.
+            TableViewBase par = GetParent();
+            OracleSVCDbg.ThrowIf(par == null, OracleIntExType.ObjNoLongerExists);
+            ColumnCollection cols = par.Columns;
             // Columns are looked up by quoted name; e.g. a column EMPNO is found under the key
             // "EMPNO" with quotes.
             Column col = cols[String.Format("\"{0}\"", m_dbObjectName)];
