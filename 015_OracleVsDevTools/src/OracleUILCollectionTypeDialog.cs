@@ -288,13 +288,13 @@ namespace Oracle.VsDevTools
                 string sElementType;
                 if (theCollectType.ElementType.OracleType == DataBaseType.USERDEFINEDTYPE)
                 {
-                    // A user-defined element with a schema becomes one quoted identifier,
-                    // "SCHEMA.TYPE". Without a schema, the bare type name is used unquoted.
+                    // A user-defined element with a schema becomes a qualified name with each
+                    // part quoted, "SCHEMA"."TYPE". Without a schema, the bare type name is used unquoted.
                     if ((theCollectType.ElementType.TypeSchema != null) &&
                           (theCollectType.ElementType.TypeSchema.Length >0))
                     {
                         // Surround by double quotes since ANSI specific.
-                        sElementType = string.Format("\"{0}.{1}\"",
+                        sElementType = string.Format("\"{0}\".\"{1}\"",
                             theCollectType.ElementType.TypeSchema,
                             theCollectType.ElementType.UserDefinedType);
                     }
