@@ -416,8 +416,9 @@ namespace Oracle.VsDevTools
             bool retryForseDrop = false;
 
             // A new UI context is pushed so that prompting can be switched on for this command
-            // alone. It has to be popped on every path; an exception before the pop below would
-            // leave it pushed.
+            // alone. It has to be popped on every path; the finally below pops it when an
+            // exception comes before the pops.
+            bool contextPopped = false;
             OracleUILGlobal.PushUILContext();
             OracleUILGlobal.UILContext.CanPrompt = true;
 
@@ -429,11 +430,13 @@ namespace Oracle.VsDevTools
                 {
                     OnDropData( true );
                     OracleUILGlobal.PopUILContext();
+                    contextPopped = true;
                     return;
                 }
                 // Popped before the confirmation, so the later messages use the outer context's
                 // title and CanPrompt setting.
                 OracleUILGlobal.PopUILContext();
+                contextPopped = true;
 
                 // confirmation to continue
                 OracleVSGMsgBoxBtn msgBoxBtn = OracleUILGlobal.VSGPkg.ShowMessageBox(
@@ -545,6 +548,13 @@ namespace Oracle.VsDevTools
                             String.Format( OracleSVCRes.GetString( OracleRESStr.MsgErrorWhileDropping ), m_typeName, ex.Message ),
                             (uint)0, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon );
                     }
+                }
+            }
+            finally
+            {
+                if( !contextPopped )
+                {
+                    OracleUILGlobal.PopUILContext();
                 }
             }
         }
