@@ -992,7 +992,7 @@ namespace Oracle.VsDevTools
                     // sorted list.
                     schemasToTry.Sort();
                     string[] excludedArr = ExcludeSchemaNames;
-                    int strLen = excludedArr.Length;
+                    int strLen = (excludedArr != null) ? excludedArr.Length : 0;
                     for (int i = 0; i < strLen; i++)
                     {
                         string schemaName = excludedArr[i];
