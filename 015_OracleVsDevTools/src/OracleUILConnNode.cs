@@ -16,7 +16,7 @@ namespace Oracle.VsDevTools
     /// <summary>
     /// Explorer node for one saved connection. It owns per-schema connection contexts and toggles
     /// open/close commands by connection state. It subscribes to connection and tree-view events in
-    /// its constructor and never unsubscribes in the code here.
+    /// its constructor and unsubscribes when a refresh replaces it.
     /// </summary>
     [CLSCompliantAttribute(false)]
     [SuppressMessage("Microsoft.Design", "CA1001:TypesThatOwnDisposableFieldsShouldBeDisposable")]
@@ -198,6 +198,7 @@ namespace Oracle.VsDevTools
         {
             // The replacement node is built from the same connection, so event subscriptions and
             // contexts start fresh.
+            UnsubscribeEvents();
             node = new OracleUILConnNode(Conn);
         }
 
@@ -279,6 +280,20 @@ namespace Oracle.VsDevTools
             OracleUILConnectionDialog dlg =
                 new OracleUILConnectionDialog(Conn);
             dlg.Run();
+        }
+
+        private void UnsubscribeEvents()
+        {
+            OracleUILGlobal.UILOE.ConnRemoved -=
+                new OracleUILConnEventHandler(OnConnRemoved);
+            Conn.StateChanged -=
+                new OracleUILConnStateChangedEventHandler(OnConnStateChanged);
+            Conn.PropsChanged -=
+                new OracleUILConnPropsChangedEventHandler(OnConnPropsChanged);
+            UIVNode.Renamed -=
+                new OracleUIVNodeRenamedEventHandler(OnUIVNodeRenamed);
+            UIVNode.Renaming -=
+                new OracleUIVNodeEventHandler(OnUIVNodeRenaming);
         }
         #endregion
 
