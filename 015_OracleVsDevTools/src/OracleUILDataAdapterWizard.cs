@@ -1698,10 +1698,15 @@ namespace Oracle.VsDevTools
                         meltalinConn = (DbConnection)dbProvider.CreateDbProviderConnection();
                         map[connFObj.Object] = meltalinConn;
 
-                        // "METADATA POOLING = false" is appended directly after the stored
-                        // connection string. The strings built at 232 and 260 end in ';', so for
-                        // those strings the result stays well formed.
-                        meltalinConn.ConnectionString = (string)connFObj["ConnectionString"] + "METADATA POOLING = false";
+                        // "METADATA POOLING = false" is appended after the stored connection
+                        // string, with a ';' inserted first when the stored string does not end
+                        // with one.
+                        string storedConnString = (string)connFObj["ConnectionString"];
+                        if (!String.IsNullOrEmpty(storedConnString) && !storedConnString.TrimEnd().EndsWith(";"))
+                        {
+                            storedConnString += ";";
+                        }
+                        meltalinConn.ConnectionString = storedConnString + "METADATA POOLING = false";
                     }
 
                     dbProvider.SetDbProviderCommandBindByName(meltalinCmd, (bool)cmdFObj["BindByName"]);
