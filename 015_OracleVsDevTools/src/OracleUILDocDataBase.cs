@@ -606,8 +606,8 @@ namespace Oracle.VsDevTools
 			// failure raised during that focus change stops the save.
 			m_isValidationError = false;
 			((OracleUIVDocViewBase)this.GetDocViews(typeof(OracleUIVDocViewBase))[0]).SetSaveButtonFocus();
-			// When validation fails the save is skipped silently: Cancel is not set, so Save still
-			// returns true in that case.
+			// When validation fails the save is skipped and Cancel is set, so Save returns false
+			// in that case.
 			if(!m_isValidationError)
 			{
 				bool saved = OnSave(eventArgs.SaveArgs);
@@ -618,6 +618,10 @@ namespace Oracle.VsDevTools
 					// continuable so the caller can decide what to do next.
 					eventArgs.OnError(new OracleUILDocDataError(this, 2, null, null, true, null, true));
 				}
+			}
+			else
+			{
+				eventArgs.Cancel = true;
 			}
 			((OracleUIVDocViewBase)this.GetDocViews(typeof(OracleUIVDocViewBase))[0]).ReSetFocusToOrigControl();
 			// The flag is cleared again so a failure from this attempt does not block the next
