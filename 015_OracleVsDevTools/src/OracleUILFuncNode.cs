@@ -62,9 +62,11 @@ namespace Oracle.VsDevTools
             m_dbObjectName = m_omoFuncObj.Name;
             m_nodeType = OracleUILPrivilegesDialog.NodeType.ObjectNode;
             string qname = m_dbObjectOwnerSchema + "." + m_dbObjectName;
-            // The constructor builds the standalone-style id for package methods too; the
-            // package-qualified GetId overload is not used here.
-            m_id = OracleUILFuncNode.GetId(sFunc.Name, sFunc.OwnerSchemaName);
+            // Package methods get the package-qualified id, standalone functions the plain one.
+            if (sFunc is PackageMethod)
+                m_id = OracleUILFuncNode.GetId(sFunc.Name, sFunc.OwnerSchemaName, sFunc.Parent.Name);
+            else
+                m_id = OracleUILFuncNode.GetId(sFunc.Name, sFunc.OwnerSchemaName);
             m_ctxMenuGuid = OracleRESSat.guidCmdSet;
 
             if (sFunc is Function)

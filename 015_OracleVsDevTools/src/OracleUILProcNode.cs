@@ -71,9 +71,11 @@ namespace Oracle.VsDevTools
             m_dbObjectOwnerSchema = m_omoProcObj.OwnerSchemaName;
             m_nodeType = OracleUILPrivilegesDialog.NodeType.ObjectNode;
             String sprocFullName = m_dbObjectOwnerSchema + "." + m_dbObjectName;
-            // Package methods also get the schema-level "Proc@" id here. The three-argument GetId
-            // overload with PkgProcTypeId is never called in this constructor.
-            m_id = GetId(m_dbObjectName, m_dbObjectOwnerSchema);
+            // Package methods get the package-qualified id, standalone procedures the plain one.
+            if (sproc is PackageMethod)
+                m_id = GetId(m_dbObjectName, m_dbObjectOwnerSchema, sproc.Parent.Name);
+            else
+                m_id = GetId(m_dbObjectName, m_dbObjectOwnerSchema);
             m_ctxMenuGuid = OracleRESSat.guidCmdSet;
             if (sproc is StoredProcedure)
             {
