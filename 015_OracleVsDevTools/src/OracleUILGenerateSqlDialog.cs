@@ -90,8 +90,8 @@ namespace Oracle.VsDevTools
                     ICollection sqlArray = null;
                     string sqlComment = string.Empty;
                     ArrayList sqlList = new ArrayList();
-                    // Once a queue is seen this stays false for every later object in the same
-                    // run, since it is never reset.
+                    // A queue sets this false for its own object only; it is reset to true
+                    // after each object is added.
                     bool separateStatements = true;
 
                     try
@@ -261,6 +261,7 @@ namespace Oracle.VsDevTools
 
 								//Add to list
 								OracleUILHelper.AddToSQlList(sqlArray, sqlComment, sqlList, false, separateStatements);
+								separateStatements = true;
 							}
 						}
 					}
