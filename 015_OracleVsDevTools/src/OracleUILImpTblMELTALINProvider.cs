@@ -552,7 +552,8 @@ namespace Oracle.VsDevTools
                 // through the two parameters added below.
                 string sqlStmt = String.Format(s_PrimaryKeySQLStmt, m_schemaName, tableName);
 
-                DbCommand dbCmd = m_dbConn.CreateCommand();
+                using (DbCommand dbCmd = m_dbConn.CreateCommand())
+                {
                 dbCmd.CommandText = sqlStmt;
                 dbCmd.CommandType = CommandType.Text;
 
@@ -570,14 +571,17 @@ namespace Oracle.VsDevTools
 
 
                 
-                DbDataReader reader = OracleUILHelper.ExecuteDbReader(dbCmd);
+                using (DbDataReader reader = OracleUILHelper.ExecuteDbReader(dbCmd))
+                {
                 // Each row holds one column name of the table's primary key constraint; a table
                 // with no such constraint yields an empty list.
                 while (reader.Read())
                 {
                     string col = reader.GetString(0);
                     columnList.Add(col);
-                }                
+                }
+                }
+                }
             }
             catch
             {
