@@ -254,9 +254,8 @@ namespace Oracle.VsDevTools
         sb.Append(" AND (");
         sb.Append(ImpTblTableDEF.SOURCETABLENAME);
         sb.Append(" LIKE '");
-        // The filter text is appended as entered without escaping, so a quote in it ends the
-        // literal.
-        sb.Append(m_tablesFilterString);
+        // The filter text is appended with quotes doubled, as table names are.
+        sb.Append(GetEscapedString(m_tablesFilterString));
         sb.Append("')");
       }
 
