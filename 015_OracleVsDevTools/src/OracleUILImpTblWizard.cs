@@ -489,12 +489,17 @@ namespace Oracle.VsDevTools {
 								break;	// if any error out, will treat operation as error								
 							}
 						}	
-						// all other exceptions are not expected.
+						else
+						{
+							// all other exceptions are not expected.
+							throw;
+						}
 					}
 				}						
 			}
 			catch (OracleIntEx e) 
 			{
+				hasError = true;
 				if (e.ExType == OracleIntExType.ImpTblBatchInsert)
 				{				
 					hasError = true;
