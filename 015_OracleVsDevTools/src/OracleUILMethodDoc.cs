@@ -1300,10 +1300,10 @@ namespace Oracle.VsDevTools
         switch (m_omoObjectType)
         {
           case OracleUILObjectType.StoredProcedure:
-            canDebugProgram = (Status.Valid != omoObject.Status);
+            canDebugProgram = (Status.Valid == omoObject.Status);
             break;
           case OracleUILObjectType.Function:
-            canDebugProgram = (Status.Valid != omoObject.Status);
+            canDebugProgram = (Status.Valid == omoObject.Status);
             break;
         }
       }
