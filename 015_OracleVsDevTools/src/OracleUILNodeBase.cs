@@ -447,7 +447,17 @@ namespace Oracle.VsDevTools
 					RefreshState rs = SaveStateBeforeRefresh();
 					// Any node in the populated subtree can veto the whole refresh before data is
 					// touched.
-					if (!PreRefresh())
+					bool preRefreshed;
+					OracleUILGlobal.PushUILContext();
+					try
+					{
+						preRefreshed = PreRefresh();
+					}
+					finally
+					{
+						OracleUILGlobal.PopUILContext();
+					}
+					if (!preRefreshed)
 						return;
 					ArrayList deletedNodes = new ArrayList();
 					// Prompts are turned off only inside this pushed context; the pop in finally
@@ -626,8 +636,9 @@ namespace Oracle.VsDevTools
 				// Expanding raises Expanding, which loads the children before GetChild looks them
 				// up.
 				UIVNode.IsExpanded = true;
-				// ChildStates is null when children were not loaded at save time; this loop
-				// expects it to be set whenever IsExpanded is true.
+				// ChildStates is null when children were not loaded at save time; the loop
+				// runs only when it is set.
+				if (state.ChildStates != null)
 				foreach (RefreshState stateChild in state.ChildStates)
 				{
 					OracleUILNodeBase uilnChild = GetChild(stateChild.Id);
