@@ -151,9 +151,9 @@ namespace Oracle.VsDevTools
 
         protected override void OnRefreshNode(out OracleUILNodeBase node)
         {
-            // The rebuilt node always gets ordinal 0, so its ID and rank can differ from the node
-            // it replaces.
-            int methOrdinal = 0;
+            // The rebuilt node keeps this node's ordinal, so its ID and rank match the node it
+            // replaces.
+            int methOrdinal = m_methodOridinal;
 
             if (m_omoMethObj == null)
             {
