@@ -197,6 +197,7 @@ namespace Oracle.VsDevTools
 						if (parameters[i].ParameterDirection == ParameterDirection.Input &&
 							parameters[i].HasDefaultValue && parameters[i].UseDefaultValueForBinding)
 						{
+							newParamRow[ParamActualValueColumn] = strDefault;
 							newParamRow[ParamUseDefaultColumn] = true;
 							newParamRow[ParamNullColumn] = false;
 						}
