@@ -45,8 +45,8 @@ namespace Oracle.VsDevTools
 			m_nodeType = OracleUILPrivilegesDialog.NodeType.ObjectNode;
 			m_objectTypeOfNode = OracleUILPrivilegesDialog.ObjectTypeOfNode.Parameter;
 		
-			// param is dereferenced here, before the null check further down.
-			if (param.Direction == System.Data.ParameterDirection.ReturnValue)
+			// param may be null here; see the note further down.
+			if ((param != null) && param.Direction == System.Data.ParameterDirection.ReturnValue)
 			{
 				m_id = TypeId + "ReturnValue";
 				m_caption = g_strRetVal;
@@ -54,9 +54,10 @@ namespace Oracle.VsDevTools
 			}
 			else
 			{
-				m_id = TypeId + param.Name;
-				m_caption = param.Name;
+				m_id = TypeId + ((param != null) ? param.Name : String.Empty);
+				m_caption = (param != null) ? param.Name : String.Empty;
 				// A direction not listed here leaves m_icon at its base value.
+				if (param != null)
 				switch (param.Direction)
 				{
 					case ParameterDirection.Input:
