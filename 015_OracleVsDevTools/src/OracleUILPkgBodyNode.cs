@@ -287,6 +287,8 @@ namespace Oracle.VsDevTools
 
 		protected override void OnRefreshNode(out OracleUILNodeBase node)
 		{
+			// This instance is replaced or dropped; stop listening for debugger changes.
+			OracleUILGlobal.VSGPkg.IsDebuggerRunningChanged -= new EventHandler(OnVSGPkgIsDebuggerRunningChanged);
 			if (m_omoPkgBodyObj == null)
 			{
 				node = null;
@@ -372,6 +374,9 @@ namespace Oracle.VsDevTools
 
 			// Update the context menu.
 			m_parent.UpdateContextMenu();
+
+			// Stop listening for debugger changes.
+			OracleUILGlobal.VSGPkg.IsDebuggerRunningChanged -= new EventHandler(OnVSGPkgIsDebuggerRunningChanged);
 
 			// Tell our parent that we are gone.
 			m_parent.RemChild(this);
