@@ -13,8 +13,8 @@ namespace Oracle.VsDevTools
   internal  sealed class OracleUILPreviewSqlDialog : OracleUILDialogBase
   {
     /// <summary>
-    /// Overload for SQL with no object or connection attached; AddScriptToProject would then
-    /// dereference a null connection context and only log the exception.
+    /// Overload for SQL with no object or connection attached; AddScriptToProject then
+    /// adds the script without a connection alias.
     /// </summary>
     internal OracleUILPreviewSqlDialog( StringBuilder sqlStatements )
       : this ( sqlStatements, string.Empty, string.Empty, OracleUILObjectType.Unknown , null , false)
@@ -123,7 +123,7 @@ namespace Oracle.VsDevTools
         // An empty project name means no project was chosen, and nothing is added.
         if (szDBProjectName != string.Empty)
         {
-          dbProjectService.AddScriptToProject(szDBProjectName,scriptText,ObjectName,ObjectSchemaName,m_ConnCtx.UILConn.TnsAlias,ObjectType);
+          dbProjectService.AddScriptToProject(szDBProjectName,scriptText,ObjectName,ObjectSchemaName,(m_ConnCtx != null) ? m_ConnCtx.UILConn.TnsAlias : string.Empty,ObjectType);
         }
       }
       catch(Exception e)
