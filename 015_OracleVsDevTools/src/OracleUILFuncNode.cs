@@ -460,6 +460,7 @@ namespace Oracle.VsDevTools
             // A refreshed node always gets ordinal 0, so for package methods the rank then rests
             // on the overload number alone.
             int methodOrdinal = 0;
+            OracleUILGlobal.VSGPkg.IsDebuggerRunningChanged -= new EventHandler(OnVSGPkgIsDebuggerRunningChanged);
             if (m_omoFuncObj == null)
             {
                 node = null;
@@ -606,6 +607,7 @@ namespace Oracle.VsDevTools
                 // The field is cleared before the node is detached, so later handlers on this
                 // instance see null and stop.
                 m_omoFuncObj = null;
+                OracleUILGlobal.VSGPkg.IsDebuggerRunningChanged -= new EventHandler(OnVSGPkgIsDebuggerRunningChanged);
                 m_parent.RemChild(this);
             }
         }

@@ -154,6 +154,7 @@ namespace Oracle.VsDevTools
             // The rebuilt node keeps this node's ordinal, so its ID and rank match the node it
             // replaces.
             int methOrdinal = m_methodOridinal;
+            OracleUILGlobal.VSGPkg.IsDebuggerRunningChanged -= new EventHandler(this.OnVSGPkgIsDebuggerRunningChanged);
 
             if (m_omoMethObj == null)
             {

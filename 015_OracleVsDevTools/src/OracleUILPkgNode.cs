@@ -214,7 +214,7 @@ namespace Oracle.VsDevTools
 			m_vsgCreateScript2ProjCmd.Execed += new OracleVSGCmdExecHandler(OnCmdCreateScript2Project);
 
 			// Registered after both compile commands exist, so the handler sees whichever of them
-			// were created.
+			// were created. It is removed when the node is refreshed or dropped.
 			vsgPkg.IsDebuggerRunningChanged+=new EventHandler(OnVSGPkgIsDebuggerRunningChanged);
 
 		}
@@ -275,6 +275,7 @@ namespace Oracle.VsDevTools
 		/// <param name="node"></param>
 		protected override void OnRefreshNode(out OracleUILNodeBase node)
 		{
+			OracleUILGlobal.VSGPkg.IsDebuggerRunningChanged-=new EventHandler(OnVSGPkgIsDebuggerRunningChanged);
 			// A null object means the refresh found the package deleted, so no replacement node is
 			// built.
 			if(m_omoPkgObj == null)
@@ -500,6 +501,7 @@ namespace Oracle.VsDevTools
 
 			// The object is cleared before the node detaches from its parent.
 			m_omoPkgObj = null;
+			OracleUILGlobal.VSGPkg.IsDebuggerRunningChanged-=new EventHandler(OnVSGPkgIsDebuggerRunningChanged);
 			m_parent.RemChild(this);
 		}
 

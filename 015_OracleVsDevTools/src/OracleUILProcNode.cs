@@ -287,8 +287,9 @@ namespace Oracle.VsDevTools
             m_vsgCreateScript2ProjCmd = m_cmdTarget.CreateCmd(OracleRESSat.guidCmdSet, 87u);
             m_vsgCreateScript2ProjCmd.Execed += new OracleVSGCmdExecHandler(OnCmdCreateScript2Project);
 
-            // This handler is added each time the command target is initialised. Nothing in this
-            // class removes it.
+            // This handler is added each time the command target is initialised, after any earlier
+            // registration is removed. It is also removed when the node is dropped or refreshed.
+            vsgPkg.IsDebuggerRunningChanged -= new EventHandler(this.OnVSGPkgIsDebuggerRunningChanged);
             vsgPkg.IsDebuggerRunningChanged += new EventHandler(this.OnVSGPkgIsDebuggerRunningChanged);
         }
 
@@ -588,6 +589,7 @@ namespace Oracle.VsDevTools
 
         protected override void OnRefreshNode(out OracleUILNodeBase node)
         {
+            OracleUILGlobal.VSGPkg.IsDebuggerRunningChanged -= new EventHandler(this.OnVSGPkgIsDebuggerRunningChanged);
             if (m_omoProcObj == null)
             {
                 node = null;
@@ -698,6 +700,7 @@ namespace Oracle.VsDevTools
                 }
                 // m_omoProcObj is cleared before the node detaches itself from its parent.
                 m_omoProcObj = null;
+                OracleUILGlobal.VSGPkg.IsDebuggerRunningChanged -= new EventHandler(this.OnVSGPkgIsDebuggerRunningChanged);
                 m_parent.RemChild(this);
             }
         }
