@@ -1063,6 +1063,7 @@ namespace Oracle.VsDevTools
             {
                 OracleSVCDbg.WriteLine(e);
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, CLASS_NAME + ".ExecuteCommit", "Exception when processing COMMIT command. ", 0, e);
+                ProcessException(e);
             }
         }
 
@@ -1090,6 +1091,7 @@ namespace Oracle.VsDevTools
             {
                 OracleSVCDbg.WriteLine(e);
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, CLASS_NAME + ".ExecuteRollback", "Exception when processing ROLLBACK command. ", 0, e);
+                ProcessException(e);
             }
         }
 
