@@ -275,8 +275,9 @@ namespace Oracle.VsDevTools
         public bool OpenScriptFileForEdit(out string content)
         {
             content = string.Empty;
-            // The old reference is dropped without being closed, so a stream still open at this
-            // point is left to the garbage collector.
+            // A stream still held from a previous open is closed before the reference is dropped.
+            if (m_fileStream != null)
+                m_fileStream.Close();
             m_fileStream = null;
 
             //Prompt the dialog to get the file to open in the editor
@@ -318,9 +319,10 @@ namespace Oracle.VsDevTools
                         m_fileStream = null;
                     }
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, "OracleUILQueryDoc.OpenScriptFileForEdit", "Exception when opening a file for editing in query editor using Open File Dialog", 0, e);
+                    isFileSelected = false;
                 }
             }
-            // Reports only whether a file was picked; a read failure still returns true with empty
+            // Reports whether a file was picked and read; a read failure returns false with empty
             // content.
             return isFileSelected;
         }
@@ -408,8 +410,9 @@ namespace Oracle.VsDevTools
                 sw = null;
                 m_fileStream = null;
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, "OracleUILQueryDoc.SaveContentToFile", "Error saving editor contents to a file using SaveFile dialog", 0, e);
+                bOk = false;
             }
-            // Returns true after a write exception, because bOk is not cleared in the catch block.
+            // Returns false after a write exception, because bOk is cleared in the catch block.
             return bOk;
         }
 
