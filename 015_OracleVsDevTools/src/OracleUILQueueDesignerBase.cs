@@ -135,7 +135,7 @@ public class OracleUILQueueDesignerBase : OracleUILDocDataBase
       // Only rows whose typecode exactly equals one of these two strings are offered. The
       // comparison is case-sensitive and all other typecodes are skipped.
       if (typecode.Equals("OBJECT") ||
-          typecode.Equals("Varray"))
+          typecode.Equals("COLLECTION"))
         types.Add(dataRow);
     }
 

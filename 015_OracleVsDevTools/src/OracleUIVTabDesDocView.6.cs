@@ -957,9 +957,9 @@ namespace Oracle.VsDevTools
       {
         // filter the type codes
         String typeCode = (String)dr[DataColumnMapping.ObjectTypeTYPECODE];
-        // Only object and varray type codes are offered as column types; the comparison is an
+        // Only object and collection type codes are offered as column types; the comparison is an
         // exact, case-sensitive match.
-        if (typeCode.Equals("OBJECT") || typeCode.Equals("Varray"))
+        if (typeCode.Equals("OBJECT") || typeCode.Equals("COLLECTION"))
         {
           String name = (String)dr[DataColumnMapping.ObjectTypeNAME];
           String schema = (String)dr[DataColumnMapping.ObjectTypeOWNER];
