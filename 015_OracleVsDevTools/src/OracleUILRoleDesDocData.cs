@@ -165,10 +165,6 @@ namespace Oracle.VsDevTools
 				// copied, so any check that the two match has to happen before this point.
 				roleObj.Password = (string)m_dtRoleProps.Rows[0][ROLEPWD];
 			}
-
-			// Marks the row unchanged, so the Original version of the name becomes the current
-			// name from here on.
-			m_dtRoleProps.AcceptChanges();
 		}
 
 		/// <summary>
