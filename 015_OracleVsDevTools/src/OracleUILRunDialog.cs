@@ -445,7 +445,7 @@ namespace Oracle.VsDevTools
                             // A parameter that used its DEFAULT has nothing to read back. Looking
                             // it up in parametersMap would give null and fail on the Direction
                             // check below.
-                            if (curParameter.UseDefaultValueForBinding)
+                            if (curParameter.UseDefaultValueForBinding && !parametersMap.ContainsKey(curParameter.Name))
                             {
                                 //get the current runtime value
                                 object inValue = curParameter.InValue;
