@@ -562,6 +562,8 @@ namespace Oracle.VsDevTools
             // null owner so the name is used unqualified.
             Synonym syn = ConnCtx.GetSynonym(m_dbObjectName, m_dbObjectOwnerSchema);
             Synonym linkedSyn = syn;
+            ArrayList visitedIds = new ArrayList();
+            visitedIds.Add(GetId(m_dbObjectName, m_dbObjectOwnerSchema));
             while (true)
             {
                 // Only the outer synonym's database link is checked on each pass; links on the
@@ -601,9 +603,19 @@ namespace Oracle.VsDevTools
                     }
                     return;
                 }
-                // The loop has no depth limit; it ends only when a non-synonym target is found or
-                // a link is seen.
+                // The loop has no depth limit; it ends when a non-synonym target is found, a link
+                // is seen, or the chain is broken or repeats itself.
+                string linkedId = GetId(linkedObjectName, linkedObjectOwnerSchema);
+                if (visitedIds.Contains(linkedId))
+                {
+                    return;
+                }
+                visitedIds.Add(linkedId);
                 linkedSyn = ConnCtx.GetSynonym(linkedObjectName, linkedObjectOwnerSchema);
+                if (null == linkedSyn)
+                {
+                    return;
+                }
             }
         }
 
