@@ -212,7 +212,7 @@ namespace Oracle.VsDevTools
                     {
                         // Looked up by the new (current) name in the same schema.
                         otExist = ConnCtx.GetTable((string)m_drGen[NAMECOLUMNFORALL], (string)m_drGen[TABLESCHEMACOLUMN]);
-                        if (otExist != null) otExist = null;
+                        if (otExist != null && ((Oracle.Management.Omo.OmoObject)otExist).State == Oracle.Management.Omo.ObjectState.NotInDatabase) otExist = null;
                     }
                     catch (Exception e)
                     {
