@@ -156,9 +156,11 @@ namespace Oracle.VsDevTools
                                 break;
                             case BinaryStorageOptions.AllowNonSchema:
                                 tab.IsNonSchema = true;
+                                tab.IsAnySchema = false;
                                 break;
                             case BinaryStorageOptions.AllowAnySchema:
                                 tab.IsAnySchema = true;
+                                tab.IsNonSchema = false;
                                 break;
                             default:
                                 tab.IsAnySchema = false;
@@ -333,9 +335,11 @@ namespace Oracle.VsDevTools
                         break;
                     case BinaryStorageOptions.AllowNonSchema:
                         omoCol.IsNonSchema = true;
+                        omoCol.IsAnySchema = false;
                         break;
                     case BinaryStorageOptions.AllowAnySchema:
                         omoCol.IsAnySchema = true;
+                        omoCol.IsNonSchema = false;
                         break;
                     case BinaryStorageOptions.None:
                         omoCol.IsAnySchema = false;
@@ -464,9 +468,10 @@ namespace Oracle.VsDevTools
                             (string) dr[nameColumn, DataRowVersion.Original];
                     }
                     // This is keyed by original name: the position of the row that held a name
-                    // before editing. SortedList.Add throws when two live rows share an original
-                    // name.
-                    order2pos.Add(origName, cnt);
+                    // before editing. Added rows held no name before editing, so they are not
+                    // keyed.
+                    if (state != DataRowState.Added)
+                        order2pos.Add(origName, cnt);
 
                     // rows that keep their name need no rename
                     //
@@ -478,24 +483,25 @@ namespace Oracle.VsDevTools
             }
 
             int tot = cnt;
-            Stack rv = new Stack();
+            ArrayList rv = new ArrayList();
             cnt = 0;
             // Walks each rename chain from its first unprocessed row: follows the row's current
             // name to the row that originally held that name. The chain stops when the current
-            // name was never an original name; reaching an already-processed row means the names
-            // loop.
+            // name was never an original name; reaching the chain's own first row means the names
+            // loop, and reaching the start of an earlier chain joins that chain.
             while (cnt < tot) {
                 if (!(bool)isreset[cnt]) {
                     int pos = cnt;
                     DataRow dr;
                     string curName;
                     bool cyclic = true;
+                    Stack chain = new Stack();
                     // Every row on the chain is pushed before its successor, so the stack pops the
                     // last link first. For A->B and B->C, B is pushed after A and renamed to C
                     // before A takes B.
                     do {
                         dr = (DataRow) drsOrdered[pos];
-                        rv.Push(dr);
+                        chain.Push(dr);
                         isreset[pos] = true;
                         curName = (string) dr[nameColumn,
                                         DataRowVersion.Current];
@@ -509,7 +515,7 @@ namespace Oracle.VsDevTools
                         pos = (int) obj;
                     } while (!(bool) isreset[pos]);
 
-                    if (cyclic) {
+                    if (cyclic && pos == cnt) {
                         OracleUILGlobal.WriteToVsActivityLog(
                            OracleVSTraceMsgType.ERROR, 
                            "OracleUILTabDesDocData.OnSave_GetRenameOrder",
@@ -526,14 +532,15 @@ namespace Oracle.VsDevTools
                         OnSaveError(eventArgs, e);
                         return false;
                     }
+                    rv.AddRange(chain);
                 }
                 ++cnt;
             }
 
             cnt = 0;
             drsRenamed = new DataRow[rv.Count];
-            // Enumerating a Stack yields the most recently pushed row first, so the array runs
-            // from the end of each chain back to its head.
+            // Each chain was added from its end back to its head, and a chain that joins an
+            // earlier chain follows it, so the array runs from the end of each chain back to its head.
             foreach (DataRow dr in rv)
                 drsRenamed[cnt++] = dr;
             return true;
