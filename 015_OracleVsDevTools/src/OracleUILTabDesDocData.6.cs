@@ -284,17 +284,17 @@ namespace Oracle.VsDevTools
             // if ident2 is not null, the second one is the column
             if (ident2 != null)
             {
-                // With two parts, ident2 is taken as the column name. The match is rejected only
-                // when both the schema and the first identifier differ from this table's values.
-                if ((sch != tabSch) && (ident1 != tabName)) return null;
+                // With two parts, ident2 is taken as the column name. The match is rejected when
+                // the first identifier, or a given schema, differs from this table's values.
+                if (((sch != null) && (sch != tabSch)) || (ident1 != tabName)) return null;
                 return ident2;
             }
 
             // Otherwise this is an identifier with <name> or <schema>.<name>.
             else
             {
-                // If the optional schema part of the identifier was specified, 
-                // then make sure it matches
+                // In <TABLE_NAME>.<COL_NAME> the first part is the table name, so a given first
+                // part must match this table's name
                 if ((sch != null) && (sch != tabName)) return null;
 
                 // A single identifier, such as the bare column name in "SALARY", is returned as it
