@@ -363,7 +363,8 @@ namespace Oracle.VsDevTools
 						{
 							foreach (DataRow drConCol in m_dtConCols.Rows)
 							{
-								if ((int)drCons["Id"] == (int)drConCol["ConstraintId"])
+								if (drConCol.RowState != DataRowState.Deleted && 
+									(int)drCons["Id"] == (int)drConCol["ConstraintId"])
 								{
 									m_alPrimaryKeyColumns.Add((int)drConCol["ColumnId"]);
 								}
