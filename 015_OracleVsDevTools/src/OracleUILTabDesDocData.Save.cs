@@ -19,8 +19,7 @@ namespace Oracle.VsDevTools
     /// <summary>
     /// Builds the preview script for the designer's pending edits. Every failure path returns the
     /// script built so far, with errorMessage set when the failure is reported to the caller.
-    /// Exceptions escaping the main body are only logged, so a caller that sees an empty
-    /// errorMessage may still get a partial script.
+    /// Exceptions escaping the main body are logged and reported through errorMessage.
     /// </summary>
     public override StringBuilder OnCreateSqlStmt(out string errorMessage)
     {
@@ -1307,6 +1306,7 @@ namespace Oracle.VsDevTools
       }
       catch (Exception oex)
       {
+        errorMessage = oex.Message;
         OracleUILGlobal.WriteToVsActivityLog(
             OracleVSTraceMsgType.EXCEPTION,
             className,
