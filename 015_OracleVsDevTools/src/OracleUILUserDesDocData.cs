@@ -273,10 +273,6 @@ namespace Oracle.VsDevTools {
                     userObj.TableSpaceQuotaDetailsColl.Remove ( tsQuotaDetails ) ;
                 }
             }
-
-            // Accepts all the changes made to this table since it was loaded, 
-            // or since the last time AcceptChanges was called.
-            dtBasicProps.AcceptChanges () ;
         }
 
         /// <summary>
@@ -482,10 +478,10 @@ namespace Oracle.VsDevTools {
                     // If it does not exist, create a new one.
                     //
                     if (!IsNew) {
-                        // For a user that already exists, the lookup uses the quoted current name.
+                        // For a user that already exists, the lookup uses the name as last loaded.
                         // A pending rename is ignored for existing users, because the name is only
                         // copied to new objects.
-                        userObj = m_connCtx.GetUsers(false)[Utils.AddQuotes(userName)];
+                        userObj = m_connCtx.GetUsers(false)[(string)m_dsUserProps.Tables[DTBASICPROPS].Rows[0][USERNAME, DataRowVersion.Original]];
                     }
                     if (userObj == null) {
                         userObj = new User(this.ConnCtx.UILConn.OmoConn);
