@@ -195,7 +195,8 @@ namespace Oracle.VsDevTools {
           retValue = new OracleUILWorkerThreadItem() {
             AsyncWaitHandle = new ManualResetEvent(true),
             IsCompleted = true,
-            CompletedSynchronously = true
+            CompletedSynchronously = true,
+            Lock = new object()
           };
         }
         else {
@@ -351,8 +352,7 @@ namespace Oracle.VsDevTools {
 
     bool IAsyncResult.IsCompleted {
       get {
-        // Lock is set in EnqueueWorkItem; items built directly in Stop leave it null, so this
-        // getter throws on them.
+        // Lock is set in EnqueueWorkItem, and also for items built directly in Stop.
         lock (Lock) {
           return this.IsCompleted;
         }
