@@ -300,10 +300,10 @@ namespace Oracle.VsDevTools{
 					return;
 				}
 
-				// Picker 02:30 gives 2*3600 + 30*60 = 9000 ticks, counted down once per second by
+				// Picker 02:30 gives 2*60 + 30 = 150 ticks, counted down once per second by
 				// the timer.
 				m_processingSecondsRemaining =
-					((iHour * 60 * 60) + (iMinute * 60));
+					((iHour * 60) + iMinute);
 				OracleUILADDMDocData uilDoc =
 					(OracleUILADDMDocData)UILDocData;
 				decimal iSnapId = uilDoc.CreateBeginSnapshot();
