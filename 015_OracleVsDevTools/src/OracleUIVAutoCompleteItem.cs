@@ -32,8 +32,8 @@ namespace Oracle.VsDevTools
       string s2 = GetCanonicalFormat(start);
       if (s2 == string.Empty)
         return false;
-      // Fails when trimming removed leading whitespace from start.
-      if (start.Length > s2.Length)
+      // Fails when the typed text is longer than the item text.
+      if (s2.Length > m_canonText.Length)
         return false;
       return m_canonText.StartsWith(s2);
     }
