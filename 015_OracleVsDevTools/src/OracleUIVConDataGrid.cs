@@ -685,9 +685,10 @@ namespace Oracle.VsDevTools
                     return;
                 DataRowView currentRow = GetRowViewAt(m_cm.Position);
                 String columnName = null;
-                if ((deleteRow.Row == currentRow.Row) && colNum >= 0)
+                DataGridTableStyle tableStyle = m_dg.TableStyles[dv.Table.TableName];
+                if ((deleteRow.Row == currentRow.Row) && colNum >= 0 && tableStyle != null)
                 {
-                    DataGridColumnStyle columnStyle = m_dg.TableStyles[dv.Table.TableName].GridColumnStyles[colNum];
+                    DataGridColumnStyle columnStyle = tableStyle.GridColumnStyles[colNum];
                     columnName = columnStyle.MappingName;
                     // Ends the pending cell edit without saving it, so it is not written into a
                     // row that is about to be deleted.
