@@ -742,6 +742,8 @@ namespace Oracle.VsDevTools
         new OracleUIVConTextBox(m_tbSize, "Size");
       m_cSize.Committing +=
         new OracleUIVConCommitEventHandler(OnSizeCommitting);
+      m_cSize.Refreshing +=
+        new OracleUIVConRefreshEventHandler(OnSizeRefreshing);
       m_cMaster.AddDetails(m_cSize);
       // Size, scale and precision are refreshed when the type changes, since the type decides
       // whether they can be set.
@@ -752,6 +754,8 @@ namespace Oracle.VsDevTools
         new OracleUIVConTextBox(m_tbScale, "Scale");
       m_cScale.Committing +=
         new OracleUIVConCommitEventHandler(OnScaleCommitting);
+      m_cScale.Refreshing +=
+        new OracleUIVConRefreshEventHandler(OnScaleRefreshing);
       m_cMaster.AddDetails(m_cScale);
       m_cScale.DependsOn(m_cbcType);
 
@@ -761,6 +765,8 @@ namespace Oracle.VsDevTools
           "Precision");
       m_cPrecision.Committing +=
         new OracleUIVConCommitEventHandler(OnPrecisionCommitting);
+      m_cPrecision.Refreshing +=
+        new OracleUIVConRefreshEventHandler(OnPrecisionRefreshing);
       m_cMaster.AddDetails(m_cPrecision);
       m_cPrecision.DependsOn(m_cbcType);
 
