@@ -545,6 +545,7 @@ namespace Oracle.VsDevTools
 			m_editDataSource.PositionChanged += new EventHandler(OnDataSourcePositionChanged);
 
 			m_editRowNum = rowNum;
+			m_editValueChanged = false;
 			// The value is read at source.Position while rowNum is stored; the two are expected to
 			// match when the grid starts an edit.
 			m_editValue = GetColumnValueAtRow(source, source.Position);
@@ -837,6 +838,7 @@ namespace Oracle.VsDevTools
 			// width alone, so a short but wide string can pass if the cell is tall.
 			SizeF sizeF = g.MeasureString(sDraw, font, new SizeF(float.MaxValue, float.MaxValue));
 			int nLen = sDraw.Length;
+			String sOriginal = sDraw;
 			float dDrawStringArea = Math.Abs(sizeF.Height * sizeF.Width);
 			float dBoundArea = Math.Abs(boundsSize.Height * boundsSize.Width);
 			float fRatio = 1.0F;
@@ -865,22 +867,24 @@ namespace Oracle.VsDevTools
 					--nLen;
 				}
 
-				// Each pass cuts the string already shortened and ellipsized in the pass before,
-				// not the original text.
-				sDraw = sDraw.Substring(0, nLen);
+				// Each pass cuts the original text, not the string shortened in the pass before.
+				if (nLen < 0)
+				{
+					nLen = 0;
+				}
 				if (alignFar)
 				{
 					// With far alignment the ellipsis goes in front, so the end of the value stays
 					// visible.
-					sDraw = sEllipsesString + sDraw;
+					sDraw = sEllipsesString + sOriginal.Substring(sOriginal.Length - nLen);
 				}
 				else
 				{
-					sDraw += sEllipsesString;
+					sDraw = sOriginal.Substring(0, nLen) + sEllipsesString;
 				}
 				sizeF = g.MeasureString(sDraw, font, new SizeF(float.MaxValue, float.MaxValue));
 			}
-			while (Math.Abs(sizeF.Height * sizeF.Width) >= Math.Abs(boundsSize.Height * boundsSize.Width));
+			while (nLen > 0 && Math.Abs(sizeF.Height * sizeF.Width) >= Math.Abs(boundsSize.Height * boundsSize.Width));
 			
 			return sDraw;
 		}
