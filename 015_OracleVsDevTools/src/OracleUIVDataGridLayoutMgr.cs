@@ -296,7 +296,6 @@ namespace Oracle.VsDevTools {
             }
             finally {
                 EndDontUpdateLayout();
-                UpdateLayout();
             }
             object dataSource = m_dataGrid.DataSource;
 
@@ -319,6 +318,7 @@ namespace Oracle.VsDevTools {
                     OracleSVCDbg.WriteLine("WARNING: {0}.DataSource must be manually refreshed.", m_dataGrid.Name);
                 }
             }
+            UpdateLayout();
         }
 
         /// <summary>
