@@ -76,8 +76,9 @@ namespace Oracle.VsDevTools
             boxBorder = new Rectangle(cellBounds.X, cellBounds.Y, cellBounds.Width - 1, cellBounds.Height - 1);
             SolidBrush boxBrush;
 
-            // Assumes the grid has a current cell whenever it paints this cell.
+            // The grid may have no current cell while it paints this cell.
             if (m_bEnabled &&
+                this.DataGridView.CurrentCell != null &&
                 this.RowIndex == this.DataGridView.CurrentCell.RowIndex &&
                 this.ColumnIndex == this.DataGridView.CurrentCell.ColumnIndex)
             {
@@ -102,9 +103,9 @@ namespace Oracle.VsDevTools
             RadioButtonState state;
             if (m_bEnabled)
             {
-                // The cast expects a non-null bool formatted value; checked cells are drawn in the
+                // A null or non-bool formatted value is drawn unchecked; checked cells are drawn in the
                 // hot state.
-                state = ((bool)formattedValue) ? RadioButtonState.CheckedHot : RadioButtonState.UncheckedNormal;
+                state = (formattedValue is bool && (bool)formattedValue) ? RadioButtonState.CheckedHot : RadioButtonState.UncheckedNormal;
             }
             else
             {
