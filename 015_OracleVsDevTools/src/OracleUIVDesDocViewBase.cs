@@ -86,10 +86,11 @@ namespace Oracle.VsDevTools
             dt = (dgv.DataSource as BindingSource).DataSource as DataTable;
           else if (dgv.DataSource is DataTable)
             dt = dgv.DataSource as DataTable;
-          // Grid row index is used as a table row index; rows beyond the table, such as the
+          // The grid row's bound item gives the table row; rows without one, such as the
           // new-row line, are skipped.
-          if (dt != null && dt.Rows.Count > rowIndex) {
-            DataRow r = dt.Rows[rowIndex];
+          DataRowView drv = dgv.Rows[rowIndex].DataBoundItem as DataRowView;
+          if (dt != null && drv != null) {
+            DataRow r = drv.Row;
             //only use unchanged or modified rows to not track insert/remove rows
             if ( r.RowState == DataRowState.Modified || r.RowState == DataRowState.Unchanged ) {
               string columnName = dt.Columns[columnIndex].ColumnName;
