@@ -278,9 +278,11 @@ namespace Oracle.VsDevTools {
 				// that is leaving; the finally block clears it even if the setter throws.
 				m_removingControl = true;
 				try {
-					// Any removal of a panel clears the active panel, even when the removed panel
-					// was not the active one.
-					ActivePanel = null;
+					// Removing the active panel clears the active panel; removing any other
+					// panel leaves the active panel as it is.
+					if ( panel == m_activePanel ) {
+						ActivePanel = null;
+					}
 					panel.VisibleChanged -= new EventHandler(this.OnPanelVisibleChanged);
 				}
 				finally {
