@@ -72,7 +72,7 @@ namespace Oracle.VsDevTools
                 }
             }
             // If no previously used IP and we have one address only, select it by default.
-            else if (hostIPdAddreses.Length == 1)
+            else if (hostIPdAddreses != null && hostIPdAddreses.Length == 1)
             {
                 m_ipAddressComboBox.SelectedIndex = 0;
             }
