@@ -348,11 +348,14 @@ namespace Oracle.VsDevTools
                 if (bPreModified)
                 {
                     // When the last entry disappears, the form reports unmodified. This happens
-                    // only when the change list empties, not when data-table flags are still set.
+                    // only when the change list empties and no data-table change is pending.
                     m_hashChangeList.Remove((sender as Control).Name);
                     if (m_hashChangeList.Count == 0)
                     {
-                        FireFormChangedEvent(false);
+                        if (!m_bDataTablesModified)
+                        {
+                            FireFormChangedEvent(false);
+                        }
                         m_bControlsModified = false;
                     }
                 }
@@ -460,7 +463,10 @@ namespace Oracle.VsDevTools
                     if (m_hashChangeList.Count == 0)
                     {
             
-                        FireFormChangedEvent(false);
+                        if (!m_bDataTablesModified)
+                        {
+                            FireFormChangedEvent(false);
+                        }
                         m_bControlsModified = false;
                     }
                 }
@@ -479,11 +485,13 @@ namespace Oracle.VsDevTools
             {
                 if (m_hashDisabledCtlsList.Contains(strControlName))
                 {
-                    str = m_hashDisabledCtlsList[strControlName] as string;
+                    object objParked = m_hashDisabledCtlsList[strControlName];
+                    str = objParked as string;
                     m_hashDisabledCtlsList.Remove(strControlName);
-                    // On re-enabling, the control counts as modified again only if its current
-                    // value still differs from the parked original.
-                    if (IsValueChanged(sender, str))
+                    // On re-enabling, a grid's parked cell changes are restored, and any other
+                    // control counts as modified again only if its current value still differs
+                    // from the parked original.
+                    if ((objParked is Hashtable) || IsValueChanged(sender, str))
                     {
                         if (m_hashChangeList.Count == 0)
                         {
@@ -491,7 +499,7 @@ namespace Oracle.VsDevTools
                             m_bControlsModified = true;
                         }
                         // Add throws if the name is already present in the change list.
-                        m_hashChangeList.Add(strControlName, str);
+                        m_hashChangeList.Add(strControlName, objParked);
                     }
                 }
             }
@@ -499,14 +507,18 @@ namespace Oracle.VsDevTools
             {
                 if (m_hashChangeList.Contains(strControlName))
                 {
-                    str = m_hashChangeList[strControlName] as string;
+                    object objParked = m_hashChangeList[strControlName];
                     m_hashChangeList.Remove(strControlName);
                     // Add throws if the name is already in the disabled list.
-                    m_hashDisabledCtlsList.Add(strControlName, str);
+                    m_hashDisabledCtlsList.Add(strControlName, objParked);
                     if (m_hashChangeList.Count == 0)
                     {
-                        // Hiding the last modified control reports the form as unmodified.
-                        FireFormChangedEvent(false);
+                        // Hiding the last modified control reports the form as unmodified,
+                        // unless a data-table change is pending.
+                        if (!m_bDataTablesModified)
+                        {
+                            FireFormChangedEvent(false);
+                        }
                         m_bControlsModified = false;
                     }
                 }
@@ -744,7 +756,7 @@ namespace Oracle.VsDevTools
                         modifiedRowsArr.Remove(e.Row);
                         // Unmodified is reported only when this table has no modified rows, no
                         // table has added or deleted rows, and no other table has modified rows.
-                        // The control flag is not consulted on this path.
+                        // A regular control that is still modified keeps the form modified.
                         if ((modifiedRowsArr.Count == 0) && (m_arrRowAddedOrDeletedDataTables.Count == 0))
                         {
                             bool bHasModifiedRows = false;
@@ -758,7 +770,10 @@ namespace Oracle.VsDevTools
                             }
                             if (!bHasModifiedRows)
                             {
-                                FireFormChangedEvent(false);
+                                if (!m_bControlsModified)
+                                {
+                                    FireFormChangedEvent(false);
+                                }
                                 m_bDataTablesModified = false;
                             }
                         }
@@ -854,7 +869,10 @@ namespace Oracle.VsDevTools
 
                         if (!bHasModifiedRows)
                         {
-                            FireFormChangedEvent(false);
+                            if (!m_bControlsModified)
+                            {
+                                FireFormChangedEvent(false);
+                            }
                             m_bDataTablesModified = false;
                         }
                     }
