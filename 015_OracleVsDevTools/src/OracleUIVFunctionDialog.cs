@@ -896,7 +896,7 @@ namespace Oracle.VsDevTools
     {
       // This runs on every keystroke. It saves only the default value of the current row, which is
       // cheaper than saving the whole parameter.
-      OnSaveParamDefaultValue(true);
+      OnSaveParamDefaultValue(false);
     }
 
     private void OnParameterREFCheckBox_CheckedChanged(object sender, System.EventArgs e)
