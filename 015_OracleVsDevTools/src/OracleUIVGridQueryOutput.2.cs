@@ -227,7 +227,7 @@ namespace Oracle.VsDevTools
             OracleUIVDataGridTreeViewColumnStyle dgExplainPlanTextColStyle =
                             new OracleUIVDataGridTreeViewColumnStyle(
                                         ds.Tables["TableData"],
-                                        nColNumber++);
+                                        nColNumber);
             dgExplainPlanTextColStyle.MappingName = PlanTableDDF.OPERATION;
             dgExplainPlanTextColStyle.HeaderText = PlanTableDDF.ColumnHeader.OPERATION;
             dgExplainPlanTextColStyle.NullText = "";
@@ -417,7 +417,7 @@ namespace Oracle.VsDevTools
             m_datagrid.RowCount = (dv.Table.Rows.Count);
             // The counter ends at the index of the last added column. With the operation column at
             // 0, this equals the number of columns added after it.
-            m_datagrid.ColumnCount = (nColNumber);
+            m_datagrid.ColumnCount = (nColNumber + 1);
         }
 
         /// <summary>
