@@ -156,8 +156,8 @@ namespace Oracle.VsDevTools
             {
                 // Two hex characters are written per byte, and only the first Length*2 characters
                 // form the result. For example, bytes {0x0A, 0xFF} give "0AFF".
-                char[] cValue = new char[8000];
                 byte[] btbValue = (byte[])oValue;
+                char[] cValue = new char[btbValue.Length * 2];
                 int tbValueLength = btbValue.Length;
                 for (int i = 0; i < tbValueLength; i++)
                 {
