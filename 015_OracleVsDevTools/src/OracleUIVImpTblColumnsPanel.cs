@@ -782,7 +782,7 @@ internal class OracleUIVImpTblColumnsPanel : OracleUIVImpTblDynamicPanel
         boldDataGridViewCellStyle = m_columnsView.ColumnHeadersDefaultCellStyle;
         boldDataGridViewCellStyle.Font = new System.Drawing.Font(m_columnsView.ColumnHeadersDefaultCellStyle.Font, FontStyle.Bold);
         m_columnsView.AllowUserToAddRows = false;
-        m_columnsView.AllowUserToDeleteRows = true;
+        m_columnsView.AllowUserToDeleteRows = false;
         m_columnsView.AllowUserToOrderColumns = false;
         m_columnsView.AllowUserToResizeRows = false;
         m_columnsView.RowHeadersVisible = false;
