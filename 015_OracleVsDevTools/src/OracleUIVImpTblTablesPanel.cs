@@ -323,6 +323,9 @@ namespace Oracle.VsDevTools {
           // so store the formatted name in the data row.
           OracleUILImpTblDataRow impTblDataRow = GetImpTblDataRow(e.RowIndex);
           impTblDataRow.DestColumnName = unQualifiedName;
+          if (m_tablesDataGridView.EditingControl != null) {
+            m_tablesDataGridView.EditingControl.Text = unQualifiedName;
+          }
         }
       }
     }
