@@ -43,11 +43,11 @@ namespace Oracle.VsDevTools
       
       m_lTitleDescription.Location = 
         new Point (m_lTitle.Left, m_lTitle.Bottom + 10);
-      // Description height is height minus the checkbox top minus the title bottom minus 10, so it
+      // Description height is the checkbox top minus the title bottom minus 10, so it
       // grows with the panel. It can go negative when the panel is small.
       m_lTitleDescription.Size = 
         new Size(width - m_lTitle.Left - 2 * s_contentMarginX, 
-                 height - m_cTitleNoShow.Top - m_lTitle.Bottom - 10);
+                 m_cTitleNoShow.Top - m_lTitle.Bottom - 10);
     }
     #endregion
 
