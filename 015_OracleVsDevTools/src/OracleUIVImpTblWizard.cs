@@ -294,7 +294,7 @@ namespace Oracle.VsDevTools
         ,	OracleVSGMsgBoxIcon.Critical
         );
         // The user-cancel exception is rethrown after the message so the base wizard can stop the
-        // page change, unlike the other pages, which only return.
+        // page change.
         throw new OracleIntEx(OracleIntExType.UserCancel);
       }
 			m_dpConnection.ResumeLayout();
@@ -366,7 +366,7 @@ namespace Oracle.VsDevTools
 		    ,	OracleVSGMsgBoxBtn.Ok
 		    ,	OracleVSGMsgBoxIcon.Critical
 		    );
-				return;
+				throw new OracleIntEx(OracleIntExType.UserCancel);
 			}
 			m_dpTables.ResumeLayout();
 		}
@@ -497,7 +497,7 @@ namespace Oracle.VsDevTools
 		    ,	OracleVSGMsgBoxBtn.Ok
 		    ,	OracleVSGMsgBoxIcon.Critical
 		    );
-				return;
+				throw new OracleIntEx(OracleIntExType.UserCancel);
 			}
 			m_dpColumns.ResumeLayout();
 		}
