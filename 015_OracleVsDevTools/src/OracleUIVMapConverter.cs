@@ -166,8 +166,8 @@ namespace Oracle.VsDevTools
                 OracleSVCDbg.ThrowIf(m_dataSource == null || m_valueMember == null ||
                                 m_convertedMember == null);
 
-                // Descriptors are resolved only when the source is an ITypedList; for any other
-                // list they must already be cached, or the loop below fails on a null descriptor.
+                // Descriptors come from the ITypedList when the source is one; for any other list
+                // they are taken from its first item.
                 if (m_dataSource is ITypedList)
                 {
                     if (m_valueProperty == null || m_convertedProperty == null)
@@ -180,6 +180,16 @@ namespace Oracle.VsDevTools
                         m_convertedProperty = propColl[m_convertedMember];
                         OracleSVCDbg.ThrowIf(m_convertedProperty == null);
                     }
+                }
+                else if ((m_valueProperty == null || m_convertedProperty == null) &&
+                         m_dataSource.Count > 0)
+                {
+                    PropertyDescriptorCollection propColl =
+                        TypeDescriptor.GetProperties(m_dataSource[0]);
+                    m_valueProperty = propColl[m_valueMember];
+                    OracleSVCDbg.ThrowIf(m_valueProperty == null);
+                    m_convertedProperty = propColl[m_convertedMember];
+                    OracleSVCDbg.ThrowIf(m_convertedProperty == null);
                 }
 
                 bool found = false;
