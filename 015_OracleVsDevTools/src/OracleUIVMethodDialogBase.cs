@@ -819,7 +819,7 @@ namespace Oracle.VsDevTools
                         // in CreateSource
                         schema = orig_schema;
                         // Unless case is preserved, both parts are stored quoted, for example
-                        // schema HR and name T give "HR" and "T".
+                        // schema HR and name T give "HR" and "T"; an empty schema stays empty.
                         if (m_uilMethodDialog.PreserveCase)
                         {
                             omoParam.DataType.TypeSchema = schema;
@@ -827,7 +827,7 @@ namespace Oracle.VsDevTools
                         }
                         else
                         {
-                            omoParam.DataType.TypeSchema = "\"" + schema + "\"";
+                            omoParam.DataType.TypeSchema = (schema.Length == 0) ? schema : "\"" + schema + "\"";
                             omoParam.DataType.UserDefinedType = "\"" + objectName + "\"";
                         }
                         return;
@@ -904,6 +904,7 @@ namespace Oracle.VsDevTools
                 // BeginLoadData suspends constraint checking, because halfway through the swap
                 // both rows briefly hold the same Name and would otherwise break the unique Name
                 // key.
+                m_modifyingParameters = true;
                 ParamDataSet.Tables["ParamTable"].BeginLoadData();
 
                 // Swap the contents of the two rows
@@ -947,6 +948,7 @@ namespace Oracle.VsDevTools
                 {
                     dg.CurrentRowIndex = dg.CurrentRowIndex + 1;
                 }
+                m_modifyingParameters = false;
             }
         }
 
