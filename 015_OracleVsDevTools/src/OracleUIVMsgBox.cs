@@ -376,7 +376,7 @@ namespace Oracle.VsDevTools
       }
       if ( b != null )
       {
-        b.Focus();
+        this.ActiveControl = b;
         // Enter then triggers this button, returning its DialogResult.
         this.AcceptButton = b;
       }
