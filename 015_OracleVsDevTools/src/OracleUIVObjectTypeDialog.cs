@@ -160,8 +160,10 @@ namespace Oracle.VsDevTools
             {
                 // Only types not marked FINAL are offered, since a final type cannot be used as a
                 // super type.
-                if (String.IsNullOrEmpty (rowView [DataColumnMapping.ObjectTypeFINAL] as string) ||
-                    ! (Boolean) rowView [DataColumnMapping.ObjectTypeFINAL])
+                object finalValue = rowView [DataColumnMapping.ObjectTypeFINAL];
+
+                if (finalValue is Boolean ? ! (Boolean) finalValue :
+                    ! String.Equals (finalValue as string, "YES", StringComparison.OrdinalIgnoreCase))
                 {
                     string typeName = rowView [DataColumnMapping.ObjectTypeNAME] as string;
                     string owner = rowView [DataColumnMapping.ObjectTypeOWNER] as string;
