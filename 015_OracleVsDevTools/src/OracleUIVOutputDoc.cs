@@ -608,6 +608,7 @@ namespace Oracle.VsDevTools
                         m_paramDetailsPanel.Visible = true;
                     }
                 }
+                m_paramDetailsPanel.ResumeLayout(true);
                 this.ResumeLayout(true);
             }
         }
