@@ -42,13 +42,17 @@ namespace Oracle.VsDevTools
     {
       try
       {
-        if (disposing && components != null)
+        if (disposing)
         {
-          components.Dispose();
-          // The native window is disposed only when components is non-null; if components is null
-          // it is left undisposed.
+          if (components != null)
+            components.Dispose();
+          // The native window is disposed whether or not components is set, and its text-change
+          // handler is removed first.
           if (m_codeEditorNativeWindow != null)
+          {
+            m_codeEditorNativeWindow.TextLinesLineTextChanged -= new EventHandler<OracleTextLinesChangeLineTextArgs>(m_codeEditorNativeWindow_TextLinesLineTextChanged);
             m_codeEditorNativeWindow.Dispose();
+          }
           components = null;
         }
       }
