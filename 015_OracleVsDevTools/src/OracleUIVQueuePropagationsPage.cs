@@ -246,11 +246,12 @@ namespace Oracle.VsDevTools
             if (keyData == Keys.Delete)
             {
                 // Delete removes the whole current row only when the row is selected and no cell
-                // is being edited. The key still goes to the base handler afterwards.
+                // is being edited. The key is then consumed so the grid does not delete again.
                 if (!m_propagationsGrid.IsCurrentCellInEditMode &&
                       m_propagationsGrid.CurrentRow.Selected && !m_propagationsGrid.CurrentRow.IsNewRow)
                 {
                     m_propagationsGrid.Rows.RemoveAt(m_propagationsGrid.CurrentRow.Index);
+                    return true;
                 }
             }
             return base.ProcessCmdKey(ref msg, keyData);
