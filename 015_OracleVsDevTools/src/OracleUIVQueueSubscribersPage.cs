@@ -191,11 +191,12 @@ namespace Oracle.VsDevTools
                 if (!m_subscribersGrid.IsCurrentCellInEditMode && m_subscribersGrid.CurrentRow.Selected && !m_subscribersGrid.CurrentRow.IsNewRow)
                 {
                      m_subscribersGrid.Rows.RemoveAt(m_subscribersGrid.CurrentRow.Index); 
+                     return true;
                 }
           
             }
 
-            // Delete is passed on even after a row is removed.
+            // Other keys, and Delete when no row was removed, are passed on.
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
