@@ -63,7 +63,7 @@ namespace Oracle.VsDevTools
                 // Hidden before the move so the text box of the old cell is not left showing over
                 // the grid.
                 tbox.Visible = false;
-				m_parametersDataGrid.CurrentCell = m_parametersDataGrid[m_parametersDataGrid.CurrentCell.RowIndex, 3];
+				m_parametersDataGrid.CurrentCell = m_parametersDataGrid[3, m_parametersDataGrid.CurrentCell.RowIndex];
 			}
 		}
 
