@@ -96,6 +96,10 @@ namespace Oracle.VsDevTools
 					// only runs when it is still unselected.
 					selectitem.Selected  = true;
 				}
+				else
+				{
+					selectitem.Selected  = false;
+				}
 			}   // there is a item with same name in the list, need compare connection string
 
 			// not found in the list, need create new one
