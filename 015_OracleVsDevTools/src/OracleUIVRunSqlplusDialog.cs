@@ -315,14 +315,15 @@ namespace Oracle.VsDevTools
                 string strMsg;
 
                 // Check if any filep in the m_fileNameTextBox have path more than 260 charecters, if yes give error. else continue with Run sqlplus ....
-                if (m_fileNameTextBox.Text.Length > 260)
+                string strLongPath = Array.Find(m_fileNameTextBox.Text.Split(';'), strPath => strPath.Length > 260);
+                if (strLongPath != null)
                 {
-                    strBuf = m_fileNameTextBox.Text;
+                    strBuf = strLongPath;
                     // The message shows a shortened form of the text. For example,
                     // "C:\a\b\c\d.sql" splits on '\' into 5 tokens and is shown as
                     // "C:\a\...\c\d.sql". Three or four tokens keep the first two and the last,
                     // and fewer fall back to the first m_AllowedPathLengthForDisplay characters.
-                    if (m_fileNameTextBox.Text.Length > m_AllowedPathLengthForDisplay)
+                    if (strBuf.Length > m_AllowedPathLengthForDisplay)
                     {
                         // The separator used for splitting is the first '\' found, or the first
                         // '/' if there is no '\'.
