@@ -1080,8 +1080,8 @@ namespace Oracle.VsDevTools
                         ctrl = args.OracleUIVController.Control;
 
                         string columnName = args.OracleUIVController.Columns[0];
-                        // The original type is read from the row, but the name and schema passed
-                        // on below are the controller's column names, not row values.
+                        // The original type, name and schema are all read from the row, using the
+                        // controller's column names.
                         Oracle.Management.Omo.DataBaseType dt = (Oracle.Management.Omo.DataBaseType)row[columnName, DataRowVersion.Original];
                         string dataTypeName = args.OracleUIVController.Columns[1];
                         string dataTypeSchema = args.OracleUIVController.Columns[2];
@@ -1096,7 +1096,9 @@ namespace Oracle.VsDevTools
                             //   format.  However, we want this Data Type's string to formatted (Capitalize) so we need
                             //   this labor intensive approach
                             //
-                            string dataTypeString = this.GetDisplayNameForType(dt, dataTypeName, dataTypeSchema);
+                            string dataTypeString = this.GetDisplayNameForType(dt,
+                                Convert.ToString(row[dataTypeName, DataRowVersion.Original]),
+                                Convert.ToString(row[dataTypeSchema, DataRowVersion.Original]));
                             // The formatted display text becomes the original value. This lets
                             // undo and modification checks compare against the text the combo box
                             // actually shows.
