@@ -1165,8 +1165,11 @@ namespace Oracle.VsDevTools
             // afterwards.
             dataGridController.DataView.Sort = "Name";
             idx = dataGridController.DataView.Find(primaryKeyValue);
+            DataRow row = idx >= 0 ? dataGridController.DataView[idx].Row : null;
 
             dataGridController.DataView.Sort = curSortValue;
+            if (row != null)
+                idx = dataGridController.GetIndexOfRow(row);
             return idx;
         }
     }
