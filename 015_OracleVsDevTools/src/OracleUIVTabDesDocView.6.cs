@@ -624,7 +624,7 @@ namespace Oracle.VsDevTools
       string name = (string)args.Value[0];
 
       // the value can only be an unqualified identifier
-      if (!String.IsNullOrEmpty(String.Empty))
+      if (!String.IsNullOrEmpty(name))
       {
         String text = OracleUIVHelper.FormatIdentifier(name);
         int index = xu.OracleUIVConComboBox.AddSortedItem(name, text, new object[] { name });
