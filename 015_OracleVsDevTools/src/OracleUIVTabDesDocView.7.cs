@@ -1044,7 +1044,7 @@ namespace Oracle.VsDevTools
         if (args2.SelectedIndex != -1) return;
 
         String    name = (String)args.Row["Name"];
-        Int32     iid  = (Int32)args.Row["Id"];
+        Int32     iid  = (Int32)args.Value[0];
         // A value missing from the list is added with the same "1 name" sort key and selected.
         args2.SelectedIndex = cc.AddSortedItem( String.Format("1 {0}", name)
                                               , GetIndexDisplayName(iid, cc.ComboBox.Focused)
