@@ -619,6 +619,9 @@ namespace Oracle.VsDevTools
 			OracleUIVConComboBoxCommitEventArgs cargs =
 				(OracleUIVConComboBoxCommitEventArgs)args;
 
+			if (!args.ValueChanged)
+				return;
+
 			int  contabId = (int)  args.Row["Id"];
 			// Choosing another constraint resets the referenced columns of this foreign key, and
 			// the column grid is rebuilt.
@@ -967,7 +970,7 @@ namespace Oracle.VsDevTools
 						icRow["Asc"] = true;
 					}
 
-					DataRow icColRow = m_tdDocData.ResolveIndexColumnToDataRow(idxId);
+					DataRow icColRow = m_tdDocData.ResolveIndexColumnToDataRow((int)icRow["Id"]);
 					if (icColRow != null)
 					{
 						DataBaseType dataType = (DataBaseType)icColRow["DataType"];
