@@ -316,11 +316,11 @@ namespace Oracle.VsDevTools
           case "StartWith":
             // StartWith takes either the keyword LIMIT VALUE, case-insensitively, or any decimal
             // text. Both are stored as the text the user entered.
-            if (String.Equals(((String)dgvCurrentCell.Value).ToUpper(),LimitValue.ToUpper()))
+            if (String.Equals(Convert.ToString(dgvCurrentCell.Value).ToUpper(),LimitValue.ToUpper()))
             {
               IdentityColPropertyRow["StartWith"] = dgvCurrentCell.Value; 
             }
-            else if (Decimal.TryParse(((String)dgvCurrentCell.Value), out res))
+            else if (Decimal.TryParse(Convert.ToString(dgvCurrentCell.Value), out res))
             {
               IdentityColPropertyRow["StartWith"] = dgvCurrentCell.Value; 
             }
