@@ -48,9 +48,9 @@ namespace Oracle.VsDevTools
 
         protected override void OnCellEnter(DataGridViewCellEventArgs e)
         {
-            if (this.CurrentCell is OracleUIVComboBoxCell)
+            if (m_bThroughMouseClick && this.CurrentCell is OracleUIVComboBoxCell)
             {
-                // Combo cells enter edit mode as soon as they get focus.
+                // Combo cells enter edit mode when a mouse click gives them focus.
                 this.BeginEdit(true);
             }
 
