@@ -22,6 +22,7 @@ namespace Oracle.VsDevTools
 		/// Holds text that arrives from other threads until the next call made on the UI thread.
 		/// </summary>
 		private StringBuilder m_textBufferStrBldr;
+		private readonly object m_textBufferLock = new object();
 		private System.ComponentModel.Container components = null;
 
 		public OracleUIVTraceWindow()
@@ -115,6 +116,8 @@ namespace Oracle.VsDevTools
 				if (this.InvokeRequired)
 				{
 					// Ok. Lets put in the buffer now to avoid any hanging of text
+					lock (m_textBufferLock)
+					{
 					if (this.m_textBufferStrBldr == null)
 					{
 						m_textBufferStrBldr = new StringBuilder(1024);
@@ -124,15 +127,19 @@ namespace Oracle.VsDevTools
 					{
 						m_textBufferStrBldr.Append(text);
 					};
+					}
 				}
 				else
 				{
 					// The buffer is emptied after it is written so its text is never shown twice.
+					lock (m_textBufferLock)
+					{
 					if ((this.m_textBufferStrBldr != null) && (this.m_textBufferStrBldr.Length>0)) 
 					{
 						this.DisplayTextMethod(this.m_textBufferStrBldr.ToString());
 						this.m_textBufferStrBldr = this.m_textBufferStrBldr.Remove(0, this.m_textBufferStrBldr.Length);
 					};
+					}
 					if (null != text) 
 					{
 						DisplayTextMethod(text);			
