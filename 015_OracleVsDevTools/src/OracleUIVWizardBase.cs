@@ -379,10 +379,11 @@ namespace Oracle.VsDevTools
         }
 
         /// <summary>
-        /// Base OnLoad is not called, so Load handlers attached to this form never run.
+        /// Base OnLoad is called, so Load handlers attached to this form run.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
         }
 
         #endregion
