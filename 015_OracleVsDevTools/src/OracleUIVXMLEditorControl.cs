@@ -193,9 +193,9 @@ namespace Oracle.VsDevTools
                 {
                     CreateEditorWindow();
                 }
-                // The cached string is reused until the setter replaces it, so edits typed into
-                // the editor after the last set are not seen by this getter.
-                if (m_vBufferTextString == null)
+                // The text is read from the buffer on every call, so edits typed into the
+                // editor after the last set are seen by this getter.
+                if (m_vTextLines != null)
                 {
                     int iLine;
                     int iLineIndex;
@@ -288,10 +288,10 @@ namespace Oracle.VsDevTools
                         hr = m_vTextBuffer.GetStateFlags(out flags);
                         OracleSVCDbg.ThrowIf(hr != VSConstants.S_OK);
 
-                        // Read-only is expressed by toggling the BSF_MODIFIED bit on the existing
+                        // Read-only is expressed by toggling the BSF_USER_READONLY bit on the existing
                         // flags while keeping all other bits unchanged.
-                        flags = (m_vReadOnly == true) ? flags | (uint)BUFFERSTATEFLAGS.BSF_MODIFIED :
-                            flags & ~(uint)BUFFERSTATEFLAGS.BSF_MODIFIED;
+                        flags = (m_vReadOnly == true) ? flags | (uint)BUFFERSTATEFLAGS.BSF_USER_READONLY :
+                            flags & ~(uint)BUFFERSTATEFLAGS.BSF_USER_READONLY;
 
                         hr = m_vTextBuffer.SetStateFlags(flags);
                         OracleSVCDbg.ThrowIf(hr != VSConstants.S_OK);
@@ -483,8 +483,8 @@ namespace Oracle.VsDevTools
             //Setup the readonly flag (if any) on the buffer ...
             //
             iRc = m_vTextBuffer.SetStateFlags((m_vReadOnly == true) ?
-                (uint)BUFFERSTATEFLAGS.BSF_MODIFIED : 0u);
-            // This mirrors the ReadOnly setter: BSF_MODIFIED is set when read-only and otherwise
+                (uint)BUFFERSTATEFLAGS.BSF_USER_READONLY : 0u);
+            // This mirrors the ReadOnly setter: BSF_USER_READONLY is set when read-only and otherwise
             // the flags are cleared to zero.
             OracleSVCDbg.ThrowIf(iRc != VSConstants.S_OK);
 
