@@ -505,7 +505,7 @@ namespace Oracle.VsDevTools
                             for (int k = 0; k < paramCount; k++)
                             {
                                 ParameterInfo reflectionParam = reflectionParams[k];
-                                string paramType = reflectionParam.ParameterType.FullName;
+                                string paramType = reflectionParam.ParameterType.FullName ?? reflectionParam.ParameterType.ToString();
                                 ParameterDirection paramDirection;
                                 // By-ref types end in "&", for example "System.Int32&". The
                                 // direction is taken from IsOut, and the marker is stripped so the
