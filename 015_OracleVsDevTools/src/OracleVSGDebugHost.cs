@@ -89,6 +89,9 @@ namespace Oracle.VsDevTools
     /// </summary>
     private IntPtr                 m_hDupSock = IntPtr.Zero;
 
+    [DllImport("ws2_32.dll")]
+    private static extern int closesocket(IntPtr s);
+
 
     internal OracleDebugProgramInfo DebugProgramInfo
     {
@@ -713,6 +716,8 @@ namespace Oracle.VsDevTools
           {
             m_appDbgSocket.Close();
             m_appDbgSocket = null;
+            if (m_hDupSock != IntPtr.Zero)
+              closesocket(m_hDupSock);
             m_hDupSock = IntPtr.Zero;
           }
         }
@@ -746,6 +751,8 @@ namespace Oracle.VsDevTools
       {
         m_appDbgSocket.Close();
         m_appDbgSocket = null;
+        if (m_hDupSock != IntPtr.Zero)
+          closesocket(m_hDupSock);
         m_hDupSock = IntPtr.Zero;
       }
       if (resetIPAddrAndPort)
@@ -1020,8 +1027,11 @@ namespace Oracle.VsDevTools
       }
       finally
       {
-        if (m_hDupSock != IntPtr.Zero)
+        if (m_hDupSock != IntPtr.Zero && m_appDbgSocket == null)
+        {
+          closesocket(m_hDupSock);
           m_hDupSock = IntPtr.Zero;
+        }
       }
       return hr;
     }
