@@ -281,11 +281,11 @@ namespace Oracle.VsDevTools
       base.OnClosing(ref pgrfSaveOptions);
 
       // Skip saving if the frame is closed without saving.
-      if (pgrfSaveOptions != 0x10100u)
+      if (pgrfSaveOptions != (uint)__FRAMECLOSE.FRAMECLOSE_NoSave)
       {
         __VSRDTSAVEOPTIONS vsSaveOptions =
           __VSRDTSAVEOPTIONS.RDTSAVEOPT_DocClose;
-        if ((pgrfSaveOptions & 0x10400u) != 0)
+        if ((pgrfSaveOptions & (uint)__FRAMECLOSE.FRAMECLOSE_PromptSave) != 0)
         {
           vsSaveOptions |= __VSRDTSAVEOPTIONS.RDTSAVEOPT_PromptSave;
         }
@@ -294,7 +294,7 @@ namespace Oracle.VsDevTools
         UIVDocView.UILDocData.VSGDocData.Save(vsSaveOptions);
 
         // indicate closing.
-        pgrfSaveOptions = 0x10100u;
+        pgrfSaveOptions = (uint)__FRAMECLOSE.FRAMECLOSE_NoSave;
       }
 
       // Closing event.
