@@ -393,7 +393,9 @@ namespace Oracle.VsDevTools
 			if (obj.Type != OracleUILDragDropDataRefObjectType.Connection)
 			{
 				if (obj.Type == OracleUILDragDropDataRefObjectType.TableColumn ||
-					obj.Type == OracleUILDragDropDataRefObjectType.ViewColumn)
+					obj.Type == OracleUILDragDropDataRefObjectType.ViewColumn ||
+					obj.Type == OracleUILDragDropDataRefObjectType.PackageProcedure ||
+					obj.Type == OracleUILDragDropDataRefObjectType.PackageFunction)
 				{
 					sb.Append(".\"");
 					sb.Append(obj.ParentSchema);
