@@ -255,7 +255,7 @@ namespace Oracle.VsDevTools
             {
                 string value2 = Enum.GetName(type, value);
                 // The enum is rebuilt by name in the type loaded by Type.GetType.
-                return Enum.Parse(Type.GetType(type.FullName), value2);
+                return Enum.Parse(Type.GetType(type.AssemblyQualifiedName) ?? type, value2);
             }
 
             // Other objects are returned wrapped, so callers can keep using name-based access.
@@ -387,8 +387,8 @@ namespace Oracle.VsDevTools
             MethodInfo meth = m_obj.GetType().GetMethod(methName, paramTypes);
             object[] values = ConvertValuesToForm(m_host, paramValues);
             object retVal = meth.Invoke(m_obj, values);
-            // The result is converted to the designer form; wrapped values are unwrapped.
-            return ConvertValueToForm(m_host, retVal);
+            // The result is converted from the designer form; other objects are returned wrapped.
+            return ConvertValueFromForm(m_host, retVal);
         }
         #endregion
 
