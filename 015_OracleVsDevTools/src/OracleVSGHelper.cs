@@ -165,9 +165,8 @@ namespace Oracle.VsDevTools
                 return err;
             }
             IVsCodeWindow codeWindow = null;
-            // A direct cast throws InvalidCastException if the view is not a code window, instead
-            // of returning E_FAIL.
-            codeWindow = (IVsCodeWindow)pvarGetWindowFrame;
+            // If the view is not a code window the cast yields null and E_FAIL is returned.
+            codeWindow = pvarGetWindowFrame as IVsCodeWindow;
             if (codeWindow == null)
             {
                 return OracleEXTCom.E_FAIL;
