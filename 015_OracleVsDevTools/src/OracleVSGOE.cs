@@ -986,7 +986,7 @@ namespace Oracle.VsDevTools
             // each addition.
             foreach (IVsHierarchyEvents events in m_eventSinks.Values)
             {
-                events.OnItemAdded(0, itemIdAniecent, vsgDocData.Id);
+                events.OnItemAdded(VSConstants.VSITEMID_ROOT, itemIdAniecent, vsgDocData.Id);
             }
         }
 
