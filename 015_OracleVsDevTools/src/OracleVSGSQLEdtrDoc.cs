@@ -84,6 +84,8 @@ namespace Oracle.VsDevTools
 				// Throws InvalidCastException if the hierarchy does not implement
 				// IOracleDBProjectHierachy. The catch at the end handles it.
 				IOracleDBProjectHierachy projHierarchy = (IOracleDBProjectHierachy) m_projHierarchy;
+				if (projHierarchy == null)
+					return;
 
 				//get default dataconn. Shall show branch-in dialog if not exist.
 				//NOTE: Must be synced with logic in ExecSimpleSqlJib
