@@ -205,9 +205,10 @@ namespace Oracle.VsDevTools
 				{
 					string propertyName = GetForeignKeyName(association, association.GetDependentEnd(), keyProperty.Name);
 					string nullableProperty = string.Empty;
-					// A column is nullable only when the principal end is 0..1; a required
-					// principal gives a non-null column.
-					if (principalEnd.RelationshipMultiplicity == RelationshipMultiplicity.ZeroOrOne)
+					// A column is nullable when the principal end is 0..1 or the dependent is a
+					// derived type sharing the root's table; otherwise a required principal gives
+					// a non-null column.
+					if (principalEnd.RelationshipMultiplicity == RelationshipMultiplicity.ZeroOrOne || association.GetDependentEnd().GetEntityType().IsDerivedType())
 					{
 						nullableProperty = bool.TrueString.ToLower();
 					}
