@@ -841,7 +841,7 @@ public class OracleVSGEnumTaskItems : IVsEnumTaskItems
 			rgelt[i] = taskItem;
 
 			if (pceltFetched != null)
-				pceltFetched[i] = i + 1;
+				pceltFetched[0] = i + 1;
 		}
 		return VSConstants.S_OK;
 	}
