@@ -165,11 +165,11 @@ namespace Oracle.VsDevTools
       projFile.XmlResolver = null;
       projFile.Load(bstrProjectFileName);
       XmlElement root = projFile.DocumentElement;
-      // Each Scc element must be present; a missing one makes the indexer return null and throws.
-      pbstrSccProjectName = root.GetElementsByTagName("SccProjectName")[0].InnerText;
-      pbstrSccAuxPath = root.GetElementsByTagName("SccAuxPath")[0].InnerText;
-      pbstrSccLocalPath = root.GetElementsByTagName("SccLocalPath")[0].InnerText;
-      pbstrProvider = root.GetElementsByTagName("SccProvider")[0].InnerText;
+      // A missing Scc element is reported as an empty string.
+      pbstrSccProjectName = root.GetElementsByTagName("SccProjectName")[0] != null ? root.GetElementsByTagName("SccProjectName")[0].InnerText : String.Empty;
+      pbstrSccAuxPath = root.GetElementsByTagName("SccAuxPath")[0] != null ? root.GetElementsByTagName("SccAuxPath")[0].InnerText : String.Empty;
+      pbstrSccLocalPath = root.GetElementsByTagName("SccLocalPath")[0] != null ? root.GetElementsByTagName("SccLocalPath")[0].InnerText : String.Empty;
+      pbstrProvider = root.GetElementsByTagName("SccProvider")[0] != null ? root.GetElementsByTagName("SccProvider")[0].InnerText : String.Empty;
       return VSConstants.S_OK;
     }
 
@@ -204,7 +204,7 @@ namespace Oracle.VsDevTools
         // For a name with no backslash it gives an empty string.
         string projectLocation = bstrFileName.Length > 1 ? bstrFileName.Substring(0, bstrFileName.LastIndexOf('\\') + 1) : String.Empty;
         if (String.IsNullOrEmpty(bstrCopyLocation))
-          bstrCopyLocation = projectLocation + "\\backup\\";
+          bstrCopyLocation = projectLocation + "backup\\";
         if (!String.IsNullOrEmpty(bstrCopyLocation))
           CopyDirectory(projectLocation, bstrCopyLocation);
       }
@@ -256,10 +256,13 @@ namespace Oracle.VsDevTools
       // Update the product version of the project to the lastest stable version
       if (retVal == UpgradeType.VERSIONUPGRADE || retVal == UpgradeType.VERSIONANDMANAGEDCODE) 
       {
-        // pLogger is used here without a null check, unlike the branches above.
+        // pLogger is optional here, as in the branches above.
         UpgradeProjectVersion(bstrFileName);
-        pLogger.LogMessage((uint)__VSUL_ERRORLEVEL.VSUL_INFORMATIONAL, bstrFileName, strFileName, "Upgraded the Product Version to the latest ODT .NET version");
-        pLogger.Flush();
+        if (pLogger != null)
+        {
+          pLogger.LogMessage((uint)__VSUL_ERRORLEVEL.VSUL_INFORMATIONAL, bstrFileName, strFileName, "Upgraded the Product Version to the latest ODT .NET version");
+          pLogger.Flush();
+        }
       }
       return VSConstants.S_OK;
     }
@@ -301,12 +304,14 @@ namespace Oracle.VsDevTools
       // Only the native to managed wizard is invoked.
       if (retVal == UpgradeType.UNMANAGEDTOMANAGEDUPGRADE)
       {
-        // In check-only mode this upgrade type converts the file straight away; the result of the
-        // edit check is not used.
+        // In check-only mode this upgrade type converts the file straight away once the edit check
+        // allows it.
         string fileName = bstrFileName.Substring(bstrFileName.LastIndexOf('\\') + 1);
                 
         // Check to see if we can edit this file
-        CheckIfEditIsAllowedOnProject(bstrFileName, pLogger);
+        int editCheckResult = CheckIfEditIsAllowedOnProject(bstrFileName, pLogger);
+        if (editCheckResult != VSConstants.S_OK)
+          return editCheckResult;
         int errorCode;
         if (!LoadAndConvertProjectFileUsingMSBuild(bstrFileName, out errorCode))
         {
@@ -556,9 +561,11 @@ namespace Oracle.VsDevTools
       try
       {
         // The converted project overwrites the original file in place.
-        using (StreamWriter sw = new StreamWriter(strProjFileName))
+        using (StreamWriter sw = new StreamWriter(new MemoryStream()))
         {
           buildProject.Save(sw);
+          sw.Flush();
+          File.WriteAllBytes(strProjFileName, ((MemoryStream)sw.BaseStream).ToArray());
         }
         return true;
       }
@@ -570,9 +577,11 @@ namespace Oracle.VsDevTools
         if (bFileReadOnly == true)
         {
           File.SetAttributes(strProjFileName, File.GetAttributes(strProjFileName) & ~FileAttributes.ReadOnly);
-          using (StreamWriter sw = new StreamWriter(strProjFileName))
+          using (StreamWriter sw = new StreamWriter(new MemoryStream()))
           {
             buildProject.Save(sw);
+            sw.Flush();
+            File.WriteAllBytes(strProjFileName, ((MemoryStream)sw.BaseStream).ToArray());
           }
           return true;
         }
