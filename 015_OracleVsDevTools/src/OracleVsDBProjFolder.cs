@@ -117,7 +117,7 @@ namespace Oracle.VsDevTools
                 // The close mode depends on whether the item is also deleted from disk. If the
                 // user aborts closing an open document, removal stops before anything else
                 // changes.
-                if (manager.Close(removeFromStorage ? (__FRAMECLOSE)0x10100 : (__FRAMECLOSE)0x10400) == VSConstants.E_ABORT)
+                if (manager.Close(removeFromStorage ? __FRAMECLOSE.FRAMECLOSE_NoSave : __FRAMECLOSE.FRAMECLOSE_PromptSave) == VSConstants.E_ABORT)
                 {
                     return;
                 }
