@@ -319,13 +319,14 @@ namespace Oracle.VsDevTools
             if (fClearDirty != 0) IsDirty = false;
             break;
         } // End of switch (storage)
+        return VSConstants.S_OK;
       } // End of if (IsOracleProjectGuid(guidFlavor))
 
       // Forward this call to the inner object if needed, then return
       if ((m_innerCfg != null) && (m_innerCfg is IPersistXMLFragment))
       {
-        // The inner Save writes to the same out parameter. When an inner persistable object
-        // exists, it replaces the fragment built above.
+        // The inner Save writes to the same out parameter, so it is called only for guids this
+        // flavor does not handle.
         return ((IPersistXMLFragment)m_innerCfg).Save(ref guidFlavor, storage, out pbstrXMLFragment, fClearDirty);
       }
       return VSConstants.S_OK;
