@@ -196,6 +196,11 @@ namespace Oracle.VsDevTools
             // built from it.
             FillConnections();
 
+            if (m_dOptGridCtrl == null)
+            {
+                m_dOptGridCtrl = new OracleVsProjDOptGridCtrl();
+            }
+
             Control parentCtrl = Control.FromHandle(hWndParent);
             RECT rect = pRect[0];
             m_dOptGridCtrl.Initialize(parentCtrl, Rectangle.FromLTRB(rect.left, rect.top,
@@ -294,6 +299,14 @@ namespace Oracle.VsDevTools
                     m_dOptGridCtrl = null;
                 }
                 return;
+            }
+
+            if (m_projConfig != null)
+            {
+                foreach (OracleVsProjConfig config in m_projConfig)
+                {
+                    config.DeployDone -= new DeployDoneEventHandler(OnDeployDone);
+                }
             }
 
             m_nObjects = cObjects;
