@@ -114,13 +114,13 @@ namespace Oracle.VsDevTools
           return bReturn;
         }
 
-        // read the project file with default encoding
+        // read the project file, assuming UTF-8 when no byte-order mark is present
         Encoding enc = Encoding.Default;
         string strXmlData = null;
         // The final argument lets the reader detect a byte-order mark. CurrentEncoding is read
         // only after ReadToEnd, so the text is written back in the encoding that was actually
         // detected.
-        using (StreamReader sr = new StreamReader(strProjFile, Encoding.ASCII, true))
+        using (StreamReader sr = new StreamReader(strProjFile, new UTF8Encoding(false), true))
         {
           strXmlData = sr.ReadToEnd();
           enc = sr.CurrentEncoding;
@@ -169,7 +169,7 @@ namespace Oracle.VsDevTools
       XmlNode node = xmlDoc.SelectSingleNode("//nmsp:PropertyGroup//nmsp:OwnerKey", manager);
       // Only an OwnerKey holding this factory's own GUID is replaced; the new ProjectTypeGuids
       // element takes its place in the same PropertyGroup.
-      if (node.InnerText.Equals(string.Format("{{{0}}}", "4421DF55-0B3F-457c-9E90-9A5F1C2E0476"), StringComparison.OrdinalIgnoreCase))
+      if (node != null && node.InnerText.Equals(string.Format("{{{0}}}", "4421DF55-0B3F-457c-9E90-9A5F1C2E0476"), StringComparison.OrdinalIgnoreCase))
       {
         // this is current Oracle project, update it to ProjectTypeGuids
         XmlElement ptgNode = xmlDoc.CreateElement("ProjectTypeGuids",
