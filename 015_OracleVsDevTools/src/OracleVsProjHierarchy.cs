@@ -317,7 +317,10 @@ namespace Oracle.VsDevTools
               EnvDTE.CodeParameter pCodeParam = Marshal.GetObjectForIUnknown(ptrCodeElement) as EnvDTE.CodeParameter;
 
               if (null == pCodeParam)
+              {
+                hr = VSConstants.E_FAIL;
                 break;
+              }
 
               // almost there, now we get the name of the param and the type
               string strArgName = string.Empty;
@@ -327,13 +330,19 @@ namespace Oracle.VsDevTools
               EnvDTE.CodeTypeRef pParamType = pCodeParam.Type;
 
               if (null == pParamType)
+              {
+                hr = VSConstants.E_FAIL;
                 break;
+              }
 
               strArgType = pParamType.AsFullName;
               strArgType = strArgType.Trim();
               // To be type agnostic, we let the client handle types
               if (!pCLRMethod.AddParam(m_projType, strArgName, strArgType, ParameterDirection.Input))
+              {
+                hr = VSConstants.E_FAIL;
                 break;
+              }
             }
 
             if (Microsoft.VisualStudio.ErrorHandler.Succeeded(hr))
@@ -716,7 +725,7 @@ namespace Oracle.VsDevTools
       else
       {
         m_projectAgg.AddItem(
-            (uint)VSConstants.VSITEMID.Root,
+            itemidLoc,
             dwAddItemOperation,
             pszItemName,
             cFilesToOpen,
