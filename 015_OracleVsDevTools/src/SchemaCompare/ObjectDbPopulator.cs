@@ -80,7 +80,7 @@ namespace Oracle.VsDevTools.SchemaCompare
             tableColumn.Owner = m_vDataReader.GetString(16);
             tableColumn.DefaultOnNull = m_vDataReader.IsDBNull(17) ? null : m_vDataReader.GetString(17);
 
-            if (!String.Equals(tableColumn.DataType, "XMLTYPE", StringComparison.InvariantCultureIgnoreCase))
+            if (String.Equals(tableColumn.DataType, "XMLTYPE", StringComparison.InvariantCultureIgnoreCase))
             {
                 tableColumn.XMLTypeColumn = new OracleScXMLTableColumnField();
                 tableColumn.XMLTypeColumn.Initialize(tableColumn);
@@ -172,7 +172,7 @@ namespace Oracle.VsDevTools.SchemaCompare
             obj = drv[17];
             tableColumn.DefaultOnNull = (obj is System.DBNull) ? null : (string)obj;
 
-            if (!String.Equals(tableColumn.DataType, "XMLTYPE", StringComparison.InvariantCultureIgnoreCase))
+            if (String.Equals(tableColumn.DataType, "XMLTYPE", StringComparison.InvariantCultureIgnoreCase))
             {
                 tableColumn.XMLTypeColumn = new OracleScXMLTableColumnField();
                 tableColumn.XMLTypeColumn.Initialize(tableColumn);
