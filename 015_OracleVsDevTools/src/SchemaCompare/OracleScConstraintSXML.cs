@@ -2181,8 +2181,10 @@ namespace Oracle.VsDevTools.SchemaCompare
         {
             XmlElement curElem = null;
 
-            // An empty Generated also counts as user-named here.
-            if ((false == String.IsNullOrEmpty(srcKey.ConstraintName)) &&
+            // An empty Generated also counts as user-named here. A name already written by the
+            // caller is kept as the only name element.
+            if ((null == curConstElem[s_strName]) &&
+                (false == String.IsNullOrEmpty(srcKey.ConstraintName)) &&
                 (String.IsNullOrEmpty(srcKey.Generated) ||
                   (srcKey.Generated.Equals(s_strUserSpaceName))))
             {
