@@ -23,7 +23,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 			{
 				if (string.IsNullOrEmpty(objectDisplayName))
 				{
-					string name = Name;
+					objectDisplayName = Name;
 				}
 				return objectDisplayName;
 			}
