@@ -40,15 +40,14 @@ namespace Oracle.VsDevTools.SchemaCompare
         }
 
         /// <summary>
-        /// Row-view path: unlike the reader path, a null owner here throws on the string cast
-        /// instead of giving null.
+        /// Row-view path: like the reader path, a null owner here gives null.
         /// </summary>
         protected override void PopulateObjectData(IOracleScObject scObject, DataRowView drv)
         {
             OracleScIOTMappingProp scIotMappingTable = scObject as OracleScIOTMappingProp;
 
             scIotMappingTable.Name = (string)drv[0];
-            scIotMappingTable.Owner = (string)drv[1];
+            scIotMappingTable.Owner = drv[1] as string;
             scIotMappingTable.MappingTable = "Y";
         }
 

@@ -40,14 +40,14 @@ namespace Oracle.VsDevTools.SchemaCompare
         }
 
         /// <summary>
-        /// Row-view path: a DBNull owner makes the string cast throw, unlike the reader path.
+        /// Row-view path: like the reader path, a null owner here gives null.
         /// </summary>
         protected override void PopulateObjectData(IOracleScObject scObject, DataRowView drv)
         {
             OracleScIOTOverFlowSegment scIotOverFlowSegment= scObject as OracleScIOTOverFlowSegment;
 
             scIotOverFlowSegment.Name = (string)drv[0];
-            scIotOverFlowSegment.Owner = (string)drv[1];
+            scIotOverFlowSegment.Owner = drv[1] as string;
             scIotOverFlowSegment.OverFlowSegment = "Y";
         }
 
