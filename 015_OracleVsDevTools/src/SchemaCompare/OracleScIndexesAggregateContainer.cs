@@ -19,6 +19,8 @@ namespace Oracle.VsDevTools.SchemaCompare {
 
     public OracleScIndexesAggregateContainer() {
       m_vTableIndexes.Parent = this;
+      m_vViewIndexes.Parent = this;
+      m_vClusterIndexes.Parent = this;
     }
 
     static OracleScAggregateContainer.OracleScPropertyDescriptorCollections s_vPropertyDescriptorCollections;
@@ -44,7 +46,7 @@ namespace Oracle.VsDevTools.SchemaCompare {
       vPD = new OracleScCollectionPropertyDescriptor("View Indexes", OracleScPropertyDescriptorKind.IndexesAggregateContainerViewIndexes, OracleScObjectType.ViewIndex, delegate(IOracleScObject vO) { return (vO as OracleScSchema).Indexes.ViewIndexes; }, 5u, 0u, 4900);
       vPD.Category = vCategory;
       vPropertyDescriptors.Add(vPD);
-      vPD = new OracleScCollectionPropertyDescriptor("Cluster Indexes", OracleScPropertyDescriptorKind.IndexesAggregateContainerClusterIndexes, OracleScObjectType.ClusterIndex, delegate(IOracleScObject vO) { return (vO as OracleScSchema).Indexes.ClusterIndexes; }, 5u, 4800u);
+      vPD = new OracleScCollectionPropertyDescriptor("Cluster Indexes", OracleScPropertyDescriptorKind.IndexesAggregateContainerClusterIndexes, OracleScObjectType.ClusterIndex, delegate(IOracleScObject vO) { return (vO as OracleScSchema).Indexes.ClusterIndexes; }, 5u, 0u, 4800);
       vPD.Category = vCategory;
       vPropertyDescriptors.Add(vPD);
 
