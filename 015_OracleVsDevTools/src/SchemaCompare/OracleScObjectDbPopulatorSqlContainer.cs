@@ -1452,6 +1452,7 @@ ORDER BY TABLE_NAME, INDEX_NAME";
                         strOwner = "OWNER";
                         strName = "OBJECT_NAME";
                         break;
+                    case OracleScObjectType.IOTOverFlowProperties:
                     case OracleScObjectType.RelTableIOTOvfStorageProperties:
                     case OracleScObjectType.XMLTableIOTOvfStorageProperties:
                     case OracleScObjectType.RelIOTMappingTable:
@@ -1570,6 +1571,22 @@ ORDER BY TABLE_NAME, INDEX_NAME";
                   FROM ALL_TABLES WHERE (IOT_TYPE IS NULL OR IOT_TYPE = 'IOT') AND <WHERECLAUSE>
 				ORDER BY TABLE_NAME";
 
+                }
+            }
+
+            /// <summary>
+            /// The 9i set returns READ_ONLY as NULL so that the view row shape still matches
+            /// later versions.
+            /// </summary>
+            protected override string RelViewSql
+            {
+                get
+                {
+                    return
+                 @"SELECT VIEW_NAME AS Name, TEXT, NULL AS READ_ONLY,
+OWNER AS Schema, 'RELATIONAL' AS Kind
+FROM ALL_VIEWS WHERE <WHERECLAUSE>
+AND VIEW_TYPE IS NULL ORDER BY VIEW_NAME";
                 }
             }
 
