@@ -742,7 +742,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 
                     elXMLTypeStorage = doc.CreateElement(s_strXMLType_Storage);
                     elXMlStoreAs = doc.CreateElement(s_strStoreAs);
-                    elXMlStoreAs.InnerText = tgtXMLColumn[s_strStorageType];
+                    elXMlStoreAs.InnerText = GetSXMLNodevalue(tgtXMLColumn[s_strStorageType]);
                     elXMLTypeStorage.AppendChild(elXMlStoreAs);
                     elXMLTypeProps.AppendChild(elXMLTypeStorage);
 
