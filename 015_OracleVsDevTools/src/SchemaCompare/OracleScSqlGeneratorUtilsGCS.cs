@@ -260,12 +260,12 @@ namespace Oracle.VsDevTools.SchemaCompare
                 }
                 // When the fetched parent list is empty, no condition is built at all. If
                 // bFetchOnlyForParentObjsFetched is false and the parent kind is missing from
-                // ObjectsToPopulate, schemaObjectsToFetch stays null and Count throws.
-                if ((schemaObjectsToFetch.Count == 0) && (bFetchOnlyForParentObjsFetched == true))
+                // ObjectsToPopulate, schemaObjectsToFetch stays null and an owner-only condition is built.
+                if ((schemaObjectsToFetch != null) && (schemaObjectsToFetch.Count == 0) && (bFetchOnlyForParentObjsFetched == true))
                 {
                     strWhere = String.Empty;
                 }
-                else if (schemaObjectsToFetch.Count <= s_nObjCountThreshold)
+                else if (schemaObjectsToFetch == null || schemaObjectsToFetch.Count <= s_nObjCountThreshold)
                 {
                     strWhere = GetWhereClauseToFetchOnlySelectedObjects(lstParameters, populationContext, schemaObjectsToFetch,
                         strSchemaName, strOwnerColumn, strNameColumn);
