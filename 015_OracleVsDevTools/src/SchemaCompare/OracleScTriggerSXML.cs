@@ -210,6 +210,10 @@ namespace Oracle.VsDevTools.SchemaCompare
     {
       Dictionary<string, string> propValues = GetValueProperties(scObj,
         OracleScPropertyDescriptorFlags.All);
+      if (GetTriggerType(propValues[s_strTriggerType]) == TriggerType.INVALID)
+      {
+        return false;
+      }
       if (string.IsNullOrEmpty(schemaName))
       {
         schemaName = scObj != null ? ((OracleScTrigger)scObj).Owner : string.Empty;
@@ -237,9 +241,7 @@ namespace Oracle.VsDevTools.SchemaCompare
           node.InnerText = ttype.ToString().ToUpper();
           break;
         case TriggerType.INVALID:
-          // An INVALID type is still written with placeholder text, and GetEventType then returns
-          // INVALID. No event node is created, so the Trigger_Type node is appended a second time
-          // at the next append.
+          // Not reached from LoadFromObj, which returns false for an INVALID type first.
           node.InnerText = "SOME ERROR";
           break;
       }
