@@ -136,11 +136,11 @@ namespace Oracle.VsDevTools.SchemaCompare
                 {
                     if (s_instance == null)
                     {
-                        s_instance = new OracleScXSLTCache();
-                        // The store is set after the instance is assigned but inside the same
-                        // lock. A thread that passes the unlocked check in that gap can see
-                        // m_xsltStore still null.
-                        s_instance.m_xsltStore = new Dictionary<Type, XslCompiledTransform>();         
+                        OracleScXSLTCache inst = new OracleScXSLTCache();
+                        // The store is set before the instance is published, so a thread that
+                        // passes the unlocked check never sees m_xsltStore null.
+                        inst.m_xsltStore = new Dictionary<Type, XslCompiledTransform>();
+                        s_instance = inst;
                     }
                 }
             }
@@ -160,8 +160,8 @@ namespace Oracle.VsDevTools.SchemaCompare
 
             Type xslType = m_xslMap[objType][oprType];
 
-            // The unlocked ContainsKey can run while another thread is adding under syncStore, and
-            // Dictionary does not support reads during a write. The re-check under the lock keeps
+            // The unlocked ContainsKey reads a published store that is never changed; additions
+            // under syncStore build a copy and publish it. The re-check under the lock keeps
             // a type from being compiled and added twice.
             if (!m_xsltStore.ContainsKey(xslType))
             {
@@ -174,7 +174,9 @@ namespace Oracle.VsDevTools.SchemaCompare
                    XslCompiledTransform xslTransform = new XslCompiledTransform(true);
                    xslTransform.Load(System.Xml.XmlReader.Create(xslType.Assembly.GetManifestResourceStream(xslType.FullName + ".xsl")));
 
-                   m_xsltStore.Add(xslType, xslTransform);
+                   Dictionary<Type, XslCompiledTransform> newStore = new Dictionary<Type, XslCompiledTransform>(m_xsltStore);
+                   newStore.Add(xslType, xslTransform);
+                   m_xsltStore = newStore;
                  }
                }
             }
