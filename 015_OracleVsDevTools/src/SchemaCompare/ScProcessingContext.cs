@@ -203,9 +203,9 @@ namespace Oracle.VsDevTools.SchemaCompare {
 					// With OS authentication ("/") or a proxy user, the connection string does not
 					// name the schema, so it is asked from the server.
 					if ((vUserId == "/") || (String.IsNullOrEmpty(vProxyUserId) == false)) {
-						System.Data.Common.DbCommand vCmdSelectCurrentSchema = this.m_vDbProvider.CreateDbProviderCommand("SELECT USER FROM DUAL", this.m_vConnection);
+						using (System.Data.Common.DbCommand vCmdSelectCurrentSchema = this.m_vDbProvider.CreateDbProviderCommand("SELECT USER FROM DUAL", this.m_vConnection)) {
 						vCmdSelectCurrentSchema.CommandType = System.Data.CommandType.Text;
-						System.Data.Common.DbDataReader vReaderUser = vCmdSelectCurrentSchema.ExecuteReader();
+						using (System.Data.Common.DbDataReader vReaderUser = vCmdSelectCurrentSchema.ExecuteReader()) {
 						while (vReaderUser.Read()) {
 							object vObj = vReaderUser["USER"];
 							if (vObj is DBNull) {
@@ -215,6 +215,8 @@ namespace Oracle.VsDevTools.SchemaCompare {
 							}
 	
 							this.m_vActiveSchema = vObj as string;
+						}
+						}
 						}
 					} else if (vDBA.Equals("SysDBA", StringComparison.InvariantCultureIgnoreCase)) {
 						this.m_vActiveSchema = "SYS";
