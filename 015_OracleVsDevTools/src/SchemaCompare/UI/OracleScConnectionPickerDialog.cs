@@ -115,24 +115,26 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
                 // The explorer list is read again after the add-connection dialog succeeds, so the
                 // new connection shows up in both combo boxes. Nothing changes if the user
                 // cancels.
+                string selectedText = m_vSourceSchemaSources.GetItemText(m_vSourceSchemaSources.SelectedItem);
+                string targetSelectedText = m_vTargetSchemaSources.GetItemText(m_vTargetSchemaSources.SelectedItem);
                 m_vOracleExplorerConnections = OracleProviderUtilities.GetExplorerOracleConnections();
                 m_vSourcesBindingSource.DataSource = m_vOracleExplorerConnections;
                 m_vTargetsBindingSource.DataSource = m_vOracleExplorerConnections;
-
-                string selectedText = m_vSourceSchemaSources.SelectedText;
                 // BeginUpdate/EndUpdate keep the list from repainting while the data source is
                 // re-bound.
                 m_vSourceSchemaSources.BeginUpdate();
                 m_vSourceSchemaSources.DataSource = m_vSourcesBindingSource;
                 m_vSourceSchemaSources.DisplayMember = "DisplayName";
-                m_vSourceSchemaSources.SelectedText = selectedText;
+                int selectedIndex = m_vSourceSchemaSources.FindStringExact(selectedText);
+                if (selectedIndex >= 0) { m_vSourceSchemaSources.SelectedIndex = selectedIndex; }
                 m_vSourceSchemaSources.EndUpdate();
                 
-                selectedText = m_vTargetSchemaSources.SelectedText;
+                selectedText = targetSelectedText;
                 m_vTargetSchemaSources.BeginUpdate();
                 m_vTargetSchemaSources.DataSource = m_vTargetsBindingSource;
                 m_vTargetSchemaSources.DisplayMember = "DisplayName";
-                m_vTargetSchemaSources.SelectedText = selectedText;
+                selectedIndex = m_vTargetSchemaSources.FindStringExact(selectedText);
+                if (selectedIndex >= 0) { m_vTargetSchemaSources.SelectedIndex = selectedIndex; }
                 m_vTargetSchemaSources.EndUpdate();
             }
         }
