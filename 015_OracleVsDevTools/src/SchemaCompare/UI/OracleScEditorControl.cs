@@ -75,7 +75,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
 
                 // The cache is null until the setter first runs, so the first get reads the whole
                 // buffer from line 0, column 0 to the last line index and column reported by the
-                // buffer; later gets return the cached string without asking the buffer again.
+                // buffer; later gets return the cached string until a text change clears it.
                 if (m_vBufferTextString == null)
                 {
                     //
@@ -670,9 +670,9 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
 
             if (TextViewFocusChanged != null)
             {
-                // The focus argument is false here as in OnKillFocus, so handlers cannot tell gain
+                // The focus argument is true here and false in OnKillFocus, so handlers can tell gain
                 // from loss by that value.
-                TextViewFocusChanged(this, new OracleScTextViewFocusArgs(pView, false));
+                TextViewFocusChanged(this, new OracleScTextViewFocusArgs(pView, true));
             }
         }
 
@@ -690,6 +690,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
 
         void IVsTextLinesEvents.OnChangeLineText(TextLineChange[] pTextLineChange, int fLast)
         {
+            m_vBufferTextString = null;
             if (TextLinesLineTextChanged != null)
             {
                 TextLinesLineTextChanged(this, new OracleScTextLinesChangeLineTextArgs(pTextLineChange, fLast));

@@ -1555,7 +1555,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
 
         /// <summary>
         /// A focus change that comes from inside the editor also selects this control, so WinForms
-        /// focus stays in step. The event reports false here just as it does in OnKillFocus.
+        /// focus stays in step. The event reports true here and false in OnKillFocus.
         /// </summary>
         void VSInterop10.IVsTextViewEvents.OnSetFocus(VSInterop10.IVsTextView pView)
         {
@@ -1566,7 +1566,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
 
             if(TextViewFocusChanged != null)
             {
-                TextViewFocusChanged(this, new OracleScTextViewFocusArgs(pView, false));
+                TextViewFocusChanged(this, new OracleScTextViewFocusArgs(pView, true));
             }
         }
 
