@@ -438,7 +438,8 @@ namespace Oracle.VsDevTools.SchemaCompare.UI
                         break;
                     }
                 default:
-                    //All other messages are a no-op
+                    //All other messages go to the base handling, which reflects child notifications
+                    base.WndProc(ref m);
                     break;
             }
         }
