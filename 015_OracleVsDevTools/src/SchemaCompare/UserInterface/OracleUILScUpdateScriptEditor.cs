@@ -278,8 +278,9 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
                 sw = null;
                 m_fileStream = null;
 
-                // bFileSaved is not reset here, so a failed write after the dialog was accepted
-                // still returns true.
+                // bFileSaved is reset here, so a failed write after the dialog was accepted
+                // returns false.
+                bFileSaved = false;
                 OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION,
                                                                 "OracleUILScUpdateScriptEditor.SaveContentToFile",
                                                                 "Error saving editor contents to a file using SaveFile dialog",
