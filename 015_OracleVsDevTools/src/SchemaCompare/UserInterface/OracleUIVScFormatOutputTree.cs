@@ -1671,7 +1671,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
                                 {
                                     TreeNode aggNode = childTn.Clone() as TreeNode;
                                     aggNode.Nodes.Clear();
-                                    foreach (TreeNode constrt in childTn.Nodes)
+                                    foreach (TreeNode constrt in (childTn.Clone() as TreeNode).Nodes)
                                     {
                                         OracleScObjectFieldDifferenceTreeGridControlNodeData objFldDiffNodeData =
                                                     constrt.Tag as OracleScObjectFieldDifferenceTreeGridControlNodeData;
