@@ -197,12 +197,11 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
             int tempItemInd = -1;
 
             // Keeps the first checked item, or checks item 0 if none is checked, so the last-item
-            // guard never fires while the loop clears the rest. This throws if the list has items
-            // but none is checked.
+            // guard never fires while the loop clears the rest.
             if ((checkVal == false) && (Items.Count > 0))
             {
                 // set the first item checked
-                tempItemInd = CheckedIndices[0];
+                tempItemInd = (CheckedIndices.Count > 0) ? CheckedIndices[0] : 0;
                 SetItemChecked(tempItemInd, true);
             }
 
