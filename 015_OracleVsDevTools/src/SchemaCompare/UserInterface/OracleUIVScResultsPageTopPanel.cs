@@ -537,6 +537,11 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
             {
                 return;
             }
+            if (m_parentDoc.CurrentFilterValues == null)
+            {
+                menuItem.Checked = !menuItem.Checked;
+                return;
+            }
 
             if (menuItem == m_tbMenuItemFiltersDiffObj)
             {
@@ -602,6 +607,11 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
 
         private void OnMenuItemFiltersAll_Clicked(object sender, EventArgs e)
         {
+            if (m_parentDoc.CurrentFilterValues == null)
+            {
+                m_tbMenuItemFiltersAll.Checked = !m_tbMenuItemFiltersAll.Checked;
+                return;
+            }
             if (m_tbMenuItemFiltersAll.Checked)
             {
                 m_parentDoc.CurrentFilterValues.Clear();
