@@ -237,9 +237,10 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
                 aggrDesc.ElementObjectType == OracleScObjectType.BitMapJoinIdxColumn)
             {
                 int newIndex = this.Rows.Add();
-                // This key has to exist in m_imageList; nothing checks m_imageList for null or
-                // empty here, unlike in AddPropertyToGrid.
-                this.Rows[newIndex].Tag = this.m_imageList.Images[m_defaultPropertImageKey];                
+                // This key has to exist in m_imageList; as in AddPropertyToGrid, the row gets no
+                // icon when m_imageList is null or empty.
+                if (this.m_imageList != null && this.m_imageList.Images.Count > 0)
+                    this.Rows[newIndex].Tag = this.m_imageList.Images[m_defaultPropertImageKey];
 
                 string strValue = string.Empty;
                 switch (aggrDesc.ElementObjectType)
