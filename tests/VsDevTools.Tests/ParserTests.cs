@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Microsoft.VisualStudio.Package;
+using Oracle.VsDevTools;
 using Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser;
 using Xunit;
 
@@ -71,7 +73,24 @@ namespace VsDevTools.Tests
             finally { Console.SetOut(saved); }
             Assert.Equal("select", sw.ToString().Trim());
         }
-    
+
+        // The editor colours a script line by line, each line starting in the state the line before left.
+        [Fact]
+        public void Scanner_ends_a_block_comment_whose_close_follows_a_quote()
+        {
+            IScanner scanner = new OracleMLSScanner(false);
+            TokenInfo info = new TokenInfo();
+            int state = 0;
+            foreach (string line in new[] { "select 1 /* the", "boss's */" })
+            {
+                scanner.SetSource(line, 0);
+                while (scanner.ScanTokenAndProvideInfoAboutIt(info, ref state)) { }
+            }
+            scanner.SetSource("from dual", 0);
+            scanner.ScanTokenAndProvideInfoAboutIt(info, ref state);
+            Assert.Equal(TokenColor.Keyword, info.Color);
+        }
+
         [Fact]
         public void StackParser_splits_the_query_window_text_into_its_commands()
         {
