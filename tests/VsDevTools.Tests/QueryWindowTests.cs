@@ -63,5 +63,16 @@ namespace VsDevTools.Tests
             DataTable shown = ((DataSet)((System.Windows.Forms.DataGrid)grid.Control()).DataSource).Tables["TableData"];
             Assert.Equal(Env("ORACLE_STANDIN_USER", "scott").ToUpperInvariant(), shown.Rows[0][shown.Columns.Count - 1].ToString().ToUpperInvariant());
         }
+
+        // A plain Save writes the script file the window opened; a failed write must say so, or the window is marked saved.
+        [Fact]
+        public void Saving_a_script_whose_folder_is_gone_reports_the_failure()
+        {
+            OracleSVCRes.Initialize(1033);
+            PackageTests.SitedPackage();
+            OracleUILQueryDoc doc = new OracleUILQueryDoc(new OracleUILConn());
+            doc.ScriptFileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "h1_gone_" + Guid.NewGuid(), "q.sql");
+            Assert.False(doc.SaveContentToFile("select 1 from dual", false));
+        }
     }
 }
