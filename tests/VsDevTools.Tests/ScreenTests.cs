@@ -74,6 +74,32 @@ namespace VsDevTools.Tests
             }
         }
 
+        // A designer form stays modified while a table row holds an edit, even when the user
+        // sets a check box back to its old value, and the other way round.
+        [Fact]
+        public void Form_change_tracker_keeps_the_form_modified_while_another_change_is_pending()
+        {
+            CheckBox box = new CheckBox { Name = "box" };
+            System.Data.DataTable table = new System.Data.DataTable();
+            table.Columns.Add("NAME");
+            table.Rows.Add("EMP");
+            table.AcceptChanges();
+            OracleUIVFormChangeTracker tracker = new OracleUIVFormChangeTracker(new Control[] { box });
+            tracker.AddDataTables(new[] { table });
+            bool modified = false;
+            tracker.FormModified += m => modified = m;
+
+            box.Checked = true;
+            table.Rows[0]["NAME"] = "DEPT";
+            box.Checked = false;
+            Assert.True(modified);
+            box.Checked = true;
+            table.Rows[0]["NAME"] = "EMP";
+            Assert.True(modified);
+            box.Checked = false;
+            Assert.False(modified);
+        }
+
         static T Field<T>(object o, string name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
