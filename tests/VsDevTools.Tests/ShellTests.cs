@@ -165,5 +165,20 @@ namespace VsDevTools.Tests
                 Assert.Same(package, Assert.IsType<OracleVSGDataAdapterWizardImpl>(host.GetDesigner(adapter)).VSGPkg);
             }
         }
+
+        // The data adapter wizard reads a command's settings off the form through its form
+        // object: an enum setting comes back as its value.
+        [Fact]
+        public void Form_object_reads_an_enum_setting_of_a_command_on_the_form()
+        {
+            PackageTests.SitedPackage();
+            using (DesignSurface surface = new DesignSurface(new Microsoft.VisualStudio.Shell.ServiceProvider(PackageTests.Shell)))
+            {
+                surface.BeginLoad(typeof(System.Windows.Forms.Form));
+                IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                OracleVSGFormObject cmd = new OracleVSGFormObject(host.CreateComponent(typeof(OracleCommand)), host);
+                Assert.Equal(System.Data.CommandType.Text, cmd["CommandType"]);
+            }
+        }
     }
 }
