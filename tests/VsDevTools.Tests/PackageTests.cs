@@ -74,6 +74,17 @@ namespace VsDevTools.Tests
             Assert.NotEqual(string.Empty, error);
             Assert.Equal(string.Empty, sql);
         }
+        // The grids show a binary value as two hex digits a byte, whatever its length.
+        [Fact]
+        public void Grid_shows_a_long_binary_value_as_its_hex_digits()
+        {
+            byte[] value = new byte[5000];
+            value[4999] = 0x0A;
+            string shown = (string)OracleUIVHelper.ConvertValue(value, typeof(string));
+            Assert.Equal(10000, shown.Length);
+            Assert.EndsWith("000A", shown);
+        }
+
         // The shell's stand-in (examples/VsPackage) all tests site their package on: the data
         // providers keep the first shell's services for the process.
         internal static readonly VsPackage.Shell Shell = new VsPackage.Shell();
