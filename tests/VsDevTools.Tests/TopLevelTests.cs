@@ -1,15 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Microsoft.VisualStudio.Shell.Interop;
 using Oracle.VsDevTools;
 using Xunit;
 
 namespace VsDevTools.Tests
 {
     // The top level of the tools assembly.
+    [Collection("package")]
     public class TopLevelTests
     {
         private static byte[] ReadExactly(NetworkStream stream, int count)
@@ -92,6 +96,31 @@ namespace VsDevTools.Tests
         {
             OracleUILConnStateChangedEventArgs args = new OracleUILConnStateChangedEventArgs(new OracleUILConn(), OracleUILConnState.Opening);
             Assert.Equal(OracleUILConnState.Opening, args.ChangedState);
+        }
+
+        // A project of the package's flavor opened again (already upgraded: ProjectTypeGuids, no
+        // OwnerKey) is upgraded as it opens: its Oracle.DataAccess reference is rewritten and its
+        // file keeps its non-ASCII text. (The aggregate project is the shell's: the upgrade-error
+        // box comes up and is closed.)
+        [Fact]
+        public void Flavor_project_opened_again_upgrades_its_reference_and_keeps_its_text()
+        {
+            PackageTests.SitedPackage();
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><ProjectTypeGuids>{4421DF55-0B3F-457c-9E90-9A5F1C2E0476};{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}</ProjectTypeGuids>" +
+                "<AssemblyName>Caf\u00e9</AssemblyName></PropertyGroup><ItemGroup><Reference Include=\"Oracle.DataAccess\"><HintPath>a.dll</HintPath></Reference></ItemGroup></Project>");
+            Guid type = typeof(OracleVsProjFactory).GUID, iid = Microsoft.VisualStudio.VSConstants.IID_IUnknown;
+            IntPtr project;
+            using (System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                ok.Tick += (sender, e) => { foreach (OracleUIVMsgBox box in System.Windows.Forms.Application.OpenForms.OfType<OracleUIVMsgBox>().ToList()) box.Close(); };
+                ok.Start();
+                ((IVsSolution)PackageTests.Shell).CreateProject(ref type, file, Path.GetTempPath(), "Flavor", (uint)__VSCREATEPROJFLAGS.CPF_OPENFILE, ref iid, out project);
+            }
+            string text = File.ReadAllText(file);
+            File.Delete(file);
+            Assert.Contains("<SpecificVersion>False</SpecificVersion><Private>False</Private></Reference>", text);
+            Assert.Contains("Caf\u00e9", text);
         }
     }
 }
