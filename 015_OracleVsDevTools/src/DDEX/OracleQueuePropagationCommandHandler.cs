@@ -324,18 +324,7 @@ namespace Oracle.VsDevTools.DDEX {
             HandleObjectNotFound ( propagationNodeId );
           }
           else {
-            string strErrMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages ( e.Message, e );
-
-            OracleProviderUtilities.VSGPkg.ShowMessageBox ( OracleUILGlobal.UILContext.MessageBoxTitle,
-                                                            strErrMsg,
-                                                            0,
-                                                            OracleVSGMsgBoxBtns.Ok,
-                                                            OracleVSGMsgBoxBtn.Ok,
-                                                            OracleVSGMsgBoxIcon.NoIcon );
-
-            OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( string.Format ( OracleSVCRes.GetString ( RESStr.MsgFailed ), 1, 0 ) );
-            OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( strErrMsg );
-            OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter ();
+            ShowPropagationError ( e );
           }
         }
         catch ( Exception e ) {
@@ -343,20 +332,7 @@ namespace Oracle.VsDevTools.DDEX {
                                                  strUILTraceId,
                                                  "Exception when processing enable command for propagation " + strPropName + " on queue " + strQueueOwner + "." + strQueueName,
                                                  0, e );
-          // The error text is prepared once and used both in the message box and in the output
-          // pane.
-          string strErrMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages ( e.Message, e );
-
-          OracleProviderUtilities.VSGPkg.ShowMessageBox ( OracleUILGlobal.UILContext.MessageBoxTitle,
-                                                          strErrMsg,
-                                                          0,
-                                                          OracleVSGMsgBoxBtns.Ok,
-                                                          OracleVSGMsgBoxBtn.Ok,
-                                                          OracleVSGMsgBoxIcon.NoIcon );
-
-          OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( string.Format ( OracleSVCRes.GetString ( RESStr.MsgFailed ), 1, 0 ) );
-          OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( strErrMsg );
-          OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter ();
+          ShowPropagationError ( e );
         }
 
         // The node is expanded before the refresh, so its children are reloaded with the current
@@ -455,18 +431,7 @@ namespace Oracle.VsDevTools.DDEX {
                                                  strUILTraceId,
                                                  "Exception when processing disable command for propagation " + strPropName + " on " + strQueueOwner + "." + strQueueName,
                                                  0, e );
-          string strErrMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages ( e.Message, e );
-
-          OracleProviderUtilities.VSGPkg.ShowMessageBox ( OracleUILGlobal.UILContext.MessageBoxTitle,
-                                                          strErrMsg,
-                                                          0,
-                                                          OracleVSGMsgBoxBtns.Ok,
-                                                          OracleVSGMsgBoxBtn.Ok,
-                                                          OracleVSGMsgBoxIcon.NoIcon );
-
-          OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( string.Format ( OracleSVCRes.GetString ( RESStr.MsgFailed ), 1, 0 ) );
-          OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( strErrMsg );
-          OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter ();
+          ShowPropagationError ( e );
         }
 
         OracleProviderInterfaceUtilities.UIHierarchyWindow.ExpandItem ( DataViewHierarchyAccessor.Hierarchy,
@@ -628,18 +593,7 @@ namespace Oracle.VsDevTools.DDEX {
                                                  strUILTraceId,
                                                  "Exception when processing droping command for propagation " + strPropName + " on " + strQueueOwner + "." + strQueueName,
                                                  0, e );
-          string strErrMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages ( e.Message, e );
-
-          OracleProviderUtilities.VSGPkg.ShowMessageBox ( OracleUILGlobal.UILContext.MessageBoxTitle,
-                                                          strErrMsg,
-                                                          0,
-                                                          OracleVSGMsgBoxBtns.Ok,
-                                                          OracleVSGMsgBoxBtn.Ok,
-                                                          OracleVSGMsgBoxIcon.NoIcon );
-
-          OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( string.Format ( OracleSVCRes.GetString ( RESStr.MsgFailed ), 1, 0 ) );
-          OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( strErrMsg );
-          OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter ();
+          ShowPropagationError ( e );
           if ( null == sysExcCancel ) {
             sysExcCancel = System.Runtime.InteropServices.Marshal.GetExceptionForHR ( -2147217842 );
           }
@@ -684,6 +638,24 @@ namespace Oracle.VsDevTools.DDEX {
                                                strUILTraceId,
                                                "End processing droping propagation command" );
       }
+    }
+
+    // Summary:
+    //   Shows a failed propagation command's error in a message box and in the output pane.
+    //   The error text is prepared once and used in both.
+    private static void ShowPropagationError ( Exception e ) {
+      string strErrMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages ( e.Message, e );
+
+      OracleProviderUtilities.VSGPkg.ShowMessageBox ( OracleUILGlobal.UILContext.MessageBoxTitle,
+                                                      strErrMsg,
+                                                      0,
+                                                      OracleVSGMsgBoxBtns.Ok,
+                                                      OracleVSGMsgBoxBtn.Ok,
+                                                      OracleVSGMsgBoxIcon.NoIcon );
+
+      OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( string.Format ( OracleSVCRes.GetString ( RESStr.MsgFailed ), 1, 0 ) );
+      OracleUILGlobal.VSGOutputWindowPane.DisplayMessage ( strErrMsg );
+      OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter ();
     }
   }
 }

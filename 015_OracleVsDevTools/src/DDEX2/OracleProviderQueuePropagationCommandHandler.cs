@@ -231,26 +231,14 @@ namespace Oracle.VsDevTools.DDEX2
 						HandleObjectNotFound(command.ViewHierarchy, command.ItemId);
 					else
 					{
-						string omoErrMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages(ex.Message, ex);
-						OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, omoErrMsg, 0u, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
-
-						OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(
-										String.Format(OracleSVCRes.GetString(OracleRESStr.MsgFailed), 1, 0));
-						OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(omoErrMsg);
-						OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter();
+						ShowPropagationError(ex);
 					}
 				}
 				catch(Exception ex)
 				{
 					OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, location, "Exception when processing enable command for propagation " + param + " on queue " + username + "." + qName, ex);
 
-					string errMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages(ex.Message, ex);
-					OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, errMsg, 0u, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
-
-					OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(
-									String.Format(OracleSVCRes.GetString(OracleRESStr.MsgFailed), 1, 0));
-					OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(errMsg);
-					OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter();
+					ShowPropagationError(ex);
 				}
 
 				// Runs after both a success and a handled failure, but not after the early returns
@@ -335,13 +323,7 @@ namespace Oracle.VsDevTools.DDEX2
 				{
 					OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, location, "Exception when processing disable command for propagation " + param + " on " + username + "." + qName, ex);
 
-					string errMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages(ex.Message, ex);
-					OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, errMsg, 0u, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
-
-					OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(
-									String.Format(OracleSVCRes.GetString(OracleRESStr.MsgFailed), 1, 0));
-					OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(errMsg);
-					OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter();
+					ShowPropagationError(ex);
 				}
 
 				currNode.Refresh();
@@ -393,5 +375,17 @@ namespace Oracle.VsDevTools.DDEX2
 		}
 
 		#endregion
+
+		// Shows a failed propagation command's error in a message box and in the output pane.
+		private static void ShowPropagationError(Exception ex)
+		{
+			string errMsg = OracleUILQueueDesignerBase.PrepareAQErrorMessages(ex.Message, ex);
+			OracleProviderUtilities.VSGPkg.ShowMessageBox(OracleUILGlobal.UILContext.MessageBoxTitle, errMsg, 0u, OracleVSGMsgBoxBtns.Ok, OracleVSGMsgBoxBtn.Ok, OracleVSGMsgBoxIcon.NoIcon);
+
+			OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(
+							String.Format(OracleSVCRes.GetString(OracleRESStr.MsgFailed), 1, 0));
+			OracleUILGlobal.VSGOutputWindowPane.DisplayMessage(errMsg);
+			OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter();
+		}
 	}
 }
