@@ -283,8 +283,8 @@ namespace Oracle.VsDevTools
 
     #region Private Fields
     /// <summary>
-    /// Holds, in ascending order, the IUnknown address (as an int) of every wrapper already used
-    /// for a drag. Entries are only added and never removed. Every element must be a boxed int so
+    /// Holds, in ascending order, the IUnknown address (as a long) of every wrapper already used
+    /// for a drag. Entries are only added and never removed. Every element must be a boxed long so
     /// that BinarySearch can compare them.
     /// </summary>
     private System.Collections.ArrayList m_oldPUnks;
@@ -332,7 +332,7 @@ namespace Oracle.VsDevTools
 
         // When the value is missing, BinarySearch returns the bitwise complement of the insertion
         // index. For example, searching [100, 300] for 200 returns ~1 = -2.
-        idx = m_oldPUnks.BinarySearch(hIWrapped.ToInt32());
+        idx = m_oldPUnks.BinarySearch(hIWrapped.ToInt64());
         if (idx < 0)
         {
           break;
@@ -343,7 +343,7 @@ namespace Oracle.VsDevTools
       }
       // idx is negative here, so ~idx is the index that keeps the list sorted. In the example
       // above, ~(-2) = 1 gives [100, 200, 300].
-      m_oldPUnks.Insert(~idx, hIWrapped.ToInt32());
+      m_oldPUnks.Insert(~idx, hIWrapped.ToInt64());
 
       // The wrapper only serves the data object built above while it is inner.
       iVSGComWrapper.SetInner(sysDataObj);
