@@ -112,9 +112,8 @@ namespace Oracle.VsDevTools.DDEX
 
     protected override void SetValueImpl(object value)
     {
-      // Sends the value to the type setter as a string. A value that is not a string arrives as
-      // null.
-      m_vDbProvider.SetParameterProviderDbType(Parameter as DbParameter, value as string);
+      // Stores the value on the underlying parameter.
+      (Parameter as DbParameter).Value = value;
     }
   }
 }
