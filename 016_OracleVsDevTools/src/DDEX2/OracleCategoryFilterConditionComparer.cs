@@ -30,8 +30,8 @@ namespace Oracle.VsDevTools.DDEX2
             // Properties must be the same descriptor instance, not just share a name.
             if (!Object.ReferenceEquals(x.Property, y.Property) || x.Condition != y.Condition)
                 return 1; // not equal
-            // Throws if x.Value is null and y.Value is not the same reference.
-            if (!x.Value.Equals(y.Value))
+            // A null value is equal only to another null value.
+            if (!Object.Equals(x.Value, y.Value))
                 return 1;
             return 0;
         }
