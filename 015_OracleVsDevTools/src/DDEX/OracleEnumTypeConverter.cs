@@ -52,7 +52,7 @@ namespace Oracle.VsDevTools.DDEX
           catch (ArgumentException)
           {
           }
-          if (o != null)
+          if (o != null && !m_vValueToString.ContainsKey(o))
           {
             // Find out the constant text.
            OracleDisplayNameAttribute oracleDisplayNameAttribute = null;
@@ -63,8 +63,8 @@ namespace Oracle.VsDevTools.DDEX
             }
             if (oracleDisplayNameAttribute != null)
             {
-              // Two fields with the same display name or the same value make Add throw, and the
-              // converter is then not built.
+              // Two fields with the same display name make Add throw, and the converter is then
+              // not built. An alias of a value already mapped is skipped above.
               m_vStringToValue.Add(oracleDisplayNameAttribute.DisplayName, o);
               m_vValueToString.Add(o, oracleDisplayNameAttribute.DisplayName);
             }

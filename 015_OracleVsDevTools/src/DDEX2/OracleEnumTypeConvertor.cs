@@ -37,7 +37,7 @@ namespace Oracle.VsDevTools.DDEX2
                     {
                     }
 
-                    if (enumValue != null)
+                    if (enumValue != null && !m_vValueToString.ContainsKey(enumValue))
                     {
                         OracleDisplayNameAttribute vDisplayNameAttribute = null;
 
@@ -50,8 +50,8 @@ namespace Oracle.VsDevTools.DDEX2
                         if (vDisplayNameAttribute != null)
                         {
                             // Dictionary.Add throws on duplicates. Two fields with the same
-                            // display name, or two fields sharing one numeric value, make the
-                            // constructor throw.
+                            // display name make the constructor throw; an alias of a value
+                            // already mapped is skipped above.
                             m_vStringToValue.Add(vDisplayNameAttribute.DisplayName, enumValue);
                             m_vValueToString.Add(enumValue, vDisplayNameAttribute.DisplayName);
                         }

@@ -28,7 +28,7 @@ namespace Oracle.VsDevTools.DDEX
 							vEnumValue = Enum.Parse(type, vFieldInfo.Name);
 					}
 					catch(ArgumentException) {}
-					if(vEnumValue != null)
+					if(vEnumValue != null && !m_vValueToString.ContainsKey(vEnumValue))
 					{
 						OracleDisplayNameAttribute vDisplayNameAttribute = null;
 						// If several display-name attributes are present, the last one wins.
@@ -36,8 +36,8 @@ namespace Oracle.VsDevTools.DDEX
 							vDisplayNameAttribute = vAttribute as OracleDisplayNameAttribute;
 						if(vDisplayNameAttribute != null)
 						{
-							// Two members with the same display name, or the same underlying
-							// value, make Add throw while the converter is being built.
+							// Two members with the same display name make Add throw while the
+							// converter is being built; an alias of a value already mapped is skipped.
 							m_vStringToValue.Add(vDisplayNameAttribute.DisplayName, vEnumValue);
 							m_vValueToString.Add(vEnumValue, vDisplayNameAttribute.DisplayName);
 						}

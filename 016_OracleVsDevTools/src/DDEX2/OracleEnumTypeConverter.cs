@@ -36,7 +36,7 @@ namespace Oracle.VsDevTools.DDEX2
           }
           catch (ArgumentException)
           { }
-          if (value != null)
+          if (value != null && !m_vValueToString.ContainsKey(value))
           {
             OracleDisplayNameAttribute attr = null;
             foreach (Attribute attribute in field.GetCustomAttributes(typeof(OracleDisplayNameAttribute), false))

@@ -38,7 +38,7 @@ namespace Oracle.VsDevTools.DDEX
 					{
 					}					
 					
-					if (val != null)
+					if (val != null && !m_vValueToString.ContainsKey(val))
 					{
 						OracleDisplayNameAttribute displayName = null;
 						// Should several display-name attributes appear, the last one returned
@@ -50,8 +50,8 @@ namespace Oracle.VsDevTools.DDEX
 						if (displayName != null)
 						{
 							// Dictionary.Add throws on a duplicate, so two members sharing a
-							// display name, or enum aliases with the same value, make the
-							// constructor fail.
+							// display name make the constructor fail; an alias of a value already
+							// mapped is skipped above.
 							m_vStringToValue.Add(displayName.DisplayName, val);
 							m_vValueToString.Add(val, displayName.DisplayName);
 						}

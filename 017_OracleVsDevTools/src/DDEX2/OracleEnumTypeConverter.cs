@@ -37,7 +37,7 @@ internal class OracleEnumTypeConverter: EnumConverter
             {
                 //do not add the element
             }
-            if(enumElement != null)
+            if(enumElement != null && !m_vValueToString.ContainsKey(enumElement))
             {
                 OracleDisplayNameAttribute displayName = null;
                 // If more than one display name attribute exists, the last one found wins.
@@ -47,8 +47,8 @@ internal class OracleEnumTypeConverter: EnumConverter
                 }
                 if(displayName != null)
                 {
-                    // Two members with the same display name, or two names for the same value,
-                    // make this Add throw and stop the converter being built.
+                    // Two members with the same display name make this Add throw and stop the
+                    // converter being built; an alias of a value already mapped is skipped above.
                     m_vStringToValue.Add(displayName.DisplayName, enumElement);
                     m_vValueToString.Add(enumElement, displayName.DisplayName);
                 }
