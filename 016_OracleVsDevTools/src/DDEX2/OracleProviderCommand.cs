@@ -40,7 +40,14 @@ namespace Oracle.VsDevTools.DDEX2
         {
             // Takes the provider's underlying connection; if it is not a DbConnection the field
             // stays null and Connection falls back to the connection support service.
-            m_vOracleConnection = Site.GetLockedProviderObject() as System.Data.Common.DbConnection;
+            try
+            {
+                m_vOracleConnection = Site.GetLockedProviderObject() as System.Data.Common.DbConnection;
+            }
+            finally
+            {
+                Site.UnlockProviderObject();
+            }
         }
 
         #endregion
