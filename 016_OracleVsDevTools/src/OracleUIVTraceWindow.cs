@@ -29,6 +29,8 @@ namespace Oracle.VsDevTools
         /// </summary>
         private System.Text.StringBuilder      m_textBufferStrBldr;
 
+        private readonly object m_textBufferLock = new object();
+
         private System.Windows.Forms.RichTextBox m_richTextBox;
 
         /// <summary>
@@ -125,22 +127,28 @@ namespace Oracle.VsDevTools
             {
                 if (this.InvokeRequired)
                 {
-                    // Null text is ignored, both here and on the UI thread.
-                    if (m_textBufferStrBldr == null)
-                        this.m_textBufferStrBldr = new StringBuilder(1024);
+                    lock (m_textBufferLock)
+                    {
+                        // Null text is ignored, both here and on the UI thread.
+                        if (m_textBufferStrBldr == null)
+                            this.m_textBufferStrBldr = new StringBuilder(1024);
 
-                    if (m_textBufferStrBldr != null && text != null)
-                        m_textBufferStrBldr.Append(text);
+                        if (m_textBufferStrBldr != null && text != null)
+                            m_textBufferStrBldr.Append(text);
+                    }
                 }
                 else
                 {
                     // Writes out the buffered text before the current text, so output keeps its
                     // arrival order.
-                    if (m_textBufferStrBldr != null && m_textBufferStrBldr.Length > 0)
+                    lock (m_textBufferLock)
                     {
-                        DisplayTextMethod(m_textBufferStrBldr.ToString());
-                        // Remove empties the buffer but keeps its capacity for the next batch.
-                        m_textBufferStrBldr = m_textBufferStrBldr.Remove(0, m_textBufferStrBldr.Length);
+                        if (m_textBufferStrBldr != null && m_textBufferStrBldr.Length > 0)
+                        {
+                            DisplayTextMethod(m_textBufferStrBldr.ToString());
+                            // Remove empties the buffer but keeps its capacity for the next batch.
+                            m_textBufferStrBldr = m_textBufferStrBldr.Remove(0, m_textBufferStrBldr.Length);
+                        }
                     }
 
                     if (text != null)
