@@ -1216,8 +1216,9 @@ namespace Oracle.VsDevTools.DDEX
 
                 // Wraps the value so that quotes at its own edges survive. If exactly one end is a
                 // single quote, the value gets double quotes: 'abc becomes "'abc". Otherwise a
-                // double quote at either end gives single quotes: "abc" becomes '"abc"'. Values
-                // like 'abc' and plain text stay as they are.
+                // double quote at either end gives single quotes: "abc" becomes '"abc"'. A value
+                // holding ';' is wrapped in double quotes, or single ones if it holds a double
+                // quote. Values like 'abc' and plain text stay as they are.
                 if ( ( charAtLeft == '\'' ) ^ ( charAtRight == '\'' ) )
                 {
                     supplementaryDelimiter = '"';
@@ -1225,6 +1226,10 @@ namespace Oracle.VsDevTools.DDEX
                 else if ( charAtLeft == '"' || charAtRight == '"' )
                 {
                     supplementaryDelimiter = '\'';
+                }
+                else if ( valueAsString.IndexOf( ';' ) >= 0 )
+                {
+                    supplementaryDelimiter = ( valueAsString.IndexOf( '"' ) >= 0 ) ? '\'' : '"';
                 }
 
                 if ( supplementaryDelimiter != '\0' )

@@ -591,6 +591,11 @@ namespace Oracle.VsDevTools.DDEX
                 {
                     quote = singleQuote;
                 }
+                else if (svalue.IndexOf(';') >= 0)
+                {
+                    // A ';' inside the value would end it; quote it so it is read back whole.
+                    quote = (svalue.IndexOf(doubleQuote) >= 0) ? singleQuote : doubleQuote;
+                }
 
                 if (quote != '\0')
                 {

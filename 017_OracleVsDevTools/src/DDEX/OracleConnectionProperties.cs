@@ -872,7 +872,7 @@ namespace Oracle.VsDevTools.DDEX
 			// Only this constructor marks the instance as new; the string constructors leave IsNew
 			// false.
 			m_vIsNew = true;
-			m_vStringBuilder = new DbConnectionStringBuilder();
+			m_vStringBuilder = OracleDataAccessDbProvider.CreateDbProviderConnectionStringBuilder("");
 		}
 		#endregion Construction
 
@@ -1026,8 +1026,9 @@ namespace Oracle.VsDevTools.DDEX
 
 				// If exactly one end is a single quote, the value is wrapped in double quotes
 				// ('abc becomes "'abc"). Otherwise, if either end is a double quote, it is wrapped
-				// in single quotes ("Scott" becomes '"Scott"'). A value with single quotes at both
-				// ends, or with no quotes at either end, is written as is. A one-character value
+				// in single quotes ("Scott" becomes '"Scott"'). Otherwise a value containing ';' is
+				// wrapped in double quotes, or in single quotes if it contains a double quote. Any
+				// other value is written as is. A one-character value
 				// counts only as a first character, so ' alone becomes "'".
 				char cDelim = '\0';
 				// XOR both results to see if we need to add quotes.
@@ -1035,6 +1036,8 @@ namespace Oracle.VsDevTools.DDEX
 					cDelim = '"';
 				else if (cFirstChar =='"' || cLastChar == '"')
 					cDelim = '\'';
+				else if (vStringValue.IndexOf(';') >= 0)
+					cDelim = vStringValue.IndexOf('"') >= 0 ? '\'' : '"';
 
 				if (cDelim != '\0')
 					vStringValue = cDelim + vStringValue + cDelim;
