@@ -108,11 +108,11 @@ namespace Oracle.VsDevTools.DDEX
         }
 
         /// <summary>
-        /// Passes the value as a type name; a value that is not a string is passed as null.
+        /// Stores the value on the underlying parameter.
         /// </summary>
         protected override void SetValueImpl(object value)
         {
-            m_vDbProvider.SetParameterProviderDbType(base.Parameter as DbParameter, value as string);
+            (base.Parameter as DbParameter).Value = value;
         }
     }
 }
