@@ -943,8 +943,15 @@ namespace Oracle.VsDevTools.DDEX
 		/// <returns></returns>
 		public override object GetPropertyOwner(System.ComponentModel.PropertyDescriptor pd)
 		{
-			// Every property, including those gathered from the browse objects, reports this
-			// descriptor as its owner.
+			// A property gathered from a browse object reports that browse object as its owner;
+			// every other property reports this descriptor.
+			foreach (object vObject in this.m_vBrowserObjects)
+			{
+				if (System.ComponentModel.TypeDescriptor.GetProperties(vObject).Contains(pd))
+				{
+					return vObject;
+				}
+			}
 			return this;
 		}
 
@@ -1306,7 +1313,7 @@ namespace Oracle.VsDevTools.DDEX
 					// DBNull; every other property passes on attributes alone.
 					if (s_vMaskableProperties.BinarySearch(vPropertyDescriptor.Name) >= 0)
 					{
-						vPropertyValue = vPropertyDescriptor.GetValue(this);
+						vPropertyValue = vPropertyDescriptor.GetValue(GetPropertyOwner(vPropertyDescriptor));
 
 						if (vPropertyValue == null || vPropertyValue == DBNull.Value)
 						{

@@ -48,7 +48,7 @@ namespace Oracle.VsDevTools.DDEX
                 {
                     if (s_vMaskableProperties.BinarySearch(pd.Name) >= 0)
                     {
-                        pdVal = pd.GetValue(this);
+                        pdVal = pd.GetValue(GetPropertyOwner(pd));
                         // Maskable properties that are null or DBNull are left out of the grid.
                         if (pdVal == null || pdVal == DBNull.Value)
                             continue;

@@ -69,8 +69,15 @@ namespace Oracle.VsDevTools.DDEX
 
         public override object GetPropertyOwner(PropertyDescriptor pd)
         {
-            // Every property, even one taken from a browse object, reports this object as its
-            // owner.
+            // A property taken from a browse object reports that browse object as its owner;
+            // every other property reports this object.
+            foreach (object browsableObject in m_vBrowserObjects)
+            {
+                if (TypeDescriptor.GetProperties(browsableObject).Contains(pd))
+                {
+                    return browsableObject;
+                }
+            }
             return this;
         }
 
