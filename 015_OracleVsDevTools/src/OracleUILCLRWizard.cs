@@ -244,9 +244,9 @@ namespace Oracle.VsDevTools
                 string parsedLibraryName = null;
                 try
                 {
-                    // The value is parsed as an identifier and then re-formatted. If parsing
-                    // throws, the setter returns early and the previous library name stays in
-                    // place.
+                    // The value is parsed as an identifier and kept unquoted; its users format it.
+                    // If parsing throws, the setter returns early and the previous library name
+                    // stays in place.
                     OracleUIVHelper.ParseIdentifier(value, out parsedLibraryName, true);
                 }
                 catch (Exception ex)
@@ -259,7 +259,7 @@ namespace Oracle.VsDevTools
                     return;
                 }
 
-                m_assemblyLibrary = OracleUIVHelper.FormatIdentifier(parsedLibraryName);
+                m_assemblyLibrary = parsedLibraryName;
             }
 		}
 

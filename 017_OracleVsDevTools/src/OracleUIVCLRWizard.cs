@@ -3588,7 +3588,11 @@ namespace Oracle.VsDevTools
         /// </summary>
         private void InitializeAssemblyPage()
         {
-            // The page may be entered more than once; start from an empty project list.
+            // The page may be entered more than once; keep the project list and selection once filled.
+            if ( m_assemblyPageProjComboBox.Items.Count > 0 )
+            {
+                return;
+            }
             m_assemblyPageProjComboBox.Items.Clear();
 
             // Initialize UI state
