@@ -602,10 +602,10 @@ namespace Oracle.VsDevTools
         {
             get
             {
-                // A missing Nullable attribute yields false, so properties are treated as not
+                // A missing Nullable attribute yields true, so properties are treated as
                 // nullable unless the attribute says otherwise; a value other than "true" or
                 // "false" throws a FormatException.
-                return (m_attributes.ContainsKey("Nullable") && System.Convert.ToBoolean(m_attributes["Nullable"] as string));
+                return (!m_attributes.ContainsKey("Nullable") || System.Convert.ToBoolean(m_attributes["Nullable"] as string));
             }
         }
 
