@@ -26,7 +26,7 @@ namespace Oracle.DataAccess.Client
 
       // Copy parent's or create new name value collection  
       //
-      settings = (parent == null) ? new NameValueCollection() : (NameValueCollection)parent;
+      settings = (parent == null) ? new NameValueCollection() : new NameValueCollection((NameValueCollection)parent);
 
       foreach(XmlNode childNode in section.ChildNodes)
       {

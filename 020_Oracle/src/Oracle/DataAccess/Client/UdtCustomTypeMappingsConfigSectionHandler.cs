@@ -30,7 +30,7 @@ namespace Oracle.DataAccess.Client
       //
       udtCustomTypeMappings = (parent == null) ? 
                               new Hashtable() : 
-                              (Hashtable)parent;
+                              new Hashtable((Hashtable)parent);
 
       // Go through xml nodes within config file
       //
