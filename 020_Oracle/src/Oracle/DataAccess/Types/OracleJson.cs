@@ -30,6 +30,7 @@ internal class OracleJson : IDisposable, INullable
     /// </summary>
     internal int m_conSignature;
     internal bool m_doneDispose;
+    private bool m_conRefAdded;
     private readonly object m_lockJsonObj = new object();
     #endregion
     
@@ -258,6 +259,8 @@ internal class OracleJson : IDisposable, INullable
         }
         
 
+        m_conRefAdded = true;
+
         // Registered so the connection knows about this object when it closes; Dispose deregisters
         // it.
         if (m_connection != null)
@@ -277,6 +280,10 @@ internal class OracleJson : IDisposable, INullable
         int ret = OpsErr.OCI_SUCCESS;
         try
         {
+            if (m_opsErrCtx != IntPtr.Zero)
+            {
+                OpsErr.FreeCtx(ref m_opsErrCtx);
+            }
             ret = OpsErr.AllocCtx(ref m_opsErrCtx, m_opsConCtx);
             m_opsJsonCtx = opsJsonCtx;
         }
@@ -372,6 +379,11 @@ internal class OracleJson : IDisposable, INullable
                         if (m_opsErrCtx != IntPtr.Zero)
                         {
                             OpsErr.FreeCtx(ref m_opsErrCtx);
+                        }
+                        if (m_conRefAdded)
+                        {
+                            m_conRefAdded = false;
+                            OpsCon.RelRef(ref m_opsConCtx);
                         }
                     }
                     catch
