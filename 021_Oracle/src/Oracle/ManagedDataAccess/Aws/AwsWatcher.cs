@@ -127,7 +127,7 @@ namespace Oracle.ManagedDataAccess.Aws
         {
           awsSqsClient = FindClientByQueueUrl(queueUrl);
         }
-        if (awsSqsClient != null && m_sqsClientToQueueUrls.TryGetValue(awsSqsClient, out var clientUrls))
+        if (awsSqsClient != null && !m_queueUrlToProviderUrls.ContainsKey(queueUrl) && m_sqsClientToQueueUrls.TryGetValue(awsSqsClient, out var clientUrls))
         {
           clientUrls.Remove(queueUrl);
           // The client is disposed only once no queue uses it, and it is unsubscribed first so no
@@ -240,6 +240,7 @@ namespace Oracle.ManagedDataAccess.Aws
         try
       {
         var response = await sqsClient.ReceiveMessageAsync(request, token).ConfigureAwait(false);
+        messagesToDelete.Clear();
 
         foreach (var message in response.Messages)
         {
