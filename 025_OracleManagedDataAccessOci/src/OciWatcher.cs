@@ -66,6 +66,8 @@ namespace Oracle.ManagedDataAccess.Oci
                     m_httpListener!.Prefixes.Add(listenerPrefix);
                 }
                 m_listenerPrefixToResourceId[listenerPrefix].Add(eventPath);
+                if (!m_httpListener!.Prefixes.Contains(listenerPrefix))
+                    m_httpListener.Prefixes.Add(listenerPrefix);
 
 
                 if (!m_httpListener!.IsListening)
@@ -150,8 +152,8 @@ namespace Oracle.ManagedDataAccess.Oci
                     if (task is Task<HttpListenerContext>)
                     {
                         HttpListenerContext context = ((Task<HttpListenerContext>)task).Result;
-                        m_processingTasks.Add(ProcessRequestAsync(context, token));
-                        m_processingTasks.Add(ProcessResponseAsync(context, token));
+                        m_processingTasks.Add(ProcessRequestAsync(context, token)
+                            .ContinueWith(_ => ProcessResponseAsync(context, token)).Unwrap());
                         m_processingTasks.Add(m_httpListener.GetContextAsync());
                     }
                 }
