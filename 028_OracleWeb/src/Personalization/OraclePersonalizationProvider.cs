@@ -141,6 +141,8 @@ namespace Oracle.Web.Personalization
     }
     // Clean the Blob type param
     pageSettingsParam.Value = null;
+    if (string.IsNullOrEmpty(userName))
+     return;
     // check whether only shared scope is requested
     if (!string.IsNullOrEmpty(userName))
     {
@@ -317,6 +319,7 @@ namespace Oracle.Web.Personalization
     catch
     {
      txn.Rollback();
+     throw;
     }
     finally
     {
