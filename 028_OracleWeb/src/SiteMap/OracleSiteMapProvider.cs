@@ -275,6 +275,8 @@ namespace Oracle.Web.SiteMap
                     return null;
                 }
 
+                try
+                {
                 // Dictionaries used to keep parents
                 Dictionary<int, SiteMapNode> childNodes = new Dictionary<int, SiteMapNode>(256);
                 Dictionary<int, int> parentNodes = new Dictionary<int, int>(256);
@@ -327,9 +329,8 @@ namespace Oracle.Web.SiteMap
 
                     if (-1 == parentId)
                     {
-                        // A second root aborts the load with the root already set; the root stays
-                        // non-null, so later calls return that partial tree until a change
-                        // notification resets it.
+                        // A second root aborts the load; the root is reset to null on the way out,
+                        // so the next call reads the database again.
                         if (null != m_rootNode)
                         {
                             // If more than one root node is found, we will throw an Exception.
@@ -451,7 +452,7 @@ namespace Oracle.Web.SiteMap
                         // only.
                         if (savedUrl.StartsWith("http") || savedUrl.StartsWith("www"))
                         {
-                            (pair.Value).Url = "~temp\temp.aspx";
+                            (pair.Value).Url = "~temp\\temp" + pair.Key + ".aspx";
                             isRootUrlLocal = true;
                         }
                     }
@@ -469,6 +470,17 @@ namespace Oracle.Web.SiteMap
                 parentNodes.Clear();
                 childNodes = null;
                 parentNodes = null;
+                }
+                catch
+                {
+                    m_rootNode = null;
+                    throw;
+                }
+                finally
+                {
+                    reader.Close();
+                    reader.Dispose();
+                }
 
             } // lock
 
