@@ -1,4 +1,8 @@
+using System.Collections;
 using System.Collections.Specialized;
+using System.Configuration;
+using System.Xml;
+using Oracle.DataAccess.Client;
 using OracleInternal.Common;
 using Xunit;
 
@@ -21,6 +25,38 @@ namespace OracleDataAccess.Tests
             NameValueCollection mapping = (NameValueCollection)ConfigBaseClass.m_udtCustomTypeMappings["ORCL.SCOTT.PERSON"];
             Assert.NotNull(mapping);
             Assert.Equal("PersonFactory", mapping["factoryName"]);
+        }
+
+        static XmlNode Section(string xml)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            return doc.DocumentElement;
+        }
+
+        [Fact]
+        public void ChildSettingsSectionLeavesItsParentsSettingsUnchanged()
+        {
+            IConfigurationSectionHandler handler = new SettingsConfigSectionHandler();
+            object parent = handler.Create(null, null, Section("<oracle.dataaccess.client><add name=\"FetchSize\" value=\"131072\" /></oracle.dataaccess.client>"));
+
+            NameValueCollection child = (NameValueCollection)handler.Create(parent, null, Section("<oracle.dataaccess.client><add name=\"ApplicationEdition\" value=\"ORA$BASE\" /></oracle.dataaccess.client>"));
+
+            Assert.Equal("131072", child["FetchSize"]);
+            Assert.Equal("ORA$BASE", child["ApplicationEdition"]);
+            Assert.Null(((NameValueCollection)parent)["ApplicationEdition"]);
+        }
+
+        [Fact]
+        public void ChildUdtMappingsSectionLeavesItsParentsMappingsUnchanged()
+        {
+            IConfigurationSectionHandler handler = new UdtCustomTypeMappingsConfigSectionHandler();
+            object parent = handler.Create(null, null, Section("<oracle.dataaccess.client.udtmappings><add schemaName=\"SCOTT\" typeName=\"PERSON\" factoryName=\"PersonFactory\" /></oracle.dataaccess.client.udtmappings>"));
+
+            Hashtable child = (Hashtable)handler.Create(parent, null, Section("<oracle.dataaccess.client.udtmappings><add schemaName=\"SCOTT\" typeName=\"ADDRESS\" factoryName=\"AddressFactory\" /></oracle.dataaccess.client.udtmappings>"));
+
+            Assert.Equal(2, child.Count);
+            Assert.False(((Hashtable)parent).ContainsKey("SCOTT.ADDRESS"));
         }
     }
 }
