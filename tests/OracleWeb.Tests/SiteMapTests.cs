@@ -1,3 +1,5 @@
+using System;
+using System.Configuration.Provider;
 using System.IO;
 using System.Linq;
 using System.Web;
@@ -20,6 +22,25 @@ namespace OracleWeb.Tests
                 + " SELECT ora_aspnet_app_id('" + StandIn.Application + "', true), v.* FROM (VALUES"
                 + " (1, 'Home', '~/default.aspx', NULL::integer), (2, 'Products', '~/products.aspx', 1),"
                 + " (3, 'Widgets', '~/widgets.aspx', 2)) v");
+            // Setting the application name again drops the tree an earlier test left cached (the stand-in sends no
+            // change notifications).
+            m_provider.ApplicationName = StandIn.Application;
+        }
+
+        static void InRequest(Action build)
+        {
+            // As the host gives the application its virtual path (the root).
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
+            try
+            {
+                build();
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                AppDomain.CurrentDomain.SetData(".appVPath", null);
+            }
         }
 
         [Fact]
@@ -41,6 +62,41 @@ namespace OracleWeb.Tests
             {
                 HttpContext.Current = null;
             }
+        }
+
+        [Fact]
+        public void Pages_with_external_links_are_each_built_under_their_parent()
+        {
+            OracleSiteMapProvider provider = m_provider;
+            StandIn.Run("INSERT INTO ora_aspnet_sitemap (applicationid, id, title, url, parent)"
+                + " SELECT ora_aspnet_app_id('" + StandIn.Application + "', true), v.* FROM (VALUES"
+                + " (4, 'Vendor', 'http://vendor.example.com/', 1), (5, 'Docs', 'http://docs.example.com/', 1)) v");
+            InRequest(() =>
+            {
+                SiteMapNode root = provider.BuildSiteMap();
+
+                Assert.Equal(new[] { "Products", "Vendor", "Docs" },
+                    provider.GetChildNodes(root).Cast<SiteMapNode>().Select(node => node.Title).ToArray());
+                Assert.Equal("http://docs.example.com/", provider.GetChildNodes(root).Cast<SiteMapNode>().Last().Url);
+            });
+        }
+
+        [Fact]
+        public void A_build_that_failed_on_a_second_root_reads_the_corrected_table_on_the_next_call()
+        {
+            OracleSiteMapProvider provider = m_provider;
+            StandIn.Run("INSERT INTO ora_aspnet_sitemap (applicationid, id, title, url, parent)"
+                + " VALUES (ora_aspnet_app_id('" + StandIn.Application + "', true), 4, 'Home 2', '~/home2.aspx', NULL)");
+            InRequest(() =>
+            {
+                Assert.Throws<ProviderException>(() => provider.BuildSiteMap());
+
+                StandIn.Run("DELETE FROM ora_aspnet_sitemap WHERE applicationid = ora_aspnet_app_id('" + StandIn.Application
+                    + "', true) AND id = 4");
+                SiteMapNode root = provider.BuildSiteMap();
+
+                Assert.Equal("Products", provider.GetChildNodes(root).Cast<SiteMapNode>().Single().Title);
+            });
         }
     }
 }
