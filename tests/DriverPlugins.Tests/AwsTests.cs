@@ -104,6 +104,16 @@ namespace DriverPlugins.Tests
       Assert.Throws<OracleException>(() => ReadConfig("config-awss3://s3://mybucket/cfg/db.json?" + Auth));
     }
   
+    // The answer of an SQS receive that holds one S3 "object created" event for the key.
+    static (int, string, byte[]) SqsEvent(string key)
+    {
+      string evt = @"{""Records"":[{""eventVersion"":""2.1"",""eventSource"":""aws:s3"",""awsRegion"":""us-east-1"",""eventName"":""ObjectCreated:Put"",""s3"":{""bucket"":{""name"":""mybucket""},""object"":{""key"":""" + key + @"""}}}]}";
+      return (200, "application/x-amz-json-1.0", Encoding.UTF8.GetBytes(
+        "{\"Messages\":[{\"MessageId\":\"m1\",\"ReceiptHandle\":\"r1\",\"MD5OfBody\":\"" +
+        Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(evt))) +
+        "\",\"Body\":" + System.Text.Json.JsonSerializer.Serialize(evt) + "}]}"));
+    }
+
     [Fact]
     public void SqsChangeNotificationDropsCachedConfiguration()
     {
@@ -118,11 +128,7 @@ namespace DriverPlugins.Tests
           Thread.Sleep(200);
           return (200, "application/x-amz-json-1.0", Encoding.UTF8.GetBytes(@"{""Messages"":[]}"));
         }
-        string evt = @"{""Records"":[{""eventVersion"":""2.1"",""eventSource"":""aws:s3"",""awsRegion"":""us-east-1"",""eventName"":""ObjectCreated:Put"",""s3"":{""bucket"":{""name"":""mybucket""},""object"":{""key"":""cfg/db.json""}}}]}";
-        return (200, "application/x-amz-json-1.0", Encoding.UTF8.GetBytes(
-          "{\"Messages\":[{\"MessageId\":\"m1\",\"ReceiptHandle\":\"r1\",\"MD5OfBody\":\"" +
-          Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(evt))) +
-          "\",\"Body\":" + System.Text.Json.JsonSerializer.Serialize(evt) + "}]}"));
+        return SqsEvent("cfg/db.json");
       });
       using var env = new EnvScope().Set("AWS_ENDPOINT_URL_SQS", sqs.Url);
       UrlConnInfo info = ReadConfig("config-awss3://s3://mybucket/cfg/db.json?QUEUEURL=" + sqs.Url + "/000000000000/cfg-changes&" + Auth);
@@ -138,6 +144,46 @@ namespace DriverPlugins.Tests
 
       Assert.Null(cache.Get(info.ProviderUrl));
       Assert.Contains(sqs.Requests, r => r.Headers["X-Amz-Target"] == "AmazonSQS.DeleteMessageBatch" && r.Body.Contains("r1"));
+    }
+
+    [Fact]
+    public void SqsChangeNotificationStillReachesTheOtherConfigurationAfterOneOfTwoOnTheQueueIsRemoved()
+    {
+      m_objects["/mybucket/cfg/a.json"] = @"{ ""connect_descriptor"": ""h/a"", ""user"": ""scott"" }";
+      m_objects["/mybucket/cfg/b.json"] = @"{ ""connect_descriptor"": ""h/b"", ""user"": ""scott"" }";
+      int send = 0, polls = 0;
+      using var sqs = new LocalHttpServer(r =>
+      {
+        if (r.Headers["X-Amz-Target"] == "AmazonSQS.DeleteMessageBatch")
+          return (200, "application/x-amz-json-1.0", Encoding.UTF8.GetBytes(@"{""Successful"":[{""Id"":""m1""}],""Failed"":[]}"));
+        if (Interlocked.Exchange(ref send, 0) == 0)
+        {
+          Interlocked.Increment(ref polls);
+          Thread.Sleep(200);
+          return (200, "application/x-amz-json-1.0", Encoding.UTF8.GetBytes(@"{""Messages"":[]}"));
+        }
+        return SqsEvent("cfg/b.json");
+      });
+      using var env = new EnvScope().Set("AWS_ENDPOINT_URL_SQS", sqs.Url);
+      string queue = "?QUEUEURL=" + sqs.Url + "/000000000000/cfg-changes&" + Auth;
+      UrlConnInfo a = ReadConfig("config-awss3://s3://mybucket/cfg/a.json" + queue);
+      UrlConnInfo b = ReadConfig("config-awss3://s3://mybucket/cfg/b.json" + queue);
+      var cache = new UrlProviderCache();
+      cache.Put(b.ProviderUrl, b);
+      var watcher = (AbstractURLWatcher)Activator.CreateInstance(
+        Assembly.Load("Oracle.ManagedDataAccess.Aws").GetType("Oracle.ManagedDataAccess.Aws.AwsWatcher"), cache);
+      watcher.AddProviderUrl(a.ProviderUrl);
+      watcher.AddProviderUrl(b.ProviderUrl);
+      for (int i = 0; i < 100 && Volatile.Read(ref polls) == 0; i++)
+        Thread.Sleep(100);
+
+      watcher.RemoveProviderUrl(a.ProviderUrl);
+      Interlocked.Exchange(ref send, 1);
+      for (int i = 0; i < 100 && cache.Get(b.ProviderUrl) != null; i++)
+        Thread.Sleep(100);
+      watcher.RemoveProviderUrl(b.ProviderUrl);
+
+      Assert.Null(cache.Get(b.ProviderUrl));
     }
   }
 }
