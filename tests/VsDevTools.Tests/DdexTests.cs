@@ -269,6 +269,16 @@ namespace VsDevTools.Tests
             }
         }
 
+        // A password holding ';' is quoted when the connection string is written, so the string
+        // read again gives the same password.
+        [Fact]
+        public void Connection_properties_keep_a_password_with_a_semicolon_when_written_and_read_again()
+        {
+            Ddex1.OracleConnectionProperties props = new Ddex1.OracleConnectionProperties("User Id=scott;Password=\"ti;ger\";Data Source=orcl");
+
+            Assert.Equal("ti;ger", new Ddex1.OracleConnectionProperties(props.ToFullString()).Password);
+        }
+
         static System.Windows.Forms.Control Field(object page, string name)
         {
             return (System.Windows.Forms.Control)page.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
