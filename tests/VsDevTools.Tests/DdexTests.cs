@@ -279,6 +279,25 @@ namespace VsDevTools.Tests
             Assert.Equal("ti;ger", new Ddex1.OracleConnectionProperties(props.ToFullString()).Password);
         }
 
+        // The property window of a column reads the settings of the automatic browse object that
+        // the column browse object wraps, and leaves out a maskable setting that has no value.
+        [Fact]
+        public void Column_browse_object_shows_the_settings_of_the_browse_object_it_wraps()
+        {
+            ICustomTypeDescriptor browse = (ICustomTypeDescriptor)new Ddex1.OracleViewBrowseColumnObjectProvider().GetBrowseObject(1, new ColumnSettings { Precision = 10 });
+
+            PropertyDescriptorCollection shown = browse.GetProperties(new Attribute[] { BrowsableAttribute.Yes });
+            PropertyDescriptor precision = shown["Precision"];
+            Assert.Equal(10, precision.GetValue(browse.GetPropertyOwner(precision)));
+            Assert.Null(shown["Scale"]);
+        }
+
+        public class ColumnSettings
+        {
+            public object Precision { get; set; }
+            public object Scale { get; set; }
+        }
+
         static System.Windows.Forms.Control Field(object page, string name)
         {
             return (System.Windows.Forms.Control)page.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
