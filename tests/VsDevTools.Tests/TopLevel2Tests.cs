@@ -72,6 +72,17 @@ namespace VsDevTools.Tests
             Assert.Contains("CREATE TABLE \"HR\".\"CUSTOMERS\" (", ddl);
         }
 
+        // A Property without a Nullable attribute is nullable (the SSDL default): its column
+        // gets no NOT NULL.
+        [Fact]
+        public void Ssdl_to_ddl_leaves_a_column_without_a_nullable_attribute_nullable()
+        {
+            string ddl = GenerateDdl(Ssdl.Replace(" MaxLength=\"50\" Nullable=\"true\"", " MaxLength=\"50\""), Ssdl);
+
+            Assert.Contains("\"NAME\" VARCHAR2 (50 CHAR)", ddl);
+            Assert.DoesNotContain("(50 CHAR) NOT NULL", ddl);
+        }
+
         // A foreign key to a table of another schema: REFERENCES names the principal table under
         // its own schema.
         [Fact]

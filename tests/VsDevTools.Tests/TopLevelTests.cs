@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Microsoft.VisualStudio.Shell.Interop;
@@ -121,6 +123,28 @@ namespace VsDevTools.Tests
             File.Delete(file);
             Assert.Contains("<SpecificVersion>False</SpecificVersion><Private>False</Private></Reference>", text);
             Assert.Contains("Caf\u00e9", text);
+        }
+
+        // A library name typed in quotes on the CLR wizard's assembly page keeps its case and is
+        // quoted once, in the library's CREATE statement and on the page.
+        [Fact]
+        public void Clr_wizard_creates_the_library_under_the_quoted_name_as_typed()
+        {
+            PackageTests.SitedPackage();
+            OracleUILCLRWizard wizard = new OracleUILCLRWizard();
+            wizard.Conn = PackageTests.OpenConnCtx().UILConn;
+            wizard.AssemblyName = Path.Combine(Path.GetTempPath(), "MyLib.dll");
+            wizard.AssemblySubdir = string.Empty;
+            System.Windows.Forms.ComboBox libName = (System.Windows.Forms.ComboBox)typeof(OracleUIVCLRWizard)
+                .GetField("m_assemblyPageAssemblyLibNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard.UIVDialog);
+            libName.Text = "\"MyLib\"";
+            typeof(OracleUIVCLRWizard).GetMethod("OnLibraryNameValidating", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(wizard.UIVDialog, new object[] { libName, new CancelEventArgs() });
+
+            string sql = wizard.GetPreviewSql(true, false, new OracleUILCLRMethod[0], false).ToString();
+
+            Assert.Contains("LIBRARY \"MyLib\" AS '$ORACLE_HOME\\bin\\clr\\MyLib.dll'", sql);
+            Assert.Equal("\"MyLib\"", libName.Text);
         }
     }
 }
