@@ -3593,7 +3593,6 @@ namespace Oracle.VsDevTools
             {
                 return;
             }
-            m_assemblyPageProjComboBox.Items.Clear();
 
             // Initialize UI state
             if ( m_uilCLRWizard.isOracleProject )
