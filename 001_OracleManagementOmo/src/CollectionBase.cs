@@ -554,9 +554,9 @@ namespace Oracle.Management.Omo
                     object obj = this[index - 1];
                     if (obj != null)
                     {
-                        int xixation = m_vViewUnderlyingCollection.IndexOf(obj);
-                        if (xixation >= 0)
-                            index = xixation + 1;
+                        int predecessorIndex = m_vViewUnderlyingCollection.IndexOf(obj);
+                        if (predecessorIndex >= 0)
+                            index = predecessorIndex + 1;
                     }
                 }
 

@@ -785,13 +785,13 @@ namespace Oracle.Management.Omo
                                 // The view is looked up again by this row's own owner and name
                                 // instead of reusing the previous row's view. When no cached view
                                 // matches, the options in this row are dropped.
-                                OmoObject mtz = FindDBObject(owner,
+                                OmoObject matchedView = FindDBObject(owner,
                                                     vname,
                                                     SchemaObjectType.View);
 
-                                if (mtz != null)
+                                if (matchedView != null)
                                 {
-                                    (mtz as ViewBase).PopulateViewOptions(reader);
+                                    (matchedView as ViewBase).PopulateViewOptions(reader);
                                 }
                             }
                         }

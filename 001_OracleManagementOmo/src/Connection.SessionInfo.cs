@@ -521,14 +521,14 @@ namespace Oracle.Management.Omo
             OracleDataReader rqueryGlobalDBName = Utils.Execute(ociStatement);
             // Only the first row is read.
             rqueryGlobalDBName.Read();
-            int ordGvolbath = -1;
+            int ordGlobalDBName = -1;
             string sGlobalDBname = "";
 
-            ordGvolbath = -1;
+            ordGlobalDBName = -1;
             // A null global name leaves sGlobalDBname empty, which resets the domain fields below.
-            if (rqueryGlobalDBName.IsDBNull(ordGvolbath = rqueryGlobalDBName.GetOrdinal(m_ColumnGlobdbname)) == false)
+            if (rqueryGlobalDBName.IsDBNull(ordGlobalDBName = rqueryGlobalDBName.GetOrdinal(m_ColumnGlobdbname)) == false)
             {
-                sGlobalDBname = rqueryGlobalDBName.GetString(ordGvolbath);
+                sGlobalDBname = rqueryGlobalDBName.GetString(ordGlobalDBName);
             }
     
             // A non-empty name without a dot leaves the domain fields as they were.
