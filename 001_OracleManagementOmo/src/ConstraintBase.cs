@@ -116,7 +116,7 @@ namespace Oracle.Management.Omo
 			bool bView = table is ViewBase;
 			// Constraints on views are refused when DBVersion is 80 or below. Table constraints
 			// are allowed on every version.
-			if((int)m_conn.DBVersion <= 80)
+			if(m_conn.DBVersion <= DatabaseVersion.Ora8i)
 			{
 				if(bView)
 				{
@@ -379,7 +379,7 @@ namespace Oracle.Management.Omo
                     // KeepIndex is refused at version 80 or below. Unlike the other setters it
                     // does not call SaveDBAttributes, so changing it does not mark the constraint
                     // as modified. It only affects the DROP text and ReInitialize.
-                    if ((int)m_conn.DBVersion > 80)
+                    if (m_conn.DBVersion > DatabaseVersion.Ora8i)
                     {
                         if (m_state == ObjectState.InDatabase && !m_isInitialized)
                         {
@@ -463,7 +463,7 @@ namespace Oracle.Management.Omo
                 string sqlStatement = null;
                 // Above version 80 the query also returns the index owner and name, which
                 // FillCommonConstraintAttrs reads only in that case.
-                if ( (int)m_conn.DBVersion > 80 )
+                if ( m_conn.DBVersion > DatabaseVersion.Ora8i )
                {
                     sqlStatement =
                     #region Create SQL Query
@@ -756,7 +756,7 @@ namespace Oracle.Management.Omo
 
             // Rename needs a version above 90, a stricter limit than the other operations. It is
             // also refused for ref constraints and for constraints on views.
-            if ((int)m_conn.DBVersion <= 90)
+            if (m_conn.DBVersion <= DatabaseVersion.Ora9iR1)
             {
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION, null);
             }
@@ -898,7 +898,7 @@ namespace Oracle.Management.Omo
             sqlFormat.Append(" CASCADE");
 
             // Above Oracle 8i, we can keep or drop indexes after we drop constraints
-            if ((int)this.m_conn.DBVersion > 80)
+            if (this.m_conn.DBVersion > DatabaseVersion.Ora8i)
             {
                 if ((this as PrimaryKeyConstraint != null) || (this as UniqueConstraint != null))
                 {
@@ -1034,7 +1034,7 @@ namespace Oracle.Management.Omo
             // Index name and owner are cleared only for primary key or unique constraints above
             // version 80 that were dropped with KEEP INDEX set. The kept index then no longer
             // belongs to this object.
-            if ((int)this.m_conn.DBVersion > 80)
+            if (this.m_conn.DBVersion > DatabaseVersion.Ora8i)
             {
                 if ((this as PrimaryKeyConstraint != null) || (this as UniqueConstraint != null))
                 {
@@ -1144,7 +1144,7 @@ namespace Oracle.Management.Omo
                 // INDEX_OWNER and INDEX_NAME are read only above version 80, matching DoRefresh,
                 // whose query selects these columns only in that case. Asking the reader for a
                 // column the query did not select would fail.
-                if ((int)m_conn.DBVersion > 80)
+                if (m_conn.DBVersion > DatabaseVersion.Ora8i)
                 {
                     if (m_type == ConstraintType.PrimaryKey || m_type == ConstraintType.Unique)
                     {

@@ -86,7 +86,7 @@ namespace Oracle.Management.Omo
 		{
 			// Any connection whose DBVersion, taken as an int, is below 90 is rejected.
 			// PipelineInfo relies on this check.
-			if ( (int)m_conn.DBVersion < 90 ) 
+			if ( m_conn.DBVersion < DatabaseVersion.Ora9iR1 ) 
 			{
 				throw new OmoException( ErrRes.NOT_SUPPORTED_IN_THIS_VERSION );
 			}

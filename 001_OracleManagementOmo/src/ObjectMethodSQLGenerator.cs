@@ -172,7 +172,7 @@ namespace Oracle.Management.Omo
             // The inheritance keywords are emitted only when DBVersion, cast to int, exceeds 80.
             // bFirst puts single spaces between them, e.g. overridden and final gives "OVERRIDING
             // FINAL".
-            if ((int)obj.m_conn.DBVersion > 80)
+            if (obj.m_conn.DBVersion > DatabaseVersion.Ora8i)
             {
                 if (obje.IsOverRiden == true)
                 {

@@ -1129,7 +1129,7 @@ namespace Oracle.Management.Omo
             }
             
             //Find whether the type is final or not
-            if ((int)m_conn.DBVersion > 80)
+            if (m_conn.DBVersion > DatabaseVersion.Ora8i)
             {
                 // These columns are read under the same version test that CheckSupportInDBVersion
                 // applies. On versions it rejects, these fields keep their previous values.
@@ -1362,7 +1362,7 @@ namespace Oracle.Management.Omo
         private void CheckSupportInDBVersion()
         {
             // Throws NOT_SUPPORTED_IN_THIS_VERSION when DBVersion's value is 80 or less.
-            if ((int)m_conn.DBVersion <= 80)
+            if (m_conn.DBVersion <= DatabaseVersion.Ora8i)
             {
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION,
                     (string[])null);

@@ -582,7 +582,7 @@ namespace  Oracle.Management.Omo
         public virtual ArrayList GetAvailablePrivileges()
         {
             // Versions below 90 get the 8i list, and all others get the 9i-to-11g list.
-            if ((int)m_conn.DBVersion < 90)
+            if (m_conn.DBVersion < DatabaseVersion.Ora9iR1)
                 return m_availablePrivilegeList8i;
             else
                 return m_availablePrivilegeList9iTo11g;

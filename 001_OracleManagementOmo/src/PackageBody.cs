@@ -364,7 +364,7 @@ namespace Oracle.Management.Omo
         public bool CreateWrapped(Package pkg, bool appendSchemaName)
 		{
             // Connections whose version is below 102 are refused before any other check is made.
-            if ((int)m_conn.DBVersion < 102)
+            if (m_conn.DBVersion < DatabaseVersion.Ora10gR2)
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 
             CheckInitializedForParent();
@@ -408,7 +408,7 @@ namespace Oracle.Management.Omo
         /// <returns>Returns a bool value indicating whether the creation was successful or not.</returns>
         public bool CreateOrReplaceWrapped(Package pkg, bool appendSchemaName)
 		{
-            if ((int)m_conn.DBVersion < 102)
+            if (m_conn.DBVersion < DatabaseVersion.Ora10gR2)
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 
             CheckInitializedForParent();
@@ -515,7 +515,7 @@ namespace Oracle.Management.Omo
 			CheckInitializedIfInDB();
 
             // Wrapping is refused for versions below 102.
-            if ((int)m_conn.DBVersion < 102)
+            if (m_conn.DBVersion < DatabaseVersion.Ora10gR2)
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 
             if (pkg == null)
@@ -540,7 +540,7 @@ namespace Oracle.Management.Omo
 		{
 			CheckInitializedIfInDB();
 
-            if ((int)m_conn.DBVersion < 102)
+            if (m_conn.DBVersion < DatabaseVersion.Ora10gR2)
                 throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 
             if (pkg == null)

@@ -1176,7 +1176,7 @@ namespace Oracle.Management.Omo
                     ErrorType errType = ErrorType.Error;
                     // MESSAGE_NUMBER and ATTRIBUTE are read only for database versions at or above
                     // 100. Below that, every entry gets message number 0 and type Error.
-                    if ((int)conn.DBVersion >= 100)
+                    if (conn.DBVersion >= DatabaseVersion.Ora10g)
                     {
                         // Message Number
                         Object o = reader["MESSAGE_NUMBER"];

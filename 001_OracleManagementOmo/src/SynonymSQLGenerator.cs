@@ -200,7 +200,7 @@ namespace Oracle.Management.Omo
 
       // FORCE is added only when DBVersion is 92 or higher. For example, 92 gets it and 90 does
       // not, and on older versions bForce is ignored.
-      if ((int)obj.m_conn.DBVersion >= 92) 
+      if (obj.m_conn.DBVersion >= DatabaseVersion.Ora9iR2) 
       { 
         if (bForce == true)
         {

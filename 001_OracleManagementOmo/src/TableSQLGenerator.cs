@@ -275,7 +275,7 @@ namespace Oracle.Management.Omo
 				// The substitutability clause is written only when the connection's DBVersion
 				// value exceeds 92. Otherwise a single space separates the type name from what
 				// follows.
-				if((int) obj.m_conn.DBVersion > 92)
+				if(obj.m_conn.DBVersion > DatabaseVersion.Ora9iR2)
 				{
 					sb.Append(Environment.NewLine).Append("  ");
 					if(((ObjectTable) obj).SubstituteAtAllLevels)
@@ -437,7 +437,7 @@ namespace Oracle.Management.Omo
 				{
 					// XMLType column properties go after all table clauses, one line per column
 					// that yields any, and only when the connection's DBVersion value exceeds 90.
-					if((int)col.m_conn.DBVersion > 90)
+					if(col.m_conn.DBVersion > DatabaseVersion.Ora9iR1)
 					{
 						xmlTypeColumnProperties = ColumnSQLGenerator.GetXmlTypeColumnProperties(col, checkRequired);	
 						if(xmlTypeColumnProperties.Length > 0)
@@ -660,7 +660,7 @@ namespace Oracle.Management.Omo
 									}
 								}
 							}
-							else if((int)tvb.m_conn.DBVersion > 80)
+							else if(tvb.m_conn.DBVersion > DatabaseVersion.Ora8i)
 							{
 								PrimaryKeyConstraint pkConstr;
 								UniqueConstraint uniConstr;
@@ -986,7 +986,7 @@ namespace Oracle.Management.Omo
 					{
 						foreach(Column col in tablebase.Columns)
 						{
-							if(col.m_state == ObjectState.NotInDatabase && (int) col.m_conn.DBVersion > 90)
+							if(col.m_state == ObjectState.NotInDatabase && col.m_conn.DBVersion > DatabaseVersion.Ora9iR1)
 							{
 								sb.Append(ColumnSQLGenerator.GetXmlTypeColumnProperties(col, checkRequired));
 							}
@@ -1279,7 +1279,7 @@ namespace Oracle.Management.Omo
 		
 			//addition of Force clause for DROP table
 			//for 9iR2 DB
-			if(tablev.ForceDrop && ((int)tablev.m_conn.DBVersion > 80))
+			if(tablev.ForceDrop && (tablev.m_conn.DBVersion > DatabaseVersion.Ora8i))
 			{
 				sb.Append(" CASCADE CONSTRAINTS");
 			}

@@ -338,7 +338,7 @@ namespace Oracle.Management.Omo
       // Above version 90 the stored source is read from the database. Otherwise it is rebuilt from
       // the generated CREATE statement, where the 7 characters cut are "CREATE " with its trailing
       // space.
-      if ((int) m_conn.DBVersion > 90)
+      if (m_conn.DBVersion > DatabaseVersion.Ora9iR1)
       {
         SrcTypeHelper.GetSourceFromDB (this, SchemaObjectType.Trigger);
       }
@@ -516,7 +516,7 @@ namespace Oracle.Management.Omo
 
       try
       {
-        if  ((int) conn.DBVersion < 92)
+        if  (conn.DBVersion < DatabaseVersion.Ora9iR2)
         {
           // Do nothing fetch the source when initialize is explicitly
           // called. Just set the source text empty for now.
@@ -599,7 +599,7 @@ namespace Oracle.Management.Omo
       Connection conn, bool forTable, bool useSchemasOnly)
     {
       // Below version 90 no debug flags are read, and an empty set needs no query.
-      if ((int) conn.DBVersion < 90)
+      if (conn.DBVersion < DatabaseVersion.Ora9iR1)
       {
         return;
       }
@@ -612,7 +612,7 @@ namespace Oracle.Management.Omo
       string nameCol;
 
       // Above version 92 the name column is NAME; up to 92 it is OBJECT_NAME.
-      if ((int) conn.DBVersion > 92)
+      if (conn.DBVersion > DatabaseVersion.Ora9iR2)
       {
         nameCol = useSchemasOnly ? "SO.NAME" : "NAME";
       }
@@ -820,7 +820,7 @@ namespace Oracle.Management.Omo
 
           // Source terms are added only above version 90 for the clause and run only above version
           // 90 for the query.
-          if (refresh && tObj.SourceFetched && (int) conn.DBVersion > 80)
+          if (refresh && tObj.SourceFetched && conn.DBVersion > DatabaseVersion.Ora8i)
           {
             srccText.Append ('(').Append ("OWNER").Append ('=');
             srccText
@@ -939,7 +939,7 @@ namespace Oracle.Management.Omo
 
         if (refresh)
         {
-          if (fetchSomething && ((int) conn.DBVersion > 90))
+          if (fetchSomething && (conn.DBVersion > DatabaseVersion.Ora9iR1))
           {
             // get source for triggers
             string sqlForSource = SrcTypeSQLContainer.GetSourceSQL
@@ -1275,7 +1275,7 @@ namespace Oracle.Management.Omo
       // batch source step leaves it empty.
       FetchBodyFromDB (hashTriggers, conn);
 
-      if ((int) conn.DBVersion > 80)
+      if (conn.DBVersion > DatabaseVersion.Ora8i)
       {
         FetchBatchSourceFromDB (hashTriggers, conn, forTable, useSchemasOnly);
       }

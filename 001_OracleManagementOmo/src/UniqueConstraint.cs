@@ -39,7 +39,7 @@ namespace Oracle.Management.Omo
             set
             {
                 // Oracle 8.0 and 8.1 do not have this.
-                if ((int)m_conn.DBVersion <= 80)
+                if (m_conn.DBVersion <= DatabaseVersion.Ora8i)
                 {
                     // The version check runs before anything changes, so on old servers the
                     // attributes stay as they were.
@@ -84,7 +84,7 @@ namespace Oracle.Management.Omo
            set
            {
                // Oracle 8.0 and 8.1 do not have this.
-               if ((int)m_conn.DBVersion <= 80)
+               if (m_conn.DBVersion <= DatabaseVersion.Ora8i)
                {
                    throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
                }

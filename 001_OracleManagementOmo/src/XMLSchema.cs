@@ -891,7 +891,7 @@ namespace Oracle.Management.Omo
         // query bound by name and owner. Others use the basic-properties query bound by name and
         // object type.
         if ((m_conn.DBVersion > DatabaseVersion.Ora9iR1)
-          && ((int)m_conn.DBVersion < 100))
+          && (m_conn.DBVersion < DatabaseVersion.Ora10g))
         {
           tmpSQL = XMLSchemaSQLContainer.GetInitializeRefreshSQL(m_conn.DBVersion, false,false);
           paramName = new OracleParameter(

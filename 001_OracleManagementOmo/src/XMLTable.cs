@@ -174,7 +174,7 @@ namespace Oracle.Management.Omo
       :base(schema, TypeOfDatabaseObject.XmlTable)
     {
 			// make sure that the server version supports XMLType tables
-			if ((int)schema.m_conn.DBVersion <= 90)
+			if (schema.m_conn.DBVersion <= DatabaseVersion.Ora9iR1)
 				throw new OmoException(ErrRes.NOT_SUPPORTED_IN_THIS_VERSION);
 
       m_tabVweTyp = Type.XMLType;
@@ -198,7 +198,7 @@ namespace Oracle.Management.Omo
     {
       OracleDataReader colReader = null;
       // The server version selects which column query runs. Both take the same parameter list.
-      if ((int)m_conn.DBVersion > 80)
+      if (m_conn.DBVersion > DatabaseVersion.Ora8i)
       {
         colReader = Utils.Execute(m_conn,
           TableSqlList.TableColumnInitQuery,
