@@ -62,9 +62,9 @@ namespace Oracle.Management.Omo
 			// From 11.0, FINDING_TYPE arrives as a number and is narrowed from decimal to int
 			// before the enum cast. In 10.x it arrives as text parsed by ParseFindingType. Older
 			// versions are rejected.
-			if ((int) m_conn.DBVersion >= (int) DatabaseVersion.Ora11g)
+			if (m_conn.DBVersion >= DatabaseVersion.Ora11g)
 				m_findingType = (FindingType) (int) (decimal) dataReader["FINDING_TYPE"];
-			else if ((int) m_conn.DBVersion >= (int) DatabaseVersion.Ora10g)
+			else if (m_conn.DBVersion >= DatabaseVersion.Ora10g)
 			{
 				data_obj		= dataReader["FINDING_TYPE"];
 				string			strFindingType = (data_obj is DBNull) ? String.Empty : (string) data_obj;

@@ -324,7 +324,7 @@ namespace Oracle.Management.Omo
                 // The version is compared as an int. UNDER, FINAL and INSTANTIABLE are emitted
                 // only for versions above Oracle8I. Older versions always get AS OBJECT and no
                 // inheritance clause.
-                if ((int)(input.m_conn.DBVersion) > (int)(DatabaseVersion.Ora8i))
+                if (input.m_conn.DBVersion > DatabaseVersion.Ora8i)
                 {
                     //supertype or under clause not supported by other databases
                     if (input.SuperTypeName != null && input.SuperTypeName.Length != 0)
@@ -353,7 +353,7 @@ namespace Oracle.Management.Omo
 
                 // Example: IsFinal false and IsInstantiable true give "NOT FINAL INSTANTIABLE".
                 string inheritanceClause = string.Empty;
-                if ((int)(input.m_conn.DBVersion) > (int)(DatabaseVersion.Ora8i))
+                if (input.m_conn.DBVersion > DatabaseVersion.Ora8i)
                 {
                     if (input.IsFinal)
                     {

@@ -135,7 +135,7 @@ namespace Oracle.Management.Omo
 
             // These parameters are sent only from 10g R2 on. DeliveryMode.Default also leaves out
             // delivery_mode.
-            if ( (int)(obj.m_conn.DBVersion) >= (int)(DatabaseVersion.Ora10gR2))
+            if ( obj.m_conn.DBVersion >= DatabaseVersion.Ora10gR2)
             {
                 paramList.Add(string.Format(QUEUE_TO_QUEUE_PRM, subscriber.IsQueueToQueue ? "TRUE" : "FALSE"));
                 
