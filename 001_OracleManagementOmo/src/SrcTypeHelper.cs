@@ -253,7 +253,7 @@ namespace Oracle.Management.Omo
 
 						if ( readAuthIdInfo )
 							obj.ReadAuthIdInfo(odr);
-						((obj.m_parent as Schema)as Schema).NameOwnerChanged(obj, oldOwnerXQuote, oldNameXQuote, schemaObjType);
+						(obj.m_parent as Schema).NameOwnerChanged(obj, oldOwnerXQuote, oldNameXQuote, schemaObjType);
 						oldName = newName ;
 						oldOwner = newOwner;
 					}
