@@ -649,7 +649,7 @@ namespace Oracle.Management.Omo.DbProviders
           Object enumType;
           // Enum.Parse accepts a case-insensitive enum name or a numeric string. "varchar2" and
           // "126" both give enum names.
-          enumType = Enum.Parse(typeof(OracleDbType), (string)type, true);
+          enumType = Enum.Parse(typeof(OracleDbType), type, true);
           return enumType.ToString();
         }
         catch (ArgumentException)
@@ -1657,7 +1657,7 @@ namespace Oracle.Management.Omo.DbProviders
 
       sqlparam[2] = new OracleParameter();
       sqlparam[2].DbType = DbType.Int32;
-      sqlparam[2].Value = (System.Int32[])new int[nMaxParams];
+      sqlparam[2].Value = new int[nMaxParams];
       sqlparam[2].Direction = ParameterDirection.Output;
       sqlparam[2].CollectionType = OracleCollectionType.PLSQLAssociativeArray;
       sqlparam[2].Size = nMaxParams;
@@ -1665,7 +1665,7 @@ namespace Oracle.Management.Omo.DbProviders
       sqlparam[3] = new OracleParameter();
       sqlparam[3].DbType = DbType.String;
       sqlparam[3].Direction = ParameterDirection.Output;
-      sqlparam[3].Value = (System.String[])new String[nMaxParams];
+      sqlparam[3].Value = new String[nMaxParams];
       sqlparam[3].ArrayBindSize = new Int32[nMaxParams];
 
       // Each string slot in the second array allows up to 30 characters.
@@ -1679,7 +1679,7 @@ namespace Oracle.Management.Omo.DbProviders
 
       sqlparam[4] = new OracleParameter();
       sqlparam[4].DbType = DbType.Int32;
-      sqlparam[4].Value = (System.Int32[])new int[nMaxParams];
+      sqlparam[4].Value = new int[nMaxParams];
       sqlparam[4].Direction = ParameterDirection.Output;
       sqlparam[4].CollectionType = OracleCollectionType.PLSQLAssociativeArray;
       sqlparam[4].Size = nMaxParams;
@@ -1770,7 +1770,7 @@ namespace Oracle.Management.Omo.DbProviders
       sqlparam[1] = new OracleParameter();
       sqlparam[1].OracleDbType = OracleDbType.Varchar2;
       sqlparam[1].Direction = ParameterDirection.Output;
-      sqlparam[1].Value = (System.String[])new String[linesToRead];
+      sqlparam[1].Value = new String[linesToRead];
       sqlparam[1].ArrayBindSize = new Int32[linesToRead];
 
       // Each returned line can use up to 255 characters of bind buffer.
@@ -2425,7 +2425,7 @@ END; ";
 
     public override DataTable GetSchemaTable(DbDataReader rdr)
     {
-      return ((DbDataReader)(OracleDataReader)rdr).GetSchemaTable();
+      return ((OracleDataReader)rdr).GetSchemaTable();
     }
 
     public override decimal GetDecimalFromOracleDecimal(Object obj)
