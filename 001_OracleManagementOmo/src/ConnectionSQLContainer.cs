@@ -27,29 +27,29 @@ namespace Oracle.Management.Omo
 		internal const string WhereClsMarker = @"""<WHERECLAUSE>""";
 
 		/// <summary>
-		/// Casts the release to int and takes the first threshold it reaches: 112 maps to the 11g
+		/// Takes the first threshold the release reaches: 112 maps to the 11g
 		/// list, 102 to 10g, 92 to 9i R2, 90 to 9i R1, and 81 to 8i. Anything below 80 throws. Each
 		/// list is built on first request and reused afterwards.
 		/// </summary>
 		private static BaseSQLList GetInstance(DatabaseVersion pDatabaseVersion)
 		{
-			if ((int)pDatabaseVersion >= 110)
+			if (pDatabaseVersion >= DatabaseVersion.Ora11g)
 			{
 				return SQLList11g.GetInstance();
 			}
-			if ((int)pDatabaseVersion >= 100)
+			if (pDatabaseVersion >= DatabaseVersion.Ora10g)
 			{
 				return SQLList10g.GetInstance();
 			}
-			if ((int)pDatabaseVersion >= 92)
+			if (pDatabaseVersion >= DatabaseVersion.Ora9iR2)
 			{
 				return SQLList9iR2.GetInstance();
 			}
-			if ((int)pDatabaseVersion >= 90)
+			if (pDatabaseVersion >= DatabaseVersion.Ora9iR1)
 			{
 				return SQLList9iR1.GetInstance();
 			}
-			if ((int)pDatabaseVersion >= 80)
+			if (pDatabaseVersion >= DatabaseVersion.Ora8i)
 			{
 				return SQLList8i.GetInstance();
 			}
