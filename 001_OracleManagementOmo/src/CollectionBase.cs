@@ -371,7 +371,7 @@ namespace Oracle.Management.Omo
             if (m_checkName)
             {
                 if (obj.Name == null || obj.Name.Length == 0)
-                    throw new OmoException(-1459, null);
+                    throw new OmoException(ErrRes.INVALID_NAME_OBJ_ADDED_IN_COLL, null);
             }
         }
 
@@ -437,7 +437,7 @@ namespace Oracle.Management.Omo
                 m_readOnly = false;
                 base.Remove(obj);
                 m_readOnly = tmpReadOnly;
-                throw new OmoException(-1458, new string[] { currkey });
+                throw new OmoException(ErrRes.SAME_ID_OBJ_ALREADY_IN_COLL, new string[] { currkey });
             }
         }
 

@@ -111,7 +111,7 @@ namespace Oracle.Management.Omo
 				throw new System.InvalidOperationException();
 
             if (!m_mutable)
-                throw new OmoException(-1457, null);
+                throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED, null);
 
             if (!m_parent.m_isInitialized)
                 throw new OmoException(ErrRes.PARENT_NOT_INITIALIZED, new string[]{ m_parent.InternalName});
@@ -191,7 +191,7 @@ namespace Oracle.Management.Omo
 				throw new System.InvalidOperationException();
 
             if (!m_mutable)
-                throw new OmoException(-1457, null);
+                throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED, null);
 
 			if(!m_parent.m_isInitialized)
                 throw new OmoException(ErrRes.PARENT_NOT_INITIALIZED, new string[] { m_parent.InternalName});
@@ -251,7 +251,7 @@ namespace Oracle.Management.Omo
 				throw new System.InvalidOperationException();
 
             if (!m_mutable)
-                throw new OmoException(-1457, null);
+                throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED, null);
 
 			if(!m_parent.m_isInitialized)
                 throw new OmoException(ErrRes.PARENT_NOT_INITIALIZED, new string[] { m_parent.InternalName});
@@ -308,7 +308,7 @@ namespace Oracle.Management.Omo
                 throw new System.InvalidOperationException();
 
             if (!m_mutable)
-                throw new OmoException(-1457, null);
+                throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED, null);
             if ((newName == null) || (newName.Length == 0))
                 throw new System.ArgumentException();
             try
@@ -385,7 +385,7 @@ namespace Oracle.Management.Omo
 					throw new System.InvalidOperationException();
 
                 if (!m_mutable)
-                    throw new OmoException(-1457, null);
+                    throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED, null);
 
 				// SaveDBAttributes runs before the assignment, so any snapshot it takes holds the
 				// value being replaced. Setting an equal value marks nothing as modified.
@@ -417,7 +417,7 @@ namespace Oracle.Management.Omo
 					throw new System.InvalidOperationException();
 
                 if (!m_mutable)
-                    throw new OmoException(-1457, null);
+                    throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED, null);
 
 				// Null is stored as an empty string, so the comparison and the stored value never
 				// see null.
@@ -463,7 +463,7 @@ namespace Oracle.Management.Omo
 					throw new System.InvalidOperationException();
 
                 if (!m_mutable)
-                    throw new OmoException(-1457, null);
+                    throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED, null);
 
 				if(m_currentAttribs.m_storeSpecialAs != value)
 				{
@@ -486,7 +486,7 @@ namespace Oracle.Management.Omo
 					throw new System.InvalidOperationException();
 
                 if (!m_mutable)
-                    throw new OmoException(-1457, null);
+                    throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED, null);
 
 				if(value == null)
 					value = string.Empty;
@@ -511,7 +511,7 @@ namespace Oracle.Management.Omo
 					throw new System.InvalidOperationException();
 
                 if (!m_mutable)
-                    throw new OmoException(-1457, null);
+                    throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED, null);
 
 				if(value == null)
 					value = string.Empty;

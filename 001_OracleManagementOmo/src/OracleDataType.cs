@@ -220,7 +220,7 @@ namespace Oracle.Management.Omo
 			{
 				// An immutable type rejects every assignment, even one of the current value.
 				if(!m_mutable)
-					throw new OmoException(-1457, null);
+					throw new OmoException(ErrRes.OPERATION_NOT_SUPPORTED, null);
 
 				if(m_oracleType != value)
 				{
