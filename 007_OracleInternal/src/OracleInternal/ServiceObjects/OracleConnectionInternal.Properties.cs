@@ -709,7 +709,7 @@ namespace OracleInternal.ServiceObjects
             m_cs = null;
           }
 
-          InitializeOrclPermission(m_originalConnectionString);
+          InitializeJallaraPermission(m_originalConnectionString);
         }
         catch
         {

@@ -62,11 +62,6 @@ namespace OracleInternal.ServiceObjects
       return m_bOpenTelemetryTracing_setByApp ? m_bOpenTelemetryTracing : OracleConfiguration.OpenTelemetryTracing;
     }
 
-    /// <summary>Code-access permission checks of the connection string (none on this platform).</summary>
-    internal void InitializeOrclPermission(string connString)
-    {
-    }
-
     internal void OpenInternal(bool bAsync)
     {
       OpenInternalAsync(bAsync).AsTask().GetAwaiter().GetResult();
