@@ -14,11 +14,11 @@ namespace OracleInternal.ServiceObjects
             // becomes "09.02" and "10.2.0" becomes "10.02.00". This gives each field a fixed width
             // of two digits plus a dot.
             string normalizedString = null;
-            int foo = 0;
-            for (int i = 0, j = str.Length; i <= j && foo > -1; i = foo + 1)
+            int dotIndex = 0;
+            for (int i = 0, j = str.Length; i <= j && dotIndex > -1; i = dotIndex + 1)
             {
-                foo = str.IndexOf(".", i);
-                if (foo == -1)
+                dotIndex = str.IndexOf(".", i);
+                if (dotIndex == -1)
                 {
                     // the string not contain the "."
                     if ((j - i) == 1)
@@ -31,10 +31,10 @@ namespace OracleInternal.ServiceObjects
                 }
                 else
                 {
-                    if ((foo - i) == 1)
+                    if ((dotIndex - i) == 1)
                         normalizedString = normalizedString + "0";
-                    // The length is foo - i + 1, so the dot is copied along with the digits.
-                    normalizedString = normalizedString + str.Substring(i, (foo - i + 1));
+                    // The length is dotIndex - i + 1, so the dot is copied along with the digits.
+                    normalizedString = normalizedString + str.Substring(i, (dotIndex - i + 1));
                 }
 
             }  // end for
