@@ -79,7 +79,7 @@ namespace OracleInternal.UDT.Common
         if ((int) value != (int) this.m_tds[this.m_pos])
         {
           if (ProviderConfig.m_bTraceLevelPrivate)
-            Trace.Write(OracleTraceLevel.Private, (OracleTraceTag) 268435584L, OracleTraceClassName.UDTTDSReader, OracleTraceFuncName.CheckNextByte, new string[1]
+            Trace.Write(OracleTraceLevel.Private, OracleTraceTag.UDT | OracleTraceTag.Private, OracleTraceClassName.UDTTDSReader, OracleTraceFuncName.CheckNextByte, new string[1]
             {
               string.Format("Expected value={0}, TDS value={1}, Error={2}", (object) value, (object) this.m_tds[this.m_pos], (object) (-7302).ToString())
             });
