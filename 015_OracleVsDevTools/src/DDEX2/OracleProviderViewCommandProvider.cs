@@ -9,7 +9,7 @@ using Microsoft.VisualStudio.Data.Framework.AdoDotNet;
 
 namespace Oracle.VsDevTools.DDEX2
 {
-#if VIEWCOMMANDPROVIDER_DELEGATE // the copy of OracleProviderViewMenuCommand.2.cs is built: its hierarchy parameter fits the handlers
+#if VIEWCOMMANDPROVIDER_DELEGATE // the copy in OracleProviderViewMenuCommandDelegates.cs is built: its hierarchy parameter fits the handlers
   /// <summary>
   /// Signature every handler's CreateViewMenuCommand must match so it can be stored in the builder
   /// table and called with the item id, site and command id.
