@@ -33,7 +33,7 @@ namespace Oracle.VsDevTools
 		// This function initializes the name of the index with the value "INDEXn" where 'n' is a
 		// number. If there are indexes with names "INDEX1" and "INDEX2" in the database then 'n'
 		// would be 3.
-		// [Bug 6381612] Search for indexes with name "INDEX1", "INDEX2" ... in the database and
+		// Search for indexes with name "INDEX1", "INDEX2" ... in the database and
 		// create a new index with name "INDEX<max(num)+1>".
 		public void InitNewIndexesRow(DataRow dr)
 		{
@@ -141,7 +141,6 @@ namespace Oracle.VsDevTools
 		protected override void OnRefresh(OracleUILDocDataRefreshEventArgs eventArgs )
 		{
 			string methodName = "OracleUILTabDesDocData.OnRefresh" ;
-			// SVC refresh bug
 			if ((bool)m_drGen["Create"]) // newly created
 			{
 				return;

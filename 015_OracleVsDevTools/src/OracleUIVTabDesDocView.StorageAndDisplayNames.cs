@@ -550,9 +550,6 @@ namespace Oracle.VsDevTools
          {
             // when extent parameter is null, ignore extents units.
             // extent units defaults to null
-            // pr_2773558 [server] Extent units combobox is disabled when we scroll to the target
-            // columns with null parameters, and then set parameter value (not null)
-            // this fix was pr_3051190
          }
          else
          {
