@@ -1,6 +1,6 @@
 // The arguments a DDEX command handler hands on with a command (item id, selected item ids, extra
-// data). 015 calls it and has no copy; the class stands in 016's src/DDEX/OracleConnectionCommandHandler.cs,
-// a file that also holds other versions of classes 015 builds, so it is written here as 016 has it.
+// data), as 016's src/DDEX/OracleConnectionCommandHandler.cs has it (that file also holds other
+// versions of classes built here, and stays out of the build).
 namespace Oracle.VsDevTools.DDEX
 {
   internal class OracleCommandArguments

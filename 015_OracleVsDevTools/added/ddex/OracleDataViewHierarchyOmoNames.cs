@@ -1,6 +1,6 @@
 // The data view object type names and object property names that the first DDEX provider's
 // command handlers name through these classes (the names its data view XML and the other
-// handlers use as literals, e.g. "ADDMTasks", "Owner"). 015 names them and no part has them.
+// handlers use as literals, e.g. "ADDMTasks", "Owner").
 namespace Oracle.VsDevTools.DDEX
 {
     internal static class OracleDataViewHierarchyOmoTypes

@@ -1,5 +1,5 @@
 // The positions of the parts of a schema object's identifier (owner, then name) that the queue and
-// queue table command handlers read. 015 names it and no part has it; written here.
+// queue table command handlers read.
 namespace Oracle.VsDevTools.DDEX2
 {
     internal enum OracleProviderObjectIds

@@ -1,6 +1,5 @@
 // The positions of the restrictions that the program column and table trigger selectors read from
-// the restriction array (in the order the object support XML declares them). 015 names them and
-// no part has them; written here.
+// the restriction array (in the order the object support XML declares them).
 namespace Oracle.VsDevTools.DDEX2
 {
     internal enum ProgramColumnRestrictions

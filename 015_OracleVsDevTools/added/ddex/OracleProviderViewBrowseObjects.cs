@@ -1,6 +1,6 @@
-// The browse objects (Properties window objects) of the data view nodes that 015's browse object
-// providers create and that stand in no part: written as their siblings (e.g.
-// src/DDEX2/OracleProviderTableIndexViewBrowseObject.cs) are, with the class name each shows.
+// The browse objects (Properties window objects) of the data view nodes that the browse object
+// providers create, written as their siblings (e.g. src/DDEX2/OracleProviderTableIndexViewBrowseObject.cs)
+// are, with the class name each shows.
 using Microsoft.VisualStudio.Data.Services.SupportEntities;
 
 namespace Oracle.VsDevTools.DDEX2

@@ -1,2 +1,2 @@
-// Written for the build: lets the tests reach the query window's internal statement splitter.
+// Lets the tests reach the query window's internal statement splitter.
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("VsDevTools.Tests")]

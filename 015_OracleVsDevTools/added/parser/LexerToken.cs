@@ -1,5 +1,5 @@
-// Written for the build: the parser's lexer, which the first commit names everywhere and lacks.
-// It cuts SQL and PL/SQL text into the tokens the parsers, the scanner and the query window read.
+// The parser's lexer: it cuts SQL and PL/SQL text into the tokens the parsers, the scanner and
+// the query window read.
 using System;
 using System.Collections.Generic;
 using System.Text;

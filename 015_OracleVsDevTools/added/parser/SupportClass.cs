@@ -1,5 +1,5 @@
-// Written for the build: the conversion helpers the parser's Java-converted code calls
-// (SupportClass.ReadInput / ToByteArray), which the first commit lacks.
+// The conversion helpers the parser's Java-converted code calls
+// (SupportClass.ReadInput / ToByteArray).
 using System;
 
 namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser

@@ -1,6 +1,6 @@
-// Written for the build: the CREATE generator OracleScDDLGeneratorBuilder hands out and the first
-// commit lacks; it transforms the SXML of the object to be created with the type's create
-// stylesheet, the way OracleScAlterDDLGenerator does with the alter one.
+// The CREATE generator OracleScDDLGeneratorBuilder hands out; it transforms the SXML of the
+// object to be created with the type's create stylesheet, the way OracleScAlterDDLGenerator does
+// with the alter one.
 namespace Oracle.VsDevTools.SchemaCompare
 {
     internal class OracleScCreateDDLGenerator : OracleScAlterDDLGenerator

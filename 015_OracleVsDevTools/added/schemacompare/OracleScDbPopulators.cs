@@ -5,9 +5,9 @@ using System.Data.Common;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {
-    // The database populators that OracleScObjectDbPopulatorBuilder names and the first commit
-    // lacks; each one follows its sibling (procedure, package, constraint, user) and reads the SQL
-    // that OracleScObjectDbPopulatorSqlContainer holds for its object type.
+    // Database populators that OracleScObjectDbPopulatorBuilder names; each one follows its
+    // sibling (procedure, package, constraint, user) and reads the SQL that
+    // OracleScObjectDbPopulatorSqlContainer holds for its object type.
 
     /// <summary>
     /// Reads the active schema itself from ALL_USERS.

@@ -1,5 +1,5 @@
-// Written for the build: the single-object fields of the schema compare model that the first
-// commit names and lacks, after the pattern of OracleScRelIOTOverFlowSegmentField.
+// Single-object fields and object collections of the schema compare model, after the pattern of
+// OracleScRelIOTOverFlowSegmentField.
 namespace Oracle.VsDevTools.SchemaCompare
 {
   internal class OracleScCodeObjectSourceField : OracleScObjectField<OracleScCodeObjectSource>

@@ -2,7 +2,7 @@ using System;
 
 namespace Oracle.VsDevTools.SchemaCompare
 {
-    // Flag and order types that the SchemaCompare files name and nothing defines. Their values are
+    // Flag and order types that the SchemaCompare files name. Their values are
     // worked out from how the descriptors use them: the property flags are the bits of
     // OracleScPropertyDescriptorFlags (Comparable 1, AlwaysComparable 2, DefaultComparable 4,
     // Identifier 8, ParentIdentifier 16, DontPropagate 32), the category state is 4 (compared by

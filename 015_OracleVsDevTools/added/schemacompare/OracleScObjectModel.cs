@@ -1,6 +1,6 @@
-// Written for the build: the root of a schema compare object model, which the first commit
-// creates (ModelsProcessor, OracleScObjectBuilder) and lacks. It holds the schemas, users and roles
-// that population fills and the comparer walks, after the pattern of OracleScSchema.
+// The root of a schema compare object model, which ModelsProcessor and OracleScObjectBuilder
+// create. It holds the schemas, users and roles that population fills and the comparer walks,
+// after the pattern of OracleScSchema.
 using System.Collections.Generic;
 
 namespace Oracle.VsDevTools.SchemaCompare

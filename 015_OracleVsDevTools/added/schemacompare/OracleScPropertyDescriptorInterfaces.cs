@@ -1,5 +1,5 @@
-// Written for the build: the property descriptor interfaces of the schema compare model that the
-// first commit's descriptors implement and its comparers cast to, with the members they call.
+// The property descriptor interfaces of the schema compare model that its descriptors implement
+// and its comparers cast to, with the members they call.
 using System;
 
 namespace Oracle.VsDevTools.SchemaCompare

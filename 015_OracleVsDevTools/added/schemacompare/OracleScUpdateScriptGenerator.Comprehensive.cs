@@ -1,9 +1,8 @@
-// Written for the build: the comprehensive update script, which the schema compare results
-// document and the generate-create-script step call and the first commit lacks. The differences
-// are gathered into work items per kind (OracleScUpdateScriptWorkItemStore), ordered within a
-// kind by the dependency resolver of that kind (the database's dependencies for views and code),
-// and scripted kind by kind: drops first, in the reverse of the creation order, then creates and
-// alters. Built with the top level (it needs OracleUILConn).
+// The comprehensive update script, which the schema compare results document and the
+// generate-create-script step call. The differences are gathered into work items per kind
+// (OracleScUpdateScriptWorkItemStore), ordered within a kind by the dependency resolver of that
+// kind (the database's dependencies for views and code), and scripted kind by kind: drops first,
+// in the reverse of the creation order, then creates and alters.
 using System;
 using System.Collections.Generic;
 using System.Text;

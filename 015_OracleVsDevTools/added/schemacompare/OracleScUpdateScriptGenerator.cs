@@ -1,7 +1,7 @@
-// Written for the build: the schema compare script generator, which the first commit's documents
-// and GCS step create and call and which it lacks. For a difference it builds the SXML of the
-// objects (the OracleSc*SXML classes), picks the DDL generator for the kind of difference
-// (OracleScDDLGeneratorBuilder) and joins the statements they give.
+// The schema compare script generator, which the schema compare documents and the GCS step
+// create and call. For a difference it builds the SXML of the objects (the OracleSc*SXML
+// classes), picks the DDL generator for the kind of difference (OracleScDDLGeneratorBuilder) and
+// joins the statements they give.
 using System;
 using System.Collections.Generic;
 using System.Text;

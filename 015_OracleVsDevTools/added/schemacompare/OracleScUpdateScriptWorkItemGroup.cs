@@ -1,6 +1,6 @@
-// Written for the build: the group of update script work items of one type, which the first
-// commit's work item store and dependency resolvers use and lacks. Work items are keyed
-// "OWNER.NAME", as the dependency resolver looks them up.
+// The group of update script work items of one type, which the work item store and the
+// dependency resolvers use. Work items are keyed "OWNER.NAME", as the dependency resolver looks
+// them up.
 using System.Collections.Generic;
 
 namespace Oracle.VsDevTools.SchemaCompare

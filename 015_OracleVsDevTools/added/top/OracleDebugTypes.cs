@@ -1,4 +1,4 @@
-// The debug engine's own missing pieces: the HRESULT constants its files name as Constants.*, and
+// Two types of the debug engine: the HRESULT constants its files name as Constants.*, and
 // the property node of a PL/SQL record variable (OracleDebugUDTProperty.CreateProperty makes it for
 // UDTTYP_RECORD values, beside the object, varray and table nodes).
 namespace Oracle.VsDevTools

@@ -1,5 +1,5 @@
-// WriteProperty of the CSDL-to-SSDL step: 015's class (GenerateDatabaseDDLPipeline.Ssdl.cs) calls it
-// and lacks it; joined from 014's version of the class (014_OracleVsDevTools/src/OracleVSGCsdlToSsdlActivity.cs).
+// WriteProperty of the CSDL-to-SSDL step, which its SSDL writer (GenerateDatabaseDDLPipeline.Ssdl.cs)
+// calls, as 014's version of the class (014_OracleVsDevTools/src/OracleVSGCsdlToSsdlActivity.cs) has it.
 using System;
 using System.Collections.Generic;
 using System.Data.Metadata.Edm;

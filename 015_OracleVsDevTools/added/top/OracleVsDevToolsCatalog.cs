@@ -1,6 +1,6 @@
 // The string catalog the schema compare script view takes its caption from: a strongly-typed
 // accessor of the assembly's resource "Oracle.VsDevTools.OracleVsDevToolsCatalog" (its texts are
-// resources of the package, not part of the sources).
+// in added/resources/OracleVsDevToolsCatalog.resx).
 using System.Globalization;
 using System.Resources;
 

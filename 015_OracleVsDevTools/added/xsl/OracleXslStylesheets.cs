@@ -1,12 +1,12 @@
-// Written for the build: the DDL stylesheets schema compare applies (OracleScXSLTCache), which the
-// first commit names by type and lacks. Each class names its stylesheet, an embedded resource
-// "Oracle.VsDevTools.Xsl.<class>.xsl" (kus*: create from the SXML of an object, kua*: alter from
-// the SXML difference of two objects). Written in their plainest form: kustabld/kuatable (tables:
-// columns, primary key, unique and check constraints), kusseqd/kuaseq (sequences), kusviewd (views),
-// kussynd (synonyms), kusroled (roles), kuproc/kubody (procedures, functions, packages). The others
-// (indexes, triggers, users, database links, and the alter of views, synonyms, roles, users) are
-// not written: OracleScXSLTCache finds no resource and the DDL generator logs it and gives no
-// statement for such an object.
+// The DDL stylesheets schema compare applies (OracleScXSLTCache names them by type). Each class
+// names its stylesheet, an embedded resource "Oracle.VsDevTools.Xsl.<class>.xsl" (kus*: create
+// from the SXML of an object, kua*: alter from the SXML difference of two objects). Written in
+// their plainest form: kustabld/kuatable (tables: columns, primary key, unique and check
+// constraints), kusseqd/kuaseq (sequences), kusviewd (views), kussynd (synonyms), kusroled
+// (roles), kuproc/kubody (procedures, functions, packages). The others (indexes, triggers, users,
+// database links, and the alter of views, synonyms, roles, users) are not written:
+// OracleScXSLTCache finds no resource and the DDL generator logs it and gives no statement for
+// such an object.
 namespace Oracle.VsDevTools.Xsl
 {
     internal sealed class kuaindex { }

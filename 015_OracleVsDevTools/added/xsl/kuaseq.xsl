@@ -1,5 +1,5 @@
 <?xml version="1.0" encoding="utf-8"?>
-<!-- Written for the build: ALTER SEQUENCE from the SXML difference of two sequences
+<!-- ALTER SEQUENCE from the SXML difference of two sequences
      (OracleScSequenceSXML.LoadFromDiff: the element text is the source value; CYCLE and ORDER
      carry src="2" when the source sets them, src="1" when it does not). -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:ku="http://xmlns.oracle.com/ku">

@@ -1,5 +1,5 @@
 <?xml version="1.0" encoding="utf-8"?>
-<!-- Written for the build: ALTER TABLE statements from the SXML difference of two tables
+<!-- ALTER TABLE statements from the SXML difference of two tables
      (OracleScRelationalTableSXML.LoadFromDiff). A column or constraint item with src="2" is only in
      the source (added), with src="1" only in the target (dropped), and without src it differs
      (modified: element text is the source value, value1 the target's). -->

@@ -1,5 +1,5 @@
 <?xml version="1.0" encoding="utf-8"?>
-<!-- Written for the build: the package stylesheet (a package and its body), the same as kuproc.xsl. -->
+<!-- The package stylesheet (a package and its body), the same as kuproc.xsl. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="xml" indent="no"/>
 

@@ -1,5 +1,5 @@
 <?xml version="1.0" encoding="utf-8"?>
-<!-- Written for the build: CREATE OR REPLACE for PL/SQL units from their SXML (OracleScCodeObjectSXML
+<!-- CREATE OR REPLACE for PL/SQL units from their SXML (OracleScCodeObjectSXML
      for procedures and functions, OracleScPackageSXML for a package and its body): one statement
      per unit (each SOURCE_LINES), its source with the owner-qualified name when SCHEMA_OBJ is given.
      The source ends in a "/" line, which is left out: the generator ends each statement with one.

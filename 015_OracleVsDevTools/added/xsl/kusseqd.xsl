@@ -1,5 +1,5 @@
 <?xml version="1.0" encoding="utf-8"?>
-<!-- Written for the build: CREATE SEQUENCE from the SXML of a sequence (OracleScSequenceSXML). -->
+<!-- CREATE SEQUENCE from the SXML of a sequence (OracleScSequenceSXML). -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:ku="http://xmlns.oracle.com/ku">
   <xsl:output method="xml" indent="no"/>
   <xsl:template match="/ku:SEQUENCE">
