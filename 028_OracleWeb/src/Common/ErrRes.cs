@@ -1,4 +1,4 @@
-// The ids of the provider messages (the first commit names them but holds no copy); MsgManager holds their text.
+// The ids of the provider messages; MsgManager holds their text.
 namespace Oracle.Web
 {
   internal enum ErrRes

@@ -1,4 +1,4 @@
-// The provider messages by id (the first commit names MsgManager.GetMsg but holds no copy).
+// The provider messages by id.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

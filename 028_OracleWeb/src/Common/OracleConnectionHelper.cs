@@ -1,5 +1,5 @@
-// Opens the connection each provider call runs on and hands it back when the call is done (the first commit
-// names OracleConnectionHelper/OracleConnectionHolder but holds no copy).
+// Opens the connection each provider call runs on (OracleConnectionHelper.GetConnection) and hands
+// it back when the call is done (OracleConnectionHolder).
 using System;
 using Oracle.ManagedDataAccess.Client;
 

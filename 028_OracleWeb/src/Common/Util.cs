@@ -1,4 +1,4 @@
-// Configuration and argument checks the providers share (the first commit names Util but holds no copy).
+// Configuration and argument checks the providers share.
 using System;
 using System.Collections;
 using System.Collections.Specialized;
