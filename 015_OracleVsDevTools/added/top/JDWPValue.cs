@@ -43,7 +43,7 @@ namespace Oracle.VsDevTools
             type = null;
 
             JDWPCommand cmd = new JDWPCommand(JDWPCommand.CommandSet.OBJECTREFERENCE,
-                (byte)ObjRefCmdSet.REFERENCETYPE);
+                ObjRefCmdSet.REFERENCETYPE);
             cmd.DataWriter.WriteData(m_id);
 
             JDWPReply reply;
@@ -133,7 +133,7 @@ namespace Oracle.VsDevTools
             strValue = string.Empty;
 
             JDWPCommand cmd = new JDWPCommand(JDWPCommand.CommandSet.STRINGREFERENCE,
-                (byte)StrRefCmdSet.VALUE);
+                StrRefCmdSet.VALUE);
             cmd.DataWriter.WriteData(m_id);
 
             JDWPReply reply;
@@ -160,7 +160,7 @@ namespace Oracle.VsDevTools
             nLength = 0;
 
             JDWPCommand cmd = new JDWPCommand(JDWPCommand.CommandSet.ARRAYREFERENCE,
-                (byte)ArrRefCmdSet.LENGTH);
+                ArrRefCmdSet.LENGTH);
             cmd.DataWriter.WriteData(m_id);
 
             JDWPReply reply;
@@ -183,7 +183,7 @@ namespace Oracle.VsDevTools
             }
 
             JDWPCommand cmd = new JDWPCommand(JDWPCommand.CommandSet.ARRAYREFERENCE,
-                (byte)ArrRefCmdSet.GETVALUES);
+                ArrRefCmdSet.GETVALUES);
             JDWPMessageWriter writer = cmd.DataWriter;
             writer.WriteData(m_id);
             writer.WriteData(0);
