@@ -113,13 +113,13 @@ namespace Oracle.VsDevTools
                         OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, functionName, "Exception when Initializing Oracle Developer Tools DDEX Provider", 0, exception3);
                     }
                 }
-                hr = 0;
+                hr = OracleEXTCom.S_OK;
             }
             catch (Exception exception4)
             {
                 OracleSVCDbg.WriteLine(exception4);
-                OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, functionName, "Exception when processing Oracle Developer Tools VS Package SetSite", -2147467259, exception4);
-                hr = -2147467259;
+                OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, functionName, "Exception when processing Oracle Developer Tools VS Package SetSite", OracleEXTCom.E_FAIL, exception4);
+                hr = OracleEXTCom.E_FAIL;
             }
             finally
             {
