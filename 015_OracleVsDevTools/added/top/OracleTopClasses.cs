@@ -234,8 +234,7 @@ namespace Oracle.VsDevTools
 
         public override object GetIconHandle(bool open)
         {
-            int iCloseFolder = 1;
-            return (ProjectMgr as OracleVsDBProjHierarchy).DBImageHandler.GetIconHandle(iCloseFolder);
+            return (ProjectMgr as OracleVsDBProjHierarchy).DBImageHandler.GetIconHandle((int)OracleDBImageIIndex.IMG_FOLDER);
         }
 
         public override string GetMkDocument()
