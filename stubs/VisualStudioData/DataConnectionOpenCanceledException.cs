@@ -1,5 +1,6 @@
 // Stand-in for the parts of the Visual Studio data designer API that the top level of the tools
-// assembly names: the namespaces its files name.
+// assembly names: the namespaces its files name, and the exception a canceled connection prompt
+// throws.
 namespace Microsoft.VisualStudio.Data.Services.SupportEntities.Editors { internal static class TopNamespaceMarker { } }
 namespace Microsoft.VisualStudio.Data.Services.DataAnnotations { internal static class TopNamespaceMarker { } }
 namespace Microsoft.VisualStudio.Data.Services.Providers { internal static class TopNamespaceMarker { } }
