@@ -12,7 +12,7 @@ namespace VsDevTools.Tests
 {
     // The generate-database step and the CLR procedure wizard's SQL of the top level of the tools
     // assembly.
-    public class TopLevel2Tests
+    public class SqlGenerationTests
     {
         private const string Ssdl =
             "<Schema Namespace=\"ModelStore\" Alias=\"Self\" Provider=\"Oracle.ManagedDataAccess.Client\" ProviderManifestToken=\"11.2\" xmlns=\"http://schemas.microsoft.com/ado/2009/11/edm/ssdl\">" +

@@ -14,9 +14,10 @@ using Xunit;
 
 namespace VsDevTools.Tests
 {
-    // The top level of the tools assembly.
+    // The PL/SQL debugger's connection, connection state changes, the database project and the CLR
+    // wizard, of the top level of the tools assembly.
     [Collection("package")]
-    public class TopLevelTests
+    public class DebuggerProjectAndWizardTests
     {
         private static byte[] ReadExactly(NetworkStream stream, int count)
         {
