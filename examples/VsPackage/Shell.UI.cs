@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 
@@ -91,35 +92,35 @@ namespace VsPackage
         public int RefreshPropertyBrowser(int dispid) { return 0; }
         public int GetAppName(out string pbstrAppName) { pbstrAppName = "Visual Studio"; return 0; }
 
-        public int GetToolWindowEnum(out IEnumWindowFrames ppenum) { ppenum = default(IEnumWindowFrames); return unchecked((int)0x80004001); }
-        public int GetDocumentWindowEnum(out IEnumWindowFrames ppenum) { ppenum = default(IEnumWindowFrames); return unchecked((int)0x80004001); }
-        public int SetErrorInfo(int hr, string pszDescription, uint dwReserved, string pszHelpKeyword, string pszSource) { return unchecked((int)0x80004001); }
-        public int ReportErrorInfo(int hr) { return unchecked((int)0x80004001); }
-        public int SaveDocDataToFile(VSSAVEFLAGS grfSave, object pPersistFile, string pszUntitledPath, out string pbstrDocumentNew, out int pfCanceled) { pbstrDocumentNew = default(string); pfCanceled = default(int); return unchecked((int)0x80004001); }
-        public int SetupToolbar(IntPtr hwnd, IVsToolWindowToolbar ptwt, out IVsToolWindowToolbarHost pptwth) { pptwth = default(IVsToolWindowToolbarHost); return unchecked((int)0x80004001); }
-        public int SetForegroundWindow() { return unchecked((int)0x80004001); }
-        public int TranslateAcceleratorAsACmd(Microsoft.VisualStudio.OLE.Interop.MSG[] pMsg) { return unchecked((int)0x80004001); }
-        public int UpdateDocDataIsDirtyFeedback(uint docCookie, int fDirty) { return unchecked((int)0x80004001); }
-        public int PostExecCommand(ref Guid pguidCmdGroup, uint nCmdID, uint nCmdexecopt, ref object pvaIn) { return unchecked((int)0x80004001); }
-        public int ShowContextMenu(uint dwCompRole, ref Guid rclsidActive, int nMenuId, POINTS[] pos, Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget pCmdTrgtActive) { return unchecked((int)0x80004001); }
-        public int SetMRUComboText(ref Guid pguidCmdGroup, uint dwCmdID, string lpszText, int fAddToList) { return unchecked((int)0x80004001); }
-        public int SetToolbarVisibleInFullScreen(Guid[] pguidCmdGroup, uint dwToolbarId, int fVisibleInFullScreen) { return unchecked((int)0x80004001); }
-        public int GetVSSysColor(VSSYSCOLOR dwSysColIndex, out uint pdwRGBval) { pdwRGBval = default(uint); return unchecked((int)0x80004001); }
-        public int SetMRUComboTextW(Guid[] pguidCmdGroup, uint dwCmdID, string pwszText, int fAddToList) { return unchecked((int)0x80004001); }
-        public int PostSetFocusMenuCommand(ref Guid pguidCmdGroup, uint nCmdID) { return unchecked((int)0x80004001); }
-        public int GetCurrentBFNavigationItem(out IVsWindowFrame ppWindowFrame, out string pbstrData, out object ppunk) { ppWindowFrame = default(IVsWindowFrame); pbstrData = default(string); ppunk = default(object); return unchecked((int)0x80004001); }
-        public int AddNewBFNavigationItem(IVsWindowFrame pWindowFrame, string bstrData, object punk, int fReplaceCurrent) { return unchecked((int)0x80004001); }
-        public int OnModeChange(DBGMODE dbgmodeNew) { return unchecked((int)0x80004001); }
-        public int GetErrorInfo(out string pbstrErrText) { pbstrErrText = default(string); return unchecked((int)0x80004001); }
-        public int GetOpenFileNameViaDlg(VSOPENFILENAMEW[] pOpenFileName) { return unchecked((int)0x80004001); }
-        public int GetSaveFileNameViaDlg(VSSAVEFILENAMEW[] pSaveFileName) { return unchecked((int)0x80004001); }
-        public int GetDirectoryViaBrowseDlg(VSBROWSEINFOW[] pBrowse) { return unchecked((int)0x80004001); }
-        public int CenterDialogOnWindow(IntPtr hwndDialog, IntPtr hwndParent) { return unchecked((int)0x80004001); }
-        public int GetPreviousBFNavigationItem(out IVsWindowFrame ppWindowFrame, out string pbstrData, out object ppunk) { ppWindowFrame = default(IVsWindowFrame); pbstrData = default(string); ppunk = default(object); return unchecked((int)0x80004001); }
-        public int GetNextBFNavigationItem(out IVsWindowFrame ppWindowFrame, out string pbstrData, out object ppunk) { ppWindowFrame = default(IVsWindowFrame); pbstrData = default(string); ppunk = default(object); return unchecked((int)0x80004001); }
-        public int GetURLViaDlg(string pszDlgTitle, string pszStaticLabel, string pszHelpTopic, out string pbstrURL) { pbstrURL = default(string); return unchecked((int)0x80004001); }
-        public int RemoveAdjacentBFNavigationItem(RemoveBFDirection rdDir) { return unchecked((int)0x80004001); }
-        public int RemoveCurrentNavigationDupes(RemoveBFDirection rdDir) { return unchecked((int)0x80004001); }
+        public int GetToolWindowEnum(out IEnumWindowFrames ppenum) { ppenum = default(IEnumWindowFrames); return VSConstants.E_NOTIMPL; }
+        public int GetDocumentWindowEnum(out IEnumWindowFrames ppenum) { ppenum = default(IEnumWindowFrames); return VSConstants.E_NOTIMPL; }
+        public int SetErrorInfo(int hr, string pszDescription, uint dwReserved, string pszHelpKeyword, string pszSource) { return VSConstants.E_NOTIMPL; }
+        public int ReportErrorInfo(int hr) { return VSConstants.E_NOTIMPL; }
+        public int SaveDocDataToFile(VSSAVEFLAGS grfSave, object pPersistFile, string pszUntitledPath, out string pbstrDocumentNew, out int pfCanceled) { pbstrDocumentNew = default(string); pfCanceled = default(int); return VSConstants.E_NOTIMPL; }
+        public int SetupToolbar(IntPtr hwnd, IVsToolWindowToolbar ptwt, out IVsToolWindowToolbarHost pptwth) { pptwth = default(IVsToolWindowToolbarHost); return VSConstants.E_NOTIMPL; }
+        public int SetForegroundWindow() { return VSConstants.E_NOTIMPL; }
+        public int TranslateAcceleratorAsACmd(Microsoft.VisualStudio.OLE.Interop.MSG[] pMsg) { return VSConstants.E_NOTIMPL; }
+        public int UpdateDocDataIsDirtyFeedback(uint docCookie, int fDirty) { return VSConstants.E_NOTIMPL; }
+        public int PostExecCommand(ref Guid pguidCmdGroup, uint nCmdID, uint nCmdexecopt, ref object pvaIn) { return VSConstants.E_NOTIMPL; }
+        public int ShowContextMenu(uint dwCompRole, ref Guid rclsidActive, int nMenuId, POINTS[] pos, Microsoft.VisualStudio.OLE.Interop.IOleCommandTarget pCmdTrgtActive) { return VSConstants.E_NOTIMPL; }
+        public int SetMRUComboText(ref Guid pguidCmdGroup, uint dwCmdID, string lpszText, int fAddToList) { return VSConstants.E_NOTIMPL; }
+        public int SetToolbarVisibleInFullScreen(Guid[] pguidCmdGroup, uint dwToolbarId, int fVisibleInFullScreen) { return VSConstants.E_NOTIMPL; }
+        public int GetVSSysColor(VSSYSCOLOR dwSysColIndex, out uint pdwRGBval) { pdwRGBval = default(uint); return VSConstants.E_NOTIMPL; }
+        public int SetMRUComboTextW(Guid[] pguidCmdGroup, uint dwCmdID, string pwszText, int fAddToList) { return VSConstants.E_NOTIMPL; }
+        public int PostSetFocusMenuCommand(ref Guid pguidCmdGroup, uint nCmdID) { return VSConstants.E_NOTIMPL; }
+        public int GetCurrentBFNavigationItem(out IVsWindowFrame ppWindowFrame, out string pbstrData, out object ppunk) { ppWindowFrame = default(IVsWindowFrame); pbstrData = default(string); ppunk = default(object); return VSConstants.E_NOTIMPL; }
+        public int AddNewBFNavigationItem(IVsWindowFrame pWindowFrame, string bstrData, object punk, int fReplaceCurrent) { return VSConstants.E_NOTIMPL; }
+        public int OnModeChange(DBGMODE dbgmodeNew) { return VSConstants.E_NOTIMPL; }
+        public int GetErrorInfo(out string pbstrErrText) { pbstrErrText = default(string); return VSConstants.E_NOTIMPL; }
+        public int GetOpenFileNameViaDlg(VSOPENFILENAMEW[] pOpenFileName) { return VSConstants.E_NOTIMPL; }
+        public int GetSaveFileNameViaDlg(VSSAVEFILENAMEW[] pSaveFileName) { return VSConstants.E_NOTIMPL; }
+        public int GetDirectoryViaBrowseDlg(VSBROWSEINFOW[] pBrowse) { return VSConstants.E_NOTIMPL; }
+        public int CenterDialogOnWindow(IntPtr hwndDialog, IntPtr hwndParent) { return VSConstants.E_NOTIMPL; }
+        public int GetPreviousBFNavigationItem(out IVsWindowFrame ppWindowFrame, out string pbstrData, out object ppunk) { ppWindowFrame = default(IVsWindowFrame); pbstrData = default(string); ppunk = default(object); return VSConstants.E_NOTIMPL; }
+        public int GetNextBFNavigationItem(out IVsWindowFrame ppWindowFrame, out string pbstrData, out object ppunk) { ppWindowFrame = default(IVsWindowFrame); pbstrData = default(string); ppunk = default(object); return VSConstants.E_NOTIMPL; }
+        public int GetURLViaDlg(string pszDlgTitle, string pszStaticLabel, string pszHelpTopic, out string pbstrURL) { pbstrURL = default(string); return VSConstants.E_NOTIMPL; }
+        public int RemoveAdjacentBFNavigationItem(RemoveBFDirection rdDir) { return VSConstants.E_NOTIMPL; }
+        public int RemoveCurrentNavigationDupes(RemoveBFDirection rdDir) { return VSConstants.E_NOTIMPL; }
 
         /// <summary>
         /// A window frame: a form that holds the view's pane (IVsWindowPane), sited on the shell,
@@ -195,9 +196,9 @@ namespace VsPackage
             public int SetProperty(int propid, object var) { Properties[propid] = var; if (Form != null) Form.Text = Caption; return 0; }
             public int GetGuidProperty(int propid, out Guid pguid) { object v; pguid = Properties.TryGetValue(propid, out v) && v is Guid ? (Guid)v : Guid.Empty; return 0; }
             public int SetGuidProperty(int propid, ref Guid rguid) { Properties[propid] = rguid; return 0; }
-            public int QueryViewInterface(ref Guid riid, out IntPtr ppv) { ppv = View == null ? IntPtr.Zero : Marshal.GetIUnknownForObject(View); return View == null ? unchecked((int)0x80004002) : 0; }
-            public int SetFramePos(VSSETFRAMEPOS dwSFP, ref Guid rguidRelativeTo, int x, int y, int cx, int cy) { return unchecked((int)0x80004001); }
-            public int GetFramePos(VSSETFRAMEPOS[] pdwSFP, out Guid pguidRelativeTo, out int px, out int py, out int pcx, out int pcy) { pguidRelativeTo = default(Guid); px = default(int); py = default(int); pcx = default(int); pcy = default(int); return unchecked((int)0x80004001); }
+            public int QueryViewInterface(ref Guid riid, out IntPtr ppv) { ppv = View == null ? IntPtr.Zero : Marshal.GetIUnknownForObject(View); return View == null ? VSConstants.E_NOINTERFACE : 0; }
+            public int SetFramePos(VSSETFRAMEPOS dwSFP, ref Guid rguidRelativeTo, int x, int y, int cx, int cy) { return VSConstants.E_NOTIMPL; }
+            public int GetFramePos(VSSETFRAMEPOS[] pdwSFP, out Guid pguidRelativeTo, out int px, out int py, out int pcx, out int pcy) { pguidRelativeTo = default(Guid); px = default(int); py = default(int); pcx = default(int); pcy = default(int); return VSConstants.E_NOTIMPL; }
         }
     }
 }

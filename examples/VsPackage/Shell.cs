@@ -10,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 
@@ -53,7 +54,7 @@ namespace VsPackage
                 return Proffered[guidService].QueryService(ref guidService, ref riid, out ppvObject);
             object service = Services.ContainsKey(guidService) ? Services[guidService] : Array.IndexOf(s_own, guidService) >= 0 ? this : null;
             if (service == null)
-                return unchecked((int)0x80004002); // E_NOINTERFACE
+                return VSConstants.E_NOINTERFACE;
             ppvObject = Marshal.GetIUnknownForObject(service);
             return 0;
         }
@@ -70,7 +71,7 @@ namespace VsPackage
         {
             Guid service;
             if (!m_proffered.TryGetValue(dwCookie, out service))
-                return unchecked((int)0x80070057); // E_INVALIDARG
+                return VSConstants.E_INVALIDARG;
             Proffered.Remove(service);
             m_proffered.Remove(dwCookie);
             return 0;
@@ -94,11 +95,11 @@ namespace VsPackage
 
         // The shell's UI language: US English.
         public int GetUILocale(out uint plcid) { plcid = 1033; return 0; }
-        public int GetDialogFont(UIDLGLOGFONT[] pLOGFONT) { return unchecked((int)0x80004001); }
-        public int GetUILibraryFileName(string lpstrPath, string lpstrDllName, out string pbstrOut) { pbstrOut = null; return unchecked((int)0x80004001); }
-        public int LoadUILibrary(string lpstrPath, string lpstrDllName, uint dwExFlags, out IntPtr phinstOut) { phinstOut = IntPtr.Zero; return unchecked((int)0x80004001); }
-        public int LoadDialog(IntPtr hMod, uint dwDlgResId, out IntPtr ppDlgTemplate) { ppDlgTemplate = IntPtr.Zero; return unchecked((int)0x80004001); }
-        public int MungeDialogFont(uint dwDlgSize, byte[] prgbDlgTemplate, out IntPtr prgbMungedDlgTemplate) { prgbMungedDlgTemplate = IntPtr.Zero; return unchecked((int)0x80004001); }
+        public int GetDialogFont(UIDLGLOGFONT[] pLOGFONT) { return VSConstants.E_NOTIMPL; }
+        public int GetUILibraryFileName(string lpstrPath, string lpstrDllName, out string pbstrOut) { pbstrOut = null; return VSConstants.E_NOTIMPL; }
+        public int LoadUILibrary(string lpstrPath, string lpstrDllName, uint dwExFlags, out IntPtr phinstOut) { phinstOut = IntPtr.Zero; return VSConstants.E_NOTIMPL; }
+        public int LoadDialog(IntPtr hMod, uint dwDlgResId, out IntPtr ppDlgTemplate) { ppDlgTemplate = IntPtr.Zero; return VSConstants.E_NOTIMPL; }
+        public int MungeDialogFont(uint dwDlgSize, byte[] prgbDlgTemplate, out IntPtr prgbMungedDlgTemplate) { prgbMungedDlgTemplate = IntPtr.Zero; return VSConstants.E_NOTIMPL; }
 
         // The shell's properties: its registry root and application data folder (a temporary
         // folder here).
@@ -106,18 +107,18 @@ namespace VsPackage
         public int GetProperty(int propid, out object pvar)
         {
             pvar = propid == (int)__VSSPROPID.VSSPROPID_VirtualRegistryRoot ? RegistryRoot : propid == (int)__VSSPROPID.VSSPROPID_AppDataDir ? System.IO.Path.GetTempPath() : null;
-            return pvar == null ? unchecked((int)0x80004001) : 0;
+            return pvar == null ? VSConstants.E_NOTIMPL : 0;
         }
-        public int SetProperty(int propid, object var) { return unchecked((int)0x80004001); }
-        public int GetPackageEnum(out IEnumPackages ppenum) { ppenum = null; return unchecked((int)0x80004001); }
+        public int SetProperty(int propid, object var) { return VSConstants.E_NOTIMPL; }
+        public int GetPackageEnum(out IEnumPackages ppenum) { ppenum = null; return VSConstants.E_NOTIMPL; }
         public int IsPackageInstalled(ref Guid guidPackage, out int pfInstalled) { pfInstalled = 0; return 0; }
         // The packages the shell loaded: created by the host and sited here.
         public readonly Dictionary<Guid, IVsPackage> Packages = new Dictionary<Guid, IVsPackage>();
         public int Load(IVsPackage package) { Packages[package.GetType().GUID] = package; return package.SetSite(this); }
         public int IsPackageLoaded(ref Guid guidPackage, out IVsPackage ppPackage) { Packages.TryGetValue(guidPackage, out ppPackage); return 0; }
-        public int LoadPackage(ref Guid guidPackage, out IVsPackage ppPackage) { return Packages.TryGetValue(guidPackage, out ppPackage) ? 0 : unchecked((int)0x80004001); }
-        public int LoadPackageString(ref Guid guidPackage, uint resid, out string pbstrOut) { pbstrOut = null; return unchecked((int)0x80004001); }
-        public int LoadUILibrary(ref Guid guidPackage, uint dwExFlags, out IntPtr phinstOut) { phinstOut = IntPtr.Zero; return unchecked((int)0x80004001); }
+        public int LoadPackage(ref Guid guidPackage, out IVsPackage ppPackage) { return Packages.TryGetValue(guidPackage, out ppPackage) ? 0 : VSConstants.E_NOTIMPL; }
+        public int LoadPackageString(ref Guid guidPackage, uint resid, out string pbstrOut) { pbstrOut = null; return VSConstants.E_NOTIMPL; }
+        public int LoadUILibrary(ref Guid guidPackage, uint dwExFlags, out IntPtr phinstOut) { phinstOut = IntPtr.Zero; return VSConstants.E_NOTIMPL; }
         public int AdviseBroadcastMessages(IVsBroadcastMessageEvents pSink, out uint pdwCookie) { pdwCookie = 0; return 0; }
         public int UnadviseBroadcastMessages(uint dwCookie) { return 0; }
         public int AdviseShellPropertyChanges(IVsShellPropertyEvents pSink, out uint pdwCookie) { pdwCookie = 0; return 0; }
@@ -133,12 +134,12 @@ namespace VsPackage
             ppvObj = IntPtr.Zero;
             return unchecked((int)0x80040154); // REGDB_E_CLASSNOTREG
         }
-        public int GetTypeLibOfClsid(Guid clsid, out System.Runtime.InteropServices.ComTypes.ITypeLib pptLib) { pptLib = null; return unchecked((int)0x80004001); }
-        int ILocalRegistry.GetClassObjectOfClsid(ref Guid clsid, uint dwFlags, IntPtr lpReserved, ref Guid riid, out IntPtr ppvClassObject) { ppvClassObject = IntPtr.Zero; return unchecked((int)0x80004001); }
-        public int GetClassObjectOfClsid(ref Guid clsid, uint dwFlags, IntPtr lpReserved, ref Guid riid, IntPtr ppvClassObject) { return unchecked((int)0x80004001); }
+        public int GetTypeLibOfClsid(Guid clsid, out System.Runtime.InteropServices.ComTypes.ITypeLib pptLib) { pptLib = null; return VSConstants.E_NOTIMPL; }
+        int ILocalRegistry.GetClassObjectOfClsid(ref Guid clsid, uint dwFlags, IntPtr lpReserved, ref Guid riid, out IntPtr ppvClassObject) { ppvClassObject = IntPtr.Zero; return VSConstants.E_NOTIMPL; }
+        public int GetClassObjectOfClsid(ref Guid clsid, uint dwFlags, IntPtr lpReserved, ref Guid riid, IntPtr ppvClassObject) { return VSConstants.E_NOTIMPL; }
         public int GetLocalRegistryRoot(out string pbstrRoot) { pbstrRoot = RegistryRoot; return 0; }
-        public int CreateManagedInstance(string codeBase, string assemblyName, string typeName, ref Guid riid, out IntPtr ppvObj) { ppvObj = IntPtr.Zero; return unchecked((int)0x80004001); }
-        public int GetClassObjectOfManagedClass(string codeBase, string assemblyName, string typeName, ref Guid riid, out IntPtr ppvClassObject) { ppvClassObject = IntPtr.Zero; return unchecked((int)0x80004001); }
+        public int CreateManagedInstance(string codeBase, string assemblyName, string typeName, ref Guid riid, out IntPtr ppvObj) { ppvObj = IntPtr.Zero; return VSConstants.E_NOTIMPL; }
+        public int GetClassObjectOfManagedClass(string codeBase, string assemblyName, string typeName, ref Guid riid, out IntPtr ppvClassObject) { ppvClassObject = IntPtr.Zero; return VSConstants.E_NOTIMPL; }
 
         // Editor and project type registrations, kept by cookie until revoked.
         public int RegisterEditor(ref Guid rguidEditor, IVsEditorFactory pVsPF, out uint pdwCookie)
@@ -147,14 +148,14 @@ namespace VsPackage
             Editors[pdwCookie] = new KeyValuePair<Guid, IVsEditorFactory>(rguidEditor, pVsPF);
             return 0;
         }
-        public int UnregisterEditor(uint dwCookie) { return Editors.Remove(dwCookie) ? 0 : unchecked((int)0x80070057); }
+        public int UnregisterEditor(uint dwCookie) { return Editors.Remove(dwCookie) ? 0 : VSConstants.E_INVALIDARG; }
         public int RegisterProjectType(ref Guid rguidProjType, IVsProjectFactory pVsPF, out uint pdwCookie)
         {
             pdwCookie = ++m_lastCookie;
             ProjectTypes[pdwCookie] = new KeyValuePair<Guid, IVsProjectFactory>(rguidProjType, pVsPF);
             return 0;
         }
-        public int UnregisterProjectType(uint dwCookie) { return ProjectTypes.Remove(dwCookie) ? 0 : unchecked((int)0x80070057); }
+        public int UnregisterProjectType(uint dwCookie) { return ProjectTypes.Remove(dwCookie) ? 0 : VSConstants.E_INVALIDARG; }
         // The factory registered for a project type, or null.
         public IVsProjectFactory ProjectFactory(Guid projectType)
         {

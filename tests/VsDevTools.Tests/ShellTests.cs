@@ -144,7 +144,7 @@ namespace VsDevTools.Tests
                     }
                 };
                 ok.Start();
-                Assert.Equal(unchecked((int)0x80004004), solution.CreateProject(ref type, template, folder, "Other", (uint)__VSCREATEPROJFLAGS.CPF_CLONEFILE, ref iid, out project));
+                Assert.Equal(Microsoft.VisualStudio.VSConstants.E_ABORT, solution.CreateProject(ref type, template, folder, "Other", (uint)__VSCREATEPROJFLAGS.CPF_CLONEFILE, ref iid, out project));
             }
             Assert.Equal(OracleSVCRes.GetString(OracleRESStr.DbProjNewProjFolderErr), message);
             Assert.False(File.Exists(Path.Combine(folder, "Other.dbp")));
