@@ -102,8 +102,8 @@ namespace Oracle.VsDevTools.DDEX2
                 OracleUILConnCtx uilConnCtx = connectionSupport.GetOracleUILConnectionCtx(schemaName);
 
                 ObjectType objectType = uilConnCtx.GetObjectType(objName, schemaName);
-                // A null result and State None are both treated as a missing type.
-                if (null == objectType || objectType.State == ObjectState.None)
+                // A null result and State NoExist are both treated as a missing type; an uninitialized type is initialized below.
+                if (null == objectType || objectType.State == ObjectState.NoExist)
                 {
                     // then the attempt to get the object type from the database failed so 
                     OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.ERROR, strMethodName, string.Format("Error - Cannot launch PL/SQL editor for object type: {0}.{1}. Object type does not exist in the database", schemaName, objName), 0, null);
