@@ -953,7 +953,7 @@ namespace Oracle.VsDevTools
 						{
 							// An empty tablespace resolves to the owner's default tablespace,
 							// looked up in the user list by the quoted owner name.
-							qt.TableSpaceName = this.m_connCtx.UILConn.OmoConn.GetUsers(false)[(string.Format("\"{0}\"", qt.OwnerSchemaName))].DefaultTableSpace;
+							qt.TableSpaceName = this.m_connCtx.UILConn.OmoConn.GetUsers(false)[qt.OwnerSchemaName].DefaultTableSpace;
 						}
 						else
 						{
