@@ -269,7 +269,9 @@ namespace Oracle.VsDevTools
             {   
                 // The name is copied only for a new role. A stored role's name is fixed and its
                 // box is disabled.
-                role.Name = m_txtName.Text;
+                string parsedRoleName;
+                OracleUIVHelper.ParseIdentifier(m_txtName.Text, out parsedRoleName, true);
+                role.Name = parsedRoleName;
             }
 
             //Authentication
