@@ -30,7 +30,6 @@ namespace Oracle.VsDevTools
       m_id = ++s_idGen;
       // Header size is 4 bytes of length, 4 of ID, then 1 each for flags, command set and command.
       m_len = 11;
-      m_id = 0;
       m_flags = 0;
       m_cmdSet = cmdSet;
       m_cmd = cmd;
