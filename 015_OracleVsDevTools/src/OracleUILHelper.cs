@@ -1598,9 +1598,8 @@ namespace Oracle.VsDevTools
 
       oraVsIvsOutPane = OracleUILGlobal.VSGOutputWindowPane;
       
-      // The success message is shown only when there are warnings and no errors, so zero errors
-      // with zero warnings takes the failure path.
-      if ( iWarningCount > 0 && iErrorCount == 0 )
+      // The success message is shown whenever there are no errors, with or without warnings.
+      if ( iErrorCount == 0 )
       {
         oraVsIvsOutPane.DisplayMessage(
                     String.Format(
