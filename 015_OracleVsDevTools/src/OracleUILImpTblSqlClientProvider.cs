@@ -182,7 +182,7 @@ namespace Oracle.VsDevTools
                     catch
                     {
                         // An unknown length (-1) is always below the maximum, so it picks the
-                        // bounded type. The same holds for the character cases below.
+                        // bounded type. The same holds for the fixed-length character cases below.
                         length = -1;
                     }
                     if (length <= m_oracleDataTypeInfObj.RawMaxLength)
@@ -255,9 +255,9 @@ namespace Oracle.VsDevTools
                     {
                         nvarchar2Len = -1;
                     }
-                    // NVARCHAR(MAX) usually reports a length of -1, which passes this test and
-                    // maps to NVarchar2 rather than NClob.
-                    if (nvarchar2Len <= m_oracleDataTypeInfObj.NVarchar2MaxLength)
+                    // NVARCHAR(MAX) usually reports a length of -1, so a negative length
+                    // maps to NClob rather than NVarchar2.
+                    if (nvarchar2Len >= 0 && nvarchar2Len <= m_oracleDataTypeInfObj.NVarchar2MaxLength)
                     {
                         omoType = DataBaseType.NVARCHAR2;  
                     }
@@ -286,7 +286,7 @@ namespace Oracle.VsDevTools
                     {
                         varcharLen = -1;
                     }
-                    if (varcharLen <= m_oracleDataTypeInfObj.Varchar2MaxLength)
+                    if (varcharLen >= 0 && varcharLen <= m_oracleDataTypeInfObj.Varchar2MaxLength)
                     {
                         omoType = DataBaseType.VARCHAR2;
                     }
