@@ -992,8 +992,8 @@ namespace Oracle.VsDevTools
             // OwnerSchemaName.
             if (val == DBNull.Value)
             {
-              qt.TableSpaceName = (m_connCtx.GetUsers(false))[String.Format("\"{0}\"",
-                                   qt.OwnerSchemaName)].DefaultTableSpace;
+              qt.TableSpaceName = (m_connCtx.GetUsers(false))[
+                                   qt.OwnerSchemaName].DefaultTableSpace;
               continue;
             }
             qt.TableSpaceName = (string)val;
