@@ -113,9 +113,10 @@ namespace Oracle.VsDevTools {
         }
 
         protected override void OnCommitting(OracleUIVConCommitEventArgs args) {
-            // Column 0 always receives the check state, whatever DontSetCommitDefaults says.
-            // Commit calls this only when a row exists, so Value is non-null here.
-            args.Value[0] = m_cb.Checked;
+            // Column 0 receives the check state unless DontSetCommitDefaults is set or Value is empty.
+            if ((m_options & OracleUIVConOptions.DontSetCommitDefaults) == 0
+                && args.Value != null && args.Value.Length > 0)
+                args.Value[0] = m_cb.Checked;
             base.OnCommitting(args);
         }
 

@@ -181,8 +181,10 @@ namespace Oracle.VsDevTools
         protected override void OnCommitting(
             OracleUIVConCommitEventArgs args)
         {
-            // Slot 0 always holds the checked state, so Value needs at least one element.
-            args.Value[0] = m_cb.Checked;
+            // Slot 0 holds the checked state unless DontSetCommitDefaults is set or Value is empty.
+            if ((m_options & OracleUIVConOptions.DontSetCommitDefaults) == 0 &&
+                args.Value != null && args.Value.Length > 0)
+                args.Value[0] = m_cb.Checked;
             base.OnCommitting(args);
         }
 
