@@ -1336,11 +1336,11 @@ namespace Oracle.VsDevTools
         {
           if ((tempKey = tempKey.OpenSubKey(".sql")) != null)
           {
-            // The stored DWORD is inverted: a nonzero value means the project-specific SQL editor
-            // is used, so the flag becomes false; zero, or a missing key, leaves the default of
-            // true.
+            // The stored DWORD matches SetSpecificEditorProperty: a nonzero value means the global
+            // editor is used, so the flag becomes true; zero makes it false, and a missing key
+            // leaves the default of true.
             tempVal = (int)tempKey.GetValue("UseGlobalEditorByDefault");
-            ms_vbSqlUseGlobalEditorByDefault = ((tempVal != 0) ? false : true);
+            ms_vbSqlUseGlobalEditorByDefault = (tempVal != 0);
           }
         }
       }
