@@ -124,6 +124,7 @@ namespace Oracle.VsDevTools.SchemaCompare.UserInterface
       this.BackgroundColor = Color.White;
       this.Columns.Add(m_treeColumn);
       this.ResumeLayout();
+      this.m_imageList = new System.Windows.Forms.ImageList();
       this.UpdateNodes(rootNode);
 
     }
