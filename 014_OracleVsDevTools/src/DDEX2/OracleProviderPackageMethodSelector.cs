@@ -66,7 +66,7 @@ namespace Oracle.VsDevTools.DDEX2
         if (restrictions[1] != null)
         {
           // Direct DataObject ID name of the package method
-          restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.DDEXDataObjectType,
+          restrictionList.Add(new OracleDDEXRestriction(OracleDDEXRestrictionType.DDEXDataObjectName,
             restrictions[1]));
         }
 
