@@ -81,14 +81,20 @@ namespace Oracle.VsDevTools
 					m_compDesigner = assm.CreateInstance("Oracle.VsDevTools.OracleVSGDataAdapterWizardImpl") as ComponentDesigner;
 					if(m_compDesigner == null) 
 					{
-						// Thrown only to reach the catch below; the constructor swallows every
-						// failure, so a failed load leaves m_compDesigner null and later members
-						// throw when they use it.
+						// Thrown only to reach the catch below; the constructor reports every
+						// failure, so a failed load stops the designer from being created.
 						throw new System.EntryPointNotFoundException();
 					}
 				}
 			}  
-			catch {}
+			catch (System.Exception exception)
+			{
+				throw new System.InvalidOperationException("The designer implementation could not be loaded.", exception);
+			}
+			if (m_compDesigner == null)
+			{
+				throw new System.InvalidOperationException("The designer implementation could not be loaded.");
+			}
 		}
                                                           
 		/// <summary>
