@@ -218,7 +218,8 @@ namespace Oracle.VsDevTools
 
                     //Assign the IncludedSchemaNames to the Omo.Connection object, to be used for
                     //creating the schema condition used by OmoUtility.GetObjectNames
-                    OmoConn.IncludedSchemas = new ArrayList(m_includeSchemaNames);
+                    if (OmoConn != null && m_includeSchemaNames != null)
+                        OmoConn.IncludedSchemas = new ArrayList(m_includeSchemaNames);
                     OnPropertyChanged(OracleUILConnProp.IncludeSchemaNames, oldValue);
                 }
             }
@@ -787,6 +788,10 @@ namespace Oracle.VsDevTools
                         OracleUILConnState.Opening,
                         false);
                 }
+                else if ((m_state & OracleUILConnState.Opening) != 0)
+                {
+                    SetState(OracleUILConnState.None, OracleUILConnState.Opening, true);
+                }
             }
 		}
 
@@ -899,7 +904,7 @@ namespace Oracle.VsDevTools
             {
                 if (m_meltalinConn == null)
                 {
-                    string modifiedConnectionString = null;
+                    string modifiedConnectionString = GetMeltalinConnectionString(true);
                     OracleProviderInterfaceConnectionInformation.OracleProviderConnectionSearchProviderType dbProviderType =
                         OracleProviderInterfaceConnectionInformation.OracleProviderConnectionSearchProviderType.Oracle_DDEX_2_0_Unmanaged_Provider;
 
@@ -924,9 +929,10 @@ namespace Oracle.VsDevTools
                     if (Info != null)
                     {
                         DbConnectionStringBuilder ConnStringBuilder = m_dbProvider.CreateDbProviderConnectionStringBuilder(Info.ConnectionString);
+                        modifiedConnectionString = Info.ConnectionString;
 
                         // Metadata pooling is turned off only if it is on, which gives a modified
-                        // string. If it was already off, modifiedConnectionString stays null.
+                        // string. If it was already off, the stored string is used as it is.
                         if (m_dbProvider.GetMetaDataPooling(ConnStringBuilder))
                         {
                             m_dbProvider.SetMetaDataPooling(ConnStringBuilder, false);
