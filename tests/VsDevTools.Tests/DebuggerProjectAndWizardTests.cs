@@ -92,6 +92,16 @@ namespace VsDevTools.Tests
             listener.StopListening();
         }
 
+        // Each command the debugger sends carries an ID of its own, which the database's reply
+        // echoes.
+        [Fact]
+        public void Debugger_commands_carry_ids_of_their_own()
+        {
+            byte[] first = new JDWPCommand(JDWPCommand.CommandSet.VIRTUALMACHINE, 1).GetCommandMessage();
+            byte[] second = new JDWPCommand(JDWPCommand.CommandSet.VIRTUALMACHINE, 1).GetCommandMessage();
+            Assert.NotEqual(first.Skip(4).Take(4), second.Skip(4).Take(4));
+        }
+
         // A connection going from Opening to None reports Opening as its only changed flag, so a
         // node listening for Opened leaves its children alone.
         [Fact]
