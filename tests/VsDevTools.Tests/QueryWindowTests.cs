@@ -64,6 +64,61 @@ namespace VsDevTools.Tests
             Assert.Equal(Env("ORACLE_STANDIN_USER", "scott").ToUpperInvariant(), shown.Rows[0][shown.Columns.Count - 1].ToString().ToUpperInvariant());
         }
 
+        // The window's connection, opened with a wrong password and no prompting, ends neither open
+        // nor opening.
+        [Fact]
+        public void A_connection_that_fails_to_open_is_not_left_opening()
+        {
+            OracleSVCRes.Initialize(1033);
+            PackageTests.SitedPackage();
+            OracleUILConn conn = new OracleUILConn(PackageTests.ConnectionString.Replace("Password=", "Password=x"));
+            OracleUILGlobal.PushUILContext();
+            try
+            {
+                OracleUILGlobal.UILContext.CanPrompt = false;
+                Assert.Throws<OracleIntEx>(() => conn.Open());
+            }
+            finally
+            {
+                OracleUILGlobal.PopUILContext();
+            }
+            Assert.Equal(OracleUILConnState.None, conn.State);
+        }
+
+        // The driver connection the window runs on is built from the Server Explorer entry also
+        // when that entry already has metadata pooling off.
+        [Fact]
+        public void Driver_connection_opens_from_an_explorer_entry_with_metadata_pooling_off()
+        {
+            string connStr = PackageTests.ConnectionString + ";Metadata Pooling=false";
+            HostExplorerConnectionManager explorer = new HostExplorerConnectionManager();
+            explorer.AddConnection("standin.mp", new Guid("068377A0-9A77-45eb-9C83-D6DE15067E0E"), connStr, false);
+            Type utilities = typeof(Oracle.VsDevTools.DDEX2.OracleProviderUtilities);
+            utilities.GetField("s_vDataHostService", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new HostDataService(explorer));
+            utilities.GetField("s_vDataExplorerConnectionManager", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            OracleSVCRes.Initialize(1033);
+            PackageTests.SitedPackage();
+            OracleUILConn conn = new OracleUILConn(connStr);
+            conn.Name = "standin.mp";
+
+            Assert.Equal(ConnectionState.Open, conn.MeltalinConn.State);
+        }
+
+        // The explorer's schema filter can be set on a connection not yet opened, and cleared on an
+        // open one.
+        [Fact]
+        public void Schema_filter_is_set_before_the_connection_opens_and_cleared_after()
+        {
+            OracleUILConn closed = new OracleUILConn(PackageTests.ConnectionString);
+            closed.IncludeSchemaNames = new string[] { "SCOTT" };
+            OracleUILConn open = PackageTests.OpenConnCtx().UILConn;
+            open.IncludeSchemaNames = new string[] { "SCOTT" };
+            open.IncludeSchemaNames = null;
+
+            Assert.Equal(new string[] { "SCOTT" }, closed.IncludeSchemaNames);
+            Assert.Null(open.IncludeSchemaNames);
+        }
+
         // A plain Save writes the script file the window opened; a failed write must say so, or the window is marked saved.
         [Fact]
         public void Saving_a_script_whose_folder_is_gone_reports_the_failure()
