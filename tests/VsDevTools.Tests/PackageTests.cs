@@ -114,5 +114,23 @@ namespace VsDevTools.Tests
             Assert.NotNull(package.PLSQLLanguageService);
 
         }
+
+        // A database project's .sql scripts set to open in the global editor read back so: the
+        // project stores 1 for the global editor and reads its map from what it stored.
+        [Fact]
+        public void Database_project_reads_back_the_global_editor_choice_it_stored()
+        {
+            SitedPackage();
+            OracleVsDBProjHierarchy project = new OracleVsDBProjHierarchy();
+            project.SetSite(Shell);
+            string script = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "emp.sql");
+            project.AddNewFileNodeToHierarchy(project, script);
+            int prop = (int)__VSPSEPROPID.VSPSEPROPID_UseGlobalEditorByDefault;
+            object useGlobal;
+
+            Assert.Equal(0, project.SetSpecificEditorProperty(script, prop, true));
+            Assert.Equal(0, project.GetSpecificEditorProperty(script, prop, out useGlobal));
+            Assert.Equal(1, useGlobal);
+        }
     }
 }
