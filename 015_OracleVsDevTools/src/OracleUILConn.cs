@@ -904,7 +904,7 @@ namespace Oracle.VsDevTools
             {
                 if (m_meltalinConn == null)
                 {
-                    string modifiedConnectionString = GetMeltalinConnectionString(true);
+                    string modifiedConnectionString = null;
                     OracleProviderInterfaceConnectionInformation.OracleProviderConnectionSearchProviderType dbProviderType =
                         OracleProviderInterfaceConnectionInformation.OracleProviderConnectionSearchProviderType.Oracle_DDEX_2_0_Unmanaged_Provider;
 
@@ -938,6 +938,10 @@ namespace Oracle.VsDevTools
                             m_dbProvider.SetMetaDataPooling(ConnStringBuilder, false);
                             modifiedConnectionString = ConnStringBuilder.ToString();
                         }
+                    }
+                    else
+                    {
+                        modifiedConnectionString = GetMeltalinConnectionString(true);
                     }
 
                     m_dbProvider.SetDbProviderOdtConnection(true);
