@@ -7,8 +7,8 @@ using Oracle.Management.Omo;
 namespace Oracle.VsDevTools.DDEX2
 {
   /// <summary>
-  /// Lists the children of one queue, fetched as the QueueSubscribers object type and scoped by the
-  /// parent queue's owner and name.
+  /// Lists the propagations of one queue, fetched as the QueuePropagation object type and scoped by
+  /// the parent queue's owner and name.
   /// </summary>
   class OracleProviderQueuePropagationSelector : OracleProviderObjectSelector
   {
@@ -73,7 +73,7 @@ namespace Oracle.VsDevTools.DDEX2
 
       // Do the object retrieval from the connection.
       ConnectionSupport.UILConnection.OmoConn.GetObjects(
-        OracleDDEXObjectTypes.OraDDEX_QueueSubscriber,
+        OracleDDEXObjectTypes.OraDDEX_QueuePropagation,
         omoRestrictions, "",
         RefreshFromDB,
         ref qr, ref totalNumOfObjects);
