@@ -39,7 +39,7 @@ namespace Oracle.VsDevTools.DDEX2
 			}
 
 			// Zero means no precise type was found. In that case the reflection step is skipped
-			// entirely and base.AppendToDSRef is never called.
+			// and the reference is built by base.AppendToDSRef with the parameters unchanged.
 			int reflectionDefn = 0; // if we get something back then this is a 9g last introduced type
 			// The identifier order is type name first, then owner.
 			string userDefinedTypeName = identifier[0] as string;
@@ -71,6 +71,7 @@ namespace Oracle.VsDevTools.DDEX2
 
 			if (reflectionDefn == 0)
 			{
+				base.AppendToDSRef(dsRef, typeName, identifier, parameters);
 				return; // we don't need to append the reflection definition as part of the parameters
 			}
 
