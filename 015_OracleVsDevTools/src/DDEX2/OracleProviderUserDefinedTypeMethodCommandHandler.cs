@@ -203,6 +203,9 @@ namespace Oracle.VsDevTools.DDEX2
             IVsDataObjectIdentifier vParentNode = vMethodCurrentNode.Parent.Object.Identifier;
             string strParentOwner = vMethodCurrentNode.Parent.Object.Type.Name;
             string strParentName = vMethodCurrentNode.Object.Type.Name;
+            int nParentItemId = vMethodCurrentNode.Parent.ItemId;
+            string strParentFullName = vMethodCurrentNode.Parent.FullName;
+            string strGrandParentFullName = vMethodCurrentNode.Parent.Parent.FullName;
 
             //IVSDE2012: Prevent storing a stale IVsDataExplorerNode, since when the node is removed from the data explorer tree, the underlying IComCallableWrapper will become invalid
             vMethodCurrentNode.Parent.Refresh(true);
@@ -270,13 +273,13 @@ namespace Oracle.VsDevTools.DDEX2
 
                 // FindChild returns -1 when no child node matching the type's owner and name is
                 // found under the method node's parent.
-                int nChildItemId = OracleProviderDataExplorerConnectionUtilities.FindChild(vDataConnection, vMethodCurrentNode.Parent.ItemId, new object[] { strOwner, strName });
+                int nChildItemId = OracleProviderDataExplorerConnectionUtilities.FindChild(vDataConnection, nParentItemId, new object[] { strOwner, strName });
                 if (nChildItemId != -1)
                 {
                     // The refresh, save and compile handlers below target the body node and its
                     // parent.
                     strItemConnectionId = vDataConnection.FindNode(nChildItemId).FullName;
-                    strItemParentConnectionId = vMethodCurrentNode.Parent.FullName;
+                    strItemParentConnectionId = strParentFullName;
                 }
                 else
                 {
@@ -285,8 +288,8 @@ namespace Oracle.VsDevTools.DDEX2
                     {
                         // Falls back to the type's spec node; editBody is cleared so the editor
                         // opens the declaration instead.
-                        strItemConnectionId = vMethodCurrentNode.Parent.FullName;
-                        strItemParentConnectionId = vMethodCurrentNode.Parent.Parent.FullName;
+                        strItemConnectionId = strParentFullName;
+                        strItemParentConnectionId = strGrandParentFullName;
                         editBody = false;
                     }
                     else
@@ -297,8 +300,8 @@ namespace Oracle.VsDevTools.DDEX2
             }
             else
             {
-                strItemConnectionId = vMethodCurrentNode.Parent.FullName;
-                strItemParentConnectionId = vMethodCurrentNode.Parent.Parent.FullName;
+                strItemConnectionId = strParentFullName;
+                strItemParentConnectionId = strGrandParentFullName;
             }
             // The refresh, save and compile handlers all use the same pair of node names picked
             // above, so they refresh the same node the editor was opened for.
