@@ -92,14 +92,14 @@ namespace Oracle.VsDevTools {
             int scale;
 
             switch (omoDbType) {
-                // Char and NChar also take length semantics from the row. The other sized types
-                // take only a size.
+                // Char, NChar and VarChar also take length semantics from the row. The other sized
+                // types take only a size.
                 case DataBaseType.Char:
                 case DataBaseType.NChar:
+                case DataBaseType.VarChar:
                     omoColumn.DataType.Size = (decimal)tableColumn.Length;
                     omoColumn.DataType.LengthSemantics = (LengthSemantics)tableColumn.LengthSemantics;
                     break;
-                case DataBaseType.VarChar:
                 case DataBaseType.NVarChar:
                 case DataBaseType.Raw:
                     omoColumn.DataType.Size = (decimal)tableColumn.Length;

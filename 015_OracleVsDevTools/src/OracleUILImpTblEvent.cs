@@ -330,6 +330,7 @@ namespace Oracle.VsDevTools
           break;
         case DataBaseType.VARCHAR2:
           omoColumn.DataType.Size = tableColumn.Length;
+          omoColumn.DataType.LengthSemantics = (LengthSemantics)tableColumn.LengthSemantics;
           break;
         case DataBaseType.XMLTYPE:
           omoColumn.XMLSchema = tableColumn.XMLSchemaName;
