@@ -270,6 +270,7 @@ namespace Oracle.VsDevTools
           break;
         case DataBaseType.BLOB:
         case DataBaseType.NCLOB:
+        case DataBaseType.NVARCHAR2:
         case DataBaseType.RAW:
           omoColumn.DataType.Size = tableColumn.Length;
           break;
