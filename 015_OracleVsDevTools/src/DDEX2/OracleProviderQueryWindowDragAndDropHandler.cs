@@ -14,7 +14,7 @@ namespace Oracle.VsDevTools.DDEX2
 {
 	/// <summary>
 	/// Accepts tables and views dragged as CF_DSREF data onto the query editor and, on drop, builds
-	/// a SELECT statement for each one found.
+	/// a SELECT statement for each one found and inserts it at the end of the editor's text.
 	/// </summary>
 	internal class OracleProviderQueryWindowDragAndDropHandler
 	{
@@ -37,7 +37,7 @@ namespace Oracle.VsDevTools.DDEX2
 		public OracleProviderQueryWindowDragAndDropHandler(
 			OracleUIVQueryEditorCtrlNativeWindow editor)
 		{
-			// A null editor leaves the target unset; the handlers never use it.
+			// A null editor leaves the target unset; a drop then inserts nothing.
 			if (editor != null)
 			{
 				this.m_vTargetEditor = editor;
@@ -312,6 +312,14 @@ namespace Oracle.VsDevTools.DDEX2
 							childNode);
 					}
 				} // Iterating raw data loop
+
+				// The statement goes at the end of the editor's text.
+				if ((null != format) && (null != this.m_vTargetEditor))
+				{
+					int lastLine, lastColumn;
+					this.m_vTargetEditor.GetLastLineInfo(out lastLine, out lastColumn);
+					this.m_vTargetEditor.ReplaceText(lastColumn, lastLine, lastColumn, lastLine, format);
+				}
 				// Resets the drag state so the next drag must pass DragEnterEventHandler again.
 				this.m_vObjectAllowedToDrop = false;
 				this.m_vDSRefConsumer = null;
