@@ -80,8 +80,8 @@ namespace Oracle.VsDevTools
             // there.
             m_typeDataTable.Columns.Add(TypeAuthIDCol, typeof(AuthID)).DefaultValue = AuthID.CurrentUser;
 
-            // Added to the attribute table for the form. WritePropertiesToOmoObject never reads
-            // it, so it has no effect on the generated SQL.
+            // Added to the attribute table for the form. FillDataTypeProperties reads it, so a
+            // user-defined type attribute with it set is created as a REF to that type.
             m_elemAttributeDataTable.Columns.Add(ElemAttributeCreateAsRef, typeof(bool)).DefaultValue = false;
             ObjectType objOmoRef = new ObjectType(m_connCtx.OmoSchema);
             m_omoObjectReference = objOmoRef;

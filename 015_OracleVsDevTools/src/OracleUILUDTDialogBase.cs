@@ -295,18 +295,18 @@ namespace Oracle.VsDevTools
                         break;
 
                     // This column is not defined by this class, so a subclass that adds a bool
-                    // "CREATEASREF" column gets this case. Only a BFILE attribute with the flag
-                    // set becomes BFILEPOINTER; the flag is ignored for other types.
+                    // "CREATEASREF" column gets this case. Only a user-defined type attribute with
+                    // the flag set becomes a REF to that type; the flag is ignored for other types.
                     case "CREATEASREF":
                         bool pointerValue = (bool)colValue;
 
                         // OracleType is already set from the DATATYPE column before the loop, so
                         // this check sees the row's chosen type whatever the column order is.
-                        if (dataTypeObj.OracleType == DataBaseType.BFILE)
+                        if (dataTypeObj.OracleType == DataBaseType.USERDEFINEDTYPE)
                         {
                             if (pointerValue == true)
                             {
-                                dataTypeObj.OracleType = DataBaseType.BFILE;
+                                dataTypeObj.OracleType = DataBaseType.REF;
                             }
                         }
 
