@@ -213,9 +213,9 @@ namespace Oracle.VsDevTools
                     OracleUILGlobal.VSGOutputWindowPane.DisplayMessage( string.Format( OracleSVCRes.GetString( OracleRESStr.MsgSuccess ), 0, 0 ) );
                     OracleUILGlobal.VSGOutputWindowPane.DisplayDoneFooter();
                 }
-                //open read write with restricted=false
+                //open read only with restricted=false
                 OracleUILGlobal.VSGOutputWindowPane.DisplayHeader( string.Format( OracleSVCRes.GetString( OracleRESStr.MsgOpeningPluggableDB ), m_sourcePDB.Name ) );
-                m_sourcePDB.OpenMode = PluggableDBOpenMode.PLUGGABLE_DB_OPEN_MODE_READ_WRITE;
+                m_sourcePDB.OpenMode = PluggableDBOpenMode.PLUGGABLE_DB_OPEN_MODE_READ_ONLY;
                 m_sourcePDB.Restricted = false;
                 m_sourcePDB.Open();
                 OracleUILGlobal.VSGOutputWindowPane.DisplayMessage( string.Format( OracleSVCRes.GetString( OracleRESStr.MsgSuccess ), 0, 0 ) );
