@@ -82,6 +82,12 @@ namespace Oracle.VsDevTools.ManagedLangSvc.SqlAndPlsqlParser
             {
                 StreamableSet<RuleTuple> originalRules = SqlRules.getRules();
                 instance = new SqlCYK(originalRules);
+                // The reserved words of SQL that are symbols of the grammar.
+                foreach (String word in Oracle.Management.Omo.Utils.ReservedWords)
+                {
+                    int indx = instance.symbolIndexes.get("'" + word + "'");
+                    if (indx != 0) keywords.Add(indx);
+                }
             }
             catch (Exception ex)
             {
