@@ -106,9 +106,9 @@ namespace Oracle.VsDevTools
             foreach (JDWPLocalVariable variable in lstVariables)
             {
                 msgWriter.WriteData(variable.Slot);
-                // Every slot is requested with the object tag, so each reply value is read as an
-                // object ID.
-                msgWriter.WriteData((byte)JDWPTag.OBJECT);
+                // Each slot is requested with the tag its signature starts with ('I' for an int,
+                // 'L' for an object), so the reply value has that tag's size.
+                msgWriter.WriteData((byte)variable.Signature[0]);
             }
 
             JDWPReply reply;
@@ -133,11 +133,11 @@ namespace Oracle.VsDevTools
                         Byte[] val;
                         JDWPValue value;
 
-                        // Read the value tag and object id, and create the value
-                        // for the variable's type.
+                        // Read the value tag and the value of that tag's size, and create the
+                        // value for the variable's type.
                         if (variable.GetJDWPType(out type) == false ||
                             msgReader.ReadData(out valTag) == false ||
-                            msgReader.ReadData(out val, m_virtualMachine.VMProperties.ObjectIDSize) == false ||
+                            msgReader.ReadData(out val, GetValueSize(valTag)) == false ||
                             JDWPValue.CreateObjectValue(m_virtualMachine, valTag, val, type.TypeEnum, out value) == false)
                         {
                             // A partial list would misalign values with variables, so it is
@@ -156,6 +156,19 @@ namespace Oracle.VsDevTools
             }
 
             return bCallRetVal;
+        }
+
+        // Size in bytes of a tagged value as laid out in the message.
+        private int GetValueSize(JDWPTag valueTag)
+        {
+            switch (valueTag)
+            {
+                case JDWPTag.BYTE: case JDWPTag.BOOLEAN: return 1;
+                case JDWPTag.CHAR: case JDWPTag.SHORT: return 2;
+                case JDWPTag.FLOAT: case JDWPTag.INT: return 4;
+                case JDWPTag.DOUBLE: case JDWPTag.LONG: return 8;
+                default: return m_virtualMachine.VMProperties.ObjectIDSize;
+            }
         }
 
         // Returns the signature of the variable of the stack frame
