@@ -221,8 +221,8 @@ namespace Oracle.VsDevTools.DDEX2
 		}
 
 		/// <summary>
-		/// Builds the SELECT text from every table or view child; when several are dropped, only
-		/// the last one's statement is kept in format.
+		/// Builds the SELECT text from every table or view child; when several are dropped, each
+		/// one's statement is appended to format.
 		/// </summary>
 		public void DragDropEventHandler(
 			object sender,
@@ -287,7 +287,7 @@ namespace Oracle.VsDevTools.DDEX2
 							// remove last 2 characters (", " - the last comma and space appended).
 							columnBuilder.Length -= 2;
 
-							format = string.Format(
+							format += string.Format(
 								"SELECT {0} FROM {1}.{2};\n",
                                 columnBuilder.ToString(),
                                 owner,
@@ -295,7 +295,7 @@ namespace Oracle.VsDevTools.DDEX2
 						}
 						else
 						{
-							format = string.Format(
+							format += string.Format(
 								"SELECT * FROM {0}.{1};\n",
                                 owner,
                                 name);
@@ -313,7 +313,7 @@ namespace Oracle.VsDevTools.DDEX2
 					}
 				} // Iterating raw data loop
 
-				// The statement goes at the end of the editor's text.
+				// The statements go at the end of the editor's text.
 				if ((null != format) && (null != this.m_vTargetEditor))
 				{
 					int lastLine, lastColumn;
