@@ -119,6 +119,49 @@ namespace VsDevTools.Tests
             Assert.Null(open.IncludeSchemaNames);
         }
 
+        // The editor's text buffer: one line, "x"; ReloadLines keeps the text it got and where.
+        class TextBuffer : System.Runtime.Remoting.Proxies.RealProxy
+        {
+            public string Inserted;
+            public TextBuffer() : base(typeof(Microsoft.VisualStudio.TextManager.Interop.IVsTextLines)) { }
+            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+            {
+                System.Runtime.Remoting.Messaging.IMethodCallMessage call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+                object[] args = call.Args;
+                if (call.MethodName == "GetLengthOfLine") args[1] = 1;
+                if (call.MethodName == "ReloadLines") Inserted = args[0] + "," + args[1] + ":" + System.Runtime.InteropServices.Marshal.PtrToStringUni((IntPtr)args[4], (int)args[5]);
+                return new System.Runtime.Remoting.Messaging.ReturnMessage(0, args, args.Length, call.LogicalCallContext, call);
+            }
+        }
+
+        // Server Explorer's drag data: SCOTT.EMP and SCOTT.DEPT under the root.
+        class TwoTables : Microsoft.VisualStudio.Data.Services.SupportEntities.Interop.IDSRefConsumer
+        {
+            public IntPtr GetFirstChildNode(IntPtr node) { return (IntPtr)((int)node + 1); }
+            public IntPtr GetNextSiblingNode(IntPtr node) { return (int)node == 2 ? (IntPtr)3 : IntPtr.Zero; }
+            public Microsoft.VisualStudio.Data.Services.SupportEntities.Interop.__DSREFTYPE GetType(IntPtr node) { return Microsoft.VisualStudio.Data.Services.SupportEntities.Interop.__DSREFTYPE.DSREFTYPE_TABLE; }
+            public string GetName(IntPtr node) { return (int)node == 2 ? "EMP" : "DEPT"; }
+            public string GetOwner(IntPtr node) { return "SCOTT"; }
+            public object GetProperty(IntPtr node, ref Guid propertyGuid) { return null; }
+        }
+
+        // Tables dropped on the query editor add a SELECT for each at the end of its text.
+        [Fact]
+        public void Dropping_tables_on_the_editor_adds_a_select_for_each()
+        {
+            OracleUIVQueryEditorCtrlNativeWindow editor = new OracleUIVQueryEditorCtrlNativeWindow();
+            TextBuffer buffer = new TextBuffer();
+            typeof(OracleUIVQueryEditorCtrlNativeWindow).GetField("m_vTextLines", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(editor, buffer.GetTransparentProxy());
+            Oracle.VsDevTools.DDEX2.OracleProviderQueryWindowDragAndDropHandler handler = new Oracle.VsDevTools.DDEX2.OracleProviderQueryWindowDragAndDropHandler(editor);
+            // What DragEnter leaves for the drop, from the CF_DSREF data.
+            handler.GetType().GetField("m_vDSRefConsumer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(handler, new TwoTables());
+            handler.GetType().GetField("m_vObjectAllowedToDrop", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(handler, true);
+
+            handler.DragDropEventHandler(null, new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject(), 0, 0, 0, System.Windows.Forms.DragDropEffects.Copy, System.Windows.Forms.DragDropEffects.Copy));
+
+            Assert.Equal("0,1:SELECT * FROM SCOTT.EMP;\nSELECT * FROM SCOTT.DEPT;\n", buffer.Inserted);
+        }
+
         // A plain Save writes the script file the window opened; a failed write must say so, or the window is marked saved.
         [Fact]
         public void Saving_a_script_whose_folder_is_gone_reports_the_failure()
