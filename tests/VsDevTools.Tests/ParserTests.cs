@@ -28,6 +28,16 @@ namespace VsDevTools.Tests
             Assert.True(chart.contains(0, tokens.Count, SqlCYK.getSymbol("sql_statement")));
         }
 
+        // A reserved word is no identifier: "from" can't be the column of a query.
+        [Fact]
+        public void SqlCYK_does_not_read_a_reserved_word_as_a_column()
+        {
+            new SqlCYK(SqlRules.getRules());
+            List<LexerToken> tokens;
+            Matrix chart = Chart(SqlCYK.instance, "select from from dual", out tokens);
+            Assert.False(chart.contains(0, tokens.Count, SqlCYK.getSymbol("sql_statement")));
+        }
+
         [Fact]
         public void PlsqlCYK_parses_an_anonymous_block()
         {
