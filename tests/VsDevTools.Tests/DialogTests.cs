@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -33,6 +34,24 @@ namespace VsDevTools.Tests
             File.Delete(path);
             Assert.StartsWith("CREATE SEQUENCE", lines[lines.Length - 4]);
             Assert.Equal("/", lines[lines.Length - 1]);
+        }
+
+        // An object type's attribute of an object type, with "Create as ref" ticked, is a REF.
+        [Fact]
+        public void Object_type_attribute_ticked_create_as_ref_is_a_ref()
+        {
+            OracleUILConnCtx connCtx = PackageTests.OpenConnCtx();
+            OracleUILUDTDialogBase dialog = new OracleUILUDTDialogBase(connCtx);
+            dialog.m_elemAttributeDataTable.Columns.Add(OracleUILObjectTypeDialog.ElemAttributeCreateAsRef, typeof(bool));
+            DataRow row = dialog.m_elemAttributeDataTable.NewRow();
+            row["DATATYPE"] = DataBaseType.USERDEFINEDTYPE;
+            row["USERDEFINEDTYPE"] = "ADDRESS_T";
+            row[OracleUILObjectTypeDialog.ElemAttributeCreateAsRef] = true;
+            ObjectAttribute attribute = new ObjectAttribute(new ObjectType(connCtx.OmoSchema));
+
+            typeof(OracleUILUDTDialogBase).GetMethod("FillDataTypeProperties", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { attribute.DataType, row });
+
+            Assert.Equal(DataBaseType.REF, attribute.DataType.OracleType);
         }
     }
 }
