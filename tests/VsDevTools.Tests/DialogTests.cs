@@ -53,5 +53,26 @@ namespace VsDevTools.Tests
 
             Assert.Equal(DataBaseType.REF, attribute.DataType.OracleType);
         }
+
+        // The import wizard's new table: a VARCHAR2 column in characters, an NVARCHAR2 column with its length.
+        [Fact]
+        public void Import_wizard_table_keeps_the_length_semantics_and_lengths_of_its_columns()
+        {
+            OracleUILConnCtx connCtx = PackageTests.OpenConnCtx();
+            OracleUILImpTblDataTable table = OracleUILImpTblDataTable.CreateTable();
+            OracleUILImpTblDataRow tableRow = table.AddTableRow("src", "T1");
+            OracleUILImpTblDataRow a = table.AddColumnRow(tableRow, "src", "a", "A", 1, true, false);
+            a.ColumnDbType = (int)DataBaseType.VARCHAR2; a.Length = 10; a.LengthSemantics = (int)LengthSemantics.Char; a.IsChecked = true;
+            OracleUILImpTblDataRow b = table.AddColumnRow(tableRow, "src", "b", "B", 2, true, false);
+            b.ColumnDbType = (int)DataBaseType.NVARCHAR2; b.Length = 20; b.IsChecked = true;
+            ImpTblTableWrapper wrapper = new ImpTblTableWrapper(connCtx.UILConn.OmoConn, connCtx.OmoSchema, false);
+
+            wrapper.Init("T1", new DataView(table, "ISCOLUMN = true", null, DataViewRowState.CurrentRows));
+
+            RelationalTable omoTable = (RelationalTable)typeof(ImpTblTableWrapper).GetField("m_omoTable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wrapper);
+            string sql = (string)omoTable.GetCreateSQLs(false)[0];
+            Assert.Contains("VARCHAR2(10 CHAR)", sql);
+            Assert.Contains("NVARCHAR2(20)", sql);
+        }
     }
 }
