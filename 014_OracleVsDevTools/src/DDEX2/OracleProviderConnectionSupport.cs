@@ -377,6 +377,7 @@ namespace Oracle.VsDevTools.DDEX2
         {
             MemoryStream memoryStream = new MemoryStream(buffer);
             IFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new OracleProviderBindChanger();
             OracleConnectionPersistentData.SerializeableRepresentation mpdsr = (OracleConnectionPersistentData.SerializeableRepresentation)formatter.Deserialize(memoryStream);
             OracleConnectionPersistentData connectionPersistentDataInstance = new OracleConnectionPersistentData();
             connectionPersistentDataInstance.FromSerializeableRepresentation(mpdsr);
