@@ -20,6 +20,7 @@ namespace Oracle.ManagedDataAccess.Oci
         private const string OCI_NOTIF_EVENTTYPE = "eventType";
         private const string OCI_NOTIF_EVENTTYPE_OBJECTSTORAGE = "com.oraclecloud.objectstorage";
         private const string OCI_NOTIF_CONFIRMATIONURL = "ConfirmationURL";
+        private const string OCI_NOTIF_CONFIRMATIONURL_DOMAIN = ".oraclecloud.com";
         private const string OCI_NOTIF_SOURCE = "source";
         private const string OCI_NOTIF_SOURCE_OBJECTSTORAGE = "ObjectStorage";
         private const string OCI_NOTIF_DATA = "data";
@@ -216,7 +217,9 @@ namespace Oracle.ManagedDataAccess.Oci
         private bool ProcessConfirmation(JsonObject messageJson)
         {
             string? confirmationUrl = messageJson[OCI_NOTIF_CONFIRMATIONURL]!.ToString();
-            if (confirmationUrl == null)
+            // Only the notification service's confirmation address is posted to: HTTPS on the OCI domain.
+            if (confirmationUrl == null || !Uri.TryCreate(confirmationUrl, UriKind.Absolute, out Uri? uri) || uri.Scheme != Uri.UriSchemeHttps ||
+                !uri.Host.EndsWith(OCI_NOTIF_CONFIRMATIONURL_DOMAIN, StringComparison.OrdinalIgnoreCase))
                 return false;
             if (m_httpClient == null)
             {
