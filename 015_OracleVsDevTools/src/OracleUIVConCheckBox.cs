@@ -80,17 +80,15 @@ namespace Oracle.VsDevTools {
             OracleUIVConCheckBoxRefreshEventArgs myArgs =
                 (OracleUIVConCheckBoxRefreshEventArgs)args;
 
-            // When DontSetCommitDefaults is set, Checked keeps the args default of false. A
-            // non-boolean value such as DBNull also shows as unchecked.
-            if ((m_options & OracleUIVConOptions.DontSetCommitDefaults) == 0) {
-                object[] value = args.Value;
+            // A non-boolean value such as DBNull shows as unchecked. DontSetCommitDefaults governs
+            // only the commit.
+            object[] value = args.Value;
 
-                if (value == null) {
-                    myArgs.Checked = false;
-                }
-                else if (value.Length > 0 && value[0] is Boolean) {
-                    myArgs.Checked = (bool)value[0];
-                }
+            if (value == null) {
+                myArgs.Checked = false;
+            }
+            else if (value.Length > 0 && value[0] is Boolean) {
+                myArgs.Checked = (bool)value[0];
             }
 
             base.OnRefreshing(args);

@@ -131,17 +131,13 @@ namespace Oracle.VsDevTools
             OracleUIVConRefreshEventArgs args)
         {
             OracleUIVConRadioButtonRefreshEventArgs radioButtonArgs = (OracleUIVConRadioButtonRefreshEventArgs)args;
-            // Unless DontSetCommitDefaults is set, Checked comes from the row value: a null array
-            // unchecks, a bool in slot 0 sets it, anything else leaves it unchecked.
-            if ((m_options & OracleUIVConOptions.DontSetCommitDefaults) == 0)
-            {
-                Object[] value = args.Value;
-                if (value == null)
-                    radioButtonArgs.Checked = false;
-                else if (value.Length > 0 && (value[0] is bool))
-                    radioButtonArgs.Checked = (bool)value[0];
-
-            }
+            // Checked comes from the row value: a null array unchecks, a bool in slot 0 sets it,
+            // anything else leaves it unchecked. DontSetCommitDefaults governs only the commit.
+            Object[] value = args.Value;
+            if (value == null)
+                radioButtonArgs.Checked = false;
+            else if (value.Length > 0 && (value[0] is bool))
+                radioButtonArgs.Checked = (bool)value[0];
             base.OnRefreshing(args);
         }
 
