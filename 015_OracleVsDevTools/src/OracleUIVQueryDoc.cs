@@ -650,13 +650,13 @@ namespace Oracle.VsDevTools
 
 			if (mode == QueryOutputMode.Grid)
 			{
-				m_cmdSetQueryOutputGrid.Enabled = true;
-				m_cmdSetQueryOutputText.Enabled = false;
+				m_cmdSetQueryOutputGrid.Enabled = false;
+				m_cmdSetQueryOutputText.Enabled = true;
 			}
 			else 
 			{
-				m_cmdSetQueryOutputGrid.Enabled = false;
-				m_cmdSetQueryOutputText.Enabled = true;
+				m_cmdSetQueryOutputGrid.Enabled = true;
+				m_cmdSetQueryOutputText.Enabled = false;
 			}
 		}
 
