@@ -95,8 +95,13 @@ namespace Oracle.VsDevTools
 
             try
             {
-                m_properties.Remove( property );
-                OnChange();
+                // The list holds the wrapped properties; removing one also unhooks its handler.
+                if ( m_properties.Contains( property.UILProperty ) )
+                {
+                    m_properties.Remove( property.UILProperty );
+                    property.UILProperty.Changed -= new EventHandler( this.OnPropertyChanged );
+                    OnChange();
+                }
             }
             finally
             {
