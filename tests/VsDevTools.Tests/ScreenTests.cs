@@ -100,6 +100,21 @@ namespace VsDevTools.Tests
             Assert.False(modified);
         }
 
+        // A check box and a radio button whose controllers don't commit defaults still show the row's value.
+        [Fact]
+        public void Check_box_and_radio_button_that_commit_no_defaults_show_the_row_value()
+        {
+            System.Data.DataTable table = new System.Data.DataTable();
+            table.Columns.Add("ON", typeof(bool));
+            table.Rows.Add(true);
+            OracleUIVConCheckBox check = new OracleUIVConCheckBox(new CheckBox(), "ON") { Options = OracleUIVConOptions.DontSetCommitDefaults, Row = table.Rows[0] };
+            OracleUIVConRadioButton radio = new OracleUIVConRadioButton(new RadioButton(), "ON") { Options = OracleUIVConOptions.DontSetCommitDefaults, Row = table.Rows[0] };
+            check.Refresh();
+            radio.Refresh();
+            Assert.True(check.CheckBox.Checked);
+            Assert.True(radio.RadioButton.Checked);
+        }
+
         static T Field<T>(object o, string name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
