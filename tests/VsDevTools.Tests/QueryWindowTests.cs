@@ -172,5 +172,24 @@ namespace VsDevTools.Tests
             doc.ScriptFileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "h1_gone_" + Guid.NewGuid(), "q.sql");
             Assert.False(doc.SaveContentToFile("select 1 from dual", false));
         }
+
+        // Toggling the output mode enables the menu command of the other mode only. (The view is made
+        // without its constructor: its window needs the Oracle explorer, which the host can't create.)
+        [Fact]
+        public void Toggling_the_output_mode_leaves_only_the_other_mode_on_the_menu()
+        {
+            OracleUIVQueryDoc view = (OracleUIVQueryDoc)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(OracleUIVQueryDoc));
+            GC.SuppressFinalize(view);
+            OracleVSGCmdTarget target = new OracleVSGCmdTarget();
+            OracleVSGCmd grid = target.CreateCmd(OracleRESSat.guidCmdSet, 130u), text = target.CreateCmd(OracleRESSat.guidCmdSet, 129u);
+            object[] fields = { "m_cmdTarget", target, "m_tbOutputModeButton", new System.Windows.Forms.ToolBarButton(), "m_cmdSetQueryOutputGrid", grid, "m_cmdSetQueryOutputText", text };
+            for (int i = 0; i < fields.Length; i += 2)
+                typeof(OracleUIVQueryDoc).GetField((string)fields[i], BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, fields[i + 1]);
+
+            view.ToggleQueryOutputMode();
+            Assert.Equal(QueryOutputMode.Grid, view.QueryWindowOutputMode);
+            Assert.False(grid.Enabled);
+            Assert.True(text.Enabled);
+        }
     }
 }
