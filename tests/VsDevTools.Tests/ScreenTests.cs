@@ -115,6 +115,21 @@ namespace VsDevTools.Tests
             Assert.True(radio.RadioButton.Checked);
         }
 
+        // A node property removed through its property grid descriptor leaves the container and
+        // no longer notifies it.
+        [Fact]
+        public void Property_removed_by_its_descriptor_leaves_the_container()
+        {
+            OracleUILPropertyContainer container = new OracleUILPropertyContainer();
+            OracleUILProperty property = container.AddProperty(new OracleUILProperty("Cache", 20, "", "Misc", true));
+            int changes = 0;
+            container.Changed += (s, e) => changes++;
+            container.RemoveProperty(property.VSGProperty);
+            property.Value = 40;
+            Assert.Empty(container.Properties);
+            Assert.Equal(1, changes);
+        }
+
         static T Field<T>(object o, string name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
