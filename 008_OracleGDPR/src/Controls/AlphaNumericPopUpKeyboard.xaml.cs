@@ -224,8 +224,9 @@ namespace Oracle.GDPR.Controls
         }
 
         /// <summary>
-        /// Normal opens the keyboard right away. Hidden runs the caps toggle first and then starts
-        /// the shrink animation, and IsOpen turns false only when that animation completes.
+        /// Normal opens the keyboard right away. Hidden first brings the caps labels in line with
+        /// the system caps state and then starts the shrink animation, and IsOpen turns false only
+        /// when that animation completes.
         /// </summary>
         private static void StateChanged(DependencyObject element, DependencyPropertyChangedEventArgs e)
         {
@@ -238,9 +239,10 @@ namespace Oracle.GDPR.Controls
             }
             else if (state == KeyboardState.Hidden)
             {
-                // This is a toggle, not a reset. It flips the on-screen caps labels and the
-                // CapsLock flag from whatever they are now, and it sends no key event.
-                keyboard.ToggleCapsLock();
+                // The on-screen caps labels and the CapsLock flag are flipped only when they differ
+                // from the system caps state, so they follow it; no key event is sent.
+                if (keyboard.CapsLock != Keyboard.IsKeyToggled(Key.Capital))
+                    keyboard.ToggleCapsLock();
                 keyboard.HideKeyboard();
             }
         }
