@@ -47,7 +47,8 @@ namespace Oracle.VsDevTools
             decimal beginSnapshot,
             decimal endSnapshot,
             ADDMTask addmTask,
-            string sql);
+            string sql,
+            bool isSQLId);
 
         /// <summary>
         /// Type part of the document id for an existing task; Launch and UpdateId must both build
@@ -566,6 +567,7 @@ namespace Oracle.VsDevTools
                                           this.EndAWRSnapshotId, 
                                           this.m_addmTask, 
                                           sql, 
+                                          isSQLId, 
                                           new AsyncCallback(this.OnExecuteSQLTuningTaskAsyncCompletion), null);
 
             System.Threading.Thread.Sleep(500);
@@ -581,11 +583,13 @@ namespace Oracle.VsDevTools
             decimal beginSnapshot,
             decimal endSnapshot,
             ADDMTask addmTask,
-            string sql)
+            string sql,
+            bool isSQLId)
         {
             // A null task ends the job without executing it; the completion callback still runs.
             m_sqlTuningTaskExec = null;
-            m_sqlTuningTask = OracleUILADDMUtils.CreateSTATaskWithSQLId(uiv, this.ConnCtxSQLTune, beginSnapshot, endSnapshot, addmTask, sql);
+            m_sqlTuningTask = isSQLId ? OracleUILADDMUtils.CreateSTATaskWithSQLId(uiv, this.ConnCtxSQLTune, beginSnapshot, endSnapshot, addmTask, sql)
+                                      : OracleUILADDMUtils.CreateSTATaskWithSQLStmt(uiv, this.ConnCtxSQLTune, beginSnapshot, endSnapshot, sql);
             if (m_sqlTuningTask == null)
             {
                 return;

@@ -761,7 +761,7 @@ namespace Oracle.VsDevTools
 
         #region ADDM Tune SQL support
 
-        private delegate void AsyncExecuteSQLTuningTaskDelegate(OracleUIVDocViewBase uiv, OracleUILConnCtx connCtx, decimal beginSnapshot, decimal endSnapshot, Oracle.Management.Omo.ADDMTask addmTask, string sql);
+        private delegate void AsyncExecuteSQLTuningTaskDelegate(OracleUIVDocViewBase uiv, OracleUILConnCtx connCtx, decimal beginSnapshot, decimal endSnapshot, Oracle.Management.Omo.ADDMTask addmTask, string sql, bool isSQLId);
 
         /// <summary>
         /// Create and execute a SQL Tuning task for a specified ADDM task and SQL, in a separate thread
@@ -814,7 +814,7 @@ namespace Oracle.VsDevTools
 
             // start the excution of the ExecuteSQLTuningTaskMethod method in a new thread
             asyncExecSQLTask.BeginInvoke(panel.UIVDocView, this.ConnCtxSQLTune, this.BeginAWRSnapshotId, this.EndAWRSnapshotId,
-                this.m_addmTask, sql,
+                this.m_addmTask, sql, isSQLId,
                 new AsyncCallback(this.OnExecuteSQLTuningTaskAsyncCompletion), null);
 
             // The calling thread is blocked for half a second after the work has been started.
@@ -831,12 +831,14 @@ namespace Oracle.VsDevTools
         /// <param name="connCtx">the connection context</param>
         /// <param name="addmTask">the ADDM task</param>
         /// <param name="sql">the sql</param>
-        internal void ExecuteSQLTuningTaskMethod(OracleUIVDocViewBase uiv, OracleUILConnCtx connCtx, decimal beginSnapshot, decimal endSnapshot,  Oracle.Management.Omo.ADDMTask addmTask, string sql)
+        /// <param name="isSQLId">true when sql is a SQL id, false when it is SQL text</param>
+        internal void ExecuteSQLTuningTaskMethod(OracleUIVDocViewBase uiv, OracleUILConnCtx connCtx, decimal beginSnapshot, decimal endSnapshot,  Oracle.Management.Omo.ADDMTask addmTask, string sql, bool isSQLId)
         {
             // This uses the ConnCtxSQLTune property and not the connCtx parameter; a null task
             // means creation failed and the run stops here, with no execution from an earlier run.
             this.m_sqlTuningTaskExec = null;
-            this.m_sqlTuningTask = OracleUILADDMUtils.CreateSTATaskWithSQLId(uiv, ConnCtxSQLTune, beginSnapshot, endSnapshot, addmTask, sql);
+            this.m_sqlTuningTask = isSQLId ? OracleUILADDMUtils.CreateSTATaskWithSQLId(uiv, ConnCtxSQLTune, beginSnapshot, endSnapshot, addmTask, sql)
+                                           : OracleUILADDMUtils.CreateSTATaskWithSQLStmt(uiv, ConnCtxSQLTune, beginSnapshot, endSnapshot, sql);
             if (this.m_sqlTuningTask == null)
             {
                 // no task was created
