@@ -29,6 +29,7 @@ namespace Oracle.VsDevTools
         public OracleVSGOE(OracleUILOE uilOE)
 		{
              UILOE = uilOE;
+             VSGWindowPane = new OracleVSGWindowPane(this);
 		     Created += new EventHandler(OnCreated);
 
 		     m_eventSinks = new SortedList();
