@@ -64,6 +64,9 @@ namespace Oracle.VsDevTools
                 UILConns = m_uilConns.Values;
                 VSGCmdTarget = new OracleVSGCmdTarget();
                 VSGOE = new OracleVSGOE(this);
+                RootNode = new OracleUILRootNode();
+                UIVOE = new OracleUIVOE(this);
+                UIVOE.SelectedUILNodeChanged += new EventHandler(OnSelectedUILNodeChanged);
                 
                 if (Initialized != null)
                     {

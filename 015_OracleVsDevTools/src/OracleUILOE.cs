@@ -32,7 +32,11 @@ namespace Oracle.VsDevTools
                 UILConns = m_uilConns.Values;
                 VSGCmdTarget = new OracleVSGCmdTarget();
                 VSGOE = new OracleVSGOE(this);
-                // Subscribers cannot attach before construction, so this usually has no handler.
+                RootNode = new OracleUILRootNode();
+                UIVOE = new OracleUIVOE(this);
+                UIVOE.SelectedUILNodeChanged += new EventHandler(OnSelectedUILNodeChanged);
+                // UIVOE, created just above, is the handler here; others cannot attach before
+                // construction.
                 EventHandler handlers = Initialized;
                 if (handlers != null)
                     handlers(this, new EventArgs());
