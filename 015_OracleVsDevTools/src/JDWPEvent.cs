@@ -293,27 +293,12 @@ namespace Oracle.VsDevTools
             // Get the request id.
             if (base.RetrieveInfo(ref msgReader) &&
                 msgReader.ReadData(out m_valueTag) &&
-                msgReader.ReadData(out m_valueObjID, GetValueSize(m_valueTag)))
+                msgReader.ReadData(out m_valueObjID, m_virtualMachine.GetValueSize(m_valueTag)))
             {
                 bSuccess = true;
             }
 
             return bSuccess;
-        }
-
-        /// <summary>
-        /// Size in bytes of a tagged value as laid out in the message.
-        /// </summary>
-        private int GetValueSize(byte valueTag)
-        {
-            switch ((char)valueTag)
-            {
-                case 'B': case 'Z': return 1;
-                case 'C': case 'S': return 2;
-                case 'F': case 'I': return 4;
-                case 'D': case 'J': return 8;
-                default: return m_virtualMachine.VMProperties.ObjectIDSize;
-            }
         }
     }
 }

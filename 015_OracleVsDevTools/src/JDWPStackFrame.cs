@@ -137,7 +137,7 @@ namespace Oracle.VsDevTools
                         // value for the variable's type.
                         if (variable.GetJDWPType(out type) == false ||
                             msgReader.ReadData(out valTag) == false ||
-                            msgReader.ReadData(out val, GetValueSize(valTag)) == false ||
+                            msgReader.ReadData(out val, m_virtualMachine.GetValueSize((byte)valTag)) == false ||
                             JDWPValue.CreateObjectValue(m_virtualMachine, valTag, val, type.TypeEnum, out value) == false)
                         {
                             // A partial list would misalign values with variables, so it is
@@ -156,19 +156,6 @@ namespace Oracle.VsDevTools
             }
 
             return bCallRetVal;
-        }
-
-        // Size in bytes of a tagged value as laid out in the message.
-        private int GetValueSize(JDWPTag valueTag)
-        {
-            switch (valueTag)
-            {
-                case JDWPTag.BYTE: case JDWPTag.BOOLEAN: return 1;
-                case JDWPTag.CHAR: case JDWPTag.SHORT: return 2;
-                case JDWPTag.FLOAT: case JDWPTag.INT: return 4;
-                case JDWPTag.DOUBLE: case JDWPTag.LONG: return 8;
-                default: return m_virtualMachine.VMProperties.ObjectIDSize;
-            }
         }
 
         // Returns the signature of the variable of the stack frame

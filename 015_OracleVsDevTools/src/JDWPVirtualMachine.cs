@@ -122,6 +122,21 @@ namespace Oracle.VsDevTools
             }
         }
 
+        /// <summary>
+        /// Size in bytes of a tagged value as laid out in the message.
+        /// </summary>
+        internal int GetValueSize(byte valueTag)
+        {
+            switch ((char)valueTag)
+            {
+                case 'B': case 'Z': return 1;
+                case 'C': case 'S': return 2;
+                case 'F': case 'I': return 4;
+                case 'D': case 'J': return 8;
+                default: return m_jdwpVMProps.ObjectIDSize;
+            }
+        }
+
         internal JDWPEventRequestManager EventRequestManager
         {
             get
