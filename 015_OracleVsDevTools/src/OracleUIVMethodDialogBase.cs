@@ -1060,7 +1060,7 @@ namespace Oracle.VsDevTools
                     dataTypeName = omoParam.DataType.CustomType;
                     break;
                 default:
-                    dataTypeName = omoParam.DataType.PLSQLType.ToString();
+                    dataTypeName = Connection.PLSQLTypeEnumValue(omoParam.DataType.PLSQLType);
                     break;
             }
         }
