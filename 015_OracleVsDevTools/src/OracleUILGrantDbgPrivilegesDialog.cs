@@ -331,9 +331,9 @@ END;";
 					errorString = exc.Message;
 					OracleUILGlobal.WriteToVsActivityLog(OracleVSTraceMsgType.EXCEPTION, "OracleUILGrantDbgPrivilegesDialog.GrantDebugPrivileges", errorString, 0, exc);
 				}
-				outputPaneStrings = new string[outputPaneArrayList.Count];
-				outputPaneArrayList.CopyTo(outputPaneStrings);
 			}
+			outputPaneStrings = new string[outputPaneArrayList.Count];
+			outputPaneArrayList.CopyTo(outputPaneStrings);
 		}
 
 		/// <summary>
