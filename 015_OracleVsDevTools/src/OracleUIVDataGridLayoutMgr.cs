@@ -414,7 +414,7 @@ namespace Oracle.VsDevTools {
 					if (tmp == 0) {
 						tmp = 1;
 					}
-					m_dataGrid.Height = (tmp * (m_dataGrid.Font.Height + 1)) + (m_dataGrid.Font.Height + 10);
+					m_dataGrid.Height = Math.Min((tmp * (m_dataGrid.Font.Height + 1)) + (m_dataGrid.Font.Height + 10), m_dataGrid.Height);
                 }
 
                 if ( m_autosizeColumns ) {
