@@ -74,5 +74,20 @@ namespace VsDevTools.Tests
             Assert.Contains("VARCHAR2(10 CHAR)", sql);
             Assert.Contains("NVARCHAR2(20)", sql);
         }
+
+        // A procedure's DOUBLE PRECISION parameter shows in the parameter grid as its type keyword.
+        [Fact]
+        public void Method_dialog_shows_a_built_in_parameter_type_as_its_keyword()
+        {
+            OracleUILConnCtx connCtx = PackageTests.OpenConnCtx();
+            Parameter parameter = new Parameter(new StoredProcedure(connCtx.OmoSchema));
+            parameter.DataType.PLSQLType = PLSQLType.DOUBLE_PRECISION;
+            string dataType;
+            bool isRef;
+
+            new OracleUIVMethodDialogBase().GetDataTypeFromOmoParameter(parameter, out dataType, out isRef);
+
+            Assert.Equal("DOUBLE PRECISION", dataType);
+        }
     }
 }
