@@ -130,6 +130,18 @@ namespace VsDevTools.Tests
             Assert.Equal(1, changes);
         }
 
+        // A grid sized to its rows keeps the height it has when its rows would need more.
+        [Fact]
+        public void Grid_sized_to_its_rows_keeps_its_height_when_the_rows_need_more()
+        {
+            DataGrid grid = new DataGrid { Height = 100, DataSource = new List<string>(new string[50]) };
+            OracleUIVDataGridLayoutMgr layout = new OracleUIVDataGridLayoutMgr { DataGrid = grid };
+
+            layout.SizeToRows = true;
+
+            Assert.Equal(100, grid.Height);
+        }
+
         static T Field<T>(object o, string name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
