@@ -272,7 +272,11 @@ namespace Oracle.Management.Omo
                 (user.m_currAttributes.m_authenticationType == 
                     AuthenticationType.Password &&
                     user.m_currAttributes.m_password != 
-                    user.m_dbAttributes.m_password)))))
+                    user.m_dbAttributes.m_password) ||
+                (user.m_currAttributes.m_authenticationType == 
+                    AuthenticationType.Global &&
+                    user.m_currAttributes.m_globalName != 
+                    user.m_dbAttributes.m_globalName)))))
 			{
 				string str = string.Empty;
                 
