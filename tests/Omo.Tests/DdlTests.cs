@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Reflection;
 using Oracle.DataAccess.Client;
 using Oracle.Management.Omo;
 using Xunit;
@@ -163,6 +164,25 @@ namespace Omo.Tests
             Role role = new Role(m_conn);
             role.Name = "R1";
             Assert.StartsWith("CREATE ROLE \"R1\"", role.GetCreateSQL());
+        }
+
+        [Fact]
+        public void AlterOfGlobalUserWritesItsNewGlobalName()
+        {
+            User user = new User(m_conn);
+            user.Name = "U1";
+            user.AuthenticationType = AuthenticationType.Global;
+            user.GlobalName = "cn=old";
+            // As Create leaves it (the stand-in has no CREATE USER): in the database, unchanged, quotas known.
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            FieldInfo internalState = typeof(OmoObject).GetField("m_internalState", flags);
+            internalState.SetValue(user, Enum.Parse(internalState.FieldType, "Database"));
+            typeof(OmoObject).GetField("m_state", flags).SetValue(user, ObjectState.InDatabase);
+            typeof(User).GetField("m_bTableSpaceQuotaFetched", flags).SetValue(user, true);
+            user.Initialize();
+
+            user.GlobalName = "cn=new";
+            Assert.Contains("IDENTIFIED GLOBALLY AS 'cn=new'", user.GetAlterSQL());
         }
 
         [Fact]
