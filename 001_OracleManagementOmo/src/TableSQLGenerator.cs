@@ -1378,7 +1378,7 @@ namespace Oracle.Management.Omo
 			if(!string.IsNullOrEmpty(strCheckCondition))
 			{
 				// Column name is not case sensitive if it is not double quoted
-				System.Text.RegularExpressions.Regex exp = new System.Text.RegularExpressions.Regex(@"(.*)\s+is\s+not\s+null", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+				System.Text.RegularExpressions.Regex exp = new System.Text.RegularExpressions.Regex(@"^(.*)\s+is\s+not\s+null$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 				System.Text.RegularExpressions.Match match = exp.Match(strCheckCondition.Trim());
 				if(match.Success)
 				{
