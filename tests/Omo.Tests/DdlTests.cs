@@ -61,6 +61,19 @@ namespace Omo.Tests
         }
 
         [Fact]
+        public void CheckThatStartsWithANotNullTestOfANotNullColumnIsKept()
+        {
+            RelationalTable table = NewTable();
+            table.Columns[0].IsNullable = false;
+            CheckConstraint ck = new CheckConstraint(table);
+            ck.Name = "T1_CK";
+            ck.CheckCondition = "ID IS NOT NULL AND ID > 0";
+            table.Constraints.Add(ck);
+
+            Assert.Contains("ID IS NOT NULL AND ID > 0", table.GenerateCreateSQLScript(true));
+        }
+
+        [Fact]
         public void IndexScriptIsNormalAscending()
         {
             RelationalTable table = NewTable();
