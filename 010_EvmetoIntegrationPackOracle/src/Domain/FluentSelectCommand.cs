@@ -155,9 +155,13 @@ namespace Evmeto.IntegrationPack.Oracle.Domain
                 sb.AppendFormat(CultureInfo.InvariantCulture, " ORDER BY {0} {1}", _orderBy.EncloseInDoubleQuotes(), _ascending ? "ASC" : "DESC");
             }
 
-            // Return if TOP is not supplied.
+            // Return if TOP is not supplied; an OFFSET still applies on its own.
             if(!_top.HasValue || _top < 0)
             {
+                if(_offset > 0)
+                {
+                    sb.AppendFormat(CultureInfo.InvariantCulture, " OFFSET {0} ROWS", _offset);
+                }
                 return sb.ToString();
             }
 
