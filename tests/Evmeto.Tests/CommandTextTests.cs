@@ -34,6 +34,15 @@ namespace Evmeto.Tests
         }
 
         [Fact]
+        public void Select_rows_skips_the_offset_also_without_a_row_limit()
+        {
+            var command = new FluentSelectCommand(Items(), Factory, NullLogger.Instance);
+            command.AcendingOrderBy("ID").Offset(5);
+
+            Assert.Equal("SELECT \"ID\", \"NAME\" FROM \"HR\".\"ITEMS\" ORDER BY \"ID\" ASC OFFSET 5 ROWS", command.BuildCommandText());
+        }
+
+        [Fact]
         public void Update_rows_sets_the_given_columns_only_and_matches_null_with_is_null()
         {
             var inputs = new InputCollection();
