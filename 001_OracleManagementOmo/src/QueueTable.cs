@@ -1112,6 +1112,10 @@ namespace Oracle.Management.Omo
             {
                 m_currAttributes.m_comments = (string)val;
             }
+
+            // The dates come from the queue table's row in ALL_OBJECTS.
+            m_crtDateTime = dataRead.GetOracleDate(dataRead.GetOrdinal("CREATED"));
+            m_modDateTime = dataRead.GetOracleDate(dataRead.GetOrdinal("LAST_DDL_TIME"));
         }
 
 		/// <summary>

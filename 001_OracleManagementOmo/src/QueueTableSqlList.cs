@@ -10,7 +10,7 @@ namespace Oracle.Management.Omo
 	internal class QueueTableSqlList : SqlListBase
 	{
 		private const string QueueTableRefreshQuery =
-			"\r\n" + "SELECT  OWNER,\r\n        QUEUE_TABLE NAME,\r\n        TYPE,\r\n        OBJECT_TYPE,\r\n        SORT_ORDER,\r\n        RECIPIENTS,\r\n        MESSAGE_GROUPING,\r\n        COMPATIBLE,\r\n        PRIMARY_INSTANCE,\r\n        SECONDARY_INSTANCE,\r\n        USER_COMMENT,\r\n        SECURE\r\nFROM    ALL_QUEUE_TABLES\r\nWHERE   OWNER = :OWNER\r\nAND     QUEUE_TABLE = :NAME";
+			"\r\n" + "SELECT  OWNER,\r\n        QUEUE_TABLE NAME,\r\n        TYPE,\r\n        OBJECT_TYPE,\r\n        SORT_ORDER,\r\n        RECIPIENTS,\r\n        MESSAGE_GROUPING,\r\n        COMPATIBLE,\r\n        PRIMARY_INSTANCE,\r\n        SECONDARY_INSTANCE,\r\n        USER_COMMENT,\r\n        SECURE,\r\n        (SELECT O.CREATED FROM ALL_OBJECTS O WHERE O.OWNER = QT.OWNER AND O.OBJECT_NAME = QT.QUEUE_TABLE AND O.OBJECT_TYPE = 'TABLE') CREATED,\r\n        (SELECT O.LAST_DDL_TIME FROM ALL_OBJECTS O WHERE O.OWNER = QT.OWNER AND O.OBJECT_NAME = QT.QUEUE_TABLE AND O.OBJECT_TYPE = 'TABLE') LAST_DDL_TIME\r\nFROM    ALL_QUEUE_TABLES QT\r\nWHERE   OWNER = :OWNER\r\nAND     QUEUE_TABLE = :NAME";
 		
 		/// <summary>
 		/// This clause binds :OWNER and :NAME, the same names as in the refresh query, so one set
