@@ -1,4 +1,5 @@
 using System;
+using Oracle.DataAccess.Client;
 using Oracle.Management.Omo;
 using Xunit;
 
@@ -35,6 +36,30 @@ namespace Omo.Tests
                 PLSQLCompilerFlags flags = new PLSQLCompilerFlags();
                 flags.Debug = true;
                 Assert.Contains("PLSQL_OPTIMIZE_LEVEL = 1", flags.GetParameterClause(conn));
+            }
+            finally
+            {
+                conn.Close();
+            }
+        }
+
+        [Fact]
+        public void QueueTablesCarryTheirCreateAndModifyDates()
+        {
+            // Session-private views stand for the dictionary views the queue table query reads.
+            OracleConnection driverConn = StandIn.OpenDriver(";Pooling=false");
+            using (OracleCommand cmd = new OracleCommand("CREATE TEMP VIEW ALL_QUEUE_TABLES AS SELECT 'SCOTT'::text OWNER, 'QT1'::text QUEUE_TABLE, 'RAW'::text TYPE, NULL::text OBJECT_TYPE, "
+                + "'ENQUEUE_TIME'::text SORT_ORDER, 'SINGLE'::text RECIPIENTS, 'NONE'::text MESSAGE_GROUPING, '10.0.0'::text COMPATIBLE, NULL::numeric PRIMARY_INSTANCE, "
+                + "NULL::numeric SECONDARY_INSTANCE, NULL::text USER_COMMENT, 'NO'::text SECURE; "
+                + "CREATE TEMP VIEW ALL_OBJECTS AS SELECT 'SCOTT'::text OWNER, 'QT1'::text OBJECT_NAME, 'TABLE'::text OBJECT_TYPE, "
+                + "TIMESTAMP '2024-01-02 03:04:05' CREATED, TIMESTAMP '2024-02-03 04:05:06' LAST_DDL_TIME", driverConn))
+                cmd.ExecuteNonQuery();
+            Connection conn = new Connection(driverConn);
+            try
+            {
+                QueueTable qt = conn.GetQueueTables(true, false)[0];
+                Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5), qt.CreateDateTime);
+                Assert.Equal(new DateTime(2024, 2, 3, 4, 5, 6), qt.ModifyDateTime);
             }
             finally
             {
