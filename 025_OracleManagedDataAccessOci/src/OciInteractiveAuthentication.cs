@@ -296,7 +296,7 @@ namespace Oracle.ManagedDataAccess.Oci
           Trace.Write(OracleTraceLevel.Private, OracleTraceTag.Error, OracleTraceClassName.OciInteractiveAuthentication, OracleTraceFuncName.OpenBrowser, $"Failed open browser with url: {urlPath}{Environment.NewLine}{e}");
         }
 
-        return;
+        throw;
       }
       finally
       {
