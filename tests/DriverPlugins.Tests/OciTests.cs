@@ -134,6 +134,21 @@ namespace DriverPlugins.Tests
 
       Assert.Throws<ArgumentException>(() => conn.m_tokenProvider.GetAccessToken(conn.m_tokenConfiguration));
     }
+
+    [Fact]
+    public void InteractiveLoginWithoutBrowserFailsInsteadOfWaiting()
+    {
+      OracleConnection conn = TokenConnection(new OciTokenAuthentication { ConfigurationFile = m_config });
+      conn.m_tokenConfiguration.SetTokenParameterValue(TokenParam.OracleTokenAuth, OracleTokenAuth.OciInteractive);
+
+      // No browser launcher on the path, so starting the browser throws.
+      using (new EnvScope().Set("PATH", m_dir))
+      {
+        var login = System.Threading.Tasks.Task.Run(() => conn.m_tokenProvider.GetAccessToken(conn.m_tokenConfiguration));
+        AggregateException e = Assert.Throws<AggregateException>(() => login.Wait(TimeSpan.FromSeconds(20)));
+        Assert.IsType<System.ComponentModel.Win32Exception>(e.InnerException);
+      }
+    }
   
     [Fact]
     public void ObjectStorageEventOnWebhookDropsCachedConfiguration()
