@@ -85,6 +85,9 @@ namespace Oracle.ManagedDataAccess.Oci
         OpenBrowser(region, tenancyName, (RsaKeyParameters)cipherKeyPair.Public, redirectAddress);
         m_manualResetEvent.WaitOne();
 
+        if (m_sessionToken == null)
+          throw new System.IO.InvalidDataException("missing security_token");
+
         // With no region given, the login page is the generic one, so the region is taken from the
         // issuer_region claim of the id token.
         region ??= GetIssuerRegion();
@@ -181,10 +184,11 @@ namespace Oracle.ManagedDataAccess.Oci
           {
             var queryStrings = request.QueryString;
 
-            // Both tokens are written before Set, so the waiting thread reads filled fields after
-            // WaitOne returns.
-            m_sessionToken = queryStrings["security_token"].ToString();
-            m_idToken = queryStrings["id_token"].ToString();
+            // Both tokens are written before Set, so the waiting thread reads them after WaitOne
+            // returns; a login that was cancelled or failed redirects with error parameters instead,
+            // and leaves them null.
+            m_sessionToken = queryStrings["security_token"];
+            m_idToken = queryStrings["id_token"];
 
             HttpListenerResponse response = context.Response;
             response.ContentLength64 = 0;
