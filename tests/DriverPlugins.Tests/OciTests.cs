@@ -149,6 +149,31 @@ namespace DriverPlugins.Tests
         Assert.IsType<System.ComponentModel.Win32Exception>(e.InnerException);
       }
     }
+
+    [Fact]
+    public void InteractiveLoginRedirectWithErrorFailsTheLogin()
+    {
+      OracleConnection conn = TokenConnection(new OciTokenAuthentication { ConfigurationFile = m_config });
+      conn.m_tokenConfiguration.SetTokenParameterValue(TokenParam.OracleTokenAuth, OracleTokenAuth.OciInteractive);
+      // A browser that starts and leaves the redirect to the test.
+      string browser = Path.Combine(m_dir, "xdg-open");
+      File.WriteAllText(browser, "#!/bin/sh\nexit 0\n");
+      File.SetUnixFileMode(browser, UnixFileMode.UserRead | UnixFileMode.UserExecute);
+
+      using (new EnvScope().Set("PATH", m_dir))
+      using (var http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
+      {
+        var login = System.Threading.Tasks.Task.Run(() => conn.m_tokenProvider.GetAccessToken(conn.m_tokenConfiguration));
+        // A cancelled login comes back with error parameters in place of the tokens.
+        for (int i = 0; i < 50 && !login.IsCompleted; i++)
+        {
+          try { http.GetAsync("http://localhost:8181/token?error=access_denied&error_description=cancelled").GetAwaiter().GetResult(); break; }
+          catch (HttpRequestException) { Thread.Sleep(100); }
+        }
+        AggregateException e = Assert.Throws<AggregateException>(() => login.Wait(TimeSpan.FromSeconds(20)));
+        Assert.IsType<InvalidDataException>(e.InnerException);
+      }
+    }
   
     [Fact]
     public void ObjectStorageEventOnWebhookDropsCachedConfiguration()
