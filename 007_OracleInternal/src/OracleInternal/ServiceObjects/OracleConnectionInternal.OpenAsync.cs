@@ -49,13 +49,12 @@ namespace OracleInternal.ServiceObjects
         lock (OracleConfiguration.s_syncObj)
         {
           // Checked again under the lock so two connections opening at the same time do not both
-          // load the files. The flag is set before any file is read, so later opens skip this
-          // block whatever the outcome.
+          // load the files. The flag is set once the files are read, so an open that comes while
+          // they load waits for them, and a failed load is tried again by the next open.
           if (m_bAtLeastOneConOpen == false)
           {
             bool bTnsFileSet = false;
 
-            m_bAtLeastOneConOpen = true;
             string strTnsAdminPath = ConfigBaseClass.m_TnsAdminLocation;
 
             // A missing entry means the property was never set through OracleConfiguration;
@@ -186,6 +185,7 @@ namespace OracleInternal.ServiceObjects
                 }
               }
             }
+            m_bAtLeastOneConOpen = true;
           }
         }
       }
