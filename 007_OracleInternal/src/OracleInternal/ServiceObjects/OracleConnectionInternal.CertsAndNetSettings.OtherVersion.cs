@@ -745,6 +745,11 @@ internal partial class OracleConnectionInternal
             m_sessionTxnPriority = value;
             if (m_connectionState == ConnectionState.Open)
             {
+                // A set made inside a transaction throws before the server-side change is sent.
+                if (IsInTransaction)
+                {
+                    throw new InvalidOperationException(OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CON_CURRENTLY_IN_TRANSACTION));
+                }
                 if (m_oracleConnectionImpl != null)
                 {
                     if (!m_oracleConnectionImpl.SupportTransactionPriority)
@@ -761,14 +766,7 @@ internal partial class OracleConnectionInternal
                     {
                         OracleFailoverMgrImpl.DisableReplayByApplicationCall(m_proxy, "set_TransactionPriority");
                     }
-                    // The server-side change is sent before the transaction check below. If a
-                    // transaction is active, the exception comes after the priority has already
-                    // been applied.
                     m_oracleConnectionImpl.SetTransactionPriority(m_sessionTxnPriority);
-                }
-                if (IsInTransaction)
-                {
-                    throw new InvalidOperationException(OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CON_CURRENTLY_IN_TRANSACTION));
                 }
             }
             // Reached only when no exception was thrown. On a closed connection it records that

@@ -1011,11 +1011,14 @@ namespace OracleInternal.ServiceObjects
         // throws. m_bSessionTxnPrioritySet is set only when the whole setter completes.
         m_sessionTxnPriority = value;
 
-        // While the connection is open, the impl is updated before the transaction check. A set
-        // made inside a transaction therefore throws after the new priority has been applied. When
-        // the state is open but there is no impl, only the transaction check runs.
+        // While the connection is open, a set made inside a transaction throws before the impl
+        // is updated, so the session keeps its priority.
         if (m_connectionState == ConnectionState.Open)
         {
+          // A current Txn exists?  Exception
+          if (IsInTransaction)
+            throw new InvalidOperationException(OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CON_CURRENTLY_IN_TRANSACTION));
+
           // Conn is open? Set trxn priority in OCI indirectly
           // by calling the impl
           if (m_oracleConnectionImpl != null)
@@ -1045,16 +1048,9 @@ namespace OracleInternal.ServiceObjects
             }
 
 
-            // important that impl is called first, and then followed by 
-            // server check
-
             // Now set it in the impl
             m_oracleConnectionImpl.SetTransactionPriority(m_sessionTxnPriority);
           }
-
-          // Finally, a current Txn exists?  Exception
-          if (IsInTransaction)
-            throw new InvalidOperationException(OracleStringResourceManager.GetErrorMesg(ResourceStringConstants.CON_CURRENTLY_IN_TRANSACTION));
         }
 
 
