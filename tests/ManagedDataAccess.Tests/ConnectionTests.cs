@@ -153,6 +153,30 @@ namespace ManagedDataAccess.Tests
     }
 
     [Fact]
+    public void TransactionPrioritySetInTransactionIsRefusedAndLeftUnchanged()
+    {
+      // A server that supports transaction priorities (23 on).
+      string version = Environment.GetEnvironmentVariable("ORACLE_SERVER_VERSION");
+      Environment.SetEnvironmentVariable("ORACLE_SERVER_VERSION", "23.0.0.0.0");
+      try
+      {
+        using (OracleConnection conn = new OracleConnection(ConnStr(Password) + ";Pooling=false"))
+        {
+          conn.Open();
+          conn.m_delegate.TransactionPriority = OracleTransactionPriority.Medium;
+          OracleTransaction txn = conn.BeginTransaction();
+          Assert.Throws<InvalidOperationException>(() => conn.m_delegate.TransactionPriority = OracleTransactionPriority.Low);
+          Assert.Equal(OracleTransactionPriority.Medium, conn.m_delegate.TransactionPriority);
+          txn.Rollback();
+        }
+      }
+      finally
+      {
+        Environment.SetEnvironmentVariable("ORACLE_SERVER_VERSION", version);
+      }
+    }
+
+    [Fact]
     public void CommandRunProducesSpanWhenTracingIsSet()
     {
       var spans = new List<Activity>();
