@@ -5,7 +5,7 @@ namespace Oracle.VsDevTools.SchemaCompare
     /// <summary>
     /// A class to represent cluster indexes collection.
     /// </summary>
-    internal class OracleScClusterIndexCollection : OracleScObjectCollection<OracleScViewIndex>
+    internal class OracleScClusterIndexCollection : OracleScObjectCollection<OracleScClusterIndex>
     {
         /// <summary>
         /// Instance property.
