@@ -660,16 +660,17 @@ namespace Oracle.VsDevTools.SchemaCompare
       {
         srcPropVal = srcProps[s_strWhenClause];
         tgtPropVal = tgtProps[s_strWhenClause];
-        // When the WHEN clauses differ, a non-empty source clause wins, then the target clause.
-        // Only if both are blank is an element written with the target value as an attribute.
-        if (!string.IsNullOrEmpty(srcPropVal) && !string.IsNullOrEmpty(srcPropVal.Trim()))
+        // When the WHEN clauses differ and only one side has one, that clause is written alone.
+        // Otherwise (both set, or both blank) one element holds the source value, with the target
+        // value as an attribute.
+        if (!string.IsNullOrEmpty(srcPropVal) && !string.IsNullOrEmpty(srcPropVal.Trim()) && (string.IsNullOrEmpty(tgtPropVal) || string.IsNullOrEmpty(tgtPropVal.Trim())))
         {
           node = doc.CreateElement(s_strWhenCondition);
           node.SetAttribute(s_strSrc, "2");
           node.InnerText = srcPropVal;
           parent.AppendChild(node);
         }
-        else if (!string.IsNullOrEmpty(tgtPropVal) && !string.IsNullOrEmpty(tgtPropVal.Trim()))
+        else if (!string.IsNullOrEmpty(tgtPropVal) && !string.IsNullOrEmpty(tgtPropVal.Trim()) && (string.IsNullOrEmpty(srcPropVal) || string.IsNullOrEmpty(srcPropVal.Trim())))
         {
           node = doc.CreateElement(s_strWhenCondition);
           node.SetAttribute(s_strSrc, "1");
