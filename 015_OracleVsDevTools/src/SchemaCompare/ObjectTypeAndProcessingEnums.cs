@@ -212,10 +212,10 @@ namespace Oracle.VsDevTools.SchemaCompare
         [OracleDisplayName("Index Storage Properties")]
         IndexStorageProperties,
       
-        [OracleDisplayName("XML Table Storage Properties")]
+        [OracleDisplayName("Rel Table Storage Properties")]
         RelTableStorageProperties,
       
-        [OracleDisplayName("Rel Table Storage Properties")]
+        [OracleDisplayName("XML Table Storage Properties")]
         XMLTableStorageProperties,
 
         [OracleDisplayName("Rel Table IOT Storage Properties")]
