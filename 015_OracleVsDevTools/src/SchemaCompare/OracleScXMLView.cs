@@ -13,7 +13,7 @@ namespace Oracle.VsDevTools.SchemaCompare
 	{
 		public override OracleScObjectType ObjectType
 		{
-			get { return OracleScObjectType.XMLTableColumn; }
+			get { return OracleScObjectType.XMLViewColumn; }
 		}
 
 		public override OracleScObjectStructuralType StructuralType
