@@ -162,5 +162,19 @@ namespace VsDevTools.Tests
 
             Assert.Equal(OracleScDifferenceType.Identical, ObjectDifferences(root, OracleScObjectType.Sequence)["S1"]);
         }
+
+        [Fact]
+        public void Cluster_index_only_in_the_source_is_reported_missing_in_the_target()
+        {
+            OracleScObjectModel source = Model(new OracleScSequence[0]);
+            OracleScClusterIndex index = new OracleScClusterIndex();
+            index.Owner = "HR"; index.Name = "EMP_DEPT_IDX"; index.TableOwner = "HR"; index.TableName = "EMP_DEPT";
+            SetEmptyCollections(index, index);
+            ((OracleScSchema)source.Schemas.TypedData.First()).Indexes.ClusterIndexes.TypedData = new List<IOracleScObject> { index };
+
+            IOracleScBaseDifference root = Compare(source, Model(new OracleScSequence[0]));
+
+            Assert.Equal(OracleScDifferenceType.RightOperandMissing, ObjectDifferences(root, OracleScObjectType.ClusterIndex)["EMP_DEPT_IDX"]);
+        }
     }
 }
