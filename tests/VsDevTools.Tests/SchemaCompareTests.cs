@@ -176,5 +176,43 @@ namespace VsDevTools.Tests
 
             Assert.Equal(OracleScDifferenceType.RightOperandMissing, ObjectDifferences(root, OracleScObjectType.ClusterIndex)["EMP_DEPT_IDX"]);
         }
+
+        private static OracleScTableTrigger Trigger(string when)
+        {
+            OracleScTableTrigger t = new OracleScTableTrigger();
+            t.Owner = "HR"; t.Name = "EMP_TRG"; t.TableOwner = "HR"; t.TableName = "EMP"; t.BaseObjectType = "TABLE";
+            t.Type = "BEFORE EACH ROW"; t.TriggeringEvent = "INSERT"; t.ReferencingNames = "REFERENCING NEW AS NEW OLD AS OLD";
+            t.Description = "EMP_TRG BEFORE INSERT ON EMP FOR EACH ROW"; t.WhenClause = when;
+            t.ActionType = "PL/SQL"; t.TriggerBody = "BEGIN NULL; END;";
+            return t;
+        }
+
+        [Fact]
+        public void Trigger_difference_keeps_both_when_clauses()
+        {
+            OracleScObjectModel source = Model(new OracleScSequence[0]);
+            OracleScObjectModel target = Model(new OracleScSequence[0]);
+            ((OracleScSchema)source.Schemas.TypedData.First()).Triggers.TableTriggers.TypedData = new List<IOracleScObject> { Trigger("NEW.SAL > 0") };
+            ((OracleScSchema)target.Schemas.TypedData.First()).Triggers.TableTriggers.TypedData = new List<IOracleScObject> { Trigger("NEW.SAL > 100") };
+            OracleScBaseDifference trigger = null;
+            FindObjectDifference(Compare(source, target), OracleScObjectType.TableTrigger, ref trigger);
+
+            OracleScTriggerSXML sxml = new OracleScTriggerSXML("HR", "HR");
+            Assert.True(sxml.LoadFromDiff(trigger, OracleScComparisonDirectionDisplay.SourceToTarget, new List<SchemaCompareObjectTypes>(), false));
+
+            string xml = sxml.XML.OuterXml;
+            Assert.Contains("NEW.SAL &gt; 0", xml);
+            Assert.Contains("NEW.SAL &gt; 100", xml);
+        }
+
+        private static void FindObjectDifference(IOracleScBaseDifference difference, OracleScObjectType type, ref OracleScBaseDifference result)
+        {
+            OracleScObjectDifference od = difference as OracleScObjectDifference;
+            if (od != null && od.LeftOperand != null && od.LeftOperand.ObjectType == type)
+                result = od;
+            if (difference.Children != null)
+                foreach (IOracleScBaseDifference child in difference.Children)
+                    FindObjectDifference(child, type, ref result);
+        }
     }
 }
