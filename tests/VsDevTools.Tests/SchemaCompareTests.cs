@@ -7,7 +7,9 @@ using Xunit;
 namespace VsDevTools.Tests
 {
     // Schema Compare: two object models compared the way OracleScDbModelsProcessor wires the
-    // comparison, and the update script generated for their differences.
+    // comparison, and the update script generated for their differences. The display names of the
+    // object kinds are read through the sited package, so the cases share it with the package tests.
+    [Collection("package")]
     public class SchemaCompareTests
     {
         private static OracleScSequence Seq(string name, decimal increment, string cycle, decimal lastNumber)
@@ -175,6 +177,16 @@ namespace VsDevTools.Tests
             IOracleScBaseDifference root = Compare(source, Model(new OracleScSequence[0]));
 
             Assert.Equal(OracleScDifferenceType.RightOperandMissing, ObjectDifferences(root, OracleScObjectType.ClusterIndex)["EMP_DEPT_IDX"]);
+        }
+
+        [Fact]
+        public void Table_storage_kinds_convert_to_and_from_their_own_names()
+        {
+            PackageTests.SitedPackage();
+            System.ComponentModel.TypeConverter converter = System.ComponentModel.TypeDescriptor.GetConverter(typeof(OracleScObjectType));
+
+            Assert.Equal(OracleScObjectTypeStrings.c_sRelTableStorageProperties, converter.ConvertToString(OracleScObjectType.RelTableStorageProperties));
+            Assert.Equal(OracleScObjectType.XMLTableStorageProperties, converter.ConvertFrom(OracleScObjectTypeStrings.c_sXMLTableStorageProperties));
         }
 
         private static OracleScTableTrigger Trigger(string when)
