@@ -443,7 +443,7 @@ namespace Oracle.VsDevTools
             }
         }
 
-        private CollectionTypeCollection GetCollectionTypes()
+        internal CollectionTypeCollection GetCollectionTypes()
         {
             return GetCollectionTypes(false, false);
         }

@@ -99,8 +99,8 @@ namespace Oracle.VsDevTools
         }
 
         /// <summary>
-        /// Only object types are added as children here; collection type nodes are added when a
-        /// collection type is created from this node.
+        /// The object types and the collection types (varrays and nested tables) of the schema are
+        /// added as children.
         /// </summary>
         protected override void OnPopChildren()
         {
@@ -111,6 +111,11 @@ namespace Oracle.VsDevTools
             foreach (ObjectType objectType in objectTypeColl)
             {
                 subNodeCollection.Add(new OracleUILObjectTypeNode(ConnCtx, objectType, false, false));
+            }
+
+            foreach (CollectionType collectionType in ConnCtx.GetCollectionTypes())
+            {
+                subNodeCollection.Add(new OracleUILCollectionTypeNode(ConnCtx, collectionType, false, false));
             }
 
             AddChildren(subNodeCollection);
