@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Omo = Oracle.Management.Omo;
 using Oracle.VsDevTools;
 using Oracle.VsDevTools.DDEX2;
 using Oracle.VsDevTools.SchemaCompare.UserInterface;
@@ -140,6 +142,25 @@ namespace VsDevTools.Tests
             layout.SizeToRows = true;
 
             Assert.Equal(100, grid.Height);
+        }
+
+        // The explorer's user defined types category lists the schema's collection types beside
+        // its object types.
+        [Fact]
+        public void Udt_category_lists_the_collection_types_of_the_schema()
+        {
+            OracleUILConnCtx connCtx = PackageTests.OpenConnCtx();
+            object data = Field<object>(connCtx, "m_vData");
+            BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            Omo.CollectionTypeCollection types = (Omo.CollectionTypeCollection)Activator.CreateInstance(typeof(Omo.CollectionTypeCollection), flags, null, new object[] { false }, null);
+            types.Add(new Omo.CollectionType(connCtx.OmoSchema) { Name = "NUM_LIST" });
+            data.GetType().GetField("m_collectionTypes", flags).SetValue(data, types);
+            data.GetType().GetField("m_objectTypes", flags).SetValue(data, Activator.CreateInstance(typeof(Omo.ObjectTypeCollection), flags, null, new object[] { false }, null));
+
+            OracleUILUDTCatNode node = new OracleUILUDTCatNode(connCtx);
+            node.PopChildren();
+
+            Assert.Contains(node.Children.Cast<OracleUILNodeBase>(), c => c is OracleUILCollectionTypeNode);
         }
 
         static T Field<T>(object o, string name)
