@@ -20,12 +20,12 @@ namespace Oracle.VsDevTools.DDEX
             // Conditions are keyed by property descriptors of OracleConnectionDataProperties, so
             // the names below must match its property names exactly or the indexer yields null.
             PropertyDescriptorCollection propertyDescriptorCollection = TypeDescriptor.GetProperties(typeof(OracleConnectionDataProperties));
-            // Schemas and collections default to empty arrays, meaning nothing has been chosen
-            // yet.
+            // Schemas and collections default to empty lists, meaning nothing has been chosen
+            // yet; the collections are a visibility object, made from the empty list.
             AddCondition(new OracleCategoryFilterStringArrayCondition(propertyDescriptorCollection["Schemas"],
                 0, new string[0]));
-            AddCondition(new OracleCategoryFilterStringArrayCondition(propertyDescriptorCollection["VisibileCollections"],
-                0, new string[0]));
+            AddCondition(new OracleCategoryFilterCondition(propertyDescriptorCollection["VisibileCollections"],
+                0, (OracleConnectionNodesVisibility)new string[0]));
             // Public synonyms are hidden by default.
             AddCondition(new OracleCategoryFilterCondition(propertyDescriptorCollection["DisplayPublicSynonyms"],
                 0, false));

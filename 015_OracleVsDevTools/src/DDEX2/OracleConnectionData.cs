@@ -28,8 +28,8 @@ namespace Oracle.VsDevTools.DDEX2
             AddCondition(new OracleCategoryFilterStringArrayCondition(categoryFilterPropertyDescriptors["Schemas"],
                 0, new string[] { }));
 
-            AddCondition(new OracleCategoryFilterStringArrayCondition(categoryFilterPropertyDescriptors["VisibileCollections"],
-                0, new string[] { }));
+            AddCondition(new OracleCategoryFilterCondition(categoryFilterPropertyDescriptors["VisibileCollections"],
+                0, (OracleProviderConnectionNodesVisibility)new string[] { }));
 
             // Public synonyms start hidden.
             AddCondition(new OracleCategoryFilterCondition(categoryFilterPropertyDescriptors["DisplayPublicSynonyms"],

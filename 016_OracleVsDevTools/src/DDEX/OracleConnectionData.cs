@@ -12,10 +12,11 @@ namespace Oracle.VsDevTools.DDEX
 		public OracleConnectionData() : base(OracleFilterCategoryType.Connection)
 		{
 			// Descriptors are taken without the filter attribute, so the three conditions name
-			// their properties directly; each starts with condition 0 and an empty array or false.
+			// their properties directly; each starts with condition 0 and an empty array (for the
+			// collections, the visibility made from one) or false.
 			PropertyDescriptorCollection vProps = TypeDescriptor.GetProperties(typeof(OracleConnectionDataProperties));
 			AddCondition(new OracleCategoryFilterStringArrayCondition(vProps["Schemas"], 0, new string[0]));
-			AddCondition(new OracleCategoryFilterStringArrayCondition(vProps["VisibileCollections"], 0, new string[0]));
+			AddCondition(new OracleCategoryFilterCondition(vProps["VisibileCollections"], 0, (OracleConnectionNodesVisibility)new string[0]));
 			AddCondition(new OracleCategoryFilterCondition(vProps["DisplayPublicSynonyms"], 0, false));
 		}
 

@@ -9,8 +9,8 @@ namespace Oracle.VsDevTools.DDEX2
   internal class OracleConnectionData : OracleCategoryFilter
   {
     /// <summary>
-    /// Default filter for a new connection: empty schema and collection lists plus public synonyms
-    /// turned off, so nothing is listed until the user picks.
+    /// Default filter for a new connection: an empty schema list, the collections' visibility made
+    /// from an empty list, and public synonyms turned off.
     /// </summary>
     public OracleConnectionData() : 
       base(OracleFilterCategoryType.Connection)
@@ -26,9 +26,9 @@ namespace Oracle.VsDevTools.DDEX2
 
       // The name must match the property name exactly as spelled; a property descriptor collection
       // returns null for a name it doesn't have.
-      AddCondition(new OracleCategoryFilterStringArrayCondition(vProperties["VisibileCollections"], 
-        // initialize to return no results
-        0, new string[] { }));
+      AddCondition(new OracleCategoryFilterCondition(vProperties["VisibileCollections"], 
+        // initialize to the visibility object made from an empty list
+        0, (OracleProviderConnectionNodesVisibility)new string[] { }));
 
       AddCondition(new OracleCategoryFilterCondition(vProperties["DisplayPublicSynonyms"], 
         0, false));

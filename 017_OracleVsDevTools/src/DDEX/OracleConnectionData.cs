@@ -15,10 +15,11 @@ namespace Oracle.VsDevTools.DDEX
             // OracleConnectionDataProperties; an indexer miss yields a null descriptor.
             PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(typeof(OracleConnectionDataProperties));
 
-            // Both arrays start empty with condition 0, so a new filter carries no schema or
-            // collection restriction until values are loaded.
+            // Both lists start empty with condition 0 (the collections as the visibility object
+            // made from the empty list), so a new filter carries no schema or collection
+            // restriction until values are loaded.
             AddCondition(new OracleCategoryFilterStringArrayCondition(properties["Schemas"], 0, new string[0]));
-            AddCondition(new OracleCategoryFilterStringArrayCondition(properties["VisibileCollections"], 0, new string[0]));
+            AddCondition(new OracleCategoryFilterCondition(properties["VisibileCollections"], 0, (OracleConnectionNodesVisibility)new string[0]));
             AddCondition(new OracleCategoryFilterCondition(properties["DisplayPublicSynonyms"], 0, false));
         }
 

@@ -23,7 +23,7 @@ namespace Oracle.VsDevTools.DDEX2
             // each setting.
             PropertyDescriptorCollection propCollection = TypeDescriptor.GetProperties(typeof(OracleConnectionDataProperties));
             AddCondition(new OracleCategoryFilterStringArrayCondition(propCollection["Schemas"], 0, new string[] { }));
-            AddCondition(new OracleCategoryFilterStringArrayCondition(propCollection["VisibileCollections"], 0, new string[] { }));
+            AddCondition(new OracleCategoryFilterCondition(propCollection["VisibileCollections"], 0, (OracleProviderConnectionNodesVisibility)new string[] { }));
             AddCondition(new OracleCategoryFilterCondition(propCollection["DisplayPublicSynonyms"], 0, false));
         }
 
