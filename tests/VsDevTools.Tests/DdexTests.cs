@@ -65,6 +65,17 @@ namespace VsDevTools.Tests
             Assert.Equal((int)Ddex1.OracleConnectionPersistentDataComparer.DataToCompare.Schemas, Ddex1.OracleConnectionPersistentDataComparer.s_vConnectionPersistentDataComparer.Compare(before, after));
         }
 
+        // A connection filter made without a properties object holds its three default
+        // conditions (schemas, visible collections, public synonyms), which it can save.
+        [Fact]
+        public void Connection_filter_made_without_properties_holds_its_default_conditions()
+        {
+            PackageTests.SitedPackage();
+            Ddex1.OracleConnectionData data = new Ddex1.OracleConnectionData();
+
+            Assert.Equal(3, data.ToSerializeableRepresentation().m_vData.Length);
+        }
+
         // The filter comparer of the first provider tells a condition with no value yet from one
         // with a value.
         [Fact]
