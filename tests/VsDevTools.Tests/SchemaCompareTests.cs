@@ -85,19 +85,24 @@ namespace VsDevTools.Tests
         // The object differences by name, below the given difference.
         private static Dictionary<string, OracleScDifferenceType> ObjectDifferences(IOracleScBaseDifference difference, OracleScObjectType type)
         {
-            Dictionary<string, OracleScDifferenceType> result = new Dictionary<string, OracleScDifferenceType>();
+            return Differences(difference, type).ToDictionary(d => d.Key, d => d.Value.Type);
+        }
+
+        private static Dictionary<string, OracleScObjectDifference> Differences(IOracleScBaseDifference difference, OracleScObjectType type)
+        {
+            Dictionary<string, OracleScObjectDifference> result = new Dictionary<string, OracleScObjectDifference>();
             Collect(difference, type, result);
             return result;
         }
 
-        private static void Collect(IOracleScBaseDifference difference, OracleScObjectType type, Dictionary<string, OracleScDifferenceType> result)
+        private static void Collect(IOracleScBaseDifference difference, OracleScObjectType type, Dictionary<string, OracleScObjectDifference> result)
         {
             OracleScObjectDifference od = difference as OracleScObjectDifference;
             if (od != null)
             {
                 IOracleScObject obj = (od.LeftOperand ?? od.RightOperand) as IOracleScObject;
                 if (obj != null && obj.ObjectType == type)
-                    result[obj.Name] = od.Type;
+                    result[obj.Name] = od;
             }
             if (difference.Children != null)
                 foreach (IOracleScBaseDifference child in difference.Children)
@@ -206,8 +211,7 @@ namespace VsDevTools.Tests
             OracleScObjectModel target = Model(new OracleScSequence[0]);
             ((OracleScSchema)source.Schemas.TypedData.First()).Triggers.TableTriggers.TypedData = new List<IOracleScObject> { Trigger("NEW.SAL > 0") };
             ((OracleScSchema)target.Schemas.TypedData.First()).Triggers.TableTriggers.TypedData = new List<IOracleScObject> { Trigger("NEW.SAL > 100") };
-            OracleScBaseDifference trigger = null;
-            FindObjectDifference(Compare(source, target), OracleScObjectType.TableTrigger, ref trigger);
+            OracleScBaseDifference trigger = Differences(Compare(source, target), OracleScObjectType.TableTrigger)["EMP_TRG"];
 
             OracleScTriggerSXML sxml = new OracleScTriggerSXML("HR", "HR");
             Assert.True(sxml.LoadFromDiff(trigger, OracleScComparisonDirectionDisplay.SourceToTarget, new List<SchemaCompareObjectTypes>(), false));
@@ -215,16 +219,6 @@ namespace VsDevTools.Tests
             string xml = sxml.XML.OuterXml;
             Assert.Contains("NEW.SAL &gt; 0", xml);
             Assert.Contains("NEW.SAL &gt; 100", xml);
-        }
-
-        private static void FindObjectDifference(IOracleScBaseDifference difference, OracleScObjectType type, ref OracleScBaseDifference result)
-        {
-            OracleScObjectDifference od = difference as OracleScObjectDifference;
-            if (od != null && od.LeftOperand != null && od.LeftOperand.ObjectType == type)
-                result = od;
-            if (difference.Children != null)
-                foreach (IOracleScBaseDifference child in difference.Children)
-                    FindObjectDifference(child, type, ref result);
         }
     }
 }
