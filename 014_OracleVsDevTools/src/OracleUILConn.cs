@@ -236,8 +236,9 @@ namespace Oracle.VsDevTools
 						// The sort works in place on the array the caller passed in.
 						Array.Sort(m_includeSchemaNames);
 					}
-					// This needs an existing Omo connection and a non-null array.
-					OmoConn.IncludedSchemas = new ArrayList(m_includeSchemaNames);
+					// Passed on only when an Omo connection exists and the array is set.
+					if (OmoConn != null && m_includeSchemaNames != null)
+						OmoConn.IncludedSchemas = new ArrayList(m_includeSchemaNames);
 					OnPropertyChanged(OracleUILConnProp.IncludeSchemaNames, oldValue);
 				}
 			}
